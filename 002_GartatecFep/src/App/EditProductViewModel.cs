@@ -1,0 +1,14 @@
+using Gartatec.Production;
+
+namespace Gartatec.Fep.App
+{
+    public class EditProductViewModel : BaseEditProductViewModel
+    {
+        protected override IProduct CreateDefaultProduct()
+        {
+            // New products always start from the FAWH system product type.
+            var productTypeExt = ProductDatabase.GetSystemTypeExt(ProductType.FAWH);
+            return ProductFactory.Instance.CreateProduct(productTypeExt);
+        }
+    }
+}

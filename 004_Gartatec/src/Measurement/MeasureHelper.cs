@@ -1,0 +1,83 @@
+using Gartatec.Dimensions;
+
+namespace Gartatec.Measurement
+{
+  public static class MeasureHelper
+  {
+    #region Public Methods
+
+    /// <summary>
+    /// Accepts only double or PrecisionDouble; anything else, null included, gives an empty string.
+    /// </summary>
+    public static string LengthToString(object obj)
+    {
+      if (obj is double)
+      {
+        return Measure.LengthToString((double)obj);
+      }
+      else if (obj is PrecisionDouble)
+      {
+        return Measure.LengthToString((PrecisionDouble)obj);
+      }
+      else
+      {
+        return string.Empty;
+      }
+    }
+
+    public static string AreaToString(object obj)
+    {
+      if (!(obj is double))
+      {
+        return string.Empty;
+      }
+      return Measure.AreaToString((double)obj);
+    }
+
+    #endregion
+    /// <summary>
+    /// Sets global Measure defaults, so every later format uses them; an unlisted unit leaves the
+    /// settings unchanged.
+    /// </summary>
+    public static void SetMeasurementByUnit(Units unit)
+    {
+      switch (unit)
+      {
+        case Units.mm:
+          Measure.CurrentSystem = MeasureSystem.Metric;
+          Measure.DefaultLengthUnit = LengthUnit.Millimeter;
+          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
+          break;
+        case Units.cm:
+          Measure.CurrentSystem = MeasureSystem.Metric;
+          Measure.DefaultLengthUnit = LengthUnit.Centimeter;
+          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
+          break;
+        case Units.m:
+          // Metre keeps the Imperial system and square-foot area; only mm and cm switch to Metric.
+          Measure.CurrentSystem = MeasureSystem.Imperial;
+          Measure.DefaultLengthUnit = LengthUnit.Meter;
+          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          break;
+        case Units.ft:
+          Measure.CurrentSystem = MeasureSystem.Imperial;
+          Measure.DefaultLengthUnit = LengthUnit.Foot;
+          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          break;
+        case Units.inches:
+          Measure.CurrentSystem = MeasureSystem.Imperial;
+          Measure.DefaultLengthUnit = LengthUnit.Inch;
+          // Inches are shown to the quarter; the other units choose precision automatically.
+          Measure.DefaultLengthPrecision = LengthPrecision.Quarter;
+          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          break;
+        default:
+          break;
+      }
+    }
+  }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.IO;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Gartatec.Droid;
+using Gartatec.Fep.Model;
+using Gartatec.GeometryLib;
+using Gartatec.ValvoLio;
+using SkiaSharp;
+using Android.Content;
+using Gartatec.Revertible;
+using Gartatec.Droid.Firebase;
+using Gartatec.Droid.Fragment;
+using Java.Lang;
+using Android.Graphics.Drawables.Shapes;
+using Gartatec.Fep.Views;
+using File = Java.IO.File;
+using Gartatec.Droid.Dialogs;
+using AndroidX.Fragment.App;
+using Sketch;
+using Sketch.Module.ContourLine.Event;
+using Android.Graphics;
+using Gartatec.Fep.Models;
+using Gartatec.Fep.FepModel;
+using Sketch.Module.Canvas.Event;
+
+namespace Gartatec.Utilities
+{
+	/// <summary>
+	/// Sets whether products are shown as a flat list or grouped in folders.
+	/// </summary>
+	public enum ProductListStyle
+	{
+		List,
+		Folder
+	}
+}

@@ -1,0 +1,17 @@
+using Android.Content;
+using Android.Hardware.Lights;
+using Gartatec.Droid;
+using Gartatec.Fep.Tools.ToolSetting;
+
+namespace Gartatec.ValvoLio.Setting
+{
+	public enum DeviceType
+	{
+		/// <summary>
+		/// -1 marks a device type not yet worked out.
+		/// </summary>
+		Unknown = -1,
+		AndroidPhone = 0,
+		AndroidTablet = 1,
+	}
+}

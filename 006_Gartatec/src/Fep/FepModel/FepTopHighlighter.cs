@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Gartatec.Xmlable;
+using Gartatec.GeometryLib;
+using Gartatec.Production;
+using Gartatec.Fep;
+using Gartatec.Fep.Model;
+using Gartatec.Fep.Model.Shapes;
+
+namespace Gartatec.Fep.FepModel
+{
+	/// <summary>
+	/// Adds no state; only the XML name sets it apart from a plain TopHighlighter.
+	/// </summary>
+	[Xmlable("FepTopHighlighter", IsUnique = true)]
+	internal class FepTopHighlighter : TopHighlighter
+	{
+		public FepTopHighlighter() { }
+
+		public FepTopHighlighter(IList<Point2d> pts)
+			: base(pts) { }
+	}
+}

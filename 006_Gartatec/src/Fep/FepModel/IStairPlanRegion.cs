@@ -1,0 +1,10 @@
+using Gartatec.Fep.Model;
+namespace Gartatec.Fep.FepModel {
+
+   /// <summary>
+   /// A plan region tied to one stairway, which Stair exposes read-only.
+   /// </summary>
+   public interface IStairPlanRegion : IPlanRegion {
+      IFepStairway Stair { get; }
+   }
+}

@@ -1,0 +1,722 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Gartatec.GeometryLib;
+using Gartatec.Fep.Model;
+using Gartatec.Fep.FepModel;
+using Gartatec.Fep.FepModel3D.M3d;
+using Gartatec.Fep.FepModel3D.M3d.Room;
+using Gartatec.Fep.FepModel3D.M3d.Stairway;
+using Gartatec.Fep.FepModel3D.Geometry2D;
+using Gartatec.Fep.FepModel3D.ShapeConvert;
+
+namespace Gartatec.Fep.FepModel3D.ShapeConvert
+{
+  /// <summary>
+  /// Builds display surfaces from the 2D floor-plan model. Subclasses supply textures and leaf
+  /// visibility through the virtual hooks.
+  /// </summary>
+  public class Shape3DFactory
+  {
+    /// <summary>
+    /// Texture hooks return null by default. The returned object is wrapped together with its model
+    /// element in M3dBackgroundImage.
+    /// </summary>
+    protected virtual object GetImageInFloor(IFloor floor)
+    {
+      return null;
+    }
+
+    protected virtual object GetImageInWallInner(IWall wall)
+    {
+      return null;
+    }
+
+    protected virtual object GetImageInWallOuter(IWall wall)
+    {
+      return null;
+    }
+
+    protected virtual object GetImageInDoor(IDoor door)
+    {
+      return null;
+    }
+
+    protected virtual object GetImageInWindow(IWindow window)
+    {
+      return null;
+    }
+
+    /// <summary>
+    /// The default returns empty dictionaries and null stringer images, so every step and stringer
+    /// gets a null texture.
+    /// </summary>
+    protected virtual void GetImageInStairway(
+      IFepStairway stairway,
+      out Dictionary<IStairStep, object> bmpTreads,
+      out Dictionary<IStairStep, object> bmpRises,
+      out object bmpStringerLhs,
+      out object bmpStringerRhs)
+    {
+      bmpTreads = new Dictionary<IStairStep, object>();
+      bmpRises = new Dictionary<IStairStep, object>();
+      bmpStringerLhs = null;
+      bmpStringerRhs = null;
+    }
+
+    /// <summary>
+    /// Overrides can hide leaves. The default leaves them visible, subject to the dock and style
+    /// checks.
+    /// </summary>
+    protected virtual bool GetSystemDoorLeafVisible(IDoor door)
+    {
+      return true;
+    }
+
+    protected virtual bool GetSystemWindowLeafVisible(IWindow window)
+    {
+      return true;
+    }
+
+    /// <summary>
+    /// Surfaces are gathered in order: rooms, then top elevations, then stairways. rc is the union
+    /// of all their 2D bounds.
+    /// </summary>
+    public void CreateSurfaces(
+      IRoom[] m2Rooms,
+      ITopElevation[] m2Elevations,
+      IStairway[] m2Stairways,
+      out Rect2d rc,
+      out M3d.Surface[] surfaces)
+    {
+      // These offsets are shared by all room and top-elevation surfaces. Stairways use their own
+      // option below.
+      M3d.Room.ZFightingOption zFightingOption = 
+        new M3d.Room.ZFightingOption()
+        {
+          WallInnerOffsetZ = 0.6000000238418579,
+          WallOuterOffsetZ = -6.0
+        };
+      M3d.Stairway.ZFightingOption zFightingOption1 = 
+        new M3d.Stairway.ZFightingOption()
+        {
+          StairwayStepRiseOffsetZ = 1.0
+        };
+      List<Surface> surfaceList = new List<Surface>();
+      foreach (IRoom m2Room in m2Rooms)
+      {
+        M3dRoom m3dRoom = this.CreateRoom(m2Room);
+        Surface[] surfaces1;
+        TriangulationAPIs.GetRoomSurfaces(m3dRoom, zFightingOption, out surfaces1);
+        surfaceList.AddRange((IEnumerable<Surface>) surfaces1);
+      }
+      foreach (ITopElevation m2Elevation in m2Elevations)
+      {
+        M3dElevation m3dElevation = this.CreateTopElevation(m2Elevation);
+        Surface[] surfaces2;
+        TriangulationAPIs.GetElevationSurfaces(m3dElevation, zFightingOption, out surfaces2);
+        surfaceList.AddRange((IEnumerable<Surface>) surfaces2);
+      }
+      foreach (IStairway m2Stairway in m2Stairways)
+      {
+        M3dStairway m3dStairway = this.CreateStairway(m2Stairway as IFepStairway);
+        Surface[] surfaces3;
+        TriangulationAPIs.GetStairwaySurfaces(m3dStairway, zFightingOption1, out surfaces3);
+        surfaceList.AddRange((IEnumerable<Surface>) surfaces3);
+      }
+      rc = Shape3DFactory.GetBoundingRect(m2Rooms, m2Elevations, m2Stairways);
+      surfaces = surfaceList.ToArray();
+    }
+
+    private static Rect2d GetBoundingRect(
+      IRoom[] m2Rooms,
+      ITopElevation[] m2Elevations,
+      IStairway[] m2Stairways)
+    {
+      // Rooms with a wall section frame use its bounds, and the others use their floor region
+      // bounds.
+      Rect2d[] array1 = 
+        ((IEnumerable<IRoom>) m2Rooms).Select<IRoom, Rect2d>(
+        (Func<IRoom, Rect2d>) (rm => rm.WallSectionFrame == null ? 
+        ((IAreaShape) ((IPrism) rm).Floor).GeoRegion.BoundingRect : rm.WallSectionFrame.BoundingRect)).ToArray<Rect2d>();
+      Rect2d[] array2 = 
+        ((IEnumerable<ITopElevation>) m2Elevations).Select<ITopElevation, Rect2d>(
+        (Func<ITopElevation, Rect2d>) 
+        (ele => ((IAreaShape) ((IPrism) ele).Floor).GeoRegion.BoundingRect)).ToArray<Rect2d>();
+      Rect2d[] array3 = 
+        ((IEnumerable<IStairway>) m2Stairways).Select<IStairway, Rect2d>(
+        (Func<IStairway, Rect2d>) 
+        (s => ((IFoldBase) s).FoldBaseRect)).ToArray<Rect2d>();
+      Rect2d[] array4 = 
+        ((IEnumerable<Rect2d>) array1).Concat<Rect2d>((IEnumerable<Rect2d>) array2).Concat<Rect2d>((IEnumerable<Rect2d>) array3).ToArray<Rect2d>();
+      Rect2d rect2d;
+      // With no rooms, elevations or stairways, the result is a default Rect2d.
+      if (array4.Length == 0)
+      {
+        rect2d = new Rect2d();
+      }
+      else
+      {
+        Rect2d rect = array4[0];
+        foreach (Rect2d rect2 in array4)
+          rect.ExpandToInclude(rect2);
+        rect2d = rect;
+      }
+      return rect2d;
+    }
+
+    private M3dStairway CreateStairway(IFepStairway m2Stairway)
+    {
+      Dictionary<IStairStep, object> bmpTreads;
+      Dictionary<IStairStep, object> bmpRises;
+      object bmpStringerLhs;
+      object bmpStringerRhs;
+      this.GetImageInStairway(m2Stairway, out bmpTreads, out bmpRises, out bmpStringerLhs, out bmpStringerRhs);
+      List<M3dStairwayStep> m3dStairwayStepList = new List<M3dStairwayStep>();
+      foreach (IStairUnit unit in (IEnumerable<IStairUnit>) ((IStairway) m2Stairway).Units)
+      {
+        foreach (IStairStep step in (IEnumerable<IStairStep>) unit.Steps)
+        {
+          Line2D line2D1 = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).TreadLine as Line2dObj);
+          Line2D line2D2 = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).RiseLine as Line2dObj);
+          // An extra top rise has no up-going side connections. Side lines are split into pieces
+          // of at most 400, while frame lines use the finer 60.
+          Line2D[] array1 = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).LeftLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
+          Line2D[] array2 = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).RightLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
+          Line2D[] array3 = ((IEnumerable<Line2dObj>) ((IAreaShape) step).GeoRegion.Lines).SelectMany<Line2dObj, Line2D>((Func<Line2dObj, IEnumerable<Line2D>>) (line => Shape3DFactory.GetStairwayStepLine(line, 60))).ToArray<Line2D>();
+          object obj1;
+          // Steps without an entry in the hook's dictionaries get a null image. An override may
+          // also return null dictionaries.
+          if (bmpRises != null && bmpRises.ContainsKey(step))
+            obj1 = bmpRises[step];
+          else
+            obj1 = (object) null;
+          object obj2;
+          if (bmpTreads != null && bmpTreads.ContainsKey(step))
+            obj2 = bmpTreads[step];
+          else
+            obj2 = (object) null;
+          M3dStairwayStep m3dStairwayStep = new M3dStairwayStep(line2D1, line2D2)
+          {
+            RiseHeight = unit.RiseHeight,
+            RiseTextureImage = new M3dBackgroundImage(obj1, (object) step),
+            TreadThickness = unit.StepThickness,
+            TreadTextureImage = new M3dBackgroundImage(obj2, (object) step)
+          };
+          m3dStairwayStep.UpGoingConnectionLhs.AddRange((IEnumerable<Line2D>) array1);
+          m3dStairwayStep.UpGoingConnectionRhs.AddRange((IEnumerable<Line2D>) array2);
+          m3dStairwayStep.Frames.AddRange((IEnumerable<Line2D>) array3);
+          m3dStairwayStepList.Add(m3dStairwayStep);
+        }
+      }
+      M3dStairway m3dStairway = new M3dStairway()
+      {
+        IsTreadVisible = true,
+        IsRiseVisible = (m2Stairway.CoveringStyle != StairCoveringStyle.Fullwrap),
+        HandrailMargin = 120.0,
+        HandrailHeight = 1000.0,
+        HandrailThickness = 30.0,
+        HandrailLhsTextureImage = new M3dBackgroundImage(bmpStringerLhs, ((IStairway) m2Stairway).LeftStringer),
+        HandrailRhsTextureImage = new M3dBackgroundImage(bmpStringerRhs, ((IStairway) m2Stairway).RightStringer)
+      };
+      m3dStairway.Steps.AddRange((IEnumerable<M3dStairwayStep>) m3dStairwayStepList);
+      return m3dStairway;
+    }
+
+    /// <summary>
+    /// Only straight lines and arcs produce segments. Any other line type yields an empty array and
+    /// adds nothing.
+    /// </summary>
+    private static Line2D[] GetStairwayStepLine(Line2dObj line, int arcPartMaxLength)
+    {
+      Line2D[] line2DArray;
+      if (line is Line2dAbs)
+        line2DArray = new Line2D[1]
+        {
+          Shape3DFactory.ConvertToLine2D(line as Line2dAbs)
+        };
+      else if (line is Arc2dAbs)
+      {
+        // The piece count is the arc length divided by the maximum piece length, truncated and at
+        // least 1. An arc of length 1000 gives 2 pieces at 400 and 16 pieces at 60, and an arc
+        // shorter than the maximum becomes a single chord.
+        int cutCount = (int) Math.Max(1.0, line.Length / (double) arcPartMaxLength);
+        line2DArray = Shape3DFactory.SplitArc(line as Arc2dAbs, cutCount);
+      }
+      else
+        line2DArray = new Line2D[0];
+      return line2DArray;
+    }
+
+    private M3dRoom CreateRoom(IRoom m2Room)
+    {
+      // The room uses the tallest wall's height. DefaultIfEmpty makes a room without walls give 0
+      // instead of throwing from Max.
+      M3dRoom m3dRoom = 
+        new M3dRoom()
+        {
+          WallHeight = 
+          ((IEnumerable<double>) ((IEnumerable<IWall>) ((IPrism) m2Room).Walls).Select<IWall, double>(
+          (Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>()
+        };
+      // The floor thickness is a fixed 10 for every room.
+      m3dRoom.Floor.FloorThickness = 10.0;
+      m3dRoom.Floor.FloorInnerTextureImage = new M3dBackgroundImage(this.GetImageInFloor(((IPrism) m2Room).Floor), (object) ((IPrism) m2Room).Floor);
+      int count1;
+      Dictionary<IWall, int> dictionary;
+      // dictionary maps each wall to a region index in the list built next. Index 0 is the contour
+      // and indexes from 1 are the holes, so count1 empty hole skeletons are created up front.
+      WallToolkit.GetWallRegionIndexes(((IPrism) m2Room).Floor, out count1, out dictionary);
+      for (int index = 0; index < count1; ++index)
+        m3dRoom.Floor.Holes.Add(new M3dFloorSkeleton());
+      List<M3dFloorSkeleton> m3dFloorSkeletonList1 = new List<M3dFloorSkeleton>();
+      m3dFloorSkeletonList1.Add(m3dRoom.Floor.Contour);
+      m3dFloorSkeletonList1.AddRange((IEnumerable<M3dFloorSkeleton>) m3dRoom.Floor.Holes);
+      // Every map entry, including missing walls, adds exactly one M3dWall. m3dRoom.Walls
+      // therefore stays index-aligned with wallMaps, which the door, window and wall-elevation
+      // placement below depends on.
+      Mapping.WallMap[] wallMaps = Mapping.MapWallsIncludeMissing(m2Room);
+      List<WallToolkit.LineTransPair> collect = new List<WallToolkit.LineTransPair>();
+      foreach (Mapping.WallMap innerOuterWall in wallMaps)
+      {
+        IWall wall = innerOuterWall.wall;
+        int outerIndex = innerOuterWall.outerIndex;
+        Line2dObj inner = innerOuterWall.inner;
+        Line2dObj outer = innerOuterWall.outer;
+        if (inner is Arc2dAbs)
+        {
+          Point2d center = ((Arc2dAbs) inner).Center;
+          WallToolkit.LineTransPair[] array;
+          WallToolkit.ConvertWallInnerOuterArc(inner as Arc2dAbs, outer as Arc2dAbs, outerIndex, innerOuterWall, out array);
+          // The inner and outer pieces are paired by index, so both flattened arrays are read with
+          // the same index.
+          Line2D[] array1 = ((IEnumerable<WallToolkit.LineTransPair>) array).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.innerTarget)).ToArray<Line2D>();
+          Line2D[] array2 = ((IEnumerable<WallToolkit.LineTransPair>) array).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.outerTarget)).ToArray<Line2D>();
+          List<M3dWallSectionPart> m3dWallSectionPartList = new List<M3dWallSectionPart>();
+          for (int index = 0; index < array1.Length; ++index)
+          {
+            Line2D inner1 = array1[index];
+            Line2D outer1 = array2[index];
+            M3dWallSectionPart m3dWallSectionPart = new M3dWallSectionPart(inner1, outer1);
+            m3dWallSectionPartList.Add(m3dWallSectionPart);
+            m3dFloorSkeletonList1[dictionary[wall]].Inners.Add(inner1);
+          }
+          Point2D point2d = new Point2D(center.X, center.Y);
+          M3dWallSectionArc wallSectionLine = new M3dWallSectionArc(point2d, m3dWallSectionPartList.ToArray());
+          // Missing walls still get a hidden wall here, which keeps the index alignment with
+          // wallMaps.
+          m3dRoom.Walls.Add(new M3dWall(wallSectionLine)
+          {
+            IsVisible = !wall.FloorLine.MissingWall,
+            WallHeight = wall.Height,
+            InnerTextureImage = new M3dBackgroundImage(this.GetImageInWallInner(wall), (object) wall),
+            OuterTextureImage = new M3dBackgroundImage(this.GetImageInWallOuter(wall), (object) wall)
+          });
+          foreach (WallToolkit.LineTransPair lineTransPair in array)
+            collect.Add(lineTransPair);
+        }
+        else
+        {
+          Line2D line2D1 = Shape3DFactory.ConvertToLine2D(inner);
+          Line2D line2D2 = Shape3DFactory.ConvertToLine2D(outer);
+          M3dWallSectionLine wallSectionLine = new M3dWallSectionLine(new M3dWallSectionPart(line2D1, line2D2));
+          m3dFloorSkeletonList1[dictionary[wall]].Inners.Add(line2D1);
+          m3dRoom.Walls.Add(new M3dWall(wallSectionLine)
+          {
+            IsVisible = !wall.FloorLine.MissingWall,
+            WallHeight = wall.Height,
+            InnerTextureImage = new M3dBackgroundImage(this.GetImageInWallInner(wall), (object) wall),
+            OuterTextureImage = new M3dBackgroundImage(this.GetImageInWallOuter(wall), (object) wall)
+          });
+          // The missing-wall flag stored in the cache comes back from MatchOuterLineInCaches as
+          // missingWall.
+          bool lineMissingWall = inner is IFloorLine && ((IFloorLine) inner).MissingWall;
+          collect.Add(new WallToolkit.LineTransPair(lineMissingWall, inner, outer, new Line2D[1]
+          {
+            line2D1
+          }, new Line2D[1]
+          {
+            line2D2
+          }));
+        }
+      }
+      Dictionary<int, Line2dObj[]> wallOuterContours = WallToolkit.GetWallOuterContours(m2Room);
+      for (int index1 = 0; index1 < wallOuterContours.Count; ++index1)
+      {
+        Dictionary<int, bool> dictionary1 = new Dictionary<int, bool>();
+        Dictionary<int, int> dictionary2 = new Dictionary<int, int>();
+        Dictionary<int, int> dictionary3 = new Dictionary<int, int>();
+        int index2 = 0;
+        foreach (Line2dObj line in ((IEnumerable<Line2dObj[]>) wallOuterContours.Values).ElementAt<Line2dObj[]>(index1))
+        {
+          Line2D[] matchOuter;
+          bool missingWall;
+          Line2D[] array1;
+          // A contour line that matches a cached wall outer reuses that wall's outer pieces, so
+          // the floor outline follows the same arc chords as the wall. Otherwise the line is
+          // converted as one straight segment.
+          bool matched = WallToolkit.MatchOuterLineInCaches(collect, line, out matchOuter, out missingWall);
+          if (matched)
+          {
+            Point2D point2d1 = new Point2D(line.From.X, line.From.Y);
+            Point2D point2d2 = new Point2D(line.To.X, line.To.Y);
+            Line2D[] array2 = matchOuter;
+            int length = array2.Length;
+            // Snap the matched pieces to the contour line's own endpoints: the first piece takes
+            // line.From and the last takes line.To, and middle pieces are kept. With a single
+            // piece, both assignments hit the same element and the second keeps the From set by
+            // the first, so the result is line.From to line.To.
+            array2[0] = new Line2D()
+            {
+              From = point2d1,
+              To = array2[0].To
+            };
+            array2[length - 1] = new Line2D()
+            {
+              From = array2[length - 1].From,
+              To = point2d2
+            };
+            array1 = ((IEnumerable<Line2D>) array2).ToArray<Line2D>();
+          }
+          else
+            array1 = new Line2D[1]
+            {
+              Shape3DFactory.ConvertToLine2D(line)
+            };
+          m3dFloorSkeletonList1[index1].Outers.AddRange((IEnumerable<Line2D>) array1);
+          dictionary1[index2] = missingWall;
+          // Only unmatched contour lines count as missing parts. Their position and length are
+          // recorded so the later pass can remove them again.
+          if (!matched)
+          {
+            dictionary2[index2] = m3dFloorSkeletonList1[index1].OuterMissingParts.Count;
+            dictionary3[index2] = array1.Length;
+            m3dFloorSkeletonList1[index1].OuterMissingParts.AddRange((IEnumerable<Line2D>) array1);
+          }
+          ++index2;
+        }
+        // Walk the unmatched contour lines from last to first, so removing a range from
+        // OuterMissingParts never shifts the start indexes stored for lines not yet visited.
+        // dictionary2 holds each unmatched line's start in OuterMissingParts and dictionary3 its
+        // piece count. A range is dropped when a neighbouring contour line matched a wall flagged
+        // as missing.
+        for (int index3 = dictionary2.Count - 1; index3 >= 0; --index3)
+        {
+          int index4 = ((IEnumerable<int>) dictionary2.Keys).ElementAt<int>(index3);
+          int index5 = ((IEnumerable<int>) dictionary2.Values).ElementAt<int>(index3);
+          int length = ((IEnumerable<int>) dictionary3.Values).ElementAt<int>(index3);
+          // The next neighbour wraps to index 0 after the last contour line.
+          int num1 = index4 + 1 < m3dFloorSkeletonList1[index1].Outers.Count ? index4 + 1 : 0;
+          int num2 = index4 - 1 >= 0 ? index4 - 1 : m3dFloorSkeletonList1[index1].Outers.Count;
+          if ((dictionary1.ContainsKey(num1) && dictionary1[num1]) || dictionary1.ContainsKey(num2) && dictionary1[num2])
+            m3dFloorSkeletonList1[index1].OuterMissingParts.RemoveRange(index5, length);
+        }
+      }
+      // Distinct keeps a unit that is both owned and docked from being processed twice.
+      foreach (IWallUnit wallUnit in ((IEnumerable<IWallUnit>) m2Room.OwnWallUnits).Concat<IWallUnit>((IEnumerable<IWallUnit>) m2Room.DockWallUnits).Distinct<IWallUnit>())
+      {
+        int segmentIndex = 0;
+        double position;
+        IWall wallInForeign;
+        // The ref segmentIndex resumes the search after the wall last found. The increment below
+        // moves past it, so one unit can be placed on several walls.
+        while (WallToolkit.GetWallUnitPositionInOwnAndDock(wallUnit, wallMaps, ref segmentIndex, out position, out wallInForeign))
+        {
+          if (wallUnit is IDoor)
+          {
+            IDoor door1 = wallUnit as IDoor;
+            // When the door's dock line is the floor line of wallInForeign, the leaf is hidden for
+            // this placement.
+            bool flag1 = door1.DockLine == wallInForeign.FloorLine;
+            M3dDoor m3dDoor = new M3dDoor()
+            {
+              IsMergeHalfBottomAreaToFloor = true,
+              Position = position,
+              Width = door1.Width,
+              Height = door1.Height
+            };
+            bool flag2;
+            M3dDoorLeafOpenStyle openStyle;
+            // Only these four styles get a leaf. Folding is drawn like Common and DoubleFolding
+            // like French, and any other style hides the leaf.
+            switch (door1.Style)
+            {
+              case DoorStyle.Common:
+              case DoorStyle.Folding:
+                flag2 = true;
+                openStyle = M3dDoorLeafOpenStyle.Common;
+                break;
+              case DoorStyle.French:
+              case DoorStyle.DoubleFolding:
+                flag2 = true;
+                openStyle = M3dDoorLeafOpenStyle.French;
+                break;
+              default:
+                flag2 = false;
+                openStyle = M3dDoorLeafOpenStyle.Common;
+                break;
+            }
+            m3dDoor.DoorLeaf.IsVisible = (this.GetSystemDoorLeafVisible(door1) && !flag1 && flag2);
+            m3dDoor.DoorLeaf.OpenStyle = openStyle;
+            m3dDoor.DoorLeaf.OpenIO = door1.OpenIn ? M3dDoorLeafOpenIO.In : M3dDoorLeafOpenIO.Out;
+            m3dDoor.DoorLeaf.OpenHand = door1.OpenLeft ? M3dDoorLeafOpenHand.Left : M3dDoorLeafOpenHand.Right;
+            m3dDoor.DoorLeaf.DoorLeafTextureImage = new M3dBackgroundImage(this.GetImageInDoor(door1), (object) door1);
+            m3dRoom.Walls[segmentIndex].Doors.Add(m3dDoor);
+          }
+          else if (wallUnit is IWindow)
+          {
+            IWindow window1 = wallUnit as IWindow;
+            bool flag1 = window1.DockLine == wallInForeign.FloorLine;
+            M3dWindow m3dWindow = new M3dWindow()
+            {
+              AltitudeHeight = window1.Altitude,
+              Position = position,
+              Width = window1.Width,
+              Height = window1.Height
+            };
+            m3dWindow.WindowLeaf.IsVisible = (this.GetSystemWindowLeafVisible(window1) && !flag1);
+            m3dWindow.WindowLeaf.WindowLeafTextureImage = new M3dBackgroundImage(this.GetImageInWindow(window1), (object) window1);
+            m3dRoom.Walls[segmentIndex].Windows.Add(m3dWindow);
+          }
+          ++segmentIndex;
+        }
+      }
+      foreach (IElevation floorElevation in (IEnumerable<IElevation>) ((IPrism) m2Room).FloorElevations)
+      {
+        M3dElevation m3dElevation = this.CreateElevationWithSunken(floorElevation);
+        m3dRoom.Floor.Elevations.Add(m3dElevation);
+      }
+      // Each wall elevation goes on the first wall whose map entry is its Deck, and is skipped
+      // when none matches. Sunken ones become indents.
+      foreach (IElevation wallElevation in (IEnumerable<IElevation>) m2Room.WallElevations)
+      {
+        int index = -1;
+        for (int segmentIndex = 0; segmentIndex < wallMaps.Length; ++segmentIndex)
+        {
+          if (wallElevation.Deck == wallMaps[segmentIndex].wall)
+          {
+            index = segmentIndex;
+            break;
+          }
+        }
+        if (index != -1)
+        {
+          if (wallElevation.IsSunken)
+          {
+            M3dIndent m3dIndent = this.CreateIndent(wallElevation);
+            m3dRoom.Walls[index].Indents.Add(m3dIndent);
+          }
+          else
+          {
+            M3dElevation m3dElevation = this.CreateElevation(wallElevation);
+            m3dRoom.Walls[index].Elevations.Add(m3dElevation);
+          }
+        }
+      }
+      List<List<Line2D>> line2DListList = new List<List<Line2D>>();
+      line2DListList.Add(m3dRoom.Floor.Contour.Inners);
+      line2DListList.Add(m3dRoom.Floor.Contour.Outers);
+      line2DListList.AddRange(
+      ((IEnumerable<M3dFloorSkeleton>) m3dRoom.Floor.Holes).Select<M3dFloorSkeleton, List<Line2D>>(
+      (Func<M3dFloorSkeleton, List<Line2D>>) (h => h.Inners)));
+      line2DListList.AddRange(
+      ((IEnumerable<M3dFloorSkeleton>) m3dRoom.Floor.Holes).Select<M3dFloorSkeleton, List<Line2D>>(
+      (Func<M3dFloorSkeleton, List<Line2D>>) (h => h.Outers)));
+      // Tidy every floor outline in two passes. First, drop zero-length segments. Then, wherever a
+      // segment's end does not meet the next segment's start (the last wraps to the first), insert
+      // a bridging segment. For example, (0,0)-(10,0) followed by (12,0)-(12,5) gets (10,0)-(12,0)
+      // inserted between them. An empty list stays empty.
+      foreach (List<Line2D> line2DList in line2DListList)
+      {
+        foreach (Line2D line2D in line2DList.ToArray())
+        {
+          if (line2D.From == line2D.To)
+            line2DList.Remove(line2D);
+        }
+        Line2D[] array = line2DList.ToArray();
+        line2DList.Clear();
+        for (int index = 0; index < array.Length; ++index)
+        {
+          int num = (index + 1) % array.Length;
+          line2DList.Add(array[index]);
+          if (array[index].To != array[num].From)
+          {
+            Line2D line2D = new Line2D()
+            {
+              From = array[index].To,
+              To = array[num].From
+            };
+            line2DList.Add(line2D);
+          }
+        }
+      }
+      return m3dRoom;
+    }
+
+    private M3dElevation CreateTopElevation(ITopElevation m2Elevation)
+    {
+      return this.CreateElevationByData(((IPrism) m2Elevation).Walls, ((IPrism) m2Elevation).Floor, ((IPrism) m2Elevation).FloorElevations);
+    }
+
+    private M3dElevation CreateElevation(IElevation m2Elevation)
+    {
+      return this.CreateElevationByData(((IPrism) m2Elevation).Walls, ((IPrism) m2Elevation).Floor, ((IPrism) m2Elevation).FloorElevations);
+    }
+
+    private M3dElevation CreateElevationWithSunken(IElevation m2Elevation)
+    {
+      return this.CreateElevationByData(((IPrism) m2Elevation).Walls, ((IPrism) m2Elevation).Floor, ((IPrism) m2Elevation).FloorElevations, m2Elevation.IsSunken);
+    }
+
+    private M3dElevation CreateElevationByData(
+      IEnumerable<IWall> eleWalls,
+      IFloor eleFloor,
+      IList<IElevation> eleFloorElevations)
+    {
+      // The tallest wall gives the height, and 0 when there are no walls.
+      double val0_1 = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
+      M3dElevation m3dElevation1 = 
+        new M3dElevation()
+        {
+          Height = val0_1,
+          CeilingOuterTextureImage = 
+          new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
+        };
+      Region2dObj geoRegion = ((IAreaShape) eleFloor).GeoRegion as Region2dObj;
+      M3dElevationEdge[] elevationEdges1 = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
+      m3dElevation1.Polygon.AddRange((IEnumerable<M3dElevationEdge>) elevationEdges1);
+      for (int index = 0; index < geoRegion.HoleCount; ++index)
+      {
+        Polygon2dObj hole = geoRegion.GetHole(index);
+        M3dElevationEdge[] elevationEdges2 = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
+        m3dElevation1.Holes.Add(elevationEdges2);
+      }
+      foreach (IElevation floorElevation in (IEnumerable<IElevation>) eleFloorElevations)
+      {
+        M3dElevation m3dElevation2 = this.CreateElevation(floorElevation);
+        m3dElevation1.CeilingOuterElevations.Add(m3dElevation2);
+      }
+      return m3dElevation1;
+    }
+
+    /// <summary>
+    /// This overload passes the sunken state down to nested elevations. The overload above builds
+    /// nested ones through CreateElevation, which never negates the height.
+    /// </summary>
+    private M3dElevation CreateElevationByData(
+      IEnumerable<IWall> eleWalls,
+      IFloor eleFloor,
+      IList<IElevation> eleFloorElevations,
+      bool isSunken)
+    {
+      double val0_1 = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
+      // Sunken elevations get a negative height.
+      if (isSunken)
+        val0_1 *= -1.0;
+      M3dElevation m3dElevation1 = 
+        new M3dElevation()
+        {
+          Height = val0_1,
+          CeilingOuterTextureImage = 
+          new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
+        };
+      Region2dObj geoRegion = ((IAreaShape) eleFloor).GeoRegion as Region2dObj;
+      M3dElevationEdge[] elevationEdges1 = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
+      m3dElevation1.Polygon.AddRange((IEnumerable<M3dElevationEdge>) elevationEdges1);
+      for (int index = 0; index < geoRegion.HoleCount; ++index)
+      {
+        Polygon2dObj hole = geoRegion.GetHole(index);
+        M3dElevationEdge[] elevationEdges2 = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
+        m3dElevation1.Holes.Add(elevationEdges2);
+      }
+      foreach (IElevation floorElevation in (IEnumerable<IElevation>) eleFloorElevations)
+      {
+        M3dElevation m3dElevation2 = this.CreateElevationWithSunken(floorElevation);
+        m3dElevation1.CeilingOuterElevations.Add(m3dElevation2);
+      }
+      return m3dElevation1;
+    }
+
+    private M3dElevationEdge[] GetElevationEdges(Line2dObj[] geoLines)
+    {
+      List<M3dElevationEdge> m3dElevationEdgeList = new List<M3dElevationEdge>();
+      foreach (Line2dObj geoLine in geoLines)
+      {
+        IFepFloorLine fepFloorLine = geoLine as IFepFloorLine;
+        IWall wall;
+        // Lines that are not IFepFloorLine pass a null wall to the texture hook.
+        if (fepFloorLine == null)
+          wall = (IWall) null;
+        else
+          wall = ((IFloorLine) fepFloorLine).Wall;
+        Line2dObj line2dObj = geoLine;
+        if (line2dObj is Arc2dAbs)
+        {
+          Arc2dAbs arc2dAbs = line2dObj as Arc2dAbs;
+          // Arcs on elevation edges always get a fixed 24 chords, whatever their length.
+          int cutCount = 24;
+          Line2D[] lines = Shape3DFactory.SplitArc(arc2dAbs, cutCount);
+          Point2D center = new Point2D(arc2dAbs.Center.X, arc2dAbs.Center.Y);
+          M3dEdgeArc edge = new M3dEdgeArc(center, lines);
+          m3dElevationEdgeList.Add(new M3dElevationEdge(edge)
+          {
+            OuterTextureImage = new M3dBackgroundImage(this.GetImageInWallInner(wall), (object) wall)
+          });
+        }
+        else
+        {
+          Line2D line = Shape3DFactory.ConvertToLine2D(line2dObj);
+          M3dEdgeLine edge = new M3dEdgeLine(line);
+          m3dElevationEdgeList.Add(new M3dElevationEdge(edge)
+          {
+            OuterTextureImage = new M3dBackgroundImage(this.GetImageInWallInner(wall), (object) wall)
+          });
+        }
+      }
+      return m3dElevationEdgeList.ToArray();
+    }
+
+    private M3dIndent CreateIndent(IElevation m2Elevation)
+    {
+      // Built with CreateElevation, so the height is not negated and Depth is the tallest wall
+      // height, or 0 without walls.
+      M3dElevation m3dElevation = this.CreateElevation(m2Elevation);
+      double height = m3dElevation.Height;
+      // Indent edges reuse the elevation edge geometry, and the elevation's outer texture becomes
+      // the indent's inner texture.
+      M3dIndentEdge[] array = ((IEnumerable<M3dElevationEdge>) m3dElevation.Polygon).Select<M3dElevationEdge, M3dIndentEdge>((Func<M3dElevationEdge, M3dIndentEdge>) (e => new M3dIndentEdge(e.Edge)
+      {
+        InnerTextureImage = e.OuterTextureImage
+      })).ToArray<M3dIndentEdge>();
+      M3dIndent m3dIndent = new M3dIndent()
+      {
+        Depth = height,
+        FloorInnerTextureImage = m3dElevation.CeilingOuterTextureImage
+      };
+      m3dIndent.Polygon.AddRange((IEnumerable<M3dIndentEdge>) array);
+      return m3dIndent;
+    }
+
+    /// <summary>
+    /// Only the endpoints are copied, so an arc passed here becomes its straight chord.
+    /// </summary>
+    private static Line2D ConvertToLine2D(Line2dObj line)
+    {
+      Point2D point2d1 = new Point2D(line.From.X, line.From.Y);
+      Point2D point2d2 = new Point2D(line.To.X, line.To.Y);
+      return new Line2D()
+      {
+        From = point2d1,
+        To = point2d2
+      };
+    }
+
+    private static Line2D[] SplitArc(Arc2dAbs arc, int cutCount)
+    {
+      List<Line2dAbs> results = new List<Line2dAbs>();
+      arc.GetInscribedLines(results, false, cutCount, false);
+      return ((IEnumerable<Line2dAbs>) results).Select<Line2dAbs, Line2D>((Func<Line2dAbs, Line2D>) (line => Shape3DFactory.ConvertToLine2D(line))).ToArray<Line2D>();
+    }
+  }
+}

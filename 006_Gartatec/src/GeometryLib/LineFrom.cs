@@ -1,0 +1,33 @@
+using System;
+using Gartatec.Xmlable;
+
+namespace Gartatec.GeometryLib
+{
+	/// <summary>
+	/// Line part enum.
+	/// </summary>
+	[Flags]
+	public enum LinePart : short
+	{
+		None = 0,
+		OnFrom = 0x0001,
+		InLine = 0x0002,
+		OnTo = 0x0004,
+
+		OnLine = LinePart.OnFrom | LinePart.InLine | LinePart.OnTo,
+		Extension = 0x0008,
+		ReversedExt = 0x0010,
+		/// <summary>
+		/// Ray is 0x000F, the whole segment plus Extension without ReversedExt. All adds
+		/// ReversedExt for 0x001F.
+		/// </summary>
+		Ray = LinePart.OnLine|LinePart.Extension,
+		All = LinePart.Ray| LinePart.ReversedExt,
+	};
+
+	public enum LineType
+	{
+		Line = 0,
+		Arc = 1,
+	}
+}

@@ -1,0 +1,14 @@
+using Gartatec.Xmlable;
+
+namespace Gartatec.Production
+{
+    /// <summary>
+    /// Has only a protected constructor, so outside code cannot create it with new.
+    /// </summary>
+    [Xmlable("AreaAddOnProduct", IsUnique = true)]
+    internal class AreaAddOnProduct : AreaProduct
+    {
+        protected AreaAddOnProduct()
+        { }
+    }
+}
