@@ -1,23 +1,196 @@
-// Stand-in for the Android host: Context and ContextWrapper. Files live under the host's data folder.
+// Stand-in for the Android host: Context and ContextWrapper. Resources come from app/Resources, files
+// live under the host's data folder (ActivityThread.DataDir), preferences persist there, permissions are
+// granted, and system services are the stand-in's own.
+using System;
+using System.Collections.Generic;
 using System.IO;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.Util;
 
 namespace Android.Content
 {
-    public abstract class Context : Java.Lang.Object
+    public abstract partial class Context : Java.Lang.Object
     {
+        public const string AccessibilityService = "accessibility";
+        public const string ActivityService = "activity";
+        public const string AlarmService = "alarm";
+        public const string AudioService = "audio";
+        public const string BluetoothService = "bluetooth";
+        public const string CameraService = "camera";
+        public const string ClipboardService = "clipboard";
+        public const string ConnectivityService = "connectivity";
+        public const string DisplayService = "display";
+        public const string DownloadService = "download";
+        public const string InputMethodService = "input_method";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string LocationService = "location";
+        public const string NotificationService = "notification";
+        public const string PowerService = "power";
+        public const string SensorService = "sensor";
+        public const string StorageService = "storage";
+        public const string TelephonyService = "phone";
+        public const string UsbService = "usb";
+        public const string VibratorService = "vibrator";
+        public const string WifiService = "wifi";
+        public const string WindowService = "window";
+
+        /// <summary>Services of other parts of the stand-in, by service name: the full name of a class made with (Context) or ().</summary>
+        public static readonly Dictionary<string, string> ServiceClasses = new Dictionary<string, string>
+        {
+            { BluetoothService, "Android.Bluetooth.BluetoothManager" },
+            { DisplayService, "Android.Hardware.Display.DisplayManager" },
+            { LocationService, "Android.Locations.LocationManager" },
+            { SensorService, "Android.Hardware.SensorManager" },
+            { AudioService, "Android.Media.AudioManager" },
+            { ClipboardService, "Android.Content.ClipboardManager" },
+            { ConnectivityService, "Android.Net.ConnectivityManager" },
+            { VibratorService, "Android.OS.Vibrator" },
+            { TelephonyService, "Android.Telephony.TelephonyManager" },
+            { NotificationService, "Android.App.NotificationManager" },
+            { ActivityService, "Android.App.ActivityManager" },
+        };
+
+        private static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+
         public abstract Context ApplicationContext { get; }
+
+        public virtual Resources Resources => Resources.System;
+
+        public virtual Resources.Theme Theme => theme ??= Resources.NewTheme();
+        private Resources.Theme theme;
+
+        public virtual void SetTheme(int resid) { }
+
+        public virtual string PackageName => "com.gartatec.app";
+
+        public virtual PackageManager PackageManager => PackageManager.Instance;
+
+        public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = Android.App.ActivityThread.DataDir };
+
+        public virtual ContentResolver ContentResolver => ContentResolver.Instance;
+
+        public virtual AssetManager Assets => assets;
+        private static readonly AssetManager assets = new AssetManager();
+
+        public virtual Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;
 
         public virtual Java.IO.File FilesDir => Dir("files");
 
         public virtual Java.IO.File CacheDir => Dir("cache");
 
-        public virtual void StartActivity(Intent intent) => Android.App.ActivityThread.StartActivity(this, intent, null);
+        public virtual Java.IO.File ExternalCacheDir => Dir(Path.Combine("external", "cache"));
+
+        public virtual Java.IO.File DataDir => Dir("");
+
+        public virtual Java.IO.File ObbDir => Dir("obb");
+
+        public virtual Java.IO.File NoBackupFilesDir => Dir("no_backup");
+
+        public virtual Java.IO.File GetExternalFilesDir(string type) => Dir(Path.Combine("external", "files", type ?? ""));
+
+        public virtual Java.IO.File[] GetExternalFilesDirs(string type) => new[] { GetExternalFilesDir(type) };
+
+        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Dir("app_" + name);
+
+        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(Dir("databases").AbsolutePath, name));
+
+        public virtual Java.IO.File GetFileStreamPath(string name) => new Java.IO.File(Path.Combine(FilesDir.AbsolutePath, name));
+
+        public virtual Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(FilesDir.AbsolutePath, name));
+
+        public virtual Stream OpenFileOutput(string name, FileCreationMode mode) =>
+            new FileStream(Path.Combine(FilesDir.AbsolutePath, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
+
+        public virtual bool DeleteFile(string name)
+        {
+            string path = Path.Combine(FilesDir.AbsolutePath, name);
+            if (!File.Exists(path)) return false;
+            File.Delete(path);
+            return true;
+        }
+
+        public virtual string[] FileList() => Array.ConvertAll(Directory.GetFiles(FilesDir.AbsolutePath), Path.GetFileName);
 
         private static Java.IO.File Dir(string name)
         {
             var dir = new Java.IO.File(Path.Combine(Android.App.ActivityThread.DataDir, name));
             dir.Mkdirs();
             return dir;
+        }
+
+        public string GetString(int resId) => Resources.GetString(resId);
+
+        public string GetString(int resId, params object[] formatArgs) => Resources.GetString(resId, formatArgs);
+
+        public Java.Lang.ICharSequence GetText(int resId) => Resources.GetTextFormatted(resId);
+
+        public Java.Lang.ICharSequence GetTextFormatted(int resId) => Resources.GetTextFormatted(resId);
+
+        public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
+
+        public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id);
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
+
+        public TypedArray ObtainStyledAttributes(int[] attrs) => Theme.ObtainStyledAttributes(attrs);
+
+        public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
+
+        public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
+
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
+
+        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
+
+        public virtual Permission CheckCallingOrSelfPermission(string permission) => Permission.Granted;
+
+        public virtual Permission CheckPermission(string permission, int pid, int uid) => Permission.Granted;
+
+        public virtual void StartActivity(Intent intent) => Android.App.ActivityThread.StartActivity(this, intent, null);
+
+        public virtual void StartActivity(Intent intent, Android.OS.Bundle options) => Android.App.ActivityThread.StartActivity(this, intent, options);
+
+        public virtual void SendBroadcast(Intent intent) => Android.App.ActivityThread.SendBroadcast(this, intent);
+
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Android.App.ActivityThread.RegisterReceiver(this, receiver, filter); return null; }
+
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, ActivityFlags flags) => RegisterReceiver(receiver, filter);
+
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => Android.App.ActivityThread.UnregisterReceiver(receiver);
+
+        public virtual ComponentName StartService(Intent service) => null;
+
+        public virtual bool StopService(Intent service) => true;
+
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            switch (name)
+            {
+                case LayoutInflaterService: return Android.Views.LayoutInflater.From(this);
+                case InputMethodService: return Android.Views.InputMethods.InputMethodManager.Instance;
+                case WindowService: return Android.Views.WindowManager.Instance;
+            }
+            lock (services)
+            {
+                if (services.TryGetValue(name, out var service)) return service;
+                if (!ServiceClasses.TryGetValue(name, out var cls)) return null;
+                var type = typeof(Context).Assembly.GetType(cls);
+                if (type == null) return null;
+                service = (Java.Lang.Object)(type.GetConstructor(new[] { typeof(Context) }) != null
+                    ? Activator.CreateInstance(type, this.ApplicationContext ?? this)
+                    : Activator.CreateInstance(type, true));
+                services[name] = service;
+                return service;
+            }
+        }
+
+        public Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass)
+        {
+            foreach (var pair in ServiceClasses)
+                if (pair.Value == serviceClass.Type.FullName) return GetSystemService(pair.Key);
+            if (serviceClass.Type == typeof(Android.Views.InputMethods.InputMethodManager)) return GetSystemService(InputMethodService);
+            return null;
         }
     }
 
@@ -32,22 +205,50 @@ namespace Android.Content
         public override Context ApplicationContext => Android.App.ActivityThread.Application;
 
         protected virtual void AttachBaseContext(Context context) { BaseContext = context; }
+
+        internal void Attach(Context context) => AttachBaseContext(context);
     }
 
-    public static class ContentResolver
+    public enum FileCreationMode
     {
-        public const string SchemeContent = "content";
-        public const string SchemeFile = "file";
-        public const string SchemeAndroidResource = "android.resource";
+        Private = 0,
+        WorldReadable = 1,
+        WorldWriteable = 2,
+        Append = 32768,
+        MultiProcess = 4,
     }
-}
 
-namespace Android.Views
-{
-    public class ContextThemeWrapper : Android.Content.ContextWrapper
+    [Flags]
+    public enum ActivityFlags
     {
-        public ContextThemeWrapper() { }
+        GrantReadUriPermission = 1,
+        GrantWriteUriPermission = 2,
+        NoHistory = 1073741824,
+        SingleTop = 536870912,
+        NewTask = 268435456,
+        MultipleTask = 134217728,
+        ClearTop = 67108864,
+        ForwardResult = 33554432,
+        BroughtToFront = 4194304,
+        ResetTaskIfNeeded = 2097152,
+        ClearWhenTaskReset = 524288,
+        NoAnimation = 65536,
+        ReorderToFront = 131072,
+        ClearTask = 32768,
+    }
 
-        public ContextThemeWrapper(Android.Content.Context baseContext, int themeResId) : base(baseContext) { }
+    public sealed class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
+
+        public ComponentName(Context pkg, Type cls) { PackageName = pkg?.PackageName; ClassName = cls.FullName; }
+
+        public ComponentName(Context pkg, Java.Lang.Class cls) : this(pkg, cls.Type) { }
+
+        public string PackageName { get; }
+
+        public string ClassName { get; }
+
+        public string ShortClassName => ClassName;
     }
 }

@@ -1,0 +1,32 @@
+// Stand-in for the Android host: BroadcastReceiver and IntentFilter. SendBroadcast hands an intent to the
+// registered receivers whose filter takes its action, on the UI loop.
+using System.Collections.Generic;
+
+namespace Android.Content
+{
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+        public abstract void OnReceive(Context context, Intent intent);
+    }
+
+    public class IntentFilter : Java.Lang.Object
+    {
+        private readonly List<string> actions = new List<string>();
+
+        public IntentFilter() { }
+
+        public IntentFilter(string action) { actions.Add(action); }
+
+        public void AddAction(string action) => actions.Add(action);
+
+        public void AddCategory(string category) { }
+
+        public bool HasAction(string action) => actions.Contains(action);
+
+        public int CountActions() => actions.Count;
+
+        public string GetAction(int index) => actions[index];
+
+        public int Priority { get; set; }
+    }
+}

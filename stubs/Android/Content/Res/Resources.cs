@@ -1,0 +1,346 @@
+// Stand-in for the Android host: Resources, the app's strings, colours, dimensions and arrays read from
+// app/Resources/values at run time (ResourceTable), with the stand-in phone's screen and configuration.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Android.Util;
+
+namespace Android.Content.Res
+{
+    public class Resources : Java.Lang.Object
+    {
+        private static Resources system;
+
+        public static Resources System => system ??= new Resources();
+
+        public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
+
+        public Configuration Configuration { get; } = new Configuration();
+
+        public Theme NewTheme() => new Theme(this);
+
+        public string GetString(int id)
+        {
+            if (Android.Resource.Values.TryGetValue(id, out var framework)) return framework;
+            var e = Element(id, "string");
+            if (e.Name.LocalName == "plurals") return ResourceTable.Text(e.Elements().Last());
+            return ResourceTable.Text(e);
+        }
+
+        public string GetString(int id, params object[] formatArgs) => Java.Lang.String.Format(GetString(id), formatArgs);
+
+        public Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
+
+        public string GetText(int id) => GetString(id);
+
+        public string GetQuantityString(int id, int quantity, params object[] formatArgs)
+        {
+            var e = Element(id, "plurals");
+            var item = e.Elements().FirstOrDefault(i => (string)i.Attribute("quantity") == (quantity == 1 ? "one" : quantity == 0 ? "zero" : "other"))
+                ?? e.Elements().FirstOrDefault(i => (string)i.Attribute("quantity") == "other") ?? e.Elements().Last();
+            return Java.Lang.String.Format(ResourceTable.Text(item), formatArgs);
+        }
+
+        public string[] GetStringArray(int id) => Element(id, "array").Elements().Select(i => Resolve(ResourceTable.Text(i))).ToArray();
+
+        public int[] GetIntArray(int id) => Element(id, "array").Elements().Select(i => int.Parse(Resolve(ResourceTable.Text(i)), CultureInfo.InvariantCulture)).ToArray();
+
+        public TypedArray ObtainTypedArray(int id) => new TypedArray(this, Element(id, "array").Elements().Select(i => ResourceTable.Text(i)).ToArray());
+
+        public Android.Graphics.Color GetColor(int id) => new Android.Graphics.Color(ColorOf(id));
+
+        public Android.Graphics.Color GetColor(int id, Theme theme) => GetColor(id);
+
+        public ColorStateList GetColorStateList(int id) => ColorStateList.ValueOf(GetColor(id));
+
+        public float GetDimension(int id) => Dimension(Resolve(ResourceTable.Text(Element(id, "dimen"))));
+
+        public int GetDimensionPixelSize(int id)
+        {
+            float f = GetDimension(id);
+            int px = (int)(f + 0.5f);
+            return px != 0 || f == 0 ? px : (f > 0 ? 1 : -1);
+        }
+
+        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
+
+        public int GetInteger(int id) => int.Parse(Resolve(ResourceTable.Text(Element(id, "integer"))), CultureInfo.InvariantCulture);
+
+        public bool GetBoolean(int id) => bool.Parse(Resolve(ResourceTable.Text(Element(id, "bool"))));
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => DrawableOf(id);
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => DrawableOf(id);
+
+        public Stream OpenRawResource(int id)
+        {
+            string file = ResourceTable.File(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+            return global::System.IO.File.OpenRead(file);
+        }
+
+        public int GetIdentifier(string name, string defType, string defPackage)
+        {
+            string type = defType;
+            if (name.StartsWith("@")) name = name.Substring(1);
+            int slash = name.IndexOf('/');
+            if (slash >= 0) { type = name.Substring(0, slash); name = name.Substring(slash + 1); }
+            int colon = name.IndexOf(':');
+            if (colon >= 0) name = name.Substring(colon + 1);
+            return ResourceTable.IdOf(defPackage == "android" ? "android:" + type : type, name);
+        }
+
+        public string GetResourceEntryName(int id) => ResourceTable.NameOf(id)?.Name ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+
+        public string GetResourceName(int id)
+        {
+            var n = ResourceTable.NameOf(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+            return n.Type + "/" + n.Name;
+        }
+
+        public string GetResourceTypeName(int id) => ResourceTable.NameOf(id)?.Type ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+
+        /// <summary>The id a reference ("@string/x") names, or defaultValue.</summary>
+        internal int GetIdentifierOf(string reference, int defaultValue)
+        {
+            int id = ResourceTable.IdOfReference(reference);
+            return id != 0 ? id : defaultValue;
+        }
+
+        /// <summary>A value as written in a layout or in values/: "@type/name" references are followed to their text.</summary>
+        public string Resolve(string value)
+        {
+            for (int depth = 0; value != null && value.StartsWith("@") && !value.StartsWith("@+") && depth < 10; depth++)
+            {
+                int id = ResourceTable.IdOfReference(value);
+                if (id == 0) return value;
+                if (Android.Resource.Values.TryGetValue(id, out var framework)) return framework;
+                var e = ResourceTable.Value(id);
+                if (e == null) return value;
+                value = ResourceTable.Text(e);
+            }
+            if (value != null && value.StartsWith("?")) return null;
+            return value;
+        }
+
+        /// <summary>A dimension as written ("16dp", "14sp", "2px", "@dimen/x") in pixels.</summary>
+        public float Dimension(string text)
+        {
+            text = Resolve(text)?.Trim();
+            if (string.IsNullOrEmpty(text)) return 0;
+            string[] units = { "dip", "dp", "sp", "px", "pt", "in", "mm" };
+            foreach (var unit in units)
+            {
+                if (!text.EndsWith(unit)) continue;
+                float v = float.Parse(text.Substring(0, text.Length - unit.Length), CultureInfo.InvariantCulture);
+                var type = unit == "dp" || unit == "dip" ? ComplexUnitType.Dip : unit == "sp" ? ComplexUnitType.Sp : unit == "pt" ? ComplexUnitType.Pt
+                    : unit == "in" ? ComplexUnitType.In : unit == "mm" ? ComplexUnitType.Mm : ComplexUnitType.Px;
+                return TypedValue.ApplyDimension(type, v, DisplayMetrics);
+            }
+            return float.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A colour as written ("#RGB", "#ARGB", "#RRGGBB", "#AARRGGBB", "@color/x") as ARGB.</summary>
+        public int Color(string text)
+        {
+            text = Resolve(text)?.Trim();
+            if (string.IsNullOrEmpty(text) || text[0] != '#') return 0;
+            string hex = text.Substring(1);
+            if (hex.Length == 3 || hex.Length == 4) hex = string.Concat(hex.Select(c => new string(c, 2)));
+            uint v = Convert.ToUInt32(hex, 16);
+            if (hex.Length == 6) v |= 0xFF000000;
+            return unchecked((int)v);
+        }
+
+        internal int ColorOf(int id)
+        {
+            if (Android.Resource.Values.TryGetValue(id, out var framework)) return Color(framework);
+            var e = ResourceTable.Value(id);
+            if (e == null)
+            {
+                string file = ResourceTable.File(id);
+                if (file == null) throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+                var item = XDocument.Load(file).Root.Elements().LastOrDefault();
+                XNamespace android = "http://schemas.android.com/apk/res/android";
+                return Color((string)item?.Attribute(android + "color"));
+            }
+            return Color(ResourceTable.Text(e));
+        }
+
+        internal Android.Graphics.Drawables.Drawable DrawableOf(int id)
+        {
+            var n = ResourceTable.NameOf(id);
+            if (n == null) throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+            if (n.Value.Type == "color") return new Android.Graphics.Drawables.ColorDrawable(GetColor(id));
+            return new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent);
+        }
+
+        private static XElement Element(int id, string expected)
+        {
+            var e = ResourceTable.Value(id);
+            if (e == null) throw new NotFoundException((expected == "string" ? "String resource" : "Resource") + " ID #0x" + id.ToString("x"));
+            return e;
+        }
+
+        public class NotFoundException : Java.Lang.RuntimeException
+        {
+            public NotFoundException() { }
+
+            public NotFoundException(string message) : base(message) { }
+        }
+
+        public class Theme : Java.Lang.Object
+        {
+            private readonly Resources resources;
+
+            internal Theme(Resources resources) { this.resources = resources; }
+
+            public Resources Resources => resources;
+
+            public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs)
+            {
+                if (outValue != null) { outValue.ResourceId = 0; outValue.Data = 0; }
+                return false;
+            }
+
+            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(resources, new string[attrs.Length]);
+
+            public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) =>
+                TypedArray.From(resources, set, attrs);
+
+            public void ApplyStyle(int resId, bool force) { }
+        }
+    }
+
+    public class Configuration : Java.Lang.Object
+    {
+        public Configuration() { }
+
+        public Configuration(Configuration other)
+        {
+            Orientation = other.Orientation; ScreenLayout = other.ScreenLayout; Locale = other.Locale;
+            ScreenWidthDp = other.ScreenWidthDp; ScreenHeightDp = other.ScreenHeightDp; SmallestScreenWidthDp = other.SmallestScreenWidthDp;
+        }
+
+        public Orientation Orientation { get; set; } = Orientation.Portrait;
+        public ScreenLayout ScreenLayout { get; set; } = ScreenLayout.SizeNormal;
+        public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
+        public int ScreenWidthDp { get; set; } = 540;
+        public int ScreenHeightDp { get; set; } = 960;
+        public int SmallestScreenWidthDp { get; set; } = 540;
+        public float FontScale { get; set; } = 1f;
+    }
+
+    public enum Orientation
+    {
+        Undefined = 0,
+        Portrait = 1,
+        Landscape = 2,
+        Square = 3,
+    }
+
+    [Flags]
+    public enum ScreenLayout
+    {
+        SizeUndefined = 0,
+        SizeSmall = 1,
+        SizeNormal = 2,
+        SizeLarge = 3,
+        SizeXlarge = 4,
+        SizeMask = 15,
+    }
+
+    public class ColorStateList : Java.Lang.Object
+    {
+        public ColorStateList(int[][] states, int[] colors) { DefaultColor = colors.Length == 0 ? 0 : colors[colors.Length - 1]; }
+
+        public int DefaultColor { get; }
+
+        public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(new[] { new int[0] }, new[] { color.ToArgb() });
+    }
+
+    /// <summary>Values read by index: an array resource (ObtainTypedArray) or a view's attributes (ObtainStyledAttributes).</summary>
+    public class TypedArray : Java.Lang.Object
+    {
+        private readonly Resources resources;
+        private readonly string[] items;
+
+        internal TypedArray(Resources resources, string[] items) { this.resources = resources; this.items = items; }
+
+        internal static TypedArray From(Resources resources, IAttributeSet set, int[] attrs)
+        {
+            var items = new string[attrs?.Length ?? 0];
+            for (int i = 0; i < items.Length && set != null; i++)
+            {
+                var n = ResourceTable.NameOf(attrs[i]);
+                if (n != null) items[i] = set.GetAttributeValue(null, n.Value.Name);
+            }
+            return new TypedArray(resources, items);
+        }
+
+        public int Length() => items.Length;
+
+        public int IndexCount => items.Count(i => i != null);
+
+        public bool HasValue(int index) => index < items.Length && items[index] != null;
+
+        public string GetString(int index) => HasValue(index) ? resources.Resolve(items[index]) : null;
+
+        public Java.Lang.ICharSequence GetText(int index) => HasValue(index) ? new Java.Lang.String(GetString(index)) : null;
+
+        public int GetColor(int index, int defValue) => HasValue(index) ? resources.Color(items[index]) : defValue;
+
+        public int GetInt(int index, int defValue) => HasValue(index) && int.TryParse(resources.Resolve(items[index]), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defValue;
+
+        public int GetInteger(int index, int defValue) => GetInt(index, defValue);
+
+        public float GetFloat(int index, float defValue) => HasValue(index) && float.TryParse(resources.Resolve(items[index]), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defValue;
+
+        public bool GetBoolean(int index, bool defValue) => HasValue(index) && bool.TryParse(resources.Resolve(items[index]), out var v) ? v : defValue;
+
+        public float GetDimension(int index, float defValue) => HasValue(index) ? resources.Dimension(items[index]) : defValue;
+
+        public int GetDimensionPixelSize(int index, int defValue) => HasValue(index) ? (int)(resources.Dimension(items[index]) + 0.5f) : defValue;
+
+        public int GetDimensionPixelOffset(int index, int defValue) => HasValue(index) ? (int)resources.Dimension(items[index]) : defValue;
+
+        public int GetResourceId(int index, int defValue)
+        {
+            int id = HasValue(index) ? ResourceTable.IdOfReference(items[index]) : 0;
+            return id != 0 ? id : defValue;
+        }
+
+        public Android.Graphics.Drawables.Drawable GetDrawable(int index)
+        {
+            int id = GetResourceId(index, 0);
+            return id != 0 ? resources.DrawableOf(id) : HasValue(index) ? new Android.Graphics.Drawables.ColorDrawable(new Android.Graphics.Color(resources.Color(items[index]))) : null;
+        }
+
+        public void Recycle() { }
+    }
+
+    /// <summary>The app's assets: files under app/Assets.</summary>
+    public class AssetManager : Java.Lang.Object
+    {
+        public Stream Open(string fileName) => global::System.IO.File.OpenRead(Path.Combine(ResourceTable.AssetsDirectory, fileName));
+
+        public Stream Open(string fileName, Access accessMode) => Open(fileName);
+
+        public string[] List(string path)
+        {
+            string dir = Path.Combine(ResourceTable.AssetsDirectory, path);
+            if (!Directory.Exists(dir)) return new string[0];
+            return Directory.GetFileSystemEntries(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+        }
+    }
+
+    public enum Access
+    {
+        Unknown = 0,
+        Random = 1,
+        Streaming = 2,
+        Buffer = 3,
+    }
+}

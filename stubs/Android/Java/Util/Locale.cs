@@ -1,0 +1,46 @@
+// Stand-in for the Android host: Java.Util.Locale over .NET's CultureInfo.
+using System.Globalization;
+
+namespace Java.Util
+{
+    public sealed class Locale : Java.Lang.Object
+    {
+        private readonly CultureInfo culture;
+
+        public Locale(string language) : this(language, "") { }
+
+        public Locale(string language, string country)
+        {
+            Language = language ?? "";
+            Country = country ?? "";
+            try { culture = CultureInfo.GetCultureInfo(Country.Length > 0 ? Language + "-" + Country : Language); }
+            catch (CultureNotFoundException) { culture = CultureInfo.InvariantCulture; }
+        }
+
+        private Locale(CultureInfo culture)
+        {
+            this.culture = culture;
+            Language = culture.TwoLetterISOLanguageName == "iv" ? "en" : culture.TwoLetterISOLanguageName;
+            Country = culture.Name.Contains("-") ? culture.Name.Substring(culture.Name.IndexOf('-') + 1) : "";
+        }
+
+        public static Locale Default => new Locale(CultureInfo.CurrentCulture);
+        public static Locale English => new Locale("en");
+        public static Locale Us => new Locale("en", "US");
+        public static Locale Uk => new Locale("en", "GB");
+        public static Locale Root => new Locale(CultureInfo.InvariantCulture);
+
+        public string Language { get; }
+        public string Country { get; }
+        public string DisplayLanguage => culture.DisplayName;
+        public string DisplayName => culture.DisplayName;
+
+        public string ToLanguageTag() => Country.Length > 0 ? Language + "-" + Country : Language;
+
+        public CultureInfo ToCulture() => culture;
+
+        public static Locale GetDefault() => Default;
+
+        public override string ToString() => Country.Length > 0 ? Language + "_" + Country : Language;
+    }
+}
