@@ -156,7 +156,7 @@ namespace Gartatec
                 if (string.IsNullOrEmpty(name)) ToXmlElement(xmlEle, poly);
                 else xmlEle.AppendChild(ToXmlElement(cnt, name, poly));
             }
-            public static Polygon2d FromChildElementPolygon2d(XmlElement xmlEle, IXmlContext cnt, string name)
+            public static Polygon2d FromChildElementPolygon2d(this XmlElement xmlEle, IXmlContext cnt, string name)
             {
                 // A named child that is missing gives null rather than an empty polygon.
                 return FromXmlElementPolygon2d(string.IsNullOrEmpty(name) ? xmlEle : xmlEle[name]);
@@ -441,12 +441,12 @@ namespace Gartatec
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static PrecisionDouble? GetAttributeAsPrecisionDouble(XmlElement xmlEle, string name)
+            public static PrecisionDouble? GetAttributeAsPrecisionDouble(this XmlElement xmlEle, string name)
             {
                 string pxStr = xmlEle.GetAttribute(name);
                 return PrecisionDouble.FromString(pxStr);
             }
-            public static PrecisionDouble GetPrecisionDoubleAttribute(XmlElement xmlEle, string name, PrecisionDouble def)
+            public static PrecisionDouble GetPrecisionDoubleAttribute(this XmlElement xmlEle, string name, PrecisionDouble def)
             {
                 PrecisionDouble? pxVal = GetAttributeAsPrecisionDouble(xmlEle, name);
                 return pxVal == null ? def : pxVal.Value;

@@ -88,7 +88,7 @@ namespace Gartatec.Xmlable
         /// clash.
         /// </summary>
         [Conditional("DEBUG")]
-        public static void CheckAttributeChildElement(XmlElement xmlEle, string name)
+        public static void CheckAttributeChildElement(this XmlElement xmlEle, string name)
         {
             if (name == null)
                 return;
@@ -140,7 +140,7 @@ namespace Gartatec.Xmlable
         }
         //remove invalid chars
 
-        public static void SetAttribute(XmlElement xmlEle, string name, string value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, string value)
         {
             if (xmlEle == null)
                 throw new ArgumentNullException("xmlEle");
@@ -163,18 +163,18 @@ namespace Gartatec.Xmlable
         /// When the value equals the default, nothing is written, so the reader must be given the
         /// same default to get the value back.
         /// </summary>
-        public static void SetAttribute(XmlElement xmlEle, string name, string value, string def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, string value, string def)
         {
             if (value == def)
                 return;
             SetAttribute(xmlEle, name, value);
         }
 
-        public static string GetAttribute(XmlElement xmlEle, string name)
+        public static string GetAttribute(this XmlElement xmlEle, string name)
         {
             return xmlEle.GetAttribute(name);
         }
-        public static string GetAttribute(XmlElement xmlEle, string name, string def)
+        public static string GetAttribute(this XmlElement xmlEle, string name, string def)
         {
             // This tells a missing attribute apart from a present but empty one. The setters never
             // write empty values, so a present empty value can only come from XML produced
@@ -185,17 +185,17 @@ namespace Gartatec.Xmlable
         }
 
         // bool
-        public static void SetAttribute(XmlElement xmlEle, string name, bool value, bool def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, bool value, bool def)
         {
             if (value == def)
                 return;
             SetAttribute(xmlEle, name, value);
         }
-        public static void SetAttribute(XmlElement xmlEle, string name, bool value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, bool value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static bool? GetAttributeAsBool(XmlElement xmlEle, string name)
+        public static bool? GetAttributeAsBool(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -216,23 +216,23 @@ namespace Gartatec.Xmlable
             }
         }
 
-        public static bool GetBoolAttribute(XmlElement xmlEle, string name, bool def)
+        public static bool GetBoolAttribute(this XmlElement xmlEle, string name, bool def)
         {
             bool? o = GetAttributeAsBool(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // byte
-        public static void SetAttribute(XmlElement xmlEle, string name, byte value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, byte value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static void SetAttribute(XmlElement xmlEle, string name, byte value, byte def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, byte value, byte def)
         {
             if (value == def)
                 return;
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static byte? GetAttributeAsByte(XmlElement xmlEle, string name)
+        public static byte? GetAttributeAsByte(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -255,17 +255,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static byte GetByteAttribute(XmlElement xmlEle, string name, byte def)
+        public static byte GetByteAttribute(this XmlElement xmlEle, string name, byte def)
         {
             var o = GetAttributeAsByte(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // char
-        public static void SetAttribute(XmlElement xmlEle, string name, char value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, char value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static char? GetAttributeAsChar(XmlElement xmlEle, string name)
+        public static char? GetAttributeAsChar(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -285,20 +285,20 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static char GetCharAttribute(XmlElement xmlEle, string name, char def)
+        public static char GetCharAttribute(this XmlElement xmlEle, string name, char def)
         {
             var o = GetAttributeAsChar(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // DateTime
-        public static void SetAttribute(XmlElement xmlEle, string name, DateTime value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, DateTime value)
         {
             // RoundtripKind keeps DateTime.Kind: UTC values end in "Z", local values carry an
             // offset, and Unspecified values carry neither. Reading with the same mode restores
             // the Kind.
             SetAttribute(xmlEle, name, XmlConvert.ToString(value, XmlDateTimeSerializationMode.RoundtripKind));
         }
-        public static DateTime? GetAttributeAsDateTime(XmlElement xmlEle, string name)
+        public static DateTime? GetAttributeAsDateTime(this XmlElement xmlEle, string name)
         {
             String val = xmlEle.GetAttribute(name);
 
@@ -316,17 +316,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static DateTime GetDateTimeAttribute(XmlElement xmlEle, string name, DateTime def)
+        public static DateTime GetDateTimeAttribute(this XmlElement xmlEle, string name, DateTime def)
         {
             var o = GetAttributeAsDateTime(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // decimal
-        public static void SetAttribute(XmlElement xmlEle, string name, decimal value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, decimal value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static decimal? GetAttributeAsDecimal(XmlElement xmlEle, string name)
+        public static decimal? GetAttributeAsDecimal(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -344,17 +344,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static decimal GetDecimalAttribute(XmlElement xmlEle, string name, decimal def)
+        public static decimal GetDecimalAttribute(this XmlElement xmlEle, string name, decimal def)
         {
             var o = GetAttributeAsDecimal(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // double
-        public static void SetAttribute(XmlElement xmlEle, string name, double value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, double value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static void SetAttribute(XmlElement xmlEle, string name, double value, double def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, double value, double def)
         {
             // value == def is false when both are NaN, so a NaN default never suppresses the
             // write. Infinities and NaN are written as "INF", "-INF" and "NaN", which XmlConvert
@@ -363,7 +363,7 @@ namespace Gartatec.Xmlable
                 return;
             SetAttribute(xmlEle, name, value);
         }
-        public static double? GetAttributeAsDouble(XmlElement xmlEle, string name)
+        public static double? GetAttributeAsDouble(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -381,17 +381,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static double GetDoubleAttribute(XmlElement xmlEle, string name, double def)
+        public static double GetDoubleAttribute(this XmlElement xmlEle, string name, double def)
         {
             var o = GetAttributeAsDouble(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // Guid
-        public static void SetAttribute(XmlElement xmlEle, string name, Guid value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, Guid value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static Guid? GetAttributeAsGuid(XmlElement xmlEle, string name)
+        public static Guid? GetAttributeAsGuid(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -409,17 +409,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static Guid GetGuidAttribute(XmlElement xmlEle, string name, Guid def)
+        public static Guid GetGuidAttribute(this XmlElement xmlEle, string name, Guid def)
         {
             var o = GetAttributeAsGuid(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // Int16
-        public static void SetAttribute(XmlElement xmlEle, string name, Int16 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, Int16 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static Int16? GetAttributeAsInt16(XmlElement xmlEle, string name)
+        public static Int16? GetAttributeAsInt16(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -437,23 +437,23 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static Int16 GetInt16Attribute(XmlElement xmlEle, string name, Int16 def)
+        public static Int16 GetInt16Attribute(this XmlElement xmlEle, string name, Int16 def)
         {
             var o = GetAttributeAsInt16(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // Int32
-        public static void SetAttribute(XmlElement xmlEle, string name, Int32 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, Int32 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static void SetAttribute(XmlElement xmlEle, string name, Int32 value, Int32 def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, Int32 value, Int32 def)
         {
             if (value == def)
                 return;
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static Int32? GetAttributeAsInt32(XmlElement xmlEle, string name)
+        public static Int32? GetAttributeAsInt32(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -471,17 +471,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static Int32 GetInt32Attribute(XmlElement xmlEle, string name, Int32 def)
+        public static Int32 GetInt32Attribute(this XmlElement xmlEle, string name, Int32 def)
         {
             var o = GetAttributeAsInt32(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // Int64
-        public static void SetAttribute(XmlElement xmlEle, string name, Int64 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, Int64 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static Int64? GetAttributeAsInt64(XmlElement xmlEle, string name)
+        public static Int64? GetAttributeAsInt64(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -499,17 +499,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static Int64 GetInt64Attribute(XmlElement xmlEle, string name, Int64 def)
+        public static Int64 GetInt64Attribute(this XmlElement xmlEle, string name, Int64 def)
         {
             var o = GetAttributeAsInt64(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // SByte
-        public static void SetAttribute(XmlElement xmlEle, string name, SByte value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, SByte value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static SByte? GetAttributeAsSByte(XmlElement xmlEle, string name)
+        public static SByte? GetAttributeAsSByte(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -527,17 +527,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static SByte GetSByteAttribute(XmlElement xmlEle, string name, SByte def)
+        public static SByte GetSByteAttribute(this XmlElement xmlEle, string name, SByte def)
         {
             var o = GetAttributeAsSByte(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // float
-        public static void SetAttribute(XmlElement xmlEle, string name, float value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, float value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static float? GetAttributeAsFloat(XmlElement xmlEle, string name)
+        public static float? GetAttributeAsFloat(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -555,18 +555,18 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static float GetFloatAttribute(XmlElement xmlEle, string name, float def)
+        public static float GetFloatAttribute(this XmlElement xmlEle, string name, float def)
         {
             var o = GetAttributeAsFloat(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // TimeSpan
-        public static void SetAttribute(XmlElement xmlEle, string name, TimeSpan value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, TimeSpan value)
         {
             // Written as an xsd:duration; for example, 1 hour 30 minutes becomes "PT1H30M".
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static TimeSpan? GetAttributeAsTimeSpan(XmlElement xmlEle, string name)
+        public static TimeSpan? GetAttributeAsTimeSpan(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -584,17 +584,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static TimeSpan GetTimeSpanAttribute(XmlElement xmlEle, string name, TimeSpan def)
+        public static TimeSpan GetTimeSpanAttribute(this XmlElement xmlEle, string name, TimeSpan def)
         {
             var o = GetAttributeAsTimeSpan(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // UInt16
-        public static void SetAttribute(XmlElement xmlEle, string name, UInt16 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, UInt16 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static UInt16? GetAttributeAsUInt16(XmlElement xmlEle, string name)
+        public static UInt16? GetAttributeAsUInt16(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -612,23 +612,23 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static UInt16 GetUInt16Attribute(XmlElement xmlEle, string name, UInt16 def)
+        public static UInt16 GetUInt16Attribute(this XmlElement xmlEle, string name, UInt16 def)
         {
             var o = GetAttributeAsUInt16(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // UInt32
-        public static void SetAttribute(XmlElement xmlEle, string name, UInt32 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, UInt32 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static void SetAttribute(XmlElement xmlEle, string name, UInt32 value, UInt32 def)
+        public static void SetAttribute(this XmlElement xmlEle, string name, UInt32 value, UInt32 def)
         {
             if (value == def)
                 return;
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static UInt32? GetAttributeAsUInt32(XmlElement xmlEle, string name)
+        public static UInt32? GetAttributeAsUInt32(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -646,17 +646,17 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static UInt32 GetUInt32Attribute(XmlElement xmlEle, string name, UInt32 def)
+        public static UInt32 GetUInt32Attribute(this XmlElement xmlEle, string name, UInt32 def)
         {
             var o = GetAttributeAsUInt32(xmlEle, name);
             return o == null ? def : o.Value;
         }
         // UInt64
-        public static void SetAttribute(XmlElement xmlEle, string name, UInt64 value)
+        public static void SetAttribute(this XmlElement xmlEle, string name, UInt64 value)
         {
             SetAttribute(xmlEle, name, XmlConvert.ToString(value));
         }
-        public static UInt64? GetAttributeAsUInt64(XmlElement xmlEle, string name)
+        public static UInt64? GetAttributeAsUInt64(this XmlElement xmlEle, string name)
         {
             string val = xmlEle.GetAttribute(name);
 
@@ -675,14 +675,14 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static UInt64 GetUInt64Attribute(XmlElement xmlEle, string name, UInt64 def)
+        public static UInt64 GetUInt64Attribute(this XmlElement xmlEle, string name, UInt64 def)
         {
             var o = GetAttributeAsUInt64(xmlEle, name);
             return o == null ? def : o.Value;
         }
         #region enum
         // Enum
-        public static void SetEnumAttribute<T>(XmlElement xmlEle, string name, T value)
+        public static void SetEnumAttribute<T>(this XmlElement xmlEle, string name, T value)
             where T : struct , IComparable, IConvertible, IFormattable
         {
             if (!typeof(T).IsEnum)
@@ -692,7 +692,7 @@ namespace Gartatec.Xmlable
             // on read. For non-enum T, nothing is written.
             SetAttribute(xmlEle, name, value.ToString());
         }
-        public static void SetEnumAttribute<T>(XmlElement xmlEle, string name, T value, T def)
+        public static void SetEnumAttribute<T>(this XmlElement xmlEle, string name, T value, T def)
             where T : struct , IComparable, IConvertible, IFormattable
         {
             // CompareTo compares the underlying numeric values of the two enum values.
@@ -701,7 +701,7 @@ namespace Gartatec.Xmlable
             SetEnumAttribute(xmlEle, name, value);
         }
 
-        public static T? GetAttributeAsEnum<T>(XmlElement xmlEle, string name)
+        public static T? GetAttributeAsEnum<T>(this XmlElement xmlEle, string name)
             where T : struct , IComparable, IConvertible, IFormattable
         {
             if (!typeof(T).IsEnum)
@@ -723,7 +723,7 @@ namespace Gartatec.Xmlable
                 return null;
             }
         }
-        public static T GetEnumAttribute<T>(XmlElement xmlEle, string name, T def)
+        public static T GetEnumAttribute<T>(this XmlElement xmlEle, string name, T def)
             where T : struct , IComparable, IConvertible, IFormattable
         {
             var o = GetAttributeAsEnum<T>(xmlEle, name);
@@ -737,7 +737,7 @@ namespace Gartatec.Xmlable
         /// <summary>
         /// For Image, we use CompressionRank.NoCompression if referencedFile is compressed.
         /// </summary>
-        public static void SetReferencedFileAttribute(XmlElement xmlEle, IXmlContext cnt, string name, string referencedFile,
+        public static void SetReferencedFileAttribute(this XmlElement xmlEle, IXmlContext cnt, string name, string referencedFile,
                                                 string zipFolder, string comment, RefFileType ft)
         {
             if (String.IsNullOrEmpty(referencedFile))
@@ -769,12 +769,12 @@ namespace Gartatec.Xmlable
             SetAttribute(xmlEle, name, zipEntryName);
         }
 
-        public static string GetUnzippedPathFromAttribute(XmlElement xmlEle, IXmlContext cnt, string name, UnzipPathResolver resolver)
+        public static string GetUnzippedPathFromAttribute(this XmlElement xmlEle, IXmlContext cnt, string name, UnzipPathResolver resolver)
         {
             var zipPath = GetAttribute(xmlEle, name);
             return cnt.Formatter.GetUnzippFullPath(zipPath, resolver);
         }
-        public static void ToChildElementPath(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<String> paths,
+        public static void ToChildElementPath(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<String> paths,
                                               string zipFolder, RefFileType ft)
         {
             // An empty name puts the items directly under xmlEle. Otherwise they go under a new
@@ -792,7 +792,7 @@ namespace Gartatec.Xmlable
             if (ele.ChildNodes.Count != 0 && ele != xmlEle)
                 xmlEle.AppendChild(ele);
         }
-        public static void FromChildElementPath(XmlElement xmlEle, IXmlContext cnt, string name, ICollection<String> paths, UnzipPathResolver resolver)
+        public static void FromChildElementPath(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<String> paths, UnzipPathResolver resolver)
         {
             // The collection is cleared before the null checks, so it always ends up empty when
             // there is nothing to read. The same holds for every FromChildElement and
@@ -822,7 +822,7 @@ namespace Gartatec.Xmlable
         #endregion
 
         #region child element
-        public static void ToChildElementLazy(XmlElement xmlEle, IXmlContext cnt, string name, IXmlable obj)
+        public static void ToChildElementLazy(this XmlElement xmlEle, IXmlContext cnt, string name, IXmlable obj)
         {
             // The lazy form lives in an attribute, so it needs a non-empty name to put that
             // attribute under.
@@ -838,7 +838,7 @@ namespace Gartatec.Xmlable
             // stub element that carries only that id.
             SetAttribute(xmlEle, name, ele.Name + ";" + ele.GetAttribute(XmlContext.XmlIdAttr));
         }
-        public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IXmlable obj, bool? lazy = null)
+        public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IXmlable obj, bool? lazy = null)
         {
             if (obj == null)
                 return;
@@ -851,7 +851,7 @@ namespace Gartatec.Xmlable
             if (ele != xmlEle)
                 xmlEle.AppendChild(ele);
         }
-        public static IXmlable FromChildElement(XmlElement xmlEle, IXmlContext cnt, string name)
+        public static IXmlable FromChildElement(this XmlElement xmlEle, IXmlContext cnt, string name)
         {
             if (xmlEle == null)
                 return null;
@@ -906,17 +906,17 @@ namespace Gartatec.Xmlable
             }
             return cnt.FromXml(ele, false);
         }
-        public static void ToChildElementLazy<T>(XmlElement xmlEle, IXmlContext cnt, string name, IList<T> lst)
+        public static void ToChildElementLazy<T>(this XmlElement xmlEle, IXmlContext cnt, string name, IList<T> lst)
             where T : IXmlable
         {
             ToChildElement<T>(xmlEle, cnt, name, lst, true);
         }
-        public static void ToChildElementLazy<T>(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items)
+        public static void ToChildElementLazy<T>(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items)
             where T : IXmlable
         {
             ToChildElement<T>(xmlEle, cnt, name, items, true);
         }
-        public static void ToChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, IList<T> lst, bool? lazy = null)
+        public static void ToChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, IList<T> lst, bool? lazy = null)
             where T : IXmlable
         {
             // A List<T> argument binds to this overload. Null or empty lists write nothing, so no
@@ -935,7 +935,7 @@ namespace Gartatec.Xmlable
                 xmlEle.AppendChild(ele);
         }
         //http://msdn.microsoft.com/en-us/library/surwtf7f.aspx
-        public static void ToChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items, bool? lazy = null)
+        public static void ToChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items, bool? lazy = null)
             where T : IXmlable
         {
             XmlElement ele = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
@@ -948,7 +948,7 @@ namespace Gartatec.Xmlable
                 xmlEle.AppendChild(ele);
         }
 
-        public static void FromChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst)
+        public static void FromChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst)
             where T : IXmlable
         {
             //http://msdn.microsoft.com/en-us/library/27b47ht3.aspx
@@ -973,7 +973,7 @@ namespace Gartatec.Xmlable
         #endregion
 
         #region generic
-        public static void ToChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items, XmlSetAttribute<T> setFun)
+        public static void ToChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<T> items, XmlSetAttribute<T> setFun)
         {
             XmlElement ele = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
             foreach (T item in items)
@@ -988,7 +988,7 @@ namespace Gartatec.Xmlable
             if (ele.ChildNodes.Count != 0 && ele != xmlEle)
                 xmlEle.AppendChild(ele);
         }
-        public static void FromChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst, XmlGetAttributeStruct<T> getFun)
+        public static void FromChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst, XmlGetAttributeStruct<T> getFun)
             where T : struct
         {
             lst.Clear();
@@ -1011,7 +1011,7 @@ namespace Gartatec.Xmlable
             }
         }
 
-        public static void FromChildElement<T>(XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst, XmlGetAttributeRef<T> getFun)
+        public static void FromChildElement<T>(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<T> lst, XmlGetAttributeRef<T> getFun)
     where T : class
         {
             lst.Clear();
@@ -1036,18 +1036,18 @@ namespace Gartatec.Xmlable
         #endregion
 
         #region string
-        public static void ToChildElementString(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<String> items)
+        public static void ToChildElementString(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<String> items)
         {
             ToChildElement<string>(xmlEle, cnt, name, items, SetAttribute);
         }
-        public static void FromChildElementString(XmlElement xmlEle, IXmlContext cnt, string name, ICollection<string> lst)
+        public static void FromChildElementString(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<string> lst)
         {
             FromChildElement<string>(xmlEle, cnt, name, lst, GetAttribute);
         }
         #endregion
 
         #region dict
-        public static void ToChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
+        public static void ToChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
                                                     XmlSetAttribute<K> setKey, XmlSetAttribute<V> setVal)
         {
             if (dict == null || dict.Count == 0)
@@ -1065,7 +1065,7 @@ namespace Gartatec.Xmlable
                 xmlEle.AppendChild(ele);
         }
 
-        public static void FromChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
+        public static void FromChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
                                                       XmlGetAttributeRef<K> getKey, XmlGetAttributeRef<V> getVal)
             where K : class
             where V : class
@@ -1093,7 +1093,7 @@ namespace Gartatec.Xmlable
             }
         }
 
-        public static void FromChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
+        public static void FromChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
                                                       XmlGetAttributeStruct<K> getKey, XmlGetAttributeRef<V> getVal)
             where K : struct
             where V : class
@@ -1117,7 +1117,7 @@ namespace Gartatec.Xmlable
                 dict[key.Value] = val;
             }
         }
-        public static void FromChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
+        public static void FromChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
                                                       XmlGetAttributeRef<K> getKey, XmlGetAttributeStruct<V> getVal)
     where K : class
     where V : struct
@@ -1147,7 +1147,7 @@ namespace Gartatec.Xmlable
             }
         }
 
-        public static void FromChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
+        public static void FromChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<K, V> dict,
                                                       XmlGetAttributeStruct<K> getKey, XmlGetAttributeStruct<V> getVal)
             where K : struct
             where V : struct
@@ -1179,7 +1179,7 @@ namespace Gartatec.Xmlable
         #endregion
 
         #region string : string
-        public static void ToChildElementDictString(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<string, string> dict)
+        public static void ToChildElementDictString(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<string, string> dict)
         {
             ToChildElementDict<string, string>(xmlEle, cnt, name, dict, SetAttribute, SetAttribute);
         }
@@ -1200,7 +1200,7 @@ namespace Gartatec.Xmlable
             //Without the language pack, it behaves like ToUpper earlier versions of the .NET Framework; in other words, it ignores diacritics.
             return val == null ? val : val.ToUpper();
         }
-        public static void FromChildElementDictString(XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<string, string> dict, bool keyToUpper = false)
+        public static void FromChildElementDictString(this XmlElement xmlEle, IXmlContext cnt, string name, IDictionary<string, string> dict, bool keyToUpper = false)
         {
             if (keyToUpper)
                 FromChildElementDict<string, string>(xmlEle, cnt, name, dict, GetAttributeUppercase, GetAttribute);
@@ -1210,7 +1210,7 @@ namespace Gartatec.Xmlable
         #endregion
 
         #region all IXmlable
-        public static void ToChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name,
+        public static void ToChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name,
                                                     IDictionary<K, V> dict,
                                                     bool kLazy, bool vLazy)
             where K : IXmlable
@@ -1235,7 +1235,7 @@ namespace Gartatec.Xmlable
                                              ToChildElement(ele, cnt, n, v);
                                      });
         }
-        public static void FromChildElementDict<K, V>(XmlElement xmlEle, IXmlContext cnt, string name,
+        public static void FromChildElementDict<K, V>(this XmlElement xmlEle, IXmlContext cnt, string name,
                                                       IDictionary<K, V> dict)
             where K : class, IXmlable
             where V : class, IXmlable
@@ -1249,7 +1249,7 @@ namespace Gartatec.Xmlable
         }
 
         //string : IXmlable
-        public static void ToChildElementDict<V>(XmlElement xmlEle, IXmlContext cnt, string name,
+        public static void ToChildElementDict<V>(this XmlElement xmlEle, IXmlContext cnt, string name,
                                                     IDictionary<string, V> dict,
                                                     bool vLazy)
             where V : IXmlable
@@ -1265,7 +1265,7 @@ namespace Gartatec.Xmlable
                                              ToChildElement(ele, cnt, n, v);
                                      });
         }
-        public static void FromChildElementDict<V>(XmlElement xmlEle, IXmlContext cnt, string name,
+        public static void FromChildElementDict<V>(this XmlElement xmlEle, IXmlContext cnt, string name,
                                                       IDictionary<string, V> dict)
             where V : class, IXmlable
         {

@@ -23,7 +23,7 @@ namespace Gartatec.Fep.FepModel
             xmlSetting.SetAttribute( "volumePrecision", (int)setting.VolumePrecisionSetting );
         }
 
-        public static MeasureSetting FromChildElementMeasureSetting( XmlElement xmlEle, IXmlContext cnt, string name ) {
+        public static MeasureSetting FromChildElementMeasureSetting( this XmlElement xmlEle, IXmlContext cnt, string name ) {
             // The reader starts from a copy of the defaults, so a missing element or attribute
             // keeps the default value.
             MeasureSetting setting = new MeasureSetting( FepShapeSettings.DefaultMeasureSetting );

@@ -9,13 +9,13 @@ namespace Gartatec.Fep.Model {
     public static class XmlGeoToolkit {
         #region 几何简单类型：Point2d
         /// <summary>XmlElement的属性添加Point2d类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Point2d value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Point2d value )
         {
             // Stored as ToString text and parsed back by Point2d.FromString, so the two text
             // formats must stay compatible.
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Point2d? GetAttributeAsPoint2d( XmlElement xmlEle, string name )
+        public static Point2d? GetAttributeAsPoint2d( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Point2d.FromString( s );
@@ -24,7 +24,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Point2d类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Point2d类型，则返回def。
         /// </summary>
-        public static Point2d GetPoint2dAttribute( XmlElement xmlEle, string name, Point2d def )
+        public static Point2d GetPoint2dAttribute( this XmlElement xmlEle, string name, Point2d def )
         {
             Point2d? val = GetAttributeAsPoint2d( xmlEle, name );
             // A null from the parser falls back to def; a parsed value is returned unchanged.
@@ -33,11 +33,11 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何简单类型：Vector2d
         /// <summary>XmlElement的属性添加Vector2d类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Vector2d value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Vector2d value )
         {
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Vector2d? GetAttributeAsVector2d( XmlElement xmlEle, string name )
+        public static Vector2d? GetAttributeAsVector2d( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Vector2d.FromString( s );
@@ -46,7 +46,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Vector2d类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Vector2d类型，则返回def。
         /// </summary>
-        public static Vector2d GetVector2dAttribute( XmlElement xmlEle, string name, Vector2d def )
+        public static Vector2d GetVector2dAttribute( this XmlElement xmlEle, string name, Vector2d def )
         {
             Vector2d? val = GetAttributeAsVector2d( xmlEle, name );
             return val == null ? def : val.Value;
@@ -54,11 +54,11 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何简单类型：Interval
         /// <summary>XmlElement的属性添加Interval类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Interval value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Interval value )
         {
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Interval? GetAttributeAsInterval( XmlElement xmlEle, string name )
+        public static Interval? GetAttributeAsInterval( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Interval.FromString( s );
@@ -67,7 +67,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Interval类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Interval类型，则返回def。
         /// </summary>
-        public static Interval GetIntervalAttribute( XmlElement xmlEle, string name, Interval def )
+        public static Interval GetIntervalAttribute( this XmlElement xmlEle, string name, Interval def )
         {
             Interval? val = GetAttributeAsInterval( xmlEle, name );
             return val == null ? def : val.Value;
@@ -75,11 +75,11 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何简单类型：Size2d
         /// <summary>XmlElement的属性添加Size2d类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Size2d value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Size2d value )
         {
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Size2d? GetAttributeAsSize2d( XmlElement xmlEle, string name )
+        public static Size2d? GetAttributeAsSize2d( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Size2d.FromString( s );
@@ -88,7 +88,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Size2d类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Size2d类型，则返回def。
         /// </summary>
-        public static Size2d GetSize2dAttribute( XmlElement xmlEle, string name, Size2d def )
+        public static Size2d GetSize2dAttribute( this XmlElement xmlEle, string name, Size2d def )
         {
             Size2d? val = GetAttributeAsSize2d( xmlEle, name );
             return val == null ? def : val.Value;
@@ -96,19 +96,19 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何简单类型：Angle
         /// <summary>XmlElement的属性添加Angle类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Angle value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Angle value )
         {
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
         /// <summary>XmlElement的属性添加Angle类型：值==def时不存储</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Angle value, Angle def )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Angle value, Angle def )
         {
             // A value equal to def writes no attribute, so the reader must pass the same def to
             // GetAngleAttribute for a missing attribute to restore it.
             if( value == def ) return;
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Angle? GetAttributeAsAngle( XmlElement xmlEle, string name )
+        public static Angle? GetAttributeAsAngle( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Angle.FromString( s );
@@ -117,7 +117,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Angle类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Angle类型，则返回def。
         /// </summary>
-        public static Angle GetAngleAttribute( XmlElement xmlEle, string name, Angle def )
+        public static Angle GetAngleAttribute( this XmlElement xmlEle, string name, Angle def )
         {
             Angle? val = GetAttributeAsAngle( xmlEle, name );
             return val == null ? def : val.Value;
@@ -125,11 +125,11 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何简单类型：Rect2d
         /// <summary>XmlElement的属性添加Rect2d类型</summary>
-        public static void SetAttribute( XmlElement xmlEle, string name, Rect2d value )
+        public static void SetAttribute( this XmlElement xmlEle, string name, Rect2d value )
         {
             XmlToolkit.SetAttribute( xmlEle, name, value.ToString() );
         }
-        public static Rect2d? GetAttributeAsRect2d( XmlElement xmlEle, string name )
+        public static Rect2d? GetAttributeAsRect2d( this XmlElement xmlEle, string name )
         {
             string s = xmlEle.GetAttribute( name );
             return Rect2d.FromString( s );
@@ -138,7 +138,7 @@ namespace Gartatec.Fep.Model {
         /// xmlEle指向的XmlElement中，获得以name指定的Rect2d类型属性值。
         /// 如果此属性根本不存在，或者不能解析为Rect2d类型，则返回def。
         /// </summary>
-        public static Rect2d GetRect2dAttribute( XmlElement xmlEle, string name, Rect2d def )
+        public static Rect2d GetRect2dAttribute( this XmlElement xmlEle, string name, Rect2d def )
         {
             Rect2d? val = GetAttributeAsRect2d( xmlEle, name );
             return val == null ? def : val.Value;
@@ -183,7 +183,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把poly的信息保存为xmlEle的一个子项。</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
         {
             if( poly == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -192,7 +192,7 @@ namespace Gartatec.Fep.Model {
                 xmlEle.AppendChild( ToXmlElement( cnt, name, poly ) );
         }
         /// <summary>从xmlEle的的一个子项中提取Polygon2d信息。</summary>
-        public static Polygon2d FromChildElementPolygon2d( XmlElement xmlEle, IXmlContext cnt, string name )
+        public static Polygon2d FromChildElementPolygon2d( this XmlElement xmlEle, IXmlContext cnt, string name )
         {
             // An empty name reads from xmlEle itself. Otherwise the first child element with that
             // name is used, and a missing child gives null.
@@ -243,7 +243,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把rgn的信息保存为xmlEle的一个子项。</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn )
         {
             if( rgn == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -252,7 +252,7 @@ namespace Gartatec.Fep.Model {
                 xmlEle.AppendChild( ToXmlElement( cnt, name, rgn ) );
         }
         /// <summary>从xmlEle的的一个子项中提取Region2d信息。</summary>
-        public static Region2d FromChildElementRegion2d( XmlElement xmlEle, IXmlContext cnt, string name )
+        public static Region2d FromChildElementRegion2d( this XmlElement xmlEle, IXmlContext cnt, string name )
         {
             return FromXmlElementRegion2d( string.IsNullOrEmpty( name ) ? xmlEle : xmlEle[name] );
         }
@@ -292,7 +292,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把poly的信息保存为xmlEle的一个子项：Polygon2d或者Region2d</summary>
-        public static void ToChildElementPolyOrRgn( XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
+        public static void ToChildElementPolyOrRgn( this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
         {
             if( poly == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -301,7 +301,7 @@ namespace Gartatec.Fep.Model {
                 xmlEle.AppendChild( ToXmlElementPolyOrRgn( cnt, name, poly ) );
         }
         /// <summary>从xmlEle的的一个子项中提取Polygon2d或者Region2d信息。</summary>
-        public static Polygon2dObj FromChildElementPolyOrRng( XmlElement xmlEle, IXmlContext cnt, string name )
+        public static Polygon2dObj FromChildElementPolyOrRng( this XmlElement xmlEle, IXmlContext cnt, string name )
         {
             return FromXmlElementPolyOrRng( string.IsNullOrEmpty( name ) ? xmlEle : xmlEle[name] );
         }
@@ -309,7 +309,7 @@ namespace Gartatec.Fep.Model {
         #region 集合：IEnumerable<T>     IList<T>
         // 同XmlableList模式
         /// <summary>从多边形列表对象转存为Xml</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items )
         {
             // An empty name writes the <item> children straight into xmlEle instead of into a
             // wrapper element. The reader must get the same empty name to look for them there.
@@ -329,7 +329,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为多边形列表对象</summary>
-        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst )
+        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst )
         {
             // The list is cleared before any check, so a null xmlEle or a missing list element
             // leaves it empty rather than holding its earlier content.
@@ -347,7 +347,7 @@ namespace Gartatec.Fep.Model {
 
         // 同XmlableList模式
         /// <summary>从区域列表对象转存为Xml</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items )
         {
             XmlElement eleList = string.IsNullOrEmpty( name ) ? xmlEle : cnt.CreateElement( name );
             foreach( Polygon2dObj item in items )
@@ -361,7 +361,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为Region2d对象，数量自动</summary>
-        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst )
+        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst )
         {
             lst.Clear();
             if( xmlEle == null ) return;
@@ -376,7 +376,7 @@ namespace Gartatec.Fep.Model {
         }
 
         /// <summary>从字集对象转存为Xml：Polygon2d或者Region2d</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items )
         {
             XmlElement eleList = string.IsNullOrEmpty( name ) ? xmlEle : cnt.CreateElement( name );
             foreach( Polygon2dObj item in items )
@@ -390,7 +390,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为Polygon2dObj对象，数量自动</summary>
-        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst )
+        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst )
         {
             lst.Clear();
             if( xmlEle == null ) return;
@@ -406,7 +406,7 @@ namespace Gartatec.Fep.Model {
         #endregion
         #region 几何对象Poly2dInfo
         /// <summary>把poly的信息保存为xmlEle的一个子项。</summary>
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, Poly2dInfo info )
+        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, Poly2dInfo info )
         {
             if( info == null ) return;
             // 同时兼容了PolyType.Soild & Holed
@@ -416,7 +416,7 @@ namespace Gartatec.Fep.Model {
         }
 
         /// <summary>从xmlEle的的一个子项中提取Poly2dInfo信息。</summary>
-        public static Poly2dInfo FromChildElementPoly2dInfo( XmlElement xmlEle, IXmlContext cnt, string name )
+        public static Poly2dInfo FromChildElementPoly2dInfo( this XmlElement xmlEle, IXmlContext cnt, string name )
         {
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
             FromChildElement( xmlEle, cnt, name, polys );
