@@ -1,0 +1,62 @@
+using System.Numerics;
+using Gartatec.Commands;
+using Gartatec.Sketchs;
+using Gartatec.Sketchs.Gestures;
+using Gartatec.Sketchs.Skia;
+using Gartatec.Sketchs.Tools;
+using SkiaSharp;
+using Xunit;
+
+namespace Gartatec.Tests
+{
+    public class SketchTests
+    {
+        class Host : ISketchToolHost
+        {
+            public Sketch Sketch { get; } = new Sketch();
+            public CommandManager CommandManager { get; } = new CommandManager();
+            public SketchEnviroments Enviroments { get; } = new SketchEnviroments { Color = 0xFFFF0000, ShapeSize = ShapeSize.Medium };
+            public void Refresh() { }
+        }
+
+        static int InkIn(SKImage image, Rect rect)
+        {
+            using var bitmap = SKBitmap.FromImage(image);
+            int ink = 0;
+            for (int x = (int)rect.Left; x < (int)rect.Right; x++)
+                for (int y = (int)rect.Top; y < (int)rect.Bottom; y++)
+                    if (bitmap.GetPixel(x, y) != SKColors.White) ink++;
+            return ink;
+        }
+
+        [Fact]
+        public void ArrowAndTextRenderAndUndoRemovesTheText()
+        {
+            Text.Measurer = new SkiaTextMeasurer();
+            var host = new Host();
+            var tools = new ToolManager(typeof(AddSingleArrowTool)) { Host = host };
+            tools.TouchBegin(new Vector2(50, 150));
+            tools.CurrentTool.Pan(new Vector2(50, 150), GestureRecognizerState.Began);
+            tools.CurrentTool.Pan(new Vector2(350, 150), GestureRecognizerState.Changed);
+            tools.CurrentTool.Pan(new Vector2(350, 150), GestureRecognizerState.Ended);
+
+            var text = new Text("Hello") { Transform = Matrix3x2.CreateTranslation(100, 60) };
+            host.Enviroments.Apply(text);
+            host.CommandManager.Execute(new Command<IShape>(text, host.Sketch.AddShape, host.Sketch.RemoveShape));
+
+            using var surface = SKSurface.Create(new SKImageInfo(400, 300));
+            surface.Canvas.Clear(SKColors.White);
+            using var photo = surface.Snapshot();
+            var size = new SKSize(400, 300);
+            var textFrame = text.Frame;
+            using (var both = host.Sketch.RenderImage(photo, size))
+                Assert.True(InkIn(both, textFrame) > 0);
+
+            host.CommandManager.Undo();
+            using var after = host.Sketch.RenderImage(photo, size);
+            Assert.Equal(0, InkIn(after, textFrame));
+            Assert.True(InkIn(after, new Rect(195, 145, 10, 10)) > 0);
+            Assert.True(host.CommandManager.CanRedo);
+        }
+    }
+}
