@@ -53,7 +53,8 @@ namespace Gartatec.Measurement
         FeetInch = 3,
         LinearFeet = 4,
         FeetInchFraction = 5,
-        InchFraction = 6
+        InchFraction = 6,
+        FeetInchPercent = 7
     }
 
     /// <summary>

@@ -569,7 +569,7 @@ namespace Gartatec.Measurement
             }
         }
 
-        public static string LengthToString(double length)
+        public static string LengthToString(this double length)
         {
             return LengthToString(length, DefaultLengthPrecision);
         }
@@ -582,7 +582,7 @@ namespace Gartatec.Measurement
             return LengthToString(new PrecisionDouble(length, (int)precision));
         }
 
-        public static string LengthToString(PrecisionDouble length)
+        public static string LengthToString(this PrecisionDouble length)
         {
             return LengthToString(length, DefaultLengthUnit);
         }
@@ -736,7 +736,7 @@ namespace Gartatec.Measurement
 
         #region Area
 
-        public static string AreaToString(double area)
+        public static string AreaToString(this double area)
         {
             return AreaToString(area, _defAreaPrecision);
         }
@@ -746,7 +746,7 @@ namespace Gartatec.Measurement
             return AreaToString(new PrecisionDouble(area, (int)precision));
         }
 
-        public static string AreaToString(PrecisionDouble area)
+        public static string AreaToString(this PrecisionDouble area)
         {
             return AreaToString(area, DefaultAreaUnit);
         }
