@@ -12,8 +12,6 @@ namespace Android.Text
 
         public TextPaint(Paint p) : base(p) { }
 
-        public TextPaint(PaintFlags flags) : base(flags) { }
-
         public float Density { get; set; } = 1f;
 
         public int LinkColor { get; set; }

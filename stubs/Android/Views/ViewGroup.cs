@@ -232,10 +232,10 @@ namespace Android.Views
 
         protected virtual bool DrawChild(Canvas canvas, View child, long drawingTime)
         {
-            int save = canvas.Save();
+            canvas.Save();
             canvas.Translate(child.X - ScrollX, child.Y - ScrollY);
             child.Draw(canvas);
-            canvas.RestoreToCount(save);
+            canvas.Restore();
             return true;
         }
 

@@ -50,7 +50,7 @@ namespace Android.Widget
             if ((v = a["inputType"]) != null) InputType = InputTypeOf(v);
             if ((v = a["imeOptions"]) != null) ImeOptions = v.Contains("actionDone") ? ImeAction.Done : v.Contains("actionNext") ? ImeAction.Next : v.Contains("actionSearch") ? ImeAction.Search : ImeAction.ImeNull;
             if ((v = a["maxLength"]) != null) SetFilters(new IInputFilter[] { new InputFilterLengthFilter(int.Parse(v, CultureInfo.InvariantCulture)) });
-            if ((v = a["textStyle"]) != null) Paint.SetTypeface(Typeface.Create(Typeface.Default, v.Contains("bold") && v.Contains("italic") ? TypefaceStyle.BoldItalic : v.Contains("bold") ? TypefaceStyle.Bold : v.Contains("italic") ? TypefaceStyle.Italic : TypefaceStyle.Normal));
+            if ((v = a["textStyle"]) != null) SetTypeface(Typeface.Create((string)null, v.Contains("bold") && v.Contains("italic") ? TypefaceStyle.BoldItalic : v.Contains("bold") ? TypefaceStyle.Bold : v.Contains("italic") ? TypefaceStyle.Italic : TypefaceStyle.Normal));
         }
 
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Hook(); }
@@ -183,7 +183,7 @@ namespace Android.Widget
             return false;
         }
 
-        public TextPaint Paint => paint ??= new TextPaint(PaintFlags.AntiAlias) { TextSize = 14 * Resources.DisplayMetrics.ScaledDensity, Color = new Color(unchecked((int)0xDE000000)) };
+        public TextPaint Paint => paint ??= new TextPaint { AntiAlias = true, TextSize = 14 * Resources.DisplayMetrics.ScaledDensity, Color = new Color(unchecked((int)0xDE000000)) };
 
         public float TextSize
         {
@@ -207,11 +207,13 @@ namespace Android.Widget
 
         public void SetHintTextColor(ColorStateList colors) => CurrentHintTextColor = colors.DefaultColor;
 
-        public Typeface Typeface { get => Paint.Typeface; set => Paint.SetTypeface(value); }
+        private Typeface typeface;
 
-        public void SetTypeface(Typeface tf) { Paint.SetTypeface(tf); RequestLayout(); }
+        public Typeface Typeface { get => typeface; set => SetTypeface(value); }
 
-        public void SetTypeface(Typeface tf, TypefaceStyle style) { Paint.SetTypeface(Typeface.Create(tf ?? Typeface.Default, style)); RequestLayout(); }
+        public void SetTypeface(Typeface tf) { typeface = tf; Paint.SetTypeface(tf); RequestLayout(); }
+
+        public void SetTypeface(Typeface tf, TypefaceStyle style) => SetTypeface(Typeface.Create((string)null, style));
 
         public GravityFlags Gravity { get; set; } = GravityFlags.Top | GravityFlags.Start;
 
@@ -334,10 +336,10 @@ namespace Android.Widget
             var p = new TextPaint(Paint);
             if (hint) p.Color = new Color(CurrentHintTextColor);
             var layout = new StaticLayout(shown, p, Math.Max(1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, false);
-            int save = canvas.Save();
+            canvas.Save();
             canvas.Translate(PaddingLeft, PaddingTop);
             layout.Draw(canvas);
-            canvas.RestoreToCount(save);
+            canvas.Restore();
         }
 
         public interface IOnEditorActionListener
