@@ -37,6 +37,8 @@ namespace Android
             public const int Button3 = 16908315;
             public const int Icon = 16908294;
             public const int Empty = 16908292;
+            public const int AlertTitle = 16909090;
+            public const int Checkbox = 16908289;
         }
 
         public sealed class Layout
@@ -44,6 +46,9 @@ namespace Android
             public const int SimpleListItem1 = 17367043;
             public const int SimpleListItem2 = 17367044;
             public const int SimpleListItemSingleChoice = 17367055;
+            public const int SimpleListItemMultipleChoice = 17367056;
+            public const int SimpleListItemChecked = 17367045;
+            public const int SelectDialogItem = 17367057;
             public const int SimpleSpinnerItem = 17367048;
             public const int SimpleSpinnerDropDownItem = 17367049;
             public const int SimpleDropDownItem1Line = 17367050;
@@ -86,9 +91,14 @@ namespace Android
             ("id", "button3", Id.Button3),
             ("id", "icon", Id.Icon),
             ("id", "empty", Id.Empty),
+            ("id", "alertTitle", Id.AlertTitle),
+            ("id", "checkbox", Id.Checkbox),
             ("layout", "simple_list_item_1", Layout.SimpleListItem1),
             ("layout", "simple_list_item_2", Layout.SimpleListItem2),
             ("layout", "simple_list_item_single_choice", Layout.SimpleListItemSingleChoice),
+            ("layout", "simple_list_item_multiple_choice", Layout.SimpleListItemMultipleChoice),
+            ("layout", "simple_list_item_checked", Layout.SimpleListItemChecked),
+            ("layout", "select_dialog_item", Layout.SelectDialogItem),
             ("layout", "simple_spinner_item", Layout.SimpleSpinnerItem),
             ("layout", "simple_spinner_dropdown_item", Layout.SimpleSpinnerDropDownItem),
             ("layout", "simple_dropdown_item_1line", Layout.SimpleDropDownItem1Line),

@@ -23,7 +23,8 @@ namespace Android.Content
         {
             if (uri == null) return null;
             if (uri.Scheme == SchemeFile || uri.Scheme == null) return uri.Path;
-            if (uri.Scheme == SchemeContent && uri.Authority == Android.Net.Uri.FileAuthority) return uri.Path;
+            // content:// addresses of files (FileProvider) carry the file's own path; a provider's table has none.
+            if (uri.Scheme == SchemeContent && uri.Authority != "media" && uri.Authority != "com.android.contacts") return uri.Path;
             return null;
         }
 

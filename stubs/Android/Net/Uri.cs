@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Android.Net
 {
-    public abstract class Uri : Java.Lang.Object, IComparable
+    public abstract class Uri : Java.Lang.Object, IComparable, Android.OS.IParcelable
     {
         /// <summary>The authority of the content:// addresses that name files of this machine.</summary>
         public const string FileAuthority = "com.gartatec.files";

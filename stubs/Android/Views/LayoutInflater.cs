@@ -36,6 +36,14 @@ namespace Android.Views
 
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
+            var framework = FrameworkLayout(resource);
+            if (framework != null)
+            {
+                if (root == null) return framework;
+                if (attachToRoot) { root.AddView(framework); return root; }
+                framework.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+                return framework;
+            }
             string file = ResourceTable.File(resource) ?? throw new Resources.NotFoundException("Resource ID #0x" + resource.ToString("x") + " (no layout file)");
             return Inflate(XDocument.Load(file).Root, root, attachToRoot);
         }
@@ -64,6 +72,31 @@ namespace Android.Views
                 return root;
             }
             return view;
+        }
+
+        /// <summary>The platform's own list-item layouts (android.R.layout), built in code.</summary>
+        private View FrameworkLayout(int resource)
+        {
+            switch (resource)
+            {
+                case Android.Resource.Layout.SimpleListItem1:
+                case Android.Resource.Layout.SimpleSpinnerItem:
+                case Android.Resource.Layout.SimpleSpinnerDropDownItem:
+                case Android.Resource.Layout.SimpleDropDownItem1Line:
+                case Android.Resource.Layout.SelectDialogItem:
+                    return new Android.Widget.TextView(Context) { Id = Android.Resource.Id.Text1 };
+                case Android.Resource.Layout.SimpleListItemSingleChoice:
+                case Android.Resource.Layout.SimpleListItemMultipleChoice:
+                case Android.Resource.Layout.SimpleListItemChecked:
+                    return new Android.Widget.CheckedTextView(Context) { Id = Android.Resource.Id.Text1 };
+                case Android.Resource.Layout.SimpleListItem2:
+                    var two = new Android.Widget.LinearLayout(Context) { Orientation = Android.Widget.Orientation.Vertical };
+                    two.AddView(new Android.Widget.TextView(Context) { Id = Android.Resource.Id.Text1 });
+                    two.AddView(new Android.Widget.TextView(Context) { Id = Android.Resource.Id.Text2 });
+                    return two;
+                default:
+                    return null;
+            }
         }
 
         private void InflateChildren(XElement parent, ViewGroup group)

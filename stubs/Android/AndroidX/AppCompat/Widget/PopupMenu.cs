@@ -10,9 +10,9 @@ namespace AndroidX.AppCompat.Widget
         private readonly Android.Widget.PopupMenu inner;
         private IOnMenuItemClickListener clickListener;
 
-        public PopupMenu(Context context, View anchor) : this(context, anchor, GravityFlags.NoGravity) { }
+        public PopupMenu(Context context, Android.Views.View anchor) : this(context, anchor, GravityFlags.NoGravity) { }
 
-        public PopupMenu(Context context, View anchor, GravityFlags gravity)
+        public PopupMenu(Context context, Android.Views.View anchor, GravityFlags gravity)
         {
             inner = new Android.Widget.PopupMenu(context, anchor, gravity);
             ((Android.Views.Menu)inner.Menu).OnSelected = Select;
@@ -22,7 +22,7 @@ namespace AndroidX.AppCompat.Widget
 
         public MenuInflater MenuInflater => inner.MenuInflater;
 
-        public View Anchor => inner.Anchor;
+        public Android.Views.View Anchor => inner.Anchor;
 
         public bool IsShowing { get; private set; }
 
