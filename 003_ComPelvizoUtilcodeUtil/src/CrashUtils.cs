@@ -36,7 +36,7 @@ namespace Com.Pelvizo.Utilcode.Util
 
 
 		[Register ("init", "()V", "")]
-		public static void Init ()
+		public static unsafe void Init ()
 		{
 			_members.StaticMethods.InvokeVoidMethod ("init.()V", null);
 		}

@@ -12,7 +12,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C {
 	/// com/ixdalin/mtprotocol/glm100C/MtProtocolImpl
 	/// </java-name>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/MtProtocolImpl", DoNotGenerateAcw=true)]
-	public class MtProtocolImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtProtocol, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants, global::Com.Ixdalin.Mtprotocol.MtTimer.IMtTimerListener, global::Com.Ixdalin.Mtprotocol.Glm100C.State.IMtProtocolStates {
+	public class MtProtocolImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtProtocol, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants, global::Com.Ixdalin.Mtprotocol.Glm100C.MtTimer.IMtTimerListener, global::Com.Ixdalin.Mtprotocol.Glm100C.State.IMtProtocolStates {
 
 		/// <summary>
 		/// Constants from the implemented Java interfaces, exposed as C# constants. Each Register

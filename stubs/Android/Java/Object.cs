@@ -1,13 +1,71 @@
-// Stand-in for the Android host: Java.Lang.Object, the base of every Java-backed type. No JVM here.
+// Stand-in for the Android host: Java.Lang.Object, the base of every Java-backed type. No JVM here: an object made
+// in C# is its own Java object (its handle names itself in Java.Interop.JniHandles); a binding's wrapper names the
+// C# replacement of its Java object.
 using System;
+using Android.Runtime;
+using Java.Interop;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable
+    public class Object : IJavaObject, IJavaPeerable, IDisposable
     {
-        public IntPtr Handle { get; protected set; }
+        static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
 
-        public Object() { }
+        IntPtr handle;
+        readonly bool ownPeer;
+
+        /// <summary>The JNI reference of this object; one made in C# gets its handle when first asked.</summary>
+        public IntPtr Handle
+        {
+            get
+            {
+                if (handle == IntPtr.Zero && ownPeer)
+                    handle = JniHandles.Register(this);
+                return handle;
+            }
+            protected set => handle = value;
+        }
+
+        public Object()
+        {
+            ownPeer = true;
+        }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            SetHandle(handle, transfer);
+        }
+
+        public JniObjectReference PeerReference => new JniObjectReference(Handle, JniObjectReferenceType.Global);
+
+        public virtual JniPeerMembers JniPeerMembers => _members;
+
+        protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
+
+        protected virtual Type ThresholdType => typeof(Object);
+
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            handle = value;
+            if (value != IntPtr.Zero)
+                JniHandles.SetPeer(value, this);
+        }
+
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject =>
+            (T)JniHandles.GetObject(handle, transfer, typeof(T));
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject =>
+            (T)JniHandles.GetObject(handle, transfer, typeof(T));
+
+        public static object GetObject(IntPtr handle, JniHandleOwnership transfer, Type type) =>
+            JniHandles.GetObject(handle, transfer, type);
+
+        /// <summary>A binding's wrapper shows its Java object's text.</summary>
+        public override string ToString()
+        {
+            var target = handle == IntPtr.Zero || ownPeer ? null : JniHandles.Resolve(handle);
+            return target != null && !ReferenceEquals(target, this) ? target.ToString() : GetType().FullName + "@" + GetHashCode().ToString("x");
+        }
 
         public virtual void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
 

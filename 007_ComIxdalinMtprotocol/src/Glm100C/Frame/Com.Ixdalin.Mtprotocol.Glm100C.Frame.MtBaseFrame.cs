@@ -9,7 +9,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 	/// com/ixdalin/mtprotocol/glm100C/frame/MtBaseFrame
 	/// </java-name>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/frame/MtBaseFrame", DoNotGenerateAcw=true)]
-	public abstract class MtBaseFrame : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Frame.IMtFrame, global::Com.Ixdalin.Mtprotocol.Glm100C.Frame.IMtFrameConstants {
+	public abstract class MtBaseFrame : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrame, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// Cached delegate for Java calls to getCommand on a managed subclass; it is built on the
 		/// first request and reused after that.

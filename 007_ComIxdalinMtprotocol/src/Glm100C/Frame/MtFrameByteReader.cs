@@ -10,7 +10,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 	/// call below crosses JNI into that Java class.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/frame/MtFrameByteReader", DoNotGenerateAcw=true)]
-	public class MtFrameByteReader : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Frame.IMtFrameConstants {
+	public class MtFrameByteReader : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// The JNI handle of the Java class, looked up through _members rather than stored
 		/// separately.
@@ -180,7 +180,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 		/// keeps it from being collected while Java holds it.
 		/// </summary>
 		static Delegate cb_getComStatus;
-		public virtual int ComStatus {
+		public virtual unsafe int ComStatus {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.frame']/class[@name='MtFrameByteReader']/method[@name='getComStatus' and count(parameter)=0]"
 			[Register ("getComStatus", "()I", "GetGetComStatusHandler")]
 			get {
@@ -236,7 +236,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 		}
 
 		static Delegate cb_getFrame;
-		public virtual global::Com.Ixdalin.Mtprotocol.IMtFrame Frame {
+		public virtual unsafe global::Com.Ixdalin.Mtprotocol.IMtFrame Frame {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.frame']/class[@name='MtFrameByteReader']/method[@name='getFrame' and count(parameter)=0]"
 			[Register ("getFrame", "()Lcom/ixdalin/mtprotocol/MtFrame;", "GetGetFrameHandler")]
 			get {
@@ -261,7 +261,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 		}
 
 		static Delegate cb_isFrameRcvComplete;
-		public virtual bool IsFrameRcvComplete {
+		public virtual unsafe bool IsFrameRcvComplete {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.frame']/class[@name='MtFrameByteReader']/method[@name='isFrameRcvComplete' and count(parameter)=0]"
 			[Register ("isFrameRcvComplete", "()Z", "GetIsFrameRcvCompleteHandler")]
 			get {

@@ -10,7 +10,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 	/// Turns a frame into bytes for sending. All work happens in the Java class this wraps.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/frame/MtFrameByteWriter", DoNotGenerateAcw=true)]
-	public class MtFrameByteWriter : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Frame.IMtFrameConstants {
+	public class MtFrameByteWriter : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		internal static new IntPtr class_ref {
 			get {
 				return _members.JniPeerType.PeerReference.Handle;

@@ -52,7 +52,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Frame {
 		}
 
 		static Delegate cb_getFrameMode;
-		public virtual global::Com.Ixdalin.Mtprotocol.Type.UnionFrameMode FrameMode {
+		public virtual unsafe global::Com.Ixdalin.Mtprotocol.Type.UnionFrameMode FrameMode {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.frame']/class[@name='MtRequestFrame']/method[@name='getFrameMode' and count(parameter)=0]"
 			[Register ("getFrameMode", "()Lcom/ixdalin/mtprotocol/type/UnionFrameMode;", "GetGetFrameModeHandler")]
 			get {

@@ -7,7 +7,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 	/// com/ixdalin/mtprotocol/glm100C/message/FrameFactoryImpl
 	/// </java-name>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/FrameFactoryImpl", DoNotGenerateAcw=true)]
-	public partial class FrameFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrameFactory {
+	public partial class FrameFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory {
 		/// <summary>
 		/// `new` hides the class_ref of Java.Lang.Object so lookups resolve against
 		/// FrameFactoryImpl.

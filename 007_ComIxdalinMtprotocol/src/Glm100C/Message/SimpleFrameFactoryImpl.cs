@@ -8,7 +8,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 	/// InterfaceConsts.
 	/// </summary>
 	[global::Android.Runtime.RegisterAttribute ("com/ixdalin/mtprotocol/glm100C/message/SimpleFrameFactoryImpl", DoNotGenerateAcw=true)]
-	public class SimpleFrameFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.IMtFrameConstants {
+	public class SimpleFrameFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// Compile-time copies of the Java fields named in each attribute. C# inlines const values
 		/// into callers, so any change here needs those callers rebuilt and must still equal the

@@ -6,7 +6,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message']/class[@name='SimpleResponseFactoryImpl']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/SimpleResponseFactoryImpl", DoNotGenerateAcw=true)]
-	public class SimpleResponseFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrameConstants {
+	public class SimpleResponseFactoryImpl : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// JNI handle of the Java class, owned by _members; callers must not delete it.
 		/// </summary>
@@ -84,7 +84,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 		static IntPtr n_CreateFrame_Lcom_ixdalin_mtprotocol_MtMessage_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			SimpleResponseFactoryImpl __this = global::Java.Lang.Object.GetObject<Com.Ixdalin.Mtprotocol.Glm100C.Message.SimpleResponseFactoryImpl> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage p0 = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Ixdalin.Mtprotocol.IMtMessage p0 = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.IMtMessage> (native_p0, JniHandleOwnership.DoNotTransfer);
 			// Returns a new local reference that Java owns; a null frame becomes a null handle.
 			return global::Android.Runtime.JNIEnv.ToLocalJniHandle ( __this.CreateFrame (p0));
 		}
@@ -94,7 +94,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 		/// The JNI signature must match the Java method exactly, package paths included.
 		/// </summary>
 		[global::Android.Runtime.Register ("createFrame", "(Lcom/ixdalin/mtprotocol/MtMessage;)Lcom/ixdalin/mtprotocol/MtFrame;", "GetCreateFrame_Lcom_ixdalin_mtprotocol_MtMessage_Handler")]
-		public virtual unsafe global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrame CreateFrame (global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage p0)
+		public virtual unsafe global::Com.Ixdalin.Mtprotocol.IMtFrame CreateFrame (global::Com.Ixdalin.Mtprotocol.IMtMessage p0)
 		{
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
@@ -104,7 +104,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message {
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("createFrame.(Lcom/ixdalin/mtprotocol/MtMessage;)Lcom/ixdalin/mtprotocol/MtFrame;", this, __args);
 				// The result's local reference moves into the wrapper, so it is released only
 				// once.
-				return global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrame> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.IMtFrame> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
 				// Keeps p0, and so its Java handle, alive until the JNI call has returned.
 				GC.KeepAlive (p0);

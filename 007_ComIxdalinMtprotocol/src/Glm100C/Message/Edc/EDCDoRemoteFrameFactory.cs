@@ -5,7 +5,7 @@ using Java.Interop;
 namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Edc {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.edc']/class[@name='EDCDoRemoteFrameFactory']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/edc/EDCDoRemoteFrameFactory", DoNotGenerateAcw=true)]
-	public class EDCDoRemoteFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.IMtFrameConstants {
+	public class EDCDoRemoteFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// Builds an IMtFrame from an IMtMessage by calling the Java createFrame. InterfaceConsts
 		/// below repeats, under this class name, the IMtFrameConstants values this class

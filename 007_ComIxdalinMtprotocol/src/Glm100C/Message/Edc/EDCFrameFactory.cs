@@ -5,7 +5,7 @@ using Java.Interop;
 namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Edc {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.edc']/class[@name='EDCFrameFactory']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/edc/EDCFrameFactory", DoNotGenerateAcw=true)]
-	public class EDCFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.IMtFrameConstants {
+	public class EDCFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		internal static new IntPtr class_ref {
 			get {
 				// class_ref hides the inherited member with 'new', so this returns this class's

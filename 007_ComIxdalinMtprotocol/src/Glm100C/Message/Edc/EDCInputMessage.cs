@@ -177,7 +177,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Edc {
 
 		[System.Diagnostics.DebuggerBrowsable (System.Diagnostics.DebuggerBrowsableState.Never)]
 		[System.ComponentModel.EditorBrowsable (System.ComponentModel.EditorBrowsableState.Never)]
-		protected override Type ThresholdType {
+		protected override global::System.Type ThresholdType {
 			get { return _members.ManagedPeerType; }
 		}
 
@@ -190,7 +190,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Edc {
 		}
 
 		[Register (".ctor", "()V", "")]
-		public EDCInputMessage () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe EDCInputMessage () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			const string __id = "()V";
 			// Handle is already set when the Java side created this object first and is now

@@ -4,7 +4,7 @@ using Android.Runtime;
 namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Laser {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.laser']/class[@name='LaserOnMessage']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/laser/LaserOnMessage", DoNotGenerateAcw=true)]
-	public class LaserOnMessage : global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Laser.SimpleMessage {
+	public class LaserOnMessage : global::Com.Ixdalin.Mtprotocol.Glm100C.Message.SimpleMessage {
 		/// <summary>
 		/// class_ref uses 'new' to hide the base class member of the same name, so this class
 		/// reports its own Java class and not SimpleMessage's.

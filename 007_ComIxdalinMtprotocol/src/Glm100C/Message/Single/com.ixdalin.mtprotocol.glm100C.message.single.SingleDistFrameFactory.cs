@@ -6,7 +6,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.single']/class[@name='SingleDistFrameFactory']"
 	[Register ("com/ixdalin/mtprotocol/glm100C/message/single/SingleDistFrameFactory", DoNotGenerateAcw=true)]
-	public class SingleDistFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.IMtFrameConstants {
+	public class SingleDistFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 		/// <summary>
 		/// Cached after the first request, so every Java call into an overriding createFrame reuses
 		/// one marshalling delegate.
@@ -25,7 +25,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_createFrame_Lcom_ixdalin_mtprotocol_MtMessage_;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PPL_L))]
 		static IntPtr n_CreateFrame_Lcom_ixdalin_mtprotocol_MtMessage_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			// Both references are borrowed from the Java caller, hence DoNotTransfer: these

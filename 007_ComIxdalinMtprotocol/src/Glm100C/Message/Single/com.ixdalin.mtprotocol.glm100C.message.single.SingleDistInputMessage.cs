@@ -24,7 +24,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_getDistance;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PP_I))]
 		static int n_GetDistance (IntPtr jnienv, IntPtr native__this)
 		{
 			// The reference to this object is borrowed from the Java caller and must not be
@@ -47,7 +46,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_setDistance_I;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PPI_V))]
 		static void n_SetDistance_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
 			global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistInputMessage __this = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistInputMessage> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
@@ -97,7 +95,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_getDistanceInMeter;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PP_F))]
 		static float n_GetDistanceInMeter (IntPtr jnienv, IntPtr native__this)
 		{
 			global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistInputMessage __this = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistInputMessage> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);

@@ -24,7 +24,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_createMessage_Lcom_ixdalin_mtprotocol_MtFrame_;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PPL_L))]
 		static IntPtr n_CreateMessage_Lcom_ixdalin_mtprotocol_MtFrame_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			// Both references are borrowed from the Java caller, so DoNotTransfer keeps them from
@@ -121,7 +120,6 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Single {
 			return cb_createSingleDistInputMessage_Lcom_ixdalin_mtprotocol_glm100C_frame_MtBaseFrame_;
 		}
 
-		[global::System.Runtime.InteropServices.UnmanagedFunctionPointerAttribute (typeof (_JniMarshal_PPL_L))]
 		static IntPtr n_CreateSingleDistInputMessage_Lcom_ixdalin_mtprotocol_glm100C_frame_MtBaseFrame_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistMessageFactory __this = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Single.SingleDistMessageFactory> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);

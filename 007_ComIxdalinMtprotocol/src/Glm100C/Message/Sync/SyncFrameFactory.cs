@@ -6,7 +6,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.sync']/class[@name='SyncFrameFactory']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/glm100C/message/sync/SyncFrameFactory", DoNotGenerateAcw=true)]
-	public class SyncFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrameConstants {
+	public class SyncFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 
 		/// <summary>
 		/// JNI handle of the Java class; _members owns it, so it is never deleted here.
@@ -139,7 +139,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.sync']/class[@name='SyncFrameFactory']/constructor[@name='SyncFrameFactory' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public SyncFrameFactory () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe SyncFrameFactory () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// Skips creation when the Java side already made the object for a managed subclass and
 			// set the handle.
@@ -177,7 +177,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync {
 		static IntPtr n_CreateFrame_Lcom_ixdalin_mtprotocol_MtMessage_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			SyncFrameFactory __this = global::Java.Lang.Object.GetObject<SyncFrameFactory> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage p0 = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Ixdalin.Mtprotocol.IMtMessage p0 = global::Java.Lang.Object.GetObject<global::Com.Ixdalin.Mtprotocol.IMtMessage> (native_p0, JniHandleOwnership.DoNotTransfer);
 			// Java receives a fresh local reference; a null result is passed back as null.
 			return JNIEnv.ToLocalJniHandle ( __this.CreateFrame (p0));
 		}
@@ -185,7 +185,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.sync']/class[@name='SyncFrameFactory']/method[@name='createFrame' and count(parameter)=1 and parameter[1][@type='com.ixdalin.mtprotocol.MtMessage']]"
 		[Register ("createFrame", "(Lcom/ixdalin/mtprotocol/MtMessage;)Lcom/ixdalin/mtprotocol/MtFrame;", "GetCreateFrame_Lcom_ixdalin_mtprotocol_MtMessage_Handler")]
-		public virtual unsafe global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrame CreateFrame (global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage p0)
+		public virtual unsafe global::Com.Ixdalin.Mtprotocol.IMtFrame CreateFrame (global::Com.Ixdalin.Mtprotocol.IMtMessage p0)
 		{
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
@@ -195,7 +195,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync {
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("createFrame.(Lcom/ixdalin/mtprotocol/MtMessage;)Lcom/ixdalin/mtprotocol/MtFrame;", this, __args);
 				// The returned local reference is handed to the wrapper so it is not released
 				// twice.
-				return global::Java.Lang.Object.GetObject<Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtFrame> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<Com.Ixdalin.Mtprotocol.IMtFrame> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
 				// Stops the GC from collecting p0 while Java may still be using its handle.
 				GC.KeepAlive (p0);

@@ -12,7 +12,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync
 	/// already exists in the library.
 	/// </summary>
 	[global::Android.Runtime.RegisterAttribute("com/ixdalin/mtprotocol/glm100C/message/sync/SyncInputMessage", DoNotGenerateAcw = true)]
-	public class SyncInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Glm100C.Message.IMtMessage
+	public class SyncInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtMessage
 	{
 		// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.sync']/class[@name='SyncInputMessage']"
 		[Register("ANGLE_REFERENCE_BACK")]

@@ -9,7 +9,7 @@ namespace Com.Ixdalin.Mtprotocol.Linelaser.Message.SystemStates {
 	/// classpath, including the mixed-case "SystemStates" package segment.
 	/// </summary>
 	[global::Android.Runtime.RegisterAttribute ("com/ixdalin/mtprotocol/linelaser/message/SystemStates/SystemStateInputMessage", DoNotGenerateAcw=true)]
-	public class SystemStateInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Linelaser.Message.IMtMessage {
+	public class SystemStateInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtMessage {
 
 		/// <summary>
 		/// JNI handle of the Java class, shared by all instances. It is read from _members, so it

@@ -121,7 +121,7 @@ namespace Com.Ixdalin.Mtprotocol.Rotation.Message.Calibration {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.rotation.message.calibration']/class[@name='SyncCalibrationOutputMessage']/method[@name='getxCal' and count(parameter)=0]"
 		[Register ("getxCal", "()I", "GetGetxCalHandler")]
-		public virtual int GetxCal ()
+		public virtual unsafe int GetxCal ()
 		{
 			const string __id = "getxCal.()I";
 			return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
@@ -144,7 +144,7 @@ namespace Com.Ixdalin.Mtprotocol.Rotation.Message.Calibration {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.rotation.message.calibration']/class[@name='SyncCalibrationOutputMessage']/method[@name='getyCal' and count(parameter)=0]"
 		[Register ("getyCal", "()I", "GetGetyCalHandler")]
-		public virtual int GetyCal ()
+		public virtual unsafe int GetyCal ()
 		{
 			const string __id = "getyCal.()I";
 			return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
@@ -167,7 +167,7 @@ namespace Com.Ixdalin.Mtprotocol.Rotation.Message.Calibration {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.rotation.message.calibration']/class[@name='SyncCalibrationOutputMessage']/method[@name='getzCal' and count(parameter)=0]"
 		[Register ("getzCal", "()I", "GetGetzCalHandler")]
-		public virtual int GetzCal ()
+		public virtual unsafe int GetzCal ()
 		{
 			const string __id = "getzCal.()I";
 			return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);

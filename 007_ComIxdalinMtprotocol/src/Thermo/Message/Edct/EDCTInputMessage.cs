@@ -11,7 +11,7 @@ namespace Com.Ixdalin.Mtprotocol.Thermo.Message.Edct {
 	/// property below keeps managed state; each read and write goes to the Java object.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/thermo/message/edct/EDCTInputMessage", DoNotGenerateAcw=true)]
-	public class EDCTInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Thermo.Message.IMtMessage {
+	public class EDCTInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtMessage {
 
 		/// <summary>
 		/// These constants mirror Java static fields named in each Register attribute. C# copies

@@ -5,7 +5,7 @@ using Java.Interop;
 namespace Com.Ixdalin.Mtprotocol.Thermo.Message.Edct {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.ixdalin.mtprotocol.thermo.message.edct']/class[@name='EDCTMessageFactory']"
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/thermo/message/edct/EDCTMessageFactory", DoNotGenerateAcw=true)]
-	public class EDCTMessageFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Thermo.Message.IMtMessageFactory {
+	public class EDCTMessageFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtMessageFactory {
 		/// <summary>
 		/// Binds this wrapper to the Java class by its JNI name. Every call below looks up its Java
 		/// method by name and signature string, so a mismatch fails at run time, not at build.

@@ -11,7 +11,7 @@ namespace Com.Ixdalin.Mtprotocol.Thermo.Message.Imginfo {
 	/// com/ixdalin/mtprotocol/thermo/message/imginfo/ImgInfoInputMessage
 	/// </java-name>
 	[global::Android.Runtime.Register ("com/ixdalin/mtprotocol/thermo/message/imginfo/ImgInfoInputMessage", DoNotGenerateAcw=true)]
-	public class ImgInfoInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.Thermo.Message.IMtMessage {
+	public class ImgInfoInputMessage : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtMessage {
 		/// <summary>
 		/// Every image-info property in this class is a 32-bit Java int with a getter and a setter.
 		/// Each cached delegate is built once by its handler and reused when Java calls into a

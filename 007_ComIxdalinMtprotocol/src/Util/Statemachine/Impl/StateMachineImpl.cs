@@ -53,7 +53,7 @@ namespace Com.Ixdalin.Mtprotocol.Util.Statemachine.Impl
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        protected override Type ThresholdType
+        protected override global::System.Type ThresholdType
         {
             get { return _members.ManagedPeerType; }
         }
@@ -269,7 +269,7 @@ namespace Com.Ixdalin.Mtprotocol.Util.Statemachine.Impl
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        protected override Type ThresholdType
+        protected override global::System.Type ThresholdType
         {
             get { return _members.ManagedPeerType; }
         }
@@ -421,7 +421,7 @@ namespace Com.Ixdalin.Mtprotocol.Util.Statemachine.Exc
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        protected override Type ThresholdType
+        protected override global::System.Type ThresholdType
         {
             get { return _members.ManagedPeerType; }
         }
@@ -537,7 +537,7 @@ namespace Com.Ixdalin.Mtprotocol.Util.Statemachine.Exc
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        protected override Type ThresholdType
+        protected override global::System.Type ThresholdType
         {
             get { return _members.ManagedPeerType; }
         }
@@ -641,7 +641,7 @@ namespace Com.Ixdalin.Mtprotocol.Util.Statemachine.Exc
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        protected override Type ThresholdType
+        protected override global::System.Type ThresholdType
         {
             get { return _members.ManagedPeerType; }
         }

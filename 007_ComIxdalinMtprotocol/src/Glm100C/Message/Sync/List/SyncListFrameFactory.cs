@@ -8,7 +8,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List
 	/// Base wrapper type for <c>com.ixdalin.mtprotocol.glm100C.message.sync.list.SyncListFrameFactory</c>.
 	/// </summary>
 	[Register ("com/ixdalin/mtprotocol/glm100C/message/sync/list/SyncListFrameFactory", DoNotGenerateAcw=true)]
-	public class SyncListFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.IMtFrameConstants {
+	public class SyncListFrameFactory : global::Java.Lang.Object, global::Com.Ixdalin.Mtprotocol.IMtFrameFactory, global::Com.Ixdalin.Mtprotocol.Glm100C.IMtFrameConstants {
 
 		/// <summary>
 		/// JNI class handle shared by every instance. It comes from _members, so it can be used

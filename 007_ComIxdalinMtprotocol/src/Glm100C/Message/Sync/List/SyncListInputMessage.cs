@@ -181,7 +181,7 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List
 		{
 			var __this = global::Java.Lang.Object.GetObject<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncListInputMessage> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The list is handed to Java as a new local reference that Java then owns.
-			return JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncInputMessage>.ToLocalJniHandle (__this.SyncContainers);
+			return JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.SyncInputMessage>.ToLocalJniHandle (__this.SyncContainers);
 		}
 #pragma warning restore 0169
 
@@ -198,23 +198,23 @@ namespace Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List
 		{
 			var __this = global::Java.Lang.Object.GetObject<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncListInputMessage> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// Java still owns the incoming list reference, hence DoNotTransfer.
-			var p0 = JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncInputMessage>.FromJniHandle (native_p0, JniHandleOwnership.DoNotTransfer);
+			var p0 = JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.SyncInputMessage>.FromJniHandle (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SyncContainers = p0;
 		}
 #pragma warning restore 0169
 
-		public virtual unsafe global::System.Collections.Generic.IList<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncInputMessage> SyncContainers {
+		public virtual unsafe global::System.Collections.Generic.IList<global::Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.SyncInputMessage> SyncContainers {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.ixdalin.mtprotocol.glm100C.message.sync.list']/class[@name='SyncListInputMessage']/method[@name='getSyncContainers' and count(parameter)=0]"
 			[Register ("getSyncContainers", "()Ljava/util/List;", "GetGetSyncContainersHandler")]
 			get {
 				// With TransferLocalRef the returned list wrapper takes over the local reference
 				// from the Java call.
-				return JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncInputMessage>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod ("getSyncContainers.()Ljava/util/List;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
+				return JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.SyncInputMessage>.FromJniHandle (_members.InstanceMethods.InvokeVirtualObjectMethod ("getSyncContainers.()Ljava/util/List;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
 			}
 			[Register ("setSyncContainers", "(Ljava/util/List;)V", "GetSetSyncContainers_Ljava_util_List_Handler")]
 			set {
 				// A null list is passed to Java as a null reference.
-				var __v0 = JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.List.SyncInputMessage>.ToLocalJniHandle (value);
+				var __v0 = JavaList<Com.Ixdalin.Mtprotocol.Glm100C.Message.Sync.SyncInputMessage>.ToLocalJniHandle (value);
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 					__args [0] = new JniArgumentValue (__v0);

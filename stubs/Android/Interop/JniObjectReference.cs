@@ -1,0 +1,28 @@
+// Stand-in for Java.Interop: a reference to a Java object, here a key into the stand-in's handle table (JniHandles).
+using System;
+
+namespace Java.Interop
+{
+    public enum JniObjectReferenceType
+    {
+        Invalid = 0,
+        Local = 1,
+        Global = 2,
+        WeakGlobal = 3,
+    }
+
+    public struct JniObjectReference
+    {
+        public IntPtr Handle { get; }
+
+        public JniObjectReferenceType Type { get; }
+
+        public bool IsValid => Handle != IntPtr.Zero;
+
+        public JniObjectReference(IntPtr handle, JniObjectReferenceType type = JniObjectReferenceType.Invalid)
+        {
+            Handle = handle;
+            Type = handle == IntPtr.Zero ? JniObjectReferenceType.Invalid : type;
+        }
+    }
+}
