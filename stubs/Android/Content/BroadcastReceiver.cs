@@ -6,6 +6,10 @@ namespace Android.Content
 {
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
+        protected BroadcastReceiver() { }
+
+        protected BroadcastReceiver(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         public abstract void OnReceive(Context context, Intent intent);
     }
 

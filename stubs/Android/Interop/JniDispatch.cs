@@ -108,7 +108,7 @@ namespace Java.Interop
             var type = self?.GetType() ?? JniHandles.JavaSideType(javaClass) ?? throw new NotSupportedException("No stand-in for Java class " + javaClass + " (" + encodedMember + ")");
             var (ps, ret) = ParseSignature(sig);
             MethodBase m;
-            if (self is Java.Lang.Object peer)
+            if (self is Android.Runtime.IJavaObject peer)
             {
                 // A managed object is its own Java object: the member with the Java name in [Register] answers.
                 m = ManagedMember(peer.GetType(), name, ps.Count) ?? throw new NotSupportedException(javaClass + "." + encodedMember + " has no stand-in on " + peer.GetType().FullName);
@@ -180,7 +180,7 @@ namespace Java.Interop
         {
             if (value == null)
                 return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-            if (value is Java.Lang.Object o && o.Handle != IntPtr.Zero)
+            if (value is Android.Runtime.IJavaObject o && o.Handle != IntPtr.Zero)
             {
                 var target = JniHandles.Resolve(o.Handle);
                 if (target != null)

@@ -14,7 +14,7 @@ namespace Java.Interop
         sealed class Entry
         {
             public object Target;
-            public WeakReference<Java.Lang.Object> Peer;
+            public WeakReference<object> Peer;
             public bool Local;
             public string ClassName;
         }
@@ -40,19 +40,19 @@ namespace Java.Interop
         }
 
         /// <summary>A new handle for a managed peer that is its own Java object.</summary>
-        public static IntPtr Register(Java.Lang.Object peer) => Add(new Entry { Peer = new WeakReference<Java.Lang.Object>(peer) });
+        public static IntPtr Register(object peer) => Add(new Entry { Peer = new WeakReference<object>(peer) });
 
         /// <summary>Binds the managed peer to the Java object behind a handle.</summary>
-        public static void SetPeer(IntPtr h, Java.Lang.Object peer)
+        public static void SetPeer(IntPtr h, object peer)
         {
             var e = Get(h);
             if (e == null)
             {
                 lock (gate)
-                    entries[h] = new Entry { Peer = new WeakReference<Java.Lang.Object>(peer) };
+                    entries[h] = new Entry { Peer = new WeakReference<object>(peer) };
             }
             else
-                e.Peer = new WeakReference<Java.Lang.Object>(peer);
+                e.Peer = new WeakReference<object>(peer);
         }
 
         /// <summary>The handle of a Java-side value: a peer's own handle, the stable handle of a replacement object,
@@ -62,7 +62,7 @@ namespace Java.Interop
             switch (value)
             {
                 case null: return IntPtr.Zero;
-                case Java.Lang.Object o: return o.Handle;
+                case Android.Runtime.IJavaObject o: return o.Handle;
                 case JavaProxy p: return HandleOf(p.Peer);
                 case string _:
                 case Array _: return Add(new Entry { Target = value, Local = true });
@@ -90,7 +90,7 @@ namespace Java.Interop
         }
 
         /// <summary>The managed peer registered for a handle, if it is still alive.</summary>
-        public static Java.Lang.Object Peer(IntPtr h)
+        public static object Peer(IntPtr h)
         {
             var e = Get(h);
             return e?.Peer != null && e.Peer.TryGetTarget(out var p) ? p : null;
@@ -219,12 +219,8 @@ namespace Java.Interop
                 return value;
             if (value is JavaProxy jp && type.IsInstanceOfType(jp.Peer))
                 return jp.Peer;
-            if (value is string s)
-            {
-                var js = Type.GetType("Java.Lang.String");
-                if (js != null && type.IsAssignableFrom(js))
-                    return Activator.CreateInstance(js, s);
-            }
+            if (value is string s && type.IsAssignableFrom(typeof(Java.Lang.String)))
+                return new Java.Lang.String(s);
             var mt = ManagedType(value, type);
             if (value is string || value is Array)
                 h = HandleOf(value);

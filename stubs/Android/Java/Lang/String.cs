@@ -8,7 +8,7 @@ using System.Text;
 
 namespace Java.Lang
 {
-    public interface ICharSequence : IEnumerable<char>
+    public interface ICharSequence : IEnumerable<char>, Android.Runtime.IJavaObject
     {
         char CharAt(int index);
 
@@ -19,7 +19,7 @@ namespace Java.Lang
         string ToString();
     }
 
-    public sealed class String : Object, ICharSequence, IComparable
+    public sealed class String : Object, ICharSequence, System.IComparable
     {
         private readonly string value;
 

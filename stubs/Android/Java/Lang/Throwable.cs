@@ -3,7 +3,7 @@ using System;
 
 namespace Java.Lang
 {
-    public class Throwable : System.Exception
+    public partial class Throwable : System.Exception
     {
         public Throwable() { }
 
@@ -22,7 +22,7 @@ namespace Java.Lang
         public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e.Message);
     }
 
-    public class Exception : Throwable
+    public partial class Exception : Throwable
     {
         public Exception() { }
         public Exception(string message) : base(message) { }
@@ -30,7 +30,7 @@ namespace Java.Lang
         public Exception(Throwable cause) : base(cause) { }
     }
 
-    public class RuntimeException : Exception
+    public partial class RuntimeException : Exception
     {
         public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
