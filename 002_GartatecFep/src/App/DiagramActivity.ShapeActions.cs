@@ -378,19 +378,19 @@ namespace Gartatec.Fep.App
         {
             switch (id)
             {
-                case Resource.String.free:
+                case Resource.String.tool_free_draw:
 
                     this.LogClickEvent("tools_free_draw_button");
                     SelectFreeDrawTool();
                     break;
 
-                case Resource.String.size:
+                case Resource.String.tool_room_by_size:
 
                     this.LogClickEvent("tools_room_by_size_button");
                     SelectRoomBySizeTool();
                     break;
 
-                case Resource.String.rect:
+                case Resource.String.tool_drag_to_size:
 
                     this.LogClickEvent("tools_rect_by_drag_button");
                     SelectRectByDragTool();
@@ -398,58 +398,58 @@ namespace Gartatec.Fep.App
 
                 // Opening falls through to stair; both open the template picker, keyed by the
                 // string id.
-                case Resource.String.opening:
+                case Resource.String.tool_door:
 
-                case Resource.String.stair:
+                case Resource.String.tool_stair:
                     StartTemplateFragment(id);
                     break;
 
-                case Resource.String.elevation:
+                case Resource.String.tool_elevation:
                     this.LogClickEvent("tools_elevation_button");
                     SelectTool(typeof(AddElevationTool));
                     break;
 
-                case Resource.String.tabs:
+                case Resource.String.tool_tabs:
                     this.LogClickEvent("tools_tabs_button");
                     ShowLayers();
                     break;
 
-                case Resource.String.note:
+                case Resource.String.tool_note:
                     this.LogClickEvent("tools_note_button");
                     SelectTool(typeof(AddCommentTool));
                     break;
 
-                case Resource.String.handwriting:
+                case Resource.String.tool_handwriting:
                     this.LogClickEvent("tools_handwriting_button");
                     SelectTool(typeof(AddHandWritingTool));
                     break;
 
-                case Resource.String.legend:
+                case Resource.String.tool_legend:
                     this.LogClickEvent("tools_legend_button");
                     StartLegendSelectActivity();
                     break;
 
-                case Resource.String.dimension:
+                case Resource.String.tool_dimension:
                     this.LogClickEvent("tools_dimension_button");
                     SelectTool(typeof(AddDimensionTool));
                     break;
 
-                case Resource.String.import_image:
+                case Resource.String.tool_image:
                     this.LogClickEvent("tools_import_image_button");
                     ShowAddPhotoDialog();
                     break;
 
-                case Resource.String.scale:
+                case Resource.String.tool_scale:
                     this.LogClickEvent("tools_set_scale_button");
                     SelectTool(typeof(SetBlueprintScaleTool));
                     break;
                 
-                case Resource.String.import_pdf:
+                case Resource.String.tool_pdf:
                     this.LogClickEvent("tools_import_pdf_button");
                     ImportPdf();
                     break;
 
-                case Resource.String.shower:
+                case Resource.String.tool_shower:
                     this.LogClickEvent("tools_shower_button");
                     StartTemplateFragment(id);
                     break;
@@ -577,15 +577,15 @@ namespace Gartatec.Fep.App
             string title = string.Empty;
             switch (itemId)
             {
-                case Resource.String.opening:
+                case Resource.String.tool_door:
                     fragment = OpeningTemplateFragment.NewInstance();
                     title = GetString(Resource.String.opening);
                     break;
-                case Resource.String.stair:
+                case Resource.String.tool_stair:
                     fragment = StairTemplateFragment.NewInstance();
                     title = GetString(Resource.String.stair);
                     break;
-                case Resource.String.shower:
+                case Resource.String.tool_shower:
                     fragment = ShowerTemplateFragment.NewInstance();
                     title = GetString(Resource.String.shower);
                     break;

@@ -398,19 +398,19 @@ namespace Gartatec.Fep.App
         {
             switch (id)
             {
-                case Resource.String.free_draw_room_button:
+                case Resource.String.tools_add_room_diagram:
                     this.LogClickEvent("tool_free_draw_button");
                     StartDiagramActivity(1);
                     break;
-                case Resource.String.room_by_size_button:
+                case Resource.String.tools_add_empty_room:
                     this.LogClickEvent("tool_room_by_size_button");
                     StartDiagramActivity(2);
                     break;
-                case Resource.String.rect_by_drag_button:
+                case Resource.String.tool_add_measurements:
                     this.LogClickEvent("tool_rect_by_drag_button");
                     StartDiagramActivity(3);
                     break;
-                case Resource.String.add_layer_button:
+                case Resource.String.tools_add_empty_layer:
                     this.LogClickEvent("add_layer_button");
                     ShowAddLayerDialog();
                     break;

@@ -244,20 +244,20 @@ namespace Gartatec.Fep.Dialogs.Tool
             var list = new List<ToolItem>
             {
                 CreateTitle(Resource.String.tools_diagram_title),
-                CreateCell(Resource.Drawable.ic_tool_add_wall, Resource.String.tools_add_empty_layer, Resource.String.tools_add_empty_layer_description),
-                CreateCell(Resource.Drawable.ic_tool_add_room, Resource.String.tools_add_room_diagram, Resource.String.tools_add_room_diagram_description),
-                CreateCell(Resource.Drawable.ic_tool_add_room, Resource.String.tools_add_empty_room, Resource.String.tools_add_empty_room_description),
+                CreateCell(Resource.Drawable.ic_tool_add_wall, Resource.String.tool_free_draw),
+                CreateCell(Resource.Drawable.ic_tool_add_room, Resource.String.tool_room_by_size),
+                CreateCell(Resource.Drawable.ic_tool_add_room, Resource.String.tool_drag_to_size),
                 CreateTitle(Resource.String.tools_tool_title),
-                CreateCell(Resource.Drawable.ic_tool_view_all, Resource.String.tools_view_all),
-                CreateCell(Resource.Drawable.ic_tool_horizontal_flip, Resource.String.tools_flip_horizontal),
-                CreateCell(Resource.Drawable.ic_tool_add_label, Resource.String.tools_add_label, Resource.String.tools_add_label_description),
-                CreateCell(Resource.Drawable.ic_tool_add_measurements, Resource.String.tools_add_measurements, Resource.String.tools_add_measurements_description),
-                CreateCell(Resource.Drawable.ic_tool_erase, Resource.String.tools_erase),
+                CreateCell(Resource.Drawable.ic_tool_view_all, Resource.String.tool_door),
+                CreateCell(Resource.Drawable.ic_tool_horizontal_flip, Resource.String.tool_stair),
+                CreateCell(Resource.Drawable.ic_tool_add_label, Resource.String.tool_shower),
+                CreateCell(Resource.Drawable.ic_tool_add_measurements, Resource.String.tool_elevation),
+                CreateCell(Resource.Drawable.ic_tool_erase, Resource.String.tool_tabs),
                 CreateTitle(Resource.String.tools_review_title),
-                CreateCell(Resource.Drawable.ic_tool_help, Resource.String.tools_help, Resource.String.tools_help_description),
-                CreateCell(Resource.Drawable.ic_tool_video, Resource.String.tools_video_tutors, Resource.String.tools_video_tutors_description),
-                CreateCell(Resource.Drawable.ic_tool_feedback, Resource.String.tools_feedback, Resource.String.tools_feedback_description),
-                CreateCell(Resource.Drawable.ic_tool_mail, Resource.String.tools_about)
+                CreateCell(Resource.Drawable.ic_tool_help, Resource.String.tool_note),
+                CreateCell(Resource.Drawable.ic_tool_video, Resource.String.tool_handwriting),
+                CreateCell(Resource.Drawable.ic_tool_feedback, Resource.String.tool_legend),
+                CreateCell(Resource.Drawable.ic_tool_mail, Resource.String.tool_dimension)
             };
             if (isImportEnable)
             {
@@ -265,9 +265,9 @@ namespace Gartatec.Fep.Dialogs.Tool
                     new List<ToolItem>
                     {
                         CreateTitle(Resource.String.tools_import_title),
-                        CreateCell(Resource.Drawable.ic_tool_import, Resource.String.tools_import),
-                        CreateCell(Resource.Drawable.ic_tool_import_mapping, Resource.String.tools_import_mapping),
-                        CreateCell(Resource.Drawable.ic_tool_import_export_setting, Resource.String.tools_import_export_setting)
+                        CreateCell(Resource.Drawable.ic_tool_import, Resource.String.tool_image),
+                        CreateCell(Resource.Drawable.ic_tool_import_mapping, Resource.String.tool_scale),
+                        CreateCell(Resource.Drawable.ic_tool_import_export_setting, Resource.String.tool_pdf)
                     }
                 );
             }
