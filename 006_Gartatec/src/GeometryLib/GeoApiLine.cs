@@ -672,8 +672,8 @@ namespace Gartatec.GeometryLib
             Point2d lhsFrom, Point2d lhsTo,
             Point2d rhsFrom, Point2d rhsTo,
             ref CrossPoint2d ptCross,
-            LinePart lhsLP,
-            LinePart rhsLP)
+            LinePart lhsLP = LinePart.ToInfinite,
+            LinePart rhsLP = LinePart.ToInfinite)
         {
             if ((lhsLP & ~LinePart.AllExt) == LinePart.None && (rhsLP & ~LinePart.AllExt) == LinePart.None)
             {

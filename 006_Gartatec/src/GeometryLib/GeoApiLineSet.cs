@@ -513,7 +513,7 @@ namespace Gartatec.GeometryLib
         /// <param name="lines"></param>
         /// <param name="bOnlyCheckEnd"> 是否只检测 首末 接口点是否相同</param>
         /// <returns></returns>
-        public static bool DetectIsClosed(IList<Line2dObj> lines, bool bOnlyCheckEnd)
+        public static bool DetectIsClosed(IList<Line2dObj> lines, bool bOnlyCheckEnd = false)
         {
             // A single segment is never reported closed, even one whose ends meet. An empty list
             // is not closed either.

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Gartatec.GeometryLib.GPC;
 using Gartatec.GeometryLib.ClipperEx;
-using Gartatec.GeometryLib.PasaGLBImpl;
-using Gartatec.GeometryLib.PolyPartition;
 using Debug = System.Diagnostics.Debug;
 
 
@@ -2618,8 +2616,8 @@ namespace Gartatec.GeometryLib
 
             Angle angUp = ang;
             Angle angLeft = angUp.LeftAngle;
-            Vector2d vecUp = angUp;
-            Vector2d vecLeft = angLeft;
+            Vector2d vecUp = (Vector2d)angUp;
+            Vector2d vecLeft = (Vector2d)angLeft;
             Interval up = rgn.Project(angUp);
             double left = pt.Project(angLeft);
 

@@ -18,6 +18,13 @@ namespace Gartatec.GeometryLib
 		/// </summary>
 		public const double DBL_EPSILON_TEN = 2.220446049250313e-15;
 		public const double ARC_INSCRIBED_ANG = 0.05235987755982988;
+
+		/// <summary>Quadrants counted from 0, counterclockwise from the positive X axis; NONE for an invalid angle.</summary>
+		public const int GEO_QUADRANT_NONE = -1;
+		public const int GEO_QUADRANT_FIRST = 0;
+		public const int GEO_QUADRANT_SECOND = 1;
+		public const int GEO_QUADRANT_THIRD = 2;
+		public const int GEO_QUADRANT_FOURTH = 3;
 		
 		//[ThreadStatic] the thread static, every thread will init one copy.
 		[ThreadStatic] static double _len_torlerance;

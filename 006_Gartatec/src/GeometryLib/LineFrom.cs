@@ -23,6 +23,13 @@ namespace Gartatec.GeometryLib
 		/// </summary>
 		Ray = LinePart.OnLine|LinePart.Extension,
 		All = LinePart.Ray| LinePart.ReversedExt,
+		/// <summary>A flag outside All: CrossPoint2d keeps its tangent and collided marks here.</summary>
+		Tangent = 0x0020,
+		Segment = LinePart.OnLine,
+		/// <summary>All but the extensions: the segment itself.</summary>
+		AllExt = LinePart.OnLine,
+		AllLine = LinePart.All,
+		ToInfinite = LinePart.All,
 	};
 
 	public enum LineType

@@ -63,9 +63,9 @@ namespace Gartatec.GeometryLib.ClipperEx
             // over from source lines.
             clipper.UsingIndexes = option.copyLineData | hasArc;
             var subjPts = to_paths(ins_lhs, scale, clipper.UsingIndexes ? (bool?)true : null);
-            clipper.AddPaths(subjPts, PolyType.ptSubject, true);
+            clipper.AddPaths(subjPts, ClipperLib.PolyType.ptSubject, true);
             var clipPts = to_paths(ins_rhs, scale, clipper.UsingIndexes ? (bool?)false : null);
-            clipper.AddPaths(clipPts, PolyType.ptClip, true);
+            clipper.AddPaths(clipPts, ClipperLib.PolyType.ptClip, true);
             var solution = new PolyTree();
 
             // A Clipper failure is logged and gives null, the same result as an empty solution.

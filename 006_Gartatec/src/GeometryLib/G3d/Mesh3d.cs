@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Gartatec.GeometryLib.Triangulation;
-using Gartatec.Util;
 
 namespace Gartatec.GeometryLib.G3d
 {

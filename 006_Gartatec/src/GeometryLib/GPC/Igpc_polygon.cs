@@ -1,0 +1,10 @@
+namespace Gartatec.GeometryLib.GPC
+{
+	/// <summary>
+	/// The contours of a polygon, frames and holes, in the order they were added.
+	/// </summary>
+	internal interface Igpc_polygon : Igpc_list<Igpc_vertex_list>
+	{
+		void Add(gpc_vertex_list lstVertex);
+	}
+}
