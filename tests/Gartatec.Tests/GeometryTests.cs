@@ -1,5 +1,8 @@
 using System.Globalization;
 using System.Threading;
+using System.Linq;
+using Gartatec.GeometryLib;
+using Gartatec.GeometryLib.ClipperEx;
 using Gartatec.Measurement;
 using Xunit;
 
@@ -36,6 +39,39 @@ namespace Gartatec.Tests
             Assert.Equal(2810, length.PreciseValue);
             Assert.Equal(length, PrecisionDouble.FromString(length.ToString()));
             Assert.Null(PrecisionDouble.FromString("abc"));
+        }
+
+        static Polygon2d Poly(params double[] xy)
+        {
+            var pts = Enumerable.Range(0, xy.Length / 2).Select(i => new Point2d(xy[2 * i], xy[2 * i + 1])).ToList();
+            return new Polygon2d(pts, true);
+        }
+
+        [Fact]
+        public void RoomClippedByColumnKeepsAreaAndWallData()
+        {
+            var room = Poly(0, 0, 4000, 0, 4000, 3000, 0, 3000);
+            for (int i = 0; i < room.Lines.Count; i++)
+                room.Lines[i].Data = "wall" + i;
+            var column = Poly(3500, 2500, 4500, 2500, 4500, 3500, 3500, 3500);
+
+            var left = ClipperAdapter.polygon_clip(room.PolyInfo, column.PolyInfo, false, true);
+            Assert.Single(left);
+            Assert.Equal(4000 * 3000 - 500 * 500, left[0].SignedArea, 3);
+            Assert.Contains(left[0].Lines, l => "wall0".Equals(l.Data) && l.Length > 3999);
+            Assert.Null(ClipperAdapter.polygon_clip(room.PolyInfo, Poly(5000, 0, 6000, 0, 6000, 1000, 5000, 1000).PolyInfo, true, true));
+        }
+
+        [Fact]
+        public void RegionWithHoleTriangulatesToItsArea()
+        {
+            var region = Region2d.CreateDirect(Poly(0, 0, 10, 0, 10, 10, 0, 10));
+            region.AddHole(Poly(3, 3, 6, 3, 6, 6, 3, 6), true);
+            var pts = GeometryLib.Triangulation.Triangulation.GetTriPoints(region);
+            double area = 0;
+            for (int i = 0; i < pts.Count; i += 3)
+                area += ((pts[i + 1] - pts[i]).I * (pts[i + 2] - pts[i]).J - (pts[i + 1] - pts[i]).J * (pts[i + 2] - pts[i]).I) / 2;
+            Assert.Equal(100 - 9, System.Math.Abs(area), 6);
         }
     }
 }
