@@ -33,6 +33,9 @@ namespace Android.Graphics
 
         public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts) => stream == null ? null : Decode(stream, opts);
 
+        // Drawables are blank placeholders here: a resource decodes to a transparent 1x1 bitmap.
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => Bitmap.CreateBitmap(1, 1, Bitmap.Config.Argb8888);
+
         private static Bitmap Decode(Stream stream, Options opts)
         {
             var copy = new MemoryStream();
