@@ -9,7 +9,6 @@ namespace Gartatec
 {
     namespace Production
     {
-        using Vector2dObj = Gartatec.GeometryLib.Vector2dObj;
         using Polygon2dObj = Gartatec.GeometryLib.Polygon2dObj;
         using Region2dObj = Gartatec.GeometryLib.Region2dObj;
         using Poly2dInfo = Gartatec.GeometryLib.Poly2dInfo;

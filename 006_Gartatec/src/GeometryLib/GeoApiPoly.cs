@@ -4,8 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Gartatec.GeometryLib.GPC;
 using Gartatec.GeometryLib.ClipperEx;
-using Gartatec.GeometryLib.PasaGLBImpl;
-using Gartatec.GeometryLib.PolyPartition;
 using Debug = System.Diagnostics.Debug;
 
 

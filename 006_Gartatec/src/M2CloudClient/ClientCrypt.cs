@@ -5,7 +5,6 @@ using System.Text;
 using System.Security.Cryptography;
 
 using Gartatec.M2CloudData;
-using Gartatec.M2CloudUtility;
 
 namespace Gartatec.M2CloudClient
 {

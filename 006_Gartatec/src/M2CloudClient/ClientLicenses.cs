@@ -4,7 +4,6 @@ using System.Reflection;
 
 using Gartatec.Xmlable;
 using Gartatec.M2CloudData;
-using Gartatec.M2CloudUtility;
 using Gartatec.M2CloudClient;
 
 namespace Gartatec.M2CloudClient

@@ -8,8 +8,6 @@ using System.IO.Compression;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model;
 using Gartatec.M2CloudData;
-using Gartatec.Utils;
-using Product = Gartatec.Production.Product;
 
 #pragma warning disable 618
 #region namespace Gartatec.M2CloudClient

@@ -1,6 +1,5 @@
 using Gartatec.Fep.Model;
 using Gartatec.M2CloudData;
-using Gartatec.M2CloudData.V1;
 using Gartatec.Xmlable;
 using System;
 using System.Collections.Generic;

@@ -170,7 +170,7 @@ namespace Gartatec.Xmlable
 
         public void Serialize(XmlWriter writer, IXmlable graph)
         {
-            new XmlContext(this, writer, false).Save(graph);
+            new XmlContext(this, writer, XmlableSetting.IsFlatXml).Save(graph);
             writer.Flush();
         }
 

@@ -769,13 +769,13 @@ namespace Gartatec.Xmlable
             SetAttribute(xmlEle, name, zipEntryName);
         }
 
-        public static string GetUnzippedPathFromAttribute(this XmlElement xmlEle, IXmlContext cnt, string name, UnzipPathResolver resolver)
+        public static string GetUnzippedPathFromAttribute(this XmlElement xmlEle, IXmlContext cnt, string name, UnzipPathResolver resolver = null)
         {
             var zipPath = GetAttribute(xmlEle, name);
             return cnt.Formatter.GetUnzippFullPath(zipPath, resolver);
         }
         public static void ToChildElementPath(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<String> paths,
-                                              string zipFolder, RefFileType ft)
+                                              string zipFolder = null, RefFileType ft = RefFileType.General)
         {
             // An empty name puts the items directly under xmlEle. Otherwise they go under a new
             // <name> element, which is appended only if it ended up with at least one child.
@@ -792,7 +792,7 @@ namespace Gartatec.Xmlable
             if (ele.ChildNodes.Count != 0 && ele != xmlEle)
                 xmlEle.AppendChild(ele);
         }
-        public static void FromChildElementPath(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<String> paths, UnzipPathResolver resolver)
+        public static void FromChildElementPath(this XmlElement xmlEle, IXmlContext cnt, string name, ICollection<String> paths, UnzipPathResolver resolver = null)
         {
             // The collection is cleared before the null checks, so it always ends up empty when
             // there is nothing to read. The same holds for every FromChildElement and

@@ -3,7 +3,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Production;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
-using Gartatec.Fep.DesignMate;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 
-using Gartatec.DotNetExtend;
 using Gartatec.Fep;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Model.Core;
@@ -12,7 +11,6 @@ using Gartatec.GeometryLib.Skeleton;
 using Gartatec.Measurement;
 using Gartatec.Production;
 using Gartatec.Revertible;
-using Gartatec.Core;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel

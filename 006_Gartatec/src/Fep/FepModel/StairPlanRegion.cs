@@ -1,5 +1,4 @@
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Layout;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Xmlable;

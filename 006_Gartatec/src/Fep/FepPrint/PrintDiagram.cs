@@ -5,7 +5,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
 using Gartatec.GeometryLib;
 using Gartatec.Print;
-using Gartatec.Setting;
 using Gartatec.Xmlable;
 using System;
 

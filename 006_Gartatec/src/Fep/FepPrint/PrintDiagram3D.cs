@@ -2,7 +2,6 @@ using System.Xml;
 using Gartatec.Fep.FepModel;
 using Gartatec.GeometryLib;
 using Gartatec.Print;
-using Gartatec.Setting;
 using Gartatec.Xmlable;
 using System;
 

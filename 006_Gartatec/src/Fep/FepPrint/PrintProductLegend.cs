@@ -1,6 +1,5 @@
 using Gartatec.GeometryLib;
 using Gartatec.Print;
-using Gartatec.Setting;
 using Gartatec.Xmlable;
 using Gartatec.Production;
 

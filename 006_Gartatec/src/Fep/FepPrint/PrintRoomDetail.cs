@@ -5,7 +5,6 @@ using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.Print;
 using Gartatec.Fep.Model;
-using Gartatec.Toolkit;
 
 namespace Gartatec.Fep.FepPrint
 {

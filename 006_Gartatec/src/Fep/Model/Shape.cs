@@ -53,7 +53,7 @@ namespace Gartatec.Fep.Model
         /// Total copies is the shape's own count times its layer's count; for example, 2 on a layer
         /// of 3 gives 6. A null shape, or a parent that is not a layer, contributes 1.
         /// </summary>
-        public static int GetDuplication(ITopLevelShape top)
+        public static int GetDuplication(this ITopLevelShape top)
         {
             if (top == null)
                 return 1;
@@ -235,7 +235,7 @@ namespace Gartatec.Fep.Model
         /// <summary>
         /// True when the shape or any ancestor carries the EverInModel flag.
         /// </summary>
-        public static bool IsEverInModel(IShape shape)
+        public static bool IsEverInModel(this IShape shape)
         {
             for (var temp = shape; temp != null; temp = temp.Parent)
             {
@@ -312,7 +312,7 @@ namespace Gartatec.Fep.Model
         /// <summary>
         /// The check starts at the shape itself, so a top-level shape returns itself.
         /// </summary>
-        public static ITopLevelShape GetTopLevelShape(IShape shape)
+        public static ITopLevelShape GetTopLevelShape(this IShape shape)
         {
             for (; shape != null; shape = shape.Parent)
             {
@@ -326,7 +326,7 @@ namespace Gartatec.Fep.Model
         /// <summary>
         /// The shape itself is checked before its ancestors.
         /// </summary>
-        public static IShape GetParentShape(IShape shape, ShapeType type)
+        public static IShape GetParentShape(this IShape shape, ShapeType type)
         {
             for (; shape != null; shape = shape.Parent)
             {
@@ -350,7 +350,7 @@ namespace Gartatec.Fep.Model
             }
             return false;
         }
-        public static T GetParentShape<T>(IShape shape) where T : class, IShape
+        public static T GetParentShape<T>(this IShape shape) where T : class, IShape
         {
             for (; shape != null; shape = shape.Parent)
             {
@@ -430,7 +430,7 @@ namespace Gartatec.Fep.Model
             return null;
         }
 
-        public static IWall IsShapeOnWall(IShape shape, IAreaShape stopDeck = null)
+        public static IWall IsShapeOnWall(this IShape shape, IAreaShape stopDeck = null)
         {
             var wall = GetParentShape(shape, ShapeType.Wall) as IWall;
             if (wall != null)

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using Gartatec.GeometryLib.P2d;
 using Gartatec.Revertible;
-using Gartatec.GeometryLib.Shapes;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.G3d;
 using System.Xml.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gartatec.GeometryLib.P2d;
 using Gartatec.Revertible;
 using System.Diagnostics;
 

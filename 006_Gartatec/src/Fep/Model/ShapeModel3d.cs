@@ -6,7 +6,6 @@ using g3d = Gartatec.GeometryLib.G3d;
 
 using System.Resources;
 using Gartatec.Ext;
-using Sd = Gartatec.Fep.SmartDraw;
 
 namespace Gartatec.Fep.Model
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Gartatec.GeometryLib.G2d;
 
 namespace Gartatec.GeometryLib.G3d {
 	/*

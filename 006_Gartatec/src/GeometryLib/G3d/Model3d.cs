@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Gartatec.GeometryLib.UtilTool;
 
 namespace Gartatec.GeometryLib.G3d
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Gartatec.GeometryLib.G2d;
 
 namespace Gartatec.GeometryLib.G3d {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Gartatec.GeometryLib.FVData;
 namespace Gartatec.GeometryLib.Skeleton
 {
     public class Skeleton

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using Gartatec.Fep.Model.Reports;
-using Gartatec.Fep.Model.Types;
-using Gartatec.Fep.Resources;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Gartatec.Fep.Model.Reports;
-using Gartatec.Fep.Model.Types;
-using Gartatec.Fep.Resources;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 

@@ -4,7 +4,6 @@ using System.Xml;
 
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using Gartatec.GeometryLib.Xml;
 using Gartatec.Fep.Model;
 
 namespace Gartatec.Fep.Model.Shapes
@@ -374,13 +373,13 @@ namespace Gartatec.Fep.Model.Shapes
         {
             // All writes to the stored values go through ShapeValueSt, which receives this shape,
             // the inner setter and the logOwnerWarning flag. The one-argument overloads pass true.
-            _labelPos.SetValue<Point2d>(this, SetLabelPos_ValueInner, value, logOwnerWarning);
+            _labelPos.SetValue(this, SetLabelPos_ValueInner, value, logOwnerWarning);
         }
         protected void SetLabelPosLazy(Point2d value, bool logOwnerWarning)
         {
             // Same as SetLabelPos but through SetLazyValue. The other Lazy setters follow this
             // pattern.
-            _labelPos.SetLazyValue<Point2d>(this, SetLabelPos_ValueInner, value, logOwnerWarning);
+            _labelPos.SetLazyValue(this, SetLabelPos_ValueInner, value, logOwnerWarning);
         }
         private void SetLabelPos_ValueInner(Point2d value)
         {
@@ -393,11 +392,11 @@ namespace Gartatec.Fep.Model.Shapes
         }
         protected void SetNotePos(Point2d value, bool logOwnerWarning)
         {
-            _notePos.SetValue<Point2d>(this, SetNotePos_ValueInner, value, logOwnerWarning);
+            _notePos.SetValue(this, SetNotePos_ValueInner, value, logOwnerWarning);
         }
         protected void SetNotePosLazy(Point2d value, bool logOwnerWarning)
         {
-            _notePos.SetLazyValue<Point2d>(this, SetNotePos_ValueInner, value, logOwnerWarning);
+            _notePos.SetLazyValue(this, SetNotePos_ValueInner, value, logOwnerWarning);
         }
         private void SetNotePos_ValueInner(Point2d value)
         {
@@ -410,11 +409,11 @@ namespace Gartatec.Fep.Model.Shapes
         }
         protected void SetIsArrowVisible(bool value, bool logOwnerWarning)
         {
-            _isArrowVisible.SetValue<bool>(this, SetIsArrowVisible_ValueInner, value, logOwnerWarning);
+            _isArrowVisible.SetValue(this, SetIsArrowVisible_ValueInner, value, logOwnerWarning);
         }
         protected void SetIsArrowVisibleLazy(bool value, bool logOwnerWarning)
         {
-            _isArrowVisible.SetLazyValue<bool>(this, SetIsArrowVisible_ValueInner, value, logOwnerWarning);
+            _isArrowVisible.SetLazyValue(this, SetIsArrowVisible_ValueInner, value, logOwnerWarning);
         }
         private void SetIsArrowVisible_ValueInner(bool value)
         {
@@ -427,11 +426,11 @@ namespace Gartatec.Fep.Model.Shapes
         }
         protected void SetBorderStyle(NoteBorderStyle value, bool logOwnerWarning)
         {
-            _borderStyle.SetValue<NoteBorderStyle>(this, SetBorderStyle_ValueInner, value, logOwnerWarning);
+            _borderStyle.SetValue(this, SetBorderStyle_ValueInner, value, logOwnerWarning);
         }
         protected void SetBorderStyleLazy(NoteBorderStyle value, bool logOwnerWarning)
         {
-            _borderStyle.SetLazyValue<NoteBorderStyle>(this, SetBorderStyle_ValueInner, value, logOwnerWarning);
+            _borderStyle.SetLazyValue(this, SetBorderStyle_ValueInner, value, logOwnerWarning);
         }
         private void SetBorderStyle_ValueInner(NoteBorderStyle value)
         {
@@ -444,11 +443,11 @@ namespace Gartatec.Fep.Model.Shapes
         }
         protected void SetLineColor(uint value, bool logOwnerWarning)
         {
-            _lineColor.SetValue<uint>(this, SetLineColor_ValueInner, value, logOwnerWarning);
+            _lineColor.SetValue(this, SetLineColor_ValueInner, value, logOwnerWarning);
         }
         protected void SetLineColorLazy(uint value, bool logOwnerWarning)
         {
-            _lineColor.SetLazyValue<uint>(this, SetLineColor_ValueInner, value, logOwnerWarning);
+            _lineColor.SetLazyValue(this, SetLineColor_ValueInner, value, logOwnerWarning);
         }
         private void SetLineColor_ValueInner(uint value)
         {
@@ -461,11 +460,11 @@ namespace Gartatec.Fep.Model.Shapes
         }
         protected void SetBackground(uint value, bool logOwnerWarning)
         {
-            _background.SetValue<uint>(this, SetBackground_ValueInner, value, logOwnerWarning);
+            _background.SetValue(this, SetBackground_ValueInner, value, logOwnerWarning);
         }
         protected void SetBackgroundLazy(uint value, bool logOwnerWarning)
         {
-            _background.SetLazyValue<uint>(this, SetBackground_ValueInner, value, logOwnerWarning);
+            _background.SetLazyValue(this, SetBackground_ValueInner, value, logOwnerWarning);
         }
         private void SetBackground_ValueInner(uint value)
         {

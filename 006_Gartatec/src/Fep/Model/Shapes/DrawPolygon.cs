@@ -1,6 +1,5 @@
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
-using Gartatec.Toolkit;
 using System.Collections.Generic;
 
 namespace Gartatec.Fep.Model.Shapes {

@@ -2,9 +2,7 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using Gartatec.Xmlable;
-using Gartatec.Utils;
 using Gartatec.GeometryLib;
-using Gartatec.Fep.Tasks;
 
 namespace Gartatec.Fep.Model.Shapes
 {
@@ -308,7 +306,7 @@ namespace Gartatec.Fep.Model.Shapes
 
             IAreaShape roomDeck = OnRoomDeck;
 
-            switch (roomDeck != null ? roomDeck.ShapeType : ShapeType.Unknown)
+            switch (roomDeck != null ? roomDeck.ShapeType : ShapeType.None)
             {
                 case ShapeType.Floor:
                     IRoom room = roomDeck.Parent as IRoom;

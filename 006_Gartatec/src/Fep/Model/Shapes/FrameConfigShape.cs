@@ -6,6 +6,7 @@ namespace Gartatec.Fep.Model.Shapes {
 	using Gartatec;
 	using Gartatec.Xmlable;
 	using Gartatec.GeometryLib;
+using static Gartatec.Fep.Model.Shape;
 
 	/// <summary>
 	/// 地面墙弧线

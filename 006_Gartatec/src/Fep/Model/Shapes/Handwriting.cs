@@ -4,17 +4,10 @@ using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Model.Shapes
 {
-    public partial interface IHandwriting : IArrowBorder
-    {
-    }
 }
 namespace Gartatec.Fep.Model.Shapes
 {
     #region Nonpartial
-    public partial interface IHandwriting
-    {
-    }
-
     public abstract partial class Handwriting : ArrowBorder
     {
         #region Construct
@@ -67,17 +60,6 @@ namespace Gartatec.Fep.Model.Shapes
 
 namespace Gartatec.Fep.Model.Shapes
 {
-    #region
-    #region IXmlable
-    partial interface IHandwriting
-    {
-        #region Properties
-        IList<Point2dPair> PointPairs { get; }
-        Rect2d? PpsRect { get; }
-        #endregion
-    }
-    #endregion
-    #endregion
 }
 
 namespace Gartatec.Fep.Model.Shapes

@@ -1,7 +1,5 @@
-using Gartatec.Fep.Model.Nodes;
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using WpfApiBridge;
 using System.Xml;
 
 namespace Gartatec.Fep.Model.Shapes

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
 using Gartatec.GeometryLib;
-using WpfApiBridge;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Model.Shapes
@@ -11,7 +10,7 @@ namespace Gartatec.Fep.Model.Shapes
 	/// <summary>
 	/// 分期，必须使用工厂 IExtFactory 来创建实例
 	/// </summary>
-	public abstract class Phase : IPhase
+	public abstract class Phase : IPhase, IShape
 	{
 		#region Implement
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
 using Gartatec.GeometryLib;
-using WpfApiBridge;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Model.Shapes

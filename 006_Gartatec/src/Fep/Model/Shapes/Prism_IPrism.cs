@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Gartatec.Xmlable;
-using Gartatec.Fep.Model.Moderns;
 using Gartatec.GeometryLib;
-using Gartatec.Utility.Collections;
-using WpfApiBridge;
-using Gartatec.Fep.Model.Nodes;
-using Gartatec.Fep.Model.Surfaces;
 
 namespace Gartatec.Fep.Model.Shapes
 {

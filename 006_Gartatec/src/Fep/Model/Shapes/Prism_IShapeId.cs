@@ -1,10 +1,5 @@
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using Gartatec.Utility.Collections;
-using WpfApiBridge;
-using Gartatec.Fep.Model.Moderns;
-using Gartatec.Fep.Model.Nodes;
-using Gartatec.Fep.Model.Surfaces;
 
 namespace Gartatec.Fep.Model.Shapes
 {

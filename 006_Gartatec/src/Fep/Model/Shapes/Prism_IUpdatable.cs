@@ -1,10 +1,6 @@
 using System.ComponentModel;
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using Gartatec.Utility.Collections;
-using WpfApiBridge;
-using Gartatec.Fep.Model.Nodes;
-using Gartatec.Fep.Model.Moderns;
 
 namespace Gartatec.Fep.Model.Shapes
 {

@@ -1,10 +1,6 @@
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using Gartatec.Utility.Collections;
-using WpfApiBridge;
 using System.Xml;
-using Gartatec.Fep.Model.Nodes;
-using Gartatec.Fep.Model.Moderns;
 
 namespace Gartatec.Fep.Model.Shapes
 {

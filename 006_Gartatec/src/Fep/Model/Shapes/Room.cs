@@ -6,6 +6,7 @@ using System.Xml;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.Skeleton;
 using Gartatec.Xmlable;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Model.Shapes
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Gartatec.GeometryLib;
-using Gartatec.Geometry;
 using Gartatec.Xmlable;
 namespace Gartatec.Fep.Model.Shapes
 {

@@ -1,18 +1,9 @@
 using System;
 using Gartatec.GeometryLib;
-using Gartatec.Lib;
 using System.Collections.Generic;
 using Gartatec.Log;
-using Gartatec.Fep.Model.Magnets;
-using Gartatec.Fep.Model.Flexlines;
-using Gartatec.Fep.Meta;
-using Gartatec.Fep.Model.Walls;
 using System.Linq;
-using Gartatec.Fep.Model.Exporters.Xml;
 using System.Xml;
-using Gartatec.Fep.Model.Furniture;
-using Gartatec.Fep.Model.Slabs;
-using Gartatec.Fep.Model.Stairs;
 using Gartatec.Revertible;
 using Gartatec.Xmlable;
 

@@ -1,6 +1,4 @@
-using Gartatec.Fep.Utility;
 using Gartatec.GeometryLib;
-using Gartatec.Toolkit;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Model.Shapes {

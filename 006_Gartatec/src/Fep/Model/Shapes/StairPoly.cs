@@ -1,7 +1,4 @@
-using Gartatec.Fep.Utility;
-using Gartatec.Fep.Utility.Diagnostics;
 using Gartatec.GeometryLib;
-using Gartatec.Toolkit;
 using Gartatec.Xmlable;
 using System;
 using System.Collections.Generic;

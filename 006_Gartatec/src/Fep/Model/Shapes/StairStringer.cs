@@ -1,5 +1,4 @@
 using Gartatec.GeometryLib;
-using Gartatec.Toolkit;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Model.Shapes {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Model.Shapes
 {

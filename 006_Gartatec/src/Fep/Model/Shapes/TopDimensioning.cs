@@ -1,14 +1,13 @@
 using System.Xml;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
-using ComponentName = Gartatec.Fep.Model.Legacy.ComponentName;
 
 namespace Gartatec.Fep.Model.Shapes
 {
     /// <summary>
     /// 尺寸标注之基类。
     /// </summary>
-    public abstract class TopDimensioning : Dimensioning, ITopLevelShape
+    public abstract class TopDimensioning : Dimensioning, ITopDimensioning
     {
         #region 字段
 

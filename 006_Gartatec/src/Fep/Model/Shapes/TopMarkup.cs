@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using ComponentName = Gartatec.Fep.Model.Legacy.ComponentName;
 
 namespace Gartatec.Fep.Model.Shapes
 {

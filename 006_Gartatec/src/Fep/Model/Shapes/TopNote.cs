@@ -1,7 +1,6 @@
 using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
-using ComponentName = Gartatec.Fep.Model.Legacy.ComponentName;
 
 namespace Gartatec.Fep.Model.Shapes
 {

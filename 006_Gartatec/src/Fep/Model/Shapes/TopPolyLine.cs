@@ -2,14 +2,13 @@ using System.Collections.Generic;
 using System.Xml;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
-using ComponentName = Gartatec.Fep.Model.Legacy.ComponentName;
 
 namespace Gartatec.Fep.Model.Shapes
 {
 	/// <summary>
 	/// 顶层表示线段。
 	/// </summary>
-	public abstract class TopPolyLine : PolyLine, ITopLevelShape
+	public abstract class TopPolyLine : PolyLine, ITopPolyLine
 	{
         #region 字段
 

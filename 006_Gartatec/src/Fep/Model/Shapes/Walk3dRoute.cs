@@ -4,6 +4,7 @@ using Gartatec.Fep.Model.Shapes;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
 using Gartatec.Xmlable;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Model.Shapes
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Model.Shapes
 {

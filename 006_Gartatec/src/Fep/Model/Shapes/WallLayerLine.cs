@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Gartatec.Fep.Model.CADDataInterface;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 

@@ -1,5 +1,4 @@
 using System.Xml;
-using Gartatec.Fep.Model.CADDataInterface;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 

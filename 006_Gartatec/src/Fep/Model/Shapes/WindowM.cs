@@ -1,7 +1,5 @@
 using System;
 using System.Xml;
-using Gartatec.Fep.Model.Reports;
-using Gartatec.Fep.Model.Shapes.Drawings;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 

@@ -1,0 +1,10 @@
+namespace Gartatec.Xmlable
+{
+    /// <summary>
+    /// Fill hatching of a product's area; None draws a plain fill.
+    /// </summary>
+    public enum HatchStyle
+    {
+        None
+    }
+}
