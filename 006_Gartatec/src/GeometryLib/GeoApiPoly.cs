@@ -2616,8 +2616,8 @@ namespace Gartatec.GeometryLib
 
             Angle angUp = ang;
             Angle angLeft = angUp.LeftAngle;
-            Vector2d vecUp = angUp;
-            Vector2d vecLeft = angLeft;
+            Vector2d vecUp = (Vector2d)angUp;
+            Vector2d vecLeft = (Vector2d)angLeft;
             Interval up = rgn.Project(angUp);
             double left = pt.Project(angLeft);
 
