@@ -13,7 +13,6 @@ using Gartatec.Revertible;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Fragment;
 using Java.Lang;
-using Android.Graphics.Drawables.Shapes;
 using Gartatec.Fep.Views;
 using File = Java.IO.File;
 using Gartatec.Droid.Dialogs;
