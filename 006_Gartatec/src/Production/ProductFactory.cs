@@ -1,5 +1,4 @@
 using System;
-using Gartatec.Common;
 using Gartatec.GeometryLib;
 using System.Reflection;
 

@@ -2,7 +2,6 @@ using System;
 
 using Gartatec.Measurement;
 using Gartatec.Xmlable;
-using Gartatec.Database;
 using Gartatec.GeometryLib;
 
 namespace Gartatec.Production

@@ -7,7 +7,6 @@ using Gartatec.Xmlable;
 using Gartatec.Production;
 using Gartatec.Measurement;
 using System.Xml;
-using Gartatec.Collection;
 using System.Reflection;
 
 namespace Gartatec.Production

@@ -6,7 +6,6 @@ using System.Text;
 
 using Gartatec.Measurement;
 using Gartatec.Xmlable;
-using Gartatec.Database;
 
 using Gartatec.GeometryLib;
 

@@ -489,7 +489,7 @@ namespace Gartatec.Production
 			Polygon2dObj tileOff = tu.TileUnitPolygon;
 			if( tileOff == null ) return false;
 
-			GeometryLib.Skeleton.Skeleton tileSkln = new GeometryLib.Skeleton.Skeleton( tileOff );
+			GeometryLib.Skeleton.Skeleton tileSkln = new GeometryLib.Skeleton.Skeleton( tileOff, false );
 			tileSkln.Process( _groutWidth / 2d );
 			List<Polygon2dObj> offps = new List<Polygon2dObj>();
 			tileSkln.GetOffset( offps );
@@ -569,7 +569,7 @@ namespace Gartatec.Production
 			if( _tileUnits.Count == 1 )
 			{
 				Polygon2dObj tileOff = _tileUnits[ 0 ].TileUnitPolygon;
-				GeometryLib.Skeleton.Skeleton tileSkln = new GeometryLib.Skeleton.Skeleton( tileOff );
+				GeometryLib.Skeleton.Skeleton tileSkln = new GeometryLib.Skeleton.Skeleton( tileOff, false );
 				tileSkln.Process( _groutWidth / 2d );
 				List<Polygon2dObj> offps = new List<Polygon2dObj>();
 				tileSkln.GetOffset( offps );
@@ -933,7 +933,7 @@ namespace Gartatec.Production
 				if( GeoMath.AreGeoLessOrEqual(_groutWidth, 0d) ) return string.Empty;
 				// Grout width is shown in inch fractions under the imperial system and in
 				// millimetres otherwise. Zero grout gives an empty string.
-				return Measure.LengthToString( new PrecisionDouble( _groutWidth, 1 ), Measure.CurrentSystem == MeasureSystem.Imperial ? LengthUnit.InchxFraction : LengthUnit.MilliMeter );
+				return Measure.LengthToString( new PrecisionDouble( _groutWidth, 1 ), Measure.CurrentSystem == MeasureSystem.Imperial ? LengthUnit.InchFraction : LengthUnit.Millimeter );
 			}
 		}
 		public override string Caption

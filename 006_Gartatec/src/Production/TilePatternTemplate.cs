@@ -445,7 +445,7 @@ namespace Gartatec.Production
                 }
 
                 // Units no insert touched keep their polygons untouched.
-                if (hasInsert && !tu.SetAllPolygons(ply))
+                if (hasInsert && !tu.SetAllPolygons(ply, true))
                     return false;
             }
 

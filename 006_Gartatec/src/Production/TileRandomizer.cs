@@ -5,7 +5,6 @@ using System.ComponentModel;    // for INotifyPropertyChanged
 
 using Gartatec.Measurement;
 using Gartatec.Xmlable;
-using Gartatec.Database;
 
 namespace Gartatec.Production
 {

@@ -442,7 +442,7 @@ namespace Gartatec.Production
 				// the unit is turned to fit.
 				if (!GeoApiPoly.AreCongruent(_tile.TilePolygon, tile.TilePolygon, true))
 				{
-					if (_tile.PolyType != tile.PolyType || _tile.PolyType != ProductPolyType.Quadrangle)
+					if (_tile.PolyType != tile.PolyType || _tile.PolyType != TilePolyType.Rectangle)
 						return false;
 
 					if (!GeoMath.AreGeoEqual(_tile.Width, tile.Length)

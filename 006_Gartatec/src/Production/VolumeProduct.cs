@@ -36,9 +36,9 @@ namespace Gartatec.Production
 			_readonlyGroutItems = new ListConverter<GroutCoverageItem, GroutCoverageItem>(_groutCoverageItems, true);
 
 			MeasureSystem ms = Measure.CurrentSystem;
-			// An unset measure system is treated as metric. Only imperial gives cubic yards.
+			// An unset measure system is treated as metric. Only imperial gives US gallons.
 			if (ms == MeasureSystem.None) ms = MeasureSystem.Metric;
-			_unit = ( ms == MeasureSystem.Imperial ) ? ProductUnit.CubicYard : ProductUnit.CubicMeter;
+			_unit = ( ms == MeasureSystem.Imperial ) ? ProductUnit.USGal : ProductUnit.CubicMeter;
 		}
 
 		// IProduct Members

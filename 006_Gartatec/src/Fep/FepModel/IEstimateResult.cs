@@ -1,0 +1,62 @@
+namespace Gartatec.Fep.FepModel
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using Gartatec.Fep.Model;
+    using Gartatec.Measurement;
+    using Gartatec.Production;
+    using Gartatec.Xmlable;
+
+    /// <summary>
+    /// The estimate of one product in one estimate area: quantity, usage, boxes and amounts (answered by EstimateResult).
+    /// </summary>
+    public interface IEstimateResult : IXmlable, INotifyPropertyChanged
+    {
+        IEstimateArea EstimateArea { get; }
+        IProduct Product { get; }
+        bool Dirty { get; set; }
+        bool HasActiveErrorOrWarning { get; }
+        ResultError Error { get; set; }
+        string LastErrorShape { get; set; }
+        bool Assigned { get; }
+        string SourceShapes { get; set; }
+        string SourceShapeIds { get; set; }
+        void OnShapeLabelChanged(IShape shape);
+        double OriginalQuantity { get; set; }
+        string OriginalQtyString { get; }
+        double Usage { get; set; }
+        string UsageString { get; }
+        int BoxCount { get; }
+        double BoxCountDouble { get; }
+        string BoxesString { get; }
+        double BoxedUsage { get; }
+        double GetBoxedUsage(double usage);
+        double BasePerimeter { get; set; }
+        string BasePerimeterString { get; }
+        double SeamLength { get; set; }
+        string SeamLengthString { get; }
+        double GroutVolume { get; set; }
+        string GroutVolumeString { get; }
+        double WasteRatio { get; }
+        string WasteRatioString { get; }
+        PrecisionDouble TotalCostAmount { get; }
+        PrecisionDouble CostAmount { get; }
+        PrecisionDouble TotalSalesAmount { get; }
+        PrecisionDouble SalesAmount { get; }
+        PrecisionDouble Profit { get; }
+        void ClearShapeUsageAsAddon(IList<IAssignment> val = null);
+        void PrepareForEstimate();
+        void Estimate(bool commandEnabled);
+        IList<IAssignment> GetAssignments();
+        void ReEstimate(bool commandEnabled);
+        event EventHandler EstimateResultChanged;
+        void NotifyEstimateResultChanged();
+        IDisposable DeferEstimateResultChanged();
+        int AddonResultsCount { get; }
+        IEnumerable<IEstimateResult> AddonResults { get; }
+        IEstimateResult GetAddonResult(IProduct addon);
+        bool IsAddonResult { get; }
+        void Update_UsagAddon_Results();
+    }
+}

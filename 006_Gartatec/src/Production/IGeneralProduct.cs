@@ -1,0 +1,9 @@
+namespace Gartatec.Production
+{
+    /// <summary>
+    /// Labour or freight (answered by GeneralProduct).
+    /// </summary>
+    public interface IGeneralProduct : IProduct
+    {
+    }
+}

@@ -1,0 +1,39 @@
+namespace Gartatec.Production
+{
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// A set of products with their folders and folder order (answered by ProductDatabase and the plan model).
+    /// </summary>
+    public interface IProductCollection
+    {
+        IList<IProduct> Products { get; }
+        bool AddProduct(IProduct prod);
+        bool RemoveProduct(IProduct prod, bool removeAsAddon);
+        IProduct GetProduct(string fepId);
+        bool IsProductInCollection(IProduct prod);
+        void SortProducts();
+        string GetUniqueId(string newId);
+        IList<string> PredefinedPaths { get; }
+        bool AddPredefinedPath(string path);
+        bool RemovePredefinedPath(string path);
+        void RenamePath(string oldPath, string newPathValue);
+        event EventHandler ProductCollectionChanged;
+        void OnProductCollectionChanged();
+        IDisposable DeferCollectionChanged();
+        event EventHandler<ProductChangedEventArgs> ProductChanged;
+        void OnProductChanged(IProduct prod);
+        bool IsInUse(IProduct prod);
+        bool IsSubProduct(IProduct prod);
+        bool IsChildAddon(IProduct prod);
+        IList<IProduct> GetParentProducts(IProduct prod);
+        IList<IProduct> GetAddonParents(IProduct addon);
+        bool CanModify(IProduct prod, IProduct newValue);
+        bool ModifyProduct(IProduct product, IProduct newValue);
+        int GetOrder(string path);
+        void SetOrder(string path, int order);
+        bool RemoveOrder(string path);
+        void ResetOrder();
+    }
+}

@@ -1,0 +1,20 @@
+namespace Gartatec.Production
+{
+    using System;
+    using System.Collections.Generic;
+    using Gartatec.Xmlable;
+
+    /// <summary>
+    /// A product catalogue kept in a zip folder (answered by ProductDatabase).
+    /// </summary>
+    public interface IProductDatabase : IProductCollection, IXmlable
+    {
+        string XmlZipBaseFolder { get; set; }
+        IXmlZipSubContents SubContents { get; set; }
+        event EventHandler SubContentsChanged;
+        void ClearProducts();
+        IList<ProductTypeExt> ExtendedTypes { get; }
+        IProduct DefaultGrout { get; set; }
+        bool UpdateSysTilePatternTemplates(string path, IProductDatabase tpPDB);
+    }
+}

@@ -1,0 +1,14 @@
+namespace Gartatec.Production
+{
+    /// <summary>
+    /// What TilePattern.InvalidatePattern drops so that it is worked out again.
+    /// </summary>
+    [System.Flags]
+    internal enum TPInvalidateFlag
+    {
+        None = 0,
+        Pattern = 1,
+        TileProducts = 2,
+        All = Pattern | TileProducts,
+    }
+}
