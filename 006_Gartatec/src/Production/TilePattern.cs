@@ -1232,8 +1232,8 @@ namespace Gartatec.Production
 		{
 			base.FromXml( xmlEle, cnt );
 
-			_isTemplate = xmlEle.GetBoolAttribute( "isTemplate" );
-			_isSysTemplate = xmlEle.GetBoolAttribute( "isSysTemplate" );
+			_isTemplate = xmlEle.GetBoolAttribute( "isTemplate", false );
+			_isSysTemplate = xmlEle.GetBoolAttribute( "isSysTemplate", false );
 			_matcher       = xmlEle.GetAttribute( "matcher" );
 
 			xmlEle.FromChildElement( cnt, "tileUnits", _tileUnits );

@@ -62,7 +62,7 @@ namespace Gartatec.Fep.FepModel
         {
             base.FromXml(xmlEle, cnt);
             // Restored from an attribute written by ToXml below.
-            _basePerimeter = XmlToolkit.GetDoubleAttribute(xmlEle, "basePerimeter");
+            _basePerimeter = XmlToolkit.GetDoubleAttribute(xmlEle, "basePerimeter", 0);
         }
 
         public override void ToXml(XmlElement xmlEle, IXmlContext cnt)

@@ -1,9 +1,6 @@
 using System;
 using Gartatec.Xmlable;
 using Gartatec.Production;
-using Gartatec.Fep.PartModel;
-using Gartatec.Boq;
-using Gartatec.Fep.Runtime;
 
 
 namespace Gartatec.Fep.FepModel

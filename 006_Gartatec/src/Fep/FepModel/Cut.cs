@@ -5,7 +5,6 @@ using System.Xml;
 using Gartatec.Production;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.GeometryLib.Shapes;
 using Gartatec.Fep.Model.Shapes;
 
 namespace Gartatec.Fep.FepModel

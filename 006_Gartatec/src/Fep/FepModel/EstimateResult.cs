@@ -5,8 +5,6 @@ using System.Text;
 using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Specification;
-using Gartatec.Utility;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Measurement;

@@ -351,7 +351,7 @@ namespace Gartatec.Fep.FepModel
                         // Straight lines use width 1. Arcs use radius/1000, clamped to the range 1
                         // to INCH_MILI, so radius 5000 gives 5.
                         frameLineWidth = Math.Max(1, arc.Radius / 1000);
-                        frameLineWidth = Math.Min(frameLineWidth, LengthUnitHelper.INCH_MILI);
+                        frameLineWidth = Math.Min(frameLineWidth, Measure.LogicUnitPerInch);
                     }
                     // The edge is shifted left by the frame width and the section is made that
                     // much deeper. The unit section then overlaps the floor rather than only

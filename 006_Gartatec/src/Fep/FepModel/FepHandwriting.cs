@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Gartatec.Util;
 using Gartatec.GeometryLib;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model.Shapes;
@@ -24,6 +23,7 @@ namespace Gartatec.Fep.FepModel
 
         public FepHandwriting(Point2d notePos, Point2d labelPos,
             IList<Point2dPair> pps)
+            : base(notePos, labelPos, pps)
         {
         }
     }

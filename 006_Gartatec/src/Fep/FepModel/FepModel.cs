@@ -615,7 +615,7 @@ namespace Gartatec.Fep.FepModel
                         {
                             rollRest.ReEstimateAddonProducts();
                         }
-                        else if (rollRest.EstDirection != RollEstimateDirection.Horizontal)
+                        else if (rollRest.EstDirection != RollEstDirection.Horizontal)
                         {
                             using (var dis = hitoryCount == this.CommandMgr.HistoryCount ? this.CommandMgr.Start(string.Empty, false) : this.CommandMgr.StartInvisible(false))
                             {
@@ -3480,13 +3480,13 @@ namespace Gartatec.Fep.FepModel
             Dictionary<string, object> dictPath = new Dictionary<string, object>();
             foreach (IProduct prod in _lstProducts)
             {
-                IList<string> paths = ProductBase.GetAllParentPaths(prod.ProductPath);
+                IEnumerable<string> paths = ProductBase.GetAllParentPaths(prod.ProductPath);
                 foreach (string s in paths)
                     dictPath[s] = null;
             }
             foreach (string path in _lstPredefinedPaths)
             {
-                IList<string> paths = ProductBase.GetAllParentPaths(path);
+                IEnumerable<string> paths = ProductBase.GetAllParentPaths(path);
                 foreach (string s in paths)
                     dictPath[s] = null;
             }

@@ -5,7 +5,6 @@ using System.Xml;
 using Gartatec.GeometryLib;
 
 using Gartatec.Fep.Model.Shapes;
-using Gartatec.Fep.Transaction;
 using Gartatec.Production;
 using Gartatec.Xmlable;
 

@@ -165,8 +165,8 @@ namespace Gartatec.Fep.FepModel
         /// <param name="filter">The product to filter assignment.</param>
         /// <param name="fun">The handler to remove assignment.</param>
         /// <returns>The number of added assignments.</returns>
-        public static int GetShapeAssignment(IShape shape, IList<IAssignment> ags,
-            bool includeDeactived, IProduct filter = null, AssignmentFilterOut fun = null)
+        public static int GetShapeAssignment(this IShape shape, IList<IAssignment> ags,
+            bool includeDeactived = false, IProduct filter = null, AssignmentFilterOut fun = null)
         {
             if (shape == null) return 0;
             // Activity is judged at the top-level shape; when that shape is inactive, nothing
@@ -1109,7 +1109,7 @@ namespace Gartatec.Fep.FepModel
         /// <param name="dest">the destination plan area</param>
         /// <param name="vt">an optional vector to move the copy.</param>
         /// <returns>whether succeed</returns>
-        public static bool CopyPlanCounts(IPlanArea src, IPlanArea dest, Vector2d? vt)
+        public static bool CopyPlanCounts(IPlanArea src, IPlanArea dest, Vector2d? vt = null)
         {
             if (src == null || dest == null || src == dest) return false;
             // dest loses its counts even when src has none to copy.
@@ -1628,7 +1628,7 @@ namespace Gartatec.Fep.FepModel
         /// <param name="update">whether update floor surfaces</param>
         /// <returns>whether succeed</returns>
         public static bool CopyPlanRegions(IPlanArea src, IPlanArea tar, Vector2d? vt,
-            bool update)
+            bool update = false)
         {
             if (src == null || tar == null || src == tar) return false;
             var formatter = Xmlable.XmlableFactory.CreateXmlFormatter();

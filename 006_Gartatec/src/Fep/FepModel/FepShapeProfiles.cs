@@ -7,7 +7,6 @@ using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Xmlable.Interfaces;
 using Gartatec.Fep.Model.Shapes;
 
 using Gartatec.Production;

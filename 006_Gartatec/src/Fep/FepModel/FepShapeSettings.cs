@@ -5,9 +5,6 @@ using Gartatec.Production;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Printables;
 using Gartatec.Measurement;
-using Gartatec.Fep.Floor;
-using Gartatec.Fep.Display;
-using Gartatec.MathAndLogic;
 
 namespace Gartatec.Fep.FepModel
 {

@@ -118,7 +118,7 @@ namespace Gartatec.Fep.FepModel
 		{
 			if (!base.UpdatePoly(poly, treadLine, riseLine)) return false;
 			// Plan counts are refreshed only when the base accepted the new polygon.
-			FepShape.UpdatePlanCounts(this);
+			Gartatec.Fep.FepModel.FepShape.UpdatePlanCounts(this);
 			return true;
 		}
 

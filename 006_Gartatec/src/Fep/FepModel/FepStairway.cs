@@ -436,7 +436,7 @@ namespace Gartatec.Fep.FepModel
         protected void GetWaterfallPolys(IStairUnit unit, int stepBreak, List<Polygon2dObj> stepPolys)
         {
             // Only straight flights are grouped; all other flights get one piece per step.
-            if (unit.UnitStyle != StairUnitStyle.Straight) stepBreak = 1;
+            if (unit.UnitStyle != StairUnitStyle.Regular) stepBreak = 1;
 
             List<IStairStep> steps = new List<IStairStep>();
             // Groups are formed from the top. For example, 7 steps with a break of 3 give steps

@@ -17,6 +17,7 @@ namespace Gartatec.Fep.FepModel
         public FepTopHandwriting(Point2d notePos, Point2d labelPos)
             : base(notePos, labelPos) { }
         public FepTopHandwriting(Point2d notePos, Point2d labelPos, IList<Point2dPair> pps)
+            : base(notePos, labelPos, pps)
         {            
         }        
     }

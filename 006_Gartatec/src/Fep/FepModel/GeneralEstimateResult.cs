@@ -1,5 +1,4 @@
 using System;
-using Gartatec.GeometryLib.Shapes;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model;
 using Gartatec.Production;

@@ -33,7 +33,7 @@ namespace Gartatec.Fep.FepModel
         double? GetTotalUsage(IProduct prod);
         void NotifyAddonUsageDirty(IProduct addonProd);
         void NotifyUsageDirty(IProduct prod, bool assignedDirty);
-        void NotifyUsageDirty(bool assignedDirty);
+        void NotifyUsageDirty(bool assignedDirty = false);
         void NotifyUsageDirtyInner(bool assignedDirty);
         void ClearUsage();
         IDictionary<TilePosition, Poly2dInfo> TilePieceInfo { get; }

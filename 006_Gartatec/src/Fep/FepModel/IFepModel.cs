@@ -4,7 +4,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Measurement;
 using Gartatec.Production;
 using Gartatec.GeometryLib;
-using Gartatec.Fep.DesignMate;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel
@@ -13,7 +12,7 @@ namespace Gartatec.Fep.FepModel
     /// Project-wide contract: products, tile patterns, multi-products, drawn shapes, estimation,
     /// worksheets and lock flags are all reached through this one model.
     /// </summary>
-    public interface IFepModel : IModel, IProductCollection, ITopShapesContainer
+    public interface IFepModel : IModel, IProductCollection, ITopShapesContainer, IComparer<IProduct>
     {
         IProductDatabase CurrentProductDatabase { get; set; }
         String LastProductDB { get; set; }

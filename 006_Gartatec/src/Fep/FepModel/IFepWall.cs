@@ -3,7 +3,6 @@ using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Measurement;
-using Gartatec.Fep.DesignMate;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel

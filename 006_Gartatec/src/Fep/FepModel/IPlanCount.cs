@@ -3,7 +3,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Production;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
-using Gartatec.Fep.DesignMate;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel
@@ -22,6 +21,8 @@ namespace Gartatec.Fep.FepModel
         /// </summary>
         Point2d RelativePos { get; set; }
         Boolean IsValid { get; }
+        Vector2d SymbolVector { get; set; }
+        Boolean SymbolReflected { get; set; }
         void UpdateAbsolutePos();
     }
 }

@@ -4,7 +4,6 @@ using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Measurement;
-using Gartatec.Fep.DesignMate;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel
@@ -13,7 +12,7 @@ namespace Gartatec.Fep.FepModel
     /// Region that carries the surface product, seams, cuts, stagger, layout direction and pattern
     /// position.
     /// </summary>
-    public interface IPlanRegion : IPlanShape, IAreaShape
+    public interface IPlanRegion : IPlanShape, IAreaShape, IDelayUpdate
     {
         IAssignment AreaAssignment { get; }
         IEnumerable<IPlanLine> PlanLines { get; }

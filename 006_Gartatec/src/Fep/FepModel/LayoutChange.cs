@@ -5,6 +5,7 @@ namespace Gartatec.Fep.FepModel {
    public enum LayoutChange {
       None = 0,
       CutSheet = 1,
-      Model = 2
+      Model = 2,
+      Nest = 3
    }
 }

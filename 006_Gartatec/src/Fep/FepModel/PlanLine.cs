@@ -1,6 +1,5 @@
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Model.Shapes;
-using Gartatec.Fep.Service;
 using System;
 using System.Collections.Generic;
 using System.Xml;

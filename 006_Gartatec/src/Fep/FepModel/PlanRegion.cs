@@ -613,7 +613,7 @@ namespace Gartatec.Fep.FepModel
         /// </summary>
         private bool SetFirstCutAlternating(ICut firstCut)
         {
-            if (_cuts.Count < 2 || _seams.Any(s => s.SeamType != SeamType.Auto))
+            if (_cuts.Count < 2 || _seams.Any(s => !s.IsAutoSeam))
             {
                 return SetFirstCutSingle(firstCut);
             }

@@ -6,7 +6,8 @@ namespace Gartatec.Fep.FepModel {
    public enum RollEstRollCutOption {
       None = 0,
       RollCutByLayer = 1,
-      RollCutByRoom = 2
+      RollCutByRoom = 2,
+      RollCutByFloor = None
    }
 
 }

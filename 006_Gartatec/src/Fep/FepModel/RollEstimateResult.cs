@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 
-using Gartatec.DotNetExtend;
 using Gartatec.Fep;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Core;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.Skeleton;
 using Gartatec.Measurement;
 using Gartatec.Production;
 using Gartatec.Revertible;
-using Gartatec.Core;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.FepModel
@@ -1418,11 +1415,11 @@ namespace Gartatec.Fep.FepModel
 			base.FromXml(xmlEle, cnt);
 			XmlToolkit.FromChildElement(xmlEle, cnt, "rolls", _rolls);
 			// Attribute names must match those written in ToXml.
-			_estDirection = (RollEstDirection)XmlToolkit.GetInt32Attribute(xmlEle, "estDir");
+			_estDirection = (RollEstDirection)XmlToolkit.GetInt32Attribute(xmlEle, "estDir", 0);
 			_layoutSetting.CopyFrom(XmlToolkit.FromChildElement(xmlEle, cnt, "layoutSetting") as LayoutSetting);
-			_autoSelDir = XmlToolkit.GetBoolAttribute(xmlEle, "autoSelDir");
-            _cutGroupCount = XmlToolkit.GetInt32Attribute(xmlEle, "cutGroupCount");
-            _seamLength = XmlToolkit.GetDoubleAttribute(xmlEle, "seamLength");
+			_autoSelDir = XmlToolkit.GetBoolAttribute(xmlEle, "autoSelDir", false);
+            _cutGroupCount = XmlToolkit.GetInt32Attribute(xmlEle, "cutGroupCount", 0);
+            _seamLength = XmlToolkit.GetDoubleAttribute(xmlEle, "seamLength", 0);
 		}
 
 		public override void ToXml(XmlElement xmlEle, IXmlContext cnt)

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.G3d;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.App;
-using Gartatec.Fep.FepModel.App;
-using Gartatec.Fep.Model.Utils;
 
 namespace Gartatec.Fep.FepModel
 {

@@ -246,11 +246,11 @@ namespace Gartatec.Fep.FepModel {
             RollEstSpeedOption speed = _rollRet.LayoutOptions.SpeedOption;
 
             // This relies on the speed enum's numeric order. Above 6000 cuts only the fastest mode
-            // runs; above 3000 the speed is capped at Fast.
+            // runs; above 3000 the speed is capped at Balanced.
             if (datas[0].LayoutCutsCount > 6000)
                 speed = RollEstSpeedOption.Fastest;
             else if (datas[0].LayoutCutsCount > 3000)
-                speed = (RollEstSpeedOption)Math.Min((int)speed, (int)RollEstSpeedOption.Fast);
+                speed = (RollEstSpeedOption)Math.Min((int)speed, (int)RollEstSpeedOption.Balanced);
 
             // The candidates are the default order, then area, height and width orders as speed
             // allows. A stagger cut tries only the default order.
@@ -258,7 +258,7 @@ namespace Gartatec.Fep.FepModel {
                 datas.Add(new RollsData(this, new Comparison<ILayoutCut>(LayoutCut.CompareCutsByAreaDesc)));
                 if (speed > RollEstSpeedOption.Fastest)
                     datas.Add(new RollsData(this, new Comparison<ILayoutCut>(LayoutCut.CompareCutsByHeightDesc)));
-                if (speed > RollEstSpeedOption.Fast)
+                if (speed > RollEstSpeedOption.Balanced)
                     datas.Add(new RollsData(this, new Comparison<ILayoutCut>(LayoutCut.CompareCutsByWidthDesc)));
             }
 
@@ -527,7 +527,7 @@ namespace Gartatec.Fep.FepModel {
         /// </summary>
         private bool IsNeedTSeam(ILayoutCut lc) {
             if (lc.DuplicationIndex >= 0 || !lc.Cut.PlanRegion.AutoOptimizeSeam || _rollRet.LayoutOptions.MaxTSeamCount <= 0
-                || lc.Cut.PlanRegion is IStairPlanRegion || _rollRet.RollProduct.HasPattern && _rollRet.LayoutOptions.PatternMatchRoundup != PatternMatchRoundup.None)
+                || lc.Cut.PlanRegion is IStairPlanRegion || _rollRet.RollProduct.HasPattern && _rollRet.LayoutOptions.PatternMatchRoundup != RollPatternRoundUp.None)
                 return false;
 
             ISeam ps = lc.Cut.ParentSeam;
@@ -643,7 +643,7 @@ namespace Gartatec.Fep.FepModel {
         public static RollsData CompactRolls(List<RollsData> datas, LayoutSetting setting, IRollProduct product) {
             if (datas == null || datas.Count == 0 || datas.Count == 1 && datas[0].RollCutCount == 0)
                 return null;
-            if (datas.Count == 1 && datas[0].Duplication == 1 && setting.RollLengthOption == RollLengthOption.Normal && (setting == null || GeoMath.AreGeoGreaterOrEqual(setting.MaxRollCutLength, datas[0].Result.DefaultRollLength)) && (setting == null || setting.MaxRollCutDistance == double.MaxValue) && GeoMath.AreGeoEqual(datas[0].Result.RollProduct.Length, datas[0].Result.RollProduct.EstimatingLength) && (setting == null || GeoMath.AreGeoEqual(setting.RollCutRoundUp, 0.0)) && (setting.RollLengthOption != RollLengthOption.RollAllocation || setting.AllocationInfo.Datas.Count == 0))
+            if (datas.Count == 1 && datas[0].Duplication == 1 && setting.RollLengthOption == RollLengthOption.None && (setting == null || GeoMath.AreGeoGreaterOrEqual(setting.MaxRollCutLength, datas[0].Result.DefaultRollLength)) && (setting == null || setting.MaxRollCutDistance == double.MaxValue) && GeoMath.AreGeoEqual(datas[0].Result.RollProduct.Length, datas[0].Result.RollProduct.EstimatingLength) && (setting == null || GeoMath.AreGeoEqual(setting.RollCutRoundUp, 0.0)) && (setting.RollLengthOption != RollLengthOption.RollAllocation || setting.AllocationInfo.Datas.Count == 0))
                 return datas[0];
 
             // This stable sort puts stagger-cut plans first and keeps the input order otherwise.

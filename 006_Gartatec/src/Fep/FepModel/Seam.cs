@@ -5,7 +5,6 @@ using Gartatec.Fep.Model;
 using System.Xml;
 using System.ComponentModel;
 
-using Gartatec.Algrithms;
 using Gartatec.GeometryLib;
 
 namespace Gartatec.Fep.FepModel

@@ -1,5 +1,4 @@
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Layout;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Xmlable;
@@ -25,9 +24,9 @@ namespace Gartatec.Fep.FepModel
 	}
 	public override void OnAssignmentChanged( IAssignment ag, IProduct oldFirst, bool surface ) {
 		base.OnAssignmentChanged( ag, oldFirst, surface );
-		ProductCategory c1 = oldFirst == null ? ProductCategory.None : oldFirst.ProdTypeExt.ProdType.GetCategory();
+		ProductCategory c1 = oldFirst == null ? ProductCategory.None : ProductTypeExt.GetCategory(oldFirst.ProdTypeExt.ProdType);
 		IProduct p = SurfaceProduct;
-		ProductCategory c2 = p == null ? ProductCategory.None : p.ProdTypeExt.ProdType.GetCategory();
+		ProductCategory c2 = p == null ? ProductCategory.None : ProductTypeExt.GetCategory(p.ProdTypeExt.ProdType);
 		// Direction is reset only when the product category changes, so swapping to a product of
 		// the same category keeps the current direction.
 		if( c1!=c2 ) {

@@ -1,7 +1,5 @@
-using Gartatec.Fep.FepModel.Pattern;
 using Gartatec.Production;
 using Gartatec.GeometryLib;
-using Gartatec.Boq;
 
 namespace Gartatec.Fep.FepModel
 {

@@ -712,7 +712,7 @@ namespace Gartatec.Fep.FepModel
         {
             // Sliding along an edge is computed only for square-type tiles. Other shapes use
             // symmetry rotations.
-            if (Tile.PolyType != Fep.Model.PolyType.Square)
+            if (Tile.PolyType != Production.TilePolyType.Rectangle)
             {
                 AddSymmetryFactoryTrans(trans);
                 return;
@@ -784,7 +784,7 @@ namespace Gartatec.Fep.FepModel
             if (!Ret.Setting.AllowRotation)
                 return;
             // Corner matching applies to square-type tiles whose length and width differ.
-            if (Tile.PolyType == Fep.Model.PolyType.Square && !Tile.Length.AreGeoEqual(Tile.Width))
+            if (Tile.PolyType == Production.TilePolyType.Rectangle && !Tile.Length.AreGeoEqual(Tile.Width))
             {
                 Poly2dInfo innerTilePoly = tcld.TilePoly;
                 Point2d tileCentroid = innerTilePoly.Centroid;

@@ -4,7 +4,6 @@ using System.Xml;
 using Gartatec.Xmlable;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Model;
-using Gartatec.Toolkit;
 using Gartatec.Production;
 
 namespace Gartatec.Fep.FepModel

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
-using Gartatec.Fep.FepModel.Pattern;
 using Gartatec.Production;
 using Gartatec.GeometryLib;
-using Gartatec.Boq;
 
 namespace Gartatec.Fep.FepModel
 {

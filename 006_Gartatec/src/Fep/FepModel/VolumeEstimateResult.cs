@@ -1,8 +1,6 @@
 using Gartatec.Production;
 using Gartatec.Xmlable;
-using Gartatec.SharedObjLib;
 using Gartatec.GeometryLib;
-using Gartatec.NumericalLib;
 using System;
 
 namespace Gartatec.Fep.FepModel

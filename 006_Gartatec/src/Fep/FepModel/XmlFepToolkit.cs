@@ -6,7 +6,7 @@ namespace Gartatec.Fep.FepModel
 {
 	public static class XmlFepToolkit
 	{
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, MeasureSetting setting ) {
+        public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, MeasureSetting setting ) {
             // A null setting writes no element, and the reader then returns the defaults.
             if( setting == null ) return;
             XmlElement xmlSetting = cnt.CreateElement( name );

@@ -1,6 +1,5 @@
 using Gartatec.Fep;
 using Gartatec.GeometryLib;
-using Gartatec.NumericalLib;
 using Gartatec.Production;
 using Gartatec.Xmlable;
 using System;

@@ -1,7 +1,5 @@
 using Gartatec.Xmlable;
-using Gartatec.SharedObjLib;
 using Gartatec.GeometryLib;
-using Gartatec.NumericalLib;
 using System.Collections.Generic;
 using Gartatec.Fep.Model;
 using System.Xml;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Factories;
 using Gartatec.Xmlable;
 using Gartatec.Production;
-using Gartatec.Common;
 using Gartatec.Log;
 using Gartatec.Fep.Model.Shapes;
 
@@ -274,7 +272,7 @@ namespace Gartatec.Fep.FepModel
             else
             {
                 Delayed = false;
-                if (Shape.IsEverInModel(_pa))
+                if (Gartatec.Fep.Model.Shape.IsEverInModel(_pa))
                     return;
                 _pa.UpdatePlanRegions();
             }

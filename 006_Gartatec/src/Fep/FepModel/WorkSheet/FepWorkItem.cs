@@ -310,7 +310,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 		{
 			get
 			{
-				return _prodCat.GetValue(this).GetPossibleUnits();
+				return ProductTypeExt.GetPossibleUnits(_prodCat.GetValue(this));
 			}
 		}
 		public IEnumerable<ProductUnit> CurMeasureSystemPossibleUnits
@@ -603,7 +603,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 			set
 			{
 				// A null result leaves the sales price unchanged.
-				PrecisionDouble? res = ProductBase.GetMarkupPrice(this.CostPrice, value);
+				PrecisionDouble? res = ProductBase.GetMarkupPrice(this.CostPrice, value, null);
 				if(res != null)
 					this.SalesPrice = res.Value;
 			}
@@ -621,7 +621,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 			}
 			set
 			{
-				PrecisionDouble? res = ProductBase.GetMarginPrice(this.CostPrice, value);
+				PrecisionDouble? res = ProductBase.GetMarginPrice(this.CostPrice, value, null);
 				if(res != null)
 					this.SalesPrice = res.Value;
 			}

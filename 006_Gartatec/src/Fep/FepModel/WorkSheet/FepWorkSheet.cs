@@ -299,8 +299,8 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
             }
 
             // Every area except those skipped is imported with clear=false, so results accumulate.
-            // In ByEstimateArea mode only the first area is imported and skipEA is not consulted.
-            if (model.EstimationMode != EstimationMode.ByEstimateArea) {
+            // With the whole plan as one area (EstimateMode.None) only the first area is imported and skipEA is not consulted.
+            if (model.EstimationMode != EstimateMode.None) {
                 foreach (var ea in model.EstimateAreas) {
                     if (skipEA != null && skipEA(ea)) continue;
                     this.ImportEstimation(ea, false, proc);
@@ -551,7 +551,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                     tempList1.Clear();
                     tempList5.Clear();
                     tempList6.Clear();
-                    FepShape.GetAssignedProducts(assn, tempList1);
+                    FepShape.GetAssignedProducts(assn, tempList1, AssignedProductsType.CombinedList);
                     if (tempList1.Count == 0) continue;
 
                     // 先取得不同的產品的 addons，如果有設定合併才做這件事情

@@ -1,6 +1,4 @@
 using System.Reflection;
-using Gartatec.Evaluable;
-using Gartatec.ProjectObject;
 using System.ComponentModel;
 
 namespace Gartatec.Fep.FepModel.WorkSheet

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Reflection;
-using Gartatec.ProjectObject;
 using Gartatec.Xmlable;
-using Gartatec.Evaluable;
 using Gartatec.Revertible;
 namespace Gartatec.Fep.FepModel.WorkSheet
 {

@@ -1,0 +1,7 @@
+namespace Gartatec.Fep.FepModel
+{
+    /// <summary>
+    /// Gives the label of the next new room (FepShapeCmds.SplitRoom).
+    /// </summary>
+    public delegate string GetNextRoomLabel();
+}
