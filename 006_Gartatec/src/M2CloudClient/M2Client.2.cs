@@ -19,8 +19,6 @@ namespace Gartatec.M2CloudClient
     /// </summary>
     public enum M2SyncType { Project, Setting, ProductDB, HtmlForm, PrintTemplate, Bid }
 
-    public enum M2BidDataType { Double, Percent, Text, Button }
-
     /// <summary>
     /// Each option has its own bit (1, 2, 4, 8), so options combine with |. For example, ShowQty |
     /// ShowDimensions is 5.

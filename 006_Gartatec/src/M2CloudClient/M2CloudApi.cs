@@ -220,7 +220,7 @@ namespace Gartatec.M2CloudClient
 			return apiRet.Result;
 		}
 
-		public bool Login(string id, string pwd, out bool isNeedSurvey, out string msg, int? timeout)
+		public bool Login(string id, string pwd, out bool isNeedSurvey, out string msg, int? timeout = null)
 		{
 			IDictionary<string, string> para = DefaultParas.GetDictionary();
 			para.Add("m2Id", id);
@@ -243,7 +243,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public string ThirdPartyLogin(M2LoginType type, string token, string userId, string userEmail, string userName, out string msg, int? timeout)
+		public string ThirdPartyLogin(M2LoginType type, string token, string userId, string userEmail, string userName, out string msg, int? timeout = null)
 		{
 			IDictionary<string, string> para = DefaultParas.GetDictionary();
 			para.Add("ThirdPartyName", type.ToString());
@@ -265,7 +265,7 @@ namespace Gartatec.M2CloudClient
 			return user.UserAccount;
 		}
 
-		public UserModel ThirdPartyLogin(string name, string email, string userId, string userName, string token, out string msg, int? timeout)
+		public UserModel ThirdPartyLogin(string name, string email, string userId, string userName, string token, out string msg, int? timeout = null)
 		{
 			IDictionary<string, string> para = DefaultParas.GetDictionary();
 			para.Add ("ThirdPartyName", name);
@@ -289,7 +289,7 @@ namespace Gartatec.M2CloudClient
 			return user;
 		}
 
-		public bool GetUserLicenseDatas(IList<IUserLicenseData> licDatas, out string msg, int? timeout)
+		public bool GetUserLicenseDatas(IList<IUserLicenseData> licDatas, out string msg, int? timeout = null)
 		{
 			// A null list returns false before any request, with msg empty.
 			msg = string.Empty;
@@ -311,7 +311,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool GetTrialLicenseDatas(IList<ITrialLicenseData> licDatas, out bool hasNonTrial, out string msg, int? timeout)
+		public bool GetTrialLicenseDatas(IList<ITrialLicenseData> licDatas, out bool hasNonTrial, out string msg, int? timeout = null)
 		{
 			hasNonTrial = false;
 			msg = string.Empty;
@@ -333,7 +333,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool GetTrialLicense(string licenseId, out IM2License licData, out string msg, int? timeout)
+		public bool GetTrialLicense(string licenseId, out IM2License licData, out string msg, int? timeout = null)
 		{
 			msg = null;
 			licData = null;
@@ -348,7 +348,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool ActivateLicense(string licInstanceId, out IM2License licData, out string msg, int? timeout)
+		public bool ActivateLicense(string licInstanceId, out IM2License licData, out string msg, int? timeout = null)
 		{
 			msg = null;
 			licData = null;
@@ -363,7 +363,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool DeactivateLicense(string licInstanceId, out IM2License licData, out string msg, int? timeout)
+		public bool DeactivateLicense(string licInstanceId, out IM2License licData, out string msg, int? timeout = null)
 		{
 			msg = null;
 			licData = null;
@@ -378,7 +378,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool UpdateLicense(out IM2License licData, out string msg, out bool logOutQuit, out TimeSpan? updateInterval, int? timeout)
+		public bool UpdateLicense(out IM2License licData, out string msg, out bool logOutQuit, out TimeSpan? updateInterval, int? timeout = null)
 		{
 			msg = null;
 			logOutQuit = false;
@@ -428,7 +428,7 @@ namespace Gartatec.M2CloudClient
             return true;
 		}
 
-		public bool PurchaseLicense(Stream metadata, string appleId, decimal amount, string currencyCode, out IM2License licData, out string msg, int? timeout)
+		public bool PurchaseLicense(Stream metadata, string appleId, decimal amount, string currencyCode, out IM2License licData, out string msg, int? timeout = null)
 		{
 			msg = null;
 			licData = null;
@@ -447,7 +447,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool PurchaseRestore(Stream metadata, string appleId, out IM2License licData, out string msg, int? timeout)
+		public bool PurchaseRestore(Stream metadata, string appleId, out IM2License licData, out string msg, int? timeout = null)
 		{
 			msg = null;
 			var para = DefaultParas.GetDictionary();
@@ -461,7 +461,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool PurchaseSubscriptions(List<AppleSubscriptionInfo> appleSubscriptionInfos, out string msg, int? timeout)
+		public bool PurchaseSubscriptions(List<AppleSubscriptionInfo> appleSubscriptionInfos, out string msg, int? timeout = null)
 		{
 			msg = null;
 			var httpobj = CreateHttpObj(timeout, null);
@@ -480,7 +480,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool PurchaseSubscription(string orginalTransactionId, out AppleSubscriptionInfo appleSubscriptionInfo, out string msg, int? timeout)
+		public bool PurchaseSubscription(string orginalTransactionId, out AppleSubscriptionInfo appleSubscriptionInfo, out string msg, int? timeout = null)
 		{
 			msg = null;
 			appleSubscriptionInfo = null;
@@ -499,7 +499,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool PurchaseStorage(Stream metadata, string appleId, decimal amount, string currencyCode, out string msg, int? timeout)
+		public bool PurchaseStorage(Stream metadata, string appleId, decimal amount, string currencyCode, out string msg, int? timeout = null)
 		{
 			msg = null;
 			var para = DefaultParas.GetDictionary();
@@ -512,7 +512,7 @@ namespace Gartatec.M2CloudClient
 			return apiRet.Result;
 		}
 
-		public bool GetAppUpdateVersions(IList<M2AppVersion> versions, bool acceptHtml, out string msg, int? timeout)
+		public bool GetAppUpdateVersions(IList<M2AppVersion> versions, bool acceptHtml, out string msg, int? timeout = null)
 		{
 			msg = null;
 			IDictionary<string, string> para = DefaultParas.GetDictionary();
@@ -533,7 +533,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool IsDeviceActive(out string msg, int? timeout)
+		public bool IsDeviceActive(out string msg, int? timeout = null)
 		{
 			msg = null;
 			IDictionary<string, string> para = DefaultParas.GetDictionary();
@@ -543,12 +543,12 @@ namespace Gartatec.M2CloudClient
 			return apiRet.Result;
 		}
 
-		public string GetPurchaseUrl(out string msg, int? timeout)
+		public string GetPurchaseUrl(out string msg, int? timeout = null)
 		{
 			return GetSpecifyUrlValue(Urls.LicensePurchase, null, true, out msg, timeout);
 		}
 
-		public string GetSpecifyUrlValue(string url, string projectId, bool isAutoLogin, out string msg, int? timeout)
+		public string GetSpecifyUrlValue(string url, string projectId, bool isAutoLogin, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			if (string.IsNullOrEmpty(url))
@@ -578,7 +578,7 @@ namespace Gartatec.M2CloudClient
 		}
 
 		#region Cloud project methods
-		public bool GetProjectList(DateTime? fromTime, IList<ICloudSyncMeta> prjs, out DateTime serverTime, out string msg, int? timeout)
+		public bool GetProjectList(DateTime? fromTime, IList<ICloudSyncMeta> prjs, out DateTime serverTime, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			serverTime = DateTime.MinValue;
@@ -604,7 +604,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool GetProjectInformation(string prjId, out ICloudSyncMeta prjSyncMeta, out string msg, int? timeout)
+		public bool GetProjectInformation(string prjId, out ICloudSyncMeta prjSyncMeta, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			prjSyncMeta = null;
@@ -762,7 +762,7 @@ namespace Gartatec.M2CloudClient
 			return apiRet.Result;
 		}
 		#endregion
-        public bool GetM2CloudPDBList(IList<M2CloudProductDB> pdbs, out string msg, int? timeout)
+        public bool GetM2CloudPDBList(IList<M2CloudProductDB> pdbs, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			pdbs.Clear();
@@ -781,7 +781,7 @@ namespace Gartatec.M2CloudClient
 			}
 			return true;
 		}
-        public bool CloudPDBQuery(IList<ProductTexter> prods, string source,string para,string terms, int pageSize, int pageIndex, out int? total,out string msg, int? timeout)
+        public bool CloudPDBQuery(IList<ProductTexter> prods, string source,string para,string terms, int pageSize, int pageIndex, out int? total,out string msg, int? timeout = null)
         {
             total = null;
             msg = string.Empty;
@@ -814,11 +814,11 @@ namespace Gartatec.M2CloudClient
             }
             return true;
         }
-		public bool GetProfileCommonList(string profileType, DateTime? fromTime, IList<ICloudSyncMeta> profiles, out DateTime serverTime, out string msg, int? timeout)
+		public bool GetProfileCommonList(string profileType, DateTime? fromTime, IList<ICloudSyncMeta> profiles, out DateTime serverTime, out string msg, int? timeout = null)
 		{
 			return InnerGetProfileList(profileType, true, fromTime, profiles, out serverTime, out msg, timeout);
 		}
-		public bool GetProfileList(string profileType, DateTime? fromTime, IList<ICloudSyncMeta> profiles, out DateTime serverTime, out string msg, int? timeout)
+		public bool GetProfileList(string profileType, DateTime? fromTime, IList<ICloudSyncMeta> profiles, out DateTime serverTime, out string msg, int? timeout = null)
 		{
 			return InnerGetProfileList(profileType, false, fromTime, profiles, out serverTime, out msg, timeout);
 		}
@@ -852,7 +852,7 @@ namespace Gartatec.M2CloudClient
 			return true;
 		}
 
-		public bool GetProfileInformation(string type, string profileId, out ICloudSyncMeta profileSyncMeta, out string msg, int? timeout)
+		public bool GetProfileInformation(string type, string profileId, out ICloudSyncMeta profileSyncMeta, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			profileSyncMeta = null;
@@ -955,7 +955,7 @@ namespace Gartatec.M2CloudClient
 				return null;
 			}
 		}
-		public bool GetWebViewerUrl(string prjId, WebViewerOptions options, out string url, out string msg, int? timeout)
+		public bool GetWebViewerUrl(string prjId, WebViewerOptions options, out string url, out string msg, int? timeout = null)
 		{
 			msg = string.Empty;
 			url = null;

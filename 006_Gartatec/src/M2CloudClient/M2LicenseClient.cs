@@ -200,6 +200,20 @@ namespace Gartatec.M2CloudClient
             set { _data.Signature = value; }
         }
 
+        /// <summary>
+        /// Reads into the wrapped data, then checks its signature and expiry again.
+        /// </summary>
+        public void FromXml(System.Xml.XmlElement xmlEle, IXmlContext cnt)
+        {
+            _data.FromXml(xmlEle, cnt);
+            Update();
+        }
+
+        public void ToXml(System.Xml.XmlElement xmlEle, IXmlContext cnt)
+        {
+            _data.ToXml(xmlEle, cnt);
+        }
+
         public bool IsBlank
         {
             // A licence with no InstanceId counts as blank and is never licensed.

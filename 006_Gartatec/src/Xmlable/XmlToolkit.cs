@@ -17,7 +17,7 @@ namespace Gartatec.Xmlable
     /// </summary>
     public static class XmlToolkit
     {
-        public static void SaveXmlFile(XmlDocument doc, string file)
+        public static void SaveXmlFile(this XmlDocument doc, string file)
         {
             // FileMode.Create truncates an existing file. FileShare.None keeps other openers out
             // until the save finishes.

@@ -193,7 +193,7 @@ namespace Gartatec.Fep.FepPrint
             _cutSheetZoom = xmlEle.GetDoubleAttribute("cutSheetZoom", .6);
             _cutSheetBlueScale = xmlEle.GetDoubleAttribute("cutSheetBlueScale", 48);
             _cutSheetBlueScaleString = xmlEle.GetAttribute("cutSheetBlueScaleString");
-            _cutSheetZoomScaleType = (CutSheetZoomScaleType)xmlEle.GetInt32Attribute("cutSheetZoomScaleType");
+            _cutSheetZoomScaleType = (CutSheetZoomScaleType)xmlEle.GetInt32Attribute("cutSheetZoomScaleType", 0);
             _subtotalGroup = xmlEle.GetBoolAttribute("subtotalGroup", false);
             _subtotalName = xmlEle.GetAttribute("subtotalName");
             _salesTaxGroup = xmlEle.GetBoolAttribute("salesTaxGroup", false);

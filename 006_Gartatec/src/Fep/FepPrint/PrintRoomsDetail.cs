@@ -387,7 +387,7 @@ namespace Gartatec.Fep.FepPrint
                     }
                     row.Children.Insert(insertIndex, stWall);
                 }
-                FepShape.TraverseShape(ts, c =>
+                Shape.TraverseShape(ts, c =>
                 {
                     // Skips the shape itself so only nested elevations recurse.
                     if (c is IElevation && c != ts)
@@ -506,7 +506,7 @@ namespace Gartatec.Fep.FepPrint
             if (lst.Any(a => a.HasTileReplacement || (a.FirstProduct as ITilePattern)?.HasRandomizer == true)) return false;
             if (Shape.GetDirectElevationsOnDeck(w).Count > 0) return false;
             bool hasDividerEa = false;
-            FepShape.TraverseShape(w, s =>
+            Shape.TraverseShape(w, s =>
             {
                 if ((s is IPlanArea && (s as IPlanArea).PlanRegions.Count > 1)
                 || s is IPlanCount)
