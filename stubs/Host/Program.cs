@@ -1,6 +1,7 @@
 // The start: plays the phone for the app. It makes the app's Application class, launches the activity
 // marked MainLauncher through the Android stand-in, then reads one command a line from standard input
-// (README, "The start"). `--data DIR` names the folder for the app's files (default: a new temporary one).
+// (README, "The host's commands"). `--data DIR` names the folder for the app's files (default: a new
+// temporary one). After each command the UI loop runs until it is quiet.
 using System;
 using System.IO;
 using System.Linq;
@@ -27,47 +28,59 @@ namespace Host
                 Console.Error.WriteLine("The app has no activity marked MainLauncher in this build (its launcher does not compile yet).");
                 return 1;
             }
-            ActivityThread.Bind(app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && !t.IsAbstract));
-            ActivityThread.Launch(new Intent(ActivityThread.Application, launcher));
-            ActivityThread.RunPending();
+            try
+            {
+                Start(app, launcher);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: the app did not start: " + Commands.Describe(e));
+                return 1;
+            }
 
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!ActivityThread.ExitRequested && (line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
-                if (line.Length == 0) continue;
+                if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (line == "quit") break;
                 try
                 {
-                    Run(line);
                     ActivityThread.RunPending();
+                    Commands.Run(line, Console.Out);
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
+                    Console.WriteLine("error: " + Commands.Describe(e));
                 }
+                try { ActivityThread.RunUntilIdle(); }
+                catch (Exception e) { Console.WriteLine("error: " + Commands.Describe(e)); }
+                if (ActivityThread.ExitRequested) Console.WriteLine("(the app has closed)");
             }
-            return 0;
+            return ActivityThread.ExitCode;
+        }
+
+        /// <summary>Binds the app (resources, Application) and launches its first screen; the UI loop runs until quiet.</summary>
+        public static Activity Start(Assembly app, Type launcher)
+        {
+            Android.Content.Res.ResourceTable.ResourceClass = app.GetType("Gartatec.Resource");
+            ActivityThread.AppAssembly = app;
+            Android.Views.LayoutInflater.ResetTypes();
+            ActivityThread.Bind(app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && !t.IsAbstract
+                && t.GetCustomAttribute<ApplicationAttribute>() != null)
+                ?? app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && !t.IsAbstract));
+            var activity = ActivityThread.Launch(new Intent(ActivityThread.Application, launcher) { Action = Intent.ActionMain });
+            ActivityThread.RunUntilIdle();
+            return activity;
         }
 
         public static Type Launcher(Assembly app) =>
-            app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            Types(app).FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
 
-        private static void Run(string line)
+        private static Type[] Types(Assembly app)
         {
-            var words = line.Split(' ', 2);
-            switch (words[0])
-            {
-                case "screen":
-                    foreach (var activity in ActivityThread.Stack)
-                        Console.WriteLine(activity.GetType().FullName + (activity == ActivityThread.Current ? " (shown)" : ""));
-                    break;
-                case "back":
-                    ActivityThread.Current?.OnBackPressed();
-                    break;
-                default:
-                    throw new InvalidOperationException("unknown command: " + words[0]);
-            }
+            try { return app.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
         }
     }
 }

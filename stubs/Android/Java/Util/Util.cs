@@ -1,4 +1,4 @@
-// Stand-in for the Android host: java.util's UUID, Timer/TimerTask (timer tasks run on a background
+// Stand-in for the Android host: java.util's Timer/TimerTask (timer tasks run on a background
 // thread, as in Java) and the atomic values of java.util.concurrent.atomic.
 using System;
 using System.Collections.Generic;
@@ -6,33 +6,6 @@ using System.Threading;
 
 namespace Java.Util
 {
-    public sealed class UUID : Java.Lang.Object, IComparable
-    {
-        private readonly Guid guid;
-
-        private UUID(Guid guid) { this.guid = guid; }
-
-        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
-
-        public static UUID FromString(string name) => new UUID(Guid.Parse(name));
-
-        public static UUID NameUUIDFromBytes(byte[] name)
-        {
-            var hash = System.Security.Cryptography.MD5.HashData(name);
-            hash[6] = (byte)((hash[6] & 0x0f) | 0x30);
-            hash[8] = (byte)((hash[8] & 0x3f) | 0x80);
-            return FromString(BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant().Insert(20, "-").Insert(16, "-").Insert(12, "-").Insert(8, "-"));
-        }
-
-        public int CompareTo(object obj) => string.CompareOrdinal(ToString(), obj?.ToString());
-
-        public override bool Equals(object obj) => obj is UUID u && u.guid == guid;
-
-        public override int GetHashCode() => guid.GetHashCode();
-
-        public override string ToString() => guid.ToString("D");
-    }
-
     public abstract class TimerTask : Java.Lang.Object, Java.Lang.IRunnable
     {
         internal Timer Owner;
