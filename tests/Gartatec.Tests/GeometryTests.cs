@@ -1,6 +1,10 @@
 using System.Globalization;
 using System.Threading;
 using System.Linq;
+using Gartatec.Fep.FepModel3D.Geometry2D;
+using Gartatec.Fep.FepModel3D.Geometry3D;
+using Gartatec.Fep.FepModel3D.M3d;
+using Gartatec.Fep.FepModel3D.M3d.Room;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.ClipperEx;
 using Gartatec.Measurement;
@@ -72,6 +76,44 @@ namespace Gartatec.Tests
             for (int i = 0; i < pts.Count; i += 3)
                 area += ((pts[i + 1] - pts[i]).I * (pts[i + 2] - pts[i]).J - (pts[i + 1] - pts[i]).J * (pts[i + 2] - pts[i]).I) / 2;
             Assert.Equal(100 - 9, System.Math.Abs(area), 6);
+        }
+
+        [Fact]
+        public void RectangularRoomMeshesWallsDoorAndFloor()
+        {
+            // 4000 x 3000 inside, walls 100 thick, 2500 high on a 50 slab; a door in the first wall.
+            var inner = new[] { new Point2D(0, 0), new Point2D(4000, 0), new Point2D(4000, 3000), new Point2D(0, 3000) };
+            var outer = new[] { new Point2D(-100, -100), new Point2D(4100, -100), new Point2D(4100, 3100), new Point2D(-100, 3100) };
+            var room = new M3dRoom { WallHeight = 2500 };
+            room.Floor.FloorThickness = 50;
+            for (int i = 0; i < 4; i++)
+            {
+                var innerLine = new Line2D(inner[i], inner[(i + 1) % 4]);
+                var outerLine = new Line2D(outer[i], outer[(i + 1) % 4]);
+                room.Floor.Contour.Inners.Add(innerLine);
+                room.Floor.Contour.Outers.Add(outerLine);
+                room.Walls.Add(new M3dWall(new M3dWallSectionLine(new M3dWallSectionPart(innerLine, outerLine))));
+            }
+            room.Walls[0].Doors.Add(new M3dDoor { Position = 1000, Width = 900, Height = 2000 });
+
+            Surface[] surfaces;
+            TriangulationOnRoom.GetSurfaces(room, new ZFightingOption(), out surfaces);
+
+            var positions = new System.Collections.Generic.List<Point3D>();
+            foreach (var surface in surfaces)
+            {
+                Point3D[] pts; Vector3D[] normals; Point2D[] textures;
+                surface.GenerateMesh(out pts, out normals, out textures);
+                positions.AddRange(pts);
+            }
+            // Plain walls: 2 end caps, top, inner and outer face (10 triangles); the door wall adds a hole in
+            // each face (8 triangles each) and 4 reveals; 2 floor faces.
+            Assert.Equal(3 * 10 + 30 + 4, positions.Count / 3);
+            Assert.Equal(3 * 5 + 9 + 2, surfaces.Length);
+            Assert.Equal(-100, positions.Min(p => p.X), 6);
+            Assert.Equal(4100, positions.Max(p => p.X), 6);
+            Assert.Equal(0, positions.Min(p => p.Z), 6);
+            Assert.Equal(2550, positions.Max(p => p.Z), 6);
         }
     }
 }

@@ -1870,7 +1870,7 @@ namespace Gartatec.GeometryLib
             return res;
         }
 
-        public static Line2dObj CloneAsLine2dArc2d(Line2dObj line)
+        public static Line2dObj CloneAsLine2dArc2d(this Line2dObj line)
         {
             if (line.IsValidArc)
             {

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Fep.FepModel3D.Utils;
-using Gartatec.Fep.Common.Model;
-using Gartatec.Fep.BaseLayer.Model;
 
 namespace Gartatec.Fep.FepModel3D.ShapeConvert
 {

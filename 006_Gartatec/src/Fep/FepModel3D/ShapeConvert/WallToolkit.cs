@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.FepModel3D.ShapeConvert.Mapping;
+using static Gartatec.Fep.FepModel3D.ShapeConvert.Mapping;
 using Gartatec.Fep.FepModel3D.ShapeConvert;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.FepModel3D.Geometry2D;

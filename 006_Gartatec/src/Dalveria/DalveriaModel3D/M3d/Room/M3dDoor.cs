@@ -1,4 +1,4 @@
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// The leaf is created with the door and cannot be replaced, only edited through DoorLeaf.

@@ -1,4 +1,4 @@
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Defaults are hidden, Common style, Left hand, opening In, and a null texture. A new door

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Raised area made of an edge polygon, holes given as edge arrays, and a height. The lists are

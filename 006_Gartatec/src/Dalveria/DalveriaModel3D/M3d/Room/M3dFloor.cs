@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// The contour, the hole list, the elevation list and the indent list are created here and

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Gartatec.Dalveria.DalveriaModel3D.Geometry2D;
+using Gartatec.Fep.FepModel3D.Geometry2D;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Only each line's From point is read, so each list must run in chain order. OuterMissingParts

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Sunken area given as an edge polygon and a depth. The polygon list is created here and

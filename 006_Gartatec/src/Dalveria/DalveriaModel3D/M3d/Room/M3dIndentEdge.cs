@@ -1,4 +1,4 @@
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// The edge is fixed at construction. Only the inner texture can change, and it starts as null.

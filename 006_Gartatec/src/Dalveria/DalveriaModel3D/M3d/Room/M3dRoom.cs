@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// The floor and the wall list are created with the room and never replaced. WallHeight starts

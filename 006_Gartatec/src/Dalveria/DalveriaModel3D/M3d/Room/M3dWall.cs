@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// The section is fixed at construction, and the wall starts visible. In TriangulationOnRoom, a

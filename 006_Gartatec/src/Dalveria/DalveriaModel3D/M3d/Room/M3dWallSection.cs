@@ -1,6 +1,6 @@
-using Gartatec.Dalveria.DalveriaModel3D.Geometry2D;
+using Gartatec.Fep.FepModel3D.Geometry2D;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Base for the two section shapes: a straight line with one part, or an arc with a centre and

@@ -1,4 +1,4 @@
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     /// <summary>
     /// Defaults are a hidden leaf and a null texture.

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Gartatec.Dalveria.DalveriaModel3D.Geometry3D;
-using Gartatec.Dalveria.DalveriaModel3D.Toolkits;
+using Gartatec.Fep.FepModel3D.Geometry3D;
+using Gartatec.Fep.FepModel3D.Toolkits;
 
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Room
+namespace Gartatec.Fep.FepModel3D.M3d.Room
 {
     public static class TriangulationOnRoom
     {

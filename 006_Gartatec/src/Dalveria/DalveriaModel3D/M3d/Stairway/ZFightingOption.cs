@@ -1,4 +1,4 @@
-namespace Gartatec.Dalveria.DalveriaModel3D.M3d.Stairway
+namespace Gartatec.Fep.FepModel3D.M3d.Stairway
 {
     /// <summary>
     /// Offset for stair step rises to stop overlapping faces flickering; the default 0.0 applies no

@@ -1,0 +1,31 @@
+namespace Gartatec.Fep.FepModel3D.Geometry2D
+{
+    using System;
+    /// <summary>
+    /// A segment from From to To.
+    /// </summary>
+    [Serializable]
+    public struct Line2D
+    {
+        public Line2D(Point2D from, Point2D to)
+        {
+            this.From = from;
+            this.To = to;
+        }
+
+        public Point2D From { get; set; }
+        public Point2D To { get; set; }
+
+        public double Length
+        {
+            get
+            {
+                return (this.To - this.From).Length;
+            }
+        }
+        public override string ToString()
+        {
+            return string.Format("{0} - {1}", this.From, this.To);
+        }
+    }
+}
