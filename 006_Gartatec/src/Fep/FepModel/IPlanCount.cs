@@ -21,6 +21,8 @@ namespace Gartatec.Fep.FepModel
         /// </summary>
         Point2d RelativePos { get; set; }
         Boolean IsValid { get; }
+        Vector2d SymbolVector { get; set; }
+        Boolean SymbolReflected { get; set; }
         void UpdateAbsolutePos();
     }
 }

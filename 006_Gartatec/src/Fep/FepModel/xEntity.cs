@@ -272,7 +272,7 @@ namespace Gartatec.Fep.FepModel
             else
             {
                 Delayed = false;
-                if (Shape.IsEverInModel(_pa))
+                if (Gartatec.Fep.Model.Shape.IsEverInModel(_pa))
                     return;
                 _pa.UpdatePlanRegions();
             }
