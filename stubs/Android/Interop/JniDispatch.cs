@@ -58,12 +58,24 @@ namespace Java.Interop
             return !t.IsPrimitive;
         }
 
+        /// <summary>Whether a replacement's member answers to a Java name: a method by its own name, a property X
+        /// to getX (or isX) and setX.</summary>
+        static bool Answers(MethodInfo m, string javaName)
+        {
+            bool Is(string n) => string.Equals(n, javaName, StringComparison.OrdinalIgnoreCase);
+            if (!m.IsSpecialName)
+                return Is(m.Name);
+            if (m.Name.StartsWith("set_"))
+                return Is("set" + m.Name.Substring(4));
+            return m.Name.StartsWith("get_") && (Is("get" + m.Name.Substring(4)) || Is("is" + m.Name.Substring(4)));
+        }
+
         static MethodBase Find(Type type, string name, List<string> ps, bool isStatic, bool ctor)
         {
             IEnumerable<MethodBase> all = ctor
                 ? type.GetConstructors()
                 : type.GetMethods(BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.FlattenHierarchy)
-                    .Where(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
+                    .Where(m => Answers(m, name));
             var fit = all.Where(m => m.GetParameters().Length == ps.Count).ToList();
             return fit.FirstOrDefault(m => m.GetParameters().Select((p, i) => Fits(ps[i], p.ParameterType)).All(x => x)) ?? fit.FirstOrDefault();
         }
@@ -180,6 +192,8 @@ namespace Java.Interop
         {
             if (value == null)
                 return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+            if (value is JavaProxy jp)
+                value = jp.Peer;
             if (value is Android.Runtime.IJavaObject o && o.Handle != IntPtr.Zero)
             {
                 var target = JniHandles.Resolve(o.Handle);
