@@ -59,7 +59,7 @@ namespace Java.Interop
         }
 
         /// <summary>Whether a replacement's member answers to a Java name: a method by its own name, a property X
-        /// to getX (or isX) and setX.</summary>
+        /// to getX (or isX) and setX, a property IsX to isX.</summary>
         static bool Answers(MethodInfo m, string javaName)
         {
             bool Is(string n) => string.Equals(n, javaName, StringComparison.OrdinalIgnoreCase);
@@ -67,7 +67,8 @@ namespace Java.Interop
                 return Is(m.Name);
             if (m.Name.StartsWith("set_"))
                 return Is("set" + m.Name.Substring(4));
-            return m.Name.StartsWith("get_") && (Is("get" + m.Name.Substring(4)) || Is("is" + m.Name.Substring(4)));
+            var p = m.Name.Substring(4);
+            return m.Name.StartsWith("get_") && (Is("get" + p) || Is("is" + p) || (p.StartsWith("Is") && Is(p)));
         }
 
         static MethodBase Find(Type type, string name, List<string> ps, bool isStatic, bool ctor)
