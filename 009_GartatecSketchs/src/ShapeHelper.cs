@@ -22,12 +22,12 @@ namespace Gartatec.Sketchs
 
         public static IShape GetSingleArrowShape(ArrowStyle arrowStyle)
         {
-            return GetArrowShape(arrowStyle, LineStyle.Single);
+            return GetArrowShape(arrowStyle, LineStyle.SingleArrow);
         }
 
         public static IShape GetDoubleArrowShape(ArrowStyle arrowStyle)
         {
-            return GetArrowShape(arrowStyle, LineStyle.Double);
+            return GetArrowShape(arrowStyle, LineStyle.DoubleArrow);
         }
 
         private static IShape GetArrowShape(ArrowStyle arrowStyle,LineStyle style)

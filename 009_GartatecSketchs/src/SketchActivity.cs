@@ -44,7 +44,7 @@ namespace Gartatec.Sketchs
             }
         }    public SketchEnviroments Enviroments { get; private set; } = new SketchEnviroments
         {
-            ShapeSize = ShapeSize.Middle,
+            ShapeSize = ShapeSize.Medium,
             Color = Colors[0].ToUInt(),
             SelectionStrokeColor = Gartatec.Sketchs.Skia.Convert.ToUInt(SkiaSharp.SKColors.DeepSkyBlue)
         };

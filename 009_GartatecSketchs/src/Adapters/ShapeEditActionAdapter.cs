@@ -20,8 +20,8 @@ namespace Gartatec.Sketchs.Adapters
     public class ShapeEditActionAdapter : RecyclerView.Adapter
     {
         List<float> FontSizeData = new List<float>() { 16, 28, 40 };
-        List<ArrowStyle> DimensionStyle = new List<ArrowStyle>() { ArrowStyle.DimensionA, ArrowStyle.DimensionB, ArrowStyle.DimensionC };
-        List<ArrowStyle> SingleArrowStyle = new List<ArrowStyle>() { ArrowStyle.Single, ArrowStyle.HalfArrow };       
+        List<ArrowStyle> DimensionStyle = new List<ArrowStyle>() { ArrowStyle.Barb, ArrowStyle.Barb45ToBar, ArrowStyle.Triangle45ToBar };
+        List<ArrowStyle> SingleArrowStyle = new List<ArrowStyle>() { ArrowStyle.EquilateralTriangle, ArrowStyle.Barb };       
         /// <summary>
         /// Sizes and text locations follow the enum declaration order, so adding an enum member
         /// adds a row.

@@ -83,13 +83,13 @@ namespace Gartatec.Sketchs.Tools
             // 需要在Command中处理TextLocation的变化，否则会无法撤销
             if (_dimension.TextShape.Bounds.Width > _dimension.Arrow.Bounds.Width - _dimension.Arrow.ArrowHeadLength * 2)
             {
-                // 说明文本超出边界，强制将TextLocation变为TextOut
-                _dimension.TextLocation = TextLocations.TextOut;
+                // 说明文本超出边界，强制将TextLocation变为Up
+                _dimension.TextLocation = TextLocations.Up;
             }
             else
             {
                 // Puts back the placement recorded at Start, in case an earlier check forced
-                // TextOut.
+                // Up.
                 _dimension.TextLocation = _startLocation;
             }
 
