@@ -8,8 +8,6 @@ using System.IO.Compression;
 using Gartatec.Xmlable;
 using Gartatec.Fep.Model;
 using Gartatec.M2CloudData;
-using Gartatec.Utils;
-using Product = Gartatec.Production.Product;
 
 #pragma warning disable 618
 #region namespace Gartatec.M2CloudClient
@@ -20,8 +18,6 @@ namespace Gartatec.M2CloudClient
     /// the number of every later member.
     /// </summary>
     public enum M2SyncType { Project, Setting, ProductDB, HtmlForm, PrintTemplate, Bid }
-
-    public enum M2BidDataType { Double, Percent, Text, Button }
 
     /// <summary>
     /// Each option has its own bit (1, 2, 4, 8), so options combine with |. For example, ShowQty |

@@ -6,7 +6,7 @@ namespace Gartatec.Fep.FepModel
 {
 	public static class XmlFepToolkit
 	{
-        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, MeasureSetting setting ) {
+        public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, MeasureSetting setting ) {
             // A null setting writes no element, and the reader then returns the defaults.
             if( setting == null ) return;
             XmlElement xmlSetting = cnt.CreateElement( name );
@@ -23,7 +23,7 @@ namespace Gartatec.Fep.FepModel
             xmlSetting.SetAttribute( "volumePrecision", (int)setting.VolumePrecisionSetting );
         }
 
-        public static MeasureSetting FromChildElementMeasureSetting( XmlElement xmlEle, IXmlContext cnt, string name ) {
+        public static MeasureSetting FromChildElementMeasureSetting( this XmlElement xmlEle, IXmlContext cnt, string name ) {
             // The reader starts from a copy of the defaults, so a missing element or attribute
             // keeps the default value.
             MeasureSetting setting = new MeasureSetting( FepShapeSettings.DefaultMeasureSetting );
