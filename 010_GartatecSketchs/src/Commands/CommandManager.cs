@@ -35,6 +35,15 @@ namespace Gartatec.Commands
             Execute(Command.Create(newValue, oldValue, setter));
         }
 
+        /// <summary>
+        /// An action that keeps no state of its own, such as clearing a reference; it runs again
+        /// on undo.
+        /// </summary>
+        public void Execute(Action action)
+        {
+            Execute(Command.Create(action, action));
+        }
+
         public void ExecuteListAdd<T>(IList<T> list, T item)
         {
             Execute(Command.CreateListAdd(list, item));
@@ -57,6 +66,21 @@ namespace Gartatec.Commands
         public void ExecuteQueue<T>(T newValue, T oldValue, Action<T> setter)
         {
             ExecuteQueue(Command.Create(newValue, oldValue, setter));
+        }
+
+        public void ExecuteQueue(Action execute, Action undo)
+        {
+            ExecuteQueue(Command.Create(execute, undo));
+        }
+
+        public void ExecuteQueue<T>(T argument, Action<T> execute, Action<T> undo)
+        {
+            ExecuteQueue(new Command<T>(argument, execute, undo));
+        }
+
+        public void ExecuteQueueListInsert<T>(IList<T> list, int index, T item)
+        {
+            ExecuteQueue(Command.CreateListInsert(list, index, item));
         }
 
         /// <summary>

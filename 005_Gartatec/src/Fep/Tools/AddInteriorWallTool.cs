@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Graphics;
 using Gartatec.Commands;
+using Command = Gartatec.Commands.Command;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.AutoClose;
 using Gartatec.Fep.Alignments;

@@ -5,6 +5,7 @@ namespace Gartatec.Fep.Tools
 	using Droid.Gestures;
 	using Gartatec.GeometryLib;
 	using Gartatec.Commands;
+	using Command = Gartatec.Commands.Command;
     using FepModel;
 	using AutoClose;
 	using Droid.Maps;

@@ -4,6 +4,8 @@ using System.Linq;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Revertible;
+using Gartatec.Commands;
+using Command = Gartatec.Commands.Command;
 using Gartatec.GeometryLib;
 using Gartatec.Geometries;
 using Gartatec.Fep.Views;
