@@ -677,7 +677,7 @@ namespace Gartatec.Fep.Model
         /// <summary>
         /// Same as above, but the write is done by the supplied callback.
         /// </summary>
-        public static void SetLabel(IShape shape, ShapeValueSt<string> field, SetLabelFun fun, string value)
+        public static void SetLabel(this IShape shape, ShapeValueSt<string> field, SetLabelFun fun, string value)
         {
             if (string.Compare(field, value) == 0)
                 return;

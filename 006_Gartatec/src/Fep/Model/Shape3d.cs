@@ -351,7 +351,7 @@ namespace Gartatec.Fep.Model
 		{
 			// Nosing counts only for L-style units and only while it is smaller than the tread
 			// width. Otherwise the result is 0.
-			if (su == null || su.UnitStyle != StairUnitStyle.L || !GeoMath.AreGeoLess(su.Nosing, su.TreadWidth))
+			if (su == null || su.UnitStyle != StairUnitStyle.RightAngleLanding || !GeoMath.AreGeoLess(su.Nosing, su.TreadWidth))
 				return 0;
 			return su.Nosing;
 		}

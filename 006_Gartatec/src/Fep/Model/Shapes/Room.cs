@@ -576,7 +576,7 @@ namespace Gartatec.Fep.Model.Shapes
                 for (int i = 0; i < ownWallUnits.Count; i++)
                 {
                     IWallUnit wu = ownWallUnits[i];
-                    if (!IsEverInModel(wu)) wu.Update();
+                    if (!Shape.IsEverInModel(wu)) wu.Update();
                 }
                 // removeList collects the units that stay: valid, not colliding, not IsEverInModel
                 // and still on this floor line. It becomes the new _wallUnits. Every other unit is
@@ -584,7 +584,7 @@ namespace Gartatec.Fep.Model.Shapes
                 for (int i = ownWallUnits.Count - 1; i >= 0; i--)
                 {
                     IWallUnit wu = ownWallUnits[i];
-                    if (wu.IsValidOnFloorLine && !wu.IsCollidingOnFloorLine(null) && !IsEverInModel(wu) && object.ReferenceEquals(wu.FloorLine, fl))
+                    if (wu.IsValidOnFloorLine && !wu.IsCollidingOnFloorLine(null) && !Shape.IsEverInModel(wu) && object.ReferenceEquals(wu.FloorLine, fl))
                         removeList.Add(wu);
                     else
                         ownWallUnits.RemoveAt(i);
@@ -664,14 +664,14 @@ namespace Gartatec.Fep.Model.Shapes
 
             if (wallUnit.Parent == null)
             {
-                if (wallUnit.FloorLine != null && !IsEverInModel(wallUnit.FloorLine))
+                if (wallUnit.FloorLine != null && !Shape.IsEverInModel(wallUnit.FloorLine))
                     WallUnit.RemoveOwnWallUnit(wallUnit.FloorLine, wallUnit);
-                if (wallUnit.DockLine != null && !IsEverInModel(wallUnit.DockLine))
+                if (wallUnit.DockLine != null && !Shape.IsEverInModel(wallUnit.DockLine))
                     WallUnit.RemoveDockWallUnit(wallUnit.DockLine, wallUnit);
             }
             else
             {
-                if (IsEverInModel(wallUnit.DockLine)) wallUnit.DockLine = null;
+                if (Shape.IsEverInModel(wallUnit.DockLine)) wallUnit.DockLine = null;
             }
 
             this.UpdateWall(wallUnit.FloorLine, delay);
@@ -679,7 +679,7 @@ namespace Gartatec.Fep.Model.Shapes
             ((IDelayUpdate)this.Floor).Update(true);
 
             IFloor dockFloor = Shape.GetParentShape(wallUnit.DockLine, ShapeType.Floor) as IFloor;
-            if (dockFloor != null && !IsEverInModel(dockFloor))
+            if (dockFloor != null && !Shape.IsEverInModel(dockFloor))
                 ((IDelayUpdate)dockFloor).Update(delay);
         }
 
@@ -690,7 +690,7 @@ namespace Gartatec.Fep.Model.Shapes
         {
             if (fl == null) return;
             IWall w = fl.Wall;
-            if (w == null || IsEverInModel(w)) return;
+            if (w == null || Shape.IsEverInModel(w)) return;
             // The flag must be set before Update so that the wall recomputes its openings.
             w.NeedUpdateHole = true;
             ((IDelayUpdate)w).Update(delay);

@@ -121,7 +121,7 @@ namespace Gartatec.Fep.Model.Shapes
 
         public override GeoType GeoType
         {
-            get { return Model.GeoType.PointAndText; }
+            get { return Gartatec.Fep.Model.GeoType.PointAndText; }
         }
 
         public override ShapeType ShapeType

@@ -389,7 +389,7 @@ namespace Gartatec.Fep.Model.Shapes
                 if (ret != null)
                     return ret;
 
-                return GetParentShape<IFoldBase>(FloorLine);
+                return Shape.GetParentShape<IFoldBase>(FloorLine);
             }
         }
 

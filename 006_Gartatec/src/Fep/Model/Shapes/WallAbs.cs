@@ -331,7 +331,7 @@ namespace Gartatec.Fep.Model.Shapes
             set;
         }
 
-        public void Update(bool delay)
+        public void Update(bool delay = false)
         {
             Shape.UpdateDelayShape(this, delay, UpdateInner);
         }
@@ -360,7 +360,7 @@ namespace Gartatec.Fep.Model.Shapes
         /// <param name="cutEles">是否切割墙中的洞。洞必须调用此方法</param>
         public abstract Poly2dInfo GetWallLayerSrcRegion(bool cutEles = true);
 
-        protected virtual bool UpdateRegion(Region2dObj rgn, bool delayedUpdate)
+        protected virtual bool UpdateRegion(Region2dObj rgn, bool delayedUpdate = false)
         {
             bool changed = false;
             // The layers are rebuilt only when the new outline differs from the stored one, or
