@@ -20,7 +20,7 @@ namespace Gartatec
         /// </summary>
         public static class XmlProdToolkit
         {
-            public static void SetAttribute(this XmlElement xmlEle, string name, Point2d value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Point2d value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
@@ -28,7 +28,7 @@ namespace Gartatec
             /// A missing attribute comes back from GetAttribute as an empty string and is handed to
             /// FromString unchanged; null means it could not be read.
             /// </summary>
-            public static Point2d? GetAttributeAsPoint2d(this XmlElement xmlEle, string name)
+            public static Point2d? GetAttributeAsPoint2d(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Point2d.FromString(m2Str);
@@ -37,77 +37,77 @@ namespace Gartatec
             /// Falls back to def whenever the attribute is absent or does not parse; the other
             /// typed getters here follow the same pattern.
             /// </summary>
-            public static Point2d GetPoint2dAttribute(this XmlElement xmlEle, string name, Point2d def)
+            public static Point2d GetPoint2dAttribute(XmlElement xmlEle, string name, Point2d def)
             {
                 Point2d? m2Point = GetAttributeAsPoint2d(xmlEle, name);
                 return m2Point == null ? def : m2Point.Value;
             }
-            public static void SetAttribute(this XmlElement xmlEle, string name, Vector2d value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Vector2d value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static Vector2d? GetAttributeAsVector2d(this XmlElement xmlEle, string name)
+            public static Vector2d? GetAttributeAsVector2d(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Vector2d.FromString(m2Str);
             }
-            public static Vector2d GetVector2dAttribute(this XmlElement xmlEle, string name, Vector2d def)
+            public static Vector2d GetVector2dAttribute(XmlElement xmlEle, string name, Vector2d def)
             {
                 Vector2d? m2Vector = GetAttributeAsVector2d(xmlEle, name);
                 return m2Vector == null ? def : m2Vector.Value;
             }
-            public static void SetAttribute(this XmlElement xmlEle, string name, Interval value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Interval value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static Interval? GetAttributeAsInterval(this XmlElement xmlEle, string name)
+            public static Interval? GetAttributeAsInterval(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Interval.FromString(m2Str);
             }
-            public static Interval GetIntervalAttribute(this XmlElement xmlEle, string name, Interval def)
+            public static Interval GetIntervalAttribute(XmlElement xmlEle, string name, Interval def)
             {
                 Interval? m2Val = GetAttributeAsInterval(xmlEle, name);
                 return m2Val == null ? def : m2Val.Value;
             }
-            public static void SetAttribute(this XmlElement xmlEle, string name, Size2d value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Size2d value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static Size2d? GetAttributeAsSize2d(this XmlElement xmlEle, string name)
+            public static Size2d? GetAttributeAsSize2d(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Size2d.FromString(m2Str);
             }
-            public static Size2d GetSize2dAttribute(this XmlElement xmlEle, string name, Size2d def)
+            public static Size2d GetSize2dAttribute(XmlElement xmlEle, string name, Size2d def)
             {
                 Size2d? m2Size = GetAttributeAsSize2d(xmlEle, name);
                 return m2Size == null ? def : m2Size.Value;
             }
-            public static void SetAttribute(this XmlElement xmlEle, string name, Angle value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Angle value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static Angle? GetAttributeAsAngle(this XmlElement xmlEle, string name)
+            public static Angle? GetAttributeAsAngle(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Angle.FromString(m2Str);
             }
-            public static Angle GetAngleAttribute(this XmlElement xmlEle, string name, Angle def)
+            public static Angle GetAngleAttribute(XmlElement xmlEle, string name, Angle def)
             {
                 Angle? m2Val = GetAttributeAsAngle(xmlEle, name);
                 return m2Val == null ? def : m2Val.Value;
             }
-            public static void SetAttribute(this XmlElement xmlEle, string name, Rect2d value)
+            public static void SetAttribute(XmlElement xmlEle, string name, Rect2d value)
             {
                 XmlToolkit.SetAttribute(xmlEle, name, value.ToString());
             }
-            public static Rect2d? GetAttributeAsRect2d(this XmlElement xmlEle, string name)
+            public static Rect2d? GetAttributeAsRect2d(XmlElement xmlEle, string name)
             {
                 string m2Str = xmlEle.GetAttribute(name);
                 return Rect2d.FromString(m2Str);
             }
-            public static Rect2d GetRect2dAttribute(this XmlElement xmlEle, string name, Rect2d def)
+            public static Rect2d GetRect2dAttribute(XmlElement xmlEle, string name, Rect2d def)
             {
                 Rect2d? m2Box = GetAttributeAsRect2d(xmlEle, name);
                 return m2Box == null ? def : m2Box.Value;
@@ -149,7 +149,7 @@ namespace Gartatec
             /// the reader must then be given an empty name too. A null polygon writes nothing, and
             /// a later read by name finds no child and returns null.
             /// </summary>
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
             {
                 if (poly == null) return;
                 if (string.IsNullOrEmpty(name)) ToXmlElement(xmlEle, poly);
@@ -204,13 +204,13 @@ namespace Gartatec
                 }
                 return rgn;
             }
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn)
             {
                 if (rgn == null) return;
                 if (string.IsNullOrEmpty(name)) ToXmlElement(xmlEle, cnt, rgn);
                 else xmlEle.AppendChild(ToXmlElement(cnt, name, rgn));
             }
-            public static Region2d FromChildElementRegion2d(this XmlElement xmlEle, IXmlContext cnt, string name)
+            public static Region2d FromChildElementRegion2d(XmlElement xmlEle, IXmlContext cnt, string name)
             {
                 return FromXmlElementRegion2d(string.IsNullOrEmpty(name) ? xmlEle : xmlEle[name]);
             }
@@ -242,13 +242,13 @@ namespace Gartatec
                 if (xmlEle["frame"] != null) return FromXmlElementRegion2d(xmlEle);
                 else return FromXmlElementPolygon2d(xmlEle);
             }
-            public static void ToChildElementPolyOrRgn(this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
+            public static void ToChildElementPolyOrRgn(XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
             {
                 if (poly == null) return;
                 if (string.IsNullOrEmpty(name)) ToXmlElementPolyOrRgn(xmlEle, cnt, poly);
                 else xmlEle.AppendChild(ToXmlElementPolyOrRgn(cnt, name, poly));
             }
-            public static Polygon2dObj FromChildElementPolyOrRng(this XmlElement xmlEle, IXmlContext cnt, string name)
+            public static Polygon2dObj FromChildElementPolyOrRng(XmlElement xmlEle, IXmlContext cnt, string name)
             {
                 return FromXmlElementPolyOrRng(string.IsNullOrEmpty(name) ? xmlEle : xmlEle[name]);
             }
@@ -258,7 +258,7 @@ namespace Gartatec
             /// items go directly under xmlEle. A named group is appended only when it got at least
             /// one item, so an empty collection leaves no trace.
             /// </summary>
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items)
             {
                 XmlElement eleGrp = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
                 foreach (Polygon2dObj poly in items)
@@ -273,7 +273,7 @@ namespace Gartatec
             /// A missing group or no "item" children leaves lst empty, and items that parse to null
             /// are left out.
             /// </summary>
-            public static void FromChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst)
+            public static void FromChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst)
             {
                 lst.Clear();
                 if (xmlEle == null) return;
@@ -290,7 +290,7 @@ namespace Gartatec
                 }
             }
 
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items)
             {
                 XmlElement eleGrp = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
                 foreach (Polygon2dObj poly in items)
@@ -300,7 +300,7 @@ namespace Gartatec
                 }
                 if (eleGrp.ChildNodes.Count != 0 && eleGrp != xmlEle) xmlEle.AppendChild(eleGrp);
             }
-            public static void FromChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst)
+            public static void FromChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst)
             {
                 lst.Clear();
                 if (xmlEle == null) return;
@@ -315,7 +315,7 @@ namespace Gartatec
                 }
             }
 
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items)
             {
                 XmlElement eleGrp = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
                 foreach (Polygon2dObj poly in items)
@@ -329,7 +329,7 @@ namespace Gartatec
             /// Each item is read as a region when it has a "frame" child, otherwise as a plain
             /// polygon.
             /// </summary>
-            public static void FromChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst)
+            public static void FromChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst)
             {
                 lst.Clear();
                 if (xmlEle == null) return;
@@ -348,14 +348,14 @@ namespace Gartatec
             /// Stores only the source polygons; the reader rebuilds the info from them with
             /// Poly2dInfo.GetPolyInfo.
             /// </summary>
-            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, Poly2dInfo info)
+            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, Poly2dInfo info)
             {
                 if (info == null) return;
                 List<Polygon2dObj> lstPoly = new List<Polygon2dObj>();
                 info.GetSourcePolygon2dObjs(lstPoly);
                 ToChildElement(xmlEle, cnt, name, lstPoly);
             }
-            public static Poly2dInfo FromChildElementPoly2dInfo(this XmlElement xmlEle, IXmlContext cnt, string name)
+            public static Poly2dInfo FromChildElementPoly2dInfo(XmlElement xmlEle, IXmlContext cnt, string name)
             {
                 List<Polygon2dObj> lstPoly = new List<Polygon2dObj>();
                 FromChildElement(xmlEle, cnt, name, lstPoly);

@@ -257,7 +257,7 @@ namespace Gartatec.Fep.FepModel
 
             // Only a change in length marks usage dirty. Moving a 500-long arc by (100, 0) keeps
             // the length at 500 and sends nothing; scaling by 2 gives 1000 and notifies.
-            if (!AreEqual(oldLength, Length))
+            if (!Shape.AreEqual(oldLength, Length))
                 _linearAssignment.NotifyUsageDirty();
         }
         #endregion
@@ -470,7 +470,7 @@ namespace Gartatec.Fep.FepModel
             base.Transform(matrix);
 
             // Translation or rotation keeps the length and sends nothing; scaling does notify.
-            if (!AreEqual(oldLength, Length))
+            if (!Shape.AreEqual(oldLength, Length))
                 _linearAssignment.NotifyUsageDirty();
         }
 

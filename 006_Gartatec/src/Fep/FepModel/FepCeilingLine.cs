@@ -172,7 +172,7 @@ namespace Gartatec.Fep.FepModel
 
             // Only a change in length marks usage dirty. Moving a 500-long line by (100, 0) sends
             // nothing; scaling it by 2 to 1000 notifies.
-            if (!AreEqual(oldLength, Length))
+            if (!Shape.AreEqual(oldLength, Length))
                 _linearAssignment.NotifyUsageDirty();
         }
 

@@ -412,9 +412,9 @@ namespace Gartatec.Fep.FepModel
             {
                 if (base.Traverse(se))
                     return true;
-                if (TraverseShapes<IPlanRegion>(_planRgns, se))
+                if (Shape.TraverseShapes<IPlanRegion>(_planRgns, se))
                     return true;
-                if (TraverseShapes<IPlanCount>(_planCounts, se))
+                if (Shape.TraverseShapes<IPlanCount>(_planCounts, se))
                     return true;
             }
             finally

@@ -1670,7 +1670,7 @@ namespace Gartatec.Fep.FepModel
 
             NotifyShapeUsageDirty(ts); // 1st, notify product/assignment present to queue for current result
 
-            var estPhase = model.GetPhase(phase);
+            var estPhase = model.GetPhase(phase, false);
             // A phase name the model does not yet know is added before the shape moves into it.
             if (estPhase == null) model.AddPhase(phase);
             ts.Phase = phase;

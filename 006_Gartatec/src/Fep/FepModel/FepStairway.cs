@@ -172,7 +172,7 @@ namespace Gartatec.Fep.FepModel
             {
                 // A true result stops the traversal and is passed straight up.
                 if (base.Traverse(se)) return true;
-                if (TraverseShapes(_planRegions, se)) return true;
+                if (Shape.TraverseShapes(_planRegions, se)) return true;
             }
             finally
             {

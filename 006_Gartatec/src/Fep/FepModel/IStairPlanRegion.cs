@@ -4,7 +4,7 @@ namespace Gartatec.Fep.FepModel {
    /// <summary>
    /// A plan region tied to one stairway, which Stair exposes read-only.
    /// </summary>
-   public interface IStairPlanRegion : IPlanRegion {
+   public interface IStairPlanRegion : IPlanRegion, IFoldable {
       IFepStairway Stair { get; }
    }
 }

@@ -36,7 +36,7 @@ namespace Gartatec.Fep.FepModel
                 using (ObjDataStore.StoreAndClearLinesData(pr.GeoRegion, pr))
                 {
                     // 找出所有有交集的 tile 片
-                    TileCutUtil.TraverseTiles(pr.GeoRegion, tp, pr.PatternPos, pr.LayoutDirection, enumCache);
+                    TraverseTiles(pr.GeoRegion, tp, pr.PatternPos, pr.LayoutDirection, enumCache);
                 }
                 ag.SetTilePieceInfo(enumCache.PieceInfo);
             }
