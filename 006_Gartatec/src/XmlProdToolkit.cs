@@ -193,14 +193,14 @@ namespace Gartatec
                 if (xmlEle == null) return null;
                 Polygon2d poly = FromXmlElementPolygon2d(xmlEle["frame"]);
                 if (poly == null) return null;
-                Region2d rgn = new Region2d(poly);
+                Region2d rgn = new Region2d(poly, false);
                 if (rgn == null) return null;
                 XmlNodeList nl = xmlEle.SelectNodes("hole");
                 foreach (XmlElement eleHole in nl)
                 {
                     if (eleHole == null) continue;
                     poly = FromXmlElementPolygon2d(eleHole);
-                    if (poly != null) rgn.AddHole(poly);
+                    if (poly != null) rgn.AddHole(poly, false);
                 }
                 return rgn;
             }
