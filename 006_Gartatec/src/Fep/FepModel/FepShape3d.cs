@@ -54,7 +54,7 @@ namespace Gartatec.Fep.FepModel
                     {
                         // Example: tread width 300, nosing 20 and rise 180 give bottom 280, height
                         // √(280²+180²) ≈ 332.9 and angle atan(180/280) ≈ 0.571 rad.
-                        double bottom = par.TreadWidth - par.GetStairStepNosing();
+                        double bottom = par.TreadWidth - Shape3d.GetStairStepNosing(par);
                         double height = Math.Sqrt(bottom * bottom + par.RiseHeight * par.RiseHeight);
 
                         double ang = Math.Atan(par.RiseHeight / bottom);
@@ -98,7 +98,7 @@ namespace Gartatec.Fep.FepModel
             foreach (IStairStep step in par.Steps)
             {
                 if (step.GeoRegion.Contains(pc.Position) >= 0)
-                    return step.GetStairTreadMatrix();
+                    return Shape3d.GetStairTreadMatrix(step);
             }
 
             return null;
@@ -108,7 +108,7 @@ namespace Gartatec.Fep.FepModel
         {
             if (ts == null) return false;
 
-            if (ts.IsTopShape3D()) return true;
+            if (Shape3d.IsTopShape3D(ts)) return true;
 
             // Extended counted items count as 3D even when the shape itself does not report 3D.
             if (ts.ShapeType == ShapeType.Extended && ts is IPlanCount)

@@ -18,14 +18,14 @@ namespace Gartatec.Fep.FepModel
                 // Squared distances are compared, so no square root is needed.
                 double maxDistanceSqr = maxDistance.Value * maxDistance.Value;
                 var layer = lc.Cut.GetParentShape<ILayer>();
-                var ptCMGrp = lc.Cut.GetPoint3d(((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
+                var ptCMGrp = Shape3d.GetPoint3d(lc.Cut, ((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
                 foreach (var iteLC in roll.LayoutCuts)
                 {
                     var layerofIte = iteLC.Cut.GetParentShape<ILayer>();
                     if (!(layer == layerofIte && lc.DuplicationIndex == iteLC.DuplicationIndex)
                         || lc.Cut == iteLC.Cut)
                         return false;
-                    var ptCMGrpIte= iteLC.Cut.GetPoint3d(((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
+                    var ptCMGrpIte= Shape3d.GetPoint3d(iteLC.Cut, ((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
                     if (ptCMGrp.DistanceSqr(ptCMGrpIte) > maxDistanceSqr)
                         return false;
 
