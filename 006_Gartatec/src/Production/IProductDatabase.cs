@@ -7,11 +7,8 @@ namespace Gartatec.Production
     /// <summary>
     /// A product catalogue kept in a zip folder (answered by ProductDatabase).
     /// </summary>
-    public interface IProductDatabase : IProductCollection, IXmlable
+    public interface IProductDatabase : IProductCollection, IXmlZipable
     {
-        string XmlZipBaseFolder { get; set; }
-        IXmlZipSubContents SubContents { get; set; }
-        event EventHandler SubContentsChanged;
         void ClearProducts();
         IList<ProductTypeExt> ExtendedTypes { get; }
         IProduct DefaultGrout { get; set; }

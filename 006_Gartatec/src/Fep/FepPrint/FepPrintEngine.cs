@@ -211,7 +211,7 @@ namespace Gartatec.Fep.FepPrint
                 {
                     foreach (IFepLayer l in _selectedLayers)
                     {
-                        var ea = _model.GetEstimateArea(l);
+                        var ea = _model.GetEstimateArea((ITopShapesContainer)l);
                         if (ea != null)
                             yield return ea;
                     }
@@ -587,7 +587,7 @@ namespace Gartatec.Fep.FepPrint
             if (model == null)
                 return ret;
 
-            IEstimateArea ea = model.GetEstimateArea(layer);
+            IEstimateArea ea = model.GetEstimateArea((ITopShapesContainer)layer);
             if (ea == null)
                 return ret;
 
