@@ -26,7 +26,7 @@ namespace Gartatec.Xmlable
 
         public static bool Save(IXmlZipable doc, string target,
                                         IList<IXmlZipStoreAgent> agents = null,
-                                        string backup = null, CompressionRank cr = CompressionRank.Default)
+                                        string backup = null, CompressionRank compressRank = CompressionRank.Default)
         {
             _lastBackupException = null;
             if (string.IsNullOrEmpty(target)) return false;
@@ -60,7 +60,7 @@ namespace Gartatec.Xmlable
                 }
                 // Without agents, subFiles stays null, but its static type still picks the
                 // overload at 162, which has no agents and no backup.
-                Save(doc, ftmp, subFiles, cr);
+                Save(doc, ftmp, subFiles, compressRank);
 
                 if (agents != null)
                 {
