@@ -4,7 +4,6 @@ using Android.Util;
 using Android.Views;
 using Android.Webkit;
 using Com.Lormevik.Pdf;
-using Com.Lormevik.Reader;
 using Com.Lormevik.Util;
 using Com.Lormevik.View;
 using Gartatec.Droid.Utils;
