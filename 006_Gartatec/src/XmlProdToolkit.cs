@@ -149,7 +149,7 @@ namespace Gartatec
             /// the reader must then be given an empty name too. A null polygon writes nothing, and
             /// a later read by name finds no child and returns null.
             /// </summary>
-            public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
+            public static void ToChildElement(this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly)
             {
                 if (poly == null) return;
                 if (string.IsNullOrEmpty(name)) ToXmlElement(xmlEle, poly);

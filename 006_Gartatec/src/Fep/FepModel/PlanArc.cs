@@ -141,7 +141,7 @@ namespace Gartatec.Fep.FepModel
 			base.Transform(matrix);
 			// Compares lengths, so moves and rotations that keep the length do not mark linear
 			// usage dirty.
-			if (!AreEqual(len, Length) && _linearAssignment != null) _linearAssignment.NotifyUsageDirty(false);
+			if (!Shape.AreEqual(len, Length) && _linearAssignment != null) _linearAssignment.NotifyUsageDirty(false);
 		}
 
 		public override ShapeType ShapeType { get { return ShapeType.Extended; } }

@@ -16,7 +16,7 @@ namespace Gartatec.Fep.FepModel
     /// 表示布计数监视器
     /// </summary>
     [Xmlable("PlanCount", IsUnique = true)]
-    class PlanCount : IPlanCount, IPhotoShape
+    class PlanCount : IPlanCount, IPhotoShape, IDelayUpdate
     {
         /// <summary>
         /// 无效曝光区域标记。
