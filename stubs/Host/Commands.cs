@@ -217,7 +217,7 @@ namespace Host
         private static void TapRow(AndroidX.RecyclerView.Widget.RecyclerView list, View row)
         {
             if (row.HasOnClickListeners) { row.PerformClick(); return; }
-            float x = row.X + row.Width / 2f, y = row.Y + row.Height / 2f;
+            float x = row.GetX() + row.Width / 2f, y = row.GetY() + row.Height / 2f;
             long t = Android.OS.SystemClock.UptimeMillis();
             list.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
             list.DispatchTouchEvent(MotionEvent.Obtain(t, t + 50, MotionEventActions.Up, x, y, MetaKeyStates.None));
@@ -365,13 +365,9 @@ namespace Host
         {
             var a = Args(rest, 2, "shot ID FILE.png");
             var v = Find(a[0]);
-            if (v.Width <= 0 || v.Height <= 0) throw new InvalidOperationException("view " + Screen.Name(v) + " has no size yet");
-            var bitmap = Android.Graphics.Bitmap.CreateBitmap(v.Width, v.Height, Android.Graphics.Bitmap.Config.Argb8888);
-            var canvas = new Android.Graphics.Canvas(bitmap);
-            v.Draw(canvas);
             string file = Path.GetFullPath(a[1]);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (var stream = File.Create(file)) bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
+            Android.Graphics.ViewShot.Save(v, file);
             output.WriteLine("shot: " + v.Width + "x" + v.Height + " -> " + file);
         }
     }

@@ -158,8 +158,8 @@ namespace Android.Animation
                     case "scaleY": v.ScaleY = value; break;
                     case "translationX": v.TranslationX = value; break;
                     case "translationY": v.TranslationY = value; break;
-                    case "x": v.X = value; break;
-                    case "y": v.Y = value; break;
+                    case "x": v.SetX(value); break;
+                    case "y": v.SetY(value); break;
                 }
                 v.Invalidate();
             }

@@ -198,6 +198,7 @@ namespace Android.App
             if ((intent.Flags & ActivityFlags.ClearTask) != 0)
                 foreach (var other in stack.ToList()) Finish(other);
             var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
+            ExitRequested = false;
             activity.Attach(Application, intent);
             if (onResult != null) requests[activity] = new Request { From = caller, OnResult = onResult };
             var previous = stack.LastOrDefault(a => !a.IsFinishing);
@@ -389,9 +390,10 @@ namespace Android.App
         public static void RunUntilIdle(int quietMillis = 150, int maxMillis = 5000)
         {
             long start = clock.ElapsedMilliseconds, last = start;
-            while (!ExitRequested)
+            while (true)
             {
                 if (RunPending() > 0) last = clock.ElapsedMilliseconds;
+                if (ExitRequested) break;
                 long now = clock.ElapsedMilliseconds;
                 if (now - start >= maxMillis) break;
                 long? due = NextDue;

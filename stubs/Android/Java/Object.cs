@@ -67,6 +67,22 @@ namespace Java.Lang
             return target != null && !ReferenceEquals(target, this) ? target.ToString() : GetType().FullName + "@" + GetHashCode().ToString("x");
         }
 
+        public Class Class => Class.FromType(GetType());
+
+        // The bindings' conversions between C# values and their boxed Java objects.
+        public static implicit operator Object(bool value) => new Boolean(value);
+        public static implicit operator Object(int value) => new Integer(value);
+        public static implicit operator Object(long value) => new Long(value);
+        public static implicit operator Object(float value) => new Float(value);
+        public static implicit operator Object(double value) => new Double(value);
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+        public static explicit operator bool(Object value) => ((Boolean)value).Value;
+        public static explicit operator int(Object value) => ((Number)value).IntValue();
+        public static explicit operator long(Object value) => ((Number)value).LongValue();
+        public static explicit operator float(Object value) => ((Number)value).FloatValue();
+        public static explicit operator double(Object value) => ((Number)value).DoubleValue();
+        public static explicit operator string(Object value) => value?.ToString();
+
         public virtual void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
 
         protected virtual void Dispose(bool disposing) { }

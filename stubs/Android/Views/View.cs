@@ -165,12 +165,19 @@ namespace Android.Views
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
 
-        public float X { get => Left + TranslationX; set => TranslationX = value - Left; }
-        public float Y { get => Top + TranslationY; set => TranslationY = value - Top; }
-        public float GetX() => X;
-        public float GetY() => Y;
-        public void SetX(float x) => X = x;
-        public void SetY(float y) => Y = y;
+        public float GetX() => Left + TranslationX;
+        public float GetY() => Top + TranslationY;
+        public void SetX(float x) => TranslationX = x - Left;
+        public void SetY(float y) => TranslationY = y - Top;
+
+        // The animatable properties (View.X, View.Y ... for ObjectAnimator).
+        public static Property X { get; } = new ViewProperty("x");
+        public static Property Y { get; } = new ViewProperty("y");
+        
+        private sealed class ViewProperty : Property
+        {
+            public ViewProperty(string name) : base(null, name) { }
+        }
 
         public void OffsetTopAndBottom(int offset) { Top += offset; Bottom += offset; }
         public void OffsetLeftAndRight(int offset) { Left += offset; Right += offset; }
@@ -457,7 +464,7 @@ namespace Android.Views
         public void GetLocationOnScreen(int[] outLocation)
         {
             float x = 0, y = 0;
-            for (View v = this; v != null; v = v.Parent as View) { x += v.X - v.ScrollX * (v == this ? 0 : 1); y += v.Y - v.ScrollY * (v == this ? 0 : 1); }
+            for (View v = this; v != null; v = v.Parent as View) { x += v.GetX() - v.ScrollX * (v == this ? 0 : 1); y += v.GetY() - v.ScrollY * (v == this ? 0 : 1); }
             outLocation[0] = (int)x;
             outLocation[1] = (int)y;
         }

@@ -88,7 +88,9 @@ namespace AndroidX.Fragment.App
 
         public bool IsStateSaved => false;
 
-        public bool HasOptionsMenu { get; private set; }
+        private bool hasOptionsMenu;
+
+        public bool HasOptionsMenu { get => hasOptionsMenu; set => SetHasOptionsMenu(value); }
 
         public bool MenuVisibility { get; private set; } = true;
 
@@ -108,7 +110,7 @@ namespace AndroidX.Fragment.App
 
         public ViewModelProvider.IFactory DefaultViewModelProviderFactory => new ViewModelProvider.AndroidViewModelFactory(Android.App.ActivityThread.Application);
 
-        public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; if (IsAdded) Activity?.InvalidateOptionsMenu(); }
+        public void SetHasOptionsMenu(bool hasMenu) { hasOptionsMenu = hasMenu; if (IsAdded) Activity?.InvalidateOptionsMenu(); }
 
         public void SetMenuVisibility(bool menuVisible) => MenuVisibility = menuVisible;
 
