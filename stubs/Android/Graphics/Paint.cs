@@ -91,7 +91,7 @@ namespace Android.Graphics
             set
             {
                 textAlign = value ?? Align.Left;
-                SK.TextAlign = textAlign == Align.Center ? SKTextAlign.Center : textAlign == Align.Right ? SKTextAlign.Right : SKTextAlign.Left;
+                SK.TextAlign = textAlign == Align.Center ? SKTextAlign.Center : SKTextAlign.Left;
             }
         }
 
@@ -101,7 +101,7 @@ namespace Android.Graphics
             set
             {
                 strokeCap = value ?? Cap.Butt;
-                SK.StrokeCap = strokeCap == Cap.Round ? SKStrokeCap.Round : strokeCap == Cap.Square ? SKStrokeCap.Square : SKStrokeCap.Butt;
+                SK.StrokeCap = strokeCap == Cap.Round ? SKStrokeCap.Round : SKStrokeCap.Butt;
             }
         }
 
@@ -110,7 +110,7 @@ namespace Android.Graphics
         public void SetStyle(Style value)
         {
             style = value ?? Style.Fill;
-            SK.Style = style == Style.Stroke ? SKPaintStyle.Stroke : style == Style.FillAndStroke ? SKPaintStyle.StrokeAndFill : SKPaintStyle.Fill;
+            SK.Style = style == Style.Stroke ? SKPaintStyle.Stroke : SKPaintStyle.Fill;
         }
 
         public Typeface SetTypeface(Typeface value)
@@ -148,8 +148,7 @@ namespace Android.Graphics
             var b = SKRect.Empty;
             SK.MeasureText(text.Substring(start, end - start), ref b);
             // Bounds are measured from the left edge of the text whatever the alignment, as Android does.
-            float shift = textAlign == Align.Center ? SK.MeasureText(text.Substring(start, end - start)) / 2
-                : textAlign == Align.Right ? SK.MeasureText(text.Substring(start, end - start)) : 0;
+            float shift = textAlign == Align.Center ? SK.MeasureText(text.Substring(start, end - start)) / 2 : 0;
             bounds.Set((int)System.Math.Floor(b.Left + shift), (int)System.Math.Floor(b.Top),
                 (int)System.Math.Ceiling(b.Right + shift), (int)System.Math.Ceiling(b.Bottom));
         }
@@ -175,7 +174,6 @@ namespace Android.Graphics
 
             public static readonly Style Fill = new Style();
             public static readonly Style Stroke = new Style();
-            public static readonly Style FillAndStroke = new Style();
         }
 
         public sealed class Align : Java.Lang.Object
@@ -184,7 +182,6 @@ namespace Android.Graphics
 
             public static readonly Align Left = new Align();
             public static readonly Align Center = new Align();
-            public static readonly Align Right = new Align();
         }
 
         public sealed class Cap : Java.Lang.Object
@@ -193,7 +190,6 @@ namespace Android.Graphics
 
             public static readonly Cap Butt = new Cap();
             public static readonly Cap Round = new Cap();
-            public static readonly Cap Square = new Cap();
         }
     }
 }

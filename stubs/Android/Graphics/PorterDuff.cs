@@ -13,7 +13,6 @@ namespace Android.Graphics
 
             public static readonly Mode SrcAtop = new Mode(SKBlendMode.SrcATop);
             public static readonly Mode SrcIn = new Mode(SKBlendMode.SrcIn);
-            public static readonly Mode Multiply = new Mode(SKBlendMode.Multiply);
             public static readonly Mode Overlay = new Mode(SKBlendMode.Overlay);
         }
     }

@@ -15,7 +15,6 @@ namespace Android.Graphics
 
             public static readonly TileMode Clamp = new TileMode(SKShaderTileMode.Clamp);
             public static readonly TileMode Repeat = new TileMode(SKShaderTileMode.Repeat);
-            public static readonly TileMode Mirror = new TileMode(SKShaderTileMode.Mirror);
         }
     }
 

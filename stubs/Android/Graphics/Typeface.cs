@@ -23,8 +23,6 @@ namespace Android.Graphics
 
         public TypefaceStyle Style { get; }
 
-        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
-
         public static readonly Typeface Default = Create((string)null, TypefaceStyle.Normal);
 
         public static readonly Typeface DefaultBold = Create((string)null, TypefaceStyle.Bold);

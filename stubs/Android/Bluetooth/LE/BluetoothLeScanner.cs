@@ -86,21 +86,14 @@ namespace Android.Bluetooth.LE
 
     public sealed class ScanSettings : Java.Lang.Object
     {
-        private ScanSettings(ScanMode mode) { ScanMode = mode; }
-
-        public ScanMode ScanMode { get; }
+        private ScanSettings() { }
 
         public sealed class Builder : Java.Lang.Object
         {
-            private ScanMode mode = ScanMode.LowPower;
+            // The stand-in's scan is the same in every mode.
+            public Builder SetScanMode(ScanMode scanMode) => this;
 
-            public Builder SetScanMode(ScanMode scanMode)
-            {
-                mode = scanMode;
-                return this;
-            }
-
-            public ScanSettings Build() => new ScanSettings(mode);
+            public ScanSettings Build() => new ScanSettings();
         }
     }
 }
