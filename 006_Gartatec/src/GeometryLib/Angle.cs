@@ -59,7 +59,7 @@ namespace Gartatec.GeometryLib
             _valid = GeoMath.IsFinite(_cos) && GeoMath.IsFinite(_sin);
         }
 
-        public static explicit operator Vector2d(Angle ang)
+        public static implicit operator Vector2d(Angle ang)
         {
             return new Vector2d(ang._cos, ang._sin);
         }

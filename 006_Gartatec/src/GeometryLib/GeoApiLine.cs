@@ -840,10 +840,10 @@ namespace Gartatec.GeometryLib
         }
 
         public static bool Line_Crosses(
-			Line2dAbs lhs, Line2dAbs rhs, 
+			this Line2dAbs lhs, Line2dAbs rhs, 
 			ref CrossPoint2d ptCross, 
-			LinePart lhsLP,
-			LinePart rhsLP)
+			LinePart lhsLP = LinePart.All,
+			LinePart rhsLP = LinePart.All)
 		{
             return Line_Crosses(lhs.From,lhs.To, rhs.From,rhs.To,ref ptCross, lhsLP, rhsLP);
         }
@@ -1161,13 +1161,13 @@ namespace Gartatec.GeometryLib
 		/// <param name="ptCross2"></param>
 		/// <returns></returns>
 		public static int Arc_Line_Crosses(
-			Arc2dAbs        arc, 
+			this Arc2dAbs        arc, 
 			Point2d        ptLineFrom, 
 			Point2d        ptLineTo, 
 			ref CrossPoint2d ptCross1, 
 			ref CrossPoint2d ptCross2,
-			LinePart arcLP, 
-			LinePart lineLP )
+			LinePart arcLP = LinePart.All, 
+			LinePart lineLP = LinePart.All )
 		{
 			// Masks with no bits in All only log a warning, and the search still runs.
 			if( ( arcLP & LinePart.All ) == 0 ) LogGeo.LogWarn("Arc_Line_Crosses arcLP abnormal");
@@ -1261,12 +1261,12 @@ namespace Gartatec.GeometryLib
 		/// <param name="ptCross2"></param>
 		/// <returns></returns>
 		public static int Arc_Line_Crosses(
-			Arc2dAbs        arc, 
+			this Arc2dAbs        arc, 
 			Line2dAbs        line, 
 			ref CrossPoint2d ptCross1, 
 			ref CrossPoint2d ptCross2,
-			LinePart arcLP, 
-			LinePart lineLP )
+			LinePart arcLP = LinePart.All, 
+			LinePart lineLP = LinePart.All )
 		{
 			return Arc_Line_Crosses(arc, line.From, line.To, ref ptCross1, ref ptCross2, arcLP, lineLP);
 		}
@@ -1676,7 +1676,7 @@ namespace Gartatec.GeometryLib
         /// <param name="ln1"></param>
         /// <param name="ln2"></param>
         /// <returns></returns>
-        public static bool AreCollidedLineSameDirection(Line2dObj ln1, Line2dObj ln2)
+        public static bool AreCollidedLineSameDirection(this Line2dObj ln1, Line2dObj ln2)
         {
             // Arcs compare turn direction. Otherwise the chords are compared, so perpendicular or
             // zero-length chords give false.
@@ -1699,7 +1699,7 @@ namespace Gartatec.GeometryLib
         /// <param name="ptOn1"></param>
         /// <param name="ptOn2"></param>
         /// <returns></returns>
-        public static Line2dObj GetSubLine(Line2dObj ln, Point2d ptOn1, Point2d ptOn2)
+        public static Line2dObj GetSubLine(this Line2dObj ln, Point2d ptOn1, Point2d ptOn2)
         {
             // A straight or invalid line object, or an arc that cannot be cut between these
             // points, falls back to a straight segment.
@@ -1832,7 +1832,7 @@ namespace Gartatec.GeometryLib
         /// <param name="line"></param>
         /// <param name="offset"></param>
         /// <returns></returns>
-        public static Line2dObj GetOffsetOnRight(Line2dObj line, double offset)
+        public static Line2dObj GetOffsetOnRight(this Line2dObj line, double offset)
         {
             // Right is taken relative to travel from From to To. For a clockwise arc the right
             // side is inside, so the radius shrinks. Example: radius 10 and offset 3 give 7
@@ -1889,7 +1889,7 @@ namespace Gartatec.GeometryLib
         /// <param name="ln"></param>
         /// <param name="pos"></param>
         /// <returns></returns>
-        public static Point2d GetPointOnPosition(Line2dObj ln, double pos)
+        public static Point2d GetPointOnPosition(this Line2dObj ln, double pos)
         {
             // pos is the length travelled from From. On an arc it turns the From radius by
             // pos/radius radians, negative for clockwise. Example: radius 10 and pos 15.708 turn a

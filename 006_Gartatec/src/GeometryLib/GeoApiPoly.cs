@@ -1079,7 +1079,7 @@ namespace Gartatec.GeometryLib
         /// tried; when widths match, sliding along Y. On false, placeInfo is left with its box's
         /// bottom-left at the container's.
         /// </summary>
-        public static bool PlaceBottomLeft(Poly2dInfo placeInfo, Poly2dInfo containerInfo, double? makeOverlap=null, double? torleranceXYCmper = null)
+        public static bool PlaceBottomLeft(this Poly2dInfo placeInfo, Poly2dInfo containerInfo, double? makeOverlap=null, double? torleranceXYCmper = null)
         {
             if (GeoMath.AreGeoGreater(placeInfo.BoundingRect.Width, containerInfo.BoundingRect.Width, torleranceXYCmper)
                 || GeoMath.AreGeoGreater(placeInfo.BoundingRect.Height, containerInfo.BoundingRect.Height, torleranceXYCmper)
@@ -1284,7 +1284,7 @@ namespace Gartatec.GeometryLib
         /// profile leaves room for lhs. Each range is tried from its low end, followed by a final
         /// adjustment. On failure lhs is put back where it started.
         /// </summary>
-        public static bool PlacePolyOnBottomAloneXYAxis(Poly2dInfo lhs, Poly2dInfo rhs, bool aloneYAxis, Interval? limiation, double? makeOverlap, double? torleranceXYCmper)
+        public static bool PlacePolyOnBottomAloneXYAxis(this Poly2dInfo lhs, Poly2dInfo rhs, bool aloneYAxis, Interval? limiation = null, double? makeOverlap = null, double? torleranceXYCmper = null)
         {
             Interval interval;
             using (GeoMath.AlterLenTolerance(torleranceXYCmper))
@@ -2556,7 +2556,7 @@ namespace Gartatec.GeometryLib
 
 
         #region polygon clone 
-        public static Polygon2d ClonePolygon(Polygon2dObj poly, bool copyLineData)
+        public static Polygon2d ClonePolygon(this Polygon2dObj poly, bool copyLineData = false)
         {
             return new Polygon2d(poly, copyLineData);
         }
@@ -2574,7 +2574,7 @@ namespace Gartatec.GeometryLib
         /// <summary>
         /// Anything not Solid is cast to a region.
         /// </summary>
-        public static Polygon2dObj ClonePolygonOrRegion(Polygon2dObj poly, bool copyLineData)
+        public static Polygon2dObj ClonePolygonOrRegion(this Polygon2dObj poly, bool copyLineData = false)
         {
             if (poly.PolyType == PolyType.Solid)
             {
@@ -2589,7 +2589,7 @@ namespace Gartatec.GeometryLib
         /// Succeeds only when the second result is exactly one polygon; the other GetSplittedRegion
         /// overloads keep the same rule.
         /// </summary>
-        public static bool GetSplittedRegion(Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
+        public static bool GetSplittedRegion(this Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
             Poly2dInfo poly1Info = null;
@@ -2607,7 +2607,7 @@ namespace Gartatec.GeometryLib
         /// Cuts rgn with the line through pt along ang. The line is clipped to the frame only, and
         /// just the inside piece holding pt is used.
         /// </summary>
-        public static bool GetDivideRegion(Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Poly2dInfo poly2, IList<IList<Line2dObj>> divideRoutes)
+        public static bool GetDivideRegion(this Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Poly2dInfo poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly1 = null;
             poly2 = null;
@@ -2668,7 +2668,7 @@ namespace Gartatec.GeometryLib
             return GetDivideRegion(rgn, splitRoutes, false, out poly1, out poly2, divideRoutes);
         }
 
-        public static bool GetSplittedRegion(Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2)
+        public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2)
         {
             poly2 = null;
             Poly2dInfo poly1Info = null;
@@ -2682,13 +2682,13 @@ namespace Gartatec.GeometryLib
             return true;
         }
 
-        public static bool GetDivideRegion(Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Poly2dInfo poly2, bool allowSelfSplit = false)
+        public static bool GetDivideRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Poly2dInfo poly2, bool allowSelfSplit = false)
         {
             List<IList<Line2dObj>> divideRoutes = new List<IList<Line2dObj>>();
             return GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly2, divideRoutes, allowSelfSplit);
         }
 
-        public static bool GetSplittedRegion(Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
+        public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
             Poly2dInfo poly1Info = null;
@@ -2705,7 +2705,7 @@ namespace Gartatec.GeometryLib
         /// <summary>
         /// lots of logic things depend on that (poly1 != poly2) <-> (poly1.SignedArea * poly2.SignedArea >= 0)
         /// </summary>
-        public static bool GetDivideRegion(Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Poly2dInfo poly2, IList<IList<Line2dObj>> divideRoutes, bool allowSelfSplit = false)
+        public static bool GetDivideRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Poly2dInfo poly2, IList<IList<Line2dObj>> divideRoutes, bool allowSelfSplit = false)
         {
             poly1 = null;
             poly2 = null;
@@ -2756,7 +2756,7 @@ namespace Gartatec.GeometryLib
         /// arc of that ring. Ends on different rings give one piece whose outline runs round both
         /// rings, joined by the cut both ways, so lhs and rhs are the same object.
         /// </summary>
-        public static bool GetSplittedRegion(Polygon2dObj rgn, IList<Line2dObj> splitRoute, bool copyLineData, out List<Line2dObj> divideRoute, out Polygon2dObj lhs, out Polygon2dObj rhs)
+        public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<Line2dObj> splitRoute, bool copyLineData, out List<Line2dObj> divideRoute, out Polygon2dObj lhs, out Polygon2dObj rhs)
         {
             divideRoute = null;
             lhs = null;
@@ -3499,7 +3499,7 @@ namespace Gartatec.GeometryLib
             return new Point2d(relPosX, relPosY);
         }
 
-        public static Point2d? GetAbsolutePos(Poly2dInfo poly, Point2d relPos)
+        public static Point2d? GetAbsolutePos(this Poly2dInfo poly, Point2d relPos)
         {
             if (GeoMath.AreGeoLess(relPos.X, 0) || GeoMath.AreGeoGreater(relPos.X, 1) || !GeoMath.IsFinite(relPos.X)
                 || GeoMath.AreGeoLess(relPos.Y, 0) || GeoMath.AreGeoGreater(relPos.Y, 1) || !GeoMath.IsFinite(relPos.Y))

@@ -218,7 +218,7 @@ namespace Gartatec.GeometryLib
 			return double.IsNaN(v);
 		}
 
-		public static bool IsInfinite(double v)
+		public static bool IsInfinite(this double v)
 		{
 			return double.IsInfinity(v);
 		}
@@ -272,7 +272,7 @@ namespace Gartatec.GeometryLib
 		}
 
 		#region 
-		public static bool AreGeoEqual(double v1, double v2, double? tolerance = null)
+		public static bool AreGeoEqual(this double v1, double v2, double? tolerance = null)
 		{
 			// A null tolerance means the current thread's GEO_LEN_TOLERANCE. The test is
 			// inclusive.
@@ -280,26 +280,26 @@ namespace Gartatec.GeometryLib
 			return Math.Abs(v1 - v2) <= torlerance;
 		}
 
-		public static bool AreGeoGreater(double v1, double v2, double? tolerance = null)
+		public static bool AreGeoGreater(this double v1, double v2, double? tolerance = null)
 		{
 			// The strict forms need a gap beyond tolerance. With 1e-8, 1.000000005 is not greater
 			// than 1, but it is greater or equal.
 			return (v1 > v2) && !GeoMath.AreGeoEqual(v1, v2, tolerance);
 		}
 
-		public static bool AreGeoGreaterOrEqual(double v1, double v2, double? tolerance = null)
+		public static bool AreGeoGreaterOrEqual(this double v1, double v2, double? tolerance = null)
 		{
 			if (v1 > v2) return true;
 
 			return GeoMath.AreGeoEqual(v1, v2, tolerance);
 		}
 
-		public static bool AreGeoLess(double v1, double v2, double? tolerance = null)
+		public static bool AreGeoLess(this double v1, double v2, double? tolerance = null)
 		{
 			return (v1 < v2) && !GeoMath.AreGeoEqual(v1, v2, tolerance);
 		}
 
-		public static bool AreGeoLessOrEqual(double v1, double v2, double? tolerance = null)
+		public static bool AreGeoLessOrEqual(this double v1, double v2, double? tolerance = null)
 		{
 			if (v1 < v2) return true;
 
@@ -446,7 +446,7 @@ namespace Gartatec.GeometryLib
 		/// <summary>
 		/// RoundUpInt, return int, the precision is 3, for 3.1234=>3.123=> 4, 3.1001=>3.100=>4, 3.123=>3.123=>4
 		/// </summary>
-		public static int RoundUpInt(double dbl, int precision = 3)
+		public static int RoundUpInt(this double dbl, int precision = 3)
 		{
 			// A precision below 1 is raised to 1, so the threshold is never more than 0.1.
 			precision = Math.Max(1, precision);

@@ -30,6 +30,26 @@ namespace Gartatec.GeometryLib
 		AllExt = LinePart.OnLine,
 		AllLine = LinePart.All,
 		ToInfinite = LinePart.All,
+		// Further names the callers use for the same parts.
+		Undefined = LinePart.All,
+		Both = LinePart.All,
+		Maximum = LinePart.OnLine,
+		Whole = LinePart.OnLine,
+		Body = LinePart.OnLine,
+		LineSeg = LinePart.OnLine,
+		Line_Part = LinePart.OnLine,
+		LhsSegment = LinePart.OnLine,
+		PartOfSecond = LinePart.OnLine,
+		ContainEndPoints = LinePart.OnLine,
+		Inner = LinePart.InLine,
+		Without_StartEnd = LinePart.InLine,
+		/// <summary>The segment with its start but not its end, and the other way round.</summary>
+		Start = LinePart.OnFrom | LinePart.InLine,
+		To = LinePart.InLine | LinePart.OnTo,
+		LinePart_R = LinePart.ReversedExt,
+		/// <summary>FROM1 | FROM2 is the whole line.</summary>
+		FROM1 = LinePart.Ray,
+		FROM2 = LinePart.OnLine | LinePart.ReversedExt,
 	};
 
 	public enum LineType

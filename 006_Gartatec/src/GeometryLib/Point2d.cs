@@ -21,7 +21,8 @@ namespace Gartatec.GeometryLib
             _y = y;
         }
 
-        public static explicit operator Vector2d(B2 pt) { return new Vector2d(pt._x, pt._y); }
+        public static implicit operator Vector2d(B2 pt) { return new Vector2d(pt._x, pt._y); }
+        public static Vector2d operator -(B2 pt) { return new Vector2d(-pt._x, -pt._y); }
 
         public static Vector2d operator -(B2 pt1, B2 pt2) { return new Vector2d(pt1._x - pt2._x, pt1._y - pt2._y); }
         public static B2 operator +(B2 pt, Vector2d vt) { return new B2(pt._x + vt.I, pt._y + vt.J); }
@@ -29,6 +30,9 @@ namespace Gartatec.GeometryLib
 
         public static bool operator ==(B2 pt1, B2 pt2) { return GeoMath.AreGeoEqual(pt1._x, pt2._x) && GeoMath.AreGeoEqual(pt1._y, pt2._y); }
         public static bool operator !=(B2 pt1, B2 pt2) { return !(pt1 == pt2); }
+
+        /// <summary>The point mapped by the matrix; this one is left as it is.</summary>
+        public B2 Transform(Matrix2d matrix) { B2 pt = this; matrix.Transform(ref pt); return pt; }
 
         /// <summary>
         /// Comparison delegates for sorting by X or Y. A NaN coordinate compares as 0, equal to

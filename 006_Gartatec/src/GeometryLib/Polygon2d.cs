@@ -23,14 +23,14 @@ namespace Gartatec.GeometryLib
             Create(pts, checkAntiClockwise);
         }
 
-        public Polygon2d(IList<Line2dObj> lines, bool direct)
+        public Polygon2d(IList<Line2dObj> lines, bool direct = false)
         {
             if (!direct)
                 lines = GeoApiLineSet.CloneAsLine2dArc2d(lines, true);
             CreateDirect(lines);
         }
 
-        public Polygon2d(Polygon2dObj rhs, bool copyLineData)
+        public Polygon2d(Polygon2dObj rhs, bool copyLineData = false)
         {
             for (int i1 = 0; i1 < rhs.Lines.Count; i1++)
             {

@@ -484,6 +484,12 @@ namespace Gartatec.GeometryLib
         /// <summary>
         /// 是否有弧段线
         /// </summary>
+        /// <summary>Clears the data of the lines until the returned store is disposed, which puts it back.</summary>
+        public ObjDataStore StoreAndClearLinesData(bool setDataLineRef = false)
+        {
+            return ObjDataStore.StoreAndClearLinesData(this, setDataLineRef);
+        }
+
         public virtual bool HasArcLines(bool onlyValid)
         {
             for (int i = 0; i < Lines.Count; i++)

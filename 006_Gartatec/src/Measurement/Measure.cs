@@ -36,6 +36,7 @@ namespace Gartatec.Measurement
         public const double LogicUnitPerCubicMR = LogicUnitPerMR * LogicUnitPerMR * LogicUnitPerMR;
 
         public const double LogicUnitPerInch = 25.4;
+        public const double INCH_MM = LogicUnitPerInch;
         public const double LogicUnitPerFoot = LogicUnitPerInch * 12;
         /// <summary>
         /// A square foot is 304.8 × 304.8 = 92,903.04 square millimeters.

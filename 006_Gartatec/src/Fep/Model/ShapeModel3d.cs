@@ -632,7 +632,7 @@ namespace Gartatec.Fep.Model
 
                 // The cutter's lines are tagged with the cutter itself. After subtraction, edges
                 // that came from it are dropped, leaving only the section's own edges.
-                Polygon2dObj polyObj = new Polygon2d();
+                Polygon2d polyObj = new Polygon2d();
                 polyObj.CreateDirect(polyPts);
                 polyObj.MakeAntiClockwise();
                 // mark for exposed judgement

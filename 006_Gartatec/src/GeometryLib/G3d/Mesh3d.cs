@@ -46,7 +46,7 @@ namespace Gartatec.GeometryLib.G3d
         /// Without indices, every three consecutive positions form one triangle. The prism builders
         /// write them that way, and the reversal and 3ds export read them that way.
         /// </summary>
-        public void SetPositions(IList<Point3d> pts,bool setRef)
+        public void SetPositions(IList<Point3d> pts,bool setRef = false)
         {
             SetData(ref _pts,pts,setRef);
         }
@@ -148,7 +148,7 @@ namespace Gartatec.GeometryLib.G3d
         {
             get { return _normals; }
         }
-        public void SetNormals(IList<Vector3d> vts, bool setRef)
+        public void SetNormals(IList<Vector3d> vts, bool setRef = false)
         {
             SetData(ref _normals, vts, setRef);
         }
