@@ -10,6 +10,10 @@ namespace Android.Graphics.Drawables
 
         public Bitmap Bitmap { get; }
 
+        public override int IntrinsicWidth => Bitmap?.Width ?? -1;
+
+        public override int IntrinsicHeight => Bitmap?.Height ?? -1;
+
         public void SetTileModeXY(Shader.TileMode xmode, Shader.TileMode ymode)
         {
             tileX = xmode;

@@ -9,6 +9,10 @@ namespace Android.Graphics.Drawables
 
         protected ColorFilter ColorFilter { get; private set; }
 
+        public virtual int IntrinsicWidth => -1;
+
+        public virtual int IntrinsicHeight => -1;
+
         public abstract void Draw(Canvas canvas);
 
         public virtual Drawable Mutate() => this;
