@@ -47,10 +47,10 @@ namespace Gartatec.Print
 		/// <summary>
 		/// v1 must exceed v2 by at least the tolerance, so 1.2 is greater than 1.0 but 1.05 is not.
 		/// </summary>
-		public static bool AreGreater(double v1, double v2) { return v1 > v2 && !AreEqual(v1, v2); }
+		public static bool AreGreater(this double v1, double v2) { return v1 > v2 && !AreEqual(v1, v2); }
 		public static bool AreGreaterOrEqual(double v1, double v2) { if (v1 > v2)return true; else return AreEqual(v1, v2); }
 		public static bool AreLess(double v1, double v2) { return v1 < v2 && !AreEqual(v1, v2); }
-		public static bool AreLessOrEqual(double v1, double v2) { if (v1 < v2)return true; else return AreEqual(v1, v2); }
+		public static bool AreLessOrEqual(this double v1, double v2) { if (v1 < v2)return true; else return AreEqual(v1, v2); }
 
 		//
 		// Summary:

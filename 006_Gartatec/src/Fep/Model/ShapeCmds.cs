@@ -585,7 +585,7 @@ namespace Gartatec.Fep.Model
             // pt is passed by ref and may be changed by this call. The check below uses the
             // resulting point, and the split is refused if that point is not on the line.
             GeoApiLine.Line2dObj_Infinite_Point_DistanceSqr(src, ref pt);
-            if (GeoApiLine.CheckOnLinePart(src, pt) == LinePart.None) return false;
+            if (GeoApiLine.CheckOnLinePart(src, pt, LinePart.OnLine) == LinePart.None) return false;
 
             var floor = fl.GetParentShape<IFloor>();
             Poly2dInfo pInfo = floor.GeoRegion.PolyInfo;
@@ -649,7 +649,7 @@ namespace Gartatec.Fep.Model
             if (model == null) return false;
             Line2dObj line = sl.GeoLine;
             GeoApiLine.Line2dObj_Infinite_Point_DistanceSqr(line, ref pt);
-            if (GeoApiLine.CheckOnLinePart(line, pt) == LinePart.None) return false;
+            if (GeoApiLine.CheckOnLinePart(line, pt, LinePart.OnLine) == LinePart.None) return false;
 
             using (model.CommandMgr.Start("", false, "SplitSegmentLine"))
             {

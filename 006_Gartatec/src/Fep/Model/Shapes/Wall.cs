@@ -562,7 +562,7 @@ namespace Gartatec.Fep.Model.Shapes
             var oriLine = FloorLine.GeoLine;
 
             List<Intersection2d> intersections = new List<Intersection2d>();
-            eleInfo.PolyLines.GetIntersectionsWithLine(oriLine, intersections,LinePart.Body,LinePart.Body);
+            GeoApiLineSet.GetIntersectionsWithLine(eleInfo.PolyLines, oriLine, intersections,LinePart.Body,LinePart.Body);
 
             var floorLength = oriLine.Length;
             var totalInterval = new Interval(0, oriLine.Length);
@@ -681,7 +681,7 @@ namespace Gartatec.Fep.Model.Shapes
             //イレギュラーの入り組んだ領域でここの生成に成功している
             foreach (var holePoly in lstExter)
             {
-                Polygon2d poly = new Polygon2d(holePoly, createSrcData: false);
+                Polygon2d poly = new Polygon2d(holePoly, copyLineData: false);
                 // The exterior pieces are reversed to give hole orientation before they are added.
                 poly.ReverseDirection();
                 ret.AddHole(poly,false);
