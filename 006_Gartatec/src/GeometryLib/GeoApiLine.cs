@@ -1166,8 +1166,8 @@ namespace Gartatec.GeometryLib
 			Point2d        ptLineTo, 
 			ref CrossPoint2d ptCross1, 
 			ref CrossPoint2d ptCross2,
-			LinePart arcLP, 
-			LinePart lineLP )
+			LinePart arcLP = LinePart.ToInfinite, 
+			LinePart lineLP = LinePart.ToInfinite )
 		{
 			// Masks with no bits in All only log a warning, and the search still runs.
 			if( ( arcLP & LinePart.All ) == 0 ) LogGeo.LogWarn("Arc_Line_Crosses arcLP abnormal");

@@ -30,6 +30,10 @@ namespace Gartatec.GeometryLib
 		AllExt = LinePart.OnLine,
 		AllLine = LinePart.All,
 		ToInfinite = LinePart.All,
+		/// <summary>The inside of the segment without its ends: sides that share an end do not cross there.</summary>
+		Start = LinePart.InLine,
+		/// <summary>The whole segment with both ends.</summary>
+		Maximum = LinePart.OnLine,
 	};
 
 	public enum LineType

@@ -28,9 +28,9 @@ namespace Gartatec.Fep.Modeling
             Transform = matrix;
         }
         #region IShape
-        public ShapeType ShapeType => ShapeType.UNDEFINED;
+        public ShapeType ShapeType => ShapeType.None;
 
-        public GeoType GeoType => GeoType.NONE;
+        public GeoType GeoType => GeoType.None;
 
         /// <summary>
         /// Always reports no parent; setting a parent throws.

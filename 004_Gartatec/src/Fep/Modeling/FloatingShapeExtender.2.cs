@@ -88,14 +88,4 @@ namespace Gartatec.Fep.Modeling
 			return new Rect2d(topLeft, bottomRight);
 		}
 	}
-
-	public class WallExtender : ShapeExtender
-	{
-		public WallExtender() { }
-
-		public override Rect2d GetBounds(IShape shape, Coordinate coordinate)
-		{
-			return (shape as IWall).GeoRegion.BoundingRect;
-		}
-	}
 }

@@ -14,5 +14,10 @@ namespace Gartatec.Fep.Modeling
         {
             Ability = ShapeAbility.CanMove | ShapeAbility.CanSelect;
         }
+
+        public override Polygon2dObj GetRegion(IShape shape)
+        {
+            return (shape as ITopElevation).Floor.GeoRegion;
+        }
     }
 }

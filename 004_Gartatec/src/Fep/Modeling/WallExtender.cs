@@ -2,6 +2,7 @@ using System;
 using Gartatec.Fep.Views;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
+using Gartatec.Geometries;
 using Gartatec.Fep.FepModel;
 using System.Linq;
 

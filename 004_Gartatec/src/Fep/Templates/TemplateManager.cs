@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Shape;
 namespace Gartatec.Fep.Templates
 {
     // template manager of each object type in the project

@@ -1,7 +1,6 @@
 using Gartatec.Dimensions;
 
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Templates
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Gartatec.Commands;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Shape;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Commands;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Shape;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
 using Gartatec.LogManagement;

@@ -21,6 +21,11 @@ namespace Gartatec.Fep.Model
 		IFloorLine FloorLine { get; }
 
 		/// <summary>
+		/// The doors and windows set in this wall.
+		/// </summary>
+		IEnumerable<IWallUnit> Units { get; }
+
+		/// <summary>
 		/// Get shadow region of this wall, the space in this region can't contain regions at two sides of this wall's floor line
 		/// </summary>
 		/// <returns></returns>

@@ -129,6 +129,12 @@ namespace Gartatec.Fep.Model.Shapes
             get { return _floorLine; }
         }
 
+        /// <summary>The doors and windows set in this wall.</summary>
+        public IEnumerable<IWallUnit> Units
+        {
+            get { return _floorLine?.OwnWallUnits; }
+        }
+
         public virtual bool CopyWallContents(IModel model, IPrism thisPrism, IWall src, bool setHeight = true)
         {
             if (src == null || src == this)

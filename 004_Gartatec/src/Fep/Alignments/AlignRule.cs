@@ -1,0 +1,53 @@
+using Gartatec.GeometryLib;
+
+namespace Gartatec.Fep.Alignments
+{
+	/// <summary>
+	/// Base of the snapping rules: Align clears the last match and lets the rule move the point;
+	/// GetConstraint gives the matched snap as a curve that other rules can intersect with.
+	/// </summary>
+	public abstract class AlignRule
+	{
+		/// <summary>
+		/// Snap distance in logical units (millimetres) for the rules without their own radius.
+		/// </summary>
+		public const double NearLength = 100;
+
+		protected AlignRule()
+		{
+		}
+
+		public virtual bool IsAligned { get; protected set; }
+
+		public virtual void Reset()
+		{
+			this.IsAligned = false;
+		}
+
+		public Point2d Align(Point2d point)
+		{
+			this.Reset();
+			return this.DoAlign(point);
+		}
+
+		/// <summary>
+		/// Aligns the point and gives the constraint of the match, or null when nothing matched.
+		/// </summary>
+		public virtual AlignConstraint GetConstraint(Point2d point)
+		{
+			Point2d alignedPoint = this.Align(point);
+
+			if (!this.IsAligned)
+				return null;
+
+			return this.DoGetConstraint(alignedPoint);
+		}
+
+		protected abstract Point2d DoAlign(Point2d point);
+
+		protected virtual AlignConstraint DoGetConstraint(Point2d point)
+		{
+			return null;
+		}
+	}
+}
