@@ -49,7 +49,7 @@ namespace Gartatec.Graphics
     /// <summary>
     /// An ordered scheduler runs loads one at a time in request order.
     /// </summary>
-    TaskScheduler _scheduler = new System.Threading.Tasks.Schedulers.OrderedTaskScheduler();
+    TaskScheduler _scheduler = new ConcurrentExclusiveSchedulerPair().ExclusiveScheduler;
     ObjectPool<TKey, TImage> _imagePool;
     #endregion Fields
 

@@ -79,11 +79,11 @@ namespace Gartatec.Fep.Handles
 
 			for (int i = 0; i < polyLines.Count; i++)
 			{
-				int lineIndex;
-				Polygon2dObj polygon;
+				int lineIndex = 0;
+				Polygon2dObj polygon = null;
 				// The global line index is split into its polygon and that polygon's local index.
 				// Each handle therefore addresses one polygon of a multi-polygon region.
-				polyInfo.MapLineIndex(i, out polygon, out lineIndex);
+				polyInfo.MapLineIndex(i, ref polygon, ref lineIndex);
 
 				// Each edge gets one vertex handle at its start and one line handle at its
 				// midpoint.
@@ -103,9 +103,9 @@ namespace Gartatec.Fep.Handles
 
 			for (int i = 0; i < polyLines.Count; i++)
 			{
-				int lineIndex;
-				Polygon2dObj polygon;
-				polyInfo.MapLineIndex(i, out polygon, out lineIndex);
+				int lineIndex = 0;
+				Polygon2dObj polygon = null;
+				polyInfo.MapLineIndex(i, ref polygon, ref lineIndex);
 
 				handles.Add(new VertexHandle(room.Floor, lineIndex, polygon));
 				handles.Add(new LineHandle(room.Floor, lineIndex, polygon));

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 
 using Gartatec.Fep.Model;
+using static Gartatec.Fep.Model.Shape;
 namespace Gartatec.Fep.Templates
 {
     // template manager of each object type in the project

@@ -1,6 +1,7 @@
 using Gartatec.Dimensions;
 
 using Gartatec.Fep.Model;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Templates
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using Gartatec.Commands;
 using Gartatec.Fep.Model;
+using static Gartatec.Fep.Model.Shape;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
 

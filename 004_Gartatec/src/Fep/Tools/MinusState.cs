@@ -3,7 +3,6 @@ using Gartatec.Commands;
 using Gartatec.Dimensions;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
-using Gartatec.LogManagement;
 using Gartatec.Measurement;
 
 namespace Gartatec.Fep.Tools

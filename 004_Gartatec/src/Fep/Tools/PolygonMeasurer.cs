@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Commands;
 using Gartatec.Fep.Model;
+using static Gartatec.Fep.Model.Shape;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
-using Gartatec.LogManagement;
 using Gartatec.Measurement;
 
 namespace Gartatec.Fep.Tools

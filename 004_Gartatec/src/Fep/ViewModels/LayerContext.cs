@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Handle = Gartatec.Fep.Handles.Handle;
 
 namespace Gartatec.Fep.ViewModels
 {
