@@ -76,6 +76,7 @@ namespace Java.Lang
         public static implicit operator Object(float value) => new Float(value);
         public static implicit operator Object(double value) => new Double(value);
         public static implicit operator Object(string value) => value == null ? null : new String(value);
+        public static implicit operator Object(string[] value) => value == null ? null : new Android.Runtime.JavaList(value);
         public static explicit operator bool(Object value) => ((Boolean)value).Value;
         public static explicit operator int(Object value) => ((Number)value).IntValue();
         public static explicit operator long(Object value) => ((Number)value).LongValue();
