@@ -366,12 +366,8 @@ namespace Host
             var a = Args(rest, 2, "shot ID FILE.png");
             var v = Find(a[0]);
             if (v.Width <= 0 || v.Height <= 0) throw new InvalidOperationException("view " + Screen.Name(v) + " has no size yet");
-            var bitmap = Android.Graphics.Bitmap.CreateBitmap(v.Width, v.Height, Android.Graphics.Bitmap.Config.Argb8888);
-            var canvas = new Android.Graphics.Canvas(bitmap);
-            v.Draw(canvas);
             string file = Path.GetFullPath(a[1]);
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (var stream = File.Create(file)) bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
+            Android.Graphics.ViewShot.Save(v, file);
             output.WriteLine("shot: " + v.Width + "x" + v.Height + " -> " + file);
         }
     }

@@ -75,10 +75,10 @@ namespace Gartatec.Tests
             using var shot = SKBitmap.Decode(file);
             File.Delete(file);
             // Twice the size to fill the height, 100 px wide, centred: x from 100 to 200.
-            Assert.Equal(SKColors.White, shot.GetPixel(90, 50));
+            Assert.Equal(0, shot.GetPixel(90, 50).Alpha);
             Assert.Equal(SKColors.Red, shot.GetPixel(110, 50));
             Assert.Equal(SKColors.Blue, shot.GetPixel(190, 50));
-            Assert.Equal(SKColors.White, shot.GetPixel(210, 50));
+            Assert.Equal(0, shot.GetPixel(210, 50).Alpha);
         }
     }
 }

@@ -12,8 +12,7 @@ namespace Android.Graphics
 
         public Canvas(Bitmap bitmap) : this(new SKCanvas(bitmap.SK), bitmap.Width, bitmap.Height) { }
 
-        // A canvas over any SkiaSharp canvas of the given size (a view drawn for the host's `shot`, a PDF page).
-        public Canvas(SKCanvas canvas, int width, int height)
+        private Canvas(SKCanvas canvas, int width, int height)
         {
             SK = canvas;
             this.width = width;
