@@ -7,11 +7,18 @@ namespace Android.Graphics
 {
     public static class ViewShot
     {
+        // A view that has not been laid out yet gets the screen's size first.
         public static void Save(View view, string file)
         {
+            if (view.Width <= 0 || view.Height <= 0)
+            {
+                var metrics = view.Resources.DisplayMetrics;
+                view.Measure(View.MeasureSpec.MakeMeasureSpec(metrics.WidthPixels, MeasureSpecMode.Exactly),
+                    View.MeasureSpec.MakeMeasureSpec(metrics.HeightPixels, MeasureSpecMode.Exactly));
+                view.Layout(0, 0, view.MeasuredWidth, view.MeasuredHeight);
+            }
             var bitmap = Bitmap.CreateBitmap(view.Width, view.Height, Bitmap.Config.Argb8888);
             view.Draw(new Canvas(bitmap));
-            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(file)));
             using (var stream = File.Create(file)) bitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
             bitmap.Recycle();
         }
