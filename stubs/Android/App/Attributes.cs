@@ -13,6 +13,13 @@ namespace Android.App
         public string RoundIcon { get; set; }
         public string Theme { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
+        public Android.Views.SoftInput WindowSoftInputMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public bool Exported { get; set; }
+        public bool NoHistory { get; set; }
+        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
+        public string ParentActivity { get; set; }
+        public bool ResizeableActivity { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

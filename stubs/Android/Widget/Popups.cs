@@ -36,7 +36,7 @@ namespace Android.Widget
             Focusable = focusable;
         }
 
-        public View ContentView
+        public virtual View ContentView
         {
             get => window.ContentParent.ChildCount > 0 ? window.ContentParent.GetChildAt(0) : null;
             set { if (value != null) window.SetContentView(value); else window.ContentParent.RemoveAllViews(); }
@@ -70,15 +70,15 @@ namespace Android.Widget
 
         public void SetOnDismissListener(IOnDismissListener l) => dismissListener = l;
 
-        public void ShowAsDropDown(View anchor) => ShowAt(anchor);
+        public virtual void ShowAsDropDown(View anchor) => ShowAt(anchor);
 
-        public void ShowAsDropDown(View anchor, int xoff, int yoff) => ShowAt(anchor);
+        public virtual void ShowAsDropDown(View anchor, int xoff, int yoff) => ShowAt(anchor);
 
-        public void ShowAsDropDown(View anchor, int xoff, int yoff, GravityFlags gravity) => ShowAt(anchor);
+        public virtual void ShowAsDropDown(View anchor, int xoff, int yoff, GravityFlags gravity) => ShowAt(anchor);
 
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => ShowAt(parent);
+        public virtual void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => ShowAt(parent);
 
-        public void Update() => window.DecorView.RequestLayout();
+        public virtual void Update() => window.DecorView.RequestLayout();
 
         public void Update(int width, int height) { Width = width; Height = height; Update(); }
 
@@ -95,7 +95,7 @@ namespace Android.Widget
             window.SetShown(true);
         }
 
-        public void Dismiss()
+        public virtual void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;

@@ -120,6 +120,22 @@ namespace AndroidX.Activity.Result.Contract
             public override Java.Lang.Object ParseResult(int resultCode, Intent intent) => resultCode == Ok ? intent?.Data : null;
         }
 
+        public class GetMultipleContents : ActivityResultContract
+        {
+            public override Intent CreateIntent(Context context, Java.Lang.Object input) =>
+                new Intent(Intent.ActionGetContent).AddCategory(Intent.CategoryOpenable).SetType(input?.ToString() ?? "*/*").PutExtra(Intent.ExtraAllowMultiple, true);
+
+            public override Java.Lang.Object ParseResult(int resultCode, Intent intent)
+            {
+                var list = new Android.Runtime.JavaList();
+                if (resultCode != Ok || intent == null) return list;
+                if (intent.ClipData != null)
+                    for (int i = 0; i < intent.ClipData.ItemCount; i++) list.Add(intent.ClipData.GetItemAt(i).Uri);
+                else if (intent.Data != null) list.Add(intent.Data);
+                return list;
+            }
+        }
+
         public class OpenDocument : ActivityResultContract
         {
             public override Intent CreateIntent(Context context, Java.Lang.Object input)

@@ -42,6 +42,14 @@ namespace Android.Content.PM
         Locked = 14,
     }
 
+    public enum LaunchMode
+    {
+        Multiple = 0,
+        SingleTop = 1,
+        SingleTask = 2,
+        SingleInstance = 3,
+    }
+
     public class PackageInfo : Java.Lang.Object
     {
         public string PackageName { get; set; }
