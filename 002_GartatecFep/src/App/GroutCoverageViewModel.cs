@@ -6,7 +6,6 @@ using Gartatec.Droid.Lifecycle;
 using Gartatec.Production.Utils;
 using System.Linq;
 using Android.Graphics;
-using Android.Media.TV;
 
 namespace Gartatec.Fep.App
 {

@@ -5,6 +5,7 @@ using Android.Util;
 using Javax.Microedition.Khronos.Egl;
 using Javax.Microedition.Khronos.Opengles;
 using Java.Lang;
+using Matrix = Android.Graphics.Matrix;
 
 namespace Gartatec.Fep.Drawing3D
 {

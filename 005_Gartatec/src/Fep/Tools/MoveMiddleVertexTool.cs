@@ -6,7 +6,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
 using Gartatec.GeometryLib;
 using System;
-using static Android.Graphics.Picture;
 
 namespace Gartatec.Fep.Tools
 {

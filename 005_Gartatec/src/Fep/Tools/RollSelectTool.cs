@@ -15,7 +15,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.App;
-using Size = Android.Graphics.Size;
 
 namespace Gartatec.Fep.Tools;
 

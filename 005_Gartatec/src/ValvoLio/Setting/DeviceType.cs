@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Hardware.Lights;
 using Gartatec.Droid;
 using Gartatec.Fep.Tools.ToolSetting;
 

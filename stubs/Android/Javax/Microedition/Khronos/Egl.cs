@@ -2,7 +2,7 @@
 // config, a context and a pbuffer surface are handed out as placeholders, and every call succeeds.
 namespace Javax.Microedition.Khronos.Egl
 {
-    public interface IEGL { }
+    public interface IEGL : Android.Runtime.IJavaObject { }
 
     public interface IEGL10 : IEGL
     {

@@ -2,7 +2,7 @@
 // Nothing is rendered: calls are recorded (OpenTK.Graphics.GLRecorder) and a read-back gives blank pixels.
 namespace Javax.Microedition.Khronos.Opengles
 {
-    public interface IGL { }
+    public interface IGL : Android.Runtime.IJavaObject { }
 
     public interface IGL10 : IGL
     {
