@@ -20,6 +20,9 @@ namespace Host
                 ? Path.GetFullPath(args[data + 1])
                 : Directory.CreateTempSubdirectory("gartatec-").FullName;
             Directory.CreateDirectory(ActivityThread.DataDir);
+            // The app's cloud client reads its server address from this setting: the cloud stand-in.
+            if (Environment.GetEnvironmentVariable(Cloud.CloudServer.UrlSetting) == null)
+                Environment.SetEnvironmentVariable(Cloud.CloudServer.UrlSetting, Cloud.CloudServer.Start());
 
             var app = typeof(Gartatec.Resource).Assembly;
             var launcher = Launcher(app);

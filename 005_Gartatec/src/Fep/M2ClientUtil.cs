@@ -83,12 +83,13 @@ namespace Gartatec.Fep
             return ValvoLio.Setting.Setting.DeviceType == DeviceType.AndroidTablet ? "M2_Droid_Pad" : "M2_Droid_Phone";
         }
 
+        /// <summary>
+        /// The server address is a setting, the GARTATEC_CLOUD_URL environment variable, which the host and the
+        /// tests point at the cloud stand-in on 127.0.0.1.
+        /// </summary>
         public static string GetServerRootUrl()
         {
-            if(ValvoLio.Setting.Setting.IsDevEvnironment)
-                return "http://203.0.113.14:91/";
-            else
-                return "https://cloud.example/";
+            return Environment.GetEnvironmentVariable("GARTATEC_CLOUD_URL");
         }
 
         public static string GetRootPath()
