@@ -601,7 +601,7 @@ namespace Gartatec.Fep.Model
         /// Updates the deck itself, then walks outward while each deck belongs to an elevation,
         /// refreshing that elevation's walls, and finally the walls of the outermost prism.
         /// </summary>
-        public static bool UpdateElevationDeck(IElevation ele, bool delay)
+        public static bool UpdateElevationDeck(IElevation ele, bool delay = false)
         {
             if (ele == null)
                 return false;
@@ -624,7 +624,7 @@ namespace Gartatec.Fep.Model
         /// <summary>
         /// The floor must also implement IDelayUpdate.
         /// </summary>
-        public static bool UpdateFloor(IFloor floor, bool delay)
+        public static bool UpdateFloor(IFloor floor, bool delay = false)
         {
             if (floor == null)
                 return false;
@@ -977,7 +977,7 @@ namespace Gartatec.Fep.Model
         /// refused because clearing the destination would empty the source. It returns true even
         /// when nothing was copied; annotations refresh only when something was.
         /// </summary>
-        public static bool CopyAnnotations(IAnnotationArea src, IAnnotationArea dest, bool updateAnnos, Vector2d? vt)
+        public static bool CopyAnnotations(IAnnotationArea src, IAnnotationArea dest, bool updateAnnos, Vector2d? vt = null)
         {
             if (src == null || dest == null || src == dest)
                 return false;

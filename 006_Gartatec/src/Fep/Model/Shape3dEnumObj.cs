@@ -51,6 +51,14 @@ namespace Gartatec.Fep.Model
                 Target.Children.Add(md);
         }
 
+        protected void Append(System.Collections.Generic.IList<g3d.Model3d> mds)
+        {
+            if (mds == null)
+                return;
+            foreach (g3d.Model3d md in mds)
+                Append(md);
+        }
+
         protected void AddModel(IShape shape, Polygon2dObj rgn, double offset)
         {
             Append(ShapeModel3d.GetRegion(rgn, shape, GetMat, offset));

@@ -1,4 +1,4 @@
-namespace Gartatec.Fep.Model
+namespace Gartatec.Fep.FepModel
 {
     /// <summary>
     /// How much a layout cut's label shows. Each level adds to the one below it: the piece number,
