@@ -1,7 +1,7 @@
 using Gartatec.Dimensions;
 
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Shape;
+using static Gartatec.Fep.Model.Shape;
 
 namespace Gartatec.Fep.Templates
 {
