@@ -41,7 +41,7 @@ namespace Gartatec.M2CloudClient
 #endregion
 namespace Gartatec.M2CloudClient
 {
-    public enum HtmlFormSize { Normal, Middle, Slight }
+    public enum HtmlFormSize { Normal, Middle, Slight, dp280x190 }
 
     /// <summary>
     /// Most Cloud* calls report their outcome through the bool result and return msg through an out

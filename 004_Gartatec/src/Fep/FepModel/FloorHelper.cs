@@ -30,7 +30,7 @@ namespace Gartatec.Fep.FepModel
 			if (planRegion.LayoutDirection != Angle.Right)
 			{
 				planRegion.LayoutDirection = Angle.Right;
-				planRegion.ResetCutAndUpdate();
+				planRegion.ResetCutAndUpdate(null, false);
 			}
 
 			planRegion.AutoLayoutDir = true;

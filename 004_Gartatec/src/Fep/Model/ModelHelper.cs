@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Gartatec.Common;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Modeling;
@@ -620,7 +619,7 @@ namespace Gartatec.Fep.Model
             {
                 return model.EstimateAreas.FirstOrDefault();
             }
-            return model.GetEstimateArea(layer);
+            return model.GetEstimateArea((ITopShapesContainer)layer);
 
         }
     }

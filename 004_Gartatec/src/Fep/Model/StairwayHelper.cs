@@ -232,7 +232,7 @@ namespace Gartatec.Fep.Model
             // The direction is set before Update so that Update builds the layout with the final
             // direction.
             SetLayoutDirection(stairway, stairwayInfo.IsHorizontal);
-            stairway.Update();
+            stairway.Update(false);
             return stairway;
         }
 
@@ -246,7 +246,7 @@ namespace Gartatec.Fep.Model
                 if (planRegion.LayoutDirection != angle)
                 {
                     planRegion.LayoutDirection = angle;
-                    planRegion.ResetCutAndUpdate();
+                    planRegion.ResetCutAndUpdate(null, false);
                     planRegion.ResetTileCut();
                 }
             }
@@ -272,14 +272,14 @@ namespace Gartatec.Fep.Model
             if (stairway.Duplication != stairwayInfo.Duplication)
             {
                 stairway.Duplication = stairwayInfo.Duplication;
-                stairway.NotifyShapeUsageDirty(null, true);
+                FepShape.NotifyShapeUsageDirty(stairway, null, true);
             }
             stairway.LeftStringerLength = stairwayInfo.LeftStringerLength;
             stairway.RightStringerLength = stairwayInfo.RightStringerLength;
             stairway.HasExtraTopRise = stairwayInfo.HasExtraTopRise;
             SetLayoutDirection(stairway, stairwayInfo.IsHorizontal);
             // Update runs last so that it rebuilds geometry from all the values set above.
-            stairway.Update();            
+            stairway.Update(false);            
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace Gartatec.Fep.Model
         {
             foreach (var assignment in assignments)
             {
-                assignment.Assign(product, isAutoSearchAssign: false);
+                assignment.Assign(product, false);
             }
         }
 

@@ -93,7 +93,7 @@ namespace Gartatec.Fep.Model
                 // Parent is cast with as; any parent other than an IRoom makes the next line
                 // throw.
                 IRoom room = wallUnit.Parent as IRoom;
-                room.UpdateWall();
+                room.UpdateWall(false, true);
                 (room.Parent as ILayer).UpdateDoorWindow();
 
                 wallUnit.Model?.CommandMgr.Commit();
@@ -122,7 +122,7 @@ namespace Gartatec.Fep.Model
                     wallUnit.Width = value;
 
                     IRoom room = wallUnit.Parent as IRoom;
-                    room.UpdateWall();
+                    room.UpdateWall(false, true);
                     (room.Parent as ILayer).UpdateDoorWindow();
 
                     wallUnit.Model.CommandMgr.Commit();
@@ -189,7 +189,7 @@ namespace Gartatec.Fep.Model
                 (wallUnit as IWindow).Altitude = value;
 
                 IRoom room = wallUnit.Parent as IRoom;
-                room.UpdateWall();
+                room.UpdateWall(false, true);
                 (room.Parent as ILayer).UpdateDoorWindow();
 
                 wallUnit.Model?.CommandMgr.Commit();

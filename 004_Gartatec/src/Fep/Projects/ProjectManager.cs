@@ -348,7 +348,7 @@ namespace Gartatec.Fep.Projects
         {
             // Name sorts A to Z with null names treated as empty. The date options sort newest
             // first. Any other option leaves the order unchanged.
-            if (sortOption == DiagramSortOption.Name)
+            if (sortOption == DiagramSortOption.Alphabet)
             {
                 _projects.Sort((p1, p2) => (p1.Name ?? string.Empty).CompareTo(p2.Name ?? string.Empty));
             }

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Production;
-using Gartatec.Xmlable.Attributes;
 using Gartatec.Xmlable.Handlers;
 using Gartatec.Fep.Views;
 
@@ -165,9 +164,9 @@ namespace Gartatec.Fep.ViewModels
         public IEstimateArea GetEstimateArea() {
             var fepModel = FepModel;
             IEstimateArea estimateArea;
-            if(fepModel.EstimationMode == EstimateMode.Layer) {
+            if(fepModel.EstimationMode == EstimateMode.ByLayer) {
                 var fepLayer = SelectedLayer.Layer as IFepLayer;
-                estimateArea = fepModel.GetEstimateArea(fepLayer);
+                estimateArea = fepModel.GetEstimateArea((ITopShapesContainer)fepLayer);
             }
             else {
                 estimateArea = fepModel.EstimateAreas.FirstOrDefault();

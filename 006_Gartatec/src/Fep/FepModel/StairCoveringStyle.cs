@@ -8,6 +8,8 @@ namespace Gartatec.Fep.FepModel {
       TreadAndRise,
       TreadOnly,
       RiseOnly,
-      Fullwrap
+      Fullwrap,
+      Custom,
+      Precast
    }
 }

@@ -45,6 +45,11 @@ namespace Gartatec.Fep.Model
 		/// Modified curved style with turn at angle 90 degree.
 		/// </summary>
 		RightAngleTurnArc = 6,    // turn with arc 90'
+
+		/// <summary>
+		/// A unit drawn freely, with no standard turn.
+		/// </summary>
+		Custom = 7,
 	}
 
 	/// <summary>
