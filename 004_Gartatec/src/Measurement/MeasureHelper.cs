@@ -46,34 +46,34 @@ namespace Gartatec.Measurement
         case Units.mm:
           Measure.CurrentSystem = MeasureSystem.Metric;
           Measure.DefaultLengthUnit = LengthUnit.Millimeter;
-          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultLengthPrecision = LengthPrecision.Millimeter;
           Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
           break;
         case Units.cm:
           Measure.CurrentSystem = MeasureSystem.Metric;
           Measure.DefaultLengthUnit = LengthUnit.Centimeter;
-          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
+          Measure.DefaultLengthPrecision = LengthPrecision.Millimeter;
           Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
           break;
         case Units.m:
           // Metre keeps the Imperial system and square-foot area; only mm and cm switch to Metric.
           Measure.CurrentSystem = MeasureSystem.Imperial;
           Measure.DefaultLengthUnit = LengthUnit.Meter;
-          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
-          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          Measure.DefaultLengthPrecision = LengthPrecision.Millimeter;
+          Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
           break;
         case Units.ft:
           Measure.CurrentSystem = MeasureSystem.Imperial;
-          Measure.DefaultLengthUnit = LengthUnit.Foot;
-          Measure.DefaultLengthPrecision = LengthPrecision.Auto;
-          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          Measure.DefaultLengthUnit = LengthUnit.LinearFeet;
+          Measure.DefaultLengthPrecision = LengthPrecision.InchFraction;
+          Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
           break;
         case Units.inches:
           Measure.CurrentSystem = MeasureSystem.Imperial;
-          Measure.DefaultLengthUnit = LengthUnit.Inch;
-          // Inches are shown to the quarter; the other units choose precision automatically.
-          Measure.DefaultLengthPrecision = LengthPrecision.Quarter;
-          Measure.DefaultAreaUnit = AreaUnit.SqaureFoot;
+          Measure.DefaultLengthUnit = LengthUnit.InchFraction;
+          // Inches are shown in fractions; the other units to their finest step.
+          Measure.DefaultLengthPrecision = LengthPrecision.InchFraction;
+          Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
           break;
         default:
           break;

@@ -104,7 +104,7 @@ namespace Gartatec.Production
         var multi = (IMultiProduct)product;
         return multi.BaseProduct.FepID;
       }
-      else if (product.ProdTypeExt.ProdType == ProductType.Linear)
+      else if (product.ProdTypeExt.ProdType == ProductType.LinearRegular)
       {
         // ProdType says linear but the cast may not hold; a product that is not an ILinearProduct
         // gives null here and the next line throws.
@@ -140,12 +140,12 @@ namespace Gartatec.Production
     {
       // Sets default sizes in millimetres: sheet 3657.6 × 45720 (12 ft × 150 ft), carpet 1828.8 ×
       // 15240 (6 ft × 50 ft), tile 304.8 square (12 in). Other types keep their values.
-      if (product.ProdTypeExt.ProdType == ProductType.Sheet)
+      if (product.ProdTypeExt.ProdType == ProductType.VinylRoll)
       {
         ((IRollProduct)product).PreWidth = new PrecisionDouble(3657.6);
         ((IRollProduct)product).PreLength = new PrecisionDouble(45720);
       }
-      else if (product.ProdTypeExt.ProdType == ProductType.Carpet)
+      else if (product.ProdTypeExt.ProdType == ProductType.CarpetRoll)
       {
         ((IRollProduct)product).PreWidth = new PrecisionDouble(1828.8);
         ((IRollProduct)product).PreLength = new PrecisionDouble(15240);
@@ -203,11 +203,11 @@ namespace Gartatec.Production
     {
       switch (unit)
       {
-        case ProductUnit.SF:
+        case ProductUnit.SquareFeet:
           return "SF";
-        case ProductUnit.SY:
+        case ProductUnit.SquareYard:
           return "SY";
-        case ProductUnit.LF:
+        case ProductUnit.LinearFeet:
           return "LF";
         case ProductUnit.Each:
           return "EA";
@@ -215,11 +215,11 @@ namespace Gartatec.Production
           return "CM";
         case ProductUnit.Meter:
           return "M";
-        case ProductUnit.SqMeter:
+        case ProductUnit.SquareMeter:
           return "SM";
         case ProductUnit.CubicMeter:
           return "M³";
-        case ProductUnit.Gal:
+        case ProductUnit.USGal:
           return "Gal";
         default:
           // Units without an abbreviation fall back to the enum name.

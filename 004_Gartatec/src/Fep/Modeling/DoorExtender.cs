@@ -32,17 +32,17 @@ namespace Gartatec.Fep.Modeling
 
             IDoor door = shape as IDoor;
             // The bounds are enlarged in height by a share of the door width that depends on
-            // style: the full width for Swing, half for Slide and Sliding, three fifths for
-            // Bifold. Other styles keep the base bounds. Example: width 5 adds 5, 2.5 or 3.
-            if (door.Style == DoorStyle.Swing)
+            // style: the full width for Common, half for Sliding, three fifths for Folding.
+            // Other styles keep the base bounds. Example: width 5 adds 5, 2.5 or 3.
+            if (door.Style == DoorStyle.Common)
             {
                 bounds.SetHeight(bounds.Height + door.Width);
             }
-            else if (door.Style == DoorStyle.Slide || door.Style == DoorStyle.Sliding)
+            else if (door.Style == DoorStyle.Sliding)
             {
                 bounds.SetHeight(bounds.Height + door.Width / 2);
             }
-            else if (door.Style == DoorStyle.Bifold)
+            else if (door.Style == DoorStyle.Folding)
             {
                 bounds.SetHeight(bounds.Height + door.Width * 3 / 5);
             }

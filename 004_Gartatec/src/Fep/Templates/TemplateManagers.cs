@@ -93,7 +93,7 @@ namespace Gartatec.Fep.Templates
             shapes.Add(foldingDoor);
 
             var dblFoldingDoor = CreateDoor(4, 0);
-            dblFoldingDoor.Style = DoorStyle.DblFolding;
+            dblFoldingDoor.Style = DoorStyle.DoubleFolding;
             dblFoldingDoor.Label = "Dbl-Folding";
             dblFoldingDoor.Update();
             shapes.Add(dblFoldingDoor);

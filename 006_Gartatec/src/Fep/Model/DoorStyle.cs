@@ -10,12 +10,6 @@ namespace Gartatec.Fep.Model {
       Sliding = 3,
       Folding = 4,
       DoubleFolding = 5,
-      Pocket = 6,
-
-      // Other names the templates and the door extender use for the same styles.
-      Swing = Common,
-      Slide = Sliding,
-      Bifold = Folding,
-      DblFolding = DoubleFolding
+      Pocket = 6
    }
 }
