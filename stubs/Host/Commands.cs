@@ -103,7 +103,7 @@ namespace Host
             return id != 0 ? id : ResourceTable.IdOf("android:id", name);
         }
 
-        /// <summary>A shown view by id name (topmost window first), else by its text or description.</summary>
+        /// <summary>A shown view by id name (topmost window first), else by its text or description, else by its class name.</summary>
         public static View Find(string name)
         {
             if (name.Length == 0) throw new ArgumentException("which view? (an id name)");
@@ -117,7 +117,8 @@ namespace Host
             foreach (var root in Roots())
             {
                 var v = FindShown(root, x => x is TextView t && t.Text == name)
-                    ?? FindShown(root, x => x.ContentDescription == name || (x is TextView t && string.Equals(t.Text, name, StringComparison.OrdinalIgnoreCase)));
+                    ?? FindShown(root, x => x.ContentDescription == name || (x is TextView t && string.Equals(t.Text, name, StringComparison.OrdinalIgnoreCase)))
+                    ?? FindShown(root, x => x.GetType().Name == name);
                 if (v != null) return v;
             }
             if (id != 0)
