@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Numerics;
 using Gartatec.Commands;
 using Gartatec.Sketchs;
@@ -17,6 +18,17 @@ namespace Gartatec.Tests
             public CommandManager CommandManager { get; } = new CommandManager();
             public SketchEnviroments Enviroments { get; } = new SketchEnviroments { Color = 0xFFFF0000, ShapeSize = ShapeSize.Medium };
             public void Refresh() { }
+        }
+
+        // The text typed into the edit tool's dialog.
+        class TypedTextTool : EditTextTool
+        {
+            public TypedTextTool(ToolManager toolManager) : base(toolManager) { }
+            protected override void ShowEditText(string oldValue)
+            {
+                SetInputValue("Hello");
+                Finish();
+            }
         }
 
         static int InkIn(SKImage image, Rect rect)
@@ -40,9 +52,11 @@ namespace Gartatec.Tests
             tools.CurrentTool.Pan(new Vector2(350, 150), GestureRecognizerState.Changed);
             tools.CurrentTool.Pan(new Vector2(350, 150), GestureRecognizerState.Ended);
 
-            var text = new Text("Hello") { Transform = Matrix3x2.CreateTranslation(100, 60) };
-            host.Enviroments.Apply(text);
-            host.CommandManager.Execute(new Command<IShape>(text, host.Sketch.AddShape, host.Sketch.RemoveShape));
+            AddTextTool.EditTextTool = typeof(TypedTextTool);
+            tools.Select(typeof(AddTextTool));
+            tools.TouchBegin(new Vector2(100, 50));
+            tools.CurrentTool.Tap(new Vector2(100, 50));
+            var text = host.Sketch.Shapes.OfType<Text>().Single();
 
             using var surface = SKSurface.Create(new SKImageInfo(400, 300));
             surface.Canvas.Clear(SKColors.White);
