@@ -6,7 +6,7 @@ namespace Gartatec.Sketchs
     /// <summary>
     /// Straight line that can show arrowheads at either end, set through LineStyle.
     /// </summary>
-    public class Arrow : Shape, IArrow
+    public class Arrow : Shape, IArrow, IStroke
     {
         public override string ShapeType => nameof(Arrow);
         public Vector2 P1 { get; set; }

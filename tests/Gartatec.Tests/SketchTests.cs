@@ -69,7 +69,8 @@ namespace Gartatec.Tests
             host.CommandManager.Undo();
             using var after = host.Sketch.RenderImage(photo, size);
             Assert.Equal(0, InkIn(after, textFrame));
-            Assert.True(InkIn(after, new Rect(195, 145, 10, 10)) > 0);
+            using (var bitmap = SKBitmap.FromImage(after))
+                Assert.Equal(new SKColor(0xFFFF0000), bitmap.GetPixel(200, 150));
             Assert.True(host.CommandManager.CanRedo);
         }
     }
