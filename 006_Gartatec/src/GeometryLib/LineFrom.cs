@@ -43,8 +43,9 @@ namespace Gartatec.GeometryLib
 		ContainEndPoints = LinePart.OnLine,
 		Inner = LinePart.InLine,
 		Without_StartEnd = LinePart.InLine,
-		/// <summary>The segment with its start but not its end, and the other way round.</summary>
-		Start = LinePart.OnFrom | LinePart.InLine,
+		/// <summary>Start: the inside of the segment without its ends, so sides sharing an end do not
+		/// cross there (the measurer's crossing tests). To: the segment with its end but not its start.</summary>
+		Start = LinePart.InLine,
 		To = LinePart.InLine | LinePart.OnTo,
 		LinePart_R = LinePart.ReversedExt,
 		/// <summary>FROM1 | FROM2 is the whole line.</summary>
