@@ -137,7 +137,7 @@ namespace Android.Views
         {
             var attrs = new XmlAttributeSet(e.Name.LocalName);
             foreach (var a in e.Attributes())
-                if (!a.IsNamespaceDeclaration) attrs.Add(a.Name.LocalName, a.Value);
+                if (!a.IsNamespaceDeclaration && a.Name.NamespaceName != "http://schemas.android.com/tools") attrs.Add(a.Name.LocalName, a.Value);
             return attrs;
         }
 

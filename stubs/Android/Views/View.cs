@@ -323,6 +323,7 @@ namespace Android.Views
         {
             bool clickable = Clickable || LongClickable || HasOnClickListeners;
             if (!Enabled) return clickable;
+            if (e.ActionMasked == MotionEventActions.Up && FocusableInTouchMode) RequestFocus();
             if (clickable && e.ActionMasked == MotionEventActions.Up) PerformClick();
             return clickable;
         }
