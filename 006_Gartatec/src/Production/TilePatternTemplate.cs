@@ -751,7 +751,7 @@ namespace Gartatec.Production
             {
                 // Polygons are normalized once up front so the pairwise congruence test does not
                 // redo it for every pair.
-                lstPolies.Add(GeoApiPoly.NormalizePolygon(tp.TileUnits[i].TileUnitPolygon));
+                lstPolies.Add(GeoApiPoly.NormalizePolygon(tp.TileUnits[i].TileUnitPolygon, false));
             }
 
             for (int i = 0; i < tp.TileUnits.Count - 1; i++)

@@ -529,7 +529,7 @@ namespace Gartatec.Production
 			// replaced by a generated one. UpdateTileShape then only centres it.
 			_polyType = TilePolyType.Irregular;
 			// Outlines with fewer than three lines are ignored above.
-			List<Line2dObj> outLines = poly.Lines.CloneAsLine2dArc2d<Line2dObj>(false);
+			List<Line2dObj> outLines = GeoApiLineSet.CloneAsLine2dArc2d<Line2dObj>(poly.Lines, false);
 			_shape.CreateDirect(outLines);
 			
 			var r = _shape.BoundingRect;

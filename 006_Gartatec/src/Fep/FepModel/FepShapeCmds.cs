@@ -415,7 +415,7 @@ namespace Gartatec.Fep.FepModel
           //plan region assignment
           FepShape.CopyPlanCounts(floor, newFloor);
 
-          Shape.CopyAnnotations(floor, newFloor, true);
+          Shape.CopyAnnotations(floor, newFloor, true, null);
 
           if (room.Ceiling != null)
           {
@@ -430,7 +430,7 @@ namespace Gartatec.Fep.FepModel
               // corner at (300,0) give an offset of (300,0).
               Vector2d vtOffset = retPoly.BoundingRect.BottomLeft - ptBaseFrameRect;
               FepShape.CopyPlanCounts(srcCeiling, dstCeiling, vtOffset);
-              Shape.CopyAnnotations(srcCeiling, dstCeiling, true);
+              Shape.CopyAnnotations(srcCeiling, dstCeiling, true, null);
 
               FepShape.CopyPlanRegions(srcCeiling, dstCeiling, vtOffset, true);
             }
@@ -442,7 +442,7 @@ namespace Gartatec.Fep.FepModel
             newTopEle.Deck = newFloor;
             retRoom.AddElevation(newTopEle);
 
-            Shape.UpdateElevationDeck(newTopEle);
+            Shape.UpdateElevationDeck(newTopEle, false);
           }
 
           // Update newFloor's PlanRegion's seam tree(add wall/divider effect)

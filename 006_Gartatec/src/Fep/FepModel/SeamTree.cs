@@ -31,7 +31,7 @@ namespace Gartatec.Fep.FepModel
         public static ISeamTreeNode Update(IPlanRegion pr, Polygon2dObj rgn,
             ISeam seam, bool? cutFromLeft, bool staggerable, string dyelot, LayoutSetting ls)
         {
-            if (rgn.HasArcLines())
+            if (rgn.HasArcLines(false))
                 rgn = rgn.GetInscribedPolygon(false); // simplify outline
 
             #region if staggerable is true, clear old length rule seams.
