@@ -676,9 +676,9 @@ namespace Gartatec.Fep.Model.Shapes
             List<Polygon2dObj> lstExter = new List<Polygon2dObj>();
 
             GeoApiPoly.GetBoolean(polyWall, polyHoles, lstInter, lstExter,
-                boolInternal: true, boolExternal: true, originalReverse: true,
-                bTransDegenerateLine: false,
-                includesRgnCoincidedWithSecond: true);
+                true, true, true,
+                false,
+                true);
 
             // When the boolean gives no outer pieces, the plain rectangle is returned uncut.
             if (lstExter.Count == 0)
