@@ -1,4 +1,4 @@
-// Plain stand-ins for the image libraries: Glide (loads a bitmap, resource, file or address into an image
+// Plain stand-ins for the image libraries: Glide and Picasso (load a bitmap, resource, file or address into an image
 // view at once, no cache) and PhotoView (an image view the user can zoom, kept as a scale).
 using System;
 using Android.Content;
@@ -131,5 +131,64 @@ namespace ImageViews.Photo
         public void SetRotationTo(float rotationDegree) => Rotation = rotationDegree;
 
         public void SetRotationBy(float rotationDegree) => Rotation += rotationDegree;
+    }
+}
+
+namespace Com.Squareup.Picasso
+{
+    /// <summary>Picasso, as the app calls it: an image file loaded into an image view at once (no cache).</summary>
+    public class Picasso : Java.Lang.Object
+    {
+        private Picasso() { }
+
+        public static Picasso With(Context context) => new Picasso();
+
+        public static Picasso Get() => new Picasso();
+
+        public RequestCreator Load(Java.IO.File file) => new RequestCreator(() => file == null || !file.Exists() ? null : BitmapFactory.DecodeFile(file.AbsolutePath));
+
+        public RequestCreator Load(string path) => new RequestCreator(() => path != null && System.IO.File.Exists(path) ? BitmapFactory.DecodeFile(path) : null);
+
+        public RequestCreator Load(Android.Net.Uri uri) => Load(ContentResolver.FileOf(uri));
+
+        public RequestCreator Load(int resourceId) => new RequestCreator(null, resourceId);
+    }
+
+    public class RequestCreator : Java.Lang.Object
+    {
+        private readonly Func<Bitmap> decode;
+        private readonly int resourceId;
+        private Android.Graphics.Drawables.Drawable placeholderDrawable;
+        private int placeholderId;
+
+        internal RequestCreator(Func<Bitmap> decode, int resourceId = 0) { this.decode = decode; this.resourceId = resourceId; }
+
+        public RequestCreator Resize(int targetWidth, int targetHeight) => this;
+
+        public RequestCreator CenterInside() => this;
+
+        public RequestCreator CenterCrop() => this;
+
+        public RequestCreator Fit() => this;
+
+        public RequestCreator NoFade() => this;
+
+        public RequestCreator Rotate(float degrees) => this;
+
+        public RequestCreator Placeholder(Android.Graphics.Drawables.Drawable placeholder) { placeholderDrawable = placeholder; return this; }
+
+        public RequestCreator Placeholder(int placeholderResId) { placeholderId = placeholderResId; return this; }
+
+        public RequestCreator Error(int errorResId) => this;
+
+        /// <summary>Loads the image into the view; a missing file leaves the placeholder.</summary>
+        public void Into(ImageView target)
+        {
+            if (resourceId != 0) { target.SetImageResource(resourceId); return; }
+            var bitmap = decode?.Invoke();
+            if (bitmap != null) target.SetImageBitmap(bitmap);
+            else if (placeholderDrawable != null) target.SetImageDrawable(placeholderDrawable);
+            else if (placeholderId != 0) target.SetImageResource(placeholderId);
+        }
     }
 }
