@@ -675,10 +675,7 @@ namespace Gartatec.Fep.Model.Shapes
             List<Polygon2dObj> lstInter = new List<Polygon2dObj>();
             List<Polygon2dObj> lstExter = new List<Polygon2dObj>();
 
-            GeoApiPoly.GetBoolean(polyWall, polyHoles, lstInter, lstExter,
-                boolInternal: true, boolExternal: true, originalReverse: true,
-                bTransDegenerateLine: false,
-                includesRgnCoincidedWithSecond: true);
+            GeoApiPoly.GetBoolean(polyWall, polyHoles, lstInter, lstExter, true, true);
 
             // When the boolean gives no outer pieces, the plain rectangle is returned uncut.
             if (lstExter.Count == 0)
