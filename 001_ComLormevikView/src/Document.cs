@@ -66,6 +66,19 @@ namespace Com.Lormevik.Pdf {
 		}
 
 		/// <summary>
+		/// One page as a new bitmap of the given width (its height keeps the page's proportion); null while closed.
+		/// </summary>
+		[Register ("RenderPage", "(II)Landroid/graphics/Bitmap;", "")]
+		public virtual unsafe global::Android.Graphics.Bitmap RenderPage (int pageno, int width)
+		{
+			JniArgumentValue* __args = stackalloc JniArgumentValue [2];
+			__args [0] = new JniArgumentValue (pageno);
+			__args [1] = new JniArgumentValue (width);
+			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("RenderPage.(II)Landroid/graphics/Bitmap;", this, __args);
+			return global::Java.Lang.Object.GetObject<global::Android.Graphics.Bitmap> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+		}
+
+		/// <summary>
 		/// Opens a PDF file; 0 on success, a negative code when the file can't be read or is no PDF the password opens.
 		/// </summary>
 		[Register ("Open", "(Ljava/lang/String;Ljava/lang/String;)I", "")]

@@ -217,7 +217,7 @@ namespace Host
         private static void TapRow(AndroidX.RecyclerView.Widget.RecyclerView list, View row)
         {
             if (row.HasOnClickListeners) { row.PerformClick(); return; }
-            float x = row.X + row.Width / 2f, y = row.Y + row.Height / 2f;
+            float x = row.X + row.Width / 2f, y = row.GetY() + row.Height / 2f;
             long t = Android.OS.SystemClock.UptimeMillis();
             list.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
             list.DispatchTouchEvent(MotionEvent.Obtain(t, t + 50, MotionEventActions.Up, x, y, MetaKeyStates.None));

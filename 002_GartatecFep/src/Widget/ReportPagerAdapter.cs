@@ -8,7 +8,7 @@ using Android.Views;
 using AndroidX.ViewPager.Widget;
 using AndroidX.ViewPager2.Adapter;
 using Gartatec.Droid.Utils;
-using Gartatec.Droid.Utils.BitmapHelper;
+using static Gartatec.Droid.Utils.BitmapHelper;
 using Gartatec.Droid.Views;
 
 namespace Gartatec.Fep.Widget

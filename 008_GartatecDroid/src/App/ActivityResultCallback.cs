@@ -38,5 +38,7 @@ namespace Gartatec.Droid.App
 
             _callback?.Invoke(t);
         }
+
+        protected virtual T ConvertResult(Java.Lang.Object result) => (T)(object)result;
     }
 }

@@ -1,5 +1,4 @@
 using Android.Content.PM;
-using Android.Text.Format;
 using Android.Views;
 using AndroidX.Fragment.App;
 using Debug = System.Diagnostics.Debug;

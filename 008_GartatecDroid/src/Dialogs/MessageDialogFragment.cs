@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Android.Content;
 using Android.OS;
 using Android.Util;
 using Android.Views;

@@ -1,5 +1,4 @@
 using AndroidX.Lifecycle;
-using AndroidX.Lifecycle.ViewModels;
 using Java.Lang;
 
 namespace Gartatec.Droid.Lifecycle {

@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Net;
 using Android.OS;
 using AndroidX.Core.Content;
-using Gartatec.Droid.ClassExtras;
 using Java.Lang;
 using Com.Pelvizo.Utilcode.Util;
 using System;

@@ -1,5 +1,6 @@
 using Android.Graphics;
 using Android.Graphics.Pdf;
+using Com.Lormevik.Pdf;
 
 namespace Gartatec.Droid.Utils
 {
@@ -21,6 +22,66 @@ namespace Gartatec.Droid.Utils
             canvas.DrawColor(Color.White);
             page.Render(bitmap, null, null, PdfRenderMode.ForPrint);
             page.Close();
+            return bitmap;
+        }
+
+        /// <summary>
+        /// The open document, or null when the file is missing or the password does not open it.
+        /// The caller closes it.
+        /// </summary>
+        public static Document GetDocument(string path, string password)
+        {
+            if (string.IsNullOrEmpty(path))
+                return null;
+            var document = new Document();
+            if (document.Open(path, password) == 0)
+                return document;
+            document.Close();
+            return null;
+        }
+
+        /// <summary>
+        /// The number of pages, 0 when the file can't be opened.
+        /// </summary>
+        public static int GetPageCount(string path, string password)
+        {
+            var document = GetDocument(path, password);
+            if (document == null)
+                return 0;
+            var count = document.PageCount;
+            document.Close();
+            return count;
+        }
+
+        public static Bitmap GetThumbnailFromPage(string path, string password, int index, int width)
+        {
+            var document = GetDocument(path, password);
+            if (document == null)
+                return null;
+            try
+            {
+                return GetThumbnailFromPage(document, index, width);
+            }
+            finally
+            {
+                document.Close();
+            }
+        }
+
+        /// <summary>
+        /// One page at the given width on white, keeping its aspect ratio; null for a page the
+        /// document does not have.
+        /// </summary>
+        public static Bitmap GetThumbnailFromPage(Document document, int index, int width)
+        {
+            var page = document.RenderPage(index, width);
+            if (page == null)
+                return null;
+            var bitmap = Bitmap.CreateBitmap(page.Width, page.Height, Bitmap.Config.Argb8888);
+            var canvas = new Canvas(bitmap);
+            canvas.DrawColor(Color.White);
+            canvas.DrawBitmap(page, 0, 0, null);
+            page.Recycle();
             return bitmap;
         }
     }

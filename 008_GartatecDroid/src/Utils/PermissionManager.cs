@@ -7,6 +7,7 @@ using Android.App;
 using Android.Locations;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace Gartatec.Droid.Utils
 {

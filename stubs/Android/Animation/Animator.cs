@@ -159,7 +159,7 @@ namespace Android.Animation
                     case "translationX": v.TranslationX = value; break;
                     case "translationY": v.TranslationY = value; break;
                     case "x": v.X = value; break;
-                    case "y": v.Y = value; break;
+                    case "y": v.SetY(value); break;
                 }
                 v.Invalidate();
             }

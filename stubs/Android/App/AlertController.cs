@@ -112,16 +112,23 @@ namespace Android.App
                 int k = i;
                 var b = new Button(context) { Id = ids[i], Text = ButtonText[i] };
                 b.Visibility = ButtonText[i] == null ? ViewStates.Gone : ViewStates.Visible;
-                b.Click += (s, e) =>
+                b.SetOnClickListener(new ButtonClick(() =>
                 {
                     OnButton[k]?.Invoke(which[k]);
                     dialog.Dismiss();
-                };
+                }));
                 buttons[i] = b;
                 bar.AddView(b);
             }
             root.AddView(bar);
             dialog.Window.SetContentView(root);
+        }
+
+        private sealed class ButtonClick : Java.Lang.Object, View.IOnClickListener
+        {
+            private readonly Action action;
+            public ButtonClick(Action action) { this.action = action; }
+            public void OnClick(View v) => action();
         }
     }
 }

@@ -67,6 +67,11 @@ namespace Java.Lang
             return target != null && !ReferenceEquals(target, this) ? target.ToString() : GetType().FullName + "@" + GetHashCode().ToString("x");
         }
 
+        /// <summary>An int handed where a Java object is wanted is boxed as an Integer, and unboxed back.</summary>
+        public static implicit operator Object(int value) => new Integer(value);
+
+        public static explicit operator int(Object value) => ((Number)value).IntValue();
+
         public virtual void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
 
         protected virtual void Dispose(bool disposing) { }

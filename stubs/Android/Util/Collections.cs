@@ -55,6 +55,10 @@ namespace Android.Util
 
         public int Size() => size;
 
+        /// <summary>How many times Put was called.</summary>
+        public int PutCount() => putCount;
+        private int putCount;
+
         protected virtual int SizeOf(Java.Lang.Object key, Java.Lang.Object value) => 1;
 
         public Java.Lang.Object Get(Java.Lang.Object key)
@@ -67,6 +71,7 @@ namespace Android.Util
 
         public Java.Lang.Object Put(Java.Lang.Object key, Java.Lang.Object value)
         {
+            putCount++;
             var old = Remove(key);
             var node = order.AddFirst(new KeyValuePair<Java.Lang.Object, Java.Lang.Object>(key, value));
             map[key] = node;

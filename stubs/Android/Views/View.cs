@@ -166,11 +166,17 @@ namespace Android.Views
         public float TranslationY { get; set; }
 
         public float X { get => Left + TranslationX; set => TranslationX = value - Left; }
-        public float Y { get => Top + TranslationY; set => TranslationY = value - Top; }
+        /// <summary>The y position as an animatable property; a view's own y is GetY/SetY.</summary>
+        public static Android.Util.Property Y { get; set; } = new ViewProperty("y");
         public float GetX() => X;
-        public float GetY() => Y;
+        public float GetY() => Top + TranslationY;
         public void SetX(float x) => X = x;
-        public void SetY(float y) => Y = y;
+        public void SetY(float y) => TranslationY = y - Top;
+
+        sealed class ViewProperty : Android.Util.Property
+        {
+            public ViewProperty(string name) : base(null, name) { }
+        }
 
         public void OffsetTopAndBottom(int offset) { Top += offset; Bottom += offset; }
         public void OffsetLeftAndRight(int offset) { Left += offset; Right += offset; }
@@ -252,7 +258,10 @@ namespace Android.Views
         private IOnFocusChangeListener focusListener;
         private readonly List<IOnLayoutChangeListener> layoutChangeListeners = new List<IOnLayoutChangeListener>();
 
-        public event EventHandler Click;
+        private EventHandler click;
+
+        /// <summary>As on Android, handlers added here take the place of a listener set before, and SetOnClickListener takes theirs.</summary>
+        public event EventHandler Click { add { if (click == null) clickListener = null; click += value; } remove => click -= value; }
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -261,9 +270,9 @@ namespace Android.Views
         public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
         public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
 
-        public bool HasOnClickListeners => clickListener != null || Click != null;
+        public bool HasOnClickListeners => clickListener != null || click != null;
 
-        public void SetOnClickListener(IOnClickListener l) { clickListener = l; Clickable = Clickable || l != null; }
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; click = null; Clickable = Clickable || l != null; }
 
         public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; LongClickable = LongClickable || l != null; }
 
@@ -279,7 +288,7 @@ namespace Android.Views
         {
             bool handled = false;
             if (clickListener != null) { clickListener.OnClick(this); handled = true; }
-            if (Click != null) { Click(this, EventArgs.Empty); handled = true; }
+            if (click != null) { click(this, EventArgs.Empty); handled = true; }
             return handled;
         }
 
@@ -457,7 +466,7 @@ namespace Android.Views
         public void GetLocationOnScreen(int[] outLocation)
         {
             float x = 0, y = 0;
-            for (View v = this; v != null; v = v.Parent as View) { x += v.X - v.ScrollX * (v == this ? 0 : 1); y += v.Y - v.ScrollY * (v == this ? 0 : 1); }
+            for (View v = this; v != null; v = v.Parent as View) { x += v.X - v.ScrollX * (v == this ? 0 : 1); y += v.GetY() - v.ScrollY * (v == this ? 0 : 1); }
             outLocation[0] = (int)x;
             outLocation[1] = (int)y;
         }

@@ -210,14 +210,14 @@ namespace Android.Views
 
         private bool Hit(View child, float x, float y)
         {
-            float cx = x + ScrollX - child.X, cy = y + ScrollY - child.Y;
+            float cx = x + ScrollX - child.X, cy = y + ScrollY - child.GetY();
             return cx >= 0 && cy >= 0 && cx < child.Width && cy < child.Height;
         }
 
         private bool DispatchToChild(View child, MotionEvent e)
         {
             var local = MotionEvent.Obtain(e);
-            local.OffsetLocation(ScrollX - child.X, ScrollY - child.Y);
+            local.OffsetLocation(ScrollX - child.X, ScrollY - child.GetY());
             return child.DispatchTouchEvent(local);
         }
 
@@ -233,7 +233,7 @@ namespace Android.Views
         protected virtual bool DrawChild(Canvas canvas, View child, long drawingTime)
         {
             canvas.Save();
-            canvas.Translate(child.X - ScrollX, child.Y - ScrollY);
+            canvas.Translate(child.X - ScrollX, child.GetY() - ScrollY);
             child.Draw(canvas);
             canvas.Restore();
             return true;

@@ -31,7 +31,7 @@ namespace Android.Views
         public ViewPropertyAnimator TranslationXBy(float value) => Step(v => v.TranslationX += value);
         public ViewPropertyAnimator TranslationYBy(float value) => Step(v => v.TranslationY += value);
         public ViewPropertyAnimator X(float value) => Step(v => v.X = value);
-        public ViewPropertyAnimator Y(float value) => Step(v => v.Y = value);
+        public ViewPropertyAnimator Y(float value) => Step(v => v.SetY(value));
 
         public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
         public ViewPropertyAnimator SetStartDelay(long delay) { StartDelay = delay; return this; }

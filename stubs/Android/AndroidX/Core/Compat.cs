@@ -20,7 +20,7 @@ namespace AndroidX.Core.Content
 
         public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
 
-        public static int CheckSelfPermission(Context context, string permission) => (int)context.CheckSelfPermission(permission);
+        public static Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
 
         public static void StartActivity(Context context, Intent intent, Bundle options) => context.StartActivity(intent, options);
 

@@ -88,7 +88,8 @@ namespace AndroidX.Fragment.App
 
         public bool IsStateSaved => false;
 
-        public bool HasOptionsMenu { get; private set; }
+        public bool HasOptionsMenu { get => hasOptionsMenu; set => SetHasOptionsMenu(value); }
+        private bool hasOptionsMenu;
 
         public bool MenuVisibility { get; private set; } = true;
 
@@ -108,7 +109,7 @@ namespace AndroidX.Fragment.App
 
         public ViewModelProvider.IFactory DefaultViewModelProviderFactory => new ViewModelProvider.AndroidViewModelFactory(Android.App.ActivityThread.Application);
 
-        public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; if (IsAdded) Activity?.InvalidateOptionsMenu(); }
+        public void SetHasOptionsMenu(bool hasMenu) { hasOptionsMenu = hasMenu; if (IsAdded) Activity?.InvalidateOptionsMenu(); }
 
         public void SetMenuVisibility(bool menuVisible) => MenuVisibility = menuVisible;
 

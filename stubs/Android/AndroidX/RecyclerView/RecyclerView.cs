@@ -153,7 +153,7 @@ namespace AndroidX.RecyclerView.Widget
             for (int i = ChildCount - 1; i >= 0; i--)
             {
                 var c = GetChildAt(i);
-                if (x >= c.X && x < c.X + c.Width && y >= c.Y && y < c.Y + c.Height) return c;
+                if (x >= c.X && x < c.X + c.Width && y >= c.GetY() && y < c.GetY() + c.Height) return c;
             }
             return null;
         }

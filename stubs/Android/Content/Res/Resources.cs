@@ -290,7 +290,7 @@ namespace Android.Content.Res
 
         public Java.Lang.ICharSequence GetText(int index) => HasValue(index) ? new Java.Lang.String(GetString(index)) : null;
 
-        public int GetColor(int index, int defValue) => HasValue(index) ? resources.Color(items[index]) : defValue;
+        public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(HasValue(index) ? resources.Color(items[index]) : defValue);
 
         public int GetInt(int index, int defValue) => HasValue(index) && int.TryParse(resources.Resolve(items[index]), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defValue;
 

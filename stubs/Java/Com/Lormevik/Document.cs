@@ -72,6 +72,12 @@ namespace JavaSide.Lormevik
             PageCount = 0;
         }
 
+        public Android.Graphics.Bitmap RenderPage(int index, int width)
+        {
+            var page = Render(index, width);
+            return page == null ? null : new Android.Graphics.Bitmap(page);
+        }
+
         /// <summary>A page at a width in pixels (its height keeps the page's proportion), or null while closed.</summary>
         internal SKBitmap Render(int index, int width)
         {
