@@ -165,15 +165,16 @@ namespace Android.Views
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
 
-        public float X { get => Left + TranslationX; set => TranslationX = value - Left; }
-        /// <summary>The y position as an animatable property; a view's own y is GetY/SetY.</summary>
-        public static Android.Util.Property Y { get; set; } = new ViewProperty("y");
-        public float GetX() => X;
+        public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
-        public void SetX(float x) => X = x;
+        public void SetX(float x) => TranslationX = x - Left;
         public void SetY(float y) => TranslationY = y - Top;
 
-        sealed class ViewProperty : Android.Util.Property
+        // The animatable properties (View.X, View.Y ... for ObjectAnimator).
+        public static Property X { get; } = new ViewProperty("x");
+        public static Property Y { get; } = new ViewProperty("y");
+        
+        private sealed class ViewProperty : Property
         {
             public ViewProperty(string name) : base(null, name) { }
         }
@@ -466,7 +467,7 @@ namespace Android.Views
         public void GetLocationOnScreen(int[] outLocation)
         {
             float x = 0, y = 0;
-            for (View v = this; v != null; v = v.Parent as View) { x += v.X - v.ScrollX * (v == this ? 0 : 1); y += v.GetY() - v.ScrollY * (v == this ? 0 : 1); }
+            for (View v = this; v != null; v = v.Parent as View) { x += v.GetX() - v.ScrollX * (v == this ? 0 : 1); y += v.GetY() - v.ScrollY * (v == this ? 0 : 1); }
             outLocation[0] = (int)x;
             outLocation[1] = (int)y;
         }

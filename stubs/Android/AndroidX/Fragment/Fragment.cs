@@ -88,8 +88,9 @@ namespace AndroidX.Fragment.App
 
         public bool IsStateSaved => false;
 
-        public bool HasOptionsMenu { get => hasOptionsMenu; set => SetHasOptionsMenu(value); }
         private bool hasOptionsMenu;
+
+        public bool HasOptionsMenu { get => hasOptionsMenu; set => SetHasOptionsMenu(value); }
 
         public bool MenuVisibility { get; private set; } = true;
 
