@@ -1,4 +1,3 @@
-using Gartatec.Droid.Extensions;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.App;
@@ -6,12 +5,10 @@ using Gartatec.Production;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using M2CorePlatform;
 using Android.Content;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep;
 using Gartatec.M2CloudClient;
-using Gartatec.Fep.FepSoundPlayer;
 using Gartatec.Fep.App;
 using Gartatec.Measurement;
 using Gartatec.ValvoLio.Setting;
@@ -243,10 +240,10 @@ namespace Gartatec.Fep
 
         private void InitializeLayoutSettings()
         {
-            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.CarpetLayoutSetting.SpeedOption = Gartatec.Fep.FepModel.RollEstSpeedOption.Higher;
-            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.CarpetLayoutSetting.MarginOption = Gartatec.Fep.FepModel.RollEstMargin.Normal;
-            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.VinylLayoutSetting.SpeedOption = Gartatec.Fep.FepModel.RollEstSpeedOption.Higher;
-            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.VinylLayoutSetting.MarginOption = Gartatec.Fep.FepModel.RollEstMargin.Normal;
+            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.CarpetLayoutSetting.SpeedOption = Gartatec.Fep.FepModel.RollEstSpeedOption.BestResult;
+            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.CarpetLayoutSetting.MarginOption = Gartatec.Fep.FepModel.RollEstMargin.BothMargin;
+            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.VinylLayoutSetting.SpeedOption = Gartatec.Fep.FepModel.RollEstSpeedOption.BestResult;
+            Gartatec.Fep.FepModel.FepShapeSettings.CurrentInstance.VinylLayoutSetting.MarginOption = Gartatec.Fep.FepModel.RollEstMargin.BothMargin;
         }
 
         /// <summary>
@@ -380,11 +377,11 @@ namespace Gartatec.Fep
                 case LengthUnit.Inch:
                     oldLenthUnit = Dimensions.Units.ImperialInches; break;
                 case LengthUnit.Meter:
-                    oldLenthUnit = Dimensions.Units.ImperialFeet; break;
+                    oldLenthUnit = Dimensions.Units.Metric; break;
                 case LengthUnit.Millimeter:
                     oldLenthUnit = Dimensions.Units.Metric; break;
                 case LengthUnit.Feet:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    oldLenthUnit = Dimensions.Units.ImperialFeet; break;
                 case LengthUnit.Yard:
                     oldLenthUnit = Dimensions.Units.Metric; break;
                 default:

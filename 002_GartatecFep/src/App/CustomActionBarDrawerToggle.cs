@@ -11,7 +11,6 @@ using Gartatec.GeometryLib;
 using Gartatec.Fep.Widget;
 using Color = Android.Graphics.Color;
 using Android.Graphics;
-using Gartatec.GeometryLib.View;
 using Android.Content;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.M2CloudClient;

@@ -13,7 +13,7 @@ using Gartatec.Fep.Projects;
 using Gartatec.Graphics;
 using Gartatec.M2CloudClient;
 using Gartatec.M2CloudData;
-using Gartatec.ValvoLio.Setting;
+using Setting = Gartatec.ValvoLio.Setting;
 using Gartatec.Utilities;
 using System;
 using System.Collections.Generic;
@@ -459,7 +459,7 @@ namespace Gartatec.Fep.App
             // sort orders a project inserted at index 0 is newest, so the view is asked to scroll
             // to the top. Under name sort the new item's position is arbitrary, so no scroll is
             // asked for.
-            if (e.Index == 0 && Setting.Setting.DiagramSortOption != DiagramSortOption.Name)
+            if (e.Index == 0 && Setting.Setting.DiagramSortOption != DiagramSortOption.Alphabet)
             {
                 PostInsertPositionAtZero();
             }
@@ -590,10 +590,10 @@ namespace Gartatec.Fep.App
 
             switch (Setting.Setting.DiagramSortOption)
             {
-                case DiagramSortOption.Name:
+                case DiagramSortOption.Alphabet:
                     comparison = (p1, p2) => (p1.ProjectInfo.Name ?? string.Empty).CompareTo(p2.ProjectInfo.Name ?? string.Empty);
                     break;
-                case DiagramSortOption.CreateDate:
+                case DiagramSortOption.CreateTime:
                     comparison = (p1, p2) => p2.ProjectInfo.CreateDate.CompareTo(p1.ProjectInfo.CreateDate);
                     break;
                 default:
@@ -686,7 +686,7 @@ namespace Gartatec.Fep.App
 
         public string AddProject(string name)
         {
-            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.AddClick);
+            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.AddProject);
             return ModelContextPool.Add(name).Id;
         }
 
@@ -880,13 +880,13 @@ namespace Gartatec.Fep.App
 
         public void ArchiveDiagram(ProjectInfo project)
         {
-            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ArchiveClick);
+            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ArchiveProject);
             ProjectManager.ArchiveDiagram(project);
         }
 
         public void DeleteDiagram(ProjectInfo project)
         {
-            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.DeleteClick);
+            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.DeleteProject);
             // Deletion goes through ProjectManager by index. BeforeDelete copies the project to
             // the recycle bin first, and the Deleted handler removes it from this list.
             var index = ProjectManager.Projects.IndexOf(project);
@@ -902,11 +902,11 @@ namespace Gartatec.Fep.App
 
             var fbContent = option switch
             {
-                DiagramSortOption.Name => FirebaseContent.SortPhotoLocationAsc,
-                DiagramSortOption.LastModified => FirebaseContent.SortPhotoLocationFarther,
-                _ => FirebaseContent.SortPhotoLocationCloser,
+                DiagramSortOption.Alphabet => FirebaseContent.Alphabet,
+                DiagramSortOption.LastModified => FirebaseContent.LastModified,
+                _ => FirebaseContent.CreateTime,
             };
-            FirebaseAnalyticsHelper.LogContentEvent(FirebaseEvent.SortPhotoLocation, fbContent);
+            FirebaseAnalyticsHelper.LogContentEvent(FirebaseEvent.SortProjectList, fbContent);
             SortProjectInfos();
             _mldProjectsUpdated.PostValue(DateTimeUtil.GetTimestamp());
             PostInsertPositionAtZero();

@@ -100,7 +100,7 @@ namespace Gartatec.Fep.App
 		protected override RecyclerView.LayoutManager CreateLayoutManager()
 		{
 			// Phones list the licences vertically. Other device types scroll them horizontally.
-			if (Setting.DeviceType == DeviceType.Phone)
+			if (Setting.DeviceType == DeviceType.AndroidPhone)
 			{
 				return new LinearLayoutManager(this);
 			}
@@ -178,7 +178,7 @@ namespace Gartatec.Fep.App
 
 				var layoutParams = holder.ItemView;
 
-				if (Setting.DeviceType == DeviceType.Phone)
+				if (Setting.DeviceType == DeviceType.AndroidPhone)
 				{
 					// On a phone each card takes half the list height and the full screen width.
 					// Otherwise it takes half the screen width and the full height. For example, a

@@ -56,7 +56,7 @@ namespace Gartatec.Fep.Dialogs
 
             // Preselects the pad entry when the device looks like a pad; the radio index and the
             // DeviceType mapping below must stay in the same order as the items array.
-            int checkedItem = DeviceUtil.IsPad(Context) ? 1 : 0;
+            int checkedItem = DeviceUtil.IsPad(Context) ? 0 : 1;
             return new AlertDialog.Builder(Context)
                     .SetCancelable(false)
                     .SetTitle(Resource.String.select_device_type)
@@ -67,7 +67,7 @@ namespace Gartatec.Fep.Dialogs
                     .SetPositiveButton(Resource.String.dialog_bt_ok, (s, e) =>
                     {
                         // Index 0 maps to Tablet and any other index to Mobile.
-                        Setting.DeviceType = checkedItem == 0 ? DeviceType.Tablet : DeviceType.Mobile;
+                        Setting.DeviceType = checkedItem == 0 ? DeviceType.AndroidTablet : DeviceType.AndroidPhone;
 
                         // The application id is refreshed only after DeviceType is stored, since
                         // it is derived after the choice.

@@ -8,7 +8,6 @@ using Android.Widget;
 
 using MyRes = Gartatec.Fep.Resource.String;
 using NCString = Gartatec.Resource.String;
-using SysString = Gartatec.M2CloudClient.M2CloudSyncStringType;
 using System.Diagnostics;
 using Gartatec.M2CloudClient;
 

@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
-using Com.Pelvizo.Utilcode.Constant;
 using Com.Pelvizo.Utilcode.Util;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.App;

@@ -54,7 +54,10 @@ namespace Gartatec.Measurement
         LinearFeet = 4,
         FeetInchFraction = 5,
         InchFraction = 6,
-        FeetInchPercent = 7
+        FeetInchPercent = 7,
+        Yard = 8,
+        Inch = InchFraction,
+        Feet = LinearFeet,
     }
 
     /// <summary>

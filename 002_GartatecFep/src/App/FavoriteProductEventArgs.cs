@@ -1,0 +1,9 @@
+using System;
+
+namespace Gartatec.Fep.App
+{
+    public class FavoriteProductEventArgs : EventArgs
+    {
+        public FavoriteProductInfo FavoriteProductInfo { get; set; }
+    }
+}
