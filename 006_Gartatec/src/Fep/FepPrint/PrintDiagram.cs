@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Models;
 using Gartatec.GeometryLib;
 using Gartatec.Print;
 using Gartatec.Xmlable;

@@ -183,7 +183,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把poly的信息保存为xmlEle的一个子项。</summary>
-        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
+        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
         {
             if( poly == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -243,7 +243,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把rgn的信息保存为xmlEle的一个子项。</summary>
-        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn )
+        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, Region2dObj rgn )
         {
             if( rgn == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -292,7 +292,7 @@ namespace Gartatec.Fep.Model {
         //下面是完整性接口
 
         /// <summary>把poly的信息保存为xmlEle的一个子项：Polygon2d或者Region2d</summary>
-        public static void ToChildElementPolyOrRgn( this XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
+        public static void ToChildElementPolyOrRgn( XmlElement xmlEle, IXmlContext cnt, string name, Polygon2dObj poly )
         {
             if( poly == null ) return;
             if( string.IsNullOrEmpty( name ) )
@@ -309,7 +309,7 @@ namespace Gartatec.Fep.Model {
         #region 集合：IEnumerable<T>     IList<T>
         // 同XmlableList模式
         /// <summary>从多边形列表对象转存为Xml</summary>
-        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items )
+        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2d> items )
         {
             // An empty name writes the <item> children straight into xmlEle instead of into a
             // wrapper element. The reader must get the same empty name to look for them there.
@@ -329,7 +329,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为多边形列表对象</summary>
-        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst )
+        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2d> lst )
         {
             // The list is cleared before any check, so a null xmlEle or a missing list element
             // leaves it empty rather than holding its earlier content.
@@ -347,7 +347,7 @@ namespace Gartatec.Fep.Model {
 
         // 同XmlableList模式
         /// <summary>从区域列表对象转存为Xml</summary>
-        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items )
+        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items )
         {
             XmlElement eleList = string.IsNullOrEmpty( name ) ? xmlEle : cnt.CreateElement( name );
             foreach( Polygon2dObj item in items )
@@ -361,7 +361,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为Region2d对象，数量自动</summary>
-        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst )
+        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Region2d> lst )
         {
             lst.Clear();
             if( xmlEle == null ) return;
@@ -376,7 +376,7 @@ namespace Gartatec.Fep.Model {
         }
 
         /// <summary>从字集对象转存为Xml：Polygon2d或者Region2d</summary>
-        public static void ToChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items )
+        public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Polygon2dObj> items )
         {
             XmlElement eleList = string.IsNullOrEmpty( name ) ? xmlEle : cnt.CreateElement( name );
             foreach( Polygon2dObj item in items )
@@ -390,7 +390,7 @@ namespace Gartatec.Fep.Model {
             xmlEle.AppendChild( eleList );
         }
         /// <summary>从Xml转存为Polygon2dObj对象，数量自动</summary>
-        public static void FromChildElement( this XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst )
+        public static void FromChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IList<Polygon2dObj> lst )
         {
             lst.Clear();
             if( xmlEle == null ) return;
