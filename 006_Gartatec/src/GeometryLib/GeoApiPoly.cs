@@ -1617,7 +1617,7 @@ namespace Gartatec.GeometryLib
             if (! onlyIntersection)
             {
                 List<List<Line2dObj>> routes = new List<List<Line2dObj>>();
-                using (ObjDataStore.StoreAndClearListData(rhsLines))
+                using (ObjDataStore.StoreAndClearListData(rhsLines, true))
                 using (ObjDataStore.StoreAndClearListData(polyLines))
                 {
                     GetRoutes(sp, poly, intersections, routes, isLhsFirstInRhs, routesInside, false, 0, true, false);

@@ -349,9 +349,9 @@ namespace Gartatec.GeometryLib
 		public static void GetOverlaps(IList<Interval> lhs, IList<Interval> rhs, IList<Interval> result)
 		{
 			// result is cleared even when an input is empty. The list[0] read below relies on both
-			// inputs being non-empty.
-			result.Clear();
-			if (lhs.Count == 0 || rhs.Count == 0) return;
+			// inputs being non-empty. The inputs are copied before result is cleared, so result may
+			// be one of them.
+			if (lhs.Count == 0 || rhs.Count == 0) { result.Clear(); return; }
 
 			List<IntervalInfo> list = new List<IntervalInfo>();
 			for (int i = 0; i < lhs.Count; ++i)

@@ -1,13 +1,13 @@
 namespace Gartatec.Fep.FepModel
 {
+    using Gartatec.Fep.Model;
     using Gartatec.GeometryLib;
 
     /// <summary>
     /// One piece cut from a roll to cover part of a plan region (answered by Cut).
     /// </summary>
-    public interface ICut : ISeamTreeNode
+    public interface ICut : ISeamTreeNode, IAreaShape
     {
-        Polygon2dObj GeoRegion { get; }
         bool Failed { get; }
         IPlanRegion PlanRegion { get; }
         Angle Rotation { get; set; }

@@ -1,0 +1,78 @@
+using System.Linq;
+using Gartatec.Fep.FepModel;
+using Gartatec.Fep.Model;
+using Gartatec.GeometryLib;
+using Gartatec.Measurement;
+using Gartatec.Production;
+using Xunit;
+
+namespace Gartatec.Tests
+{
+    public class EstimateTests
+    {
+        public EstimateTests()
+        {
+            ProductLocalization.LocalizationFunction = k => k;
+            FepShape.Initialize();
+            Shape.Factory = FepShapeFactory.Instance;
+        }
+
+        // A plan with one w x h mm room, the product assigned to its floor, then estimated.
+        static IEstimateResult Estimate(double w, double h, IProduct product, out IPlanRegion region)
+        {
+            var model = new FepModel();
+            using (model.CommandMgr.Start("", false))
+            {
+                var layer = Shape.Factory.CreateLayer("Level 1", new Size2d(20000, 20000));
+                model.Layers.Add(layer);
+                var room = Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, h, w, 0)), false);
+                layer.Rooms.Add(room);
+                region = ((IFepFloor)room.Floor).PlanRegions.Single();
+                IProduct assigned = product is ITileProduct tile
+                    ? model.GetTilePatternForAssignment(tile, null, 0, true, true)
+                    : model.GetProductForAssignment(product, null);
+                Assert.True(region.AreaAssignment.Assign(assigned, false));
+                model.CommandMgr.Commit(false);
+            }
+            model.Estimate();
+            return model.EstimateAreas.Single().EstimateResults.Single(r => r.Product.FepID == product.FepID);
+        }
+
+        [Fact]
+        public void TileCountIncludesTheWasteAddon()
+        {
+            var tile = (ITileProduct)ProductFactory.Instance.CreateProduct(ProductType.Tile);
+            tile.FepID = "T1";
+            tile.PreWidth = new PrecisionDouble(300, 0);
+            tile.PreLength = new PrecisionDouble(300, 0);
+            tile.PreWasteAddon = new PrecisionDouble(0.1, 2);
+
+            var result = (ITileEstimateResult)Estimate(4000, 3000, tile, out _);
+
+            // 12 m² of floor plus 10 % waste is 13.2 m²; 13.2 m² / 0.09 m² = 146.7, so 147 tiles.
+            Assert.Equal(12e6, result.OriginalQuantity, 3);
+            Assert.Equal(13.2e6, result.Usage, 3);
+            Assert.Equal(147, result.TilePieceCount);
+        }
+
+        [Fact]
+        public void RollLengthCoversTheRoomInTwoCutsWithOneSeam()
+        {
+            var roll = (IRollProduct)ProductFactory.Instance.CreateProduct(ProductType.CarpetRoll);
+            roll.FepID = "R1";
+            roll.PreWidth = new PrecisionDouble(4000, 0);
+            roll.PreLength = new PrecisionDouble(50000, 0);
+            FepShape.Settings.CarpetLayoutSetting.PreCutMargin = new PrecisionDouble(100, 0);
+
+            var result = (IRollEstimateResult)Estimate(6000, 5000, roll, out var region);
+
+            // 5 m across a 4 m roll takes a 4 m and a 1 m wide cut, each 6 m long plus the 100 mm
+            // cut margin, joined by one 6 m seam: 2 x 6.1 m of roll, 6.1 m x 4 m x 2 of area.
+            Assert.Equal(ResultError.None, result.Error);
+            Assert.Equal(2, region.Cuts.Count());
+            Assert.Equal(6000, result.SeamLength, 3);
+            Assert.Equal(12200, result.UsedLinearLength, 3);
+            Assert.Equal(12200 * 4000, result.Usage, 3);
+        }
+    }
+}
