@@ -1,5 +1,6 @@
 using System.Linq;
 using Gartatec.Fep.FepModel;
+using Gartatec.Fep.FepModel.WorkSheet;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
@@ -18,9 +19,10 @@ namespace Gartatec.Tests
         }
 
         // A plan with one w x h mm room, the product assigned to its floor, then estimated.
-        static IEstimateResult Estimate(double w, double h, IProduct product, out IPlanRegion region)
+        static IEstimateResult Estimate(double w, double h, IProduct product, out IPlanRegion region, out IFepModel plan)
         {
             var model = new FepModel();
+            plan = model;
             using (model.CommandMgr.Start("", false))
             {
                 var layer = Shape.Factory.CreateLayer("Level 1", new Size2d(20000, 20000));
@@ -38,21 +40,64 @@ namespace Gartatec.Tests
             return model.EstimateAreas.Single().EstimateResults.Single(r => r.Product.FepID == product.FepID);
         }
 
-        [Fact]
-        public void TileCountIncludesTheWasteAddon()
+        // A 300 x 300 mm tile with a 10 % waste addon.
+        static ITileProduct Tile()
         {
             var tile = (ITileProduct)ProductFactory.Instance.CreateProduct(ProductType.Tile);
             tile.FepID = "T1";
             tile.PreWidth = new PrecisionDouble(300, 0);
             tile.PreLength = new PrecisionDouble(300, 0);
             tile.PreWasteAddon = new PrecisionDouble(0.1, 2);
+            return tile;
+        }
 
-            var result = (ITileEstimateResult)Estimate(4000, 3000, tile, out _);
+        [Fact]
+        public void TileCountIncludesTheWasteAddon()
+        {
+            var result = (ITileEstimateResult)Estimate(4000, 3000, Tile(), out _, out _);
 
             // 12 m² of floor plus 10 % waste is 13.2 m²; 13.2 m² / 0.09 m² = 146.7, so 147 tiles.
             Assert.Equal(12e6, result.OriginalQuantity, 3);
             Assert.Equal(13.2e6, result.Usage, 3);
             Assert.Equal(147, result.TilePieceCount);
+        }
+
+        [Fact]
+        public void TilesSoldByTheBoxRoundUpToWholeBoxes()
+        {
+            var tile = Tile();
+            tile.Unit = ProductUnit.SquareMeter;
+            tile.SellByBox = true;
+            tile.PreBoxUnitAmount = new PrecisionDouble(1.5, 1);
+
+            var result = (ITileEstimateResult)Estimate(4000, 3000, tile, out _, out _);
+
+            // 13.2 m² is 8.8 boxes of 1.5 m², so 9 boxes: 13.5 m², 13.5 / 0.09 = 150 tiles.
+            Assert.Equal(9, result.BoxCount);
+            Assert.Equal(13.5e6, result.BoxedUsage, 3);
+            Assert.Equal(150, result.TilePieceCount);
+        }
+
+        [Fact]
+        public void WorksheetLineTakesTheEstimatedQuantityAndPrice()
+        {
+            var tile = Tile();
+            tile.Unit = ProductUnit.SquareMeter;
+            tile.PreSalesPrice = new PrecisionDouble(20, 2);
+            Estimate(4000, 3000, tile, out _, out var model);
+
+            var sheet = new FepWorkSheet();
+            using (sheet.CommandMgr.Start("", false))
+            {
+                sheet.ImportEstimation(model, true);
+                sheet.CommandMgr.Commit(false);
+            }
+
+            // One line: 13.2 m² (the usage with waste) at 20 a square metre is 264.
+            var item = (IFepWorkItem)sheet.Items.Single();
+            Assert.Equal("T1", item.ItemName);
+            Assert.Equal(13.2, item.Qty.Value, 6);
+            Assert.Equal(264, item.SalesAmount.Value, 6);
         }
 
         [Fact]
@@ -64,7 +109,7 @@ namespace Gartatec.Tests
             roll.PreLength = new PrecisionDouble(50000, 0);
             FepShape.Settings.CarpetLayoutSetting.PreCutMargin = new PrecisionDouble(100, 0);
 
-            var result = (IRollEstimateResult)Estimate(6000, 5000, roll, out var region);
+            var result = (IRollEstimateResult)Estimate(6000, 5000, roll, out var region, out _);
 
             // 5 m across a 4 m roll takes a 4 m and a 1 m wide cut, each 6 m long plus the 100 mm
             // cut margin, joined by one 6 m seam: 2 x 6.1 m of roll, 6.1 m x 4 m x 2 of area.
