@@ -18,6 +18,7 @@ using Xunit;
 
 namespace Gartatec.Tests
 {
+    [Collection("Laser meter")]
     public class AndroidGraphicsTests
     {
         class Scan : ScanCallback

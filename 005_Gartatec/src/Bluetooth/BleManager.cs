@@ -223,7 +223,7 @@ namespace Gartatec.Bluetooth
                     CancelAutoReconnectTimer();
 
                     //記錄資料至Firebase
-                    FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.BT_CONNECTED, a.DisplayName);
+                    FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.LaserMeterConnect, a.DisplayName);
                 }
             };
 
@@ -231,7 +231,7 @@ namespace Gartatec.Bluetooth
             // passed on.
             CurrentDevice.OnMeasured = (BleDevice b, MeasureData distance) =>
             {
-                FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.MEASURED, CurrentDevice?.DisplayName);
+                FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.LaserMeterMeasure, CurrentDevice?.DisplayName);
 
                 if (b == CurrentDevice)
                     OnMeasured?.Invoke(this, distance);

@@ -9,6 +9,8 @@ using Java.Util;
 
 namespace Gartatec.Bluetooth.Ixdalin
 {
+    using Log = Android.Util.Log;
+
     /// <summary>
     /// Classic serial (RFCOMM) link; the socket is opened on a background thread and handed back
     /// through Connected.

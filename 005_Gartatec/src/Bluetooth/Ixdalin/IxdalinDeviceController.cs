@@ -11,6 +11,8 @@ using System.Threading.Tasks;
 
 namespace Gartatec.Bluetooth.Ixdalin
 {
+    using Log = Android.Util.Log;
+
     public class IxdalinDeviceController : Java.Lang.Object, IMtProtocolMTProtocolEventObserver
     {
         /// <summary>

@@ -114,7 +114,7 @@ namespace Gartatec.Bluetooth.Ixdalin
              * device name is consisted of DEV_TYPE_STRING + x + XX
              * We only verify the DEV_TYPE_STRING part
              **/
-            int index = name.IndexOf("x");
+            int index = name.IndexOf(" x") + 1;
             // No "x", or "x" as the first character, means there is no model part to check.
             if (index <= 0)
             {
@@ -139,7 +139,7 @@ namespace Gartatec.Bluetooth.Ixdalin
              * device name is consisted of DEV_TYPE_STRING + x + XX
              * We only verify the DEV_TYPE_STRING part
              **/
-            int index = name.IndexOf("x");
+            int index = name.IndexOf(" x") + 1;
             if (index <= 0)
             {
                 return false;

@@ -1,5 +1,6 @@
 using Android.Bluetooth;
 using Gartatec.Dimensions;
+using Gartatec.Fep.Converters;
 using System;
 
 namespace Gartatec.Bluetooth.Mileseey

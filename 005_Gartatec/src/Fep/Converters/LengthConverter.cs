@@ -13,6 +13,10 @@ namespace Gartatec.Fep.Converters
 
         public static readonly LengthConverter Instance = new LengthConverter();
 
+        public const double LogicUnitPerMM = Measure.LogicUnitPerMM;
+        public const double LogicUnitPerInch = Measure.LogicUnitPerInch;
+        public const double LogicUnitPerInchDiv4 = Measure.LogicUnitPerInch / 4;
+
         public override string Convert(double value)
         {
             return Measure.LengthToString(value);
