@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Gartatec.Tests
 {
+    [Collection("M2Client")]
     public class CloudTests
     {
         static readonly IM2Client Client = M2Client.Instance;
