@@ -12,7 +12,7 @@ namespace Android.Graphics
 
         public Canvas(Bitmap bitmap) : this(new SKCanvas(bitmap.SK), bitmap.Width, bitmap.Height) { }
 
-        private Canvas(SKCanvas canvas, int width, int height)
+        internal Canvas(SKCanvas canvas, int width, int height)
         {
             SK = canvas;
             this.width = width;
@@ -45,6 +45,12 @@ namespace Android.Graphics
         public bool ClipPath(Path path)
         {
             SK.ClipPath(path.SK, SKClipOperation.Intersect, true);
+            return !SK.DeviceClipBounds.IsEmpty;
+        }
+
+        public bool ClipRect(float left, float top, float right, float bottom)
+        {
+            SK.ClipRect(new SKRect(left, top, right, bottom));
             return !SK.DeviceClipBounds.IsEmpty;
         }
 

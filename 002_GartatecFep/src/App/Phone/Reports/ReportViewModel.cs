@@ -110,7 +110,7 @@ namespace Gartatec.Fep.App.Phone.Reports
         private void InitProfiles(FepPrintProfiles profiles)
         {
             // Profiles passed in take priority over the app's stored profiles.
-            AllProfiles = profiles ?? AppContext.Default.Context.GetAllProfile();
+            AllProfiles = profiles ?? PdfReportProvider.GetAllProfile(AppContext.Default.Context);
             if (AllProfiles == null || AllProfiles.Profiles == null || AllProfiles.Profiles.Count == 0)
                 return;
 
@@ -140,7 +140,7 @@ namespace Gartatec.Fep.App.Phone.Reports
         {
             // Makes the current profile the default and persists the whole profile set.
             AllProfiles.DefaultProfile = Profile;
-            AllProfiles.SaveFepPrintProfilesSetting();
+            PdfReportProvider.SaveFepPrintProfilesSetting(AllProfiles);
         }
     }
 }
