@@ -2,84 +2,106 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Newtonsoft.Json;
 
 namespace Gartatec.Fep.App
 {
     /// <summary>
-    /// The favourite products of an account, kept in one file per account (Connect) for every
-    /// catalog; FavoriteProducts holds those of the catalog last loaded.
+    /// The favourite products of the account's store (Connect), listed for one catalog at a time
+    /// (Load). Every add and remove is written to the store at once.
     /// </summary>
     public class FavoriteProductManager
     {
-        private string _dbPath;
+        private readonly List<FavoriteProductInfo> _all = new List<FavoriteProductInfo>();
+        private string _path;
         private string _catalogId;
-        private List<FavoriteProductInfo> _allFavorites = new List<FavoriteProductInfo>();
 
         public event EventHandler<EventArgs> Loaded;
+
         public event EventHandler<FavoriteProductEventArgs> Added;
+
         public event EventHandler<FavoriteIndexEventArgs> Deleted;
 
-        public List<FavoriteProductInfo> FavoriteProducts { get; private set; } = new List<FavoriteProductInfo>();
+        /// <summary>
+        /// The favourites of the loaded catalog, in the order they were added.
+        /// </summary>
+        public List<FavoriteProductInfo> FavoriteProducts { get; } = new List<FavoriteProductInfo>();
 
         /// <summary>
-        /// Reads the account's favourites from dbPath; a missing file means none yet.
+        /// Opens the store at path (one "catalog id, tab, product id" line each); a missing file is
+        /// an empty store.
         /// </summary>
-        public void Connect(string dbPath)
+        public void Connect(string path)
         {
-            _dbPath = dbPath;
-            _allFavorites = File.Exists(dbPath)
-                ? JsonConvert.DeserializeObject<List<FavoriteProductInfo>>(File.ReadAllText(dbPath)) ?? new List<FavoriteProductInfo>()
-                : new List<FavoriteProductInfo>();
+            _path = path;
+            _all.Clear();
+            if (File.Exists(path))
+            {
+                foreach (var line in File.ReadAllLines(path))
+                {
+                    var parts = line.Split('\t');
+                    if (parts.Length == 2)
+                    {
+                        _all.Add(new FavoriteProductInfo { CatalogId = parts[0], ProductId = parts[1] });
+                    }
+                }
+            }
             Load(_catalogId);
         }
 
         public void Load(string catalogId)
         {
             _catalogId = catalogId;
-            FavoriteProducts = _allFavorites.Where(p => p.CatalogId == catalogId).ToList();
+            FavoriteProducts.Clear();
+            FavoriteProducts.AddRange(_all.Where(f => f.CatalogId == catalogId));
             Loaded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Add(FavoriteProductInfo info)
         {
-            _allFavorites.Add(info);
+            _all.Add(info);
             if (info.CatalogId == _catalogId)
             {
                 FavoriteProducts.Add(info);
-                Added?.Invoke(this, new FavoriteProductEventArgs(info));
             }
             Save();
+            Added?.Invoke(this, new FavoriteProductEventArgs { FavoriteProductInfo = info });
         }
 
         public void Remove(string productId, string catalogId)
         {
-            Remove(_allFavorites.FirstOrDefault(p => p.ProductId == productId && p.CatalogId == catalogId));
+            var info = _all.FirstOrDefault(f => f.ProductId == productId && f.CatalogId == catalogId);
+            if (info != null)
+            {
+                Remove(info);
+            }
         }
 
         public void Remove(FavoriteProductInfo info)
         {
-            if (info == null || !_allFavorites.Remove(info))
+            if (info == null || !_all.Remove(info))
             {
                 return;
             }
-            int index = FavoriteProducts.IndexOf(info);
+            var index = FavoriteProducts.IndexOf(info);
             if (index >= 0)
             {
                 FavoriteProducts.RemoveAt(index);
-                Deleted?.Invoke(this, new FavoriteIndexEventArgs(index));
             }
             Save();
+            if (index >= 0)
+            {
+                Deleted?.Invoke(this, new FavoriteIndexEventArgs { Index = index });
+            }
         }
 
         private void Save()
         {
-            if (string.IsNullOrEmpty(_dbPath))
+            if (string.IsNullOrEmpty(_path))
             {
                 return;
             }
-            Directory.CreateDirectory(Path.GetDirectoryName(_dbPath));
-            File.WriteAllText(_dbPath, JsonConvert.SerializeObject(_allFavorites));
+            Directory.CreateDirectory(Path.GetDirectoryName(_path));
+            File.WriteAllLines(_path, _all.Select(f => f.CatalogId + "\t" + f.ProductId));
         }
     }
 }
