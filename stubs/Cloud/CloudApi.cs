@@ -119,6 +119,9 @@ namespace Cloud
                     return TagTree(account, file);
                 case "project/tagassociations":
                     return TagMaps(account, form, file);
+                case "product/dblist":
+                    // No online product catalogues are offered here.
+                    return Ok(datas: Enumerable.Empty<XElement>());
                 case "profile/list":
                     return List(account, account.Profiles, Field(form, "type"), form);
                 case "profile/commonlist":
