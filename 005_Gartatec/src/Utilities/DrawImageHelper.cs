@@ -1,4 +1,3 @@
-using Gartatec.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;

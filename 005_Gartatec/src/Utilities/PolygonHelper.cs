@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Gartatec.Drawing;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.Projects;
 using Gartatec.Geometries;

@@ -1,4 +1,3 @@
-using Android.Icu.Text;
 using AndroidX.AppCompat.Widget;
 using System;
 

@@ -11,18 +11,14 @@ using SkiaSharp;
 using Android.Content;
 using Gartatec.Revertible;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.Fragment;
 using Java.Lang;
 using Gartatec.Fep.Views;
 using File = Java.IO.File;
 using Gartatec.Droid.Dialogs;
 using AndroidX.Fragment.App;
-using Sketch;
-using Sketch.Module.ContourLine.Event;
 using Android.Graphics;
 using Gartatec.Fep.Models;
 using Gartatec.Fep.FepModel;
-using Sketch.Module.Canvas.Event;
 
 namespace Gartatec.Utilities
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.OS;
 using AndroidX.RecyclerView.Widget;
-using Gartatec.Binding.Widget;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Widget;
@@ -14,13 +13,11 @@ using Gartatec.Production;
 using Gartatec.Utilities;
 using Android.Content;
 using Android.App;
-using M2.Droid;
 using Gartatec.Revertible;
 using AndroidX.Fragment.App;
 using Resource = Gartatec.ValvoLio.Resource;
 using System;
 using Gartatec.GeometryLib;
-using Gartatec.Support;
 
 namespace Gartatec.Fep.App
 {

@@ -26,7 +26,6 @@ using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
 using AndroidX.Fragment.App;
-using Gartatec.ValvoLio.App.Models;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.App;

@@ -12,7 +12,6 @@ using Gartatec.Droid.Utils;
 using Gartatec.Droid.Firebase;
 using Gartatec.ValvoLio;
 using Gartatec.Droid.Dialogs;
-using Gartatec.Droid.DetailItems.VerticalList;
 
 namespace Gartatec.Fep.App {
     public class ChoosePatternProductDialogFragment : DetailItemsDialogFragment<ITilePattern> {

@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Util;
 using Android.Widget;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Droid.DetailItems.VerticalList;
 using Gartatec.Fep.App.Pattern;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.Views;

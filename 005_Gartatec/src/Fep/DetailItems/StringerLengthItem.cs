@@ -6,7 +6,6 @@ using Android.Widget;
 using Gartatec.Fep.Converters;
 using Gartatec.Fep.Dialogs;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Droid.Extensions;
 using Gartatec.Fep.Validators;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Utils;

@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Util;
 using Gartatec.Droid;
-using Gartatec.Droid.Command;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.Preferences;
 using Gartatec.Fep.Views;

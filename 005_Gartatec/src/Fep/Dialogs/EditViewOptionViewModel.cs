@@ -1,7 +1,6 @@
 using AndroidX.Lifecycle;
 using Java.Lang;
 using Gartatec.Fep.Drawing;
-using Gartatec.ValvoLio.Revertible;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Revertible;
 

@@ -8,7 +8,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
 using Gartatec.Measurement;
 using Gartatec.Production;
-using Gartatec.SharpGraphics;
 
 namespace Gartatec.Fep.Dialogs
 {

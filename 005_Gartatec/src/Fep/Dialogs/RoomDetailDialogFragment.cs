@@ -9,12 +9,8 @@ using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.Fep.Update;
 using Gartatec.Fep.ViewModels;
-using Gartatec.Fep.ViewModels.Measurements;
-using Gartatec.Fep.ViewModels.ViewSettings;
 using Gartatec.Measurement;
-using Gartatec.Plasteel.Droid.UI.Editors;
 using Gartatec.ValvoLio.Setting;
 
 namespace Gartatec.Fep.Dialogs

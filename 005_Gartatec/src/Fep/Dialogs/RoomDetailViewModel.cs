@@ -6,7 +6,6 @@ using Java.Lang;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.Fep.ViewModels.Measurements;
 using Gartatec.Production;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Measurement;

@@ -9,11 +9,7 @@ using Gartatec.Fep.App;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.Fep.UI.Views;
-using Gartatec.Fep.UI.Views.Editors;
 using Gartatec.Measurement;
-using Gartatec.Plasteel.Droid.UI.Editors;
-using Gartatec.ValvoLio.Droid;
 using Gartatec.ValvoLio.Resource;
 using Gartatec.ValvoLio.Setting;
 

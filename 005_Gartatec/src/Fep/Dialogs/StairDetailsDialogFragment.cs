@@ -1,12 +1,10 @@
 using Android.OS;
 using AndroidX.Fragment.App;
-using Gartatec.Droid.Command;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.App;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.ValvoLio.Command;
 using System;
 
 namespace Gartatec.Fep.Dialogs;

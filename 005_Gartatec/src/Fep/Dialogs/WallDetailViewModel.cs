@@ -1,7 +1,6 @@
 using System;
 using AndroidX.Lifecycle;
 using Java.Lang;
-using Gartatec.Droid.Command;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;

@@ -1,14 +1,11 @@
 using System;
 using Android.OS;
 using AndroidX.Fragment.App;
-using Gartatec.Droid.Common;
-using Gartatec.Droid.Command;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.App;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.ValvoLio.Command;
 using Gartatec.ValvoLio.Setting;
 
 namespace Gartatec.Fep.Dialogs;

@@ -1,4 +1,3 @@
-using Android.Print;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Setting;
 using System;

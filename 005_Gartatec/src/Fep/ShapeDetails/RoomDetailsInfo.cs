@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Dimensions;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Shapes;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Measurement;
 

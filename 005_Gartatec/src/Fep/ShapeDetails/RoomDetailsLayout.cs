@@ -9,7 +9,6 @@ using Gartatec.Droid.Validators;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Shapes;
 using Gartatec.M2CloudClient;
 using Gartatec.ValvoLio.Validators;
 using Gartatec.ValvoLio.Setting;

@@ -1,5 +1,4 @@
 using Gartatec.Droid.Dialogs;
-using Gartatec.Droid.DynamicLayout;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;

@@ -6,7 +6,6 @@ using Gartatec.Droid.Views;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Tools;
-using Gartatec.LegendTables;
 using Gartatec.ValvoLio;
 
 using Gartatec.Production;

@@ -10,7 +10,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 
 using Gartatec.Commands;
-using Gartatec.Droid.Application;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Droid.Resource;

@@ -7,17 +7,14 @@ using Android.Runtime;
 
 using Gartatec.Commands;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.Logger;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
-using Gartatec.Fep.Planning;
 using Gartatec.Fep.Tools;
 using Gartatec.Fep.ViewModels;
 using Gartatec.GeometryLib;
 
-using Gartatec.Logger;
 
 namespace Gartatec.Fep.Widget
 {

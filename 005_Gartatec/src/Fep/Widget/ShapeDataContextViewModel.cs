@@ -2,10 +2,8 @@ using System;
 
 using Android.Content;
 using AndroidX.Lifecycle;
-using Java.Util.Logging;
 using Gartatec.Commands;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.Logger;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Views;
 using Gartatec.Fep.App;
@@ -19,8 +17,6 @@ using Gartatec.Fep.Tools;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
 using Gartatec.Xmlable;
-using M2CoreDroid;
-using Gartatec.Logger;
 using Android.Text.Style;
 
 namespace Gartatec.Fep.Widget

@@ -9,9 +9,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 
 using Gartatec.Commands;
-using Gartatec.Droid.Application;
 using Gartatec.Droid.Dialogs;
-using Gartatec.Droid.Logger;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Droid.Resource;
 using Gartatec.Fep.App;
@@ -20,10 +18,8 @@ using Gartatec.Fep.Models;
 using Gartatec.Fep.Tools;
 
 using Gartatec.Fep.Views;
-using M2CoreDroid;
 using Gartatec.ValvoLio.Resource;
 
-using Gartatec.Logger;
 
 namespace Gartatec.Fep.Widget
 {

@@ -4,17 +4,14 @@ using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using Gartatec.Commands;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.Logger;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Model.Shapes;
 using Gartatec.Fep.Models;
-using Gartatec.Fep.Planning;
 using Gartatec.Fep.Tools;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
-using Gartatec.Logger;
 using Gartatec.Xmlable;
 
 namespace Gartatec.Fep.Widget

@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 
 using Gartatec.Commands;
-using Gartatec.Droid.Application;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Lifecycle;
@@ -21,8 +20,6 @@ using Gartatec.Fep.Tools;
 
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
-using M2CoreDroid;
-using Gartatec.Logger;
 using Gartatec.ValvoLio.Resource;
 
 using Gartatec.Xmlable;

@@ -6,8 +6,6 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
 using Gartatec.Fep.Drawing;
-using M2.CoreDroid;
-using M2.CoreDroid.Utils;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 

@@ -5,7 +5,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.FepModel;
 using Gartatec.Utilities;
-using Gartatec.ParaDesign;
 
 namespace Gartatec.ValvoLio.Models
 {

@@ -1,6 +1,5 @@
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ViewModels;
-using Gartatec.ViewPort.GDI;
 using System.Collections.Generic;
 
 namespace Gartatec.ValvoLio.Models

@@ -1,6 +1,5 @@
 using Android.Content;
 using Gartatec.Droid;
-using Gartatec.Fep.Tools.ToolSetting;
 
 namespace Gartatec.ValvoLio.Setting
 {

@@ -12,10 +12,8 @@ using Gartatec.Bluetooth.Dewalt;
 using Gartatec.Bluetooth.Meazor;
 using Gartatec.ValvoLio.App.Bluetooth;
 using Gartatec.Droid.Widget;
-using Gartatec.Engineering;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Model;
-using Gartatec.ValvoLio.Service;
 using Gartatec.Droid.Lifecycle;
 
 namespace Gartatec.ValvoLio.App.Bluetooth
