@@ -66,11 +66,11 @@ namespace Gartatec.Fep
         {
             var client = M2Client.Instance;
             // The agents are rebuilt from scratch so forms that were removed stop being served;
-            // only Preset forms get one.
+            // only project forms get one.
             ModelStore.ClearMetadataStoreAgents();
             foreach (var form in client.ProfileMgr.HtmlForms)
             {
-                if (form.HtmlFormInfo.FormType == HtmlFormType.Preset)
+                if (form.HtmlFormInfo.FormType == HtmlFormType.ProjectForm)
                 {
                     ModelStore.AddMetadataStoreAgent(form.HtmlFormInfo.FormId);
                 }

@@ -121,7 +121,7 @@ namespace Gartatec.Utilities
             {
                 // Any exception from the lookup is treated as no form, so callers only ever see
                 // true or false.
-                if (string.IsNullOrEmpty(M2Client.Instance.ProfileMgr.GetShapeHtmlFormUrl(shape.ShapeType, HtmlFormSize.Small)))
+                if (string.IsNullOrEmpty(M2Client.Instance.ProfileMgr.GetShapeHtmlFormUrl(shape.ShapeType, HtmlFormSize.Slight)))
                 {
                     return false;
                 }

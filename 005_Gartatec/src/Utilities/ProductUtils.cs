@@ -20,7 +20,6 @@ using Gartatec.Production;
 using Gartatec.Revertible;
 using Gartatec.Xmlable;
 
-using Region = Gartatec.Fep.Model.Region;
 
 namespace Gartatec.Utilities
 {
@@ -44,31 +43,31 @@ namespace Gartatec.Utilities
 		{
 			switch(unit)
 			{
-				case ProductUnit.SqFt:
+				case ProductUnit.SquareFeet:
 					return "SF";
 
-				case ProductUnit.SqYd:
+				case ProductUnit.SquareYard:
 					return "SY";
 
-				case ProductUnit.Lf:
+				case ProductUnit.LinearFeet:
 					return "LF";
 
-				case ProductUnit.Ea:
+				case ProductUnit.Each:
 					return "EA";
 
-				case ProductUnit.Cm:
+				case ProductUnit.Centimeter:
 					return "CM";
 
 				case ProductUnit.Meter:
 					return "M";
 
-				case ProductUnit.SqMeter:
+				case ProductUnit.SquareMeter:
 					return "SM";
 
-				case ProductUnit.Cmt:
+				case ProductUnit.CubicMeter:
 					return "M³";
 					
-				case ProductUnit.Gal:
+				case ProductUnit.USGal:
 					return "Gal";
 
 				default:
@@ -106,7 +105,7 @@ namespace Gartatec.Utilities
 			{
 				// The assignment kind is read from the product passed in, not from the resolved
 				// one.
-				if(product.AssignType == AssignType.Wallbase)
+				if(product.AssignType == AssignType.Linear)
 					AssignWallbase(productToAssign, list);
 				else
 					AssignFloorProduct(productToAssign, list);
@@ -226,47 +225,46 @@ namespace Gartatec.Utilities
 		}
 
 		/// <summary>
-		/// AddonMethod.None is labelled as shape quantity, and Quantity as product usage; unlisted
-		/// methods show the enum name.
+		/// Unlisted methods show the enum name.
 		/// </summary>
 		public static string FormatProductAddOnMethod(Context context, AddonMethod method)
 		{
 			string label = string.Empty;
 			switch(method)
 			{
-				case AddonMethod.None:
+				case AddonMethod.ShapeQty:
 					label = context.GetString(Resource.String.product_add_on_method_shape_qty);
 					break;
 
-				case AddonMethod.Quantity:
+				case AddonMethod.ProductUsage:
 					label = context.GetString(Resource.String.product_add_on_method_product_usage);
 					break;
 
-				case AddonMethod.SeamLength:
+				case AddonMethod.SeamLen:
 					label = context.GetString(Resource.String.product_add_on_method_seam_len);
 					break;
 
-				case AddonMethod.GroutArea:
+				case AddonMethod.Grout:
 					label = context.GetString(Resource.String.product_add_on_method_grout);
 					break;
 
-				case AddonMethod.Room_Perimeter:
+				case AddonMethod.BasePerimeter:
 					label = context.GetString(Resource.String.product_add_on_method_base_perimeter);
 					break;
 
-				case AddonMethod.InsideCornerQty:
+				case AddonMethod.InsideCornerCnt:
 					label = context.GetString(Resource.String.product_add_on_method_inside_corner_cnt);
 					break;
 
-				case AddonMethod.OutsideCornerQty:
+				case AddonMethod.OutsideCornerCnt:
 					label = context.GetString(Resource.String.product_add_on_method_outside_corner_cnt);
 					break;
 
-				case AddonMethod.AllCornerQty:
+				case AddonMethod.AllCornerCnt:
 					label = context.GetString(Resource.String.product_add_on_method_all_corner_cnt);
 					break;
 
-				case AddonMethod.Floor_Area:
+				case AddonMethod.FloorArea:
 					label = context.GetString(Resource.String.product_add_on_method_floor_area);
 					break;
 
@@ -328,7 +326,7 @@ namespace Gartatec.Utilities
 			string productNameWithUse = ProductHelper.GetProductUnitDescription(product);
 			string usageStr = string.Empty;
 			if(usage != null)
-				usageStr = ProductBase.UsageToUnitString(usage.Value, product);
+				usageStr = ProductBase.UsageToUnitString(usage.Value, product, false);
 
 			return string.Format("{0} {1} {2}", productName, productNameWithUse, usageStr);
 		}
@@ -386,19 +384,19 @@ namespace Gartatec.Utilities
 			string label = string.Empty;
 			switch(type)
 			{
-				case ProductType.NoProduct:
+				case ProductType.None:
 					label = context.GetString(Resource.String.product_type_none);
 					break;
 
-				case ProductType.RollCarpet:
+				case ProductType.CarpetRoll:
 					label = context.GetString(Resource.String.product_type_carpet_roll);
 					break;
 
-				case ProductType.RollVinyl:
+				case ProductType.VinylRoll:
 					label = context.GetString(Resource.String.product_type_vinyl_roll);
 					break;
 
-				case ProductType.Wallpaper:
+				case ProductType.WallPaper:
 					label = context.GetString(Resource.String.product_type_wall_paper);
 					break;
 
@@ -434,19 +432,19 @@ namespace Gartatec.Utilities
 					label = context.GetString(Resource.String.product_type_grout);
 					break;
 
-				case ProductType.AreaFinish:
+				case ProductType.AreaSurface:
 					label = context.GetString(Resource.String.product_type_area_surface);
 					break;
 
-				case ProductType.AreaUnderlayment:
+				case ProductType.AreaUnderlay:
 					label = context.GetString(Resource.String.product_type_area_underlay);
 					break;
 
-				case ProductType.Trans_All:
+				case ProductType.Transition:
 					label = context.GetString(Resource.String.product_type_transition);
 					break;
 
-				case ProductType.BullNose:
+				case ProductType.Bullnose:
 					label = context.GetString(Resource.String.product_type_bullnose);
 					break;
 
@@ -458,7 +456,7 @@ namespace Gartatec.Utilities
 					label = context.GetString(Resource.String.product_type_wall_base);
 					break;
 
-				case ProductType.RegularLinear:
+				case ProductType.LinearRegular:
 					label = context.GetString(Resource.String.product_type_linear_regular);
 					break;
 
@@ -471,7 +469,7 @@ namespace Gartatec.Utilities
 					break;
 
 
-				case ProductType.Adhesive:
+				case ProductType.AreaAdhesive:
 					label = context.GetString(Resource.String.product_type_area_adhesive);
 					break;
 
@@ -504,7 +502,7 @@ namespace Gartatec.Utilities
 				case TileCalcMethod.HalfReuse:
 					return context.GetString(Resource.String.product_cal_method_half_reuse);
 
-				case TileCalcMethod.Cut_and_Fit:
+				case TileCalcMethod.CutAndFit:
 					return context.GetString(Resource.String.product_cal_method_cut_and_fit);
 
 				case TileCalcMethod.NoReuse:

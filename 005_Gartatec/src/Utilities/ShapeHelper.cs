@@ -16,7 +16,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Bmp = Gartatec.Fep.Model.IBitmapImage;
 using Resource = Gartatec.ValvoLio.Resource;
 using Gartatec.Measurement;
 

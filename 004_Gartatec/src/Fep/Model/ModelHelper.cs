@@ -571,7 +571,7 @@ namespace Gartatec.Fep.Model
 
         #endregion
 
-        public static void Reestimate(this IModel model, bool commandEnabled)
+        public static void Reestimate(this IModel model, bool commandEnabled = true)
         {
             // When commandEnabled is true, the re-estimate runs inside an invisible command that
             // is committed here. Otherwise it runs with no command of its own.

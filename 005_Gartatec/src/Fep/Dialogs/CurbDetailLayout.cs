@@ -5,7 +5,6 @@ using Android.Content;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.Model;
-using Gartatec.ValvoLio.Resource;
 
 namespace Gartatec.Fep.Dialogs
 {

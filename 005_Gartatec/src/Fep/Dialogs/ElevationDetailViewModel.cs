@@ -43,7 +43,7 @@ namespace Gartatec.Fep.Dialogs
                 }
                 // Called after the wall heights change so the shape's walls are rebuilt from the
                 // new values.
-                shape.UpdateWall(true);
+                shape.UpdateWall(true, true);
                 Model.CommandMgr.Commit();
             }
             return true;

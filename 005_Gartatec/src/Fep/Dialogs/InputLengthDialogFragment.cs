@@ -96,13 +96,13 @@ namespace Gartatec.Fep.Dialogs
         private void DistanceMeterOnMeasured(object sender, MeasureData data)
         {
             // Readings are ignored unless the account may use the laser, and only laser-type
-            // measurements are accepted.
+            // (length) measurements are accepted.
             if (!Utilities.M2AccountHelper.CanUseLaser())
             {
                 return;
             }
 
-            if (data.Type != Bluetooth.MeasureType.Laser)
+            if (data.Type != Bluetooth.MeasureDataType.Length)
             {
                 return;
             }

@@ -50,7 +50,7 @@ namespace Gartatec.Fep.Dialogs
                 var room = Shape.GetParentShape<IRoom>();
                 if(room != null)
                 {
-                    room.UpdateWall(true);
+                    room.UpdateWall(true, true);
                     // 开门窗位置会影响开门窗与墙之间的联动关系(constraint)
                     ModelContext.SelectedLayer.Layer.UpdateDoorWindow(true);
                 }

@@ -59,7 +59,7 @@ namespace Gartatec.Fep.Dialogs
                             wall.Height = info.RoomHeight;
                         }
                     }
-                    Shape.UpdateWall(true);
+                    Shape.UpdateWall(true, true);
                 }
 
                 Shape.Duplication = info.Duplication;

@@ -10,7 +10,6 @@ using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
 using Gartatec.Measurement;
-using Gartatec.ValvoLio.Resource;
 using Gartatec.ValvoLio.Setting;
 
 namespace Gartatec.Fep.Dialogs

@@ -225,13 +225,13 @@ namespace Gartatec.Fep.ShapeDetails {
         }
 
         /// <summary>
-        /// Only Normal and Shrink doors have a side to open on. Sliding and bifold doors still have
-        /// an inward or outward direction, and every other style hides both switches.
+        /// Only Common and French (swing) doors have a side to open on. Sliding and folding doors
+        /// still have an inward or outward direction, and every other style hides both switches.
         /// </summary>
         void UpdateItemsVisible(DoorStyle style, BaseDetailItem openOnLeftItem, BaseDetailItem openInRoomItem)
         {
-            openOnLeftItem.Visible = style == DoorStyle.Normal || style == DoorStyle.Shrink;
-            openInRoomItem.Visible = style == DoorStyle.Normal || style == DoorStyle.Shrink || style == DoorStyle.LeftRightSliding || style == DoorStyle.Bifold;
+            openOnLeftItem.Visible = style == DoorStyle.Common || style == DoorStyle.French;
+            openInRoomItem.Visible = style == DoorStyle.Common || style == DoorStyle.French || style == DoorStyle.Sliding || style == DoorStyle.Folding;
         }
 
         Length GetMaxDistanceFromFloor(IWallUnit wallUnit)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Dimensions;
 using Gartatec.Fep.Model;
+using Gartatec.Fep.FepModel;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Measurement;
 

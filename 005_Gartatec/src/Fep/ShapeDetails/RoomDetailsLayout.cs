@@ -80,7 +80,7 @@ namespace Gartatec.Fep.ShapeDetails
                 Title = GetString(Resource.String.wall_height),
                 Getter = r => r.RoomHeight,
                 Setter = (r, s) => r.SetWallHeight(s),
-                Formatter = d => DataContext.IsDifferentSize ? GetString(Resource.String.different_wall_size) : Measure.LengthToString(d),
+                Formatter = d => DataContext.IsDifferentSize ? GetString(Resource.String.different_wall_size) : Measurement.Measure.LengthToString(d),
                 Visible = !DataContext.IsPreAddRoom
             };
             section.AddItem(wallHeightItem);

@@ -310,7 +310,7 @@ namespace Gartatec.Fep.ShapeDetails
 					return GetString(Resource.String.tread_only);
 				case StairCoveringStyle.RiseOnly:
 					return GetString(Resource.String.rise_only);
-				case StairCoveringStyle.FullWrap:
+				case StairCoveringStyle.Fullwrap:
 					return GetString(Resource.String.full_wrap);
 				default:
 					// Any enum value without a mapped label falls back to its raw identifier, so

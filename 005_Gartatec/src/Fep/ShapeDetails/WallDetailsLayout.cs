@@ -117,7 +117,7 @@ namespace Gartatec.Fep.ShapeDetails
 						});
 					}
 				},
-				Formatter = d => Measure.LengthToString(d)
+				Formatter = d => Measurement.Measure.LengthToString(d)
 			};
 			section1.AddItem(_wallLengthItem = wallLengthItem);
 

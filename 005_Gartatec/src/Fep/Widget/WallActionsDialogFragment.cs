@@ -11,14 +11,12 @@ using AndroidX.Fragment.App;
 using Gartatec.Commands;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Lifecycle;
-using Gartatec.Droid.Resource;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
 using Gartatec.Fep.Tools;
 
 using Gartatec.Fep.Views;
-using Gartatec.ValvoLio.Resource;
 
 
 namespace Gartatec.Fep.Widget

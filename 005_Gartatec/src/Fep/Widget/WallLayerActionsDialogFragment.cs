@@ -12,7 +12,6 @@ using Gartatec.Commands;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Lifecycle;
-using Gartatec.Droid.Resource;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
@@ -20,7 +19,6 @@ using Gartatec.Fep.Tools;
 
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
-using Gartatec.ValvoLio.Resource;
 
 using Gartatec.Xmlable;
 

@@ -130,7 +130,7 @@ namespace Gartatec.ValvoLio.App
 
         protected List<string> GetPredefineTexts()
         {
-            var data = FepShapeSettings.GeneralSetting.GetPredefineTextList(PredefineTextKey);
+            var data = FepShapeSettings.GeneralSetting.GetPredefineTextList(PredefineTextKey, false);
 
             return data;
         }
@@ -140,7 +140,7 @@ namespace Gartatec.ValvoLio.App
             var settings = FepShapeSettings.GeneralSetting;
 
             //保存备注信息到Profile
-            var txt = settings.Merge(data);
+            var txt = settings.Merge(data, false);
 
             settings.SetPredefineTexts(PredefineTextKey, txt);
             M2CloudClient.M2Client.Instance.ProfileMgr.SaveSettings();

@@ -31,7 +31,7 @@ namespace Gartatec.ValvoLio.Models
                     if (!model.KeepProduct(clonedProduct, true, true))
                         return false;
                 }
-                else if (!productInProject.IsSameWith(clonedProduct))
+                else if (!productInProject.IsSameWith(clonedProduct, ProdCompareType.Model))
                 {
                     clonedProduct.FepID = model.GetUniqueId(clonedProduct.FepID);
                     if (!model.AddProduct(clonedProduct))

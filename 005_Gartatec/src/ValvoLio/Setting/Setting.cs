@@ -13,6 +13,7 @@ using Gartatec.Production;
 using Gartatec.Fep.Printing;
 using Gartatec.Dimensions;
 using Gartatec.Measurement;
+using Gartatec.Fep.Converters;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.Preferences;
 
@@ -192,14 +193,14 @@ namespace Gartatec.ValvoLio.Setting
             set => PutInt(PRODUCT_SORT_OPTION_KEY, (int)value);
         }
 
-        public static DiagramSortOption DiagramSortOption { get {return (DiagramSortOption)GetInt(DIAGRAM_SORT_OPTION_KEY,(int)DiagramSortOption.NameUp); } set { PutInt(DIAGRAM_SORT_OPTION_KEY, (int)value); } }
+        public static DiagramSortOption DiagramSortOption { get {return (DiagramSortOption)GetInt(DIAGRAM_SORT_OPTION_KEY,(int)DiagramSortOption.Alphabet); } set { PutInt(DIAGRAM_SORT_OPTION_KEY, (int)value); } }
 
         public static string SelectedCatalog { get => GetString(SELECTED_CATALOG_KEY, string.Empty); set => PutString(SELECTED_CATALOG_KEY, value); }
         public static string LastLoginAccount { get => GetString(LAST_LOGIN_ACCOUNT_KEY, string.Empty); set => PutString(LAST_LOGIN_ACCOUNT_KEY, value); }
         public static bool DiagramListStyle { get => GetBoolean(DIAGRAM_LIST_STYLE_KEY, false); set => PutBoolean(DIAGRAM_LIST_STYLE_KEY, value); }
 
         public static ReportDirection ReportDirection { get { return (ReportDirection)GetInt(REPORT_DIRECTION_KEY, (int)ReportDirection.Portrait); } set { PutInt(REPORT_DIRECTION_KEY, (int)value); } }
-        public static CutSheetSizeOption CutSheetSize { get { return (CutSheetSizeOption)GetInt(CUT_SHEET_SIZE_KEY, (int)CutSheetSizeOption.A3); } set { PutInt(CUT_SHEET_SIZE_KEY, (int)value); } }
+        public static CutSheetSizeOption CutSheetSize { get { return (CutSheetSizeOption)GetInt(CUT_SHEET_SIZE_KEY, (int)CutSheetSizeOption.Medium); } set { PutInt(CUT_SHEET_SIZE_KEY, (int)value); } }
         public static bool IsPutDiagramInOnePage { get { return GetBoolean(PUT_DIAGRAM_IN_ONE_PAGE_KEY, false); } set { PutBoolean(PUT_DIAGRAM_IN_ONE_PAGE_KEY, value); } }
         public static bool IsShowLegend { get { return GetBoolean(SHOW_LEGEND_KEY, false); } set { PutBoolean(SHOW_LEGEND_KEY, value); } }
         public static bool IsShowCustomer { get { return GetBoolean(SHOW_CUSTOMER_KEY, false); } set { PutBoolean(SHOW_CUSTOMER_KEY, value); } }

@@ -9,6 +9,7 @@ namespace Gartatec.Fep.FepModel
         Invoice,
         PurchaseOrder,
         WorkOrder,
+        Quotation,
         ShippingOrder,
     }
 }

@@ -269,7 +269,7 @@ namespace AndroidX.AppCompat.App
                 return d;
             }
 
-            public AlertDialog Show()
+            public virtual AlertDialog Show()
             {
                 var d = Create();
                 d.Show();
