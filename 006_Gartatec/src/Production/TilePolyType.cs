@@ -13,5 +13,6 @@ namespace Gartatec.Production
         IrregularOctagon,
         Circle,
         Irregular,
+        BaseMolding,
     }
 }

@@ -13,11 +13,14 @@ namespace Gartatec.Droid.Dialogs
 
         public bool IsShowArrow { get; set; }
 
+        public bool IsNew { get; set; }
+
         public Action ItemClick { get; set; }
 
-        public DialogItem(int titile, int icon, bool showArrow) : this(titile, icon)
+        public DialogItem(int titile, int icon, bool showArrow = false, bool isNew = false) : this(titile, icon)
         {
             IsShowArrow = showArrow;
+            IsNew = isNew;
         }
 
         public DialogItem(int titile, int icon = 0)

@@ -18,6 +18,7 @@ using AndroidX.Fragment.App;
 using Resource = Gartatec.ValvoLio.Resource;
 using System;
 using Gartatec.GeometryLib;
+using ShapeHelper = Gartatec.Fep.FepModel.ShapeHelper;
 
 namespace Gartatec.Fep.App
 {
@@ -102,7 +103,7 @@ namespace Gartatec.Fep.App
             {
                 FepShape.GetShapeAssignment(wall, assignments);
             }
-            FepShape.GetAssignedProducts(assignments, _wallProducts, AssignedProductsType.Wall);
+            FepShape.GetAssignedProducts(assignments, _wallProducts, AssignedProductsType.withoutTilePatternDetail);
 
             _wallAssignments = assignments;
         }
@@ -265,16 +266,16 @@ namespace Gartatec.Fep.App
                 return;
 
             FirebaseAnalyticsHelper.LogAssignProductEvent(product.GetFirebaseContent(), 
-                product.TradeString, FirebaseMethod.Tap);
+                product.TradeString, FirebaseMethod.ShapeAssignment);
 
             // The screen may be opened for a single plan region or for the whole prism. A region
             // gets the product only on itself, while a prism spreads it over every plan region of
             // its floor.
             if (_shape is IPlanRegion region)
             {
-                // Overall products are counted items rather than area coverings, so they are
+                // Count products are counted items rather than area coverings, so they are
                 // placed as a plan count on the floor instead of filling the region.
-                if (product2Assign.AssignType == AssignType.Overall)
+                if (product2Assign.AssignType == AssignType.Count)
                 {
                     var floor = _shape.Parent as IFepFloor;
 
@@ -288,7 +289,7 @@ namespace Gartatec.Fep.App
                     using var transaction = floor.Model.CommandMgr.Start(description: "AssignFloorProduct");
                     var pc = FepShapeFactory.Instance.CreatePlanCount();
                     pc.Position = randomPos.Value;
-                    pc.CountAssignment.Assign(product2Assign);
+                    pc.CountAssignment.Assign(product2Assign, false);
                     floor.PlanCounts.Add(pc);
 
                     floor.Model.CommandMgr.Commit();
@@ -298,7 +299,7 @@ namespace Gartatec.Fep.App
                     using var transaction = region.Model.CommandMgr.Start(description: "AssignFloorProduct");
                     // If Assign reports no change, the transaction is cancelled so that no empty
                     // undo step is recorded.
-                    if (region.AreaAssignment.Assign(product2Assign))
+                    if (region.AreaAssignment.Assign(product2Assign, false))
                     {
                         region.Model.CommandMgr.Commit();
                     }
@@ -312,7 +313,7 @@ namespace Gartatec.Fep.App
             {
                 if (prism.Floor is IFepFloor floor)
                 {
-                    if (product2Assign.AssignType == AssignType.Overall)
+                    if (product2Assign.AssignType == AssignType.Count)
                     {
                         // random position
                         var rd = new Random();
@@ -322,7 +323,7 @@ namespace Gartatec.Fep.App
 
                         var pc = FepShapeFactory.Instance.CreatePlanCount();
                         pc.Position = randomPos.Value;
-                        pc.CountAssignment.Assign(product2Assign);
+                        pc.CountAssignment.Assign(product2Assign, false);
                         floor.PlanCounts.Add(pc);
 
                         floor.Model.CommandMgr.Commit();
@@ -336,7 +337,7 @@ namespace Gartatec.Fep.App
 
                         foreach (var planRegion in floor.PlanRegions)
                         {
-                            planRegion.AreaAssignment.Assign(product2Assign);
+                            planRegion.AreaAssignment.Assign(product2Assign, false);
                         }
 
                         floor.Model.CommandMgr.Commit();
@@ -349,7 +350,7 @@ namespace Gartatec.Fep.App
         private void AssignWallProduct(IPrism prism, IProduct product)
         {
             FirebaseAnalyticsHelper.LogAssignProductEvent(product.GetFirebaseContent(), 
-                product.TradeString, FirebaseMethod.Tap);
+                product.TradeString, FirebaseMethod.ShapeAssignment);
 
             foreach (var wall in prism.Walls)
             {
@@ -362,7 +363,7 @@ namespace Gartatec.Fep.App
                             // Each plan region gets its own transaction. Undoing a wall assignment
                             // therefore reverts one region per step.
                             using var transaction = planRegion.Model.CommandMgr.Start(description: "AssignWallProduct");
-                            if (planRegion.AreaAssignment.Assign(product))
+                            if (planRegion.AreaAssignment.Assign(product, false))
                             {
                                 planRegion.Model.CommandMgr.Commit();
                             }
@@ -383,7 +384,7 @@ namespace Gartatec.Fep.App
                 return;
 
             FirebaseAnalyticsHelper.LogAssignProductEvent(product.GetFirebaseContent(),
-                product.TradeString, FirebaseMethod.Tap);
+                product.TradeString, FirebaseMethod.ShapeAssignment);
 
             // One transaction covers every wall. It is committed only if at least one border
             // actually received the product.
@@ -415,7 +416,7 @@ namespace Gartatec.Fep.App
                             if (assignment.Contains(product2Assign))
                                 continue;
 
-                            if (assignment.Assign(product2Assign))
+                            if (assignment.Assign(product2Assign, false))
                                 _modified = true;
                         }
                     }

@@ -45,7 +45,7 @@ namespace Gartatec.Fep.App
             var fepModel = ParameterPool.Instance.GetParameter<IFepModel>(paraKey);
             var shape = ParameterPool.Instance.GetParameter<IShape>(SHAPE_KEY);
             // A region is swapped for its parent prism, so the shape type can be switched on.
-            // Stairs and slopes still get the original region as the child.
+            // Rooms and elevations still get the original region as the child.
             var region = shape as IPlanRegion;
             if(region != null)
             {
@@ -54,8 +54,8 @@ namespace Gartatec.Fep.App
             // A shape type not listed here adds no fragment, so the container stays empty.
             switch (shape.ShapeType)
             {
-                case ShapeType.Stair:
-                case ShapeType.Slope:
+                case ShapeType.Room:
+                case ShapeType.Elevation:
                     {
                         var child = region as IShape ?? shape;
                         AssignPrismFragment fragment = AssignPrismFragment.NewInstance(fepModel, child);

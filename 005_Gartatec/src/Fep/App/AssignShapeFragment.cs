@@ -187,7 +187,7 @@ namespace Gartatec.Fep.App
             // otherwise it is cancelled, so the undo history gets no empty entry.
             using (door.Model.CommandMgr.Start("", false, "AssignProduct"))
             {
-                var assignment = (door as IPlanShape).GetAssignment(AssignType.PLINE);
+                var assignment = (door as IPlanShape).GetAssignment(AssignType.Linear);
                 if (assignment != null && assignment.CanAssign(albumProduct) && !assignment.Contains(albumProduct)
                     && assignment.Assign(albumProduct, false))
                 {

@@ -58,7 +58,7 @@ namespace Gartatec.Fep.App
             var shapeProduct = _fepModel.GetProductForAssignment(product, _fepModel.CurrentProductDatabase);
             // One command covers every assignment below. Commit is always called, even when the
             // assign type matches none of the branches.
-            using (ShapeHelper.StartCommand(stairUnit))
+            using (ShapeHelper.StartCommand(stairUnit, true))
             {
                 if (shapeProduct.AssignType == AssignType.Count)
                 {
@@ -72,7 +72,7 @@ namespace Gartatec.Fep.App
                     planCount.CountAssignment.Assign(shapeProduct, false);
                     (stairUnit as IPlanArea).PlanCounts.Add(planCount);
                 }
-                else if (shapeProduct.AssignType == AssignType.PAREA)
+                else if (shapeProduct.AssignType == AssignType.Area)
                 {
                     // Area and linear products are assigned to every matching assignment of the
                     // stair unit, not only the first.
@@ -81,7 +81,7 @@ namespace Gartatec.Fep.App
                         assignment.Assign(shapeProduct, false);
                     }
                 }
-                else if (shapeProduct.AssignType == AssignType.PLINE)
+                else if (shapeProduct.AssignType == AssignType.Linear)
                 {
                     foreach (var assignment in stairUnit.GetLinearAssignment())
                     {

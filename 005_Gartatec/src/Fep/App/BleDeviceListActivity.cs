@@ -7,6 +7,7 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Locations;
 using Android.OS;
+using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
@@ -26,11 +27,13 @@ using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
 using AndroidX.Fragment.App;
+using AndroidX.Lifecycle;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.App;
 using Manifest = Android.Manifest;
 using Resource = Gartatec.ValvoLio.Resource;
+using DialogItem = Gartatec.Droid.Dialogs.DialogItem;
 
 namespace Gartatec.Fep.App
 {

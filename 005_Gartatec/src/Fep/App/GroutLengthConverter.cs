@@ -15,14 +15,14 @@ namespace Gartatec.Fep.App {
 		/// </summary>
 		public override string Convert(double value) {
 			if (Measure.CurrentSystem == MeasureSystem.Imperial) {
-				return Measure.LengthToString(value, LengthUnit.Inch);
+				return Measure.LengthToString(value, LengthUnit.InchFraction);
 			}
 			return Measure.LengthToString(value, LengthUnit.Millimeter);
 		}
 
 		public override Tuple<bool, double> ConvertBack(string value) {
 			try {
-				LengthUnit unit = Measure.CurrentSystem == MeasureSystem.Imperial ? LengthUnit.Inch : LengthUnit.Millimeter;
+				LengthUnit unit = Measure.CurrentSystem == MeasureSystem.Imperial ? LengthUnit.InchFraction : LengthUnit.Millimeter;
 				double length = Measure.StringToPrecisionLength(value, unit).Value.Value;
 				return new Tuple<bool, double>(true, length);
 			} catch {

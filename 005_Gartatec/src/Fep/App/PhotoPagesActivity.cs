@@ -179,7 +179,7 @@ namespace Gartatec.Fep.App
                 var descriptionTextView = view.FindViewById<TextView>(Resource.Id.description_text_view);
                 // Width and height are read right after inflation, before layout, so they may
                 // still be zero here.
-                ImageLoader.LoadImage(view.Context, new Java.IO.File(photo.FilePath), imageView, imageViewWidth: imageView.Width, imageViewHeight: imageView.Height);
+                ImageLoader.LoadImage(view.Context, new Java.IO.File(photo.FilePath), imageView, width: imageView.Width, height: imageView.Height);
                 descriptionTextView.Text = photo.Description;
                 descriptionTextView.Visibility = string.IsNullOrEmpty(photo.Description) ? ViewStates.Gone : ViewStates.Visible;
                 return view;
@@ -298,7 +298,7 @@ namespace Gartatec.Fep.App
             string title = GetString(Resource.String.warning);
             string message = GetString(Resource.String.sure_to_delete_photo);
             var dialog = MessageDialogFragment.Create(this, title, message,
-                onSubmitCallback: d =>
+                okAction: d =>
                 {
                     d.Dismiss();
                     DeletePhoto();

@@ -193,8 +193,8 @@ namespace Gartatec.Fep.App
 
         void ShowAddPhotoDialog()
         {
-            var dialog = AddPhotoDialogFragment.Create(this, isMultipile: true,
-                onSubmitCallback: (d, list) =>
+            var dialog = AddPhotoDialogFragment.Create(this, allowMuliple: true,
+                onImagesPick: (d, list) =>
                 {
                     d.Dismiss();
                     AddPhoto(list);

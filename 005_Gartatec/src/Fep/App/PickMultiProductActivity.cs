@@ -166,7 +166,7 @@ namespace Gartatec.Fep.App
             // screen here.
             return new ProductsRecyclerViewAdapter
             {
-                CheckType = ItemCheckType.Multiple
+                CheckType = ItemCheckType.Multi
             };
         }
 

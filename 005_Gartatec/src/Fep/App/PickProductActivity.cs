@@ -250,12 +250,12 @@ namespace Gartatec.Fep.App
 		{
 			var products = _productDatabase.Products;
 			// Floor picks exclude base-molding tiles, products measured in centimetres and
-			// stairway products.
+			// linear (stairway stringer) products.
 			var tileProducts =
 				products.Where(p => !(p is ITileProduct tileProduct
 				                      && tileProduct.PolyType == TilePolyType.BaseMolding))
-					.Where(p => p.UnitType != ProductUnitType.Centimeter
-					            && p.AssignType != AssignType.Stairway)
+					.Where(p => p.Unit != ProductUnit.Centimeter
+					            && p.AssignType != AssignType.Linear)
 					.ToList();
 			return tileProducts;
 		}
@@ -269,11 +269,11 @@ namespace Gartatec.Fep.App
 		protected override List<IProduct> LoadProducts()
 		{
 			var products = _productDatabase.Products;
-			// Wall picks keep only wall-assigned products, with base-molding tiles still excluded.
+			// Wall picks keep only area products (what wall regions take), with base-molding tiles still excluded.
 			var wallProducts =
 				products.Where(p => !(p is ITileProduct tileProduct
 				                      && tileProduct.PolyType == TilePolyType.BaseMolding))
-					.Where(p => p.AssignType == AssignType.Wall)
+					.Where(p => p.AssignType == AssignType.Area)
 					.ToList();
 			return wallProducts;
 		}
@@ -292,7 +292,7 @@ namespace Gartatec.Fep.App
 			var tileProducts =
 				products.Where(p => !(p is ITileProduct tileProduct
 				                      && tileProduct.PolyType == TilePolyType.BaseMolding))
-					.Where(p => p.UnitType != ProductUnitType.Centimeter)
+					.Where(p => p.Unit != ProductUnit.Centimeter)
 					.ToList();
 			return tileProducts;
 		}
@@ -306,11 +306,11 @@ namespace Gartatec.Fep.App
 		protected override List<IProduct> LoadProducts()
 		{
 			var products = _productDatabase.Products;
-			// Add-ons are hidden unless their type is Miscellaneous. Every non-add-on product is
+			// Add-ons are hidden unless their type is Count. Every non-add-on product is
 			// kept.
 			var tileProducts =
 				products.Where(p => !p.IsAddon
-				                    || p.ProdTypeExt.ProdType == ProductType.Miscellaneous)
+				                    || p.ProdTypeExt.ProdType == ProductType.Count)
 					.ToList();
 			return tileProducts;
 		}
@@ -325,7 +325,7 @@ namespace Gartatec.Fep.App
 		{
 			var products = _productDatabase.Products;
 			var groutProducts =
-				products.Where(p => p.ProdTypeExt.ProdType == ProductType.GroutConcrete)
+				products.Where(p => p.ProdTypeExt.ProdType == ProductType.Grout)
 					.ToList();
 			return groutProducts;
 		}
@@ -339,9 +339,9 @@ namespace Gartatec.Fep.App
 		protected override List<IProduct> LoadProducts()
 		{
 			var products = _productDatabase.Products;
-			// Stringer picks are exactly the stairway-assigned products, with no unit or molding
+			// Stringer picks are exactly the linear products (what stringers take), with no unit or molding
 			// filter.
-			var stringerProducts = products.Where(p => p.AssignType == AssignType.Stairway).ToList();
+			var stringerProducts = products.Where(p => p.AssignType == AssignType.Linear).ToList();
 
 			return stringerProducts;
 		}

@@ -2,7 +2,7 @@ using AndroidX.Fragment.App;
 
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Lifecycle;
-using static Gartatec.ValvoLio.Resource;
+using static Gartatec.Resource;
 
 namespace Gartatec.Fep.Widget
 {

@@ -50,7 +50,7 @@ namespace Gartatec.Fep.Widget
 
         public void ActivateOrDeactivateShape()
         {
-            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ActivateDeactivateShape);
+            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ActivateRoom);
             var im = ToolManager.Host as IModelToolHost;
             // The toggle and the usage-dirty notice are done inside one command scope, and Commit
             // runs before the scope is disposed.

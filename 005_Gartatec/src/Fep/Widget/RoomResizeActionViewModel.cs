@@ -102,7 +102,7 @@ namespace Gartatec.Fep.Widget
                 var floorPoly = floor.GeoRegion.PolyInfo;
                 // Line data on the floor polygon is stored and restored on dispose, because the
                 // loop overwrites line data.
-                using (var disposer = floorPoly.PolyLines.StoreAndClearListData(false))
+                using (var disposer = ObjDataStore.StoreAndClearListData(floorPoly.PolyLines, false))
                 {
 
                     var layerPolys = new List<Polygon2dObj>();
@@ -114,7 +114,7 @@ namespace Gartatec.Fep.Widget
                     while (floor.PlanRegions.Count > 0)
                     {
                         var region = floor.PlanRegions[0];
-                        region.UpdateActivePlanLines();
+                        PlanAreaUpdater.UpdateActivePlanLines(region);
 
                         using (region.GeoRegion.StoreAndClearLinesData())
                         {

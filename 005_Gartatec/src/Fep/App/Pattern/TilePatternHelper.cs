@@ -5,7 +5,7 @@ using System.Linq;
 using Gartatec.Dimensions;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
-using ProductionHelper = Gartatec.Fep.Tools.ProductionHelper;
+using Gartatec.Fep.Converters;
 
 namespace Gartatec.Fep.App.Pattern
 {
@@ -91,7 +91,7 @@ namespace Gartatec.Fep.App.Pattern
 			// Only Imperial is shown in sixteenths. Any other system prints the raw value with an
 			// MM suffix.
 			if (Measure.CurrentSystem == MeasureSystem.Imperial)
-				return Measure.LengthToString(value, LengthUnit.SixteenthInch);
+				return Measure.LengthToString(value, LengthUnit.InchFraction);
 			else
 				return $"{value} MM";
 		}
