@@ -1,27 +1,21 @@
 using System.Xml;
 using Android.Content;
 using Android.Graphics;
-using Gartatec.Drawing;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
-using Gartatec.Fep.LandPlots;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Modeling;
 using Gartatec.Fep.Templates;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
-using Gartatec.Global;
 using Gartatec.M2CloudData;
 using Gartatec.Revertible;
-using Gartatec.Rules;
-using Gartatec.Text;
 using Gartatec.Utilities;
 using Gartatec.Xmlable;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Bmp = Gartatec.Fep.Model.IBitmapImage;
 using Resource = Gartatec.ValvoLio.Resource;
 using Gartatec.Measurement;
 

@@ -9,11 +9,9 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 
 using Gartatec.Commands;
-using Gartatec.Droid.Application;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Lifecycle;
-using Gartatec.Droid.Resource;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
@@ -21,9 +19,6 @@ using Gartatec.Fep.Tools;
 
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
-using M2CoreDroid;
-using Gartatec.Logger;
-using Gartatec.ValvoLio.Resource;
 
 using Gartatec.Xmlable;
 

@@ -5,7 +5,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.FepModel;
 using Gartatec.Utilities;
-using Gartatec.ParaDesign;
 
 namespace Gartatec.ValvoLio.Models
 {
@@ -32,7 +31,7 @@ namespace Gartatec.ValvoLio.Models
                     if (!model.KeepProduct(clonedProduct, true, true))
                         return false;
                 }
-                else if (!productInProject.IsSameWith(clonedProduct))
+                else if (!productInProject.IsSameWith(clonedProduct, ProdCompareType.Model))
                 {
                     clonedProduct.FepID = model.GetUniqueId(clonedProduct.FepID);
                     if (!model.AddProduct(clonedProduct))
