@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Com.Pelvizo.Utilcode.Util;
-using Gartatec.Common;
 using Gartatec.Droid.App;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Droid.DetailItems;

@@ -2,7 +2,6 @@ using Android.Views;
 using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.Theme;
 using Gartatec.ValvoLio;
 using Gartatec.Production;
 

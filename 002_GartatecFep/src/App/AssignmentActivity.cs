@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Content.PM;
 using Gartatec.Droid.App;
-using Gartatec.Fep.Theme;
 using Gartatec.Fep.Tools;
 
 namespace Gartatec.Fep.App

@@ -7,7 +7,6 @@ using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 
 using Gartatec.Fep.Tools;
 using System;
-using Gartatec.Fep.App.Task;
 using static AndroidX.RecyclerView.Widget.RecyclerView;
 using Android.Runtime;
 using Android.Util;

@@ -4,8 +4,6 @@ using Android.Views;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using Com.Pelvizo.Utilcode.Util;
-using Gartatec.Account.Models;
-using Gartatec.Common;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.M2CloudClient;
 using Debug = System.Diagnostics.Debug;

@@ -33,7 +33,6 @@ using Gartatec.Fep.App.RoomBySize;
 using AndroidX.Activity.Result;
 using AndroidX.Activity.Result.Contract;
 using AndroidX.Activity.Result.Contract.ActivityResultContracts;
-using Xamarin.Facebook.AppEvents;
 using Gartatec.Droid.Utils;
 using Gartatec.ValvoLio.App.Bluetooth;
 using AndroidHUD;

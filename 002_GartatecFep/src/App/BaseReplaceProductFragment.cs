@@ -4,7 +4,6 @@ using AndroidX.RecyclerView.Widget;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.App.Phone.Assignment;
-using Gartatec.Fep.Theme;
 using Gartatec.ValvoLio;
 using Gartatec.Production;
 using Gartatec.Utilities;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.Dialogs;
-using Gartatec.Fep.Services;
 using System;
 using System.Collections.Generic;
 

@@ -14,7 +14,6 @@ using Gartatec.Droid.Lifecycle;
 using Gartatec.Revertible;
 using Gartatec.Production;
 
-using Gartatec.Fep.App.CutSheet;
 using Gartatec.Fep.App.Diagram;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Tools;
@@ -23,7 +22,6 @@ using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Dialogs;
 using Gartatec.Droid.Widget;
-using M2.MeasurementSystem;
 using Gartatec.Utilities;
 
 namespace Gartatec.Fep.App

@@ -1,5 +1,4 @@
 using Android.App;
-using Android.App.Backup;
 using Android.Content;
 using Android.Content.PM;
 using Android.Locations;

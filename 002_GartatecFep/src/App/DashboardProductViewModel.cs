@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AndroidX.Lifecycle;
 using Java.Lang;
-using Gartatec.Core;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.FepModel;

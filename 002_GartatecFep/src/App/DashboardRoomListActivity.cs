@@ -12,7 +12,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidHUD;
 
-using ZALVOZA.Common;
 using Gartatec.Fep.App.Diagram;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.FepModel;

@@ -16,7 +16,6 @@ using Gartatec.Droid.DetailItems;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Fep.App.DetailItems;
-using Gartatec.Fep.Common;
 using Gartatec.Fep.Dialogs;
 using Gartatec.Fep.Dialogs.Tool;
 using Gartatec.Fep.Drawing3D;
@@ -28,7 +27,6 @@ using Gartatec.ValvoLio;
 using Gartatec.ValvoLio.Models;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.ValvoLio.ShapeDetails.LayerDetails;
-using Gartatec.ValvoLio.TextDetail.TextListForm;
 using Gartatec.Utilities;
 using static Android.Resource;
 

@@ -13,7 +13,6 @@ using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Utils;
 using Gartatec.Droid.App;
 using Gartatec.Fep.Model;
-using Gartatec.Droid.Generic;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Dialogs;
 using Gartatec.Fep.Projects;

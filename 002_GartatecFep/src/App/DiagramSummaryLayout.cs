@@ -14,10 +14,8 @@ using Gartatec.Droid.Utils;
 using Gartatec.Droid.Views;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Presentation;
 using Gartatec.Fep.Utils;
 using Gartatec.Fep.ViewModels;
-using Gartatec.LayerControl;
 using Gartatec.Measurement;
 
 namespace Gartatec.Fep.App

@@ -3,7 +3,6 @@ using Android.Content;
 using AndroidX.Fragment.App;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Droid.Lifecycle;
-using Gartatec.Measurement.Model;
 using Gartatec.Production;
 
 

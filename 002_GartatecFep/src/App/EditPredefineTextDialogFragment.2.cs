@@ -5,7 +5,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using Microsoft.AppCenter.Crashes;
 using Gartatec.Fep.Core;
-using Gartatec.Global;
 using Gartatec.Droid.DetailItems;
 using Gartatec.ValvoLio.App;
 using System;

@@ -5,8 +5,6 @@ namespace Gartatec.Fep.App
     using Android.OS;
     using Android.Widget;
     using Gartatec.Droid.DetailItems;
-    using Gartatec.Fep.Data;
-    using Gartatec.Fep.Droid;
     using Gartatec.Fep.Model;
     using Gartatec.Utilities;
 

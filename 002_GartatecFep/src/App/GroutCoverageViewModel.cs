@@ -3,7 +3,6 @@ using Gartatec.Production;
 using System.Collections.ObjectModel;
 using System;
 using Gartatec.Droid.Lifecycle;
-using Gartatec.Production.Utils;
 using System.Linq;
 using Android.Graphics;
 

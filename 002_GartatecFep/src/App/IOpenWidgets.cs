@@ -1,9 +1,7 @@
 namespace Gartatec.Fep.App
 {
-    using Google.Flexbox;
     using Gartatec.Droid.DetailItems;
     using Gartatec.Droid.Utils;
-    using Gartatec.Fep.Droid;
     using Gartatec.Fep.Model;
     using Gartatec.Utilities;
 

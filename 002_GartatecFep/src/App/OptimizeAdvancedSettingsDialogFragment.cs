@@ -17,10 +17,7 @@ using Converters = Gartatec.Droid.Converters;
 
 using Model = Gartatec.Fep.Model;
 using Gartatec.Production;
-using Gartatec.Fep.Messages;
-using Gartatec.Common.ExtensionMethods;
 using Gartatec.Fep.DetailItems;
-using Gartatec.Fep.LayoutEngine;
 using Gartatec.Droid.Utils;
 
 namespace Gartatec.Fep.App

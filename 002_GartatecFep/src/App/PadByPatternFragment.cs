@@ -12,7 +12,6 @@ using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Tools;
 using Gartatec.Droid.App;
 using Android.Content;
-using Gartatec.Fep.App.Phone.Project;
 
 namespace Gartatec.Fep.App
 {

@@ -27,13 +27,11 @@ using Gartatec.Fep.Projects;
 using Gartatec.Fep.Tools;
 using Gartatec.Fep.Views;
 using Gartatec.Fep.Widget;
-using Gartatec.Geometry;
 using Gartatec.GeometryLib;
 using Gartatec.M2CloudClient;
 using Gartatec.Production;
 using Gartatec.Utilities;
 using Gartatec.Revertible;
-using Gartatec.Droid.Activities;
 using PopupMenu = AndroidX.AppCompat.Widget.PopupMenu;
 
 

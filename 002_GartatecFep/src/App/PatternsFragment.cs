@@ -7,7 +7,6 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Gartatec.Droid;
 using Gartatec.Droid.App;
-using Gartatec.Droid.Graphics;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.Drawing;

@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.Theme;
 using Gartatec.ValvoLio;
 using Gartatec.Production;
 using Gartatec.Utilities;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.FepModel;
 using Gartatec.Measurement;
-using M2.Droid;
 
 namespace Gartatec.Fep.App
 {

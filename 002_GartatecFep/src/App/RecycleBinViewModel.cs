@@ -1,6 +1,5 @@
 using Java.Lang;
 using AndroidX.Lifecycle;
-using Gartatec.Fep.AppUI;
 using System.Collections.Generic;
 using Gartatec.Fep.Projects;
 using System.Linq;

@@ -9,24 +9,19 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using AndroidX.ConstraintLayout.Widget;
 using AndroidX.Core.Content;
 using Google.Android.Material.TextField;
 using Gartatec.Utilities;
 using Gartatec.Fep.Views;
 using Gartatec.Fep.App.Phone;
 using Gartatec.ValvoLio.Setting;
-using Gartatec.Droid.Activities;
 using Gartatec.Droid.App;
-using Gartatec.Droid.Driver;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.M2;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using System;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Gartatec.Droid.Dialogs;
-using Gartatec.Droid.Widget.CheckBox;
 using ActivityResultContracts = AndroidX.Activity.Result.Contract.ActivityResultContracts;
 using System.Threading.Tasks;
 using Gartatec.Fep.Licenses;
@@ -35,7 +30,6 @@ using AndroidX.ViewPager2.Widget;
 
 namespace Gartatec.Fep.App
 {
-	using Gartatec.Common.Exceptions;
 
 	/// <summary>
 	/// Orientation and screen-size changes are handled in place, so the activity and the text typed

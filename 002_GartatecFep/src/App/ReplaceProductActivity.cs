@@ -3,8 +3,6 @@ using Android.Content.PM;
 using Android.Widget;
 using Gartatec.Droid.App;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.App.Assignment;
-using Gartatec.Fep.Theme;
 using Gartatec.ValvoLio;
 using Gartatec.Production;
 

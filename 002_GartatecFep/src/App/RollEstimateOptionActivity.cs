@@ -11,16 +11,12 @@ using Android.Widget;
 
 using Gartatec.Droid.DetailItems;
 using Gartatec.Dimensions;
-using Gartatec.Droid.PropertyViews.FloatingPropertyBinders;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.FepModel;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Measurement;
 using Gartatec.Fep.Utils;
-using Gartatec.Droid.Adapters;
-using Gartatec.Common.ExtensionMethods;
-using Gartatec.Fep.LayoutEngine;
 
 namespace Gartatec.Fep.App
 {

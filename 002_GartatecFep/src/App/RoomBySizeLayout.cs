@@ -11,11 +11,9 @@ using AndroidX.RecyclerView.Widget;
 using Gartatec.Dimensions;
 using Gartatec.Droid;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Droid.Tools;
 using Gartatec.Droid.Validators;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Utilities;
-using Google.Android.Material.BottomSheet;
 using Google.Android.Material.Snackbar;
 
 namespace Gartatec.Fep.App

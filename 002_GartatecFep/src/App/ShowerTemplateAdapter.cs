@@ -7,14 +7,12 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Com.Pelvizo.Utilcode.Util;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.AppUI;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Projects;
 using Gartatec.Fep.Templates;
 using Gartatec.Fep.Widget;
 using Gartatec.GeometryLib;
 using Gartatec.Geometries;
-using Gartatec.M2;
 using Gartatec.Measurement;
 
 namespace Gartatec.Fep.App

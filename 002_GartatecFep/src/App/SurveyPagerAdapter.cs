@@ -11,7 +11,6 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using AndroidX.Core.View;
 using AndroidX.RecyclerView.Widget;
-using Google.Android.Flexbox;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Gartatec.Droid;

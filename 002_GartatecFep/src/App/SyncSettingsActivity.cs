@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using M2;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Fep.Resources;
 using Android.Content;
 using System.Linq;
 using Com.Pelvizo.Utilcode.Util;

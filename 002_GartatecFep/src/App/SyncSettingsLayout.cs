@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Android.Content;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Fep.Resources;
 
 namespace Gartatec.Fep.App
 {

@@ -2,7 +2,6 @@ using Android.App;
 using M2;
 using Gartatec.Droid.DetailItems;
 using Android.Content;
-using Gartatec.Fep.Resources;
 using Gartatec.M2CloudClient;
 
 namespace Gartatec.Fep.App

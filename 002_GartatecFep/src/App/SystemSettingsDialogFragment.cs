@@ -2,24 +2,19 @@ using Gartatec.Droid.DetailItems;
 using AndroidX.Fragment.App;
 using Android.Views;
 using Android.Widget;
-using Gartatec.Droid.Popups;
 using AndroidX.Core.Content;
 using Android;
-using Android.Service.Autofill;
 using static AndroidX.Core.App.ActivityCompat;
 using AndroidX.AppCompat.App;
 using System;
 using AndroidX.Core.App;
 using System.Runtime;
-using Gartatec.Droid.Helpers;
 using Microsoft.AppCenter.Analytics;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.DrawerLayout.Widget;
 using Gartatec.M2CloudClient;
-using Gartatec.M2Common.Interface;
 using Gartatec.Droid;
 using G = Gartatec.Fep.App.Dummy.Generated;
-using Gartatec.M2CloudClient.Json;
 
 
 

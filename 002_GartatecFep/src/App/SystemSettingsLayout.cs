@@ -9,7 +9,6 @@ using Gartatec.Droid.DetailItems;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.DetailItems;
-using Gartatec.Fep.Droid;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.M2CloudClient;

@@ -14,7 +14,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.Projects;
 using Gartatec.Droid.App;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.ModuleInformation;
 using Gartatec.M2CloudClient;
 
 namespace Gartatec.Fep.App

@@ -14,8 +14,6 @@ using Gartatec.Droid.DetailItems;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.App.Estimation;
-using Gartatec.Fep.App.Forms;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepModel.WorkSheet;
 using Gartatec.Fep.Model;

@@ -5,7 +5,6 @@ using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.App;
-using Gartatec.Fep.Custom.View;
 using Gartatec.Fep.Utils;
 using System;
 using System.Collections.Generic;

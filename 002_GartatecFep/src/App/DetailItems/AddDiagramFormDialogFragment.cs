@@ -2,14 +2,10 @@ using Android.OS;
 using AndroidX.Fragment.App;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Fep.App.DetailItems;
-using Gartatec.Fep.AttachmentModel;
-using Gartatec.Fep.Databases;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Utils;
-using Gartatec.Fep.Vendor;
 using Gartatec.Fep.ViewModels;
-using Sketch.Xamarin.Droid;
 using System.Collections.Generic;
 using System.Linq;
 

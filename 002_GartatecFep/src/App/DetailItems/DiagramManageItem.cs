@@ -5,15 +5,12 @@ using Gartatec.Fep.Model;
 using Gartatec.M2CloudClient;
 using Gartatec.Fep.Projects;
 using System;
-using Xamarin.Android.Glide;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.ViewModels;
-using TangoLib.Office.Word;
 using Gartatec.Droid.Firebase;
 using static Android.Resource;
 using System.Runtime;
 using AndroidX.Lifecycle;
-using Gartatec.Fep.App.ModelItems.Fep;
 
 namespace Gartatec.Fep.App.DetailItems
 {

@@ -7,7 +7,6 @@ using System.Text;
 
 using Java.Lang;
 using System.Text.Json;
-using Android.Telephony.Mbms;
 using Gartatec.M2CloudData;
 using Gartatec.M2CloudClient;
 using Gartatec.Fep.Model;

@@ -19,9 +19,6 @@ using Gartatec.M2CloudClient;
 using Gartatec.Utilities;
 using System;
 using System.Text;
-using TangoLib.Office.Word.Renderer;
-using TangoLib.Utils;
-using static AndroidX.Core.Graphics.Typeface_;
 
 namespace Gartatec.Fep.App.DetailItems
 {

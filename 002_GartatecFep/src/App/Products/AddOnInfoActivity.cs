@@ -4,9 +4,6 @@ using Android.Content;
 using Android.Content.PM;
 using System.Collections.Generic;
 using System.Linq;
-using Gartatec.Droid.Switches;
-using Gartatec.Droid.Controls;
-using Gartatec.Fep.Products;
 using Gartatec.Utilities;
 using Gartatec.Fep.Model;
 

@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Gartatec.Droid.Widget;
-using Gartatec.Fep.FontAwesome;
 using Gartatec.Fep.Utils;
 using Gartatec.Fep.FepModel;
 using Gartatec.Measurement;

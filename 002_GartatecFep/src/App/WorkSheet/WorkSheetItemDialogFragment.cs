@@ -6,8 +6,6 @@ using Gartatec.Fep.App.ViewModels;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepModel.WorkSheet;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Model.Commands;
-using Gartatec.Fep.Model.Utility;
 using Gartatec.Measurement;
 using Gartatec.Production;
 using Gartatec.Revertible;

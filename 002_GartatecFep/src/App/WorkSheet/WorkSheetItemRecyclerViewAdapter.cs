@@ -4,7 +4,6 @@ using Android.Widget;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepModel.WorkSheet;
-using Gartatec.Fep.Localization;
 
 namespace Gartatec.Fep.App.WorkSheet
 {

@@ -12,7 +12,6 @@ using Gartatec.Droid.DetailItems;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Fep;
 using Gartatec.Droid.Utils;
-using Gartatec.ValvoLio.Droid.ViewModels;
 using Gartatec.Fep.Converters;
 using Gartatec.Droid.Converters;
 using Gartatec.Measurement;

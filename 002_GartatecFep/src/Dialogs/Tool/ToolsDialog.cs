@@ -15,7 +15,6 @@ using Gartatec.Droid.Widget;
 using Gartatec.Fep.Views;
 using Gartatec.M2CloudClient;
 using Gartatec.ValvoLio.Setting;
-using Gartatec.ValvoLio.Utilities;
 using Gartatec.Utilities;
 using System.Collections.Generic;
 

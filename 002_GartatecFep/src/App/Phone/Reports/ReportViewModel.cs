@@ -1,6 +1,5 @@
 using Android.Runtime;
 using AndroidX.Lifecycle;
-using Gartatec.Android;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepPrint;
 using Gartatec.Fep.Projects;

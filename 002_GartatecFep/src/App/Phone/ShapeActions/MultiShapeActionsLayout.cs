@@ -6,7 +6,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Gartatec.Droid.Utils;
-using Gartatec.Fep.App.Phone.Utilities;
 using Gartatec.Fep.Model;
 using Gartatec.Measurement;
 
