@@ -5,7 +5,7 @@ using Android.Content;
 using Android.Graphics;
 using AndroidX.AppCompat.Widget;
 using Gartatec.Droid.Utils;
-using Gartatec.Droid.Widget.LabelDecoration;
+using static Gartatec.Droid.Widget.LabelDecoration;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Views;
 using Gartatec.Production;

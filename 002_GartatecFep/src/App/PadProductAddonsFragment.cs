@@ -11,7 +11,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.Fragment.App;
 using System.Linq;
-using Gartatec.Droid.Widget.LabelDecoration;
+using static Gartatec.Droid.Widget.LabelDecoration;
 using Gartatec.Fep.Views;
 using Gartatec.Droid.App;
 using Gartatec.Droid.DetailItems;

@@ -94,7 +94,7 @@ namespace AndroidX.Fragment.App
 
         public bool MenuVisibility { get; private set; } = true;
 
-        public bool UserVisibleHint { get; set; } = true;
+        public virtual bool UserVisibleHint { get; set; } = true;
 
         public bool RetainInstance { get; set; }
 

@@ -8,7 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
 using Gartatec.Droid.Widget;
-using Gartatec.Droid.Widget.LabelDecoration;
+using static Gartatec.Droid.Widget.LabelDecoration;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Production;
