@@ -25,6 +25,19 @@ namespace Gartatec.Droid.Utils
 		SelectLayer = 1400,
 		Setting = 1500,
 		EnterProjectInfo = 1600,
-		Legend = 1700
+		Legend = 1700,
+		ProductUpdate = 1800,
+
+		// The names the phone and tablet editors read these results back by.
+		ProjectSetting = Setting,
+		ProjectInfo = EnterProjectInfo,
+		LegendSelect = Legend,
+		RESULT_ADD_IMAGE = ImportImage,
+		RESULT_TANGO_DATA = Tango,
+		RESULT_ROLL_ESTIMATE_OPTION = RollEstimateOption,
+		RESULT_PRODUCT_UPDATE = ProductUpdate,
+		RESULT_PROJECT_SETTING = Setting,
+		RESULT_PROJECT_INFO = EnterProjectInfo,
+		RESULT_LEGEND_SELECT = Legend
 	}
 }
