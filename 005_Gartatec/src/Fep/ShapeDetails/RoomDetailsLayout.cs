@@ -9,7 +9,6 @@ using Gartatec.Droid.Validators;
 using Gartatec.Fep.DetailItems;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Shapes;
 using Gartatec.M2CloudClient;
 using Gartatec.ValvoLio.Validators;
 using Gartatec.ValvoLio.Setting;
@@ -81,7 +80,7 @@ namespace Gartatec.Fep.ShapeDetails
                 Title = GetString(Resource.String.wall_height),
                 Getter = r => r.RoomHeight,
                 Setter = (r, s) => r.SetWallHeight(s),
-                Formatter = d => DataContext.IsDifferentSize ? GetString(Resource.String.different_wall_size) : Measure.LengthToString(d),
+                Formatter = d => DataContext.IsDifferentSize ? GetString(Resource.String.different_wall_size) : Measurement.Measure.LengthToString(d),
                 Visible = !DataContext.IsPreAddRoom
             };
             section.AddItem(wallHeightItem);
