@@ -1,3 +1,4 @@
+using System;
 using Android.Graphics;
 using Android.OS;
 using Gartatec.Droid.App;
@@ -7,29 +8,28 @@ using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Production;
-using System;
+using Gartatec.ValvoLio.Models;
 using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace Gartatec.Fep.App
 {
     /// <summary>
-    /// Base for the product and assignment lists of one project: finds the project's model through
-    /// the project id in its arguments, and holds what the lists share (the catalogue manager, the
-    /// read-only check, assigning a product to shapes or to the project).
+    /// Base of the catalog and assignment fragments: the project they work on (its id in the
+    /// arguments, its model from the project pool), the app's catalogs, and the actions they share.
     /// </summary>
     public abstract class BaseProductsFragment : Fragment
     {
-        const string PROJECT_ID_KEY = "project_id";
+        private const string PROJECT_ID_KEY = "project_id_key";
 
         protected ModelContext _modelContext;
         protected IFepModel _fepModel;
 
-        protected string ProjectId { get; private set; }
+        public string ProjectId => Arguments?.GetString(PROJECT_ID_KEY);
 
         protected ProductDatabaseManager ProductDatabaseManager => AppContext.Default.ProductDatabaseManager;
 
         /// <summary>
-        /// Paint for the drag shadows of product rows.
+        /// The paint a dragged product's shadow is drawn with.
         /// </summary>
         protected Paint Paint { get; } = new Paint();
 
@@ -43,35 +43,40 @@ namespace Gartatec.Fep.App
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-
-            ProjectId = Arguments?.GetString(PROJECT_ID_KEY);
-            _modelContext = AppContext.Default.ProjectPool.Get(ProjectId);
-            _fepModel = _modelContext?.FepModel;
+            if (!string.IsNullOrEmpty(ProjectId))
+            {
+                _modelContext = AppContext.Default.ProjectPool.Get(ProjectId);
+                _fepModel = _modelContext?.FepModel;
+            }
         }
 
+        /// <summary>
+        /// Reloads the fragment's list; the base has none.
+        /// </summary>
         public virtual void RefreshData()
         {
         }
 
+        /// <summary>
+        /// Starts adding a product to the list the fragment shows; the base shows none.
+        /// </summary>
         public virtual void AddNewProduct()
         {
         }
 
         /// <summary>
-        /// Every edit of the catalogue is routed through here; on a read-only catalogue the user
-        /// sees a message and the action is not run.
+        /// Every change to the catalog goes through here; on a read-only catalog the user is told
+        /// so and the action is not run.
         /// </summary>
         protected void ModifyData(Action action)
         {
             if (ProductDatabaseManager.IsCurrentProductDatabaseReadonly())
             {
-                MessageDialogFragment.Create(this,
-                    GetString(Resource.String.dialog_title_confirm),
-                    GetString(Resource.String.message_cannot_modify_readonly_products),
-                    d => d.Dismiss(), false).Show(ChildFragmentManager, string.Empty);
+                MessageDialogFragment.Create(this, GetString(Resource.String.dialog_title_confirm),
+                    GetString(Resource.String.message_cannot_modify_readonly_products), d => d.Dismiss(), false)
+                    .Show(ChildFragmentManager, string.Empty);
                 return;
             }
-
             action?.Invoke();
         }
 
@@ -88,13 +93,11 @@ namespace Gartatec.Fep.App
         {
             if (_fepModel.IsConflictWithProject(product))
             {
-                MessageDialogFragment.Create(this,
-                    GetString(Resource.String.dialog_title_confirm),
-                    GetString(Resource.String.message_match_pattern_in_shape_conflict_with_project, product.FepID),
-                    d => d.Dismiss(), false).Show(ChildFragmentManager, string.Empty);
+                MessageDialogFragment.Create(this, GetString(Resource.String.dialog_title_confirm),
+                    GetString(Resource.String.message_match_pattern_in_shape_conflict_with_project, product.FepID), d => d.Dismiss(), false)
+                    .Show(ChildFragmentManager, string.Empty);
                 return;
             }
-
             if (!_fepModel.AddProductToProject(product))
             {
                 NotificationHelper.ShowToast(Resource.String.message_add_product_to_project_failed);
