@@ -205,7 +205,7 @@ namespace Gartatec.Fep.App
 
         private void UpdateMenu(ProductListStyle option)
         {
-            bool showMenu = option == ProductListStyle.Tree;
+            bool showMenu = option == ProductListStyle.Folder;
             _expandAllMenu.SetVisible(showMenu);
             _collapseMenu.SetVisible(showMenu);
         }
@@ -300,9 +300,9 @@ namespace Gartatec.Fep.App
             // predicate only filters the flat product list.
             if (option == ProductListStyle.List || this._productPredicate.SearchPrediacate != null)
             {
-                // Add-on products are hidden unless their type is Personal.
+                // Add-on products are hidden unless their type is Count.
                 IEnumerable<IProduct> products = ProductDatabaseManager.CurrentProductDatabase.Products.Where(p =>
-                (p.IsAddon == false || p.ProdTypeExt.ProdType == ProductType.Personal));
+                (p.IsAddon == false || p.ProdTypeExt.ProdType == ProductType.Count));
 
                 _products = _productPredicate.Filter(products).ToList();
                 _products.SortProduct();
@@ -466,7 +466,7 @@ namespace Gartatec.Fep.App
         private void DeleteProductFromDatabase(IProduct product)
         {
             IProductDatabase productDatabase = ProductDatabaseManager.CurrentProductDatabase;
-            productDatabase.RemoveProduct(product);
+            productDatabase.RemoveProduct(product, false);
             ProductDatabaseManager.Save(productDatabase);
 
             // The favorite entry is keyed by FepID and catalog, so it is removed together with the
@@ -548,7 +548,7 @@ namespace Gartatec.Fep.App
 
         private void ExpandAll()
         {
-            if (Setting.ProductListStyle == ProductListStyle.Tree)
+            if (Setting.ProductListStyle == ProductListStyle.Folder)
             {
                 _treeAdapter.ExpandAll();
             }
@@ -556,7 +556,7 @@ namespace Gartatec.Fep.App
 
         private void CollaspeAll()
         {
-            if (Setting.ProductListStyle == ProductListStyle.Tree)
+            if (Setting.ProductListStyle == ProductListStyle.Folder)
             {
                 _treeAdapter.CollaspeAll();
             }
@@ -809,7 +809,7 @@ namespace Gartatec.Fep.App
             // their own nodes in the list that DeleteTreeFolder builds.
             foreach (IProduct product in productDatabase.Products.Where(p => p.ProductPath == path).ToArray())
             {
-                productDatabase.RemoveProduct(product);
+                productDatabase.RemoveProduct(product, false);
             }
         }
 

@@ -227,7 +227,7 @@ namespace Gartatec.Fep.App
 			if (_products == null)
 			{
 				var model = ModelContext.Model as IFepModel;
-                var ps = ShapeHelper.GetShapeAssignProduct(model);
+                var ps = Gartatec.Fep.FepModel.ShapeHelper.GetShapeAssignProduct(model);
 
                 // Only roll products that are actually assigned to a shape are offered.
                 _products = model.Products.Where((p) => p is IRollProduct && ps.Contains(p)).ToList();
@@ -255,8 +255,8 @@ namespace Gartatec.Fep.App
 		{	
 			if (product != null)
 			{
-				// Products that are not assigned leave the current estimate and product unchanged.
-				if (product.AssignType != AssignType.Assigned)
+				// Products that are not area products leave the current estimate and product unchanged.
+				if (product.AssignType != AssignType.Area)
 				{
 					return;
 				}

@@ -102,13 +102,13 @@ namespace Gartatec.Fep.App
 		}
 
 		/// <summary>
-		/// Prism shapes drop QuadLine tile products and stairway-unit products. Bottom and top
-		/// elevations keep only wall tile and wall paint. Every other shape type keeps the full
+		/// Rooms drop base-molding tile products and length-unit products. Elevations and top
+		/// elevations keep only area products. Every other shape type keeps the full
 		/// list.
 		/// </summary>
 		protected override List<IProduct> LoadProducts()
 		{
-			if(_shape.ShapeType == ShapeType.Prism)
+			if(_shape.ShapeType == ShapeType.Room)
 			{
 				return GetProducts().Where(p =>
 				{
@@ -116,13 +116,13 @@ namespace Gartatec.Fep.App
 					{
 						var t = p as ITileProduct;
 
-						if(t.PolyType == TilePolyType.QuadLine)
+						if(t.PolyType == TilePolyType.BaseMolding)
 						{
 							return false;
 						}
 					}
 
-					if(p.UnitType == ProductUnitType.Stairway)
+					if(p.UnitType == ProductUnitType.Length)
 					{
 						return false;
 					}
@@ -130,11 +130,11 @@ namespace Gartatec.Fep.App
 					return true;
 				}).ToList();
 			}
-			else if(_shape.ShapeType == ShapeType.BottomElevation || _shape.ShapeType == ShapeType.TopElevation)
+			else if(_shape.ShapeType == ShapeType.Elevation || _shape.ShapeType == ShapeType.TopElevation)
 			{
 				return GetProducts().Where(p =>
 				{
-					if(p.AssignType == AssignType.WallTile || p.AssignType == AssignType.WallPaint)
+					if(p.AssignType == AssignType.Area)
 					{
 						return true;
 					}

@@ -153,9 +153,9 @@ namespace Gartatec.Fep.App
             IsAddOnProructChanged(_product, _workingProduct);
 
             var affect = _model.GetProductChangeAffect(_product, _workingProduct);
-            // A height change can affect the plan, so the change is applied only after the user
+            // A change that affects the plan, so the change is applied only after the user
             // confirms; cancelling leaves the model as it was.
-            if ((affect & ModelChangeAffect.HeightChanged) != ModelChangeAffect.None)
+            if ((affect & ProductChangeAffect.Model) != ProductChangeAffect.None)
             {
                 var msg = GetString(Resource.String.layer_change_height_msg);
                 var dialog = MessageDialogFragment.Create(this, GetString(Resource.String.layer_change_height_title), msg
@@ -168,7 +168,7 @@ namespace Gartatec.Fep.App
                     SetResult(Android.App.Result.Ok);
                     Finish();
                 }
-                , hasCancelButton: true);
+                , showCancelButton: true);
 
                 dialog.Show(this.SupportFragmentManager, string.Empty);
                 return;

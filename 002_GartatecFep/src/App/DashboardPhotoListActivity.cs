@@ -84,7 +84,7 @@ namespace Gartatec.Fep.App
                 _adapter.SortType = _viewModel.SortType;
                 // This assumes the options menu already exists, because _expandMenu is only
                 // assigned in OnCreateOptionsMenu.
-                _expandMenu.SetVisible(_viewModel.SortType != DigramPhotoSortType.Layer);
+                _expandMenu.SetVisible(_viewModel.SortType != DigramPhotoSortType.Tab);
             }));
 
             _viewModel.DataLoaded.Observe(this, new CustomObserver((value) =>

@@ -399,7 +399,7 @@ namespace Gartatec.Fep.App
                 {
                     return multipurpose.BaseProduct.FepID;
                 }
-                else if (product.ProdTypeExt.ProdType == ProductType.Border)
+                else if (product.ProdTypeExt.ProdType == ProductType.Trim)
                 {
                     return Measure.LengthToString((product as ILinearProduct).PreWidth);
                 }

@@ -97,7 +97,7 @@ namespace Gartatec.Fep.App
 
 		public DashboardProductViewModel(string projectId)
 		{
-		    ProjectInfo = AppContext.Default.ProjectManager.GetProjectById(projectId);
+		    ProjectInfo = AppContext.Default.ProjectManager.LoadProjectInfo(projectId);
             ModelContext = AppContext.Default.ProjectPool.Get(projectId);
             Layers = new List<ProductLayerData>();
 		    Products = new List<ProductItemData>();
@@ -126,8 +126,8 @@ namespace Gartatec.Fep.App
         {
             if (product.IsAddon)
             {
-                // A volume-type add-on can never be deleted.
-                if (product.ProdTypeExt.ProdType == ProductType.Volume && product is IVolumeProduct)
+                // A grout add-on can never be deleted.
+                if (product.ProdTypeExt.ProdType == ProductType.Grout && product is IVolumeProduct)
                 {
                     return false;
                 }
@@ -504,7 +504,7 @@ namespace Gartatec.Fep.App
                         {
                             // Only newly added products are kept; re-id'd duplicates are added
                             // without this call.
-                            Model?.KeepProduct(p);
+                            Model?.KeepProduct(p, true);
                         }
                     }
                     else
@@ -538,7 +538,7 @@ namespace Gartatec.Fep.App
         /// </summary>
         public IProduct CreateProduct()
         {
-            var ext = ProductDatabase.GetSystemTypeExt(ProductType.UnitCount);
+            var ext = ProductDatabase.GetSystemTypeExt(ProductType.Count);
             var product = ProductFactory.Instance.CreateProduct(ext);
             product.DisplayColor = Android.Graphics.Color.DarkOrange.ToUInt();
             return product;

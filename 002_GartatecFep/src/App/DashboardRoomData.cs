@@ -53,7 +53,7 @@ namespace Gartatec.Fep.App
 
             var products = new List<IProduct>();
 
-            FepShape.GetAssignedProducts(Assignments, products, AssignedProductsType.ReportAndCost);
+            FepShape.GetAssignedProducts(Assignments, products, AssignedProductsType.EstimationList);
 
             Children = products.Select(p => new DashboardProductData()
             {

@@ -10,6 +10,7 @@ using Android.Widget;
 using Android.OS;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.AppCompat.Widget;
+using PopupMenu = AndroidX.AppCompat.Widget.PopupMenu;
 using AndroidHUD;
 
 using Gartatec.Fep.App.Diagram;
@@ -346,7 +347,7 @@ namespace Gartatec.Fep.App
         void AddFromCatalog(DashboardEventArgs<DashboardRoomData> data)
         {
             Intent intent = DashboardAddFromCatalogActivity.CreateIntent(this,
-                ProductManager.CurrentProductDatabase, data.Data.Shape, useAdd: false);
+                ProductManager.CurrentProductDatabase, data.Data.Shape, onlyAssigned: false);
 
             _editShape = data.Data;
             StartActivityForResult(intent, ADD_FROM_CATALOG_REQUEST_CODE);
@@ -355,7 +356,7 @@ namespace Gartatec.Fep.App
         void AddFromCurrentProducts(DashboardRoomData data)
         {
             Intent intent = DashboardAddFromCatalogActivity.CreateIntent(this,
-                ProductManager.CurrentProductDatabase, data.Shape, useAdd: true);
+                ProductManager.CurrentProductDatabase, data.Shape, onlyAssigned: true);
 
             _editShape = data;
             StartActivityForResult(intent, ADD_FROM_CURRENT_PRODUCT_REQUEST_CODE);
@@ -372,7 +373,7 @@ namespace Gartatec.Fep.App
             var shape = _editShape.Shape;
             // The catalog product is resolved to the instance the model uses for assignment. A
             // tile product that cannot be resolved is reported and stops here.
-            IProduct realProduct = shape.Model.GetProductForAssignment(product, ProductManager.CurrentProductDatabase);
+            IProduct realProduct = (shape.Model as IFepModel).GetProductForAssignment(product, ProductManager.CurrentProductDatabase);
             if (realProduct == null)
             {
                 if (product is ITileProduct)
@@ -382,22 +383,21 @@ namespace Gartatec.Fep.App
                 }
             }
 
-            // Bedrooms, rooms and top elevations share the room rules. Shape types not listed here
+            // Rooms and top elevations share the room rules. Shape types not listed here
             // are ignored.
             switch (shape.ShapeType)
             {
-                case ShapeType.BedRoom:
                 case ShapeType.Room:
                     AssignRoomProduct(realProduct, shape);
                     break;
-                case ShapeType.Topelevation:
+                case ShapeType.TopElevation:
                     AssignRoomProduct(realProduct, shape);
                     break;
-                case ShapeType.Stariway:
+                case ShapeType.Stairway:
                     AssignStariwayProduct(realProduct, shape);
                     break;
-                case ShapeType.CenterTable:
-                case ShapeType.Curtain:
+                case ShapeType.PolyLine:
+                case ShapeType.TopPolyLine:
                     AssignPolyLineProduct(realProduct, shape);
                     break;
             }
@@ -451,7 +451,7 @@ namespace Gartatec.Fep.App
                         var planCount = FepShapeFactory.Instance.CreatePlanCount();
                         planCount.Position = pos.Value;
 
-                        planCount.CountAssignment.Assign(product);
+                        planCount.CountAssignment.Assign(product, false);
                         // The count is recorded on the stairway as well as on the new plan count.
                         stairway.AssignCountProduct(product);
 
@@ -465,7 +465,7 @@ namespace Gartatec.Fep.App
                 using (stairway.Model.CommandMgr.Start())
                 {
                     foreach (var region in stairway.StairRegions)
-                        added |= region.AreaAssignment.Assign(product);
+                        added |= region.AreaAssignment.Assign(product, false);
                     if (added)
                         shape.Model.CommandMgr.Commit();
                     else
@@ -481,7 +481,7 @@ namespace Gartatec.Fep.App
                     {
                         // Linear products go on every step's tread line in every unit.
                         foreach (var assigner in unit.Steps.Select(s => (s.TreadLine as IPlanShape).GetAssignment(AssignType.Linear)))
-                            added |= assigner.Assign(product);
+                            added |= assigner.Assign(product, false);
                     }
                     
                     if (added)
@@ -504,9 +504,9 @@ namespace Gartatec.Fep.App
                 {
                     // A count product goes on every segment and also on the polyline end.
                     foreach (IFepSegmentLine segment in polyline.Segments.Cast<IFepSegmentLine>())
-                        segment.CountAssignment.Assign(product);
+                        segment.CountAssignment.Assign(product, false);
                     if (polyline != null)
-                        polyline.EndCountAssignment.Assign(product);
+                        polyline.EndCountAssignment.Assign(product, false);
 
                     // This commits unconditionally, unlike the linear branch, which cancels when
                     // nothing was assigned.
@@ -519,7 +519,7 @@ namespace Gartatec.Fep.App
                 {
                     var added = false;
                     foreach (var assignment in polyline.Segments.Cast<IFepSegmentLine>().Select(segment => segment.LinearAssignment))
-                        added |= assignment.Assign(product);
+                        added |= assignment.Assign(product, false);
                     if (added)
                         shape.Model.CommandMgr.Commit();
                     else
@@ -531,10 +531,10 @@ namespace Gartatec.Fep.App
         bool FloorProductPredicate(IProduct p)
         {
             var tile = p as ITileProduct;
-            // Wall tiles are never floor products, whatever their assign type.
-            if (tile != null && tile.PolyType == TilePolyType.WALL)
+            // Base-molding tiles are never floor products, whatever their assign type.
+            if (tile != null && tile.PolyType == TilePolyType.BaseMolding)
                 return false;
-            else if (p.UnitType == ProductUnitType.Linear || p.AssignType == AssignType.Linear)
+            else if (p.UnitType == ProductUnitType.Length || p.AssignType == AssignType.Linear)
                 return false;
 
             return true;
@@ -543,7 +543,7 @@ namespace Gartatec.Fep.App
         bool WallProdctPredicate(IProduct p)
         {
             var tile = p as ITileProduct;
-            if (tile != null && tile.PolyType == TilePolyType.WALL)
+            if (tile != null && tile.PolyType == TilePolyType.BaseMolding)
                 return false;
 
             return p.AssignType == AssignType.Area;
@@ -579,7 +579,7 @@ namespace Gartatec.Fep.App
                         var planCount = FepShapeFactory.Instance.CreatePlanCount();
                         planCount.Position = pos.Value;
 
-                        planCount.CountAssignment.Assign(product);
+                        planCount.CountAssignment.Assign(product, false);
                         floor.PlanCounts.Add(planCount);
                         floor.Model.CommandMgr.Commit();
                     }
@@ -589,7 +589,7 @@ namespace Gartatec.Fep.App
                     using (
                         region.Model.CommandMgr.Start())
                     {
-                        if (region.AreaAssignment.Assign(product))
+                        if (region.AreaAssignment.Assign(product, false))
                         {
                             region.Model.CommandMgr.Commit();
                         }
@@ -613,7 +613,7 @@ namespace Gartatec.Fep.App
                         var planCount = FepShapeFactory.Instance.CreatePlanCount();
                         planCount.Position = pos.Value;
 
-                        planCount.CountAssignment.Assign(product);
+                        planCount.CountAssignment.Assign(product, false);
                         floor.PlanCounts.Add(planCount);
                         floor.Model.CommandMgr.Commit();
                     }
@@ -624,7 +624,7 @@ namespace Gartatec.Fep.App
                     {
                         // Area products on a prism go to every plan region of its floor.
                         foreach (var region in floor.PlanRegions)
-                            region.AreaAssignment.Assign(product);
+                            region.AreaAssignment.Assign(product, false);
                         floor.Model.CommandMgr.Commit();
                     }
                 }
@@ -662,7 +662,7 @@ namespace Gartatec.Fep.App
                         foreach (var region in layer.Regions)
                             foreach (var r in (region as IFepWallLayerRegion).PlanRegions)
                             {
-                                if (r.AreaAssignment.Assign(product))
+                                if (r.AreaAssignment.Assign(product, false))
                                     added = true;
                             }
                 if (added)
@@ -703,7 +703,7 @@ namespace Gartatec.Fep.App
                                 // assigned twice. Addons may be assigned again.
                                 if (!product.IsAddon && assignment.Contains(product))
                                     continue;
-                                if (assignment.Assign(product))
+                                if (assignment.Assign(product, false))
                                     added = true;
                             }
                         }
@@ -755,7 +755,7 @@ namespace Gartatec.Fep.App
                 {
                     d.Dismiss();
                     PickProductToReplace(data);
-                }, displayCancel: true).Show(SupportFragmentManager, string.Empty);
+                }, showCancelButton: true).Show(SupportFragmentManager, string.Empty);
                 return;
             }
 
@@ -895,7 +895,7 @@ namespace Gartatec.Fep.App
 
                     DeleteProduct(data.Parent.Shape, product);
                     ReloadRoomData(room);
-                }, displayCancel: true)
+                }, showCancelButton: true)
                     .Show(SupportFragmentManager, string.Empty);
                 return;
             }
@@ -943,7 +943,7 @@ namespace Gartatec.Fep.App
         void DeleteShapeProduct(IShape shape, IProduct product)
         {
             var products = new List<IProduct>();
-            FepShape.GetShapeProducts(shape, products);
+            FepShape.GetShapeProducts(shape, products, AssignedProductsType.AssignmentList, true);
             // A combo whose child is the product, or has it as an addon, is removed as a whole.
             // ToList takes a snapshot first because the replace changes the assignments being
             // read.

@@ -16,7 +16,7 @@ using Gartatec.Fep.Validators;
 using Gartatec.Measurement;
 using Gartatec.Production;
 using Gartatec.Droid.Converters;
-using ValueConverter = Gartatec.Droid.Utils.ValueConverter;
+using Gartatec.Droid.Utils;
 using Gartatec.Utilities;
 
 namespace Gartatec.Fep.App
@@ -168,12 +168,12 @@ namespace Gartatec.Fep.App
                         double factor;
                         switch (DataContext.Unit)
                         {
-                            case ProductUnit.kg:
+                            case ProductUnit.Liter:
                                 factor = 1000 * 1000;
                                 break;
-                            case ProductUnit.gal:
-                                // Gallons use 3.78541 times the litre factor, so the same stored
-                                // volume shows a larger divisor than kg.
+                            case ProductUnit.USGal:
+                                // US gallons use 3.78541 times the litre factor, so the same stored
+                                // volume shows a larger divisor than litres.
                                 factor = 3.78541 * 1000 * 1000;
                                 break;
 

@@ -6,9 +6,9 @@ namespace Gartatec.Fep.App
     {
         protected override IProduct CreateDefaultProduct()
         {
-            // Add-ons start from the system Addon type and are flagged IsAddon, so they are kept
+            // Add-ons start from the system Count type and are flagged IsAddon, so they are kept
             // apart from ordinary products.
-            ProductTypeExt productTypeExt = ProductDatabase.GetSystemTypeExt(ProductType.Addon);
+            ProductTypeExt productTypeExt = ProductDatabase.GetSystemTypeExt(ProductType.Count);
             IProduct product = ProductFactory.Instance.CreateProduct(productTypeExt);
             product.IsAddon = true;
             return product;

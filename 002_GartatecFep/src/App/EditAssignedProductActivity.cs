@@ -113,7 +113,7 @@ namespace Gartatec.Fep.App
             // Changes that do not affect shape are applied at once; shape changes are confirmed
             // first.
             var r = _fepModel.GetProductChangeAffect(_product, workingProduct);
-            if ((r & FepProductChangeAffect.Shape) == 0)
+            if ((r & ProductChangeAffect.Model) == 0)
             {
                 ModifyProduct(_product, workingProduct, groutWidth);
                 return;

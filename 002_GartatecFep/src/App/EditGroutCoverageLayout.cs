@@ -39,13 +39,13 @@ namespace Gartatec.Fep.App
             {
                 // A parse failure returns false and PrecisionDouble.Empty, so the caller rejects
                 // the input.
-                PrecisionDouble? result = Measure.StringToPrecisionLength(value);
+                PrecisionDouble? result = Gartatec.Measurement.Measure.StringToPrecisionLength(value);
                 if (result != null)
                 {
                     PrecisionDouble resultValue = result.Value;
                     // The value is reparsed from its formatted text so the stored value matches
                     // exactly what Convert will show, with no hidden extra digits.
-                    result = Measure.StringToPrecisionLength(TilePatternHelper.GroutWidthFormatter(resultValue.Value));
+                    result = Gartatec.Measurement.Measure.StringToPrecisionLength(TilePatternHelper.GroutWidthFormatter(resultValue.Value));
                     PrecisionDouble precise = result.Value;
                     return new Tuple<bool, PrecisionDouble>(true, precise);
                 }
@@ -118,7 +118,7 @@ namespace Gartatec.Fep.App
                 Title = GetUnitTitle(),
                 Getter = gc => gc.AreaPreBox,
                 Setter = (g, s) => g.AreaPreBox = new PrecisionDouble(s.Value * LogicAreaPerUnit, (int) s.Precision),
-                Formatter = g => Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,(int)g.Precision)),
+                Formatter = g => Gartatec.Measurement.Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,(int)g.Precision)),
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
                 
             };
@@ -140,7 +140,7 @@ namespace Gartatec.Fep.App
 
         private String GetUnitTitle()
         {
-            string unitStr = (Measure.CurrentSystem == MeasureSystem.US) ? "SF" : "M²";
+            string unitStr = (Gartatec.Measurement.Measure.CurrentSystem == MeasureSystem.Imperial) ? "SF" : "M²";
 
             return unitStr + "/" + Product.BoxName;
         }
@@ -153,7 +153,7 @@ namespace Gartatec.Fep.App
         {
             get
             {
-                if (Measure.CurrentSystem == MeasureSystem.US)
+                if (Gartatec.Measurement.Measure.CurrentSystem == MeasureSystem.Imperial)
                 {
                     return 92903.04;
                 }

@@ -25,7 +25,7 @@ namespace Gartatec.Fep.App
                 {
                     case ProductUnit.Liter:
                         return 1.0e6;
-                    case ProductUnit.Gallon:
+                    case ProductUnit.USGal:
                         return 3.78541e6;
                     default:
                         return 1.0e9;

@@ -147,14 +147,14 @@ namespace Gartatec.Fep.App
         }
         private BaseDetailItem CreateTypeItem ()
         {
-            // When the type can be changed, combo, unknown, grout gun cleaner and paint types are
+            // When the type can be changed, tile pattern (combo), none, grout and paint types are
             // left out of the choices. Otherwise the type is shown as a read-only label.
             if (CanChangeProductType)
             {
                 var prodTypeList = Gartatec.Production.ProductDatabase.SystemTypeExts
-                    .Where(p => p.ProdType != ProductType.COMBO 
-                    && p.ProdType != ProductType.Unknown 
-                    && p.ProdType != ProductType.GroutGunCleaner
+                    .Where(p => p.ProdType != ProductType.TilePattern 
+                    && p.ProdType != ProductType.None 
+                    && p.ProdType != ProductType.Grout
                     && p.ProdType != ProductType.Paint
                     ).ToList();
                 return new ListItem<IProduct, ProductTypeExt> (this) {
@@ -329,15 +329,15 @@ namespace Gartatec.Fep.App
                     if (product != null && product.GroutCoverageItems.Count > 0)
                     {
                         // VolumePerBox is divided by this factor to get the volume shown in the
-                        // product's unit. The default is 1000^3; Gal uses 1000^2 and GalUs uses
+                        // product's unit. The default is 1000^3; Liter uses 1000^2 and USGal uses
                         // 3.78541 * 1000^2. For example, with the default factor, a VolumePerBox
                         // of 2,500,000,000 shows as 2.500.
                         var trans = 1000.0 * 1000.0 * 1000.0;
-                        if (this.DataContext.Unit == ProductUnit.Gal)
+                        if (this.DataContext.Unit == ProductUnit.Liter)
                         {
                             trans = 1000.0 * 1000.0;
                         }
-                        else if (this.DataContext.Unit == ProductUnit.GalUs)
+                        else if (this.DataContext.Unit == ProductUnit.USGal)
                         {
                             trans = 3.78541 * 1000.0 *1000.0;
                         }
@@ -505,7 +505,7 @@ namespace Gartatec.Fep.App
                 case ProductEstimateType.Sheet:
                     ShowSheetEstimateItems();
                     break;
-                case ProductEstimateType.HardWood:
+                case ProductEstimateType.Hardwood:
                     ShowHardwoodEstimateItems();
                     break;
                 case ProductEstimateType.Tile:
@@ -601,9 +601,9 @@ namespace Gartatec.Fep.App
 
         private void ChangeProductType(ProductTypeExt type)
         {
-            // Choosing the current type, or Unknown, does nothing.
+            // Choosing the current type, or None, does nothing.
             var oldType = this.DataContext.ProdTypeExt;
-            if (type == oldType || type.ProdType == ProductType.Unknown)
+            if (type == oldType || type.ProdType == ProductType.None)
             {
                 return;
             }
@@ -635,10 +635,10 @@ namespace Gartatec.Fep.App
         private void RefreshCalcMethodItemVisibility(IProduct product)
         {
             var prodType = product.ProdTypeExt.ProdType;
-            // The calculation method applies only to Flat, Wood and Granite products.
-            if (prodType == ProductType.Flat || 
-                prodType == ProductType.Wood || 
-                prodType == ProductType.Granite)
+            // The calculation method applies only to tile products (plank products fix it at WasteAddon).
+            if (prodType == ProductType.Tile || 
+                prodType == ProductType.VinylTile || 
+                prodType == ProductType.CarpetTile)
             {
                 _calcMethodItem.Visible = true;
             }

@@ -6,8 +6,8 @@ namespace Gartatec.Fep.App
     {
         protected override IProduct CreateDefaultProduct()
         {
-            // New products always start from the FAWH system product type.
-            var productTypeExt = ProductDatabase.GetSystemTypeExt(ProductType.FAWH);
+            // New products always start from the Tile system product type.
+            var productTypeExt = ProductDatabase.GetSystemTypeExt(ProductType.Tile);
             return ProductFactory.Instance.CreateProduct(productTypeExt);
         }
     }

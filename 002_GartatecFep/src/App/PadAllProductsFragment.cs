@@ -247,8 +247,8 @@ namespace Gartatec.Fep.App
 
             return ProductDatabase.Products.Where(p =>
             {
-                // Add-ons are hidden except Mark types, which are listed as products.
-                return (!p.IsAddon) || (p.ProdTypeExt.ProdType == ProductType.Mark);
+                // Add-ons are hidden except Count types, which are listed as products.
+                return (!p.IsAddon) || (p.ProdTypeExt.ProdType == ProductType.Count);
             }).ToList();
         }
 

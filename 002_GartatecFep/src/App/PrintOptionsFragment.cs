@@ -120,8 +120,8 @@ namespace Gartatec.Fep.App
 
             private void RefreshScaleItems(CutSheetZoomScaleType type, BaseDetailItem zoomItem, BaseDetailItem bluePrintScaleItem)
             {
-                // Any type other than ZoomFactor shows the blueprint scale list.
-                if (type == CutSheetZoomScaleType.ZoomFactor)
+                // Any type other than ByZoom shows the blueprint scale list.
+                if (type == CutSheetZoomScaleType.ByZoom)
                 {
                     zoomItem.Visible = true;
                     bluePrintScaleItem.Visible = false;
@@ -173,7 +173,7 @@ namespace Gartatec.Fep.App
                 string[] scales = null;
                 // The measure system is read once while the item is built; changing it later does
                 // not rebuild the list.
-                if (Measure.CurrentSystem == MeasureSystem.Inch)
+                if (Gartatec.Measurement.Measure.CurrentSystem == MeasureSystem.Imperial)
                 { 
                     scales = usScales;
                     // The 12 folds the inches-per-foot factor into the ratio, so the listed
@@ -207,10 +207,10 @@ namespace Gartatec.Fep.App
                 string v = string.Empty;
                 switch (type)
                 {
-                    case CutSheetZoomScaleType.ZoomFactor:
+                    case CutSheetZoomScaleType.ByZoom:
                         v = GetString(Resource.String.BP_DistMulti); 
                         break;
-                    case CutSheetZoomScaleType.BluePrintScale:
+                    case CutSheetZoomScaleType.ByPrintScale:
                         v = GetString(Resource.String.BP_CutSheetBlueScale);
                         break;
                 }

@@ -452,7 +452,7 @@ namespace Gartatec.Fep.App
             // changed while it is being enumerated.
             foreach (var p in productDatabase.Products.Where(isEqual).ToArray())
             {
-                productDatabase.RemoveProduct(p);
+                productDatabase.RemoveProduct(p, false);
             }
         }
         private void DeleteTreeProduct(ProductTreeNode node)
@@ -466,7 +466,7 @@ namespace Gartatec.Fep.App
         private void DeleteProduct(IProduct product)
         {
             var db = _productDatabaseManager.CurrentProductDatabase;
-            db.RemoveProduct(product);
+            db.RemoveProduct(product, false);
             _productDatabaseManager.Save(db);
             // Favourites are keyed by FepID and catalogue, so a deleted product is also removed
             // from the favourites of the selected catalogue.

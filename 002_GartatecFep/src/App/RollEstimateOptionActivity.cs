@@ -98,8 +98,8 @@ namespace Gartatec.Fep.App
                         var rer = ea.GetEstimateResult(product, false, false) as IRollEstimateResult;
                         RollEstimateOption rroa = new RollEstimateOption();
                         rroa.LayoutOptions.CopyFrom(rer.LayoutOptions);
-                        rroa.EstDirection = RollEstDirection.PREFERRED;
-                        rroa.LayoutOptions.SpeedOption = RollEstSpeedOption.DEFAULT;
+                        rroa.EstDirection = RollEstDirection.Auto;
+                        rroa.LayoutOptions.SpeedOption = RollEstSpeedOption.Fastest;
                         return rroa;
                     }
                 }
@@ -107,10 +107,10 @@ namespace Gartatec.Fep.App
 
             return new RollEstimateOption()
             {
-                EstDirection = RollEstDirection.PREFERRED,
+                EstDirection = RollEstDirection.Auto,
                 LayoutOptions =
                 {
-                    SpeedOption = RollEstSpeedOption.DEFAULT
+                    SpeedOption = RollEstSpeedOption.Fastest
                 }
             };
         }

@@ -308,19 +308,19 @@ namespace Gartatec.Fep.App
         }
 
         /// <summary>
-        /// The width factor is hidden only in the 按高度取整 mode.
+        /// The width factor is hidden only in the Both mode.
         /// </summary>
         private bool GetPatternMatchWidthFactorItemVisiable()
         {
-            return DataContext.LayoutOptions.PatternMatchRoundup != RollPatternRoundUp.按高度取整;
+            return DataContext.LayoutOptions.PatternMatchRoundup != RollPatternRoundUp.Both;
         }
 
         /// <summary>
-        /// The length factor is shown only when the mode is 无, so both round-up modes hide it.
+        /// The length factor is shown only when the mode is None, so both round-up modes hide it.
         /// </summary>
         private bool GetPatternMatchLengthFactorItemVisiable()
         {
-            return DataContext.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.无;
+            return DataContext.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.None;
         }
 
         #region 私有方法
@@ -333,13 +333,13 @@ namespace Gartatec.Fep.App
         {
             switch (r)
             {
-                case RollEstDirection.由下到上:
+                case RollEstDirection.None:
                     return GetString(Resource.String.Common_UpDown);
-                case RollEstDirection.由右到左:
+                case RollEstDirection.Horizontal:
                   return  GetString(Resource.String.Common_LeftRight);
-                case RollEstDirection.由上到下:
+                case RollEstDirection.Vertical:
                     return GetString(Resource.String.Common_TopBottom);
-                case RollEstDirection.由左到右:
+                case RollEstDirection.Auto:
                     return GetString(Resource.String.Common_RightLeft);
                 default:
                     return string.Empty;
@@ -350,13 +350,13 @@ namespace Gartatec.Fep.App
         {
             switch (r)
             {
-                case RollEstMargin.无:
+                case RollEstMargin.None:
                     return GetString(Resource.String.Common_None);
-                case RollEstMargin.底部:
+                case RollEstMargin.LengthMargin:
                     return GetString(Resource.String.Common_Bottom);
-                case RollEstMargin.顶部:
+                case RollEstMargin.WidthMargin:
                     return GetString(Resource.String.Common_Top);
-                case RollEstMargin.顶部和底部:
+                case RollEstMargin.BothMargin:
                     return GetString(Resource.String.Common_TopAndBottom);
                 default:
                     return string.Empty;
@@ -367,11 +367,11 @@ namespace Gartatec.Fep.App
         {
             switch (r)
             {
-                case RollEstRollCutOption.不作限制:
+                case RollEstRollCutOption.None:
                     return GetString(Resource.String.Common_None);
-                case RollEstRollCutOption.可炸边:
+                case RollEstRollCutOption.RollCutByLayer:
                     return GetString(Resource.String.RollCut_CutMutualEdge);
-                case RollEstRollCutOption.不炸边:
+                case RollEstRollCutOption.RollCutByRoom:
                     return GetString(Resource.String.RollCut_NeverCutMutualEdge);
                 default:
                     return string.Empty;
@@ -382,11 +382,11 @@ namespace Gartatec.Fep.App
         {
             switch (r)
             {
-                case RollEstSpeedOption.最快:
+                case RollEstSpeedOption.Fastest:
                     return GetString(Resource.String.Common_Fast);
-                case RollEstSpeedOption.快:
+                case RollEstSpeedOption.Balanced:
                     return GetString(Resource.String.Common_Normal);
-                case RollEstSpeedOption.慢:
+                case RollEstSpeedOption.BestResult:
                     return GetString(Resource.String.Common_Slow);
                 default:
                     return string.Empty;
@@ -397,11 +397,11 @@ namespace Gartatec.Fep.App
         {
             switch (r)
             {
-                case RollPatternRoundUp.无:
+                case RollPatternRoundUp.None:
                     return GetString(Resource.String.Common_None);
-                case RollPatternRoundUp.按长度取整:
+                case RollPatternRoundUp.LengthOnly:
                     return GetString(Resource.String.Common_Bottom);
-                case RollPatternRoundUp.按高度取整:
+                case RollPatternRoundUp.Both:
                     return GetString(Resource.String.Common_TopAndBottom);
                 default:
                     return string.Empty;

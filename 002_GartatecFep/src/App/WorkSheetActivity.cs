@@ -542,11 +542,11 @@ namespace Gartatec.Fep.App
             if (item == null)
                 return string.Empty;
 
-            if (_currentWorkSheetStyle == FepWorkSheetStyle.RoomByRoom)
+            if (_currentWorkSheetStyle == FepWorkSheetStyle.ByRoom)
                 return item.FloorName + " (" + item.RoomName + ")";
-            if (_currentWorkSheetStyle == FepWorkSheetStyle.TradeByTrade)
+            if (_currentWorkSheetStyle == FepWorkSheetStyle.ByProductTrade)
             {
-                if (item.Trade == Trades.OtherTrade)
+                if (item.Trade == TradeType.Extended)
                     return GetString(Resource.String.Trade) + " : " + item.ExtendedTrade;
                 else
                     return string.Format("{0} : {1}", GetString(Resource.String.Trade), item.Trade);

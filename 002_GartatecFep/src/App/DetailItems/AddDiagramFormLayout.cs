@@ -48,7 +48,7 @@ namespace Gartatec.Fep.App.DetailItems
                 Clickable = false,
                 Title = GetString(Resource.String.FepWorkSheetStyle),
                 Property = nameof(DataContext.Style),
-                Data = new List<FepWorkSheetStyle> {FepWorkSheetStyle.ByProduct, FepWorkSheetStyle.ByRoom, FepWorkSheetStyle.ByTrade},
+                Data = new List<FepWorkSheetStyle> {FepWorkSheetStyle.ByProduct, FepWorkSheetStyle.ByRoom, FepWorkSheetStyle.ByProductTrade},
                 Formatter = FepWorkSheetStyleFormatter
             });
 
@@ -134,7 +134,7 @@ namespace Gartatec.Fep.App.DetailItems
                     return GetString(Resource.String.ByProduct);
                 case FepWorkSheetStyle.ByRoom:
                     return GetString(Resource.String.ByRoom);
-                case FepWorkSheetStyle.ByTrade:
+                case FepWorkSheetStyle.ByProductTrade:
                     return GetString(Resource.String.ByTrade);
                 default:
                     // Unlisted styles render as an empty label.
@@ -144,7 +144,7 @@ namespace Gartatec.Fep.App.DetailItems
 
         bool ShowVendorItem(List<KeyValuePair<string, string>> vendors)
         {
-            return DataContext.Type == FepWorkSheetType.SKUChecker && vendors.Count > 0;
+            return DataContext.Type == FepWorkSheetType.PurchaseOrder && vendors.Count > 0;
         }
 
         List<KeyValuePair<string, string>> GetVendorList()

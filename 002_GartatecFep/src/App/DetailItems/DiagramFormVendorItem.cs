@@ -38,7 +38,7 @@ namespace Gartatec.Fep.App.DetailItems
 
             _byTradeTextView.Click += (s, e) =>
             {
-                SetValue(FepWorkSheetStyle.ByTrade);
+                SetValue(FepWorkSheetStyle.ByProductTrade);
             };
 
             return view;
@@ -51,7 +51,7 @@ namespace Gartatec.Fep.App.DetailItems
             Gartatec.Fep.FepModel.FepWorkSheetStyle style = GetValue();
             _byProductTextView.Selected = style == FepWorkSheetStyle.ByProduct;
             _byRoomTextView.Selected = FepWorkSheetStyle.ByRoom == style;
-            _byTradeTextView.Selected = FepWorkSheetStyle.ByTrade == style;
+            _byTradeTextView.Selected = FepWorkSheetStyle.ByProductTrade == style;
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Gartatec.Fep.App.DetailItems
                 {
                     // Shapes with no label, and shapes that cannot carry one, fall back to the
                     // overview label.
-                    return ShapeHelper.GetShapeLabel(labelShape, context) ?? context.GetString(Resource.String.overview);
+                    return Gartatec.Utilities.ShapeHelper.GetShapeLabel(labelShape, context) ?? context.GetString(Resource.String.overview);
                 }
                 else
                 {

@@ -151,7 +151,7 @@ namespace Gartatec.Fep.App.WorkSheet {
 					Title = GetString(Resource.String.work_item_profit),
 					Getter = (i) => i.ProfitMargin,
 					Setter = (i, v) => SetWorkItemValue(i, v, (wi, tv) => wi.ProfitMargin = tv),
-					Data = Margins.Select(m => Measure.PercentToString(m, 3)).ToList(),
+					Data = Margins.Select(m => Gartatec.Measurement.Measure.PercentToString(m, 3)).ToList(),
 				};
 				section.AddItem(combo);
 

@@ -199,11 +199,11 @@ namespace Gartatec.Fep.App.WorkSheet
 			popupMenu.Inflate(Resource.Menu.add_work_sheet_menu);
 			popupMenu.MenuItemClick += (s, e) =>
 			{
-				// Any menu item not listed falls through to Undefined.
-				var type = e.Item.ItemId == Resource.Id.menu_add_load_sheet ? FepWorkSheetType.LoadSheet :
-					e.Item.ItemId == Resource.Id.menu_add_panel_sheet ? FepWorkSheetType.PanelSheet :
-					e.Item.ItemId == Resource.Id.menu_add_capacitor_sheet ? FepWorkSheetType.UpsSheet :
-					e.Item.ItemId == Resource.Id.menu_add_pfc ? FepWorkSheetType.SystemSpec : FepWorkSheetType.Undefined;
+				// Any menu item not listed falls through to Proposal, the model's default kind.
+				var type = e.Item.ItemId == Resource.Id.menu_add_load_sheet ? FepWorkSheetType.Proposal :
+					e.Item.ItemId == Resource.Id.menu_add_panel_sheet ? FepWorkSheetType.PurchaseOrder :
+					e.Item.ItemId == Resource.Id.menu_add_capacitor_sheet ? FepWorkSheetType.WorkOrder :
+					e.Item.ItemId == Resource.Id.menu_add_pfc ? FepWorkSheetType.Quotation : FepWorkSheetType.Proposal;
 				ShowAddFormDialog(type);
 			};
 			popupMenu.Show();
@@ -224,10 +224,10 @@ namespace Gartatec.Fep.App.WorkSheet
 		{
 			var ws = WorksheetHelper.ImportWorksheet(_model, data);
 
-			// UPS and system spec sheets get an empty first contact; other kinds take the project
+			// Work orders and quotations get an empty first contact; other kinds take the project
 			// owner.
 			ws.Contact1 =
-				ws.Type == FepWorkSheetType.UpsSheet || (ws.Type == FepWorkSheetType.SystemSpec)
+				ws.Type == FepWorkSheetType.WorkOrder || (ws.Type == FepWorkSheetType.Quotation)
 					? string.Empty
 					: WorksheetHelper.GetContactString(_projectInfo.ProjectOwner);
 			ws.Contact2 = WorksheetHelper.GetContactString(_projectInfo.ProjectAddress);

@@ -59,10 +59,10 @@ namespace Gartatec.Fep.App.Products.Tree
 
             if (!isRootPath)
             {
-                // Add-ons are dropped except combined-discount products, and only for a sub-folder
+                // Add-ons are dropped except Count products, and only for a sub-folder
                 // tree; the root tree keeps every product.
                 products = products
-                    .Where(p => !p.IsAddon || p.ProdTypeExt.ProdType == ProductType.CombinedDiscountProduct)
+                    .Where(p => !p.IsAddon || p.ProdTypeExt.ProdType == ProductType.Count)
                     .Where(p => p.ProductPath.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase)).ToList();
             }
 
