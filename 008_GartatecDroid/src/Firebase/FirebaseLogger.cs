@@ -38,7 +38,17 @@ namespace Gartatec.Droid.Firebase
 		[System.ComponentModel.Description("catalog")]
 		Catalog,
 		[System.ComponentModel.Description("shape_assignment")]
-		ShapeAssignment
+		ShapeAssignment,
+		[System.ComponentModel.Description("delete")]
+		Delete,
+		[System.ComponentModel.Description("tool")]
+		Tool,
+		[System.ComponentModel.Description("tool_bar")]
+		ToolBar,
+		[System.ComponentModel.Description("menu_button")]
+		MenuButton,
+		[System.ComponentModel.Description("screen")]
+		Screen
 	}
 
 	/// <summary>
@@ -90,7 +100,13 @@ namespace Gartatec.Droid.Firebase
 		[System.ComponentModel.Description("count_product")]
 		CountProduct,
 		[System.ComponentModel.Description("area_product")]
-		AreaProduct
+		AreaProduct,
+		[System.ComponentModel.Description("trim_product")]
+		TrimProduct,
+		[System.ComponentModel.Description("adhesive")]
+		Adhesive,
+		[System.ComponentModel.Description("product")]
+		Product
 	}
 
 	/// <summary>

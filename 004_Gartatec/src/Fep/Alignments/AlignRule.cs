@@ -19,6 +19,21 @@ namespace Gartatec.Fep.Alignments
 
 		public virtual bool IsAligned { get; protected set; }
 
+		/// <summary>
+		/// A disabled rule leaves the point as it is and never aligns.
+		/// </summary>
+		public bool Enable { get; set; } = true;
+
+		public static AlignRule operator |(AlignRule rule1, AlignRule rule2)
+		{
+			return new OrRule(rule1, rule2);
+		}
+
+		public static AlignRule operator &(AlignRule rule1, AlignRule rule2)
+		{
+			return new AndRule(rule1, rule2);
+		}
+
 		public virtual void Reset()
 		{
 			this.IsAligned = false;
@@ -27,6 +42,8 @@ namespace Gartatec.Fep.Alignments
 		public Point2d Align(Point2d point)
 		{
 			this.Reset();
+			if (!this.Enable)
+				return point;
 			return this.DoAlign(point);
 		}
 

@@ -9,8 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Gartatec.Droid.Widget;
 using AndroidX.RecyclerView.Widget;
-using Gartatec.Droid.Extension;
-using Gartatec.Utilities.FepIO.Model;
 using Gartatec.Fep.Model;
 using Gartatec.Droid.DetailItems;
 

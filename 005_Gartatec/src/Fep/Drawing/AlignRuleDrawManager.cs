@@ -9,7 +9,6 @@ using Gartatec.Fep.Modeling;
 using Gartatec.Fep.Views;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
-using Gartatec.Droid.Graphics;
 
 namespace Gartatec.Fep.Drawing
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Android.Graphics;
-using Gartatec.Drawing.Model;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
 using Gartatec.Fep.Tools;

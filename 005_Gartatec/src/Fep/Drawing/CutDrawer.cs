@@ -1,6 +1,5 @@
 using Android.Graphics;
 using Gartatec.Droid.Utils;
-using Gartatec.Drawing.Model;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;

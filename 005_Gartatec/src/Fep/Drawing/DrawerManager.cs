@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Graphics;
-using Gartatec.Fep.Commands;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;

@@ -1,5 +1,6 @@
 using Android.Graphics;
 using Gartatec.Fep.Handles;
+using Handle = Gartatec.Fep.Handles.Handle;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 

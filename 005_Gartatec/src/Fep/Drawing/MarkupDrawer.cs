@@ -16,8 +16,6 @@ using Path = Android.Graphics.Path;
 using Point = Gartatec.GeometryLib.Point2d;
 using RectF = Android.Graphics.RectF;
 using System.IO;
-using Svg.Skia;
-using Xamarin.Android.Net;
 using Color = Android.Graphics.Color;
 using Point2d = Gartatec.GeometryLib.Point2d;
 

@@ -1,6 +1,5 @@
 using Android.Graphics;
 using Gartatec.GeometryLib;
-using Gartatec.GeometryLib.Brep;
 
 namespace Gartatec.Fep.Drawing {
     public static class PathExtension {

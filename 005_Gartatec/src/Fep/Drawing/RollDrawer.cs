@@ -7,7 +7,6 @@ using Android.Util;
 using Android.Views;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.FepModel;
-using Gartatec.Fep.Sketches;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using SkiaSharp.Views.Android;

@@ -20,7 +20,7 @@ namespace Gartatec.Fep.Drawing
             DrawerManager.DrawScheme.SetSeamPaint(Paint);
 
             // A null effect clears any dash left on the shared Paint by an earlier dashed seam.
-            DashPathEffect dpe = seam.SeamType == SeamType.Solid
+            DashPathEffect dpe = seam.SeamType == SeamType.LengthSeam
                 ? null
                 : DrawScheme.DashSeam;
             Paint.SetPathEffect(dpe);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Android.Graphics;
 
-using Gartatec.Droid.Graphics;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Modeling;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.Graphics;
-using Gartatec.Drawing.Model;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;

@@ -1,10 +1,7 @@
 using Gartatec.Commands;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.Selection;
-using Gartatec.Fep.Snap;
 using Gartatec.Fep.ViewModels;
 using Gartatec.GeometryLib;
-using Gartatec.GeometryLib.Brep;
 
 namespace Gartatec.Fep.Handles {
     /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.Graphics;
 using Gartatec.Commands;
 using Gartatec.Droid;
-using Gartatec.Droid.Recognizer;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Modeling;
@@ -12,9 +11,6 @@ using Gartatec.Fep.Preferences;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
-using Gartatec.M2Core.Drawing;
-using Gartatec.M2Core.Obj;
-using Gartatec.M2Core.Objs;
 using Gartatec.Production;
 using Gartatec.Utilities;
 

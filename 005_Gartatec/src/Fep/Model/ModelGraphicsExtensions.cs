@@ -1,12 +1,8 @@
 using Android.Graphics;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
-using Gartatec.Fep.Model.IO;
-using Gartatec.Fep.Previewers;
-using Gartatec.Fep.Services.Command;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
-using Gartatec.M2Core.Drawing;
 
 namespace Gartatec.Fep.Model
 {

@@ -11,7 +11,6 @@ using Path = System.IO.Path;
 using File = System.IO.File;
 using Gartatec.Fep.Tools;
 using Gartatec.Utilities;
-using Gartatec.Sketch;
 
 
 namespace Gartatec.Fep.Model

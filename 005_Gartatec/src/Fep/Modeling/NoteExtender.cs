@@ -6,7 +6,6 @@ using Gartatec.Fep.Views;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
-using Svg;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,7 +11,7 @@ namespace Gartatec.Fep.Models
             // Deletion and undo handling are left to ShapeHelper; the event is logged after the
             // delete.
             ShapeHelper.Delete(shape as IDimensioning);
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.Dimensions, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.DimensionLine, FirebaseMethod.Delete);
         }
     }
 }

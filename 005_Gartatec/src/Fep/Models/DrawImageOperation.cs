@@ -20,7 +20,7 @@ namespace Gartatec.Fep.Models
                 layer.Model.CommandMgr.Commit();
             }
 
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.DrawImage, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.DrawImage, FirebaseMethod.Delete);
         }
     }
 }

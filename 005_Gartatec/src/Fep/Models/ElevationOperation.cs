@@ -22,7 +22,7 @@ namespace Gartatec.Fep.Models
                     Shape.UpdateElevationDeck(e);
                 });
 
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.Representation, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.Elevation, FirebaseMethod.Delete);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Gartatec.Fep.Models
             // Deletion and undo handling are left to ShapeHelper; the event is logged after the
             // delete.
             ShapeHelper.Delete(shape as IHandwriting);
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.Handwriting, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.HandWriting, FirebaseMethod.Delete);
         }
     }
 }

@@ -1,4 +1,3 @@
-using Gartatec.Droid.Helper;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Drawing;
@@ -7,7 +6,6 @@ using Gartatec.Revertible;
 using Gartatec.ValvoLio;
 using static Android.Views.ViewGroup;
 using Android.Graphics;
-using SketchGd;
 using SketchDrawable = Sketch.SketchDrawable;
 using Gartatec.Fep.Views;
 using Android.Graphics.Drawables;

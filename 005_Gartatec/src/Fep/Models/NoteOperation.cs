@@ -10,7 +10,7 @@ namespace Gartatec.Fep.Models
         {
             // Same pattern as the other simple shapes: delete through ShapeHelper, then log.
             ShapeHelper.Delete(shape as INote);
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.Note, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.Note, FirebaseMethod.Delete);
         }
     }
 }

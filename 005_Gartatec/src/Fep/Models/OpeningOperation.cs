@@ -15,7 +15,7 @@ namespace Gartatec.Fep.Models
             // as a window.
             ShapeHelper.Commit(parentRoom, wallUnit, (r, wu) => r.RemoveWallUnit(wu));
             var content = shape.ShapeType == ShapeType.Door ? FirebaseContent.Door : FirebaseContent.Window;
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, content, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, content, FirebaseMethod.Delete);
         }
     }
 }

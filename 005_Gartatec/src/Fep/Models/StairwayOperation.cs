@@ -13,7 +13,7 @@ namespace Gartatec.Fep.Models
             var layer = Shape.GetParentShape<ILayer>(shape);
             // Removal runs through a commit so the stairway deletion can be undone.
             ShapeHelper.Commit(layer, stairway, (l, s) => l.Stairs.Remove(s));
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Design, FirebaseContent.Stairway, FirebaseMethod.Delete);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.DeleteDiagramObject, FirebaseContent.Stair, FirebaseMethod.Delete);
         }
     }
 }

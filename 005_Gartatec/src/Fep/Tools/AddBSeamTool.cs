@@ -143,7 +143,7 @@ namespace Gartatec.Fep.Tools {
 		/// </summary>
 		private void InitCutInfo( Polygon2dObj cut, ISeam seam, ISeam parentSeam, bool left ) {
 			Polygon2dObj child1, child2;
-            if (seam == null || seam.SeamType != SeamType.Normal ||
+            if (seam == null || seam.SeamType != SeamType.BSeam ||
                 !SeamTree.SplitRegionBySeam(cut, seam, out child1, out child2)) {
                 _bCuts.Add(cut);
 				_bCutParentSeam.Add( parentSeam );
@@ -159,7 +159,7 @@ namespace Gartatec.Fep.Tools {
 				return;
 			using ( _planRegion.Model.CommandMgr.Start( "", false, nameof(AddBSeam) ) ) {
 				var v = new ListConverter<Line2dAbs, Line2dObj>(_seamLines);
-				var ns = FepShapeFactory.Instance.CreateSeam( SeamType.Normal, v );
+				var ns = FepShapeFactory.Instance.CreateSeam( SeamType.BSeam, v );
 				// _cutIndex is valid here because _seamLines is non-empty only after
 				// UpdateSeamLine found a containing piece.
 				var ps = _bCutParentSeam[_cutIndex];
@@ -186,7 +186,7 @@ namespace Gartatec.Fep.Tools {
 					_seamLines.Clear();
 					CommandManager.Commit();
 					WrapModelCommand();
-					FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Add,
+					FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject,
 						FirebaseContent.BSeam, FirebaseMethod.Screen);
 				}
 			}

@@ -114,7 +114,7 @@ namespace Gartatec.Fep.Tools
 
             // This is logged after the command scope closes, so one event is sent for each
             // committed note.
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Drawn, FirebaseContent.Note, FirebaseMethod.Tool);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.Note, FirebaseMethod.Tool);
         }
 
         private TextPaint InitTextPaint()

@@ -33,7 +33,7 @@ namespace Gartatec.Fep.Tools
             #region 打点
             // Logged once, when the tool is built, not once for each door placed.
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.AddOpening,
+                FirebaseEvent.AddDiagramObject,
                 FirebaseContent.Door,
                 FirebaseMethod.ToolBar);
             #endregion

@@ -236,7 +236,7 @@ namespace Gartatec.Fep.Tools
 
             UpdateBarItems();
 
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.add, FirebaseContent.Surface, FirebaseMethod.android);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.Elevation, FirebaseMethod.New);
         }
 
         private void DetectAutoCloseLines()

@@ -122,7 +122,7 @@ namespace Gartatec.Fep.Tools
                 CommandManager.Commit(false);
                 // Logging sits inside the scope after the commit, so only applied seams are
                 // counted.
-                FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Drawn, FirebaseContent.EvenTSeam, FirebaseMethod.Tool);
+                FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.EvenTSeam, FirebaseMethod.Tool);
             }
         }
 

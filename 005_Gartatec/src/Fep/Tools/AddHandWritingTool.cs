@@ -123,8 +123,8 @@ namespace Gartatec.Fep.Tools {
                 }
                 CommandManager.Commit();
             }
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Add,
-                FirebaseContent.Handwriting,
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject,
+                FirebaseContent.HandWriting,
                 FirebaseMethod.Screen);
         }
 

@@ -12,7 +12,6 @@ using Gartatec.Droid;
 using Gartatec.Droid.Utils;
 using Gartatec.Revertible;
 using Gartatec.Droid.Gestures;
-using Gartatec.Fep.Commands;
 using Gartatec.Fep.Modeling;
 using Gartatec.Droid.Firebase;
 
@@ -79,7 +78,7 @@ namespace Gartatec.Fep.Tools
 					// Add _note to LayerContext.Layer.Notes.
 					AddLegend();
 					// Firebase Analytics - Log Diagram Object Event
-					FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.LEGEND, FirebaseContent.ADD_LEGEND, FirebaseMethod.CREATE);
+					FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.Legend, FirebaseMethod.New);
 
 					Clear();
 					// Finish this tool's operation.

@@ -135,7 +135,7 @@ namespace Gartatec.Fep.Tools
                 return;
             }
 
-            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.Create, FirebaseMethod.LongPress);
+            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.AddRoom, FirebaseMethod.RectByDrag);
             using (CommandManager.Start())
             {
                 layer.Rooms.Add(room);

@@ -143,7 +143,7 @@ namespace Gartatec.Fep.Tools
             using (var command = _cut.Model.CommandMgr.Start("", false))
             {
                 var line = new ListConverter<Line2dAbs, Line2dObj>(_seamLines, false);
-                var seam = FepShapeFactory.Instance.CreateSeam(SeamType.Normal, line);
+                var seam = FepShapeFactory.Instance.CreateSeam(SeamType.TSeam, line);
                 ISeam parentSeam = _cut.ParentSeam;
                 if (parentSeam == null)
                 {
@@ -171,7 +171,7 @@ namespace Gartatec.Fep.Tools
                     seam.PlanRegion.AutoOptimizeSeam = false;
                     CommandManager.Commit(false);
 
-                    FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.Drawn, FirebaseContent.TSeam, FirebaseMethod.Tool);
+                    FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.TSeam, FirebaseMethod.Tool);
                 }
             }
             _seamLines.Clear();

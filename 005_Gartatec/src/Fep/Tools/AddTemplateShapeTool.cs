@@ -234,7 +234,7 @@ namespace Gartatec.Fep.Tools
 
             #region 打点
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.AddOpening,
+                FirebaseEvent.AddDiagramObject,
                 FirebaseContent.Elevation,
                 FirebaseMethod.MenuButton);
             #endregion
@@ -361,8 +361,8 @@ namespace Gartatec.Fep.Tools
 
             #region 打点
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.AddOpening,
-                FirebaseContent.Stairway,
+                FirebaseEvent.AddDiagramObject,
+                FirebaseContent.Stair,
                 FirebaseMethod.MenuButton);
             #endregion
         }
@@ -380,7 +380,7 @@ namespace Gartatec.Fep.Tools
             }
             #region 打点
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.AddOpening,
+                FirebaseEvent.AddDiagramObject,
                 FirebaseContent.TopElevation,
                 FirebaseMethod.MenuButton);
             #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Android.Graphics;
 using Android.Views;
-using AndroidUtilCodeLib;
 using M2.Common;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Drawing;
@@ -11,7 +10,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.Model.Shapes;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
-using Gartatec.Linq;
 
 namespace Gartatec.Fep.Tools
 {

@@ -25,7 +25,7 @@ namespace Gartatec.Fep.Tools
             PostAddWallUnit = (w) => {
                 #region 打点
                 FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                    FirebaseEvent.AddOpening,
+                    FirebaseEvent.AddDiagramObject,
                     FirebaseContent.Window,
                     FirebaseMethod.ToolBar);
                 #endregion

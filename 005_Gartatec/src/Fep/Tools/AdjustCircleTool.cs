@@ -3,9 +3,7 @@ using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Revertible;
 using System.Linq;
-using Gartatec.Droid.Windows;
 using Gartatec.Fep.Drawing;
-using Gartatec.Fep.Model.Events;
 
 namespace Gartatec.Fep.Tools
 {

@@ -1,16 +1,11 @@
 using Android.Graphics;
 using Gartatec.Droid;
 using Gartatec.Droid.Gestures;
-using Gartatec.Droid.Hosting;
-using Gartatec.Droid.Tools;
 using Gartatec.Fep.Alignments;
-using Gartatec.Fep.Dimensioning;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
-using Gartatec.Fep.FepModel.Plan;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Ui;
 using System.Collections.Generic;
 
 namespace Gartatec.Fep.Tools
@@ -81,15 +76,15 @@ namespace Gartatec.Fep.Tools
             }
             seamSet.Add(seam);
             _relatedSeams.Add(seam);
-            if (seam.ParentSeam != null && seam.ParentSeam.SeamType != SeamType.StartParagraphWithIndent)
+            if (seam.ParentSeam != null && seam.ParentSeam.SeamType != SeamType.TSeam)
             {
                 AddRelatedSeam(seam.ParentSeam, seamSet);
             }
-            if (seam.LeftChild is ISeam && (seam.LeftChild as ISeam).SeamType != SeamType.StartParagraphWithIndent)
+            if (seam.LeftChild is ISeam && (seam.LeftChild as ISeam).SeamType != SeamType.TSeam)
             {
                 AddRelatedSeam(seam.LeftChild as ISeam, seamSet);
             }
-            if (seam.RightChild is ISeam && (seam.RightChild as ISeam).SeamType != SeamType.StartParagraphWithIndent)
+            if (seam.RightChild is ISeam && (seam.RightChild as ISeam).SeamType != SeamType.TSeam)
             {
                 AddRelatedSeam(seam.RightChild as ISeam, seamSet);
             }

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using AndroidUtilCodeLib;
 using Gartatec.Fep.Drawing;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
-using Gartatec.Linq;
 
 namespace Gartatec.Fep.Tools
 {

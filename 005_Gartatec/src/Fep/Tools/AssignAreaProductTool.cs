@@ -176,7 +176,7 @@ namespace Gartatec.Fep.Tools
 						_stairway.Model.CommandMgr.Cancel();
 				}
 
-				FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.SurfaceProduct, _product.TradeString, FirebaseMethod.Product);
+				FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.AreaProduct, _product.TradeString, FirebaseMethod.ShapeAssignment);
 				return;
 			}
 
@@ -212,7 +212,7 @@ namespace Gartatec.Fep.Tools
 				}
 			}
 
-			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.SurfaceProduct, _product.TradeString, FirebaseMethod.Product);
+			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.AreaProduct, _product.TradeString, FirebaseMethod.ShapeAssignment);
 		}
 
 		private bool IsProductDifferentAndAssigned()

@@ -138,7 +138,7 @@ namespace Gartatec.Fep.Tools
 				_planArea.Model.CommandMgr.Commit(false);
 			}
 
-			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.PlanCount, _product.TradeString, FirebaseMethod.Product);
+			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.CountProduct, _product.TradeString, FirebaseMethod.ShapeAssignment);
 		}
 
 		#endregion

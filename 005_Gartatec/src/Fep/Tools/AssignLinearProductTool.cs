@@ -298,7 +298,7 @@ namespace Gartatec.Fep.Tools
 
             if (assigned)
             {
-                FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.Floor, _product.TradeString, FirebaseMethod.AssignProduct);
+                FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.LinearProduct, _product.TradeString, FirebaseMethod.ShapeAssignment);
             }
         }
         /// <summary>

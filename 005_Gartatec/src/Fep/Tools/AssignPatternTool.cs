@@ -5,9 +5,7 @@ using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
 using System.Linq;
-using Tile.Droid;
 using Android.Graphics;
-using Tile.Item;
 using Gartatec.GeometryLib;
 using Gartatec.Droid.Utils;
 using Gartatec.ValvoLio;
@@ -16,7 +14,6 @@ using Gartatec.Measurement;
 using Android.Graphics.Drawables;
 using Gartatec.Droid.Gestures;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Fep.FepModel.Property;
 using System.Collections.Generic;
 using Gartatec.Droid.Firebase;
 
@@ -303,9 +300,9 @@ namespace Gartatec.Fep.Tools
             }
 
             FirebaseAnalyticsHelper.LogAssignProductEvent(
-                FirebaseContent.TilePattern, 
+                FirebaseContent.AreaProduct, 
                 tilePattern.TradeString,
-                FirebaseMethod.DirectApplyTiles);
+                FirebaseMethod.ShapeAssignment);
         }
 
     }

@@ -2,9 +2,7 @@ using Gartatec.Droid.Gestures;
 using Gartatec.Fep.FepModel;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
-using Tile.Droid;
 using Android.Graphics;
-using Tile.Item;
 using Gartatec.Droid.Utils;
 
 namespace Gartatec.Fep.Tools

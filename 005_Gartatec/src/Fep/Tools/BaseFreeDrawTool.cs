@@ -592,7 +592,7 @@ namespace Gartatec.Fep.Tools
 
         protected void AddRoom(IRoom room)
         {
-            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.Create_Room, FirebaseMethod.Draw);
+            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.AddRoom, FirebaseMethod.FreeDraw);
             CommitAddRoom(room);
             // The outline history is cleared after the room commit. A command is then pushed to
             // the room history, so that later undo and redo act on whole rooms.

@@ -6,7 +6,6 @@ using Gartatec.Fep.Dialogs;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Util;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Revertible;
@@ -237,7 +236,7 @@ namespace Gartatec.Fep.Tools
 
             var listConverter = new ListConverter<Line2dAbs, Line2dObj>(seamLines, false);      
             IEnumerable<Line2dAbs> e = listConverter;
-            return FepShapeFactory.Instance.CreateSeam(SeamType.Normal, e);
+            return FepShapeFactory.Instance.CreateSeam(SeamType.TSeam, e);
         }
     }
 }

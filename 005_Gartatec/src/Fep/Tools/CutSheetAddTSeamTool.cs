@@ -5,7 +5,6 @@ using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Util;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
@@ -182,7 +181,7 @@ namespace Gartatec.Fep.Tools
             using (model.CommandMgr.Start("", false))
             {
                 var listConverter = new ListConverter<Line2dAbs, Line2dObj>(_roomSeamLines, false);
-                var newSeam = FepShapeFactory.Instance.CreateSeam(SeamType.Normal, listConverter);
+                var newSeam = FepShapeFactory.Instance.CreateSeam(SeamType.TSeam, listConverter);
                 // Apply new outline
                 var result = SeamTree.Update(_layoutCut.Cut.PlanRegion, _layoutCut.Cut.GeoRegion, newSeam);
                 // Anything other than the new seam coming back means the seam was not taken as

@@ -1,12 +1,9 @@
 using System.Linq;
-using Gartatec.Fep.Drawing.Renders;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Utils;
 using Gartatec.GeometryLib;
-using Gartatec.Droid.Extensions;
 using Gartatec.Droid.Gestures;
-using Gartatec.Fep.Managers;
 using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
 using Gartatec.Revertible;

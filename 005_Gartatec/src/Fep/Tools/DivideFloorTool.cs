@@ -8,7 +8,6 @@ namespace Gartatec.Fep.Tools
 	using Command = Gartatec.Commands.Command;
     using FepModel;
 	using AutoClose;
-	using Droid.Maps;
     using Model;
     using Revertible;
     using Views;

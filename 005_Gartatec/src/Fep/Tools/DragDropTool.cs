@@ -1,6 +1,5 @@
 using Android.Graphics;
 
-using Gartatec.Droid.Extensions;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Utils;

@@ -3,10 +3,11 @@ using Android.Graphics;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Handles;
+using Handle = Gartatec.Fep.Handles.Handle;
+using HandleHelper = Gartatec.Fep.Handles.HandleHelper;
 
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Util;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Revertible;

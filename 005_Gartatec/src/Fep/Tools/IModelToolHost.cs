@@ -5,7 +5,6 @@ using Gartatec.Fep.ViewModels;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Production;
-using static Android.Renderscripts.Sampler;
 
 namespace Gartatec.Fep.Tools
 {

@@ -4,7 +4,6 @@ using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.DroidApp.Utils;
 using Gartatec.Fep.Drawing;
 using Gartatec.Revertible;
 

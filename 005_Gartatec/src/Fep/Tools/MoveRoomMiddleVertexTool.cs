@@ -13,17 +13,11 @@ using Gartatec.Revertible;
 using Gartatec.Fep.Handles;
 using Gartatec.Fep.Alignments;
 using Gartatec.Fep.Views;
-using Gartatec.Fep.Gestures;
-using Gartatec.Gestures;
 using Gartatec.Droid.Gestures;
-using Gartatec.Fep.DroidApp.Extensions;
-using Gartatec.Fep.Commands;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Geometries;
 using Gartatec.Droid;
 using Gartatec.Commands;
-using Gartatec.Fep.Handles.States;
 
 namespace Gartatec.Fep.Tools
 {

@@ -1,13 +1,11 @@
 using Android.Graphics;
 using Gartatec.Commands;
 using Gartatec.Droid.Gestures;
-using Gartatec.Droid.Toast;
 using Gartatec.Fep.Alignments;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Handles;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Model3dSharp.Commands;
 using Gartatec.Revertible;
 using ICommand = System.Windows.Input.ICommand;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.Graphics;
-using AndroidUtilCodeLib;
 using M2.Common;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Drawing;

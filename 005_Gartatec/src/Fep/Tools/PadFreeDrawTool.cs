@@ -3,7 +3,6 @@ using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.ShapeDetails;
-using Gartatec.Fep.Util;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Resource;
 using Gartatec.Measurement;

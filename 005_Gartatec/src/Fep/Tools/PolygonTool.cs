@@ -2,24 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using M2.Common.Tools;
 using Gartatec.Commands;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Alignments;
-using Gartatec.Fep.FlashUI;
 using Gartatec.Fep.Views;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Services.DistanceMeters;
 using Android.Views;
 using Android.Graphics;
 using Android.Content;
 using Gartatec.Fep;
-using M2Core.UI;
 using Gartatec.Fep.Dialogs;
-using M2Core.Tools;
 using Gartatec.Droid.Gestures;
-using M2CoreDroid.Graphics;
 
 
 namespace  Gartatec.Fep.Tools

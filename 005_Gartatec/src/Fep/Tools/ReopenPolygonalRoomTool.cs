@@ -15,7 +15,6 @@ using Gartatec.Droid.Gestures;
 using System.Drawing;
 using Android.Graphics;
 using Gartatec.Fep.Model.Shapes;
-using Gartatec.Fep.Model.Rooms;
 using Gartatec.ValvoLio;
 using Gartatec.Droid.App;
 using Gartatec.Fep.Preferences;

@@ -86,12 +86,12 @@ namespace Gartatec.Fep.Tools
 
             // L-shaped and barrier-free seams share one tool. Other seam types return false and
             // fall through to the normal shape handling.
-            if (seam.SeamType == SeamType.LShaped || SeamType.BarrierFree == seam.SeamType)
+            if (seam.SeamType == SeamType.LengthSeam || SeamType.BSeam == seam.SeamType)
             {
                 ToolManager.Push(typeof(AdjustLSeamTool), seam);
                 return true;
             }
-            else if (SeamType.TShaped == seam.SeamType)
+            else if (SeamType.TSeam == seam.SeamType)
             {
                 ToolManager.Push(typeof(AdjustTSeamTool), seam);
                 return true;
@@ -123,11 +123,11 @@ namespace Gartatec.Fep.Tools
                 if (DrawerManager.ViewOption.SeamVisible)
                 {
                     var seam = shape as ISeam;
-                    if (seam.SeamType == SeamType.LShaped || seam.SeamType == SeamType.BarrierFree)
+                    if (seam.SeamType == SeamType.LengthSeam || seam.SeamType == SeamType.BSeam)
                     {
                         Push(typeof(AdjustLSeamTool), shape);
                     }
-                    else if (seam.SeamType == SeamType.TShaped)
+                    else if (seam.SeamType == SeamType.TSeam)
                     {
                         Push(typeof(AdjustTSeamTool), shape);
                     }

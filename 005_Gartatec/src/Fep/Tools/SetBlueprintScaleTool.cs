@@ -210,22 +210,22 @@ namespace Gartatec.Fep.Tools
 				// Each step is prepended, so the translate to the origin runs first, then the
 				// scale, then the translate back. This keeps the image center fixed while it
 				// scales.
-				tx.Translate(-pt.X, -pt.Y, Matrix2dOrder.Prepend);
+				tx.Translate(-pt.X, -pt.Y, Matrix2dOrder.Matrix2dOrderPrepend);
 
 				switch (direction)
 				{
 					case ScaleDirection.Both:
-						tx.Scale(scale, scale, Matrix2dOrder.Prepend);
+						tx.Scale(scale, scale, Matrix2dOrder.Matrix2dOrderPrepend);
 						break;
 					case ScaleDirection.Horizontal:
-						tx.Scale(scale, 1, Matrix2dOrder.Prepend);
+						tx.Scale(scale, 1, Matrix2dOrder.Matrix2dOrderPrepend);
 						break;
 					case ScaleDirection.Vertical:
-						tx.Scale(1, scale, Matrix2dOrder.Prepend);
+						tx.Scale(1, scale, Matrix2dOrder.Matrix2dOrderPrepend);
 						break;
 				}
 
-				tx.Translate(pt.X, pt.Y, Matrix2dOrder.Prepend);
+				tx.Translate(pt.X, pt.Y, Matrix2dOrder.Matrix2dOrderPrepend);
 
 				_drawImage.MatrixData = tx.MatrixData;
 				CommandManager.Commit();

@@ -1,14 +1,11 @@
 using Android.Graphics;
 using Gartatec.Commands;
 using Gartatec.Droid.App;
-using Gartatec.Droid.Exceptions;
-using Gartatec.Droid.Extensions;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Alignments;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
-using Gartatec.Fep.ToolManagement;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Setting;

@@ -1,7 +1,6 @@
 using System;
 using Android.Content;
 using Android.Graphics.Drawables;
-using Android.InputMethodServices;
 using Android.Text;
 using Android.Views;
 using Android.Widget;

@@ -9,7 +9,7 @@ namespace Gartatec.Fep.FepModel
 	/// ceiling come from the Fep factory and whose assignments the estimate collects.
 	/// </summary>
 	[Xmlable("FepRoom", IsUnique = true)]
-	internal class FepRoom : Room, IFepTopLevelShape
+	internal class FepRoom : Room, IFepRoom
 	{
 		protected FepRoom() { }
 

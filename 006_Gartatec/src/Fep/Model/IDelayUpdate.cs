@@ -7,6 +7,6 @@ namespace Gartatec.Fep.Model {
       /// Update also takes a delay flag on each call, besides the Delayed property.
       /// </summary>
       bool Delayed { get; set; }
-      void Update(bool delay);
+      void Update(bool delay = false);
    }
 }
