@@ -259,7 +259,10 @@ namespace Android.Views
         private IOnFocusChangeListener focusListener;
         private readonly List<IOnLayoutChangeListener> layoutChangeListeners = new List<IOnLayoutChangeListener>();
 
-        public event EventHandler Click;
+        private EventHandler click;
+
+        /// <summary>As on Android, handlers added here take the place of a listener set before, and SetOnClickListener takes theirs.</summary>
+        public event EventHandler Click { add { if (click == null) clickListener = null; click += value; } remove => click -= value; }
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -268,9 +271,9 @@ namespace Android.Views
         public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
         public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
 
-        public bool HasOnClickListeners => clickListener != null || Click != null;
+        public bool HasOnClickListeners => clickListener != null || click != null;
 
-        public void SetOnClickListener(IOnClickListener l) { clickListener = l; Clickable = Clickable || l != null; }
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; click = null; Clickable = Clickable || l != null; }
 
         public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; LongClickable = LongClickable || l != null; }
 
@@ -286,7 +289,7 @@ namespace Android.Views
         {
             bool handled = false;
             if (clickListener != null) { clickListener.OnClick(this); handled = true; }
-            if (Click != null) { Click(this, EventArgs.Empty); handled = true; }
+            if (click != null) { click(this, EventArgs.Empty); handled = true; }
             return handled;
         }
 
@@ -323,6 +326,7 @@ namespace Android.Views
         {
             bool clickable = Clickable || LongClickable || HasOnClickListeners;
             if (!Enabled) return clickable;
+            if (e.ActionMasked == MotionEventActions.Up && FocusableInTouchMode) RequestFocus();
             if (clickable && e.ActionMasked == MotionEventActions.Up) PerformClick();
             return clickable;
         }
