@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Android.Graphics;
 using Android.Views;
 using AndroidX.AppCompat.View;

@@ -1,4 +1,5 @@
 using System;
+using Android.InputMethodServices;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Text;
