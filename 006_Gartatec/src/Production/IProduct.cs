@@ -14,7 +14,7 @@ namespace Gartatec.Production
         bool IsSurface { get; }
         void CopyDataFrom(IProduct rhsI, ProdCompareType pct = ProdCompareType.All, bool modifyInModel = false);
         void ResetSize();
-        bool IsSameWith(IProduct rhsI, ProdCompareType cmpt);
+        bool IsSameWith(IProduct rhsI, ProdCompareType cmpt = ProdCompareType.All);
         ProductChangeAffect GetAffect(IProduct newValue);
         AssignType AssignType { get; }
         string ProductID { get; set; }

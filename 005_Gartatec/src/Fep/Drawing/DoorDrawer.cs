@@ -109,7 +109,7 @@ namespace Gartatec.Fep.Drawing
         /// </summary>
         public static void DrawDoorLeaf(Canvas canvas, Paint paint, Coordinate coordinate, Point2d p1, Point2d p2,
             bool fromLeft, double position, double width, double deep, bool openLeft = false, bool openIn = true,
-            DoorStyle style = DoorStyle.Default, bool isActive = true)
+            DoorStyle style = DoorStyle.Common, bool isActive = true)
         {
             Point2d p3 = p2;
             Point2d p4 = p1;
@@ -139,17 +139,17 @@ namespace Gartatec.Fep.Drawing
             {
                 // Openings, arches and sliding doors have no swing, so only the frame is drawn for
                 // them.
-                case DoorStyle.Opening:
-                case DoorStyle.Arch:
+                case DoorStyle.NoLeaf:
+                case DoorStyle.Pocket:
                 case DoorStyle.Sliding:
                     break;
-                case DoorStyle.FrenchDoor:
+                case DoorStyle.French:
                     DrawFrenchDoor(p1, p2, dp1, dp2, openIn, width, coordinate, canvas, isActive, paint);
                     break;
-                case DoorStyle.FoldingDoor:
+                case DoorStyle.Folding:
                     DrawFoldingDoor(p1, p2, p3, p4, dp1, dp2, openIn, openLeft, width, coordinate, canvas, isActive, paint);
                     break;
-                case DoorStyle.FrenchDoubleFoldingDoor:
+                case DoorStyle.DoubleFolding:
                     DrawDoubleFoldingDoor(p1, p2, p3, p4, dp1, dp2, openIn, width, coordinate, canvas, isActive, paint);
                     break;
                 default:

@@ -541,7 +541,7 @@ namespace Gartatec.Fep.Drawing
         #region Helper
         public static void BuildPolygonOrRegionPath(this Path path, Polygon2dObj polygon, Coordinate coordinate)
         {
-            if (polygon.PolyType == PolyType.TypePolygon)
+            if (polygon.PolyType == PolyType.Solid)
             {
                 path.BuildPath(polygon, coordinate);
             }

@@ -238,7 +238,7 @@ namespace Gartatec.Fep.Drawing
             {
                 foreach (var addon in prod.Addons)
                 {
-                    if (addon.Method == AddonMethod.WallBaseLayer)
+                    if (addon.Method == AddonMethod.BasePerimeter)
                     {
                         return addon.Product;
                     }
@@ -250,7 +250,7 @@ namespace Gartatec.Fep.Drawing
                     {
                         foreach (var childAddon in child.Addons)
                         {
-                            if (childAddon.Method == AddonMethod.WallBaseLayer)
+                            if (childAddon.Method == AddonMethod.BasePerimeter)
                             {
                                 return childAddon.Product;
                             }

@@ -36,7 +36,7 @@ namespace Gartatec.Fep.Drawing
             {
                 Paint.Color = color;
                 Paint.StrokeWidth = (float)coordinate.LogicalToDevice(thickness);
-                if (endsCap == HighlighterEndsCap.Disc)
+                if (endsCap == HighlighterEndsCap.Round)
                 {
                     Paint.StrokeCap = Paint.Cap.Round;
                 }

@@ -11,6 +11,7 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using SkiaSharp;
 using SkiaSharp.Views.Android;
+using Svg.Skia;
 using AssetManager = Android.Content.Res.AssetManager;
 using Path = Android.Graphics.Path;
 using Point = Gartatec.GeometryLib.Point2d;

@@ -59,7 +59,7 @@ namespace Gartatec.Fep.Drawing
             if (DrawerManager.ViewOption.AssignmentUnderlayVisible & active && product != null)
             {
                 if (planRegion.AreaAssignment.Products.Count > 1 ||
-                    product.Addons.Any(a => a.Product.AssignType == AssignType.SubstrateLift))
+                    product.Addons.Any(a => a.Product.ProdTypeExt.ProdType == ProductType.AreaUnderlay))
                 {
                     Polygon2dObj underLayRgn;       // 밑칠을 하는 영역
                     Polygon2dObj around;            // 영역의 폭을 계산하는 폐합 영역
@@ -72,7 +72,7 @@ namespace Gartatec.Fep.Drawing
                         surfaceRgn = around;
 
                         var withLower = product.Addons.Select(a => a.Product)
-                            .Where(p => p.AssignType == AssignType.SubstrateLift);
+                            .Where(p => p.ProdTypeExt.ProdType == ProductType.AreaUnderlay);
                         var restSub = planRegion.AreaAssignment.Products.Skip(1);
                         // Underlay order is lift addons first, then the remaining assigned
                         // products; DrawPlanRegionUnderlay gives the last one the strip nearest
@@ -620,7 +620,7 @@ namespace Gartatec.Fep.Drawing
                         Line2d lnSep = new Line2d(pt0, pt1);
 
                         // 만든 간벽이 Region을 통과하면 안된다.
-                        if (rgn.Lines.GetIntersectionsWithLine(lnSep, null, LinePart.ContainEndPoints, LinePart.ContainEndPoints))
+                        if (GeoApiLineSet.GetIntersectionsWithLine(rgn.Lines, lnSep, null, LinePart.ContainEndPoints, LinePart.ContainEndPoints))
                         {
                             continue;
                         }
@@ -634,7 +634,7 @@ namespace Gartatec.Fep.Drawing
                         List<Polygon2dObj> rgnAdd = new List<Polygon2dObj>();
                         List<Polygon2dObj> rgnSub = new List<Polygon2dObj>();
 
-                        GeoApiPoly.GetBoolean(rgnCp, rgn2.PolyInfo, rgnAdd, rgnSub);
+                        GeoApiPoly.GetBoolean(rgnCp, rgn2.PolyInfo, rgnAdd, rgnSub, false, true);
                         // Accepts only if subtracting the triangle leaves exactly one piece and
                         // adds nothing, meaning the triangle lies inside the region.
                         if (rgnAdd.Count == 0 && rgnSub.Count == 1)

@@ -69,7 +69,7 @@ namespace Gartatec.Fep.Drawing
 		// append a GeoPolygon into path.
 		public static void BuildPolygonOrRegionPath(this Polygon2dObj polygon, Path path, Coordinate coordinate)
 		{
-			if (polygon.PolyType == PolyType.Polygon)
+			if (polygon.PolyType == PolyType.Solid)
 			{
 				polygon.BuildPath(path, coordinate);
 			}
@@ -117,7 +117,7 @@ namespace Gartatec.Fep.Drawing
 			path.Close();
 		}
 
-		public static void BuildArc(Path path, Arc2dAbs arc, Coordinate coordinate)
+		public static void BuildArc(this Path path, Arc2dAbs arc, Coordinate coordinate)
 		{
 			double radius = coordinate.LogicalToDevice(arc.Radius);
 			var center = coordinate.LogicalToDevice(arc.Center);

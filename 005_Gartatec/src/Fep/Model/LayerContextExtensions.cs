@@ -615,7 +615,7 @@ namespace Gartatec.Fep.Model
                 {
                     foreach (IPlanLine planLine in planRegion.PlanLines)
                     {
-                        if (planLine.GeoLine.Contains(layerContext.Coordinate, point))
+                        if (LineUtil.Contains(planLine.GeoLine, layerContext.Coordinate, point))
                         {
                             return planLine;
                         }
@@ -628,7 +628,7 @@ namespace Gartatec.Fep.Model
             {
                 foreach (IPlanLine planLine in planRegion.PlanLines)
                 {
-                    if (planLine.GeoLine.Contains(layerContext.Coordinate, point))
+                    if (LineUtil.Contains(planLine.GeoLine, layerContext.Coordinate, point))
                     {
                         return planLine;
                     }

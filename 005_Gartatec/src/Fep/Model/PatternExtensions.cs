@@ -46,7 +46,7 @@ namespace Gartatec.Fep.Model
             
             var pts = new List<Point2d> { p4, p3, p2, p1 };
             var polygon = new Polygon2d();
-            polygon.Create(pts);
+            polygon.Create(pts, true);
 
             // Argb4444 uses half the memory of Argb8888, with less colour depth.
             var bmp = Bitmap.CreateBitmap(width, height, Bitmap.Config.Argb4444);

@@ -159,7 +159,7 @@ namespace Gartatec.Fep.Model
 			if (tileProduct != null) // Keep backward compatible with legacy data that added the tilepattern instead of the tile product into the shapes.
 			{
 				var products = new List<IProduct>();
-				FepShape.GetShapeProducts(shape, products);
+				FepShape.GetShapeProducts(shape, products, AssignedProductsType.AssignmentList, true);
 				foreach (var p in products)
 				{
 					ITilePattern tilePattern = p as ITilePattern;
@@ -184,7 +184,7 @@ namespace Gartatec.Fep.Model
 			if (tileProduct != null) // Keep backward compatible with legacy data that added the tilepattern instead of the tile product into the shapes.
 			{
 				var products = new List<IProduct>();
-				FepShape.GetShapeProducts(shape, products);
+				FepShape.GetShapeProducts(shape, products, AssignedProductsType.AssignmentList, true);
 				foreach (var p in products)
 				{
 					ITilePattern tilePattern = p as ITilePattern;
@@ -332,12 +332,12 @@ namespace Gartatec.Fep.Model
 		public static FirebaseContent GetFirebaseContent(this IProduct product)
 		{
 			FirebaseContent content;
-			switch (product.AssignType)
+			switch (product.ProdTypeExt.ProdType)
 			{
-				case AssignType.Trim:
+				case ProductType.Trim:
 					content = FirebaseContent.TrimProduct;
 					break;
-				case AssignType.Adhesive:
+				case ProductType.AreaAdhesive:
 					content = FirebaseContent.Adhesive;
 					break;
 				default:

@@ -8,7 +8,7 @@ namespace Gartatec.Fep.Modeling
 	{
 		public DimensionExtender()
 		{
-			Ability = ShapeAbility.CanHitTest | ShapeAbility.CanGetBounds;
+			Ability = ShapeAbility.CanSelect | ShapeAbility.CanMove;
 		}
 
 		/// <summary>

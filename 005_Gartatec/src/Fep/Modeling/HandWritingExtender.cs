@@ -8,7 +8,7 @@ namespace Gartatec.Fep.Modeling
 	{
 		public HandWritingExtender()
 		{
-			Ability = ShapeAbility.CanHitTest | ShapeAbility.CanGetBounds;
+			Ability = ShapeAbility.CanSelect | ShapeAbility.CanMove;
 		}
 
 		public override Rect2d GetBounds(IShape shape, Coordinate coordinate)

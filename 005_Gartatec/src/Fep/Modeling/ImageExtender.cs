@@ -10,7 +10,7 @@ namespace Gartatec.Fep.Modeling
 	{
 		public ImageExtender()
 		{
-			Ability = ShapeAbility.CanHitTest | ShapeAbility.CanGetBounds;
+			Ability = ShapeAbility.CanSelect | ShapeAbility.CanMove;
 		}
 
 		public override Rect2d GetBounds(IShape shape, Coordinate coordinate)

@@ -35,7 +35,7 @@ namespace Gartatec.Fep.Modeling
 
         public NoteExtender()
         {
-            Ability = ShapeAbility.AcceptReference | ShapeAbility.Hittest;
+            Ability = ShapeAbility.CanMove | ShapeAbility.CanSelect;
         }
 
         public override bool Contains(Model.IShape shape, Coordinate coordinate, Point2d point, double tolerence = 0)
@@ -185,7 +185,7 @@ namespace Gartatec.Fep.Modeling
         {
             // Only the width is widened; every product row adds exactly one line of height.
             width = CalculateProductTextMaxWidth(width, product, estimateArea, assignments, paint, isUsages);
-            height += paint.GetTextHeight();
+            height += (float)paint.GetTextHeight();
         }
 
         private static float CalculateProductTextMaxWidth(float lastWidth, IProduct product
@@ -226,7 +226,7 @@ namespace Gartatec.Fep.Modeling
         private static void CalculateNormalText(ref float width, ref float height, Paint paint, string text)
         {
             width = GetMaxWidth(width, paint.GetTextWidth(text));
-            height += paint.GetTextHeight();
+            height += (float)paint.GetTextHeight();
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace Gartatec.Fep.Modeling
             FepModel.IEstimateArea estimateArea;
             // Floor estimates keep one area per layer; other modes use the first estimate area of
             // the model.
-            if (fepModel.EstimationMode == FepModel.EstimateMode.FloorEstimate)
+            if (fepModel.EstimationMode == FepModel.EstimateMode.ByLayer)
             {
                 estimateArea = fepModel.GetEstimateArea(noteLayer);
             }
@@ -286,7 +286,7 @@ namespace Gartatec.Fep.Modeling
             List<FepModel.IAssignment> fepAssignments = null;
             if (note.Parent is Model.ILayer layer)
             {
-                if (fepModel.EstimationMode == FepModel.EstimateMode.FloorEstimate)
+                if (fepModel.EstimationMode == FepModel.EstimateMode.ByLayer)
                 {
                     estimateArea = fepModel.GetEstimateArea(layer);
                 }
@@ -306,12 +306,12 @@ namespace Gartatec.Fep.Modeling
                 if (note.Parent is Model.IFloor floor)
                 {
                     FepModel.FepShape.GetShapeAssignment(floor.Parent, fepAssignments);
-                    FepModel.FepShape.GetAssignedProducts(fepAssignments, products, FepModel.AssignedProductsType.AssignedOnly);
+                    FepModel.FepShape.GetAssignedProducts(fepAssignments, products, FepModel.AssignedProductsType.AssignmentList);
                 }
                 else
                 {
                     FepModel.FepShape.GetShapeAssignment(note.Parent, fepAssignments);
-                    FepModel.FepShape.GetAssignedProducts(fepAssignments, products, FepModel.AssignedProductsType.AssignedOnly);
+                    FepModel.FepShape.GetAssignedProducts(fepAssignments, products, FepModel.AssignedProductsType.AssignmentList);
                 }
             }
 

@@ -6,7 +6,6 @@ using Gartatec.Revertible;
 using Gartatec.ValvoLio;
 using static Android.Views.ViewGroup;
 using Android.Graphics;
-using SketchDrawable = Sketch.SketchDrawable;
 using Gartatec.Fep.Views;
 using Android.Graphics.Drawables;
 

@@ -12,6 +12,7 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Utilities;
+using ShapeHelper = Gartatec.Fep.FepModel.ShapeHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

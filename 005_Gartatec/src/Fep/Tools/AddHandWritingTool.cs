@@ -9,7 +9,6 @@ using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
-using DProjectObjectFactory = Gartatec.Fep.Model.Shape.Factory;
 
 namespace Gartatec.Fep.Tools {
     /// <summary>
@@ -104,7 +103,7 @@ namespace Gartatec.Fep.Tools {
         private void AddHandwriting() {
             if (_handwriting.Count <= 0) return;
             var pointPairs = _handwriting.SelectMany(ToPointPairs).ToArray();
-            var handwriting = DProjectObjectFactory.CreateHandwriting(_labelPoint, _labelPoint);
+            var handwriting = Shape.Factory.CreateHandwriting(_labelPoint, _labelPoint);
             foreach (var pair in pointPairs) handwriting.PointPairs.Add(pair);
             // Looks up the shape under the anchor that should own the note; an annotation area
             // wins, then a prism's floor, else the layer.
@@ -119,7 +118,7 @@ namespace Gartatec.Fep.Tools {
                         prism.Floor.Handwritings.Add(handwriting);
                     else
                         // 하위 Shape이 지정되지 않을 경우 최상위층에 추가한다.
-                        LayerContext.Layer.Handwritings.Add(DProjectObjectFactory.GetAsTopHandwriting(handwriting));
+                        LayerContext.Layer.Handwritings.Add(Shape.Factory.GetAsTopHandwriting(handwriting));
                 }
                 CommandManager.Commit();
             }

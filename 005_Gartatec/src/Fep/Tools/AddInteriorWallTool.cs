@@ -388,7 +388,7 @@ namespace Gartatec.Fep.Tools
 
         private Polygon2dObj GetWallSectionPoly(IList<Line2dObj> lines)
         {
-            var thickness = Core.Settings.DefaultWallThickness;
+            var thickness = Shape.Settings.DefaultWallThickness;
             if (lines == null || lines.Count == 0)
                 return null;
 
@@ -407,7 +407,7 @@ namespace Gartatec.Fep.Tools
 
             // The low side is reversed so that low and high join into one closed loop: low
             // reversed, start cap, high, end cap.
-            lowLines.ReverseDirection();
+            GeoApiLineSet.ReverseDirection(lowLines);
 
             var polyLines = new List<Line2dObj>();
             polyLines.AddRange(lowLines);
@@ -441,13 +441,13 @@ namespace Gartatec.Fep.Tools
                 lineTo.Data = Math.Max(_lineTo.WallSection.Thickness / 10.0 / thickness.Value, 0.05);
             }
             polyLines.Add(lineTo);
-            polyLines.Remove0Lines(GeoMath.GEO_LEN_TOLERANCE);
+            GeoApiLineSet.Remove0Lines(polyLines, GeoMath.GEO_LEN_TOLERANCE);
 
             var poly = new Polygon2d();
             poly.CreateDirect(polyLines);
 
             List<Polygon2dObj> outer = new List<Polygon2dObj>();
-            var skl = new global::Gartatec.GeometryLib.Skeleton.Skeleton(poly);
+            var skl = new global::Gartatec.GeometryLib.Skeleton.Skeleton(poly, false);
             // The offset is half the thickness minus epsilon because the band already reaches
             // epsilon on each side. Example: thickness 10 gives epsilon 1 and an offset of 4, so
             // the edges end up 5 from the offset lines.
@@ -504,7 +504,7 @@ namespace Gartatec.Fep.Tools
             poly.MakeAntiClockwise();
 
             var isClowise = poly.IsAntiClockwise;
-            var thickness = Core.Settings.DefaultWallThickness;
+            var thickness = Shape.Settings.DefaultWallThickness;
             // The polygon was just made anticlockwise, so isClowise should be true here and the
             // inner offset a full thickness. Otherwise a tiny 0.001 offset and a full-thickness
             // outer offset are used.
@@ -522,7 +522,7 @@ namespace Gartatec.Fep.Tools
                 // block ends.
                 using (ObjDataStore.StoreAndClearLinesData(poly))
                 {
-                    var skl = new global::Gartatec.GeometryLib.Skeleton.Skeleton(poly);
+                    var skl = new global::Gartatec.GeometryLib.Skeleton.Skeleton(poly, true);
                     skl.Process(innerOffset);
                     List<Polygon2dObj> outers = new List<Polygon2dObj>();
                     skl.GetOffset(outers);
@@ -589,7 +589,7 @@ namespace Gartatec.Fep.Tools
                     if (null != outer && null != layer)
                     {
                         var tmpOuterPoly = new Polygon2d(outer);
-                        var newRoomShape = Core.Factory.CreateRoom(tmpOuterPoly);
+                        var newRoomShape = Shape.Factory.CreateRoom(tmpOuterPoly);
                         var parentRoomShape = _floor.GetParentShape<IRoom>();
                         // The new room takes the parent room's label with "-1" appended.
                         newRoomShape.Label = parentRoomShape.Label + "-1";
@@ -614,7 +614,7 @@ namespace Gartatec.Fep.Tools
             // last measured point rather than the cursor.
             UpdateFloorLines(false);
             var lines = _measure.ToOpenLines().ToArray();
-            var thickness = Core.Settings.DefaultWallThickness;
+            var thickness = Shape.Settings.DefaultWallThickness;
             var section = GetWallSectionPoly(lines);
             if (null == section)
                 return false;

@@ -7,7 +7,6 @@ using Gartatec.Dimensions;
 using Gartatec.Droid.Firebase;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Drawing;
-using Gartatec.Fep.Drawing.DrawerManager;
 using Gartatec.Fep.Model;
 using Gartatec.ValvoLio;
 using Gartatec.ValvoLio.Setting;
@@ -74,15 +73,15 @@ namespace Gartatec.Fep.Tools
 
             canvas.Save();
 
-            DrawScheme.SetDefaultStrokePaint(Paint, null);
+            DrawerManager.DrawScheme.SetDefaultStrokePaint(Paint, null);
             if (!IsValidRectRoom())
             {
-                DrawScheme.SetDefaultFillPaint(Paint);
+                DrawerManager.DrawScheme.SetDefaultFillPaint(Paint);
                 Paint.Color = Color.Red;
             }
             canvas.DrawRect(rect, Paint);
 
-            DrawScheme.SetDimensionPaint(Paint, null);
+            DrawerManager.DrawScheme.SetDimensionPaint(Paint, null);
             DrawHelper.DrawDimension(canvas, Coordinate, new Point2d(px, py), new Point2d(qx, py), Paint);
             DrawHelper.DrawDimension(canvas, Coordinate, new Point2d(qx, py), new Point2d(qx, qy), Paint);
             DrawHelper.DrawDimension(canvas, Coordinate, new Point2d(qx, qy), new Point2d(px, qy), Paint);
@@ -156,7 +155,7 @@ namespace Gartatec.Fep.Tools
                 AddRoomForLayer(room);
 
                 detailDialog.Dismiss();
-            }, ModelContext, room);
+            }, ModelContext, room, true);
 
             dialog.Show(activity.SupportFragmentManager, string.Empty);
         }

@@ -97,7 +97,7 @@ namespace Gartatec.Fep.Tools
                     CommandManager.Cancel();
                     return;
                 }
-                _floor.UpdateFloor();
+                Shape.UpdateFloor(_floor);
 
                 CommandManager.Commit();
 

@@ -1,3 +1,4 @@
+using System;
 using Android.Graphics;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Alignments;
@@ -190,7 +191,7 @@ public class AdjustTSeamTool : DiagramTool
         // With no parent the seam is the root, so removing it resets every cut of the region.
         if (parentSeam is null)
         {
-            _seam.PlanRegion.ResetCutAndUpdate(false);
+            _seam.PlanRegion.ResetCutAndUpdate(null, false);
             ((IRevertibleArea)model).CommandMgr.Commit(false);
             return;
         }
@@ -198,7 +199,7 @@ public class AdjustTSeamTool : DiagramTool
         ISeam? replaceSeam = null;
         // A connection seam hands its children to the parent; the left child takes over the right
         // child so neither branch is lost.
-        if (_seam.SeamType == SeamType.Connection)
+        if (_seam.SeamType == SeamType.LengthSeam)
         {
             var rightSeam = _seam.RightChild as ISeam;
             var leftSeam = _seam.LeftChild as ISeam;
@@ -243,14 +244,14 @@ public class AdjustTSeamTool : DiagramTool
 
         if (_geoRegion.Contains(_end) > 0)
         {
-            CrossPoint2d cross;
-            CrossPoint2d cross2;
+            CrossPoint2d cross = default;
+            CrossPoint2d cross2 = default;
             foreach (Line2dObj lineObj in _geoRegion.Lines)
             {
                 if (lineObj is Line2dAbs lineAbs)
                 {
-                    GeoApiLine.Line_Crosses(lineAbs, line, out cross,
-                        LinePart.BothEnds | LinePart.CreateNew | LinePart.OutLHS);
+                    GeoApiLine.Line_Crosses(lineAbs, line, ref cross,
+                        LinePart.All);
                     // Only crossings on the left-hand side of the edges are kept as candidates.
                     if (cross.IsInLhs)
                         CheckCrossPoint(cross.point, from, to);
@@ -258,7 +259,7 @@ public class AdjustTSeamTool : DiagramTool
                 else if (lineObj is Arc2dAbs arcAbs)
                 {
                     GeoApiLine.Arc_Line_Crosses(arcAbs, line.From, line.To,
-                        out cross, out cross2, LinePart.BothEnds | LinePart.CreateNew | LinePart.OutLHS);
+                        ref cross, ref cross2, LinePart.All);
                     if (cross.IsInLhs)
                         CheckCrossPoint(cross.point, from, to);
                     if (cross2.IsInLhs)

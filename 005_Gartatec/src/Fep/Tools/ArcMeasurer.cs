@@ -3,6 +3,7 @@ using System.Linq;
 using Gartatec.Fep.Drawing;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;
+using Gartatec.Linq;
 
 namespace Gartatec.Fep.Tools
 {

@@ -188,11 +188,11 @@ namespace Gartatec.Fep.Tools
 			// selected rooms, but not when the target region sits under a level.
 			if (LayerContext.SelectionCount > 1)
 			{
-				var levelShape = FepShape.GetParentShape(_planRegion, ShapeType.FepLevel);
+				var levelShape = Shape.GetParentShape(_planRegion, ShapeType.Elevation);
 				// The analytics event is skipped on this path.
 				if (levelShape != null)
 					return;
-				var seletedRoom = FepShape.GetParentShape(_planRegion, ShapeType.Room);
+				var seletedRoom = Shape.GetParentShape(_planRegion, ShapeType.Room);
 
 				foreach (var selItem in LayerContext.Selection)
 				{
@@ -240,11 +240,11 @@ namespace Gartatec.Fep.Tools
 				var productType = areaProduct.ProdTypeExt.ProdType;
 				// Only assigned underlay and adhesive products count; any other product type
 				// already on the area never triggers the prompt.
-				if (areaProduct.AssignType == AssignType.Assigned &&
-					productType is ProductType.Adhesive or ProductType.Underlayment or ProductType.AdhesiveMaterial or ProductType.UnderLayMaterial)
+				if (areaProduct.AssignType == AssignType.Area &&
+					productType is ProductType.AreaAdhesive or ProductType.AreaUnderlay)
 				{
 					// check the same product
-					if (!areaProduct.IsSameWith(_product, ProdCompareType.Normal))
+					if (!areaProduct.IsSameWith(_product, ProdCompareType.Model))
 						return true;
 				}
 			}
@@ -255,7 +255,7 @@ namespace Gartatec.Fep.Tools
 		{
 			if (p == null)
 				return false;
-			return p.ProdTypeExt.ProdType is ProductType.Underlayment or ProductType.Adhesive or ProductType.UnderLayMaterial or ProductType.AdhesiveMaterial;
+			return p.ProdTypeExt.ProdType is ProductType.AreaUnderlay or ProductType.AreaAdhesive;
 		}
 
 		private void AssignAndFinish(bool append)

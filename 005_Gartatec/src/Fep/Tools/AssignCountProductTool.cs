@@ -81,7 +81,7 @@ namespace Gartatec.Fep.Tools
 			base.Draw(canvas);
 			if (_devicePoint == null)
 				return;
-			PlanCountDrawer.DrawPlanCount(canvas, _devicePoint.Value, _product.DisplayColor.ToColor(), Coordinate, Paint);
+			PlanCountDrawer.DrawPlanCount(canvas, _devicePoint.Value, _product.DisplayColor.ToColor(), Coordinate, Paint, 1);
 		}
 
 		#endregion

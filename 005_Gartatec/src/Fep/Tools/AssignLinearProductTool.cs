@@ -185,9 +185,9 @@ namespace Gartatec.Fep.Tools
         {
             // && binds tighter than ||, so the Linear assign type is required only for
             // LinearModeling. MoldingLine and MoldingPoint match regardless of assign type.
-            if (_product.AssignType == AssignType.Linear && _product.ProdTypeExt.ProdType == ProductType.LinearModeling
-                || _product.ProdTypeExt.ProdType == ProductType.MoldingLine
-                || _product.ProdTypeExt.ProdType == ProductType.MoldingPoint)
+            if (_product.AssignType == AssignType.Linear && _product.ProdTypeExt.ProdType == ProductType.LinearRegular
+                || _product.ProdTypeExt.ProdType == ProductType.Trim
+                || _product.ProdTypeExt.ProdType == ProductType.Transition)
             {
                 if (IsProductDifferent(_floorLine))
                 {
@@ -256,9 +256,9 @@ namespace Gartatec.Fep.Tools
                 // assign type, while moldings count only when assigned linearly. Products of other
                 // kinds never trigger the prompt.
                 bool isLine =
-                    product.ProdTypeExt.ProdType == ProductType.LinearModeling ||
-                    (product.ProdTypeExt.ProdType == ProductType.MoldingLine ||
-                    product.ProdTypeExt.ProdType == ProductType.MoldingPoint)
+                    product.ProdTypeExt.ProdType == ProductType.LinearRegular ||
+                    (product.ProdTypeExt.ProdType == ProductType.Trim ||
+                    product.ProdTypeExt.ProdType == ProductType.Transition)
                     && product.AssignType == AssignType.Linear;
 
                 if (isLine && !product.IsSameWith(_product))
@@ -351,7 +351,7 @@ namespace Gartatec.Fep.Tools
                 var wall = prism.Walls.FirstOrDefault(w => w.FloorLine == _floorLine);
                 if (wall != null)
                 {
-                    wall.Commit(_product, (w, p) => w.AssignWallBase(p, isAppend));
+                    wall.Commit(_product, (w, p) => FepShapeCmds.AssignWallBase(w, p, isAppend));
                     return true;
                 }
                 else if (_floorLine is IFepFloorLine floorLine)
@@ -386,7 +386,7 @@ namespace Gartatec.Fep.Tools
                 if ((wall.FloorLine.GeoLine.From == line.GeoLine.From && wall.FloorLine.GeoLine.To == line.GeoLine.To)
                     || (wall.FloorLine.GeoLine.To == line.GeoLine.From && wall.FloorLine.GeoLine.From == line.GeoLine.To))
                 {
-                    if (wall.AssignWallBase(_product, isAppend))
+                    if (FepShapeCmds.AssignWallBase(wall, _product, isAppend))
                     {
                         assigned = true;
                     }
@@ -496,7 +496,7 @@ namespace Gartatec.Fep.Tools
             bool assigned = false;
             foreach (var wall in prism.Walls)
             {
-                if (wall.AssignWallBase(_product, isAppend))
+                if (FepShapeCmds.AssignWallBase(wall, _product, isAppend))
                 {
                     assigned = true;
                 }

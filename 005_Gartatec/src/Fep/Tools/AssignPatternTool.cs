@@ -243,9 +243,9 @@ namespace Gartatec.Fep.Tools
         {
             var id = tilePattern.IsPlank ? Resource.String.quick_wood : Resource.String.quick_tile;
             var fepId = Host.Activity.GetString(id);
-            // The unit of the generated products follows the current measure system: cm for
-            // metric, otherwise inches.
-            var unit = MeasureSystem.Metric == Measure.CurrentSystem ? ProductUnit.Cm : ProductUnit.In;
+            // The unit of the generated products follows the current measure system: centimetres
+            // for metric, otherwise feet.
+            var unit = MeasureSystem.Metric == Measure.CurrentSystem ? ProductUnit.Centimeter : ProductUnit.LinearFeet;
 
             //当前Pattern
             var pattern = tilePattern.Clone() as ITilePattern;

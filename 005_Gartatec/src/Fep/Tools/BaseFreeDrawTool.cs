@@ -71,7 +71,7 @@ namespace Gartatec.Fep.Tools
             _snapToLineRule.Lines = SnapToLineRule.GetRoomOuterLines(LayerContext.Layer);
             _snapToLineRule.Coordinate = Coordinate;
 
-            _snapToCornerRule.Points = SnapToCornerRule.GetRoomCornerPoints(LayerContext.Layer.Rooms, Setting.Setting.DefaultWallThickness);
+            _snapToCornerRule.Points = SnapToCornerRule.GetRoomCornerPoints(LayerContext.Layer.Rooms, ValvoLio.Setting.Setting.DefaultWallThickness);
         }
 
         protected override void SetupBarItems()
@@ -292,7 +292,7 @@ namespace Gartatec.Fep.Tools
             if (_measure.NewTriangleState.Enable || _measure.MinusState.Enabled || _measure.LastSideIsArc() || FreeDrawMeasurer.DoorState.IsCurrent)
                 return null;
 
-            var clockwise = Setting.Setting.IsAutoTurnClockwise;
+            var clockwise = ValvoLio.Setting.Setting.IsAutoTurnClockwise;
             var lastPoint = _measure.GetLastPoint();
             // With only the start point there is no direction yet. The first side goes along +x
             // when clockwise and along −x otherwise.
@@ -387,7 +387,7 @@ namespace Gartatec.Fep.Tools
 
         private void AddDoor()
         {
-            FreeDrawMeasurer.DoorState.Enter(CommandContainer, Setting.Setting.DefaultDoorWidth);
+            FreeDrawMeasurer.DoorState.Enter(CommandContainer, ValvoLio.Setting.Setting.DefaultDoorWidth);
         }
 
         protected override void CommandCommitted()

@@ -9,7 +9,6 @@ using Gartatec.Fep.Preferences;
 using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Revertible;
-using Coordinate = Gartatec.Fep.Coordinate;
 
 ///偶数水平割线工具
 namespace Gartatec.Fep.Tools

@@ -9,7 +9,6 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
 using Gartatec.Revertible;
-using Coordinate = Gartatec.Fep.Coordinate;
 
 ///切片分割工具
 namespace Gartatec.Fep.Tools
@@ -183,7 +182,8 @@ namespace Gartatec.Fep.Tools
                 var listConverter = new ListConverter<Line2dAbs, Line2dObj>(_roomSeamLines, false);
                 var newSeam = FepShapeFactory.Instance.CreateSeam(SeamType.TSeam, listConverter);
                 // Apply new outline
-                var result = SeamTree.Update(_layoutCut.Cut.PlanRegion, _layoutCut.Cut.GeoRegion, newSeam);
+                var result = SeamTree.Update(_layoutCut.Cut.PlanRegion, _layoutCut.Cut.GeoRegion, newSeam,
+                    SeamTree.IsCutFromLeftSide(_layoutCut.Cut.PlanRegion), false, null, null);
                 // Anything other than the new seam coming back means the seam was not taken as
                 // given, so the whole command is cancelled.
                 if (result != newSeam)

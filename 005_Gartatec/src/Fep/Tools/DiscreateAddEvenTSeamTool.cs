@@ -174,7 +174,7 @@ namespace Gartatec.Fep.Tools
             if (seamLines.Count == 0) return null;
 
             ListConverter<Line2dAbs, Line2dObj> points = new ListConverter<Line2dAbs, Line2dObj>(seamLines);
-            return FepShapeFactory.Instance.CreateSeam(SeamType.T, points);
+            return FepShapeFactory.Instance.CreateSeam(SeamType.TSeam, points);
         }
     }
 }

@@ -259,7 +259,7 @@ namespace Gartatec.Fep.Tools
 			using (CommandManager.Start())
 			{
 				var polygon = new Polygon2d();
-				var transformed = GeoApiLineSet.CloneAsLine2dArc2d(lines);
+				var transformed = GeoApiLineSet.CloneAsLine2dArc2d(lines, false);
 				Matrix? matrix = null;
 				if (_planArea is IFepFloor fepFloor && fepFloor.Parent is IElevation parent)
 				{
@@ -423,7 +423,7 @@ namespace Gartatec.Fep.Tools
 					matrix = elevation.GetElevationMatrix(Coordinate);
 				}
 				Line2dObj[] floorLines = GetTransformedLines(fepFloor.FloorLines.Select(fl => fl.GeoLine).ToArray(),matrix);
-				Line2dObj[] elevationLines = GetTransformedLines(prism.GetElevationLines().ToArray(),matrix);
+				Line2dObj[] elevationLines = GetTransformedLines(SnapToLineRule.GetElevationLines(prism).ToArray(),matrix);
 				IEnumerable<Line2dObj> lines = floorLines.Concat(elevationLines).Concat(
 					GetTransformedLines(fepFloor.GeoRegion.Lines.ToArray(),matrix));
 

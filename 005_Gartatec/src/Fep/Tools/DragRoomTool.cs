@@ -73,7 +73,7 @@ namespace Gartatec.Fep.Tools
         {
             var point = GetLogicalPoint(gestureRecognizer);
             var shape = LayerContext.HitTest(point, s => s.CanMove());
-            if (shape != null && shape.ShapeType == ShapeType.ROOM)
+            if (shape != null && shape.ShapeType == ShapeType.Room)
             {
                 _room = shape as IRoom;
                 LayerContext.Select(_room);

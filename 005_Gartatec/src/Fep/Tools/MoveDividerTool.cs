@@ -29,7 +29,7 @@ namespace Gartatec.Fep.Tools
         public override void Enter(params object[] args)
         {
             base.Enter(args);
-            Host.ToolView.TapShape = null;
+            ModelToolHost.ToolView.TapShape = null;
         }
         protected override void Move()
         {

@@ -120,7 +120,7 @@ namespace Gartatec.Fep.Tools
             {
                 _elevation.Floor.GeoRegion.Offset(mv);
                 ElevationUpdater.UpdateElevationLinesActived(_elevation);
-                _elevation.UpdateElevationDeck();
+                Shape.UpdateElevationDeck(_elevation);
                 CommandManager.Commit();
             }
         }

@@ -83,7 +83,7 @@ namespace Gartatec.Fep.Tools
             PanMove(logicMovePoint);
 
             // Both completion and cancellation finish the drag through PanUp.
-            if (gestureRecognizer.State == GestureRecognizerState.Completed || gestureRecognizer.State == GestureRecognizerState.Canceled)
+            if (gestureRecognizer.State == GestureRecognizerState.Ended || gestureRecognizer.State == GestureRecognizerState.Cancelled)
             {
                 PanUp(logicMovePoint);
             }

@@ -55,14 +55,14 @@ namespace Gartatec.Fep.Tools
             // the original opening.
             using (model.CommandMgr.Start())
             {
-                var room = _srcWallUnit.FloorLine.GetParentShape(ShapeType.ROOM) as IRoom;
+                var room = _srcWallUnit.FloorLine.GetParentShape(ShapeType.Room) as IRoom;
                 room.RemoveWallUnit(_srcWallUnit);
                 room.Floor.Update();
 
                 if (_wallUnit.IsValidOnFloorLine && !_wallUnit.IsCollidingOnFloorLine(_wallUnit))
                 {
                     _wallUnit.UpdateLabelPos();
-                    var room1 = _wallUnit.FloorLine.GetParentShape(ShapeType.ROOM) as IRoom;
+                    var room1 = _wallUnit.FloorLine.GetParentShape(ShapeType.Room) as IRoom;
                     room1.AddWallUnit(_wallUnit);
                     room1.Floor.Update();
                 }

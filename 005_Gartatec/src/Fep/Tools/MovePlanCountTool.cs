@@ -27,7 +27,7 @@ namespace Gartatec.Fep.Tools
         {
             base.Enter(args);
             this._planCount = args[0] as IPlanCount;
-            this.Host.ToolView.TapShape = null;
+            this.ModelToolHost.ToolView.TapShape = null;
         }
 
         public override void Pan(Droid.Gestures.PanGestureRecognizer gestureRecognizer)

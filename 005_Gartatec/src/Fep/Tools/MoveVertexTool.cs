@@ -76,7 +76,8 @@ public class MoveVertexTool : DiagramTool
             var point2 = _rule.Align(point);
             // The new corner is where the two snapped edges cross, so each edge can snap on its
             // own.
-            GeoApiLine.Line_Crosses(_prevPoint, point1, _nextPoint, point2, out var cross);
+            CrossPoint2d cross = default;
+            GeoApiLine.Line_Crosses(_prevPoint, point1, _nextPoint, point2, ref cross);
 
             _currentPoint = cross.point;
         }

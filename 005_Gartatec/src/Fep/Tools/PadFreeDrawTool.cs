@@ -4,7 +4,6 @@ using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.ShapeDetails;
 using Gartatec.GeometryLib;
-using Gartatec.ValvoLio.Resource;
 using Gartatec.Measurement;
 using Gartatec.Revertible;
 using Gartatec.Fep.Dialogs;
@@ -34,7 +33,7 @@ namespace Gartatec.Fep.Tools
                     AddRoom(NewRoom);
 
                     dialog.Dismiss();
-                }, ModelContext, NewRoom).Show(activity.SupportFragmentManager, string.Empty);
+                }, ModelContext, NewRoom, true).Show(activity.SupportFragmentManager, string.Empty);
             }
             else
             {

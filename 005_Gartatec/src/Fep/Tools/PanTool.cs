@@ -14,7 +14,7 @@ namespace Gartatec.Fep.Tools
         public override void Pan(PanGestureRecognizer gestureRecognizer)
         {
             var state = gestureRecognizer.State;
-            if (state == GestureRecognizerState.Begin)
+            if (state == GestureRecognizerState.Began)
             {
                 // Deltas are cumulative from the gesture start, so they are added to the offset
                 // captured here rather than accumulated.

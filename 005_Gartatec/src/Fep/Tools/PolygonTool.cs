@@ -651,8 +651,8 @@ namespace  Gartatec.Fep.Tools
         /// <param name="type"></param>
         public void AddType(PointType type)
         {
-            // PointType.Null is the empty flag, so adding, removing or testing for it is rejected.
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            // PointType.None is the empty flag, so adding, removing or testing for it is rejected.
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             if ((this.pointTypes & type) != type)
                 this.pointTypes |= type;
         }
@@ -662,7 +662,7 @@ namespace  Gartatec.Fep.Tools
         /// <param name="type"></param>
         public void RemoveType(PointType type)
         {
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             // XOR clears the flag only because the check above guarantees it is set.
             if ((this.pointTypes & type) == type)
                 this.pointTypes ^= type;
@@ -674,7 +674,7 @@ namespace  Gartatec.Fep.Tools
         /// <returns></returns>
         public bool ContainsType(PointType type)
         {
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             // Every bit of a combined flag must be present for this to return true.
             return (this.pointTypes & type) == type;
         }

@@ -139,7 +139,7 @@ namespace Gartatec.Fep.Tools
 			// The reopened room is left out, so its own outline cannot pull the cursor while its
 			// walls are being redrawn.
 			_snapToCornerRule.Points = SnapToCornerRule.GetRoomCornerPoints(
-				LayerContext.Layer.Rooms.Where(r => r != _room), FepModel.FepShapeSettings.CurrentInstance.DefaultWallThickness.Value);
+				LayerContext.Layer.Rooms.Where(r => r != _room), Fep.FepModel.FepShapeSettings.CurrentInstance.DefaultWallThickness.Value);
 			_snapToLineRule.Coordinate = Coordinate;
 			_snapToLineRule.Lines = SnapToLineRule.GetRoomOuterLines(
 				LayerContext.Layer.Rooms.Where(r => r != _room));
@@ -860,7 +860,7 @@ namespace Gartatec.Fep.Tools
 
 									door.Width = floorDoor[i].Width;
 									door.IgnoreFloorArea = false;
-									door.Style = FepModel.FepShapeSettings.CurrentInstance.DefaultDoorStyle;
+									door.Style = Fep.FepModel.FepShapeSettings.CurrentInstance.DefaultDoorStyle;
 									door.Height = Shape.Settings.DefaultDoorHeight.Value; ;
 									door.Update();
 

@@ -63,7 +63,7 @@ public class ReopenRoomTool : DiscreteTool
 
     public override bool OnActionItemClicked(ActionMode mode, IMenuItem item)
     {
-        var className = this.GetObjectClickName("continue_menu");
+        var className = FirebaseAnalyticsHelper.GetObjectClickName(this, "continue_menu");
         Host.Activity.LogClickEvent(className);
 
         if (Gartatec.ValvoLio.Resource.Id.tool_action_continue == item.ItemId)
@@ -165,7 +165,7 @@ public class ReopenRoomTool : DiscreteTool
             var point = gestureRecognizer.GetLocation(0).ToPoint2d();
             var pointOnLogical = DeviceToLogical(point);
             var shape = LayerContext.HitTestShape(pointOnLogical);
-            if (shape is { ShapeType: ShapeType.Prism })
+            if (shape is { ShapeType: ShapeType.Floor })
             {
                 if (shape.Parent is IFepRoom room && room != _room)
                 {

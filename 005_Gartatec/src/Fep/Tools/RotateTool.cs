@@ -155,7 +155,7 @@ namespace Gartatec.Fep.Tools
 
 						break;
 					}
-				case ShapeType.Prism:
+				case ShapeType.Room:
 					{
 						IPrism prism = _shape as IPrism;
 						pt = prism.Floor.GeoRegion.BoundingRect.Center;
@@ -170,7 +170,7 @@ namespace Gartatec.Fep.Tools
 						break;
 					}
 				case ShapeType.Dimensioning:
-				case ShapeType.Dimension:
+				case ShapeType.TopDimensioning:
 					{
 						IDimensioning dimensioning = _shape as IDimensioning;
 						pt = new Point2d((dimensioning.From.X + dimensioning.To.X) / 2, (dimensioning.From.Y + dimensioning.To.Y) / 2);
@@ -218,7 +218,7 @@ namespace Gartatec.Fep.Tools
 				// Elevation is cast to IPrism here, so snapping depends on the elevation shape
 				// also implementing IPrism.
 				case ShapeType.Elevation:
-				case ShapeType.Prism:
+				case ShapeType.Room:
 					{
 						IPrism prism = (IPrism)shape;
 						polygon = prism.Floor.GeoRegion;

@@ -246,10 +246,10 @@ namespace Gartatec.Fep.Tools
             {
                 // Perimeter lines resolve to their parent. Plan lines, arcs and images resolve to
                 // their enclosing room.
-                case ShapeType.PerimLine: shape = shape.Parent; break;
-                case ShapeType.PlanLine:
-                case ShapeType.PlanArc:
-                case ShapeType.Image:
+                case ShapeType.FloorLine: shape = shape.Parent; break;
+                case ShapeType.Extended:
+                case ShapeType.FloorArc:
+                case ShapeType.DrawImage:
                     shape = Shape.GetParentShape<IRoom>(shape); break;
             }
 
@@ -346,7 +346,7 @@ namespace Gartatec.Fep.Tools
             {
                 if (planLine.IsActive)
                 {
-                    return ShapeType.Divider == shape.ShapeType && !shape.IsElevationSide();
+                    return ShapeType.Extended == shape.ShapeType && !shape.IsElevationSide();
                 }
             }
 

@@ -174,7 +174,7 @@ namespace Gartatec.Fep.Tools
 
 			var activity = Host.Activity as AndroidX.Fragment.App.FragmentActivity;
 
-			SetScaleDialogFragment.Create(activity, length, ok: dlg =>
+			SetScaleDialogFragment.Create(activity, length, okAction: dlg =>
 			{
 				var setScaleInfo = dlg.DataContext as SetScaleInfo;
 				SetBlueprintScale(setScaleInfo.Length, setScaleInfo.ScaleDirection);

@@ -65,7 +65,7 @@ namespace Gartatec.Fep.Tools
         {
             base.Pan(gestureRecognizer);
             var state = gestureRecognizer.State;
-            if (state == GestureRecognizerState.Begin)
+            if (state == GestureRecognizerState.Began)
             {
                 // Snapping is measured from the drag origin, so the reference points must be set
                 // before any end point is aligned.
@@ -97,7 +97,7 @@ namespace Gartatec.Fep.Tools
             // Automatic layout direction is switched off so the explicit angle is kept.
             _planRegion.AutoLayoutDir = false;
             _planRegion.LayoutDirection = v.Angle;
-            _planRegion.ResetCutAndUpdate();
+            _planRegion.ResetCutAndUpdate(null, false);
             CommandManager.Commit();
         }
     }

@@ -135,9 +135,9 @@ namespace Gartatec.Fep.Tools
                             }
                             else
                             {
-                                line.Line_Crosses(_currentPoint, p90, ref crossPoint, LinePart.LineSeg, LinePart.Both);
+                                GeoApiLine.Line_Crosses(line.From, line.To, _currentPoint, p90, ref crossPoint, LinePart.LineSeg, LinePart.Both);
                                 GetTopOrBottomPoint(crossPoint);
-                                line.Line_Crosses(_currentPoint, pZ, ref crossPoint, LinePart.LineSeg, LinePart.Both);
+                                GeoApiLine.Line_Crosses(line.From, line.To, _currentPoint, pZ, ref crossPoint, LinePart.LineSeg, LinePart.Both);
                                 GetLeftOrRightPoint(crossPoint);
                             }
 

@@ -83,7 +83,7 @@ namespace Gartatec.Fep.Views
                     _imageView.SetImageResource(Resource.Drawable.ic_distance_meter_connected);
                     _imageView.SetColorFilter(Color.Green);
                     break;
-                case ConnectionState.SearchingDevice:
+                case ConnectionState.Reconnecting:
                 case ConnectionState.Connecting:
                     _imageView.SetImageResource(Resource.Drawable.ic_disto_reconnecting);
                     _imageView.SetColorFilter(Color.Red);

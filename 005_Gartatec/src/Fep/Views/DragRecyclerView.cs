@@ -64,7 +64,7 @@ namespace Gartatec.Fep.Views
 			AddOnItemTouchListener(this);
 		}
 
-		public override void OnDraw(Canvas c)
+		protected override void OnDraw(Canvas c)
 		{
 			base.OnDraw(c);
 

@@ -119,7 +119,7 @@ namespace Gartatec.Fep.Views
             _logicalPointsList.Add(bottomRight);
             _logicalPointsList.Add(bottomLeft);
             _polygon2d.Clear();
-            _polygon2d.Create(_logicalPointsList);
+            _polygon2d.Create(_logicalPointsList, true);
             TilePatternDrawing.DrawTilePattern(canvas, _polygon2d, _tilePattern, originalPoint, 0, _coordinate, _paint);
         }
     }

@@ -48,7 +48,7 @@ namespace Gartatec.Fep.Views
             InitPaints();
             InitCoordinate();
             //TextHeight + padding
-            _textHeight = BoldFontPaint.GetTextHeight() + 10;
+            _textHeight = (float)BoldFontPaint.GetTextHeight() + 10;
         }
 
         void InitPaints()
@@ -252,14 +252,14 @@ namespace Gartatec.Fep.Views
             var text2 = " = " + roll.MarginedWidth.LengthToString() + _seperator;
             builder.Append(new AttributedString(text2, DefaultFontPaint));
 
-            // With Height_Width both pattern values show the round-up note; with Height only the
+            // With Both, both pattern values show the round-up note; with LengthOnly only the
             // length does.
             if (RollResult.RollProduct.HasPattern)
             {
                 var text4 = " = " + _context.GetString(Resource.String.cut_sheet_round_up) + _seperator;
                 builder.Append(new AttributedString(_context.GetString(Resource.String.pattern_match_width), BoldFontPaint));
                 var text5 = " = " + RollResult.LayoutOptions.PatternMatchWidth.LengthToString() + _seperator;
-                if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Height_Width)
+                if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Both)
                 {
                     builder.Append(new AttributedString(text4, DefaultFontPaint));
                 }
@@ -270,8 +270,8 @@ namespace Gartatec.Fep.Views
 
                 builder.Append(new AttributedString(_context.GetString(Resource.String.pattern_match_length), BoldFontPaint));
                 var text6 = " = " + RollResult.LayoutOptions.PatternMatchLength.LengthToString() + _seperator;
-                if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Height_Width ||
-                    RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Height)
+                if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Both ||
+                    RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.LengthOnly)
                 {
                     builder.Append(new AttributedString(text4, DefaultFontPaint));
                 }
@@ -282,7 +282,7 @@ namespace Gartatec.Fep.Views
             }
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.cut_margin), BoldFontPaint));
-            if(RollResult.LayoutOptions.MarginOption == RollEstMargin.NoMargin)
+            if(RollResult.LayoutOptions.MarginOption == RollEstMargin.None)
             {
                 builder.Append(new AttributedString(" " + _context.GetString(Resource.String.none), DefaultFontPaint));
             }
@@ -293,15 +293,13 @@ namespace Gartatec.Fep.Views
                 builder.Append(new AttributedString(text7, DefaultFontPaint));
                 switch (RollResult.LayoutOptions.MarginOption)
                 {
-                    // HeightOnly is shown with the width-only label and WidthOnly with the
-                    // length-only one, matching the names used on screen.
-                    case RollEstMargin.HeightOnly:
+                    case RollEstMargin.WidthMargin:
                         builder.Append(new AttributedString(_context.GetString(Resource.String.width_only), DefaultFontPaint));
                         break;
-                    case RollEstMargin.WidthOnly:
+                    case RollEstMargin.LengthMargin:
                         builder.Append(new AttributedString(_context.GetString(Resource.String.length_only), DefaultFontPaint));
                         break;
-                    case RollEstMargin.Both:
+                    case RollEstMargin.BothMargin:
                         builder.Append(new AttributedString(_context.GetString(Resource.String.length_and_width), DefaultFontPaint));
                         break;
                 }

@@ -69,11 +69,11 @@ namespace Gartatec.Fep.Views
             DrawerManager.DrawScheme.SetDimensionPaint(Paint, Coordinate);
             // FromLeft swaps which number labels which segment, so the segment from the wall start
             // shows the distance measured from the chosen side.
-            DrawHelper.DrawDimension(canvas, WallUnit.FromLeft ? right.ToString() : left.ToString(), Coordinate, start, end, Paint, primary: true);
+            DrawHelper.DrawDimension(canvas, WallUnit.FromLeft ? right.ToString() : left.ToString(), Coordinate, start, end, Paint, topOnLine: true);
 
             var secondStart = WallUnit.GeoRegion.Lines[0].From + vec;
             var secondEnd = line.To + vec;
-            DrawHelper.DrawDimension(canvas, WallUnit.FromLeft ? left.ToString() : right.ToString(), Coordinate, secondStart, secondEnd, Paint, primary: true);
+            DrawHelper.DrawDimension(canvas, WallUnit.FromLeft ? left.ToString() : right.ToString(), Coordinate, secondStart, secondEnd, Paint, topOnLine: true);
             DrawerManager.DrawScheme.SetDefaultFillPaint(Paint);
 
             DrawHelper.DrawRuler(canvas, start, end, Coordinate, Paint);

@@ -16,7 +16,7 @@ namespace Gartatec.Fep.FepModel
         IList<IProduct> Products { get; }
         IProduct FirstProduct { get; }
         bool CanAssign(IProduct prod);
-        bool Assign(IProduct prod, bool appendUnderlay);
+        bool Assign(IProduct prod, bool appendUnderlay = false);
         bool RemoveProduct(IProduct prod);
         void ClearProducts();
         void CopyProductsFrom(IAssignment rhsI);

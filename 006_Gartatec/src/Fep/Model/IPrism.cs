@@ -37,7 +37,7 @@ namespace Gartatec.Fep.Model
 		/// </summary>
 		/// <param name="delayed">whether update walls immediately or later; if <code>delayed</code> is true, delay too.</param>
 		/// <param name="updateHoles">whether update holes or not.</param>
-		void UpdateWall(bool delayed, bool updateHoles);
+		void UpdateWall(bool delayed, bool updateHoles = true);
 
 		/// <summary>
 		/// Add an elevation onto the floor of this prism.
