@@ -1,6 +1,9 @@
 using System.IO;
 using System.Linq;
+using Com.Google.Atap.Tangoservice;
 using Gartatec.Fep.App;
+using Gartatec.Fep.Tangos;
+using Gartatec.Fep.Tangos.utils;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -29,6 +32,38 @@ namespace Gartatec.Tests
             Assert.Equal(new[] { "B" }, next.FavoriteProducts.Select(p => p.ProductId));
             next.Load("carpets");
             Assert.Equal(new[] { "C" }, next.FavoriteProducts.Select(p => p.ProductId));
+        }
+
+        [Fact]
+        public void ScanningTheFourWallsOfARoomGivesItsCorners()
+        {
+            // The stand-in device stands in the middle of a 4 x 5 m room; u runs once round it.
+            var cloud = TangoPointCloudData.OfRoom(1);
+            var measurement = new TangoRoomMeasurement();
+            foreach (var u in new[] { 0.5f, 0.75f, 0f, 0.25f })
+            {
+                measurement.AddWallMeasurement(WallMeasurement.DoWallMeasurement(u, 0.5f, cloud, 1, 0));
+            }
+            Assert.Null(WallMeasurement.DoWallMeasurement(0.5f, 1f, cloud, 1, 0));
+            Assert.True(measurement.CanBuildRoom);
+
+            var vertices = measurement.BuildRoom(true).Vertices;
+            Assert.Equal(8, vertices.Length);
+            var bounds = PolygonUtils.GetBoundsByVertices(vertices);
+            Assert.Equal(4, bounds.Width(), 3);
+            Assert.Equal(5, bounds.Height(), 3);
+        }
+
+        [Fact]
+        public void RightAngleAdjustmentSquaresWallsWithinTheRangeOnly()
+        {
+            // The second wall is 1.1 degrees off square, the last 5.7 degrees.
+            var room = new TangoRoom(new float[] { 0, 0, 4, 0, 4.1f, 5, 0.5f, 5 }) { RangeToAlign = 2, AdjustRightAngle = true };
+            var v = room.Vertices;
+            double Dot(int a, int b, int c) => (v[2 * b] - v[2 * a]) * (v[2 * c] - v[2 * b]) + (v[2 * b + 1] - v[2 * a + 1]) * (v[2 * c + 1] - v[2 * b + 1]);
+            Assert.Equal(0, Dot(0, 1, 2), 3);
+            Assert.Equal(0, Dot(1, 2, 3), 3);
+            Assert.NotEqual(0, Dot(2, 3, 0), 1);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Gartatec.Fep.Drawing3D
         {
             float x = (float)e.GetX();
             float y = (float)e.GetY();
-            Log.Info("ModelGLView", e.ActionMasked.ToString());
+            Android.Util.Log.Info("ModelGLView", e.ActionMasked.ToString());
             switch (e.ActionMasked)
             {
                 case MotionEventActions.Down:

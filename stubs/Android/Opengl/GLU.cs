@@ -1,5 +1,6 @@
 // Stand-in for the Android host: Android.Opengl.GLU and Android.Opengl.Matrix as the app calls them. GLU's calls
 // are recorded (OpenTK.Graphics.GLRecorder); Matrix computes.
+using System;
 using Javax.Microedition.Khronos.Opengles;
 
 namespace Android.Opengl
@@ -12,6 +13,20 @@ namespace Android.Opengl
 
     public class Matrix : Java.Lang.Object
     {
+        // result = lhs x rhs, 4x4 column-major matrices at the given offsets.
+        public static void MultiplyMM(float[] result, int resultOffset, float[] lhs, int lhsOffset, float[] rhs, int rhsOffset)
+        {
+            var product = new float[16];
+            for (int col = 0; col < 4; col++)
+                for (int row = 0; row < 4; row++)
+                {
+                    float sum = 0;
+                    for (int k = 0; k < 4; k++) sum += lhs[lhsOffset + k * 4 + row] * rhs[rhsOffset + col * 4 + k];
+                    product[col * 4 + row] = sum;
+                }
+            Array.Copy(product, 0, result, resultOffset, 16);
+        }
+
         // A perspective projection, column-major, into m from offset (as glFrustum).
         public static void FrustumM(float[] m, int offset, float left, float right, float bottom, float top, float near, float far)
         {
