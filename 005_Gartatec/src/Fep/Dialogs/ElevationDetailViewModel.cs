@@ -8,7 +8,6 @@ using Gartatec.Fep.Model;
 using Gartatec.Fep.ShapeDetails;
 using Gartatec.Measurement;
 using Gartatec.Production;
-using Gartatec.SharpGraphics;
 
 namespace Gartatec.Fep.Dialogs
 {
@@ -44,7 +43,7 @@ namespace Gartatec.Fep.Dialogs
                 }
                 // Called after the wall heights change so the shape's walls are rebuilt from the
                 // new values.
-                shape.UpdateWall(true);
+                shape.UpdateWall(true, true);
                 Model.CommandMgr.Commit();
             }
             return true;

@@ -81,7 +81,7 @@ namespace Gartatec.Fep.Tools
 			base.Draw(canvas);
 			if (_devicePoint == null)
 				return;
-			PlanCountDrawer.DrawPlanCount(canvas, _devicePoint.Value, _product.DisplayColor.ToColor(), Coordinate, Paint);
+			PlanCountDrawer.DrawPlanCount(canvas, _devicePoint.Value, _product.DisplayColor.ToColor(), Coordinate, Paint, 1);
 		}
 
 		#endregion
@@ -138,7 +138,7 @@ namespace Gartatec.Fep.Tools
 				_planArea.Model.CommandMgr.Commit(false);
 			}
 
-			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.PlanCount, _product.TradeString, FirebaseMethod.Product);
+			FirebaseAnalyticsHelper.LogAssignProductEvent(FirebaseContent.CountProduct, _product.TradeString, FirebaseMethod.ShapeAssignment);
 		}
 
 		#endregion

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using Android.Graphics;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Handles;
-using Gartatec.Fep.Managers;
+using Handle = Gartatec.Fep.Handles.Handle;
+using HandleHelper = Gartatec.Fep.Handles.HandleHelper;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Modeling;
 using Gartatec.Fep.Preferences;
@@ -72,7 +73,7 @@ namespace Gartatec.Fep.Tools
         {
             var point = GetLogicalPoint(gestureRecognizer);
             var shape = LayerContext.HitTest(point, s => s.CanMove());
-            if (shape != null && shape.ShapeType == ShapeType.ROOM)
+            if (shape != null && shape.ShapeType == ShapeType.Room)
             {
                 _room = shape as IRoom;
                 LayerContext.Select(_room);

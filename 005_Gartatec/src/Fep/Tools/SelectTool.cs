@@ -86,12 +86,12 @@ namespace Gartatec.Fep.Tools
 
             // L-shaped and barrier-free seams share one tool. Other seam types return false and
             // fall through to the normal shape handling.
-            if (seam.SeamType == SeamType.LShaped || SeamType.BarrierFree == seam.SeamType)
+            if (seam.SeamType == SeamType.LengthSeam || SeamType.BSeam == seam.SeamType)
             {
                 ToolManager.Push(typeof(AdjustLSeamTool), seam);
                 return true;
             }
-            else if (SeamType.TShaped == seam.SeamType)
+            else if (SeamType.TSeam == seam.SeamType)
             {
                 ToolManager.Push(typeof(AdjustTSeamTool), seam);
                 return true;
@@ -123,11 +123,11 @@ namespace Gartatec.Fep.Tools
                 if (DrawerManager.ViewOption.SeamVisible)
                 {
                     var seam = shape as ISeam;
-                    if (seam.SeamType == SeamType.LShaped || seam.SeamType == SeamType.BarrierFree)
+                    if (seam.SeamType == SeamType.LengthSeam || seam.SeamType == SeamType.BSeam)
                     {
                         Push(typeof(AdjustLSeamTool), shape);
                     }
-                    else if (seam.SeamType == SeamType.TShaped)
+                    else if (seam.SeamType == SeamType.TSeam)
                     {
                         Push(typeof(AdjustTSeamTool), shape);
                     }
@@ -246,10 +246,10 @@ namespace Gartatec.Fep.Tools
             {
                 // Perimeter lines resolve to their parent. Plan lines, arcs and images resolve to
                 // their enclosing room.
-                case ShapeType.PerimLine: shape = shape.Parent; break;
-                case ShapeType.PlanLine:
-                case ShapeType.PlanArc:
-                case ShapeType.Image:
+                case ShapeType.FloorLine: shape = shape.Parent; break;
+                case ShapeType.Extended:
+                case ShapeType.FloorArc:
+                case ShapeType.DrawImage:
                     shape = Shape.GetParentShape<IRoom>(shape); break;
             }
 
@@ -346,7 +346,7 @@ namespace Gartatec.Fep.Tools
             {
                 if (planLine.IsActive)
                 {
-                    return ShapeType.Divider == shape.ShapeType && !shape.IsElevationSide();
+                    return ShapeType.Extended == shape.ShapeType && !shape.IsElevationSide();
                 }
             }
 

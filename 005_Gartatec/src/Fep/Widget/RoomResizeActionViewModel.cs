@@ -7,17 +7,14 @@ using Android.Runtime;
 
 using Gartatec.Commands;
 using Gartatec.Droid.Firebase;
-using Gartatec.Droid.Logger;
 using Gartatec.Droid.Utils;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Models;
-using Gartatec.Fep.Planning;
 using Gartatec.Fep.Tools;
 using Gartatec.Fep.ViewModels;
 using Gartatec.GeometryLib;
 
-using Gartatec.Logger;
 
 namespace Gartatec.Fep.Widget
 {
@@ -105,7 +102,7 @@ namespace Gartatec.Fep.Widget
                 var floorPoly = floor.GeoRegion.PolyInfo;
                 // Line data on the floor polygon is stored and restored on dispose, because the
                 // loop overwrites line data.
-                using (var disposer = floorPoly.PolyLines.StoreAndClearListData(false))
+                using (var disposer = ObjDataStore.StoreAndClearListData(floorPoly.PolyLines, false))
                 {
 
                     var layerPolys = new List<Polygon2dObj>();
@@ -117,7 +114,7 @@ namespace Gartatec.Fep.Widget
                     while (floor.PlanRegions.Count > 0)
                     {
                         var region = floor.PlanRegions[0];
-                        region.UpdateActivePlanLines();
+                        PlanAreaUpdater.UpdateActivePlanLines(region);
 
                         using (region.GeoRegion.StoreAndClearLinesData())
                         {
