@@ -3,9 +3,16 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Android.App;
+using System.IO;
 using Android.Bluetooth;
 using Gartatec.Bluetooth;
 using Gartatec.Bluetooth.Ixdalin;
+using Gartatec.Fep.Export;
+using Gartatec.Fep.FepModel;
+using Gartatec.Fep.Model;
+using Gartatec.GeometryLib;
+using Gartatec.Production;
+using Gartatec.Xmlable;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -14,6 +21,15 @@ namespace Gartatec.Tests
     [Collection("Laser meter")]
     public class DevicesTests
     {
+        static DevicesTests()
+        {
+            // As the app starts the model module.
+            XmlableFactory.InitAssemblyXmlalbe<IShape>();
+            FepShape.Initialize(null);
+            Shape.Factory = FepShapeFactory.Instance;
+            ProductLocalization.LocalizationFunction = key => key;
+        }
+
         static bool Until(Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
@@ -44,6 +60,31 @@ namespace Gartatec.Tests
         public void IxdalinBleModelsAreKnownByTheirDisplayName(string name, bool known)
         {
             Assert.Equal(known, IxdalinUtils.ValidateEDCName(name));
+        }
+
+        [Fact]
+        public void DxfExportWritesTheRoomOutlineOnTheLevelsLayer()
+        {
+            IModel model = Shape.Factory.CreateModel();
+            using (model.CommandMgr.Start())
+            {
+                model.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(new Size2d(4000, 3000)))));
+                model.CommandMgr.Commit();
+            }
+            string file = Path.GetTempFileName();
+
+            Assert.True(DxfExport.Export(file, model.Layers.ToArray(), Gartatec.Dimensions.Units.Millimeter));
+
+            // Group code / value pairs; each LINE as "layer x1 y1 z1 x2 y2 z2".
+            var pairs = File.ReadAllLines(file).Select(l => l.Trim()).Chunk(2).ToList();
+            File.Delete(file);
+            var lines = pairs.Select((p, i) => (p, i)).Where(e => e.p[0] == "0" && e.p[1] == "LINE")
+                .Select(e => string.Join(" ", pairs.Skip(e.i + 1).TakeWhile(p => p[0] != "0").Select(p => p[1]))).ToList();
+            // The outline, moved so that its corner is at the origin, in millimetres.
+            Assert.Contains("1_Main Floor_Common 0.0 0.0 0.0 4000.0 0.0 0.0", lines);
+            Assert.Contains("1_Main Floor_Common 4000.0 0.0 0.0 4000.0 3000.0 0.0", lines);
+            Assert.Contains("1_Main Floor_Common 4000.0 3000.0 0.0 0.0 3000.0 0.0", lines);
+            Assert.Contains("1_Main Floor_Common 0.0 3000.0 0.0 0.0 0.0 0.0", lines);
         }
     }
 }

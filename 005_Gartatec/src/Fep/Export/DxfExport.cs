@@ -13,6 +13,7 @@ using Gartatec.Fep.FepModel3D.Geometry3D;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
+using DimensionStyle = Gartatec.Dxf.Tables.DimensionStyle;
 
 namespace Gartatec.Fep.Export
 {
@@ -213,7 +214,7 @@ namespace Gartatec.Fep.Export
         private static void SetLayoutProperties(Layout layout)
         {
             layout.PlotSettings.PrintScaleNumerator = 1.0;
-            if (Measure.CurrentSystem == MeasureSystem.English)
+            if (Measure.CurrentSystem == MeasureSystem.Imperial)
             {
                 layout.PlotSettings.PaperUnits = PlotPaperUnits.Milimeters;
                 layout.PlotSettings.PrintScaleDenominator = 48.0;
@@ -411,9 +412,9 @@ namespace Gartatec.Fep.Export
                         lines.Add(new LineData(movementArc, DoorStyle, g.layerCommon, g.layerDimensionDoor) { IsShowDimension = false });
                     }
                     break;
-                // A double door has two leaves that each span from one jamb to the midpoint,
+                // A French (double) door has two leaves that each span from one jamb to the midpoint,
                 // turning to opposite sides.
-                case Model.DoorStyle.DoubleDoor:
+                case Model.DoorStyle.French:
                     {
                         GetDoorCommonLeaf(doorFrom, doorMidPt, isDirectionLeft, out Polygon2d leafRegion, out Arc2d movementArc);
                         GetDoorCommonLeaf(doorTo, doorMidPt, !isDirectionLeft, out Polygon2d leafRegion2, out Arc2d movementArc2);
