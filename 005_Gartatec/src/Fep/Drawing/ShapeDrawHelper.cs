@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Android.Graphics;
 
-using Gartatec.Droid.Graphics;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Modeling;
@@ -70,7 +69,7 @@ namespace Gartatec.Fep.Drawing
 		// append a GeoPolygon into path.
 		public static void BuildPolygonOrRegionPath(this Polygon2dObj polygon, Path path, Coordinate coordinate)
 		{
-			if (polygon.PolyType == PolyType.Polygon)
+			if (polygon.PolyType == PolyType.Solid)
 			{
 				polygon.BuildPath(path, coordinate);
 			}
@@ -118,7 +117,7 @@ namespace Gartatec.Fep.Drawing
 			path.Close();
 		}
 
-		public static void BuildArc(Path path, Arc2dAbs arc, Coordinate coordinate)
+		public static void BuildArc(this Path path, Arc2dAbs arc, Coordinate coordinate)
 		{
 			double radius = coordinate.LogicalToDevice(arc.Radius);
 			var center = coordinate.LogicalToDevice(arc.Center);

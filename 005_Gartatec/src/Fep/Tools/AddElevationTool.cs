@@ -12,6 +12,7 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Utilities;
+using ShapeHelper = Gartatec.Fep.FepModel.ShapeHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -236,7 +237,7 @@ namespace Gartatec.Fep.Tools
 
             UpdateBarItems();
 
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.add, FirebaseContent.Surface, FirebaseMethod.android);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject, FirebaseContent.Elevation, FirebaseMethod.New);
         }
 
         private void DetectAutoCloseLines()

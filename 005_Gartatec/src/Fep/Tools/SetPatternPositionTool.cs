@@ -2,15 +2,12 @@ using Android.Graphics;
 using Android.Views;
 using Gartatec.Commands;
 using Gartatec.Droid.App;
-using Gartatec.Droid.Extensions;
 using Gartatec.Droid.Gestures;
 using Gartatec.Fep.Alignments;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.FepModel;
-using Gartatec.Fep.Menus;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.ToolManagement;
 using Gartatec.GeometryLib;
 using Gartatec.ValvoLio.Setting;
 using Gartatec.Revertible;
@@ -138,9 +135,9 @@ namespace Gartatec.Fep.Tools
                             }
                             else
                             {
-                                line.Line_Crosses(_currentPoint, p90, ref crossPoint, LinePart.LineSeg, LinePart.Both);
+                                GeoApiLine.Line_Crosses(line.From, line.To, _currentPoint, p90, ref crossPoint, LinePart.LineSeg, LinePart.Both);
                                 GetTopOrBottomPoint(crossPoint);
-                                line.Line_Crosses(_currentPoint, pZ, ref crossPoint, LinePart.LineSeg, LinePart.Both);
+                                GeoApiLine.Line_Crosses(line.From, line.To, _currentPoint, pZ, ref crossPoint, LinePart.LineSeg, LinePart.Both);
                                 GetLeftOrRightPoint(crossPoint);
                             }
 
