@@ -63,7 +63,7 @@ namespace Gartatec.Fep.ShapeDetails
 
         public static int GetNoteFontSize(Intent data) 
         {
-            return data.GetIntExtra(NOTE_FONT_SIZE_KEY, (int)FontSizeOption.Normal);
+            return data.GetIntExtra(NOTE_FONT_SIZE_KEY, (int)FontSizeOption.Medium);
         }
 
         public static uint GetNoteFontColor(Intent data)
