@@ -41,7 +41,7 @@ namespace Gartatec.Tests
         public void IxdalinMeterReadingArrivesThroughTheMtProtocol()
         {
             var paired = BluetoothAdapter.DefaultAdapter.BondedDevices.First(d => d.Name.StartsWith("Ixdalin"));
-            var device = new IxdalinDeviceCreator().CreateBleDevice(paired);
+            var device = BleDeviceFactory.CreateBleDevice(paired);
             MeasureData measured = null;
             device.OnMeasured = (d, data) => measured = data;
 
