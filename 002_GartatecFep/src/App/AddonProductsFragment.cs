@@ -241,7 +241,7 @@ namespace Gartatec.Fep.App
                 {
                     // The delete event is logged only after the user confirms, not when the menu
                     // item is tapped.
-                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ProductDelete);
+                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.DeleteProduct);
                     DeleteProduct(product);
                     d.Dismiss();
                 }, true)

@@ -5,6 +5,7 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
+using Android.Runtime;
 using Android.Views;
 using AndroidX.AppCompat.View;
 using AndroidX.RecyclerView.Widget;
@@ -32,13 +33,19 @@ using Gartatec.M2CloudClient;
 using Gartatec.Fep.App.RoomBySize;
 using AndroidX.Activity.Result;
 using AndroidX.Activity.Result.Contract;
-using AndroidX.Activity.Result.Contract.ActivityResultContracts;
+using static AndroidX.Activity.Result.Contract.ActivityResultContracts;
 using Gartatec.Droid.Utils;
 using Gartatec.ValvoLio.App.Bluetooth;
 using AndroidHUD;
 using Gartatec.Droid.Dialogs;
 using AndroidX.Fragment.App;
 using Gartatec.Fep.FepModel;
+using Gartatec.Fep.Views;
+using Gartatec.Fep.ViewModels;
+using Gartatec.Fep.Templates;
+using Gartatec.Fep.Dialogs;
+using Gartatec.Fep.Widget;
+using Gartatec.Fep.Utils;
 
 namespace Gartatec.Fep.App
 {
@@ -99,7 +106,7 @@ namespace Gartatec.Fep.App
 
         protected ProjectInfo Project => GetProject();
         protected FepModel.IFepModel FepModel => DiagramViewModel.FepModel;
-        public ViewModels.ModelContext ModelContext => GetModelContext();
+        public Fep.ViewModels.ModelContext ModelContext => GetModelContext();
         protected ToolManager ToolManager => DiagramViewModel.ToolManager;
         protected Models.ShapeManager ShapeManager => DiagramViewModel.ShapeManager;
         public Coordinate Coordinate => ModelContext.SelectedLayer.Coordinate;
@@ -370,7 +377,7 @@ namespace Gartatec.Fep.App
             ModelContext.SelectedLayer.ShapeSelected += ShapeSelected;
         }
 
-        private void ShapeSelected(object sender, ViewModels.ShapeEventArgs e)
+        private void ShapeSelected(object sender, Fep.ViewModels.ShapeEventArgs e)
         {
             // The tool view follows only the first selected shape. An empty selection sets
             // TapShape to null.
@@ -519,7 +526,7 @@ namespace Gartatec.Fep.App
                     var selResults = results.Where(r => selProducts.Contains(r.Product)).ToArray();
                     ResetSeamByProduct(this.FepModel, selProducts);
                     ModelHelper.Estimate(this.FepModel, selResults, direction);
-                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.estimation_performed);
+                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.SetEstimateLayoutDirection);
                     dialog.Dismiss();
                 };
             }
@@ -615,7 +622,7 @@ namespace Gartatec.Fep.App
             {
                 (ToolManager.CurrentTool as DiscreteTool)?.InputLength(measureData.Length);
             }
-            else if (MeasureDataType.RoomData == measureData.Type)
+            else if (MeasureDataType.Room == measureData.Type)
             {
                 // Building a room changes the model and shows dialogs, so it is moved to the UI
                 // thread.
@@ -701,7 +708,7 @@ namespace Gartatec.Fep.App
         protected void ImportImage(string path)
         {
             Utils.DiagramHelper.ImportImage(ModelContext, path, ModelContext.SelectedLayer.Layer);
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.object_added_success,FirebaseContent.background_image ,FirebaseMethod.camera);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject,FirebaseContent.DrawImage ,FirebaseMethod.ImportFromImage);
         }
 
         protected void ModifyImageByUri(Android.Net.Uri imageUri)
@@ -856,7 +863,7 @@ namespace Gartatec.Fep.App
 
         protected void AddRoomBySize(BySizeRoomInfo roomInfo)
         {
-            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.method_of_adding_new_objects, FirebaseMethod.tool);
+            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.AddRoom, FirebaseMethod.RoomBySize);
             //赋值
             using (var c = ModelContext.Model.CommandMgr.Start())
             {
@@ -1178,15 +1185,15 @@ namespace Gartatec.Fep.App
         {
             switch (shape.ShapeType)
             {
-                case ShapeType.DoorOpening:
-                case ShapeType.WindowOpening:
+                case ShapeType.Door:
+                case ShapeType.Window:
                     ShowOpeningActions(shape);
                     break;
                 case ShapeType.WallLayer:
                     ShowWallLayerActions(shape);
                     break;
-                case ShapeType.Line:
-                case ShapeType.UnitLine:
+                case ShapeType.FloorLine:
+                case ShapeType.FloorArc:
                     // Only lines whose grandparent is a room open wall details. Other lines do
                     // nothing.
                     if (shape.Parent.Parent is IRoom)
@@ -1200,10 +1207,10 @@ namespace Gartatec.Fep.App
                 case ShapeType.Elevation:
                     ShowElevationActions(shape);
                     break;
-                case ShapeType.Stairway:
+                case ShapeType.StairUnit:
                     ShowStairWayActions(shape as IStairUnit);
                     break;
-                case ShapeType.CompositeStairway:
+                case ShapeType.Stairway:
                     // A composite stairway opens the actions for its first unit. With no units,
                     // nothing is shown.
                     var ss = (shape as IStairway).Units.FirstOrDefault();
@@ -1213,18 +1220,18 @@ namespace Gartatec.Fep.App
                     }
                     break;
                 case ShapeType.Dimensioning:
-                case ShapeType.DoorWindowDimensioning:
+                case ShapeType.TopDimensioning:
                     ShowDimensionActions(shape);
                     break;
                 case ShapeType.Note:
-                case ShapeType.DoorWindowNote:
+                case ShapeType.TopNote:
                     ShowNoteActions(shape);
                     break;
                 case ShapeType.DrawImage:
                     ShowDrawImageActions(shape);
                     break;
-                case ShapeType.HandWritingPath:
-                case ShapeType.HandWrite:
+                case ShapeType.Handwriting:
+                case ShapeType.TopHandwriting:
                     ShowHandWritingActions(shape);
                     break;
                 default:
@@ -1253,25 +1260,25 @@ namespace Gartatec.Fep.App
                     d.Dismiss();
                     switch (type)
                     {
-                        case RoomActionsDialogFragment.Type.RoomDetails:
+                        case RoomActionsDialogFragment.Type.Detail:
                             TapRoomDetailsItem(shape);
                             break;
-                        case RoomActionsDialogFragment.Type.Products:
+                        case RoomActionsDialogFragment.Type.AssignItem:
                             StartAssignShapeActivtiy(shape);
                             break;
                         case RoomActionsDialogFragment.Type.Resize:
                             TapRoomEditItem(shape);
                             break;
-                        case RoomActionsDialogFragment.Type.Copy:
-                            // Marking the model modified makes the copied room eligible for the
+                        case RoomActionsDialogFragment.Type.PhotoCleared:
+                            // Marking the model modified makes the cleared photos part of the
                             // next autosave.
                             FepModel.Modified = true;
                             ModelView.Invalidate();
                             break;
-                        case RoomActionsDialogFragment.Type.Delete:
+                        case RoomActionsDialogFragment.Type.DeleteRoom:
                             DiagramViewModel.DeleteShape(shape);
                             break;
-                        case RoomActionsDialogFragment.Type.SaveAs:
+                        case RoomActionsDialogFragment.Type.SaveTemplate:
                             ShowSaveAsTemplateDialog(shape);
                             break;
                         case RoomActionsDialogFragment.Type.FloorCondition:
@@ -1315,11 +1322,11 @@ namespace Gartatec.Fep.App
                 .Create(this, ToolManager, ShapeManager, shape as IElevation, (d, type) =>
                 {
                     d.Dismiss();
-                    if (type == ElevationActionsDialogFragment.Type.Details)
+                    if (type == ElevationActionsDialogFragment.Type.Detail)
                     {
                         TapElevationDetailsItem(shape);
                     }
-                    else if (type == ElevationActionsDialogFragment.Type.Products)
+                    else if (type == ElevationActionsDialogFragment.Type.AssignProductCleared)
                     {
                         RefreshAndClearAssignedProduct();
                     }
@@ -1382,7 +1389,7 @@ namespace Gartatec.Fep.App
             RoomDetailDialogFragment
                 .Create(this, d =>
                 {
-                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.room_details_saved);
+                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.UpdateRoom);
                     d.Dismiss();
                 },
                 ModelContext, shape as IRoom, false, false, false)
@@ -1436,7 +1443,7 @@ namespace Gartatec.Fep.App
         protected void TapElevationDetailsItem(IShape shape)
         {
             ElevationDetailsDialogFragment.Create(
-                    this, this.ModelContext.FepModel, shape as FepModel.IElevation, false, false, d => d.Dismiss()
+                    this, this.ModelContext.FepModel, shape as IElevation, false, false, d => d.Dismiss()
                 ).Show(SupportFragmentManager, string.Empty);
         }
 
@@ -1509,7 +1516,7 @@ namespace Gartatec.Fep.App
             }
         }
 
-        private ViewModels.ModelContext GetModelContext()
+        private Fep.ViewModels.ModelContext GetModelContext()
         {
             var context = DiagramViewModel.ModelContext;
             // Every read of ModelContext or Project while it is null logs an error and opens

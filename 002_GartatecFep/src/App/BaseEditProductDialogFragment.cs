@@ -76,7 +76,7 @@ namespace Gartatec.Fep.App
                 // reported as a database save error.
                 if (_viewModel.SaveProduct())
                 {
-                    Droid.Firebase.FirebaseAnalyticsHelper.LogEvent(Droid.Firebase.FirebaseEvent.EditProduct);
+                    Droid.Firebase.FirebaseAnalyticsHelper.LogEvent(Droid.Firebase.FirebaseEvent.UpdateProduct);
                     base.DoneButtonClicked(sender, e);
                 }
                 else

@@ -284,7 +284,7 @@ namespace Gartatec.Fep.App
 
         private void DuplicateDiagram()
         {
-            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.duplicate_diagram);
+            FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.DuplicateProject);
 
             // Duplicating counts against the account's project limit; when no more projects are
             // allowed, the login tip is shown instead.
@@ -308,7 +308,7 @@ namespace Gartatec.Fep.App
                 title, message,
                 d =>
                 {
-                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ArchiveDiagram);
+                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ArchiveProject);
 
                     _viewModel.ArchiveDiagram();
                     d.Dismiss();
@@ -328,7 +328,7 @@ namespace Gartatec.Fep.App
                 d =>
                 {
                     _viewModel.DeleteDiagram();
-                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.delete_diagram);
+                    FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.DeleteProject);
                     d.Dismiss();
                     Finish();
                 }
@@ -432,8 +432,8 @@ namespace Gartatec.Fep.App
             _viewModel.AddLayer(layerName);
             EditLayout.RefreshAllItems();
 
-            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.layer_add,
-                FirebaseContent.layer, FirebaseMethod.touch);
+            FirebaseAnalyticsHelper.LogDiagramObjectEvent(FirebaseEvent.AddDiagramObject,
+                FirebaseContent.Layer, FirebaseMethod.New);
 
             StartDiagramActivity(0);
         }

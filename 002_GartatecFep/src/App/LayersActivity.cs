@@ -124,7 +124,7 @@ namespace Gartatec.Fep.App
 
             // Log Analytics.
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.Delete,
+                FirebaseEvent.DeleteDiagramObject,
                 FirebaseContent.Layer,
                 FirebaseMethod.BtnClicked);
         }
@@ -165,7 +165,7 @@ namespace Gartatec.Fep.App
 
             // Log Analytics.
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.Add,
+                FirebaseEvent.AddDiagramObject,
                 FirebaseContent.Layer,
                 FirebaseMethod.BtnClicked);
         }

@@ -390,7 +390,7 @@ namespace Gartatec.Fep.App
 			{
 				FirebaseAnalyticsHelper.LogMethodEvent(
 					FirebaseEvent.Login,
-					FirebaseMethod.Register);
+					FirebaseMethod.Email);
 
 				var data = new Intent();
 				// The caller reads these extras through GetEmailFromData and GetPasswordFromData

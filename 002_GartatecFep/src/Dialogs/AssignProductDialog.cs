@@ -147,7 +147,7 @@ namespace Gartatec.Fep.Dialogs
         FirebaseAnalyticsHelper.LogAssignProductEvent(
             content: product.GetFirebaseContent(),
             style: product.TradeString,
-            FirebaseMethod.Assign);
+            FirebaseMethod.ShapeAssignment);
 
         // We need to clear the cache of the product of room/stairway so that it will draw the normal border, in stead
         // of red shadow

@@ -92,7 +92,7 @@ namespace Gartatec.Fep.Utils
             var dxfPath = ProjectInfoExtension.GetDxfFilePath(projectInfo, context);
             if (await ExportDxfAsync(context, dxfPath, modelContext))
             {
-                FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ExportDwg);
+                FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ExportDxf);
                return FileUtil.ShareFileIntent(context, dxfPath, context.GetString(Resource.String.app_name_m2));
             }
             return null;

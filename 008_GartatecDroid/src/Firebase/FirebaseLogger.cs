@@ -38,7 +38,9 @@ namespace Gartatec.Droid.Firebase
 		[System.ComponentModel.Description("catalog")]
 		Catalog,
 		[System.ComponentModel.Description("shape_assignment")]
-		ShapeAssignment
+		ShapeAssignment,
+		[System.ComponentModel.Description("button_clicked")]
+		BtnClicked
 	}
 
 	/// <summary>
