@@ -863,7 +863,7 @@ namespace Gartatec.Fep.App
 
         protected void AddRoomBySize(BySizeRoomInfo roomInfo)
         {
-            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.AddRoom, FirebaseMethod.RoomBySize);
+            FirebaseAnalyticsHelper.LogMethodEvent(FirebaseEvent.AddRoom, FirebaseMethod.Tool);
             //赋值
             using (var c = ModelContext.Model.CommandMgr.Start())
             {

@@ -126,7 +126,7 @@ namespace Gartatec.Fep.App
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
                 FirebaseEvent.DeleteDiagramObject,
                 FirebaseContent.Layer,
-                FirebaseMethod.BtnClicked);
+                FirebaseMethod.MenuButton);
         }
 
         void EditLayer(int index)
@@ -167,7 +167,7 @@ namespace Gartatec.Fep.App
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
                 FirebaseEvent.AddDiagramObject,
                 FirebaseContent.Layer,
-                FirebaseMethod.BtnClicked);
+                FirebaseMethod.MenuButton);
         }
 
         public override void Finish()

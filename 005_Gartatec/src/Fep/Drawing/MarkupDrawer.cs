@@ -11,13 +11,12 @@ using Gartatec.Fep.Views;
 using Gartatec.GeometryLib;
 using SkiaSharp;
 using SkiaSharp.Views.Android;
+using Svg.Skia;
 using AssetManager = Android.Content.Res.AssetManager;
 using Path = Android.Graphics.Path;
 using Point = Gartatec.GeometryLib.Point2d;
 using RectF = Android.Graphics.RectF;
 using System.IO;
-using Svg.Skia;
-using Xamarin.Android.Net;
 using Color = Android.Graphics.Color;
 using Point2d = Gartatec.GeometryLib.Point2d;
 

@@ -3,9 +3,7 @@ using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Revertible;
 using System.Linq;
-using Gartatec.Droid.Windows;
 using Gartatec.Fep.Drawing;
-using Gartatec.Fep.Model.Events;
 
 namespace Gartatec.Fep.Tools
 {
@@ -99,7 +97,7 @@ namespace Gartatec.Fep.Tools
                     CommandManager.Cancel();
                     return;
                 }
-                _floor.UpdateFloor();
+                Shape.UpdateFloor(_floor);
 
                 CommandManager.Commit();
 

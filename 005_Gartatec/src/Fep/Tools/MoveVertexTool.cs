@@ -1,13 +1,11 @@
 using Android.Graphics;
 using Gartatec.Commands;
 using Gartatec.Droid.Gestures;
-using Gartatec.Droid.Toast;
 using Gartatec.Fep.Alignments;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Handles;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Model3dSharp.Commands;
 using Gartatec.Revertible;
 using ICommand = System.Windows.Input.ICommand;
 
@@ -78,7 +76,8 @@ public class MoveVertexTool : DiagramTool
             var point2 = _rule.Align(point);
             // The new corner is where the two snapped edges cross, so each edge can snap on its
             // own.
-            GeoApiLine.Line_Crosses(_prevPoint, point1, _nextPoint, point2, out var cross);
+            CrossPoint2d cross = default;
+            GeoApiLine.Line_Crosses(_prevPoint, point1, _nextPoint, point2, ref cross);
 
             _currentPoint = cross.point;
         }
