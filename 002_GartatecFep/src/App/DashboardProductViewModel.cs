@@ -97,7 +97,7 @@ namespace Gartatec.Fep.App
 
 		public DashboardProductViewModel(string projectId)
 		{
-		    ProjectInfo = AppContext.Default.ProjectManager.GetProjectById(projectId);
+		    ProjectInfo = AppContext.Default.ProjectManager.LoadProjectInfo(projectId);
             ModelContext = AppContext.Default.ProjectPool.Get(projectId);
             Layers = new List<ProductLayerData>();
 		    Products = new List<ProductItemData>();

@@ -111,7 +111,7 @@ namespace Gartatec.Fep.App
                         break;
                     case ShapeType.FloorLine:
                     case ShapeType.Wall:
-                    case ShapeType.PlanRegion:
+                    case ShapeType.Extended when shape is IPlanRegion:
                         shape = Shape.GetParentShape<IRoom>(shape);
                         break;
                 }
@@ -596,7 +596,7 @@ namespace Gartatec.Fep.App
                 ResetLayoutDirectionClicked = s =>
                 {
                     this.LogClickEvent("shape_actions_room_reset_layout_direction_button");
-                    ShapeHelper.Commit<IModel, IRoom>(s.Model, s, (m, r) => RoomHelper.ResetLayoutDirection(r), true);
+                    Gartatec.Fep.FepModel.ShapeHelper.Commit<IModel, IRoom>(s.Model, s, (m, r) => RoomHelper.ResetLayoutDirection(r), true);
                     ToolView.UnSelectTapShape();
                 },
                 SetLayoutDirectionClicked = s =>

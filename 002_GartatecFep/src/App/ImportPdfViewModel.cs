@@ -113,7 +113,7 @@ namespace Gartatec.Fep.App
             }
             else
             {
-                _projectInfo = ProjectManager.GetProjectById(projectId);
+                _projectInfo = ProjectManager.LoadProjectInfo(projectId);
             }
         }
 

@@ -176,12 +176,12 @@ namespace Gartatec.Fep.App
                 // that was hit.
                 switch (shape.ShapeType)
                 {
-                    case ShapeType.PlanRegion:
+                    case ShapeType.Extended when shape is IPlanRegion r && !(r is IStairPlanRegion) && r.IsShapeOnWall() == null:
                         shape = shape.Parent;
                         break;
-                    case ShapeType.StairStepPlanRegion:
-                    case ShapeType.FepWallLayerRegion:
-                    case ShapeType.WallPlanRegion:
+                    case ShapeType.Extended when shape is IStairPlanRegion:
+                    case ShapeType.WallLayerRegion:
+                    case ShapeType.Extended when shape is IPlanRegion:
                         shape = Shape.GetParentShape<IRoom>(shape);
                         break;
                 }
@@ -849,7 +849,7 @@ namespace Gartatec.Fep.App
             // as a single step.
             using (FepModel.Model.CommandMgr.Start())
             {
-                ModelHelper.ReestimateRollResult(FepModel, update: true, products, options);
+                ModelHelper.ReestimateRollResult(FepModel, commandEnabled: true, products, options);
                 FepModel.Model.CommandMgr.Commit();
             }
         }

@@ -72,7 +72,7 @@ namespace Gartatec.Fep.App
 			var projectId = Intent.GetStringExtra(PROJECT_ID_KEY);
 			if (!string.IsNullOrEmpty(projectId))
 			{
-				_projectInfo = AppContext.Default.ProjectManager.GetProjectById(projectId);
+				_projectInfo = AppContext.Default.ProjectManager.LoadProjectInfo(projectId);
 			}
 		}
 

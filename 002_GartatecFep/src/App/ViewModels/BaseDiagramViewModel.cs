@@ -48,7 +48,7 @@ namespace Gartatec.Fep.App.ViewModels
         public BaseDiagramViewModel(string projectId)
         {
             ProjectId = projectId;
-            Project = AppContext.Default.ProjectManager.GetProjectById(projectId);
+            Project = AppContext.Default.ProjectManager.LoadProjectInfo(projectId);
             ModelContext = AppContext.Default.ProjectPool.Get(projectId);
             // This is null when the pooled model is not an IFepModel; subclasses use FepModel
             // directly.

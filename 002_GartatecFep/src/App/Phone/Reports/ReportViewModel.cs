@@ -80,7 +80,7 @@ namespace Gartatec.Fep.App.Phone.Reports
 
             // Assumes the project is already in the project pool; a missing model context throws
             // here.
-            Project = AppContext.Default.ProjectManager.GetProjectById(projectId);
+            Project = AppContext.Default.ProjectManager.LoadProjectInfo(projectId);
 
             var modelContext = AppContext.Default.ProjectPool.Get(projectId);
             FepModel = modelContext.Model as IFepModel;
