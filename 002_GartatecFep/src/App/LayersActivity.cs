@@ -124,9 +124,9 @@ namespace Gartatec.Fep.App
 
             // Log Analytics.
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.Delete,
+                FirebaseEvent.DeleteDiagramObject,
                 FirebaseContent.Layer,
-                FirebaseMethod.BtnClicked);
+                FirebaseMethod.MenuButton);
         }
 
         void EditLayer(int index)
@@ -165,9 +165,9 @@ namespace Gartatec.Fep.App
 
             // Log Analytics.
             FirebaseAnalyticsHelper.LogDiagramObjectEvent(
-                FirebaseEvent.Add,
+                FirebaseEvent.AddDiagramObject,
                 FirebaseContent.Layer,
-                FirebaseMethod.BtnClicked);
+                FirebaseMethod.MenuButton);
         }
 
         public override void Finish()

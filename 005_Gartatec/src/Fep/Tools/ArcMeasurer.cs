@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using AndroidUtilCodeLib;
 using Gartatec.Fep.Drawing;
 using Gartatec.Geometries;
 using Gartatec.GeometryLib;

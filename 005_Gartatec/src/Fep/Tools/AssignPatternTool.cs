@@ -5,9 +5,7 @@ using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.Preferences;
 using System.Linq;
-using Tile.Droid;
 using Android.Graphics;
-using Tile.Item;
 using Gartatec.GeometryLib;
 using Gartatec.Droid.Utils;
 using Gartatec.ValvoLio;
@@ -16,7 +14,6 @@ using Gartatec.Measurement;
 using Android.Graphics.Drawables;
 using Gartatec.Droid.Gestures;
 using Gartatec.Droid.DetailItems;
-using Gartatec.Fep.FepModel.Property;
 using System.Collections.Generic;
 using Gartatec.Droid.Firebase;
 
@@ -246,9 +243,9 @@ namespace Gartatec.Fep.Tools
         {
             var id = tilePattern.IsPlank ? Resource.String.quick_wood : Resource.String.quick_tile;
             var fepId = Host.Activity.GetString(id);
-            // The unit of the generated products follows the current measure system: cm for
-            // metric, otherwise inches.
-            var unit = MeasureSystem.Metric == Measure.CurrentSystem ? ProductUnit.Cm : ProductUnit.In;
+            // The unit of the generated products follows the current measure system: centimetres
+            // for metric, otherwise feet.
+            var unit = MeasureSystem.Metric == Measure.CurrentSystem ? ProductUnit.Centimeter : ProductUnit.LinearFeet;
 
             //当前Pattern
             var pattern = tilePattern.Clone() as ITilePattern;
@@ -303,9 +300,9 @@ namespace Gartatec.Fep.Tools
             }
 
             FirebaseAnalyticsHelper.LogAssignProductEvent(
-                FirebaseContent.TilePattern, 
+                FirebaseContent.AreaProduct, 
                 tilePattern.TradeString,
-                FirebaseMethod.DirectApplyTiles);
+                FirebaseMethod.ShapeAssignment);
         }
 
     }

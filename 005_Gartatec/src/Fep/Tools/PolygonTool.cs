@@ -2,24 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using M2.Common.Tools;
 using Gartatec.Commands;
 using Gartatec.GeometryLib;
 using Gartatec.Fep.Drawing;
 using Gartatec.Fep.Alignments;
-using Gartatec.Fep.FlashUI;
 using Gartatec.Fep.Views;
 using Gartatec.Fep.Preferences;
-using Gartatec.Fep.Services.DistanceMeters;
 using Android.Views;
 using Android.Graphics;
 using Android.Content;
 using Gartatec.Fep;
-using M2Core.UI;
 using Gartatec.Fep.Dialogs;
-using M2Core.Tools;
 using Gartatec.Droid.Gestures;
-using M2CoreDroid.Graphics;
 
 
 namespace  Gartatec.Fep.Tools
@@ -657,8 +651,8 @@ namespace  Gartatec.Fep.Tools
         /// <param name="type"></param>
         public void AddType(PointType type)
         {
-            // PointType.Null is the empty flag, so adding, removing or testing for it is rejected.
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            // PointType.None is the empty flag, so adding, removing or testing for it is rejected.
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             if ((this.pointTypes & type) != type)
                 this.pointTypes |= type;
         }
@@ -668,7 +662,7 @@ namespace  Gartatec.Fep.Tools
         /// <param name="type"></param>
         public void RemoveType(PointType type)
         {
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             // XOR clears the flag only because the check above guarantees it is set.
             if ((this.pointTypes & type) == type)
                 this.pointTypes ^= type;
@@ -680,7 +674,7 @@ namespace  Gartatec.Fep.Tools
         /// <returns></returns>
         public bool ContainsType(PointType type)
         {
-            if (type == PointType.Null) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
+            if (type == PointType.None) throw new ArgumentOutOfRangeException(type.GetType().ToString(), "Value must not be 0");
             // Every bit of a combined flag must be present for this to return true.
             return (this.pointTypes & type) == type;
         }
