@@ -140,6 +140,10 @@ namespace Gartatec.Fep.Tools
 
             var fromType = _currentToolType;
             CurrentTool.Leave();
+            // Leaving ends a discrete tool's action mode, and the host finishes the tool then,
+            // which restores it already.
+            if (_currentToolType != fromType || _toolStack.Count == 0)
+                return;
             CurrentToolType = _toolStack.Pop();
             CurrentTool.RestoredFrom(fromType, args);
         }
