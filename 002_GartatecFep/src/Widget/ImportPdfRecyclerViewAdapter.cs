@@ -5,6 +5,7 @@ using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.App;
+using Gartatec.Fep.Custom.View;
 using Gartatec.Fep.Utils;
 using System;
 using System.Collections.Generic;

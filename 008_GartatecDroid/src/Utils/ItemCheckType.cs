@@ -7,6 +7,11 @@ namespace Gartatec.Droid.Utils
 	{
 		None,
 		Single,
-		Multi
+		Multi,
+
+		// The names some lists set the same modes by.
+		Radio = Single,
+		RadioButton = Single,
+		Multiple = Multi
 	}
 }
