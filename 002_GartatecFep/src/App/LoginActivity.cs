@@ -16,8 +16,9 @@ namespace Gartatec.Fep.App
 {
     /// <summary>
     /// Signs in through the cloud client, then switches the app to the account: its settings,
-    /// catalogs, favourites and projects, and the background licence and profile sync. A new
-    /// account is made in RegisterActivity, whose e-mail and password come back here to sign in.
+    /// catalogs, favourites and projects, and the background licence and profile sync; the survey
+    /// follows when the cloud asks for it. A new account is made in RegisterActivity, whose e-mail
+    /// and password come back here to sign in.
     /// </summary>
     [Activity(Label = "@string/sign_in", ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     public class LoginActivity : BaseActivity
@@ -70,9 +71,10 @@ namespace Gartatec.Fep.App
             _dialog = NotificationHelper.CreateProgressDialog(this, Resource.String.contacting_server, null);
             _dialog.Show();
             Exception error = null;
+            bool needSurvey = false;
             try
             {
-                await M2ClientHelper.LoginAsync(email.Trim(), password);
+                needSurvey = await M2ClientHelper.LoginAsync(email.Trim(), password);
                 // The account's data replaces the guest's before anyone is told of the sign-in.
                 await Task.Run(() =>
                 {
@@ -84,10 +86,10 @@ namespace Gartatec.Fep.App
             {
                 error = e;
             }
-            RunOnUiThread(() => PostLogin(email.Trim(), error));
+            RunOnUiThread(() => PostLogin(email.Trim(), needSurvey, error));
         }
 
-        private void PostLogin(string email, Exception error)
+        private void PostLogin(string email, bool needSurvey, Exception error)
         {
             _dialog?.Dismiss();
             _dialog = null;
@@ -101,6 +103,11 @@ namespace Gartatec.Fep.App
             Setting.LastLoginAccount = email;
             AppContext.Default.NotifyLogined();
             AppContext.Default.RunBackgroundTask();
+            // The survey returns to the projects list when it is answered.
+            if (needSurvey)
+            {
+                StartActivity(SurveyActivity.CreateIntent(this));
+            }
             SetResult(Result.Ok);
             Finish();
         }

@@ -46,9 +46,12 @@ namespace Gartatec.Fep.Licenses
             return Task.Run(() => { DoThirdPartyLogin(userInfo); });
         }
 
-        public static Task LoginAsync(string userName, string password)
+        /// <summary>
+        /// True when the cloud asks the user to answer the survey.
+        /// </summary>
+        public static Task<bool> LoginAsync(string userName, string password)
         {
-            return Task.Run(() => { DoLogin(userName, password); });
+            return Task.Run(() => DoLogin(userName, password));
         }
 
         public static Task TryActivateLicenseAsync()
@@ -119,10 +122,10 @@ namespace Gartatec.Fep.Licenses
 
         /// <summary>
         /// A thrown call is reported as "Network error!" with the original exception kept as inner.
-        /// A false result with an empty message becomes "Unknown error!". needLogout is ignored
-        /// here.
+        /// A false result with an empty message becomes "Unknown error!". Returns whether the cloud
+        /// asks for the survey.
         /// </summary>
-        private static void DoSignin(string userName, string password)
+        private static bool DoSignin(string userName, string password)
         {
             bool result;
             bool needLogout;
@@ -144,6 +147,7 @@ namespace Gartatec.Fep.Licenses
                 }
                 throw new M2CloudException(errMsg);
             }
+            return needLogout;
         }
 
         /// <summary>
@@ -201,10 +205,11 @@ namespace Gartatec.Fep.Licenses
         /// Sign-in must succeed before activation; DoSignin throws on failure, so no license call
         /// is made for a failed login.
         /// </summary>
-        private static void DoLogin(string userName, string password)
+        private static bool DoLogin(string userName, string password)
         {
-            DoSignin(userName, password);
+            bool needSurvey = DoSignin(userName, password);
             ActivateOfficialLicense();
+            return needSurvey;
         }
 
         /// <summary>
