@@ -116,7 +116,7 @@ namespace Gartatec.Fep.App
 					OnActivityResultAction = (i, code, result, data) =>
 					{
 						// A cancelled pick leaves the typed text unchanged.
-						if (result == (int)Result.Ok)
+						if (result == (int)Android.App.Result.Ok)
 						{
 							DataContext.PredefineText = PredefineTextsActivity.GetPredefineText(data);
 							// The entity was changed directly, so the edit field must be redrawn

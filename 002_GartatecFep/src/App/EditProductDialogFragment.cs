@@ -8,7 +8,6 @@ using Google.Android.Material.Tabs;
 using Gartatec.Droid.DetailItems;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.Production;
-using Application = Gartatec.Droid.Application;
 
 namespace Gartatec.Fep.App;
 

@@ -26,7 +26,7 @@ namespace Gartatec.Fep.App
     /// The option is held in an activity-scoped view model rather than in the arguments. Because of
     /// that it survives recreation of the dialog, and the host can read it back through GetOption.
     /// </summary>
-    public class OptimizeAdvancedSettingsDialogFragment : DetailItems.DetailItemsDialogFragment<OptimizeSettingsInfo>
+    public class OptimizeAdvancedSettingsDialogFragment : Droid.DetailItems.DetailItemsDialogFragment<OptimizeSettingsInfo>
     {
         private const string SHOW_STRETCH_RATE_KEY = "show_stretch_rate_key";
 
@@ -37,7 +37,7 @@ namespace Gartatec.Fep.App
         /// view model, so the dialog and GetOption must be given the same activity to see the same
         /// option.
         /// </summary>
-        public static OptimizeAdvancedSettingsDialogFragment Create(FragmentActivity fa, Model.RollEstimateOption option, bool showStretchRate, Action<DetailItems.DetailItemsDialogFragment<OptimizeSettingsInfo>> okAction)
+        public static OptimizeAdvancedSettingsDialogFragment Create(FragmentActivity fa, Model.RollEstimateOption option, bool showStretchRate, Action<Droid.DetailItems.DetailItemsDialogFragment<OptimizeSettingsInfo>> okAction)
         {
             var vm = OptimizeAdvancedSettingsViewModel.CreateViewModel(fa);
             vm.Option = option;
@@ -94,7 +94,7 @@ namespace Gartatec.Fep.App
             base.DoneButtonClicked(sender, e);
         }
 
-        protected override DetailItems.DetailItemsLayout<OptimizeSettingsInfo> CreateEditLayout(OptimizeSettingsInfo dataContext)
+        protected override Droid.DetailItems.DetailItemsLayout<OptimizeSettingsInfo> CreateEditLayout(OptimizeSettingsInfo dataContext)
         {
             return new OptimizeAdvancedSettingsLayout(Context)
             {
@@ -145,7 +145,7 @@ namespace Gartatec.Fep.App
         }
     }
 
-    public class OptimizeAdvancedSettingsLayout : DetailItems.DetailItemsLayout<OptimizeSettingsInfo>
+    public class OptimizeAdvancedSettingsLayout : Droid.DetailItems.DetailItemsLayout<OptimizeSettingsInfo>
     {
         public OptimizeAdvancedSettingsLayout(Context context) : base(context)
         {
@@ -172,11 +172,11 @@ namespace Gartatec.Fep.App
 
         }
 
-        protected override List<DetailItems.DetailSection> InitDetailSections()
+        protected override List<Droid.DetailItems.DetailSection> InitDetailSections()
         {
-            var sections = new List<DetailItems.DetailSection>();
+            var sections = new List<Droid.DetailItems.DetailSection>();
 
-            var section = new DetailItems.DetailSection(this);
+            var section = new Droid.DetailItems.DetailSection(this);
             sections.Add(section);
 
             {
@@ -195,7 +195,7 @@ namespace Gartatec.Fep.App
                 });
             }
 
-            section = new DetailItems.DetailSection(this);
+            section = new Droid.DetailItems.DetailSection(this);
             sections.Add(section);
 
             {
@@ -222,12 +222,12 @@ namespace Gartatec.Fep.App
             {
                 // The rate is stored as a fraction and shown as a percent. For example, 0.05 is
                 // shown as "5%" and PercentConverter reads it back.
-                section.AddItem(new DetailItems.EditTextItem<OptimizeSettingsInfo, double>(this)
+                section.AddItem(new Droid.DetailItems.EditTextItem<OptimizeSettingsInfo, double>(this)
                 {
                     Title = GetString(Resource.String.optimize_advanced_pre_stretch_rate),
                     Getter = reo => reo.PreStretchRate,
                     Setter = (reo, d) => reo.PreStretchRate = d,
-                    Converter = Converters.PercentConverter.Instance,
+                    Converter = Droid.Converters.PercentConverter.Instance,
                     Formatter = d => $"{d * 100}%"
                 });
             }

@@ -398,7 +398,7 @@ namespace Gartatec.Fep.App
 
             // Only successful results are handled, and only the add-product request refreshes the
             // data.
-            if ((int)Result.Ok != resultCode)
+            if ((int)Android.App.Result.Ok != resultCode)
             {
                 return;
             }

@@ -36,7 +36,7 @@ namespace Gartatec.Fep.App
             base.OnCreate(savedInstanceState);
             // Half the side of the drag shadow square: 30 dp each way from the touch point, about
             // 60 dp across.
-            _productShadowSize = Activity.Dip2Px(30);
+            _productShadowSize = DeviceUtil.Dip2Px(Activity, 30);
         }
 
         protected override void DeleteProduct(int position)

@@ -33,7 +33,7 @@ namespace Gartatec.Fep.App
         {
             base.OnCreate(savedInstanceState);
             // Half the side of the drag shadow square, 30 dp, matching the by-product pad tab.
-            _productShadowSize = Activity.Dip2Px(30);
+            _productShadowSize = DeviceUtil.Dip2Px(Activity, 30);
         }
 
         protected override int GetLayoutId()

@@ -380,7 +380,7 @@ namespace Gartatec.Fep.App
                     var newProductNode = new ProductTreeNode(result.ParentNode, ProductDatabaseManager.CurrentProductDatabase) { Product = d.DataContext };
                     AddNode(result.ParentNode, newProductNode);
                     d.Dismiss();
-                }, folderPath:node.GetFolderPath());
+                }, productPath:node.GetFolderPath());
 
             dialog.Show(Activity.SupportFragmentManager, string.Empty);
         }

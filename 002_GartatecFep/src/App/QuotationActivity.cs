@@ -174,7 +174,7 @@ namespace Gartatec.Fep.App
             }
             // Tablets and phones use different layouts; both must contain every view id looked up
             // in InitViews.
-            var layoutId = Setting.Setting.IsPad() ? Resource.Layout.activity_quotation : Resource.Layout.cell_quotation_activity;
+            var layoutId = ValvoLio.Setting.Setting.IsPad() ? Resource.Layout.activity_quotation : Resource.Layout.cell_quotation_activity;
 
             SetContentView(layoutId);
 
@@ -485,11 +485,11 @@ namespace Gartatec.Fep.App
                 ShowItemMenu(s as View, e.Position);
             };
 
-            // In List style any two rows may swap; otherwise both rows must have the same group
-            // label, e.g. the same floor and room in Room style.
+            // In ByProduct style any two rows may swap; otherwise both rows must have the same group
+            // label, e.g. the same floor and room in ByRoom style.
             _adapter.CanMoveFunc = (s, t) =>
             {
-                if (_currentWorkSheetStyle == FepWorkSheetStyle.List)
+                if (_currentWorkSheetStyle == FepWorkSheetStyle.ByProduct)
                 {
                     return true;
                 }
@@ -654,19 +654,19 @@ namespace Gartatec.Fep.App
         {
             var worksheetType = GetCurrentWorksheet().Type;
 
-            if (worksheetType == FepWorkSheetType.workorder && option.Id == OPTION_WORK_ORDER_SIGNATURE)
+            if (worksheetType == FepWorkSheetType.WorkOrder && option.Id == OPTION_WORK_ORDER_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.quote && option.Id == OPTION_QUOTATION_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.Quotation && option.Id == OPTION_QUOTATION_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.proposal && option.Id == OPTION_PROPOSAL_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.Proposal && option.Id == OPTION_PROPOSAL_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.purchase && option.Id == OPTION_PURCHASE_ORDER_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.PurchaseOrder && option.Id == OPTION_PURCHASE_ORDER_SIGNATURE)
             {
                 _signatureOption = option;
             }
@@ -1005,7 +1005,7 @@ namespace Gartatec.Fep.App
                 var info = d.DataContext;
                 var product = info.Product;
                 // 把產品轉成明細
-                var newItem = ws.CreateWorkItemFromProduct(product);
+                var newItem = WorksheetHelper.CreateWorkItemFromProduct(ws, product);
                 // 確認自己的空間
                 newItem.RoomName = info.Shape?.Label ?? string.Empty;
 
@@ -1021,7 +1021,7 @@ namespace Gartatec.Fep.App
         private void RoundUpQty()
         {
             var worksheet = GetCurrentWorksheet();
-            worksheet.RoundUpQty();
+            WorksheetHelper.RoundUpQty(worksheet);
             RefreshEstimateData();
         }
 
@@ -1351,25 +1351,25 @@ namespace Gartatec.Fep.App
         private void RefreshFooterData(IFepWorkSheet ws)
         {
             _currency.Text = ws.CurrencySymbol;
-            _material.Text = ws.GetMaterialText();
-            _labor.Text = ws.GetLaborText();
-            _subtotal.Text = ws.GetSubtotalText();
-            _taxRate.Text = ws.GetTaxRateText();
-            _taxAmount.Text = ws.GetTaxAmountText();
-            _sales.Text = ws.GetTotolSalesText();
-            _discountAmount.Text = ws.GetDiscountAmountText();
+            _material.Text = WorksheetHelper.GetMaterialText(ws);
+            _labor.Text = WorksheetHelper.GetLaborText(ws);
+            _subtotal.Text = WorksheetHelper.GetSubtotalText(ws);
+            _taxRate.Text = WorksheetHelper.GetTaxRateText(ws);
+            _taxAmount.Text = WorksheetHelper.GetTaxAmountText(ws);
+            _sales.Text = WorksheetHelper.GetTotolSalesText(ws);
+            _discountAmount.Text = WorksheetHelper.GetDiscountAmountText(ws);
             // The freight row is hidden entirely when the worksheet has no freight amount.
-            if (ws.HasFreightAmount())
+            if (WorksheetHelper.HasFreightAmount(ws))
             {
                 _freightLayout.Visibility = ViewStates.Visible;
-                _freightTextView.Text = ws.GetFreightAmountText();
+                _freightTextView.Text = WorksheetHelper.GetFreightAmountText(ws);
             }
             else
             {
                 _freightLayout.Visibility = ViewStates.Gone;
             }
-            _deposit.Text = ws.GetDepositText();
-            _grandTotal.Text = ws.GetGrandTotalText();
+            _deposit.Text = WorksheetHelper.GetDepositText(ws);
+            _grandTotal.Text = WorksheetHelper.GetGrandTotalText(ws);
             _quotationLayout.DataContext = ws;
             _quotationLayout.RefreshAllItems();
         }
@@ -1389,8 +1389,8 @@ namespace Gartatec.Fep.App
         }
 
         /// <summary>
-        /// Used to decide drag moves; Room style gives "Floor (Room)", Trade style gives the trade
-        /// label with the custom trade text for Custom, and List style gives empty for every row.
+        /// Used to decide drag moves; ByRoom style gives "Floor (Room)", ByProductTrade style gives the trade
+        /// label with the extended trade text for Extended, and other styles give empty for every row.
         /// </summary>
         public string GetGroupLabel(int position)
         {
@@ -1401,15 +1401,15 @@ namespace Gartatec.Fep.App
                 return string.Empty;
             }
 
-            if (_currentWorkSheetStyle == FepWorkSheetStyle.Room)
+            if (_currentWorkSheetStyle == FepWorkSheetStyle.ByRoom)
             {
                 return item.FloorName + " (" + item.RoomName + ")";
 
             }
-            else if (_currentWorkSheetStyle == FepWorkSheetStyle.Trade)
+            else if (_currentWorkSheetStyle == FepWorkSheetStyle.ByProductTrade)
             {
 
-                if (item.Trade == Materials.TradeType.Custom)
+                if (item.Trade == TradeType.Extended)
                 {
                     return GetString(Resource.String.label_generic_trade) + " : " + item.ExtendedTrade;
                 }
@@ -1444,7 +1444,7 @@ namespace Gartatec.Fep.App
         {
             var bitmap = BitmapHelper.FromUriLessThanSize(this, uri, 2048);
             var fileName = _viewModel.Project.GetImageCacheFilePath(this);
-            BitmapHelper.SaveBitmapFile(bitmap, fileName, checkSave: true);
+            BitmapHelper.SaveBitmapFile(bitmap, fileName);
             _logoOption.Value = fileName;
             ShowPicture(_imgLogo, fileName);
         }

@@ -27,7 +27,7 @@ namespace Gartatec.Fep.App
         {
             get
             {
-                return _textPaint.GetTextHeight();
+                return (float)_textPaint.GetTextHeight();
             }
         }
 

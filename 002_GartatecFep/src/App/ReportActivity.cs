@@ -29,7 +29,6 @@ using Gartatec.ValvoLio.Setting;
 using Gartatec.Measurement;
 using Gartatec.Print;
 using Gartatec.Utilities;
-using Measure = Gartatec.ValvoLio.Setting.Measure;
 
 namespace Gartatec.Fep.App
 {

@@ -273,7 +273,7 @@ namespace Gartatec.Fep.Drawing3D
                     GL.AlphaFunc(All.Always, 1);
                 }
 
-                if (surface.Type == SurfaceType.Triangles)
+                if (surface.Type == SurfaceType.Vertex)
                 {
                     if(!surface.CullFace)
                     {

@@ -113,9 +113,9 @@ namespace Gartatec.Fep.Drawing3D
             foreach (var region in regions)
             {
                 IEnumerable<IShape> shapes = stairway.GetStairRegionSource(region);
-                if (stairway.CoveringStyle == StairCoveringStyle.NoSpacing)
+                if (stairway.CoveringStyle == StairCoveringStyle.Waterfall)
                 {
-                    // For NoSpacing, steps are reversed and each step is followed by its tread
+                    // For Waterfall, steps are reversed and each step is followed by its tread
                     // line, so every step yields both a tread and a rise entry.
                     shapes = shapes.OfType<IStairStep>().Reverse<IStairStep>().SelectMany((s) => { return new IShape[] { s, s.TreadLine }; });
                 }
@@ -134,14 +134,14 @@ namespace Gartatec.Fep.Drawing3D
                     {
                         var step = shape.GetParentShape<IFepStairStep>();
                         IAssignment assign = null;
-                        // The rise colour comes from the rise region for TreadWide, and for the
-                        // extra top rise in Solid style. Otherwise it comes from the step's own
+                        // The rise colour comes from the rise region for TreadAndRise, and for the
+                        // extra top rise in Fullwrap style. Otherwise it comes from the step's own
                         // plan region.
-                        if (step.IsExtraTopRise && stairway.CoveringStyle == StairCoveringStyle.Solid)
+                        if (step.IsExtraTopRise && stairway.CoveringStyle == StairCoveringStyle.Fullwrap)
                         {
                             assign = step.RiseRegion.AreaAssignment;
                         }
-                        else if (stairway.CoveringStyle == StairCoveringStyle.TreadWide)
+                        else if (stairway.CoveringStyle == StairCoveringStyle.TreadAndRise)
                         {
                             assign = step.RiseRegion.AreaAssignment;
                         }

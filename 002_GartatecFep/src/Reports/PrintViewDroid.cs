@@ -663,7 +663,7 @@ namespace Gartatec.Fep.Reports {
             foreach(var wall in elevation.Walls) {
                 // Wall numbers shown on the page start at 1, while GetWallIndex is zero-based.
                 var index = Shape.GetWallIndex(wall.FloorLine) + 1;
-                canvas.DrawWallFloorLineWallNumber(index, coordinate, wall.FloorLine.GeoLine, _paint);
+                DrawHelper.DrawWallFloorLineWallNumber(canvas, index, coordinate, wall.FloorLine.GeoLine, _paint);
             }
 
             DrawerManager.PopViewOption();
@@ -749,7 +749,7 @@ namespace Gartatec.Fep.Reports {
 
             foreach (var wall in room.Walls) {
                 var index = Shape.GetWallIndex(wall.FloorLine) + 1;
-                context.DrawWallFloorLineWallNumber(index, coordinate, wall.FloorLine.GeoLine, _paint);
+                DrawHelper.DrawWallFloorLineWallNumber(context, index, coordinate, wall.FloorLine.GeoLine, _paint);
             }
 
             DrawerManager.PopViewOption();
@@ -801,7 +801,7 @@ namespace Gartatec.Fep.Reports {
             
             foreach (var wall in room.Walls) {
                 var index = Shape.GetWallIndex(wall.FloorLine) + 1;
-                context.DrawWallFloorLineWallNumber(index, coordinate, wall.FloorLine.GeoLine, _paint);
+                DrawHelper.DrawWallFloorLineWallNumber(context, index, coordinate, wall.FloorLine.GeoLine, _paint);
             }
 
             DrawerManager.PopViewOption();

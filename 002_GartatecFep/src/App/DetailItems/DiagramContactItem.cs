@@ -74,7 +74,7 @@ namespace Gartatec.Fep.App.DetailItems
 
             public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
             {
-                var view = CreateView(parent, Resource.Layout.diagram_contact_viewholder_item);
+                var view = BaseViewHolder.CreateView(parent, Resource.Layout.diagram_contact_viewholder_item);
                 var viewHolder = new DiagramContactViewHolder(view, this);
                 // AdapterPosition is read at click time rather than captured at creation, because
                 // a recycled holder can be bound to a different position.

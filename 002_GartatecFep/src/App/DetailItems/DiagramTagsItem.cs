@@ -35,7 +35,7 @@ namespace Gartatec.Fep.App.DetailItems
             _tagsContainer.RemoveAllViews();
             // The container is cleared first so repeated refreshes do not pile up duplicate tag
             // views.
-            string[] tags = M2CloudClient.M2Client.Instance.GetSelectedTags(DataContext.Id);            
+            var tags = M2CloudClient.M2Client.Instance.GetSelectedTags(DataContext.Id);            
             foreach (string tag in tags)
             {
                 View view = CreateTagView(tag);
@@ -68,7 +68,7 @@ namespace Gartatec.Fep.App.DetailItems
             // section redraws its tags.
             _launcher.Launch(DataContext.Id, (action) =>
             {
-                ItemHost.ValueChanged?.Invoke(DataContext);
+                (ItemHost as IDetailItemHost<Projects.ProjectInfo>).ValueChanged?.Invoke(DataContext);
                 RefreshItem();
             });
         }

@@ -65,7 +65,7 @@ namespace Gartatec.Fep.App.Quotation
             if (Profile.Setting.Options.Items.Count == 0)
             {
                 var pattern = M2Client.Instance.ProfileMgr.LoadPrintTemplate(Profile.TemplateId, null);
-                pattern.ApplyPrintSetting(Profile.Setting);
+                pattern.ApplyPrintSetting(Profile.Setting, true);
             }
             return true;
         }

@@ -73,7 +73,7 @@ namespace Gartatec.Fep.App.WorkSheet {
 				Finish();
 				return;
 			}
-			_workItem = new FepWorkViewItem(WorkViewItemType.Item, workItem, false);
+			_workItem = new FepWorkViewItem(WorkViewItemType.DataItem, workItem, false);
 
 			ProjectInfo projInfo = AppContext.Default.ProjectManager.Projects[projId];
 			ModelContext mContext = AppContext.Default.ProjectPool.Get(projInfo.Id);

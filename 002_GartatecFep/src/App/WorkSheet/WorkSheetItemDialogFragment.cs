@@ -51,7 +51,7 @@ namespace Gartatec.Fep.App.WorkSheet
     {
       // The layout edits a fresh view item wrapping the work item held by the view model, not the
       // passed data context.
-      var workViewItem = new FepWorkViewItem(WorkViewItemType.WorkItem, _viewModel.FepWorkItem);
+      var workViewItem = new FepWorkViewItem(WorkViewItemType.DataItem, _viewModel.FepWorkItem, false);
       return new WorkItemLayout(Context)
       {
         DataContext = workViewItem,

@@ -104,7 +104,7 @@ namespace Gartatec.Fep.App.WorkSheet
 		{
 			var realPosition = GetRealPosition(position);
 			var item = base.GetItem(realPosition);
-			return new FepWorkViewItem(WorkViewItemType.Diagram, item, false);
+			return new FepWorkViewItem(WorkViewItemType.DataItem, item, false);
 		}
 
 		public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)

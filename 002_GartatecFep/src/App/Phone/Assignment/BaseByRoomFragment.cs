@@ -117,7 +117,7 @@ namespace Gartatec.Fep.App.Phone.Assignment
 
                 var directool = new List<IProduct>();
                 // Keeps only the products that the shape's assignments directly reference.
-                FepShape.GetAssignedProducts(assignments, directool);
+                FepShape.GetAssignedProducts(assignments, directool, AssignedProductsType.AssignmentList);
 
                 var directProducts = directool.Select(p => new ByRoomItem(p, shape, assignments)).ToList();
                 _productItems.AddRange(directProducts);
@@ -144,7 +144,7 @@ namespace Gartatec.Fep.App.Phone.Assignment
             // Reads the usage from the row's own shape assignments, so the same product shows
             // per-room amounts.
             var item = _productItems[position];
-            var usage = item.Assignments.GetTotalUsage(item.Product);
+            var usage = FepShape.GetTotalUsage(item.Assignments, item.Product);
             if (usage == null)
             {
                 return string.Empty;
