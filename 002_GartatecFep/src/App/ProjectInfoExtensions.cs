@@ -10,7 +10,7 @@ namespace Gartatec.Fep.App
         /// </summary>
         public static int GetRevision(this ProjectInfo project)
         {
-            M2Client m2Client = M2Client.Instance;
+            IM2Client m2Client = M2Client.Instance;
             var prj = m2Client.ProjectMgr.GetProject(project.Id);
             if (prj is not null)
             {

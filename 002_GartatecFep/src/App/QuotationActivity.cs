@@ -654,19 +654,19 @@ namespace Gartatec.Fep.App
         {
             var worksheetType = GetCurrentWorksheet().Type;
 
-            if (worksheetType == FepWorkSheetType.workorder && option.Id == OPTION_WORK_ORDER_SIGNATURE)
+            if (worksheetType == FepWorkSheetType.WorkOrder && option.Id == OPTION_WORK_ORDER_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.quote && option.Id == OPTION_QUOTATION_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.Quotation && option.Id == OPTION_QUOTATION_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.proposal && option.Id == OPTION_PROPOSAL_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.Proposal && option.Id == OPTION_PROPOSAL_SIGNATURE)
             {
                 _signatureOption = option;
             }
-            else if (worksheetType == FepWorkSheetType.purchase && option.Id == OPTION_PURCHASE_ORDER_SIGNATURE)
+            else if (worksheetType == FepWorkSheetType.PurchaseOrder && option.Id == OPTION_PURCHASE_ORDER_SIGNATURE)
             {
                 _signatureOption = option;
             }

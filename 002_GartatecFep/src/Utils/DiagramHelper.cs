@@ -22,7 +22,7 @@ using System.Threading.Tasks;
 
 namespace Gartatec.Fep.Utils
 {
-    public class DiagramHelper
+    public static class DiagramHelper
     {
         /// <summary>
         /// Initializes shape support before loading, so a model can be read even if no shapes were
@@ -57,7 +57,7 @@ namespace Gartatec.Fep.Utils
         /// Writes the project file to its share path, then builds a share intent whose body is the
         /// HTML text turned into plain text.
         /// </summary>
-        public static Intent ShareDiagramFileIntent(ProjectInfo project, Context context)
+        public static Intent ShareDiagramFileIntent(this ProjectInfo project, Context context)
         {
             FirebaseAnalyticsHelper.LogEvent(FirebaseEvent.ExportDxf);
             var path = ProjectInfoExtension.GetDiagramFilePath(project, context);

@@ -40,6 +40,11 @@ namespace Gartatec.Utilities
             return IsLogined();
         }
 
+        public static bool CanViewReport()
+        {
+            return IsLogined();
+        }
+
         public static bool CanAddProject()
         {
             // Signed-out users may hold at most 5 projects that are neither archived nor deleted;

@@ -1,7 +1,7 @@
 namespace Gartatec.Fep.FepModel
 {
     /// <summary>
-    /// The kind of a worksheet; stored as a number, values outside Proposal..ShippingOrder load as Proposal.
+    /// The kind of a worksheet; stored as a number, values outside Proposal..Undefined load as Proposal.
     /// </summary>
     public enum FepWorkSheetType
     {
@@ -11,5 +11,21 @@ namespace Gartatec.Fep.FepModel
         WorkOrder,
         Quotation,
         ShippingOrder,
+        MaterialSheet,
+        LaborCost,
+        ChangeRequest,
+        AddModification,
+        PhoneDiagram,
+        Flooring,
+        Estimation,
+        ChangeOrder,
+        Remodel,
+        LoadSheet,
+        PanelSheet,
+        SKUChecker,
+        SystemSpec,
+        UpsSheet,
+        Unknow,
+        Undefined,
     }
 }

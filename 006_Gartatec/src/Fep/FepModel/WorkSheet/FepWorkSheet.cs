@@ -983,7 +983,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
 
             _type = (FepWorkSheetType)xmlEle.GetInt32Attribute("type", (int)FepWorkSheetType.Proposal);
             // An unknown stored type falls back to Proposal.
-            if (_type < FepWorkSheetType.Proposal || _type > FepWorkSheetType.ShippingOrder) _type = FepWorkSheetType.Proposal;
+            if (_type < FepWorkSheetType.Proposal || _type > FepWorkSheetType.Undefined) _type = FepWorkSheetType.Proposal;
 
             _taxName = xmlEle.GetAttribute("taxName");
             _taxRate = xmlEle.GetAttributeAsPrecisionDouble("taxRate");
