@@ -84,7 +84,7 @@ namespace Gartatec.Fep.App
         protected override CheckRecyclerViewAdapter<ILabelShape> CreateAdapter()
         {
             var adapter = new TextRecyclerViewAdapter<ILabelShape>();
-            adapter.CheckType = ItemCheckType.Multiple;
+            adapter.CheckType = ItemCheckType.Multi;
             adapter.TitleFunc = (shape) =>
             {
                 return shape.Label;

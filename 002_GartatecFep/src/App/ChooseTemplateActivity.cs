@@ -57,7 +57,7 @@ namespace Gartatec.Fep.App
             {
                 Data = _templateList,
                 TitleFunc = o => o.CloudSyncMeta.Name,
-                CheckType = ItemCheckType.Radio,
+                CheckType = ItemCheckType.Single,
                 MenuEnableFunc = s => false,
             };
             // Marks the saved template with the radio check. Passing false is the adapter's own

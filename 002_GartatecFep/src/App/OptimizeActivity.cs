@@ -65,7 +65,7 @@ namespace Gartatec.Fep.App
 
 			_adapter = new ProductsRecyclerViewAdapter
 			{
-				CheckType = ItemCheckType.Multiple,
+				CheckType = ItemCheckType.Multi,
 				Data = products
 			};
 

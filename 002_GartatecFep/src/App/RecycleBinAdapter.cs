@@ -15,7 +15,7 @@ namespace Gartatec.Fep.App
     {
         public RecycleBinAdapter()
         {
-            CheckType = ItemCheckType.Multiple;
+            CheckType = ItemCheckType.Multi;
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)

@@ -99,7 +99,7 @@ namespace Gartatec.Fep.Dialogs
     }
 
     protected override CheckRecyclerViewAdapter<IProduct> CreateAdapter() =>
-      new Widges.ProductsRecyclerViewAdapter { CheckType = ItemCheckType.Multiple };
+      new Widges.ProductsRecyclerViewAdapter { CheckType = ItemCheckType.Multi };
   }
 
   /// <summary>
@@ -184,7 +184,7 @@ namespace Gartatec.Fep.Dialogs
     protected override CheckRecyclerViewAdapter<ILabelShape> CreateAdapter() => 
         new TextRecyclerViewAdapter<ILabelShape>() 
         { 
-          CheckType = ItemCheckType.Multiple,
+          CheckType = ItemCheckType.Multi,
           TitleFunc = shape => shape.Label
         };
   }

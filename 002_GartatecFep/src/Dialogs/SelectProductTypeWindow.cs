@@ -77,7 +77,7 @@ namespace Gartatec.Fep.Dialogs
 
     protected override void Initialize()
     {
-      _adapter.CheckType = ItemCheckType.Multiple;
+      _adapter.CheckType = ItemCheckType.Multi;
       if (IsReLoadLabel)
       {
         _adapter.SetAllItemsChecked(true);

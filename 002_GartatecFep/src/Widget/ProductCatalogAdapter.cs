@@ -18,7 +18,7 @@ namespace Gartatec.Fep.Widget
 
         public ProductCatalogAdapter() : base()
         {
-            CheckType = ItemCheckType.RadioButton;
+            CheckType = ItemCheckType.Single;
             TitleFunc = (db) => ItemText(db);
             TitleColorFunc = (db) => ItemColor(db);
         }
