@@ -38,7 +38,18 @@ namespace Android.App
         private static int uiThread = -1;
 
         /// <summary>The app's files, preferences and projects live here.</summary>
-        public static string DataDir { get; set; } = Path.Combine(Path.GetTempPath(), "gartatec-data");
+        public static string DataDir { get => dataDir; set => dataDir = UseDataDir(value); }
+
+        private static string dataDir = UseDataDir(Path.Combine(Path.GetTempPath(), "gartatec-data"));
+
+        /// <summary>The process's documents folder (.NET's Personal, on Android the app's files folder) is the data folder's files/.</summary>
+        private static string UseDataDir(string dir)
+        {
+            var files = Path.Combine(dir, "files");
+            Directory.CreateDirectory(files);
+            System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", files);
+            return dir;
+        }
 
         public static Application Application { get; private set; }
 
@@ -64,7 +75,21 @@ namespace Android.App
 
         public static bool IsUiThread => uiThread == -1 || uiThread == System.Environment.CurrentManagedThreadId;
 
-        private static void MarkUiThread() => uiThread = System.Environment.CurrentManagedThreadId;
+        /// <summary>The UI thread is the one running the loop; its SynchronizationContext (awaits, a task
+        /// scheduler from it) posts to the loop, as the app's UI thread does on the device.</summary>
+        private static void MarkUiThread()
+        {
+            uiThread = System.Environment.CurrentManagedThreadId;
+            if (!(System.Threading.SynchronizationContext.Current is LoopSynchronizationContext))
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new LoopSynchronizationContext());
+        }
+
+        private sealed class LoopSynchronizationContext : System.Threading.SynchronizationContext
+        {
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => ActivityThread.Post(() => d(state));
+
+            public override System.Threading.SynchronizationContext CreateCopy() => this;
+        }
 
         /// <summary>Makes the app's Application (its own class, or the plain one) and calls its OnCreate.</summary>
         public static Application Bind(Type applicationType)
