@@ -38,9 +38,9 @@ namespace Android.App
         private static int uiThread = -1;
 
         /// <summary>The app's files, preferences and projects live here.</summary>
-        public static string DataDir { get => dataDir; set => dataDir = UseDataDir(value); }
+        public static string DataDir { get => dataDir ??= UseDataDir(Path.Combine(Path.GetTempPath(), "gartatec-data")); set => dataDir = UseDataDir(value); }
 
-        private static string dataDir = UseDataDir(Path.Combine(Path.GetTempPath(), "gartatec-data"));
+        private static string dataDir;
 
         /// <summary>The process's documents folder (.NET's Personal, on Android the app's files folder) is the data folder's files/.</summary>
         private static string UseDataDir(string dir)
