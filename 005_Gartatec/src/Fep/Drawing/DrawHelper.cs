@@ -656,7 +656,7 @@ namespace Gartatec.Fep.Drawing
         /// For an arc, the number is placed on a chord-length segment through the OnArc point, the
         /// same way arc dimensions are placed.
         /// </summary>
-        public static void DrawWallFloorLineWallNumber(Canvas canvas, int number, Coordinate coordinate, Line2dObj line, Paint paint)
+        public static void DrawWallFloorLineWallNumber(this Canvas canvas, int number, Coordinate coordinate, Line2dObj line, Paint paint)
         {
             Arc2dAbs arc = line as Arc2dAbs;
             if (arc != null)
