@@ -239,7 +239,7 @@ namespace Gartatec.Fep.Drawing3D
             {
                 rooms = layerContext.Selection.Where(s => s.ShapeType == ShapeType.Room).Cast<IRoom>().ToArray();
                 stairs = layerContext.Selection.Where(s => s.ShapeType == ShapeType.Stairway).Cast<IStairway>().ToArray();
-                elevations = layerContext.Selection.Where(s => s.ShapeType == ShapeType.TopEvelation).Cast<ITopElevation>().ToArray();
+                elevations = layerContext.Selection.Where(s => s.ShapeType == ShapeType.TopElevation).Cast<ITopElevation>().ToArray();
             }
             else
             {
@@ -263,7 +263,7 @@ namespace Gartatec.Fep.Drawing3D
                 {
                     return true;
                 }
-                else if (shape.ShapeType == ShapeType.TopEvelation)
+                else if (shape.ShapeType == ShapeType.TopElevation)
                 {
                     return true;
                 }

@@ -90,7 +90,7 @@ namespace Gartatec.Fep.Drawing3D
             // Does this thread own the OpenGL context?
             if (!Thread.CurrentThread().Name.Equals(_threadOwner))
             {
-                Log.Error(TAG, "SetRenderer: this thread does not own the opengl context!");
+                Android.Util.Log.Error(TAG, "SetRenderer: this thread does not own the opengl context!");
                 return;
             }
 
@@ -103,14 +103,14 @@ namespace Gartatec.Fep.Drawing3D
         {
             if (_renderer == null)
             {
-                Log.Error(TAG, "CreateBitmap: Renderer was not set!");
+                Android.Util.Log.Error(TAG, "CreateBitmap: Renderer was not set!");
                 return null;
             }
 
             // Does this thread own the OpenGL context?
             if (!Thread.CurrentThread().Name.Equals(_threadOwner))
             {
-                Log.Error(TAG, "SetRenderer: this thread does not own the opengl context!");
+                Android.Util.Log.Error(TAG, "SetRenderer: this thread does not own the opengl context!");
                 return null;
             }
 

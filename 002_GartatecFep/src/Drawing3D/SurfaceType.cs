@@ -6,6 +6,9 @@ namespace Gartatec.Fep.Drawing3D
     public enum SurfaceType
     {
         Vertex,
-        VertexWithIndex
+        VertexWithIndex,
+
+        // The name the render engine checks plain vertex surfaces by.
+        Triangles = Vertex
     }
 }

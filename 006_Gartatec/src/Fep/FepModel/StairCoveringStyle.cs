@@ -10,6 +10,13 @@ namespace Gartatec.Fep.FepModel {
       RiseOnly,
       Fullwrap,
       Custom,
-      Precast
+      Precast,
+
+      // The names the 3D view's colouring reads the styles by: one covering run over tread and
+      // riser (its sources are the steps and their tread lines), risers with regions of their own,
+      // and the solid precast step.
+      NoSpacing = Waterfall,
+      TreadWide = TreadAndRise,
+      Solid = Precast
    }
 }

@@ -142,6 +142,7 @@ namespace OpenTK.Graphics.ES10
         public static class Oes
         {
             public static void BindRenderbuffer(All target, int renderbuffer) => R(nameof(BindRenderbuffer), target, renderbuffer);
+            public static void BindRenderbuffer(All target, uint renderbuffer) => R(nameof(BindRenderbuffer), target, renderbuffer);
             public static void GenRenderbuffers(int n, out uint renderbuffers) => renderbuffers = GLRecorder.NewName(nameof(GenRenderbuffers));
         }
     }
