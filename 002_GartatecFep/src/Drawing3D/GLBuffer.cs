@@ -3,41 +3,37 @@ using System;
 namespace Gartatec.Fep.Drawing3D
 {
     /// <summary>
-    /// A growing block of unmanaged floats that vertex data is written into before it is uploaded.
+    /// Unmanaged scratch memory for vertex data before it is uploaded to GL. Size is in bytes;
+    /// Resize doubles it and may move the data, so Data must be read again afterwards.
     /// </summary>
     public unsafe class GLBuffer : IDisposable
     {
-        private const int INITIAL_FLOAT_COUNT = 1024;
+        private const int InitialFloats = 1024;
 
-        private int _floatCount = INITIAL_FLOAT_COUNT;
+        private void* _data;
 
         public GLBuffer()
         {
-            Data = Unmanaged.AllocAndInit<float>(_floatCount);
+            _data = Unmanaged.AllocAndInit<float>(InitialFloats);
+            Size = InitialFloats * sizeof(float);
         }
 
-        public void* Data { get; private set; }
+        public IntPtr Data => new IntPtr(_data);
 
-        /// <summary>
-        /// In bytes.
-        /// </summary>
-        public int Size => _floatCount * sizeof(float);
+        public int Size { get; private set; }
 
-        /// <summary>
-        /// Doubles the room; the data moves, so a pointer taken before is no longer valid.
-        /// </summary>
         public void Resize()
         {
-            _floatCount *= 2;
-            Data = Unmanaged.Resize<float>(Data, _floatCount);
+            _data = Unmanaged.Resize<float>(_data, Size / sizeof(float) * 2);
+            Size *= 2;
         }
 
         public void Dispose()
         {
-            if (Data != null)
+            if (_data != null)
             {
-                Unmanaged.Free(Data);
-                Data = null;
+                Unmanaged.Free(_data);
+                _data = null;
             }
         }
     }

@@ -3,17 +3,18 @@ using System.Collections.Generic;
 namespace Gartatec.Fep.Drawing3D
 {
     /// <summary>
-    /// A floor ready to draw: its surfaces' vertex buffers and its outline primitives.
+    /// What the render engine draws for one floor: the surfaces' vertex buffers and the line
+    /// primitives drawn over them.
     /// </summary>
     public class Model3D
     {
-        public Model3D(IEnumerable<SurfaceVbo> surfaces)
+        public Model3D(SurfaceVbo[] surfaces)
         {
-            Surfaces = new List<SurfaceVbo>(surfaces);
+            Surfaces = surfaces;
         }
 
-        public List<SurfaceVbo> Surfaces { get; }
+        public IList<SurfaceVbo> Surfaces { get; }
 
-        public List<Primitive> Primitives { get; } = new List<Primitive>();
+        public IList<Primitive> Primitives { get; } = new List<Primitive>();
     }
 }

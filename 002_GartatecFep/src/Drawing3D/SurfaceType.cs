@@ -6,9 +6,6 @@ namespace Gartatec.Fep.Drawing3D
     public enum SurfaceType
     {
         Vertex,
-        VertexWithIndex,
-
-        // The name the render engine checks plain vertex surfaces by.
-        Triangles = Vertex
+        VertexWithIndex
     }
 }

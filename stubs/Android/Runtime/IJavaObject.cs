@@ -1,4 +1,4 @@
-// Stand-in for Android.Runtime: a managed object that is a Java object, and JavaCast.
+// Stand-in for Android.Runtime: a managed object that is a Java object.
 using System;
 
 namespace Android.Runtime
@@ -7,10 +7,17 @@ namespace Android.Runtime
     {
         IntPtr Handle { get; }
     }
+}
 
+namespace Android.Runtime
+{
     public static class Extensions
     {
-        // A Java object seen through another of its interfaces; here every peer is its own C# object.
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => (TResult)instance;
+        /// <summary>The same object seen as another Java interface it implements.</summary>
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+        {
+            if (instance == null) return null;
+            return instance as TResult ?? throw new InvalidCastException(instance.GetType() + " is not " + typeof(TResult));
+        }
     }
 }
