@@ -24,10 +24,7 @@ namespace Gartatec.Tests
         static DevicesTests()
         {
             // As the app starts the model module.
-            XmlableFactory.InitAssemblyXmlalbe<IShape>();
             FepShape.Initialize(null);
-            Shape.Factory = FepShapeFactory.Instance;
-            ProductLocalization.LocalizationFunction = key => key;
         }
 
         static bool Until(Func<bool> done)

@@ -13,9 +13,7 @@ namespace Gartatec.Tests
     {
         public EstimateTests()
         {
-            ProductLocalization.LocalizationFunction = k => k;
             FepShape.Initialize();
-            Shape.Factory = FepShapeFactory.Instance;
         }
 
         // A plan with one w x h mm room, the product assigned to its floor, then estimated.

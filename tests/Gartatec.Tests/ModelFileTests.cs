@@ -15,10 +15,7 @@ namespace Gartatec.Tests
         static ModelFileTests()
         {
             // As the app starts the model module.
-            XmlableFactory.InitAssemblyXmlalbe<IShape>();
             FepShape.Initialize(null);
-            Shape.Factory = FepShapeFactory.Instance;
-            ProductLocalization.LocalizationFunction = key => key;
         }
 
         static IModel NewModel(string folder)

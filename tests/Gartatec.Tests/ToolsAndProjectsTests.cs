@@ -97,9 +97,7 @@ namespace Gartatec.Tests
             // As the app starts the model module and signs the cloud client in, against the cloud stand-in.
             XmlableFactory.InitAssemblyXmlalbe<IShape>();
             FepShape.Initialize(null);
-            Shape.Factory = FepShapeFactory.Instance;
             ProjectHelper.RegisterModelCreateEvent();
-            ProductLocalization.LocalizationFunction = key => key;
             Client.ApplicationId = "M2_Droid_Phone";
             Client.ProjectFileExtension = ".fez";
             Client.ServerRootUrl = Cloud.CloudServer.Start();
