@@ -146,7 +146,7 @@ namespace Gartatec.Fep.Dialogs
         ProductUtils.AssignProduct(model, roomList, product);
         FirebaseAnalyticsHelper.LogAssignProductEvent(
             content: product.GetFirebaseContent(),
-            style: product.TradeString,
+            tradeType: product.TradeString,
             FirebaseMethod.ShapeAssignment);
 
         // We need to clear the cache of the product of room/stairway so that it will draw the normal border, in stead
