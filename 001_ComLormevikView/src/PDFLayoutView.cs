@@ -81,16 +81,6 @@ namespace Com.Lormevik.View {
 			Invalidate ();
 		}
 
-		/// <summary>
-		/// The open document; null while none is open.
-		/// </summary>
-		[Register ("PDFGetDoc", "()Lcom/lormevik/pdf/Document;", "")]
-		public virtual unsafe global::Com.Lormevik.Pdf.Document PDFGetDoc ()
-		{
-			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("PDFGetDoc.()Lcom/lormevik/pdf/Document;", this, null);
-			return global::Java.Lang.Object.GetObject<global::Com.Lormevik.Pdf.Document> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
-		}
-
 		// Metadata.xml XPath method reference: path="/api/package[@name='android.view']/class[@name='View']/method[@name='onDraw' and count(parameter)=1]"
 		[Register ("onDraw", "(Landroid/graphics/Canvas;)V", "")]
 		protected override unsafe void OnDraw (global::Android.Graphics.Canvas canvas)

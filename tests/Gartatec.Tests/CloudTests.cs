@@ -17,11 +17,7 @@ namespace Gartatec.Tests
 
         static CloudTests()
         {
-            // As the app starts the model module and the cloud client (M2ClientUtil.Initialize), against the
-            // cloud stand-in.
-            XmlableFactory.InitAssemblyXmlalbe<IShape>();
-            FepShape.Initialize(null);
-            Shape.Factory = FepShapeFactory.Instance;
+            // As the app starts the cloud client (M2ClientUtil.Initialize), against the cloud stand-in.
             Client.ApplicationId = "M2_Droid_Phone";
             Client.ProjectFileExtension = ".fez";
             Client.ServerRootUrl = Cloud.CloudServer.Start();
@@ -31,6 +27,11 @@ namespace Gartatec.Tests
             Assert.True(Client.CloudLogin("tester@example.com", "secret", out needSurvey, out msg), msg);
             // As the project list does on reload (ProjectManager.ReloadMeta).
             Client.ReloadM2IdData();
+        }
+
+        public CloudTests()
+        {
+            FepShape.Initialize(null);
         }
 
         /// <summary>The project's entries, but the sync meta the client and the server stamp.</summary>

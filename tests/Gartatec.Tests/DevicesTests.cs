@@ -21,9 +21,8 @@ namespace Gartatec.Tests
     [Collection("Laser meter")]
     public class DevicesTests
     {
-        static DevicesTests()
+        public DevicesTests()
         {
-            // As the app starts the model module.
             FepShape.Initialize(null);
         }
 

@@ -53,10 +53,7 @@ namespace Gartatec.Tests
 
         static EditorActivity Open(ToolManager tools)
         {
-            // As the app starts the model module.
-            XmlableFactory.InitAssemblyXmlalbe<IShape>();
             FepShape.Initialize(null);
-            Shape.Factory = FepShapeFactory.Instance;
             LayerContext.SelectionController = new ValvoLio.Models.M2LayerSelectionController();
             var host = (EditorActivity)ActivityThread.Launch(new Intent(null, typeof(EditorActivity)));
             Droid.Firebase.FirebaseAnalyticsHelper.Init(host);

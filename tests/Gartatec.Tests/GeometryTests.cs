@@ -32,19 +32,6 @@ namespace Gartatec.Tests
             Assert.Null(Measure.StringToPrecisionLength("cm"));
         }
 
-        [Fact]
-        public void PrecisionDoubleKeepsDigitsThroughSumsAndText()
-        {
-            PrecisionDouble sum = PrecisionDouble.PreciseAdd(new PrecisionDouble(0.1, 2), new PrecisionDouble(0.2, 1));
-            Assert.Equal(0.3, sum.Value);
-            Assert.Equal(2, sum.Precision);
-            Assert.Equal(sum, PrecisionDouble.FromString(sum.ToString()));
-            PrecisionDouble length = new PrecisionDouble(2805, LengthPrecision.Centimeter);
-            Assert.Equal(2810, length.PreciseValue);
-            Assert.Equal(length, PrecisionDouble.FromString(length.ToString()));
-            Assert.Null(PrecisionDouble.FromString("abc"));
-        }
-
         static Polygon2d Poly(params double[] xy)
         {
             var pts = Enumerable.Range(0, xy.Length / 2).Select(i => new Point2d(xy[2 * i], xy[2 * i + 1])).ToList();

@@ -12,9 +12,8 @@ namespace Gartatec.Tests
 {
     public class ModelFileTests
     {
-        static ModelFileTests()
+        public ModelFileTests()
         {
-            // As the app starts the model module.
             FepShape.Initialize(null);
         }
 

@@ -8,11 +8,6 @@ namespace Gartatec.Tests
     // The products and estimating screens of 002 (catalogue tree, assignment and worksheet lists).
     public class ProductScreensTests
     {
-        public ProductScreensTests()
-        {
-            ProductLocalization.LocalizationFunction = k => k;
-        }
-
         static IProduct Product(IProductDatabase db, ProductType type, string id, string path)
         {
             var product = ProductFactory.Instance.CreateProduct(type);

@@ -94,15 +94,18 @@ namespace Gartatec.Tests
 
         static ProjectManagerTests()
         {
-            // As the app starts the model module and signs the cloud client in, against the cloud stand-in.
-            XmlableFactory.InitAssemblyXmlalbe<IShape>();
-            FepShape.Initialize(null);
+            // As the app starts the project store and signs the cloud client in, against the cloud stand-in.
             ProjectHelper.RegisterModelCreateEvent();
             Client.ApplicationId = "M2_Droid_Phone";
             Client.ProjectFileExtension = ".fez";
             Client.ServerRootUrl = Cloud.CloudServer.Start();
             Client.ClientRootPath = Path.Combine(Path.GetTempPath(), "projects" + Guid.NewGuid().ToString("N"));
             Assert.True(Client.CloudLogin("tester@example.com", "secret", out _, out string msg), msg);
+        }
+
+        public ProjectManagerTests()
+        {
+            FepShape.Initialize(null);
         }
 
         [Fact]

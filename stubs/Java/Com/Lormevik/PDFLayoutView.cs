@@ -35,8 +35,6 @@ namespace JavaSide.Lormevik
             listener = null;
         }
 
-        public Document PDFGetDoc() => document;
-
         public void OnDraw(Android.Graphics.Canvas canvas)
         {
             if (document == null || canvas == null)
