@@ -7,6 +7,10 @@ using Com.Google.Atap.Tangoservice;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Tangos;
 using Gartatec.Fep.Tangos.utils;
+using Gartatec.Fep.FepModel;
+using Gartatec.Fep.FepPrint;
+using Gartatec.Fep.Reports;
+using Gartatec.M2CloudClient;
 using Gartatec.Production;
 using Xunit;
 
@@ -25,6 +29,7 @@ namespace Gartatec.Tests
         [Fact]
         public void TheLegendPickedGoesBackToTheEditorAsItsLabel()
         {
+            ProductLocalization.LocalizationFunction = key => key;
             var tile = ProductFactory.Instance.CreateProduct(ProductType.Tile);
             tile.FepID = "Oak 20";
             var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
@@ -94,6 +99,33 @@ namespace Gartatec.Tests
             Assert.Equal(0, Dot(0, 1, 2), 3);
             Assert.Equal(0, Dot(1, 2, 3), 3);
             Assert.NotEqual(0, Dot(2, 3, 0), 1);
+        }
+
+        [Collection("M2Client")]
+        public class Reports
+        {
+            [Fact]
+            public void AReportIsWrittenAsAPdfWithAPageForEachTemplatePage()
+            {
+                // The signed-in client of CloudTests holds the account's print templates.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CloudTests).TypeHandle);
+                var template = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
+                using (var zip = System.IO.Compression.ZipFile.Open(template, System.IO.Compression.ZipArchiveMode.Create))
+                using (var writer = new StreamWriter(zip.CreateEntry("_serialized_content.xml").Open()))
+                {
+                    writer.Write("<PrintDocument _xid=\"id0\"><PrintPage Title=\"Plan\"><PrintText Text=\"Kitchen\" /></PrintPage><PrintPage Title=\"Estimate\"><PrintText Text=\"Tiles\" /></PrintPage></PrintDocument>");
+                }
+                var templateId = M2Client.Instance.ProfileMgr.ImportPrintTemplate(template).CloudSyncMeta.Id;
+                var profile = PdfReportProvider.GetAllProfile(null).Profiles.Single(p => p.TemplateId == templateId);
+
+                var report = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "report.pdf");
+                new PdfReportProvider(null).CreateReport(report, profile, null, new FepPrintEngine(new FepModel(), "Kitchen"));
+
+                using (var reader = Docnet.Core.DocLib.Instance.GetDocReader(File.ReadAllBytes(report), new Docnet.Core.Models.PageDimensions(1.0)))
+                {
+                    Assert.Equal(2, reader.GetPageCount());
+                }
+            }
         }
     }
 }
