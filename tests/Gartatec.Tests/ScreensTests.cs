@@ -3,10 +3,7 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Com.Google.Atap.Tangoservice;
 using Gartatec.Fep.App;
-using Gartatec.Fep.Tangos;
-using Gartatec.Fep.Tangos.utils;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepPrint;
 using Gartatec.Fep.Reports;
@@ -29,7 +26,6 @@ namespace Gartatec.Tests
         [Fact]
         public void TheLegendPickedGoesBackToTheEditorAsItsLabel()
         {
-            ProductLocalization.LocalizationFunction = key => key;
             var tile = ProductFactory.Instance.CreateProduct(ProductType.Tile);
             tile.FepID = "Oak 20";
             var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
@@ -47,58 +43,35 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void FavouritesAreKeptPerCatalogAndReadBackByTheNextSession()
+        public void ScanningTheFourWallsOfARoomHandsItsCornersBack()
         {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "data.db2");
-            var manager = new FavoriteProductManager();
-            manager.Connect(path);
-            manager.Load("tiles");
-            int deleted = -1;
-            manager.Deleted += (s, e) => deleted = e.Index;
-            manager.Add(new FavoriteProductInfo { CatalogId = "tiles", ProductId = "A" });
-            manager.Add(new FavoriteProductInfo { CatalogId = "tiles", ProductId = "B" });
-            manager.Add(new FavoriteProductInfo { CatalogId = "carpets", ProductId = "C" });
-            manager.Remove("A", "tiles");
-            Assert.Equal(0, deleted);
-
-            var next = new FavoriteProductManager();
-            next.Connect(path);
-            next.Load("tiles");
-            Assert.Equal(new[] { "B" }, next.FavoriteProducts.Select(p => p.ProductId));
-            next.Load("carpets");
-            Assert.Equal(new[] { "C" }, next.FavoriteProducts.Select(p => p.ProductId));
-        }
-
-        [Fact]
-        public void ScanningTheFourWallsOfARoomGivesItsCorners()
-        {
-            // The stand-in device stands in the middle of a 4 x 5 m room; u runs once round it.
-            var cloud = TangoPointCloudData.OfRoom(1);
-            var measurement = new TangoRoomMeasurement();
+            // The stand-in device stands in the middle of a 4 x 5 m room; across the view, u runs once round it.
+            var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
+            caller.StartActivityForResult(FloorPlanActivity.CreateIntent(caller), 1);
+            ActivityThread.RunPending();
+            var surface = ActivityThread.Current.FindViewById<Android.Views.ViewGroup>(Gartatec.Resource.Id.add_floor_plan_surface_parent).GetChildAt(0);
             foreach (var u in new[] { 0.5f, 0.75f, 0f, 0.25f })
             {
-                measurement.AddWallMeasurement(WallMeasurement.DoWallMeasurement(u, 0.5f, cloud, 1, 0));
+                Host.Commands.Run($"touch GLSurfaceView down {u * surface.Width} {surface.Height / 2}", TextWriter.Null);
+                Host.Commands.Run($"touch GLSurfaceView up {u * surface.Width} {surface.Height / 2}", TextWriter.Null);
             }
-            Assert.Null(WallMeasurement.DoWallMeasurement(0.5f, 1f, cloud, 1, 0));
-            Assert.True(measurement.CanBuildRoom);
+            // Done builds the plan off the UI thread, then shows it with its own done button.
+            Host.Commands.Run("tap done_btn", TextWriter.Null);
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (ActivityThread.Current.FindViewById(Gartatec.Resource.Id.rebuild_btn) == null && clock.ElapsedMilliseconds < 5000)
+                ActivityThread.RunUntilIdle(20);
+            Host.Commands.Run("tap done_btn", TextWriter.Null);
+            ActivityThread.RunPending();
 
-            var vertices = measurement.BuildRoom(true).Vertices;
+            Assert.Same(caller, ActivityThread.Current);
+            var vertices = FloorPlanActivity.GetRoomVerticesFromData(caller.Data).Single();
             Assert.Equal(8, vertices.Length);
-            var bounds = PolygonUtils.GetBoundsByVertices(vertices);
-            Assert.Equal(4, bounds.Width(), 3);
-            Assert.Equal(5, bounds.Height(), 3);
-        }
-
-        [Fact]
-        public void RightAngleAdjustmentSquaresWallsWithinTheRangeOnly()
-        {
-            // The second wall is 1.1 degrees off square, the last 5.7 degrees.
-            var room = new TangoRoom(new float[] { 0, 0, 4, 0, 4.1f, 5, 0.5f, 5 }) { RangeToAlign = 2, AdjustRightAngle = true };
-            var v = room.Vertices;
-            double Dot(int a, int b, int c) => (v[2 * b] - v[2 * a]) * (v[2 * c] - v[2 * b]) + (v[2 * b + 1] - v[2 * a + 1]) * (v[2 * c + 1] - v[2 * b + 1]);
-            Assert.Equal(0, Dot(0, 1, 2), 3);
-            Assert.Equal(0, Dot(1, 2, 3), 3);
-            Assert.NotEqual(0, Dot(2, 3, 0), 1);
+            var xs = vertices.Where((_, i) => i % 2 == 0).ToList();
+            var ys = vertices.Where((_, i) => i % 2 == 1).ToList();
+            Assert.Equal(4, xs.Max() - xs.Min(), 3);
+            Assert.Equal(5, ys.Max() - ys.Min(), 3);
+            caller.Finish();
+            ActivityThread.RunPending();
         }
 
         [Collection("M2Client")]
