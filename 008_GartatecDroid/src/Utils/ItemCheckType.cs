@@ -7,11 +7,6 @@ namespace Gartatec.Droid.Utils
 	{
 		None,
 		Single,
-		Multi,
-
-		// The names some lists set the same modes by.
-		Radio = Single,
-		RadioButton = Single,
-		Multiple = Multi
+		Multi
 	}
 }
