@@ -8,6 +8,7 @@ using Gartatec.Droid.App;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
 
