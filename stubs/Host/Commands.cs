@@ -1,6 +1,6 @@
 // The host's commands (README, "The host's commands"): each reads or works the shown screen the way a user
 // would, through the Android stand-in: screen, tap, longtap, item, menu, back, type, check, touch, pick,
-// meter, shot.
+// open, meter, shot.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -60,6 +60,9 @@ namespace Host
                 case "pick":
                     ActivityThread.Pick(rest.Length == 0 || rest == "cancel" ? null : rest);
                     break;
+                case "open":
+                    Open(rest);
+                    break;
                 case "meter":
                     double metres = double.Parse(rest, CultureInfo.InvariantCulture);
                     int sent = Android.Bluetooth.LaserMeter.Send(metres);
@@ -69,7 +72,7 @@ namespace Host
                     Shot(rest, output);
                     break;
                 default:
-                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, meter, shot, quit)");
+                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, quit)");
             }
         }
 
@@ -359,6 +362,18 @@ namespace Host
             long now = Android.OS.SystemClock.UptimeMillis();
             if (action == MotionEventActions.Down) downTime = now;
             v.DispatchTouchEvent(MotionEvent.Obtain(downTime, now, action, x, y, MetaKeyStates.None));
+        }
+
+        /// <summary>Another app opens a file with this one: the launcher starts with ACTION_VIEW and the file's address as its data.</summary>
+        private static void Open(string rest)
+        {
+            if (rest.Length == 0) throw new ArgumentException("usage: open FILE");
+            string file = Path.GetFullPath(rest);
+            if (!File.Exists(file)) throw new FileNotFoundException("no such file: " + file);
+            var launcher = Program.Launcher(ActivityThread.AppAssembly);
+            var intent = new Android.Content.Intent(ActivityThread.Application, launcher) { Action = Android.Content.Intent.ActionView };
+            intent.SetData(Android.Net.Uri.FromFile(new Java.IO.File(file)));
+            ActivityThread.Launch(intent);
         }
 
         /// <summary>Draws a view through its own Draw/OnDraw on a bitmap of its size and writes it as PNG.</summary>

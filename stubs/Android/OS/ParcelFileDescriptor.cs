@@ -41,7 +41,12 @@ namespace Android.OS
         /// <summary>Copies what the one descriptor's file holds into the other's; the number of bytes.</summary>
         public static long Copy(Java.IO.FileDescriptor input, Java.IO.FileDescriptor output)
         {
-            File.Copy(input.FilePath, output.FilePath, true);
+            if (output.Stream != null)
+            {
+                using (var source = File.OpenRead(input.FilePath)) source.CopyTo(output.Stream);
+                output.Stream.Flush();
+            }
+            else File.Copy(input.FilePath, output.FilePath, true);
             return new FileInfo(output.FilePath).Length;
         }
 

@@ -114,12 +114,12 @@ namespace AndroidX.Fragment.App
             Dialog.SetOnDismissListener(this);
         }
 
-        internal override void PerformStart()
+        /// <summary>Shows the dialog, so a subclass's OnStart finds its buttons after calling this one.</summary>
+        public override void OnStart()
         {
-            base.PerformStart();
+            base.OnStart();
             if (ShowsDialog && Dialog != null && !dismissed)
             {
-                dismissed = false;
                 Dialog.Show();
             }
         }

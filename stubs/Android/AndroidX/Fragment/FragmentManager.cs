@@ -27,6 +27,8 @@ namespace AndroidX.Fragment.App
         {
             this.activity = activity;
             ParentFragment = parent;
+            // A child manager made once its fragment is under way starts where the fragment is.
+            hostState = parent?.State ?? FragmentState.None;
         }
 
         internal FragmentActivity Activity => activity ?? ParentFragment?.Activity;

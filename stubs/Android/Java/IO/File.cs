@@ -158,6 +158,9 @@ namespace Java.IO
         /// <summary>The file this descriptor was opened on.</summary>
         public string FilePath { get; }
 
+        /// <summary>The open stream behind it, when a FileOutputStream made it.</summary>
+        internal Stream Stream { get; set; }
+
         public bool Valid() => FilePath != null;
     }
 
@@ -170,7 +173,7 @@ namespace Java.IO
         public FileOutputStream(string name, bool append)
         {
             stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write);
-            FD = new FileDescriptor(System.IO.Path.GetFullPath(name));
+            FD = new FileDescriptor(System.IO.Path.GetFullPath(name)) { Stream = stream };
         }
 
         public FileOutputStream(File file) : this(file.AbsolutePath, false) { }
@@ -204,7 +207,7 @@ namespace Java.IO
         {
             if (!System.IO.File.Exists(name)) throw new FileNotFoundException(name + ": open failed: ENOENT (No such file or directory)");
             stream = System.IO.File.OpenRead(name);
-            FD = new FileDescriptor(System.IO.Path.GetFullPath(name));
+            FD = new FileDescriptor(System.IO.Path.GetFullPath(name)) { Stream = stream };
         }
 
         public FileInputStream(File file) : this(file.AbsolutePath) { }
