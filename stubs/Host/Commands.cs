@@ -245,7 +245,6 @@ namespace Host
             for (int i = ActivityThread.Windows.Count - 1; i >= 0; i--)
             {
                 if (ActivityThread.Windows[i] is PopupMenu p && p.IsShowing) yield return ("popup", (Android.Views.Menu)p.Menu);
-                if (ActivityThread.Windows[i] is AndroidX.AppCompat.Widget.PopupMenu p2 && p2.IsShowing) yield return ("popup", (Android.Views.Menu)p2.Menu);
             }
             var activity = ActivityThread.Current;
             if (activity is AndroidX.AppCompat.App.AppCompatActivity compat && compat.CurrentActionMode != null)

@@ -321,9 +321,6 @@ namespace Android.App
                 case Android.Widget.PopupMenu menu:
                     menu.Dismiss();
                     return;
-                case AndroidX.AppCompat.Widget.PopupMenu menu2:
-                    menu2.Dismiss();
-                    return;
             }
             Current?.PerformBackPressed();
         }
