@@ -113,7 +113,7 @@ namespace Gartatec.Fep.App
                     // Dismiss first, then remove; the index is the position captured when the menu
                     // opened, so it assumes the list has not changed while the dialog was up.
                     RemoveLayer(index);
-                }, hasCancel: true);
+                }, showCancelButton: true);
 
             dialog.Show(SupportFragmentManager, string.Empty);
         }

@@ -89,7 +89,7 @@ namespace Gartatec.Fep.App
 		/// </summary>
 		protected void TemplateMenuClicked(object sender, ItemClickEventArgs itemEventArgs)
 		{
-			var popup = new PopupMenu(Activity, sender as View);
+			var popup = new Android.Widget.PopupMenu(Activity, sender as View);
 			popup.Inflate(Resource.Menu.menu_edit);
 			popup.MenuItemClick += (s, e) =>
 			{

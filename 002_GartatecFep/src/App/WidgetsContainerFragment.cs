@@ -23,7 +23,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
-using Point = Gartatec.Utilities.Point;
 
 namespace Gartatec.Fep.App
 {
@@ -134,8 +133,8 @@ namespace Gartatec.Fep.App
             // finger is.
             ShapeHelper.AdjustCoordinate(shape, _shapeSize, _shapeSize, _coordinate);
 
-            point.X += _coordinate.Offset.X;
-            point.Y += _coordinate.Offset.Y;
+            point.X += (float)_coordinate.Offset.X;
+            point.Y += (float)_coordinate.Offset.Y;
 
             _coordinate.Offset = point.ToPoint2d();
 
