@@ -7,7 +7,6 @@ using Com.Pelvizo.Utilcode.Util;
 using Gartatec.Droid.Lifecycle;
 using Gartatec.M2CloudClient;
 using Debug = System.Diagnostics.Debug;
-using Environment = Gartatec.Common.Environment;
 
 namespace Gartatec.Fep.App
 {

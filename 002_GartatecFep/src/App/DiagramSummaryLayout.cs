@@ -193,7 +193,7 @@ namespace Gartatec.Fep.App
             {
                 var roomCount = layer.Rooms.Count;
                 // Area is the sum over all rooms; with no rooms it is zero.
-                var area = Measure.AreaToString(layer.Rooms.Sum(r => r.GetArea()));
+                var area = Measurement.Measure.AreaToString(layer.Rooms.Sum(r => r.GetArea()));
 
                 return context.GetString(Resource.String.room_count_area, roomCount, area);
             }
@@ -250,7 +250,7 @@ namespace Gartatec.Fep.App
                 base.OnScrollStateChanged(recyclerView, newState);
                 if (newState == RecyclerView.ScrollStateIdle)
                 {
-                    var position = this.GetCurrentPosition(recyclerView);
+                    var position = recyclerView.GetCurrentPosition();
                     OnPageSelected?.Invoke(position);
                 }
             }          

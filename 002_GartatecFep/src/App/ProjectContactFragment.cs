@@ -283,7 +283,7 @@ namespace Gartatec.Fep.App
                 d.Dismiss();
                 CopyFromCustomer();
             }, true, 
-            onNo: null).Show(ChildFragmentManager, string.Empty);
+            cancelAction: null).Show(ChildFragmentManager, string.Empty);
         }
 
         private void CopyFromCustomer()

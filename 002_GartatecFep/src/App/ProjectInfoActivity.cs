@@ -356,7 +356,7 @@ namespace Gartatec.Fep.App
 
         /// <summary>
         /// The new name is set on both the local project and its cloud metadata. The metadata is
-        /// saved with cloud sync skipped.
+        /// saved marked modified, as DiagramsViewModel.RenameProject saves it.
         /// </summary>
         public void RenameProject(string name)
         {
@@ -364,7 +364,7 @@ namespace Gartatec.Fep.App
             var dataMeta = M2CloudClient.M2Client.Instance.ProjectMgr.GetProject(Project.Id);
             dataMeta.CloudSyncMeta.Name = name;
             Project.LastModified = DateTime.UtcNow;
-            M2CloudClient.M2Client.Instance.ProjectMgr.SaveProjectMetas(dataMeta.CloudSyncMeta.Id, skipSyncToCloud: true);
+            M2CloudClient.M2Client.Instance.ProjectMgr.SaveProjectMetas(dataMeta.CloudSyncMeta.Id, true);
 
             AppContext.Default.ProjectManager.ChangeProject(Project);
         }

@@ -135,8 +135,8 @@ namespace Gartatec.Fep.App
             measureSetting.AreaUnitSetting = measureSystem == MeasureSystem.Metric ? AreaUnit.SquareMeter : AreaUnit.SquareFeet;
             measureSetting.AreaPrecisionSetting = measureSystem == MeasureSystem.Metric ? AreaPrecision.SquareDecimeter : AreaPrecision.SquareFeet;
 
-            measureSetting.VolumeUnitSetting = measureSystem == MeasureSystem.Metric ? VolumeUnit.CubicMeter : VolumeUnit.Cuft;
-            measureSetting.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.CubicFeet;
+            measureSetting.VolumeUnitSetting = measureSystem == MeasureSystem.Metric ? VolumeUnit.CubicMeter : VolumeUnit.CubicFeet;
+            measureSetting.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.USGal;
 
             // The option lists are rebuilt only after every setting above is stored.
             // GetLengthPrecisionList reads LengthUnitSetting as well as the system, so building it
@@ -148,21 +148,21 @@ namespace Gartatec.Fep.App
             _volumeUnitItem.Data = GetVolumeUnitList(measureSetting);
             _volumePrecisionItem.Data = GetVolumePrecisionList(measureSetting);
 
-            Measure.CurrentSystem = measureSystem;
+            Measurement.Measure.CurrentSystem = measureSystem;
 
             // This sets Measure defaults only for length unit, length precision and area unit.
             // Measure's area precision and volume defaults are not touched on a system switch.
             if (measureSystem == MeasureSystem.Metric)
             {
-                Measure.DefaultLengthUnit = LengthUnit.Centimeter;
-                Measure.DefaultLengthPrecision = LengthPrecision.Centimeter;
-                Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
+                Measurement.Measure.DefaultLengthUnit = LengthUnit.Centimeter;
+                Measurement.Measure.DefaultLengthPrecision = LengthPrecision.Centimeter;
+                Measurement.Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
             }
             else
             {
-                Measure.DefaultLengthUnit = LengthUnit.Feet;
-                Measure.DefaultLengthPrecision = LengthPrecision.Inch;
-                Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
+                Measurement.Measure.DefaultLengthUnit = LengthUnit.Feet;
+                Measurement.Measure.DefaultLengthPrecision = LengthPrecision.Inch;
+                Measurement.Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
             }
 
             // Every row reloads its getter, its list and its formatter output. Each formatter
@@ -179,7 +179,7 @@ namespace Gartatec.Fep.App
         {
             MeasureSetting measureSetting = DataContext.PrjMeasureSetting;
             measureSetting.LengthUnitSetting = lengthUnit;
-            Measure.DefaultLengthUnit = lengthUnit;
+            Measurement.Measure.DefaultLengthUnit = lengthUnit;
 
             // Each unit selects a matching precision through SetLengthPrecision, so the project
             // setting and Measure.DefaultLengthPrecision are updated together. A unit not listed
@@ -200,7 +200,7 @@ namespace Gartatec.Fep.App
                     SetLengthPrecision(ms, LengthPrecision.Inch);
                     break;
                 case LengthUnit.Millimeter:
-                case LengthUnit.Millifoot:
+                case LengthUnit.FeetInchPercent:
                     SetLengthPrecision(ms, LengthPrecision.Millifoot);
                     break;
             }
@@ -218,7 +218,7 @@ namespace Gartatec.Fep.App
         private void SetLengthPrecision(IFepModel ms, LengthPrecision lengthPrecision)
         {
             DataContext.PrjMeasureSetting.LengthPrecisionSetting = lengthPrecision;
-            Measure.DefaultLengthPrecision = lengthPrecision;
+            Measurement.Measure.DefaultLengthPrecision = lengthPrecision;
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Gartatec.Fep.App
             if (measureSetting.MeasureSystemSetting == MeasureSystem.Metric)
                 return new List<LengthUnit>() { LengthUnit.Meter, LengthUnit.Decimeter, LengthUnit.Centimeter };
             else
-                return new List<LengthUnit>() { LengthUnit.Feet, LengthUnit.Inch, LengthUnit.Millimeter, LengthUnit.Millifoot };
+                return new List<LengthUnit>() { LengthUnit.Feet, LengthUnit.Inch, LengthUnit.Millimeter, LengthUnit.FeetInchPercent };
         }
 
         private List<LengthPrecision> GetLengthPrecisionList(MeasureSetting measureSetting)
@@ -261,13 +261,13 @@ namespace Gartatec.Fep.App
         private void SetAreaUnit(IFepModel ms, AreaUnit areaUnit)
         {
             DataContext.PrjMeasureSetting.AreaUnitSetting = areaUnit;
-            Measure.DefaultAreaUnit = areaUnit;
+            Measurement.Measure.DefaultAreaUnit = areaUnit;
         }
 
         private void SetAreaPrecision(IFepModel ms, AreaPrecision obj)
         {
             DataContext.PrjMeasureSetting.AreaPrecisionSetting = obj;
-            Measure.DefaultAreaPrecision = obj;
+            Measurement.Measure.DefaultAreaPrecision = obj;
         }
 
         private List<AreaPrecision> GetAreaPrecisionList(MeasureSetting measureSetting)
@@ -275,7 +275,7 @@ namespace Gartatec.Fep.App
             if (measureSetting.MeasureSystemSetting == MeasureSystem.Metric)
                 return new List<AreaPrecision>() { AreaPrecision.SquareMillimeter, AreaPrecision.SquareCentimeter, AreaPrecision.SquareDecimeter, AreaPrecision.SquareMeter };
             else
-                return new List<AreaPrecision>() { AreaPrecision.SquareInch, AreaPrecision.SquareFeet };
+                return new List<AreaPrecision>() { AreaPrecision.SquareFeetPercent, AreaPrecision.SquareFeet };
         }
 
         private List<VolumeUnit> GetVolumeUnitList(MeasureSetting measureSetting)
@@ -283,19 +283,19 @@ namespace Gartatec.Fep.App
             if (measureSetting.MeasureSystemSetting == MeasureSystem.Metric)
                 return new List<VolumeUnit>() { VolumeUnit.CubicMeter, VolumeUnit.CubicFeet };
             else
-                return new List<VolumeUnit>() { VolumeUnit.Cuft };
+                return new List<VolumeUnit>() { VolumeUnit.CubicFeet };
         }
 
         private void SetVolumeUnit(IFepModel ms, VolumeUnit obj)
         {
             DataContext.PrjMeasureSetting.VolumeUnitSetting = obj;
-            Measure.DefaultVolumeUnit = obj;
+            Measurement.Measure.DefaultVolumeUnit = obj;
         }
 
         private void SetVolumePrecision(IFepModel ms, VolumePrecision obj)
         {
             DataContext.PrjMeasureSetting.VolumePrecisionSetting = obj;
-            Measure.DefaultVolumePrecision = obj;
+            Measurement.Measure.DefaultVolumePrecision = obj;
         }
 
         private List<VolumePrecision> GetVolumePrecisionList(MeasureSetting measureSetting)
@@ -303,7 +303,7 @@ namespace Gartatec.Fep.App
             if (measureSetting.MeasureSystemSetting == MeasureSystem.Metric)
                 return new List<VolumePrecision>() { VolumePrecision.CubicMillimeter, VolumePrecision.CubicCentimeter, VolumePrecision.CubicDecimeter, VolumePrecision.CubicMeter };
             else
-                return new List<VolumePrecision>() { VolumePrecision.CubicFeet, VolumePrecision.Cuft };
+                return new List<VolumePrecision>() { VolumePrecision.USGal, VolumePrecision.USGalPercent };
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace Gartatec.Fep.App
         /// </summary>
         string LengthUnitFormatter(LengthUnit unit)
         {
-            if (unit == LengthUnit.Millifoot)
+            if (unit == LengthUnit.FeetInchPercent)
                 return GetString(Resource.String.millifoot);
             else
                 return unit.ToString();
@@ -383,7 +383,7 @@ namespace Gartatec.Fep.App
                 {
                     case AreaPrecision.SquareFeet:
                         return "SquareFeet";
-                    case AreaPrecision.SquareInch:
+                    case AreaPrecision.SquareFeetPercent:
                         return GetString(Resource.String.square_inch);
                     default:
                         return string.Empty;
@@ -396,7 +396,7 @@ namespace Gartatec.Fep.App
         /// </summary>
         string VolumeUnitFormatter(VolumeUnit unit)
         {
-            if (unit == VolumeUnit.Cuft)
+            if (unit == VolumeUnit.CubicFeet)
                 return GetString(Resource.String.cu_ft);
             else
                 return unit.ToString();
@@ -428,9 +428,9 @@ namespace Gartatec.Fep.App
             {
                 switch (precision)
                 {
-                    case VolumePrecision.Cuft:
+                    case VolumePrecision.USGalPercent:
                         return GetString(Resource.String.cu_ft);
-                    case VolumePrecision.CubicFeet:
+                    case VolumePrecision.USGal:
                         return GetString(Resource.String.cubic_feet);
                     default:
                         return string.Empty;

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
+using Gartatec.Droid.Utils;
 
 namespace Gartatec.Fep.App
 {

@@ -59,7 +59,7 @@ namespace Gartatec.Fep.App
                 Title = GetString(Resource.String.lbl_unit_system),
                 Getter = s => MeasureSetting.MeasureSystemSetting,
                 Setter = SetMeasureSystem,
-                Data = new() { MeasureSystem.Metric, MeasureSystem.English }
+                Data = new() { MeasureSystem.Metric, MeasureSystem.Imperial }
             };
             topDetailSection.AddItem(unitSystemItem);
 
@@ -142,12 +142,12 @@ namespace Gartatec.Fep.App
             // Defaults per system keep each selected value inside its new option list, e.g. metric
             // picks millimeter length with centimeter precision, imperial picks inch with inch
             // precision.
-            s.LengthUnitSetting = measureSystem == MeasureSystem.Metric ? LengthUnit.MilliMeter : LengthUnit.Inch;
+            s.LengthUnitSetting = measureSystem == MeasureSystem.Metric ? LengthUnit.Millimeter : LengthUnit.Inch;
             s.LengthPrecisionSetting = measureSystem == MeasureSystem.Metric ? LengthPrecision.Centimeter : LengthPrecision.Inch;
             s.AreaUnitSetting = measureSystem == MeasureSystem.Metric ? AreaUnit.SquareMeter : AreaUnit.SquareFeet;
-            s.AreaPrecisionSetting = measureSystem == MeasureSystem.Metric ? AreaPrecision.SquareDecimeter : AreaPrecision.SquareFeetInch;
+            s.AreaPrecisionSetting = measureSystem == MeasureSystem.Metric ? AreaPrecision.SquareDecimeter : AreaPrecision.SquareFeetPercent;
             s.VolumeUnitSetting = measureSystem == MeasureSystem.Metric ? VolumeUnit.CubicMeter : VolumeUnit.CubicFeet;
-            s.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.CubicFeetInch;
+            s.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.USGalPercent;
 
             _lengthUnitItem.Data = GetLengthunitList(s);
             _lengthPrecisionItem.Data = GetLengthPrecisionList(s);
@@ -173,10 +173,10 @@ namespace Gartatec.Fep.App
             Dimensions.Units units;
             switch (lengthUnit)
             {
-                case LengthUnit.MilliMeter:
+                case LengthUnit.Millimeter:
                     units = Dimensions.Units.Millimeters;
                     break;
-                case LengthUnit.CentiMeter:
+                case LengthUnit.Centimeter:
                     units = Dimensions.Units.Centimeters;
                     break;
                 case LengthUnit.Meter:
@@ -202,8 +202,8 @@ namespace Gartatec.Fep.App
                 return new List<LengthUnit>
                 {
                     LengthUnit.Meter,
-                    LengthUnit.CentiMeter,
-                    LengthUnit.MilliMeter
+                    LengthUnit.Centimeter,
+                    LengthUnit.Millimeter
                 };
             }
             else
@@ -238,7 +238,7 @@ namespace Gartatec.Fep.App
                 {
                     return new List<LengthPrecision>
                     {
-                        LengthPrecision.Height,
+                        LengthPrecision.InchFraction,
                         LengthPrecision.Inch
                     };
                 }
@@ -246,7 +246,7 @@ namespace Gartatec.Fep.App
                 {
                     return new List<LengthPrecision>
                     {
-                        LengthPrecision.Height,
+                        LengthPrecision.InchFraction,
                         LengthPrecision.Inch,
                         LengthPrecision.Feet
                     };
@@ -255,7 +255,7 @@ namespace Gartatec.Fep.App
                 {
                     return new List<LengthPrecision>
                 {
-                    LengthPrecision.Height
+                    LengthPrecision.InchFraction
                 };
                 }
             }
@@ -275,7 +275,7 @@ namespace Gartatec.Fep.App
                 return new List<AreaUnit>
             {
                 AreaUnit.SquareFeet,
-                AreaUnit.SquareFeetInche
+                AreaUnit.SquareInch
             };
             }
         }
@@ -296,7 +296,7 @@ namespace Gartatec.Fep.App
             {
                 return new List<AreaPrecision>
             {
-                AreaPrecision.SquareFeetInch,
+                AreaPrecision.SquareFeetPercent,
                 AreaPrecision.SquareFeet,
             };
             }
@@ -337,8 +337,8 @@ namespace Gartatec.Fep.App
             {
                 return new List<VolumePrecision>
             {
-                VolumePrecision.CubicFeetInch,
-                VolumePrecision.CubicFeet,
+                VolumePrecision.USGalPercent,
+                VolumePrecision.USGal,
             };
             }
         }
@@ -383,7 +383,7 @@ namespace Gartatec.Fep.App
                     case LengthPrecision.Inch:
                         text = "Inch";
                         break;
-                    case LengthPrecision.Height:
+                    case LengthPrecision.InchFraction:
                         text = GetString(Resource.String.Label_FeetInch);
                         break;
                     default:
@@ -442,7 +442,7 @@ namespace Gartatec.Fep.App
                     case AreaPrecision.SquareFeet:
                         text = "SquareFeet";
                         break;
-                    case AreaPrecision.SquareFeetInch:
+                    case AreaPrecision.SquareFeetPercent:
                         text = GetString(Resource.String.Label_ShortSqFeetInch);
                         break;
                     default:
@@ -497,10 +497,10 @@ namespace Gartatec.Fep.App
             {
                 switch (precision)
                 {
-                    case VolumePrecision.CubicFeetInch:
+                    case VolumePrecision.USGalPercent:
                         text = GetString(Resource.String.label_volume_cubicfeetinch);
                         break;
-                    case VolumePrecision.CubicFeet:
+                    case VolumePrecision.USGal:
                         text = GetString(Resource.String.label_volume_cubicfeet);
                         break;
                     default:

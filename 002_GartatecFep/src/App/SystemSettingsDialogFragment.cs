@@ -14,7 +14,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.DrawerLayout.Widget;
 using Gartatec.M2CloudClient;
 using Gartatec.Droid;
-using G = Gartatec.Fep.App.Dummy.Generated;
 
 
 
@@ -40,7 +39,7 @@ namespace Gartatec.Fep.App
             return instance;
         }
 
-        protected override string Title => base.GetString(G.Lang._value._041_system_settings_____);
+        protected override string Title => base.GetString(Resource.String.system_settings);
 
         protected override DetailItemsLayout<string> CreateEditLayout(string dataContext)
         {

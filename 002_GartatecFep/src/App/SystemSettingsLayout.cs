@@ -126,8 +126,8 @@ namespace Gartatec.Fep.App
             };
             var imperalDataSource = new List<LengthPrecision>
             {
-                LengthPrecision.Fraction,
-                LengthPrecision.Foot,
+                LengthPrecision.InchFraction,
+                LengthPrecision.Feet,
                 LengthPrecision.Inch,
             };
 
@@ -184,9 +184,9 @@ namespace Gartatec.Fep.App
                     };
 
 
-                    // Carpet passes isCarpet: true. The vinyl button below leaves that argument at
-                    // its default and uses the vinyl layout setting instead.
-                    var intent = RollEstimateOptionActivity.CreateIntent(Context, option, title: carpetLayoutTitle, isCarpet: true);
+                    // Both buttons open the option screen as a system setting, with no project; the
+                    // vinyl button below hands it the vinyl layout setting instead.
+                    var intent = RollEstimateOptionActivity.CreateIntent(Context, option, null, null, carpetLayoutTitle, isSystemSetting: true);
                     ai.StartActivityForResult(intent);
                 }
             });
@@ -202,7 +202,7 @@ namespace Gartatec.Fep.App
                     {
                         LayoutOptions = ValvoLio.Setting.Setting.FepShapeSettings.VinylLayoutSetting
                     };
-                    var intent = RollEstimateOptionActivity.CreateIntent(Context, option, title: vinylLayoutTitle);
+                    var intent = RollEstimateOptionActivity.CreateIntent(Context, option, null, null, vinylLayoutTitle, isSystemSetting: true);
                     ai.StartActivityForResult(intent);
                 }
             });
@@ -324,11 +324,11 @@ namespace Gartatec.Fep.App
                 default:
                     switch (precision)
                     {
-                        case LengthPrecision.Foot:
+                        case LengthPrecision.Feet:
                             return "Feet";
                         case LengthPrecision.Inch:
                             return "Inch";
-                        case LengthPrecision.Fraction:
+                        case LengthPrecision.InchFraction:
                             return "Fraction Inch";
                         default:
                             return string.Empty;
@@ -344,19 +344,15 @@ namespace Gartatec.Fep.App
         {
             switch (style)
             {
-                case DoorStyle.SwingSingle:
+                case DoorStyle.Common:
                     return GetString(Resource.String.single_door_style);
-                case DoorStyle.SwingSingleMirror:
-                    return GetString(Resource.String.single_door_style_mirror);
-                case DoorStyle.SwingDouble:
+                case DoorStyle.French:
                     return GetString(Resource.String.double_image1);
-                case DoorStyle.SwingDoubleOpposite:
-                    return GetString(Resource.String.double_opposite_only);
-                case DoorStyle.Slider:
+                case DoorStyle.Sliding:
                     return GetString(Resource.String.slider_img1);
-                case DoorStyle.Folded2:
+                case DoorStyle.Folding:
                     return GetString(Resource.String.folded2);
-                case DoorStyle.Folded4:
+                case DoorStyle.DoubleFolding:
                     return GetString(Resource.String.folded4);
                 default:
                     return string.Empty;

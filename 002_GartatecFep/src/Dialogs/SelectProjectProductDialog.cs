@@ -11,7 +11,6 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Gartatec.Droid.Widget;
 using Gartatec.Production;
-using Fragments = Gartatec.Fep.App.Products.Fragments;
 using Widges = Gartatec.Fep.App.Products.Widges;
 using Handler = Android.OS.Handler;
 using FRString = Gartatec.Fep.Resource.String;

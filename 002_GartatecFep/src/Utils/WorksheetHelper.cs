@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using BR = Gartatec.Resource.String;
 
 namespace Gartatec.Fep.Utils
 {
@@ -214,8 +215,8 @@ namespace Gartatec.Fep.Utils
             //（2）estimate 估算模式；    
             //（3）选择了多层绘图；    
             //否则为单层绘图；
-            var shouldCreateMultiDrawing = model.EstimationMode == EstimateMode.Advanced && info.Layers != null &&
-                                           (info.Style != FepWorkSheetStyle.Normal || model.Layers.Count != 1 ||
+            var shouldCreateMultiDrawing = model.EstimationMode == EstimateMode.ByLayer && info.Layers != null &&
+                                           (info.Style != FepWorkSheetStyle.ByProduct || model.Layers.Count != 1 ||
                                             info.Layers.Count != 1);
             // This sets a global setting shared by every worksheet, not just this one, before the
             // worksheet is created.
@@ -264,7 +265,7 @@ namespace Gartatec.Fep.Utils
         public static IFepWorkSheet CreateDefaultWorkSheet(Android.Content.Context context, IFepModel fepModel)
         {
             var name = context.GetString(BR.string_fep_default_work_sheet_name);
-            var style = FepWorkSheetStyle.Normal;
+            var style = FepWorkSheetStyle.ByProduct;
             var type = FepWorkSheetType.Estimation;
             return CreateNormalWorkSheet(fepModel, name, style, type);
         }
@@ -279,13 +280,13 @@ namespace Gartatec.Fep.Utils
         public static IFepWorkSheet CreateNormalWorkSheet(IFepModel fepModel, string workSheetName, FepWorkSheetStyle style, FepWorkSheetType type)
         {
             //只有绘图时才考虑图层信息，
-            var isDrawingMode = fepModel.EstimationMode == EstimateMode.Advanced;
+            var isDrawingMode = fepModel.EstimationMode == EstimateMode.ByLayer;
             var ws = WorkSheetFactory.Instance.CreateFepWorkSheet(workSheetName, style, isDrawingMode);
             ws.Type = type;
             using (ws.CommandMgr.Start())
             {
                 ws.ImportProjectInfo(fepModel);
-                ws.ImportEstimation(fepModel);
+                ws.ImportEstimation(fepModel, true);
                 ws.CommandMgr.ClearHistory();
             }
             return ws;
@@ -318,8 +319,8 @@ namespace Gartatec.Fep.Utils
         {
             // Counts as grouped only when both floor and room grouping are on; trade grouping is
             // not checked.
-            return workSheet is IFepWorkSheet ws && ws.IsGrouped(nameof(IWorkItem.FloorName)) &&
-                   ws.IsGrouped(nameof(IWorkItem.RoomName));
+            return workSheet is IFepWorkSheet ws && ws.IsGrouped(nameof(IFepWorkItem.FloorName)) &&
+                   ws.IsGrouped(nameof(IFepWorkItem.RoomName));
         }
 
         #region 纸张下方的数量
@@ -491,7 +492,7 @@ namespace Gartatec.Fep.Utils
             item.CostPrice = new PrecisionDouble(1);
             item.SalesPrice = new PrecisionDouble(1);
             item.Qty = new PrecisionDouble(1);
-            item.Unit = ProductUnit.Item;
+            item.Unit = ProductUnit.Each;
             return item;
         }
 
@@ -526,9 +527,9 @@ namespace Gartatec.Fep.Utils
 
         public static List<KeyValuePair<string, string>> GetVendors(IFepModel model, IList<ILayer> selectedLayers = null)
         {
-            // Layer filtering applies only in Advanced mode with more than one layer. Otherwise
+            // Layer filtering applies only in ByLayer mode with more than one layer. Otherwise
             // every estimate area in the model is scanned and selectedLayers is ignored.
-            var isAdvanceMode = model.EstimationMode == EstimateMode.Advanced &&
+            var isAdvanceMode = model.EstimationMode == EstimateMode.ByLayer &&
                                 model.Layers.Count > 1;
             var vendorDic = new Dictionary<string, string>();
             if (isAdvanceMode && selectedLayers != null)
@@ -612,13 +613,13 @@ namespace Gartatec.Fep.Utils
 
         private static FepWorkSheetStyle GetFepWorkSheetStyle(IList<IWorkPropertyInfo> groups)
         {
-            // The last, innermost group decides the style: Trade gives Trade, RoomName gives Room,
-            // and anything else, including FloorName, an empty list or null, gives Normal.
+            // The last, innermost group decides the style: Trade gives ByProductTrade, RoomName gives ByRoom,
+            // and anything else, including FloorName, an empty list or null, gives ByProduct.
             var style = (groups?.LastOrDefault() as IWorkPropertyInfo)?.Name switch
             {
-                nameof(IWorkItem.Trade) => FepWorkSheetStyle.Trade,
-                nameof(IWorkItem.RoomName) => FepWorkSheetStyle.Room,
-                _ => FepWorkSheetStyle.Normal,
+                nameof(IFepWorkItem.Trade) => FepWorkSheetStyle.ByProductTrade,
+                nameof(IFepWorkItem.RoomName) => FepWorkSheetStyle.ByRoom,
+                _ => FepWorkSheetStyle.ByProduct,
             };
             return style;
         }
@@ -650,16 +651,16 @@ namespace Gartatec.Fep.Utils
             // Trade is not keyed by its raw property value. Other sorts and groups by the
             // free-text ExtendedTrade, None by an empty string, and other values by their enum
             // name. Every other property uses its ToString, or empty on null.
-            var value = group.Name == nameof(IWorkItem.Trade) ? item.Trade switch
+            var value = group.Name == nameof(IFepWorkItem.Trade) ? item.Trade switch
             {
-                TradeType.Other => item.ExtendedTrade,
+                TradeType.Extended => item.ExtendedTrade,
                 TradeType.None => string.Empty,
                 _ => item.Trade.ToString(),
             } : group.Info.GetValue(item)?.ToString() ?? string.Empty;
             // Floors are matched to layers by exact Name. A floor repeated more than once gets an
             // "(x3)" style prefix, so "(x3)Level 1" sorts and groups apart from a single "Level
             // 1", and the prefix appears in the group title.
-            if (nameof(IWorkItem.FloorName).Equals(group.Name))
+            if (nameof(IFepWorkItem.FloorName).Equals(group.Name))
             {
                 var layer = model.Layers.FirstOrDefault(l => l.Name.Equals(item.FloorName));
                 if (layer != null && layer.Duplication > 1)
@@ -729,9 +730,9 @@ namespace Gartatec.Fep.Utils
         {
             var name = groupName switch
             {
-                nameof(IWorkItem.FloorName) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_floor),
-                nameof(IWorkItem.RoomName) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_room),
-                nameof(IWorkItem.Trade) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_trade),
+                nameof(IFepWorkItem.FloorName) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_floor),
+                nameof(IFepWorkItem.RoomName) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_room),
+                nameof(IFepWorkItem.Trade) => StringUtils.GetString(BR.string_fep_work_sheet_detail_group_order_by_trade),
                 _ => string.Empty
             };
             return name;

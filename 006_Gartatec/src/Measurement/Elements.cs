@@ -14,7 +14,7 @@ namespace Gartatec.Measurement
         USGal = -6,
     }
 
-    public enum VolumeUnit : int { Liter = 0, CubicMeter = 1, USGal = 2 }
+    public enum VolumeUnit : int { Liter = 0, CubicMeter = 1, USGal = 2, CubicFeet = 3, CubicCentimeter = 4 }
 
     public delegate string PreprocessString(string str);
 
@@ -28,11 +28,11 @@ namespace Gartatec.Measurement
         SquareFeet = -4,
     }
 
-    public enum AreaUnit : int { SquareMeter = 0, SquareFeet = 1, SquareYard = 2}
+    public enum AreaUnit : int { SquareMeter = 0, SquareFeet = 1, SquareYard = 2, SquareInch = 3 }
 
     /// <summary>
     /// InchFraction, Inch and Feet reuse 0, -1 and -2, the values of Millimeter, Centimeter and
-    /// Decimeter.
+    /// Decimeter. Millifoot (1) gives linear feet three decimals.
     /// </summary>
     public enum LengthPrecision : int
     {
@@ -43,6 +43,7 @@ namespace Gartatec.Measurement
         InchFraction = 0,
         Inch = -1,
         Feet = -2,
+        Millifoot = 1,
     }
 
     public enum LengthUnit : int
@@ -56,6 +57,7 @@ namespace Gartatec.Measurement
         InchFraction = 6,
         FeetInchPercent = 7,
         Yard = 8,
+        Decimeter = 9,
         Inch = InchFraction,
         Feet = LinearFeet,
     }

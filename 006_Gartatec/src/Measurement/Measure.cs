@@ -54,6 +54,10 @@ namespace Gartatec.Measurement
         /// </summary>
         public const double LogicUnitPerSY = LogicUnitPerYard * LogicUnitPerYard;
 
+        public const double LogicUnitPerSI = LogicUnitPerInch * LogicUnitPerInch;
+        public const double LogicUnitPerCubicFoot = LogicUnitPerFoot * LogicUnitPerFoot * LogicUnitPerFoot;
+        public const double LogicUnitPerCubicCM = LogicUnitPerCM * LogicUnitPerCM * LogicUnitPerCM;
+
          //STORING Defaults
         #region STORING
         [ThreadStatic]
@@ -139,6 +143,12 @@ namespace Gartatec.Measurement
         static string _symbolLF = "LF";
         public static string SymbolLinearFeet { get { return _symbolLF; } set { _symbolLF = value; _possibleLengthChars = null; MeasureObj._measureLF.SetUnitString(_symbolLF); } }
 
+        static string _symbolYD = "YD";
+        public static string SymbolYard { get { return _symbolYD; } set { _symbolYD = value; _possibleLengthChars = null; MeasureObj._measureYD.SetUnitString(_symbolYD); } }
+
+        static string _symbolDM = "DM";
+        public static string SymbolDecimeter { get { return _symbolDM; } set { _symbolDM = value; _possibleLengthChars = null; MeasureObj._measureDM.SetUnitString(_symbolDM); } }
+
         static string _symbolSM = "M²";
         public static string SymbolSquareMeter { get { return _symbolSM; } set { _symbolSM = value; _possibleAreaChars = null; MeasureObj._measureSM.SetUnitString(new string[] { _symbolSM, _symbolSM2 }); } }
         /// <summary>
@@ -155,6 +165,9 @@ namespace Gartatec.Measurement
         static string _symbolSY = "SY";
         public static string SymbolSquareYard { get { return _symbolSY; } set { _symbolSY = value; _possibleAreaChars = null; MeasureObj._measureSY.SetUnitString(_symbolSY); } }
 
+        static string _symbolSI = "SI";
+        public static string SymbolSquareInch { get { return _symbolSI; } set { _symbolSI = value; _possibleAreaChars = null; MeasureObj._measureSI.SetUnitString(_symbolSI); } }
+
 
         static string _symbolLiter = "Liter";
         public static string SymbolLiter { get { return _symbolLiter; } set { _symbolLiter = value; _possibleVolumeChars = null; MeasureObj._measureLiter.SetUnitString(_symbolLiter); } }
@@ -164,6 +177,12 @@ namespace Gartatec.Measurement
 
         static string _symbolUSGal = "Gal";
         public static string SymbolUSGal { get { return _symbolUSGal; } set { _symbolUSGal = value; _possibleVolumeChars = null; MeasureObj._measureUSGal.SetUnitString(_symbolUSGal); } }
+
+        static string _symbolCubicFoot = "CF";
+        public static string SymbolCubicFeet { get { return _symbolCubicFoot; } set { _symbolCubicFoot = value; _possibleVolumeChars = null; MeasureObj._measureCubicFoot.SetUnitString(_symbolCubicFoot); } }
+
+        static string _symbolCubicCM = "CM³";
+        public static string SymbolCubicCentimeter { get { return _symbolCubicCM; } set { _symbolCubicCM = value; _possibleVolumeChars = null; MeasureObj._measureCubicCM.SetUnitString(_symbolCubicCM); } }
 
         static string _symbolEA = "EA";
         /// <summary>
@@ -264,6 +283,7 @@ namespace Gartatec.Measurement
             switch (lu)
             {
                 case LengthUnit.Meter:
+                case LengthUnit.Decimeter:
                 case LengthUnit.Centimeter:
                 case LengthUnit.Millimeter:
                     return MeasureSystem.Metric;
@@ -271,7 +291,9 @@ namespace Gartatec.Measurement
                 case LengthUnit.FeetInch:
                 case LengthUnit.FeetInchPercent:
                 case LengthUnit.FeetInchFraction:
+                case LengthUnit.InchFraction:
                 case LengthUnit.LinearFeet:
+                case LengthUnit.Yard:
                     return MeasureSystem.Imperial;
             }
             throw new NotImplementedException();
@@ -320,6 +342,7 @@ namespace Gartatec.Measurement
                     return MeasureSystem.Metric;
                 case AreaUnit.SquareFeet:
                 case AreaUnit.SquareYard:
+                case AreaUnit.SquareInch:
                     return MeasureSystem.Imperial;
             }
             throw new NotImplementedException();
@@ -364,8 +387,10 @@ namespace Gartatec.Measurement
             {
                 case VolumeUnit.Liter:
                 case VolumeUnit.CubicMeter:
+                case VolumeUnit.CubicCentimeter:
                     return MeasureSystem.Metric;
                 case VolumeUnit.USGal:
+                case VolumeUnit.CubicFeet:
                     return MeasureSystem.Imperial;
             }
             throw new NotImplementedException();
@@ -559,6 +584,8 @@ namespace Gartatec.Measurement
                             _symbolMR, //2                           
                             _symbolMRMR, //2      这里算是错误的，parse成M或是MR都算正确         
                             _symbolLF, //3
+                            _symbolYD,
+                            _symbolDM,
                         new string(  // list chars
                             new char[]{CharFoot, CharInch, 
                                     CharDecimalSeparator,CharFractionSeparator,CharFractionDivideLine,
@@ -794,6 +821,7 @@ namespace Gartatec.Measurement
                             _symbolSM,    //0+M
                             _symbolSF,  //1
                             _symbolSY, //2
+                            _symbolSI,
                         }
                         );
                 }
@@ -861,6 +889,8 @@ namespace Gartatec.Measurement
                             _symbolLiter, //0
                         _symbolCubicMR,    //1+M
                         _symbolUSGal,  //2
+                        _symbolCubicFoot,
+                        _symbolCubicCM,
                         }
                         );
                 }

@@ -224,6 +224,8 @@ namespace Gartatec.Measurement
         internal static readonly DecimalUnitObj _measureCM = new DecimalUnitObj(Measure.SymbolCentimeter, Measure.LogicUnitPerCM, 1);
         internal static readonly DecimalUnitObj _measureMR = new DecimalUnitObj(Measure.SymbolMeter, Measure.LogicUnitPerMR, 3);
         internal static readonly DecimalUnitObj _measureLF = new DecimalUnitObj(Measure.SymbolLinearFeet, Measure.LogicUnitPerFoot, 2);
+        internal static readonly DecimalUnitObj _measureYD = new DecimalUnitObj(Measure.SymbolYard, Measure.LogicUnitPerYard, 2);
+        internal static readonly DecimalUnitObj _measureDM = new DecimalUnitObj(Measure.SymbolDecimeter, Measure.LogicUnitPerDM, 2);
         internal static readonly FeetInchObj _measureFI = new FeetInchObj(LengthUnit.FeetInch);
         internal static readonly FeetInchObj _measureFIF = new FeetInchObj(LengthUnit.FeetInchFraction);
         internal static readonly FeetInchObj _measureFIP = new FeetInchObj(LengthUnit.FeetInchPercent);
@@ -232,10 +234,13 @@ namespace Gartatec.Measurement
         internal static readonly DecimalUnitObj _measureSM = new DecimalUnitObj(Measure.SymbolSquareMeter, Measure.LogicUnitPerSM, 6);
         internal static readonly DecimalUnitObj _measureSF = new DecimalUnitObj(Measure.SymbolSquareFeet, Measure.LogicUnitPerSF, 4);
         internal static readonly DecimalUnitObj _measureSY = new DecimalUnitObj(Measure.SymbolSquareYard, Measure.LogicUnitPerSY, 4);
+        internal static readonly DecimalUnitObj _measureSI = new DecimalUnitObj(Measure.SymbolSquareInch, Measure.LogicUnitPerSI, 4);
 
         internal static readonly DecimalUnitObj _measureLiter = new DecimalUnitObj(Measure.SymbolLiter, Measure.LogicUnitPerLiter, 6);
         internal static readonly DecimalUnitObj _measureCubicMR = new DecimalUnitObj(Measure.SymbolCubicMeter, Measure.LogicUnitPerCubicMR, 9);
         internal static readonly DecimalUnitObj _measureUSGal = new DecimalUnitObj(Measure.SymbolUSGal, Measure.LogicUnitPerUSGal, 6);
+        internal static readonly DecimalUnitObj _measureCubicFoot = new DecimalUnitObj(Measure.SymbolCubicFeet, Measure.LogicUnitPerCubicFoot, 6);
+        internal static readonly DecimalUnitObj _measureCubicCM = new DecimalUnitObj(Measure.SymbolCubicCentimeter, Measure.LogicUnitPerCubicCM, 3);
 
         static MeasureObj()
         {
@@ -255,6 +260,8 @@ namespace Gartatec.Measurement
                 case LengthUnit.FeetInchFraction: return _measureFIF;
                 case LengthUnit.FeetInchPercent: return _measureFIP;
                 case LengthUnit.InchFraction: return _measureIF;
+                case LengthUnit.Yard: return _measureYD;
+                case LengthUnit.Decimeter: return _measureDM;
             }
             throw new NotImplementedException();
         }
@@ -266,6 +273,7 @@ namespace Gartatec.Measurement
                 case AreaUnit.SquareMeter: return _measureSM;
                 case AreaUnit.SquareFeet: return _measureSF;
                 case AreaUnit.SquareYard: return _measureSY;
+                case AreaUnit.SquareInch: return _measureSI;
             }
             throw new NotImplementedException();
         }
@@ -277,11 +285,13 @@ namespace Gartatec.Measurement
                 case VolumeUnit.Liter: return _measureLiter;
                 case VolumeUnit.CubicMeter: return _measureCubicMR;
                 case VolumeUnit.USGal: return _measureUSGal;
+                case VolumeUnit.CubicFeet: return _measureCubicFoot;
+                case VolumeUnit.CubicCentimeter: return _measureCubicCM;
             }
             throw new NotImplementedException();
         }
 
-        static readonly LengthUnit[] _lengthUnits = { LengthUnit.Millimeter, LengthUnit.Centimeter, LengthUnit.Meter, LengthUnit.LinearFeet, LengthUnit.FeetInchFraction };
+        static readonly LengthUnit[] _lengthUnits = { LengthUnit.Millimeter, LengthUnit.Centimeter, LengthUnit.Meter, LengthUnit.LinearFeet, LengthUnit.FeetInchFraction, LengthUnit.Yard, LengthUnit.Decimeter };
 
         /// <summary>Tries each length unit; the first that reads the text wins.</summary>
         public static PrecisionDouble? StringToPrecisionLength(string length)
@@ -307,7 +317,7 @@ namespace Gartatec.Measurement
 
         public static PrecisionDouble? StringToPrecisionArea(string area)
         {
-            foreach (AreaUnit au in new[] { AreaUnit.SquareMeter, AreaUnit.SquareFeet, AreaUnit.SquareYard })
+            foreach (AreaUnit au in new[] { AreaUnit.SquareMeter, AreaUnit.SquareFeet, AreaUnit.SquareYard, AreaUnit.SquareInch })
             {
                 PrecisionDouble? ret = GetAreaObj(au).StringToPreDouble(area);
                 if (null != ret)
@@ -318,7 +328,7 @@ namespace Gartatec.Measurement
 
         public static PrecisionDouble? StringToPrecisionVolume(string volume)
         {
-            foreach (VolumeUnit vu in new[] { VolumeUnit.Liter, VolumeUnit.CubicMeter, VolumeUnit.USGal })
+            foreach (VolumeUnit vu in new[] { VolumeUnit.Liter, VolumeUnit.CubicMeter, VolumeUnit.USGal, VolumeUnit.CubicFeet, VolumeUnit.CubicCentimeter })
             {
                 PrecisionDouble? ret = GetVolumeObj(vu).StringToPreDouble(volume);
                 if (null != ret)

@@ -351,7 +351,7 @@ namespace Android.Views
         /// <summary>How often the view was invalidated (the host redraws on `shot`).</summary>
         public int InvalidateCount { get; private set; }
 
-        public void Invalidate() { InvalidateCount++; dirty = true; OnInvalidated(); }
+        public virtual void Invalidate() { InvalidateCount++; dirty = true; OnInvalidated(); }
 
         public void Invalidate(Rect dirtyRect) => Invalidate();
 

@@ -56,11 +56,13 @@ namespace Gartatec.Fep.App.DiagramInfo.Tags
             {
                 var result = new List<DetailSection>();
                 var section = new DetailSection(this);
-                section.AddItem(new EditTextItem<TaxData>(this)
+                var nameItem = new EditTextItem<TaxData>(this)
                 {
                     Title = GetString(Resource.String.label_tax_name),
                     Property = nameof(TaxData.TaxName),
-                }.AddValidator(new RequiredValidator(Context)));
+                };
+                nameItem.AddValidator(new RequiredValidator(Context));
+                section.AddItem(nameItem);
                 // Rate is edited as a percentage through the converter and shown with three
                 // decimals, e.g. 0.0825 displays as 8.250 %.
                 section.AddItem(new EditTextItem<TaxData, PrecisionDouble>(this)
