@@ -11,6 +11,7 @@ using System.Linq;
 using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
+using Gartatec.Droid.Utils;
 
 namespace Gartatec.Fep.App
 {
