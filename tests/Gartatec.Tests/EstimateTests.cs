@@ -71,7 +71,6 @@ namespace Gartatec.Tests
             var result = (ITileEstimateResult)Estimate(4000, 3000, tile, out _, out _);
 
             // 13.2 m² is 8.8 boxes of 1.5 m², so 9 boxes: 13.5 m², 13.5 / 0.09 = 150 tiles.
-            Assert.Equal(9, result.BoxCount);
             Assert.Equal(13.5e6, result.BoxedUsage, 3);
             Assert.Equal(150, result.TilePieceCount);
         }

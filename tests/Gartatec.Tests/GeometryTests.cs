@@ -75,8 +75,8 @@ namespace Gartatec.Tests
             room.Floor.FloorThickness = 50;
             for (int i = 0; i < 4; i++)
             {
-                var innerLine = new Line2D(inner[i], inner[(i + 1) % 4]);
-                var outerLine = new Line2D(outer[i], outer[(i + 1) % 4]);
+                var innerLine = new Line2D { From = inner[i], To = inner[(i + 1) % 4] };
+                var outerLine = new Line2D { From = outer[i], To = outer[(i + 1) % 4] };
                 room.Floor.Contour.Inners.Add(innerLine);
                 room.Floor.Contour.Outers.Add(outerLine);
                 room.Walls.Add(new M3dWall(new M3dWallSectionLine(new M3dWallSectionPart(innerLine, outerLine))));

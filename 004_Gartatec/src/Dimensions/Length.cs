@@ -59,7 +59,6 @@ namespace Gartatec.Dimensions
             return Value.CompareTo(other.Value);
         }
 
-        public static Length operator +(Length a, Length b) { return new Length(a.Value + b.Value); }
         public static Length operator -(Length a, Length b) { return new Length(a.Value - b.Value); }
         public static bool operator <(Length a, Length b) { return a.Value < b.Value; }
         public static bool operator >(Length a, Length b) { return a.Value > b.Value; }

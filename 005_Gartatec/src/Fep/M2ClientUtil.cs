@@ -27,7 +27,7 @@ namespace Gartatec.Fep
         public static void Initialize(Android.Content.Context context)
         {
             IM2Client client = M2Client.Instance;
-            // Preset forms from the profile decide which metadata store agents exist; see
+            // Project forms from the profile decide which metadata store agents exist; see
             // HtmlFormsChanged.
             client.ProfileMgr.HtmlFormsChanged += HtmlFormsChanged;
 

@@ -31,9 +31,6 @@ namespace Gartatec.GeometryLib
         public static bool operator ==(B2 pt1, B2 pt2) { return GeoMath.AreGeoEqual(pt1._x, pt2._x) && GeoMath.AreGeoEqual(pt1._y, pt2._y); }
         public static bool operator !=(B2 pt1, B2 pt2) { return !(pt1 == pt2); }
 
-        /// <summary>The point mapped by the matrix; this one is left as it is.</summary>
-        public B2 Transform(Matrix2d matrix) { B2 pt = this; matrix.Transform(ref pt); return pt; }
-
         /// <summary>
         /// Comparison delegates for sorting by X or Y. A NaN coordinate compares as 0, equal to
         /// anything.

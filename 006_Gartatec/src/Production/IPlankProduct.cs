@@ -7,8 +7,6 @@ namespace Gartatec.Production
     /// </summary>
     public interface IPlankProduct : ITileProduct
     {
-        double Height { get; }
-        PrecisionDouble PreHeight { get; set; }
         double MaxLength { get; }
         PrecisionDouble PreMaxLength { get; set; }
         double MinLength { get; }

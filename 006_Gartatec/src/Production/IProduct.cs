@@ -17,17 +17,14 @@ namespace Gartatec.Production
         bool IsSameWith(IProduct rhsI, ProdCompareType cmpt = ProdCompareType.All);
         ProductChangeAffect GetAffect(IProduct newValue);
         AssignType AssignType { get; }
-        string ProductID { get; set; }
         string FepID { get; set; }
         string FepDesc { get; set; }
         string Caption { get; }
         string SizeDesc { get; }
         uint DisplayColor { get; set; }
         HatchStyle HatchStyle { get; set; }
-        bool CanHaveSymbol { get; }
         IconSymbol Symbol { get; set; }
         double SymbolSize { get; set; }
-        bool ColoringSymbol { get; set; }
         uint SymbolColor { get; }
         TradeType Trade { get; set; }
         string ExtendedTrade { get; set; }
@@ -36,7 +33,6 @@ namespace Gartatec.Production
         string VendorSku { get; set; }
         string Manufacturer { get; set; }
         IList<string> TexturePaths { get; }
-        IList<IProductImage> Images { get; }
         ProductTypeExt ProdTypeExt { get; set; }
         ProductUnit Unit { get; set; }
         ProductUnitType UnitType { get; }
@@ -50,10 +46,6 @@ namespace Gartatec.Production
         PrecisionDouble PreCostPrice { get; set; }
         double BoxCostPrice { get; }
         PrecisionDouble PreBoxCostPrice { get; set; }
-        PrecisionDouble PriceMarkup { get; set; }
-        PrecisionDouble PriceMargin { get; set; }
-        PrecisionDouble BoxPriceMarkup { get; set; }
-        PrecisionDouble BoxPriceMargin { get; set; }
         string BoxName { get; set; }
         double BoxUnitAmount { get; }
         double BoxLogicalAmount { get; }
@@ -65,27 +57,16 @@ namespace Gartatec.Production
         double WasteAddon { get; }
         PrecisionDouble PreWasteAddon { get; set; }
         string ProductPath { get; set; }
-        bool IsPathAbsolute { get; set; }
         bool CanBeAddonOfOther { get; }
         bool IsAddon { get; set; }
-        bool IsAddonChangeable { get; }
-        bool CanHaveAddon { get; }
         bool CanBeMyAddon(IProduct addon);
         IList<IProductAddon> Addons { get; }
         IProductAddon SetAddon(IProduct prod, AddonMethod method);
         bool RemoveAddon(IProduct prod);
         void ClearAddons();
         bool HasAddon(IProduct prod);
-        IList<ProductUnit> PossibleAddonUnits { get; }
         IList<AddonMethod> GetAddonMethods(ProductUnit addonUnit);
-        bool IsValidAddon(ProductUnit addonUnit, AddonMethod addonMethod);
-        IXmlable GetExtension(string key);
-        void SetData(string key, string value);
-        string GetData(string key);
-        bool RemoveData(string key);
         IEnumerable<KeyValuePair<string, string>> Datas { get; }
-        void ClearData();
-        object DrawObj { get; set; }
         int OrderInFolder { get; set; }
     }
 }

@@ -12,7 +12,6 @@ namespace Gartatec.Production
         bool AddProduct(IProduct prod);
         bool RemoveProduct(IProduct prod, bool removeAsAddon);
         IProduct GetProduct(string fepId);
-        bool IsProductInCollection(IProduct prod);
         void SortProducts();
         string GetUniqueId(string newId);
         IList<string> PredefinedPaths { get; }
@@ -22,18 +21,8 @@ namespace Gartatec.Production
         event EventHandler ProductCollectionChanged;
         void OnProductCollectionChanged();
         IDisposable DeferCollectionChanged();
-        event EventHandler<ProductChangedEventArgs> ProductChanged;
-        void OnProductChanged(IProduct prod);
-        bool IsInUse(IProduct prod);
-        bool IsSubProduct(IProduct prod);
         bool IsChildAddon(IProduct prod);
-        IList<IProduct> GetParentProducts(IProduct prod);
-        IList<IProduct> GetAddonParents(IProduct addon);
-        bool CanModify(IProduct prod, IProduct newValue);
         bool ModifyProduct(IProduct product, IProduct newValue);
         int GetOrder(string path);
-        void SetOrder(string path, int order);
-        bool RemoveOrder(string path);
-        void ResetOrder();
     }
 }

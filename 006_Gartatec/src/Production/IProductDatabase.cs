@@ -9,8 +9,6 @@ namespace Gartatec.Production
     /// </summary>
     public interface IProductDatabase : IProductCollection, IXmlZipable
     {
-        void ClearProducts();
-        IList<ProductTypeExt> ExtendedTypes { get; }
         IProduct DefaultGrout { get; set; }
         bool UpdateSysTilePatternTemplates(string path, IProductDatabase tpPDB);
     }

@@ -12,14 +12,12 @@ namespace Gartatec.Production
     {
         bool IsTemplate { get; set; }
         bool IsSysTemplate { get; set; }
-        bool IsAvailable { get; set; }
         string Matcher { get; set; }
         bool IsPlank { get; }
         bool IsRandomPlank { get; }
         IList<ITileUnit> TileUnits { get; }
         ITileUnit GetTileUnit(int index);
         Polygon2d PatternPolygon { get; }
-        event EventHandler TilePatternChanged;
         void SetVectors(Vector2d vt1, Vector2d vt2);
         Vector2d Vector1 { get; }
         Vector2d Vector2 { get; }
@@ -37,19 +35,15 @@ namespace Gartatec.Production
         bool AddRandomizer(ITileProduct org, ITileProduct tile, PrecisionDouble percent);
         bool RemoveRandomizer(ITileProduct org, ITileProduct tile);
         void ClearRandomizer();
-        PrecisionDouble GetPercentAsOnlyOrignal(ITileProduct org);
         PrecisionDouble GetPercentAsOrignalOrRandomizer(ITileProduct org, ITileProduct rnd);
         IDictionary<ITileProduct, PrecisionDouble> GetOriginalTiles(ITileProduct rnd);
         bool? IsRandomizer(ITileProduct tile);
         bool HasRandomizer { get; }
         bool IsRandom(ITileProduct tile);
-        IList<ITileProduct> Randomizers();
         bool ReplaceTileReference(ITileProduct oldTile, ITileProduct newTile, bool checkSame);
-        Matrix2d GetMatrixPatternSpaceToLogical(Point2d patternPos, Angle layoutDir);
         Matrix2d MatrixToPatternSpace { get; }
         Matrix2d GetMatrixToLogical(Point2d patternPos, Angle layoutDir);
         Matrix2d GetMatrixToLogical(Point2d patternPos, Angle layoutDir, int pos1, int pos2);
-        IList<PatternPos> PrimaryCoverPositions { get; }
         IDictionary<TilePosition,Poly2dInfo> PrimaryTilePositions { get; }
     }
 }

@@ -20,14 +20,12 @@ namespace Gartatec.Production
         PrecisionDouble PreWidth { get; set; }
         double Length { get; }
         PrecisionDouble PreLength { get; set; }
-        void SetIrregularShape(Polygon2dObj poly);
         int SymRotationCount { get; }
         Point2d SymRotationCenter { get; }
         Angle GetSymRotationAngle(int ind);
         bool CanReplace(ITileProduct rhs);
         double Thickness { get; }
         PrecisionDouble PreThickness { get; set; }
-        event EventHandler TileShapeChanged;
         event EventHandler<TileShapeChangedEventArgs> TileShapeChangedInModel;
     }
 }

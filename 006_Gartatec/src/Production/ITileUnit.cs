@@ -13,17 +13,13 @@ namespace Gartatec.Production
         ITileProduct Tile { get; }
         bool IsInsert { get; set; }
         Matrix2dData TileMatrix { get; }
-        Angle UpDir { get; }
         Polygon2d TileUnitPolygon { get; }
         Rect2d TileUnitRect { get; }
         bool IsModified { get; }
-        Polygon2d ModifiedUnitPolygon { get; set; }
         Polygon2dObj GroutedPolygon { get; }
         void ResetAllPolygons();
         bool SetAllPolygons(Polygon2dObj poly, bool isCutting);
         bool IsCutted { get; set; }
-        void Rotate(Angle angle);
-        void RotateAt(Point2d center, Angle angle);
         void Offset(Vector2d v);
         void Transform(Matrix2d mt);
         bool ReplaceTileProduct(ITileProduct tile);

@@ -6,7 +6,6 @@ namespace Gartatec.Production
     [System.Flags]
     internal enum TPInvalidateFlag
     {
-        None = 0,
         Pattern = 1,
         TileProducts = 2,
         All = Pattern | TileProducts,

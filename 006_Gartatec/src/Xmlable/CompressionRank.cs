@@ -10,6 +10,5 @@ namespace Gartatec.Xmlable
         NoCompression = 0,
         BestSpeed = 1,
         Default = 6,
-        BestCompression = 9
     }
 }

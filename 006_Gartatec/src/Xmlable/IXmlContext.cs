@@ -8,16 +8,9 @@ namespace Gartatec.Xmlable
     public interface IXmlContext
     {
         IXmlFormatter Formatter { get; }
-        bool? IsSerializing { get; }
-        bool IsFlat { get; }
 
         XmlElement CreateElement(string name);
 
-        IXmlable Load();
-        void Load(IXmlable xmlable);
-        void Save(IXmlable xmlable);
-
-        void InitXmlIdObj(string xmlName, string xmlId, IXmlable graph);
         void InitXmlIdObj(XmlElement ele, IXmlable graph);
 
         IXmlable FromXml(XmlElement xmlEle, bool delayed);

@@ -115,7 +115,7 @@ namespace Gartatec.Bluetooth.Ixdalin
              * We only verify the DEV_TYPE_STRING part
              **/
             int index = name.IndexOf(" x") + 1;
-            // No "x", or "x" as the first character, means there is no model part to check.
+            // No " x" means there is no model part to check.
             if (index <= 0)
             {
                 return false;

@@ -65,11 +65,6 @@ namespace Gartatec.Fep.Tools
             return tool;
         }
 
-        public T GetTool<T>() where T : Tool
-        {
-            return GetTool(typeof(T)) as T;
-        }
-
         /// <summary>
         /// The tool the current one was pushed from, or null when nothing was pushed.
         /// </summary>

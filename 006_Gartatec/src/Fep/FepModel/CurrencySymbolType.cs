@@ -6,7 +6,6 @@ namespace Gartatec.Fep.FepModel
     [System.Flags]
     public enum CurrencySymbolType
     {
-        None = 0,
         Summary = 1,
         ItemTotal = 2,
         ItemOther = 4,

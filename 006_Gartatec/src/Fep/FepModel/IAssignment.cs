@@ -34,8 +34,6 @@ namespace Gartatec.Fep.FepModel
         void NotifyAddonUsageDirty(IProduct addonProd);
         void NotifyUsageDirty(IProduct prod, bool assignedDirty);
         void NotifyUsageDirty(bool assignedDirty = false);
-        void NotifyUsageDirtyInner(bool assignedDirty);
-        void ClearUsage();
         IDictionary<TilePosition, Poly2dInfo> TilePieceInfo { get; }
         void SetTilePieceInfo(IEnumerable<KeyValuePair<TilePosition, Poly2dInfo>> info);
         bool HasTilePieceInfo { get; }

@@ -10,10 +10,7 @@ namespace Gartatec.Fep.FepModel
     /// </summary>
     public interface IEstimateArea : IXmlable
     {
-        bool IsEstimationDirty(IProduct prod);
-        bool IsEstimationDirty();
         bool AssignedDirtyFlag { get; set; }
-        IEnumerable<IProduct> DirtyProducts { get; }
         void UpdateAssignedProducts(bool clearResult = false);
         IFepModel Model { get; }
         string AreaName { get; }

@@ -16,7 +16,6 @@ namespace Gartatec.Fep.FepModel
         IEstimateArea EstimateArea { get; }
         IProduct Product { get; }
         bool Dirty { get; set; }
-        bool HasActiveErrorOrWarning { get; }
         ResultError Error { get; set; }
         string LastErrorShape { get; set; }
         bool Assigned { get; }
@@ -27,36 +26,22 @@ namespace Gartatec.Fep.FepModel
         string OriginalQtyString { get; }
         double Usage { get; set; }
         string UsageString { get; }
-        int BoxCount { get; }
-        double BoxCountDouble { get; }
-        string BoxesString { get; }
         double BoxedUsage { get; }
         double GetBoxedUsage(double usage);
         double BasePerimeter { get; set; }
-        string BasePerimeterString { get; }
         double SeamLength { get; set; }
-        string SeamLengthString { get; }
         double GroutVolume { get; set; }
-        string GroutVolumeString { get; }
-        double WasteRatio { get; }
         string WasteRatioString { get; }
-        PrecisionDouble TotalCostAmount { get; }
         PrecisionDouble CostAmount { get; }
-        PrecisionDouble TotalSalesAmount { get; }
         PrecisionDouble SalesAmount { get; }
-        PrecisionDouble Profit { get; }
         void ClearShapeUsageAsAddon(IList<IAssignment> val = null);
         void PrepareForEstimate();
         void Estimate(bool commandEnabled);
-        IList<IAssignment> GetAssignments();
         void ReEstimate(bool commandEnabled);
         event EventHandler EstimateResultChanged;
         void NotifyEstimateResultChanged();
-        IDisposable DeferEstimateResultChanged();
         int AddonResultsCount { get; }
         IEnumerable<IEstimateResult> AddonResults { get; }
         IEstimateResult GetAddonResult(IProduct addon);
-        bool IsAddonResult { get; }
-        void Update_UsagAddon_Results();
     }
 }

@@ -11,6 +11,5 @@ namespace Gartatec.Fep.FepModel
     {
         PrecisionDouble? PreSelfCovingSize { get; set; }
         double? SelfCovingSize { get; }
-        Polygon2dObj GetFloorAreaWithDoor();
     }
 }

@@ -10,8 +10,6 @@ namespace Gartatec.Fep.FepModel
     public interface IFepLayer : ILayer, ITopShapesContainer
     {
         IList<ITopPlanCount> PlanCounts { get; }
-        IList<IProduct> LayerProducts { get; }
-        IList<IProduct> GetProducts(string phase);
         void UpdateProducts();
     }
 }

@@ -5,9 +5,6 @@ namespace Gartatec.Fep.Model {
    public enum HtmlFormType {
       ProjectForm = 0,
 
-      ShapeForm = 1,
-
-      /// <summary>A form that fills project metadata: each one gets a metadata store agent (M2ClientUtil).</summary>
-      Preset = 2
+      ShapeForm = 1
    }
 }

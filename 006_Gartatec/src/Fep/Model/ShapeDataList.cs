@@ -20,11 +20,6 @@ namespace Gartatec.Fep.Model
             get { return _owner.Model; }
         }
 
-        public IShape Owner
-        {
-            get { return _owner; }
-        }
-
         protected override Command ModifyCommand
         {
             get

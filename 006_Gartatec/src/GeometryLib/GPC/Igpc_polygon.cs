@@ -5,6 +5,5 @@ namespace Gartatec.GeometryLib.GPC
 	/// </summary>
 	internal interface Igpc_polygon : Igpc_list<Igpc_vertex_list>
 	{
-		void Add(gpc_vertex_list lstVertex);
 	}
 }

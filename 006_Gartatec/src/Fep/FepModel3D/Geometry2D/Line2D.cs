@@ -7,12 +7,6 @@ namespace Gartatec.Fep.FepModel3D.Geometry2D
     [Serializable]
     public struct Line2D
     {
-        public Line2D(Point2D from, Point2D to)
-        {
-            this.From = from;
-            this.To = to;
-        }
-
         public Point2D From { get; set; }
         public Point2D To { get; set; }
 

@@ -57,24 +57,9 @@ namespace Gartatec.Fep.FepModel3D.Geometry3D
             return new Vector3D(vector1.x + vector2.x, vector1.y + vector2.y, vector1.z + vector2.z);
         }
 
-        public static Vector3D operator -(Vector3D vector1, Vector3D vector2)
-        {
-            return new Vector3D(vector1.x - vector2.x, vector1.y - vector2.y, vector1.z - vector2.z);
-        }
-
-        public static Vector3D operator -(Vector3D vector)
-        {
-            return new Vector3D(-vector.x, -vector.y, -vector.z);
-        }
-
         public static Vector3D operator *(Vector3D vector, double scale)
         {
             return new Vector3D(vector.x * scale, vector.y * scale, vector.z * scale);
-        }
-
-        public static Vector3D operator *(double scale, Vector3D vector)
-        {
-            return vector * scale;
         }
 
         public static Vector3D operator /(Vector3D vector, double scale)
