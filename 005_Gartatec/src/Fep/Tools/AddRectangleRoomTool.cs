@@ -155,7 +155,7 @@ namespace Gartatec.Fep.Tools
                 AddRoomForLayer(room);
 
                 detailDialog.Dismiss();
-            }, ModelContext, room, true);
+            }, ModelContext, room, true, true, true);
 
             dialog.Show(activity.SupportFragmentManager, string.Empty);
         }

@@ -34,7 +34,7 @@ namespace Gartatec.Fep.Tools
                         base.Finish();
                     }
 
-                }, ModelContext, NewRoom, true);
+                }, ModelContext, NewRoom, true, true, true);
                 dialog.Show(host.SupportFragmentManager, string.Empty);
             }
             else

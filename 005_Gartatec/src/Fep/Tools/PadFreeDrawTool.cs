@@ -33,7 +33,7 @@ namespace Gartatec.Fep.Tools
                     AddRoom(NewRoom);
 
                     dialog.Dismiss();
-                }, ModelContext, NewRoom, true).Show(activity.SupportFragmentManager, string.Empty);
+                }, ModelContext, NewRoom, true, true, true).Show(activity.SupportFragmentManager, string.Empty);
             }
             else
             {

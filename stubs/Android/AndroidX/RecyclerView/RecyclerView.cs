@@ -67,7 +67,8 @@ namespace AndroidX.RecyclerView.Widget
             foreach (var h in holders) RemoveView(h.ItemView);
             holders.Clear();
             pool.Clear();
-            Rebind();
+            // As on a phone, the items are bound at the next layout (or on the UI loop), not here.
+            MarkStale();
         }
 
         public void SwapAdapter(Adapter value, bool removeAndRecycleExistingViews) => SetAdapter(value);
@@ -158,14 +159,14 @@ namespace AndroidX.RecyclerView.Widget
             return null;
         }
 
-        /// <summary>The adapter's data changed: the items are bound again on the UI loop (or at the next layout).</summary>
+        /// <summary>The adapter's data changed: the items are bound again on the UI loop once attached (or at the next layout).</summary>
         internal void MarkStale()
         {
             stale = true;
             RequestLayout();
             if (rebindPosted) return;
             rebindPosted = true;
-            Android.App.ActivityThread.Post(() => { rebindPosted = false; if (stale) Rebind(); });
+            Android.App.ActivityThread.Post(() => { rebindPosted = false; if (stale && IsAttachedToWindow) Rebind(); });
         }
 
         /// <summary>Binds a holder for each item of the adapter, reusing holders of the same view type.</summary>
@@ -204,6 +205,7 @@ namespace AndroidX.RecyclerView.Widget
         {
             base.OnAttachedToWindow();
             adapter?.OnAttachedToRecyclerView(this);
+            if (stale) MarkStale();
         }
 
         protected override void OnMeasure(int widthSpec, int heightSpec)
