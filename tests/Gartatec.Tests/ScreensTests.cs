@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Com.Google.Atap.Tangoservice;
 using Gartatec.Fep.App;
 using Gartatec.Fep.Tangos;
 using Gartatec.Fep.Tangos.utils;
@@ -70,23 +69,35 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void ScanningTheFourWallsOfARoomGivesItsCorners()
+        public void ScanningTheFourWallsOfARoomHandsItsCornersToTheEditor()
         {
-            // The stand-in device stands in the middle of a 4 x 5 m room; u runs once round it.
-            var cloud = TangoPointCloudData.OfRoom(1);
-            var measurement = new TangoRoomMeasurement();
+            // The stand-in Tango device stands in the middle of a 4 x 5 m room; its panoramic
+            // camera's u runs once round it, so taps at a quarter of the width apart meet the walls.
+            var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
+            caller.StartActivityForResult(FloorPlanActivity.CreateIntent(caller), 1);
+            ActivityThread.RunPending();
+            var surface = (Android.Views.View)typeof(FloorPlanActivity).GetField("_surfaceView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ActivityThread.Current);
             foreach (var u in new[] { 0.5f, 0.75f, 0f, 0.25f })
             {
-                measurement.AddWallMeasurement(WallMeasurement.DoWallMeasurement(u, 0.5f, cloud, 1, 0));
+                Host.Commands.Run($"touch GLSurfaceView up {u * surface.Width} {surface.Height / 2}", TextWriter.Null);
             }
-            Assert.Null(WallMeasurement.DoWallMeasurement(0.5f, 1f, cloud, 1, 0));
-            Assert.True(measurement.CanBuildRoom);
+            Host.Commands.Run("tap done_btn", TextWriter.Null);
+            // The plan is built off the UI thread; the preview replaces the measuring screen after.
+            for (int i = 0; i < 500 && ActivityThread.Current.FindViewById(Gartatec.Resource.Id.keep_measure_btn) == null; i++)
+            {
+                System.Threading.Thread.Sleep(10);
+                ActivityThread.RunPending();
+            }
+            Host.Commands.Run("tap done_btn", TextWriter.Null);
+            ActivityThread.RunPending();
 
-            var vertices = measurement.BuildRoom(true).Vertices;
-            Assert.Equal(8, vertices.Length);
-            var bounds = PolygonUtils.GetBoundsByVertices(vertices);
+            var rooms = FloorPlanActivity.GetRoomVerticesFromData(caller.Data);
+            Assert.Single(rooms);
+            var bounds = PolygonUtils.GetBoundsByVertices(rooms[0]);
             Assert.Equal(4, bounds.Width(), 3);
             Assert.Equal(5, bounds.Height(), 3);
+            caller.Finish();
+            ActivityThread.RunPending();
         }
 
         [Fact]

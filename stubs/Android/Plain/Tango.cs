@@ -132,7 +132,7 @@ namespace Com.Google.Atap.Tangoservice
 
         internal List<double[]> Planes { get; } = new List<double[]>();
 
-        public static TangoPointCloudData OfRoom(double timestamp)
+        internal static TangoPointCloudData OfRoom(double timestamp)
         {
             double w = Tango.StandInRoomWidth / 2, d = Tango.StandInRoomDepth / 2, h = Tango.StandInCameraHeight;
             var data = new TangoPointCloudData { Timestamp = timestamp };
