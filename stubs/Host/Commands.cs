@@ -168,7 +168,11 @@ namespace Host
             long t = Android.OS.SystemClock.UptimeMillis();
             bool handled = v.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
             v.DispatchTouchEvent(MotionEvent.Obtain(t, t + 50, MotionEventActions.Up, x, y, MetaKeyStates.None));
-            if (!handled) v.PerformClick();
+            if (handled) return;
+            // As on a phone, a tap that the view leaves goes to the nearest parent that takes clicks (a row).
+            View target = v;
+            while (!target.HasOnClickListeners && target.Parent is View parent) target = parent;
+            (target.HasOnClickListeners ? target : v).PerformClick();
         }
 
         private static void LongTap(View v)

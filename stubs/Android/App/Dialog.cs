@@ -84,7 +84,8 @@ namespace Android.App
 
         public virtual void Show()
         {
-            if (IsShowing) return;
+            // A shown dialog that was hidden (its activity stopped) comes back.
+            if (IsShowing) { Window.DecorView.Visibility = ViewStates.Visible; return; }
             EnsureCreated();
             IsShowing = true;
             ActivityThread.Windows.Add(this);
