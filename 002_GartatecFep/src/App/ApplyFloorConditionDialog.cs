@@ -32,12 +32,12 @@ namespace Gartatec.Fep.App
 
         public ApplyFloorConditionDialog(Context context, IModel model, ILabelShape shape) : base(context, CreateData(model, shape))
         {
-            this.Title = Context.GetString(Resource.String.Span_ApplyCondition);
-            SetPositiveButton(Resource.String.confirm, (a, b) =>
+            this.Title = Context.GetString(Helper.Resource.Span_ApplyCondition);
+            SetPositiveButton(Helper.Resource.String_confirm, (a, b) =>
             {
                 Apply(model, shape);
             });
-            SetNegativeButton(Resource.String.cancel, (a, b) => { });
+            SetNegativeButton(Helper.Resource.String_cancel, (a, b) => { });
         }
 
         private void Apply(IModel model, ILabelShape shape)
