@@ -166,7 +166,7 @@ namespace Gartatec.M2CloudData
         #endregion
     }
 
-    [Xmlable("m2CloudTreeTags")]
+    [Xmlable("m2CloudTreeTags", IsUnique = true)]
     public class M2CloudTreeTags : IXmlable
     {
         public List<M2CloudTreeTag> RootItems

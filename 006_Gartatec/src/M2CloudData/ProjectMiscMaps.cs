@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace Gartatec.M2CloudData
 {
-	[Xmlable("ProjectMiscMaps")]
+	[Xmlable("ProjectMiscMaps", IsUnique = true)]
 	public class ProjectMiscMaps : IXmlable
 	{
 		private List<ProjectMiscMap> _items = new List<ProjectMiscMap>();

@@ -1,0 +1,159 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Gartatec.Tests
+{
+    // The projects list's jobs from the start, as a new user runs them: the host program in a process of its
+    // own (the app's start sets app-wide state), driven by its commands; the guest account, the licence
+    // service of the cloud stand-in refusing.
+    [Collection("Android host")]
+    public class ProjectJobsTests
+    {
+        /// <summary>Runs the host on the data folder: on the first start the device type asked first, then the commands; its output.</summary>
+        static string Run(string data, string commands, bool first = true)
+        {
+            var host = Path.Combine(Path.GetDirectoryName(typeof(Host.Program).Assembly.Location), "Host.dll");
+            var run = Process.Start(new ProcessStartInfo("dotnet", $"\"{host}\" --data \"{data}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            run.StandardInput.Write((first ? "tap button1\n" : "") + commands.Replace("\r", "") + "\nquit\n");
+            run.StandardInput.Close();
+            var output = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.DoesNotContain("\nerror: ", "\n" + output);
+            return output;
+        }
+
+        static string NewData() => Directory.CreateTempSubdirectory("gartatec-jobs-").FullName;
+
+        static string Add(params string[] names) => string.Concat(names.Select(n => $"tap fab_add\ntype EditText {n}\ntap button1\n"));
+
+        /// <summary>The printed screens, in turn.</summary>
+        static string[] Screens(string output) => output.Split("activity ").Skip(1).ToArray();
+
+        /// <summary>The project titles a printed screen lists, in order.</summary>
+        static string[] Titles(string screen) => screen.Split('\n')
+            .Select(l => l.Trim()).Where(l => l.StartsWith("TextView tv_project_title ") || l.StartsWith("TextView tvName "))
+            .Select(l => l.Substring(l.IndexOf('"')).Trim('"')).ToArray();
+
+        [Fact]
+        public void TheGuestHoldsFiveActiveProjectsAndGetsNoLicensedActions()
+        {
+            var data = NewData();
+            var screens = Screens(Run(data, Add("One", "Two", "Three", "Four", "Five")
+                + "tap fab_add\nscreen\ntap iv_dashboard_more\nscreen\nmenu delete_menu\ntap button1\ntap fab_add\nscreen"));
+
+            // The sixth is refused (the guest is asked to sign in), a deleted one no longer counts.
+            Assert.DoesNotContain("\"Add project\"", screens[0]);
+            Assert.Equal(5, Titles(screens[0]).Length);
+            Assert.Contains("dialog AlertDialog \"Add project\"", screens[2]);
+            // Sync, archive and the licence banner are for a signed-in user with a valid licence.
+            Assert.DoesNotContain("action_sync", screens[1]);
+            Assert.DoesNotContain("archive_menu", screens[1]);
+            Assert.DoesNotContain("ll_banner", screens[1]);
+            Assert.Equal(4, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez").Length);
+        }
+
+        [Fact]
+        public void TheListIsSearchedSortedShownAsAGridOrListAndFilteredByTag()
+        {
+            var screens = Screens(Run(NewData(), Add("Kitchen", "Attic", "Bathroom")
+                + "screen\ntype sv_search KIT\nscreen\ntype sv_search\nmenu action_sort\nitem android:list 1\ntap button1\nscreen\n"
+                + "menu action_list_style\nscreen\n"
+                + "menu action_tags\nmenu actionbar_add\ntype EditText Urgent\ntap button1\nback\ntap tv_tags\nitem android:list 0\ntap button1\nscreen"));
+
+            Assert.Equal(new[] { "Attic", "Bathroom", "Kitchen" }, Titles(screens[0]));
+            Assert.Equal(new[] { "Kitchen" }, Titles(screens[1]));
+            // Newest first.
+            Assert.Equal(new[] { "Bathroom", "Attic", "Kitchen" }, Titles(screens[2]));
+            Assert.Contains("tvCreateTime", screens[3]);
+            // No project carries the ticked tag.
+            Assert.Empty(Titles(screens[4]));
+            Assert.Contains("tv_tags \"Urgent\"", screens[4]);
+        }
+        [Fact]
+        public void AProjectNeedsANameAndCancelAddsNone()
+        {
+            var data = NewData();
+            var output = Run(data, "tap fab_add\ntype EditText  \ntap button1\nscreen\ntap Cancel\n" + Add("Kitchen", "Bathroom") + "screen");
+            var screens = Screens(output);
+
+            Assert.Contains("toast: Content can not be empty", output);
+            Assert.Contains("dialog AlertDialog \"Add project\"", screens[0]);
+            Assert.Empty(Titles(screens[0]));
+            Assert.Equal(new[] { "Bathroom", "Kitchen" }, Titles(screens[1]));
+            Assert.Equal(2, Directory.GetFiles(data, "*.fez", SearchOption.AllDirectories).Length);
+        }
+
+        [Fact]
+        public void ASharedFezIsImportedAndASharedPdfIsRefusedWithoutPlanImages()
+        {
+            var made = NewData();
+            Run(made, Add("Kitchen"));
+            var shared = Path.Combine(NewData(), "Kitchen.fez");
+            File.Copy(Directory.GetFiles(made, "*.fez", SearchOption.AllDirectories).Single(), shared);
+            var pdf = Path.Combine(Path.GetDirectoryName(shared), "plan.pdf");
+            File.WriteAllText(pdf, "%PDF-1.4\n");
+
+            var output = Run(NewData(), $"open {shared}\nscreen\nopen {pdf}\nscreen");
+            var screens = Screens(output);
+
+            Assert.Equal(new[] { "Kitchen.fez" }, Titles(screens[0]));
+            // The plan import sits behind the licence's PlanImage function, which the guest lacks.
+            Assert.Contains("toast: Toast plan image can not used", output);
+            Assert.DoesNotContain("ImportPdfActivity", screens[1]);
+        }
+
+        [Fact]
+        public void ProjectsAreRenamedDuplicatedDeletedToTheBinRestoredAndPurged()
+        {
+            var data = NewData();
+            // The row's menu acts on the last row shown.
+            var output = Run(data, Add("Kitchen", "Bathroom")
+                + "tap iv_dashboard_more\nmenu rename_menu\ntype EditText\ntap button1\ntype EditText Loft\ntap button1\n"
+                + "tap iv_dashboard_more\nmenu duplicate_menu\nscreen\n"
+                + "tap iv_dashboard_more\nmenu delete_menu\ntap button1\ntap iv_dashboard_more\nmenu delete_menu\ntap button1\n"
+                + "menu action_recycle_bin\nscreen\nitem recycleView 0\ntap button6\nscreen\n"
+                + "tap text7\ntap button2\ntap Ok\nscreen");
+            var screens = Screens(output);
+
+            Assert.Contains("toast: Content can not be empty", output);
+            Assert.Equal(new[] { "Bathroom", "Loft", "Loft copy" }, Titles(screens[0]));
+            Assert.Equal(new[] { "Bathroom" }, Titles(screens[1]));
+            Assert.Contains("recycleView 2 items", screens[1]);
+            // The bin lists the last written first; it comes back under its name.
+            Assert.Equal(new[] { "Bathroom", "Loft copy" }, Titles(screens[2]));
+            Assert.Contains("recycleView 1 items", screens[2]);
+            Assert.Contains("recycleView 0 items", screens[3]);
+            Assert.Empty(Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "ProjectsRecycleBin")));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez").Length);
+        }
+
+        [Fact]
+        public void TagsAreAddedRenamedDeletedAndKeptForTheNextStart()
+        {
+            var data = NewData();
+            var output = Run(data, "menu action_tags\nmenu actionbar_add\ntype EditText\ntap button1\ntap Cancel\n"
+                + string.Concat(new[] { "Urgent", "Paid", "Paid" }.Select(t => $"menu actionbar_add\ntype EditText {t}\ntap button1\n"))
+                + "screen\ntap item_menu_image_button\nmenu menu_rename\ntype EditText Done\ntap button1\n"
+                + "menu actionbar_add\ntype EditText Spare\ntap button1\ntap item_menu_image_button\nmenu menu_delete\nscreen");
+            var screens = Screens(output);
+
+            Assert.Contains("toast: Content can not be empty", output);
+            // A name already held is not added twice.
+            Assert.Contains("list_view 2 items", screens[0]);
+            Assert.Contains("name_text_view \"Done\"", screens[1]);
+            Assert.DoesNotContain("Paid", screens[1]);
+            Assert.DoesNotContain("Spare", screens[1]);
+
+            var next = Screens(Run(data, "tap tv_tags\nscreen", first: false))[0];
+            Assert.Contains("text1 \"Done\"", next);
+            Assert.Contains("text1 \"Urgent\"", next);
+        }
+    }
+}
