@@ -8,8 +8,10 @@ using Gartatec.Droid.App;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Gartatec.Droid.Utils;
 using Gartatec.Droid.Widget;
 using Gartatec.Utilities;
+using Gartatec.Droid.Utils;
 
 namespace Gartatec.Fep.App
 {
