@@ -1,6 +1,6 @@
 // The cloud server stand-in's endpoints: the ones the app's cloud client (006 M2CloudApi) calls, read as the
 // multipart posts M2CloudHttp builds and answered as the m2ApiResult XML that M2ApiResult parses (a file download
-// answers with the bytes). Sign-in accepts and keeps the account; the licence and purchase services always refuse
+// answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); the licence and purchase services always refuse
 // and make no key; project and profile sync store what they are sent and hand it back.
 using System;
 using System.Collections.Generic;
@@ -89,6 +89,9 @@ namespace Cloud
                 case "user/isthirdpartyadmin":
                     return No("This account is not a third-party administrator.");
             }
+            // A signed-in account holds no licence: its list is empty, and the rest of the service refuses.
+            if (path == "license/list" && account != null)
+                return Ok(datas: new XElement[0]);
             if (path.StartsWith("license/"))
                 return No("No licence is available for this account.");
             if (path.StartsWith("iospurchase/"))

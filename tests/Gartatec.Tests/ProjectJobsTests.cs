@@ -46,17 +46,37 @@ namespace Gartatec.Tests
         {
             var data = NewData();
             var screens = Screens(Run(data, Add("One", "Two", "Three", "Four", "Five")
-                + "tap fab_add\nscreen\ntap iv_dashboard_more\nscreen\nmenu delete_menu\ntap button1\ntap fab_add\nscreen"));
+                + "tap fab_add\nscreen\ntap button1\nscreen\nback\ntap iv_dashboard_more\nscreen\nmenu delete_menu\ntap button1\ntap fab_add\nscreen"));
 
-            // The sixth is refused (the guest is asked to sign in), a deleted one no longer counts.
-            Assert.DoesNotContain("\"Add project\"", screens[0]);
+            // The sixth is refused: the guest is asked to sign in; a deleted one no longer counts.
+            Assert.Contains("dialog AlertDialog \"Tip\"", screens[0]);
             Assert.Equal(5, Titles(screens[0]).Length);
-            Assert.Contains("dialog AlertDialog \"Add project\"", screens[2]);
+            Assert.StartsWith("Gartatec.Fep.App.LoginActivity", screens[1]);
+            Assert.Contains("dialog AlertDialog \"Add project\"", screens[3]);
             // Sync, archive and the licence banner are for a signed-in user with a valid licence.
-            Assert.DoesNotContain("action_sync", screens[1]);
-            Assert.DoesNotContain("archive_menu", screens[1]);
-            Assert.DoesNotContain("ll_banner", screens[1]);
+            Assert.DoesNotContain("action_sync", screens[2]);
+            Assert.DoesNotContain("archive_menu", screens[2]);
+            Assert.DoesNotContain("ll_banner", screens[2]);
             Assert.Equal(4, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez").Length);
+        }
+
+        [Fact]
+        public void ASignedInUserWithoutALicenceIsShownTheBannerAndRefusedTrialNewProjectsAndSync()
+        {
+            var output = Run(NewData(), "menu home\ntap bt_sign_in\ntype login_email tester@example.com\ntype login_password secret\n"
+                + "tap login_button\nback\nscreen\ntap fab_add\nscreen\nitem android:list 0\nscreen\nback\ntap fab_add\nitem android:list 1");
+            var screens = Screens(output);
+
+            // The cloud stand-in grants no trial and lists no licence.
+            Assert.Contains("toast: No licence is available for this account.", output);
+            Assert.Contains("tv_banner_content \"License premium expire message hint\"", screens[0]);
+            Assert.DoesNotContain("bt_switch_trial", screens[0]);
+            Assert.DoesNotContain("action_sync", screens[0]);
+            Assert.DoesNotContain("tv_tags", screens[0]);
+            Assert.Contains("dialog AlertDialog \"License exceeded title\"", screens[1]);
+            Assert.StartsWith("Gartatec.Fep.App.LicenseManagementActivity", screens[2]);
+            Assert.Contains("recyclerView 0 items", screens[2]);
+            Assert.Contains("intent: android.intent.action.SENDTO mailto:", output);
         }
 
         [Fact]
