@@ -168,7 +168,11 @@ namespace Host
             long t = Android.OS.SystemClock.UptimeMillis();
             bool handled = v.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
             v.DispatchTouchEvent(MotionEvent.Obtain(t, t + 50, MotionEventActions.Up, x, y, MetaKeyStates.None));
-            if (!handled) v.PerformClick();
+            if (handled) return;
+            // As on a phone, a tap that the view leaves goes to the nearest parent that takes clicks (a row).
+            View target = v;
+            while (!target.HasOnClickListeners && target.Parent is View parent) target = parent;
+            (target.HasOnClickListeners ? target : v).PerformClick();
         }
 
         private static void LongTap(View v)
@@ -245,7 +249,6 @@ namespace Host
             for (int i = ActivityThread.Windows.Count - 1; i >= 0; i--)
             {
                 if (ActivityThread.Windows[i] is PopupMenu p && p.IsShowing) yield return ("popup", (Android.Views.Menu)p.Menu);
-                if (ActivityThread.Windows[i] is AndroidX.AppCompat.Widget.PopupMenu p2 && p2.IsShowing) yield return ("popup", (Android.Views.Menu)p2.Menu);
             }
             var activity = ActivityThread.Current;
             if (activity is AndroidX.AppCompat.App.AppCompatActivity compat && compat.CurrentActionMode != null)
