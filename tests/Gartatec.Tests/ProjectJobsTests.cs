@@ -120,13 +120,15 @@ namespace Gartatec.Tests
             var pdf = Path.Combine(Path.GetDirectoryName(shared), "plan.pdf");
             File.WriteAllText(pdf, "%PDF-1.4\n");
 
-            var output = Run(NewData(), $"open {shared}\nscreen\nopen {pdf}\nscreen");
+            var output = Run(NewData(), $"open {shared}\nscreen\nback\nscreen\nopen {pdf}\nscreen");
             var screens = Screens(output);
 
-            Assert.Equal(new[] { "Kitchen.fez" }, Titles(screens[0]));
+            // It opens in the editor, and is listed.
+            Assert.StartsWith("Gartatec.Fep.App.DiagramActivity \"Kitchen.fez\"", screens[0]);
+            Assert.Equal(new[] { "Kitchen.fez" }, Titles(screens[1]));
             // The plan import sits behind the licence's PlanImage function, which the guest lacks.
             Assert.Contains("toast: Toast plan image can not used", output);
-            Assert.DoesNotContain("ImportPdfActivity", screens[1]);
+            Assert.StartsWith("Gartatec.Fep.App.DiagramsActivity", screens[2]);
         }
 
         [Fact]
