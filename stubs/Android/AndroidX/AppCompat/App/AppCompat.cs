@@ -17,10 +17,24 @@ namespace AndroidX.AppCompat.App
         private ActionBar actionBar;
         private AndroidX.AppCompat.View.ActionMode actionMode;
 
-        public ActionBar SupportActionBar => actionBar;
+        private AndroidX.AppCompat.Widget.Toolbar windowToolbar;
+
+        public ActionBar SupportActionBar => actionBar ??= WindowActionBar();
+
+        // A theme with an action bar (any but the "NoActionBar" ones) gives the window its own: a
+        // toolbar above the content. SetSupportActionBar puts the activity's toolbar in its place.
+        private ActionBar WindowActionBar()
+        {
+            var attr = (ActivityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ActivityAttribute));
+            if (attr?.Theme != null && attr.Theme.Contains("NoActionBar")) return null;
+            windowToolbar = new AndroidX.AppCompat.Widget.Toolbar(this) { Title = Title };
+            ((ViewGroup)Window.DecorView).AddView(windowToolbar, 0);
+            return new ActionBar(this, windowToolbar);
+        }
 
         public virtual void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar)
         {
+            if (windowToolbar != null) { ((ViewGroup)Window.DecorView).RemoveView(windowToolbar); windowToolbar = null; }
             actionBar = toolbar == null ? null : new ActionBar(this, toolbar);
             if (toolbar != null && toolbar.Title == null) toolbar.Title = Title;
             InvalidateOptionsMenu();
