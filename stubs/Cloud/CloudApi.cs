@@ -89,6 +89,9 @@ namespace Cloud
                 case "user/isthirdpartyadmin":
                     return No("This account is not a third-party administrator.");
             }
+            // The account has no licence: the list is empty and every other licence call is refused.
+            if (path == "license/list")
+                return Ok(datas: Enumerable.Empty<XElement>());
             if (path.StartsWith("license/"))
                 return No("No licence is available for this account.");
             if (path.StartsWith("iospurchase/"))

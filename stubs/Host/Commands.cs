@@ -168,7 +168,11 @@ namespace Host
             long t = Android.OS.SystemClock.UptimeMillis();
             bool handled = v.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
             v.DispatchTouchEvent(MotionEvent.Obtain(t, t + 50, MotionEventActions.Up, x, y, MetaKeyStates.None));
-            if (!handled) v.PerformClick();
+            if (handled) return;
+            // As the touch falls through to it on the device: the nearest clickable parent (a list row of text) takes it.
+            var clickable = v;
+            while (clickable != null && !clickable.HasOnClickListeners) clickable = clickable.Parent as View;
+            (clickable ?? v).PerformClick();
         }
 
         private static void LongTap(View v)

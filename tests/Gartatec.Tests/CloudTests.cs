@@ -70,7 +70,8 @@ namespace Gartatec.Tests
         {
             string msg;
             var licences = new System.Collections.Generic.List<Gartatec.M2CloudData.IUserLicenseData>();
-            Assert.False(Client.CloudGetUserLicenseDatas(licences, out msg));
+            Assert.True(Client.CloudGetUserLicenseDatas(licences, out msg), msg);
+            Assert.Empty(licences);
             Assert.False(Client.CloudActivateLicense(Guid.NewGuid().ToString("N"), out msg));
             Assert.False(string.IsNullOrEmpty(msg));
             Assert.False(Client.License.IsLicensed);

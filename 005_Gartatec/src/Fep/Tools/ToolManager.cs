@@ -34,7 +34,10 @@ namespace Gartatec.Fep.Tools
         private readonly Dictionary<Type, Tool> _tools = new Dictionary<Type, Tool>();
         private readonly Stack<Type> _toolStack = new Stack<Type>();
 
-        public ToolManager()
+        /// <summary>
+        /// The editor starts in the select tool, the one it returns to.
+        /// </summary>
+        public ToolManager() : this(typeof(SelectTool))
         {
         }
 

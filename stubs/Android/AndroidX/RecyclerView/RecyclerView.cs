@@ -67,7 +67,8 @@ namespace AndroidX.RecyclerView.Widget
             foreach (var h in holders) RemoveView(h.ItemView);
             holders.Clear();
             pool.Clear();
-            Rebind();
+            // As on the device, the new adapter's items are asked for at the next layout, not here.
+            MarkStale();
         }
 
         public void SwapAdapter(Adapter value, bool removeAndRecycleExistingViews) => SetAdapter(value);
@@ -165,7 +166,7 @@ namespace AndroidX.RecyclerView.Widget
             RequestLayout();
             if (rebindPosted) return;
             rebindPosted = true;
-            Android.App.ActivityThread.Post(() => { rebindPosted = false; if (stale) Rebind(); });
+            Android.App.ActivityThread.Post(() => { rebindPosted = false; if (stale && IsAttachedToWindow) Rebind(); });
         }
 
         /// <summary>Binds a holder for each item of the adapter, reusing holders of the same view type.</summary>
