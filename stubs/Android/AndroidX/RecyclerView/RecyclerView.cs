@@ -67,7 +67,7 @@ namespace AndroidX.RecyclerView.Widget
             foreach (var h in holders) RemoveView(h.ItemView);
             holders.Clear();
             pool.Clear();
-            // As on the device, the new adapter's items are asked for at the next layout, not here.
+            // As on a phone, the items are bound at the next layout (or on the UI loop), not here.
             MarkStale();
         }
 
@@ -159,7 +159,7 @@ namespace AndroidX.RecyclerView.Widget
             return null;
         }
 
-        /// <summary>The adapter's data changed: the items are bound again on the UI loop (or at the next layout).</summary>
+        /// <summary>The adapter's data changed: the items are bound again on the UI loop once attached (or at the next layout).</summary>
         internal void MarkStale()
         {
             stale = true;
@@ -205,6 +205,7 @@ namespace AndroidX.RecyclerView.Widget
         {
             base.OnAttachedToWindow();
             adapter?.OnAttachedToRecyclerView(this);
+            if (stale) MarkStale();
         }
 
         protected override void OnMeasure(int widthSpec, int heightSpec)
