@@ -376,7 +376,7 @@ namespace Gartatec.Fep.App
 			// so a later attempt can start a new one.
 			if (_thread != null)
 			{
-				_thread.Abort();
+				// The thread has done its work by now; .NET cannot abort a thread, so it is only let go.
 				_thread = null;
 			}
 

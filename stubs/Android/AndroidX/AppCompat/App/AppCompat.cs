@@ -17,7 +17,8 @@ namespace AndroidX.AppCompat.App
         private ActionBar actionBar;
         private AndroidX.AppCompat.View.ActionMode actionMode;
 
-        public ActionBar SupportActionBar => actionBar;
+        /// <summary>The toolbar's action bar, or before one is set the window's own (the theme's action bar).</summary>
+        public ActionBar SupportActionBar => actionBar ??= new ActionBar(this, new AndroidX.AppCompat.Widget.Toolbar(this) { Title = Title });
 
         public virtual void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar)
         {
