@@ -82,19 +82,20 @@ namespace Gartatec.Tests
         [Fact]
         public void TheListIsSearchedSortedShownAsAGridOrListAndFilteredByTag()
         {
+            // Kitchen, the last row, gets a tag on its dashboard.
             var screens = Screens(Run(NewData(), Add("Kitchen", "Attic", "Bathroom")
-                + "screen\ntype sv_search KIT\nscreen\ntype sv_search\nmenu action_sort\nitem android:list 1\ntap button1\nscreen\n"
-                + "menu action_list_style\nscreen\n"
-                + "menu action_tags\nmenu actionbar_add\ntype EditText Urgent\ntap button1\nback\ntap tv_tags\nitem android:list 0\ntap button1\nscreen"));
+                + "screen\nmenu action_tags\nmenu actionbar_add\ntype EditText Urgent\ntap button1\nback\n"
+                + "tap rl_dashboard\ntap Edit\nitem list_view 0\nback\nback\ntap tv_tags\nitem android:list 0\ntap button1\nscreen\n"
+                + "tap tv_tags\nitem android:list 0\ntap button1\ntype sv_search KIT\nscreen\n"
+                + "type sv_search\nmenu action_sort\nitem android:list 1\ntap button1\nscreen\nmenu action_list_style\nscreen"));
 
             Assert.Equal(new[] { "Attic", "Bathroom", "Kitchen" }, Titles(screens[0]));
             Assert.Equal(new[] { "Kitchen" }, Titles(screens[1]));
+            Assert.Contains("tv_tags \"Urgent\"", screens[1]);
+            Assert.Equal(new[] { "Kitchen" }, Titles(screens[2]));
             // Newest first.
-            Assert.Equal(new[] { "Bathroom", "Attic", "Kitchen" }, Titles(screens[2]));
-            Assert.Contains("tvCreateTime", screens[3]);
-            // No project carries the ticked tag.
-            Assert.Empty(Titles(screens[4]));
-            Assert.Contains("tv_tags \"Urgent\"", screens[4]);
+            Assert.Equal(new[] { "Bathroom", "Attic", "Kitchen" }, Titles(screens[3]));
+            Assert.Contains("tvCreateTime", screens[4]);
         }
         [Fact]
         public void AProjectNeedsANameAndCancelAddsNone()
@@ -157,13 +158,14 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void TagsAreAddedRenamedDeletedAndKeptForTheNextStart()
+        public void TagsAreAddedRenamedDeletedTickedOnAProjectAndKeptForTheNextStart()
         {
             var data = NewData();
             var output = Run(data, "menu action_tags\nmenu actionbar_add\ntype EditText\ntap button1\ntap Cancel\n"
                 + string.Concat(new[] { "Urgent", "Paid", "Paid" }.Select(t => $"menu actionbar_add\ntype EditText {t}\ntap button1\n"))
                 + "screen\ntap item_menu_image_button\nmenu menu_rename\ntype EditText Done\ntap button1\n"
-                + "menu actionbar_add\ntype EditText Spare\ntap button1\ntap item_menu_image_button\nmenu menu_delete\nscreen");
+                + "menu actionbar_add\ntype EditText Spare\ntap button1\ntap item_menu_image_button\nmenu menu_delete\nscreen\nback\n"
+                + Add("Kitchen") + "tap rl_dashboard\ntap Edit\nitem list_view 0\nscreen");
             var screens = Screens(output);
 
             Assert.Contains("toast: Content can not be empty", output);
@@ -172,10 +174,11 @@ namespace Gartatec.Tests
             Assert.Contains("name_text_view \"Done\"", screens[1]);
             Assert.DoesNotContain("Paid", screens[1]);
             Assert.DoesNotContain("Spare", screens[1]);
+            // The project's tags screen lists them sorted and ticks the one tapped.
+            Assert.Contains("name_text_view \"Done\"\n        TextView check_text_view \"Fa check\"", screens[2]);
 
-            var next = Screens(Run(data, "tap tv_tags\nscreen", first: false))[0];
-            Assert.Contains("text1 \"Done\"", next);
-            Assert.Contains("text1 \"Urgent\"", next);
+            var next = Screens(Run(data, "tap rl_dashboard\nscreen", first: false))[0];
+            Assert.Contains("TextView \"Done\"", next);
         }
     }
 }
