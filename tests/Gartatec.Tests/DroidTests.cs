@@ -17,6 +17,7 @@ using Xunit;
 namespace Gartatec.Tests
 {
     // The Droid library (008): detail rows, their validators and editors.
+    [Collection("Android host")]
     public class DroidTests
     {
         public class Wall
