@@ -165,6 +165,8 @@ namespace Android.Views
             if (!item.IsEnabled || !item.IsVisible) throw new InvalidOperationException("menu item " + item.TitleFormatted + " is " + (item.IsVisible ? "disabled" : "hidden"));
             if (mi?.ClickListener != null && mi.ClickListener.OnMenuItemClick(item)) return true;
             if (mi?.Intent != null) { Context.StartActivity(mi.Intent); return true; }
+            // An item shown as its own action view is tapped on that view.
+            if (item.ActionView is View actionView && actionView.HasOnClickListeners) return actionView.PerformClick();
             return (OnSelected ?? (mi?.Owner as Menu)?.OnSelected)?.Invoke(item) ?? false;
         }
     }
