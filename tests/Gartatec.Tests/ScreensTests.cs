@@ -74,6 +74,36 @@ namespace Gartatec.Tests
             ActivityThread.RunPending();
         }
 
+        /// <summary>Runs the host program on the data folder with the commands; its output.</summary>
+        static string RunHost(string data, string commands)
+        {
+            var host = Path.Combine(Path.GetDirectoryName(typeof(Host.Program).Assembly.Location), "Host.dll");
+            var run = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", $"\"{host}\" --data \"{data}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            run.StandardInput.Write(commands + "\nquit\n");
+            run.StandardInput.Close();
+            var output = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.DoesNotContain("\nerror: ", "\n" + output);
+            return output;
+        }
+
+        [Fact]
+        public void TheProjectSettingsChosenInTheEditorAreKeptWithTheProject()
+        {
+            var data = Directory.CreateTempSubdirectory("gartatec-screens-").FullName;
+            RunHost(data, "tap button1\ntap fab_add\ntap button1\nitem rv_diagrams 0\nmenu action_more\nmenu action_setting\n"
+                + "tap Measure system\nitem ListView 0\ntap button1\nmenu action_done\nback");
+
+            var settings = RunHost(data, "item rv_diagrams 0\nmenu action_more\nmenu action_setting\nscreen").Split("activity ").Last();
+            Assert.StartsWith("Gartatec.Fep.App.ProjectSettingsActivity", settings);
+            Assert.Contains("TextView title \"Measure system\"\n      FrameLayout widget_layout\n        TextView \"Metric\"", settings.Replace("\r", ""));
+        }
+
         [Collection("M2Client")]
         public class Reports
         {

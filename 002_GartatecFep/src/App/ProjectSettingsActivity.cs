@@ -39,6 +39,8 @@ namespace Gartatec.Fep.App
         public override void OnDoneItemSelected()
         {
             base.OnDoneItemSelected();
+            // The settings were edited on the model itself; the editor saves a modified model.
+            _fepModel.Modified = true;
             SetResult(Result.Ok);
             Finish();
         }
