@@ -167,8 +167,6 @@ namespace Android.Views
             // An item shown as its own action view is that view: a tap clicks it.
             if (mi?.ActionView != null && mi.ActionView.HasOnClickListeners) return mi.ActionView.PerformClick();
             if (mi?.Intent != null) { Context.StartActivity(mi.Intent); return true; }
-            // An item shown as its own action view is tapped on that view.
-            if (item.ActionView is View actionView && actionView.HasOnClickListeners) return actionView.PerformClick();
             return (OnSelected ?? (mi?.Owner as Menu)?.OnSelected)?.Invoke(item) ?? false;
         }
     }
