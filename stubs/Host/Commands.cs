@@ -37,7 +37,7 @@ namespace Host
                     Tap(Find(rest));
                     break;
                 case "longtap":
-                    LongTap(Find(rest));
+                    LongTap(rest);
                     break;
                 case "item":
                     Item(rest);
@@ -179,6 +179,24 @@ namespace Host
         {
             Require(v);
             if (!v.PerformLongClick()) throw new InvalidOperationException("view " + Screen.Name(v) + " has no long-click handler");
+        }
+
+        /// <summary>`longtap ID [X Y]`: the view's long click; without one, or given X Y, a finger held down at X, Y (its
+        /// centre) while the UI loop runs for 1.5 s, then lifted (what the drawing views' long-press recognizers wait for).</summary>
+        private static void LongTap(string rest)
+        {
+            var a = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            bool at = a.Length >= 3 && float.TryParse(a[a.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out _)
+                && float.TryParse(a[a.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+            var v = Find(at ? string.Join(" ", a.Take(a.Length - 2)) : rest);
+            Require(v);
+            if (!at && v.PerformLongClick()) return;
+            float x = at ? float.Parse(a[a.Length - 2], CultureInfo.InvariantCulture) : v.Width / 2f;
+            float y = at ? float.Parse(a[a.Length - 1], CultureInfo.InvariantCulture) : v.Height / 2f;
+            long t = Android.OS.SystemClock.UptimeMillis();
+            v.DispatchTouchEvent(MotionEvent.Obtain(t, t, MotionEventActions.Down, x, y, MetaKeyStates.None));
+            ActivityThread.RunUntilIdle(1500, 1500);
+            v.DispatchTouchEvent(MotionEvent.Obtain(t, Android.OS.SystemClock.UptimeMillis(), MotionEventActions.Up, x, y, MetaKeyStates.None));
         }
 
         private static void Item(string rest)

@@ -50,6 +50,9 @@ namespace Gartatec.Fep.App
 
 		protected override TemplateManager GetTemplateManager()
 		{
+			// Loaded here, as the other template managers' callers do, because the base watches
+			// the manager's shapes before this adapter reads them.
+			TemplateManagers.Shower.ForceLoad();
 			return TemplateManagers.Shower;
 		}
 

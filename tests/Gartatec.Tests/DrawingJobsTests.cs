@@ -1,0 +1,202 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Gartatec.Fep.FepModel;
+using Gartatec.Fep.Model;
+using Xunit;
+
+namespace Gartatec.Tests
+{
+    // The drawing jobs (editor, rooms, templates, annotations, shape actions, floors, plan underlay), each from the
+    // start: the host program in a process of its own on a data folder of its own, then the project file it saved.
+    [Collection("Android host")]
+    public class DrawingJobsTests
+    {
+        public DrawingJobsTests()
+        {
+            FepShape.Initialize(null);
+        }
+
+        // The phone, a project named Kitchen opened in the editor.
+        const string Phone = "tap button1\ntap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n";
+        // A 12' x 18' room by size (the dialog's defaults), in the middle of the editor.
+        const string RoomBySize = "tap addImageView\nitem recyclerView 2\ntap positive_button\n";
+
+        /// <summary>Runs the host with the commands; when given, waits (before quitting) until the saved project
+        /// passes the check. The host's output.</summary>
+        static string Run(string data, string commands, Func<IModel, bool> waitFor = null)
+        {
+            var host = Path.Combine(Path.GetDirectoryName(typeof(Host.Program).Assembly.Location), "Host.dll");
+            var run = Process.Start(new ProcessStartInfo("dotnet", $"\"{host}\" --data \"{data}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            var output = run.StandardOutput.ReadToEndAsync();
+            run.StandardInput.Write(commands);
+            run.StandardInput.Flush();
+            var clock = Stopwatch.StartNew();
+            while (waitFor != null && clock.Elapsed.TotalSeconds < 60 && !Saved(data, waitFor))
+                System.Threading.Thread.Sleep(500);
+            run.StandardInput.Write("quit\n");
+            run.StandardInput.Close();
+            run.WaitForExit();
+            Assert.DoesNotContain("\nerror: ", "\n" + output.Result);
+            return output.Result;
+        }
+
+        static bool Saved(string data, Func<IModel, bool> check)
+        {
+            // A project not written yet, or being written, is read again later.
+            try { return check(Saved(data)); }
+            catch (Exception) { return false; }
+        }
+
+        static IModel Saved(string data)
+        {
+            IModel saved = Shape.Factory.CreateModel();
+            saved.XmlZipBaseFolder = Path.Combine(data, "load");
+            using (saved.CommandMgr.Init())
+                ModelStore.Load(saved, Directory.GetFiles(data, "*.fez", SearchOption.AllDirectories).Single());
+            return saved;
+        }
+
+        static string NewData() => Directory.CreateTempSubdirectory("gartatec-drawing-").FullName;
+
+        [Fact]
+        public void TheTabletEditorUndoesRedoesAndSavesEveryThirtySeconds()
+        {
+            var data = NewData();
+            // The tablet picked at the first start; two rooms by size, both undone, one redone, then zoom to
+            // fit and the view options; the editor stays open until its timer saves the project.
+            var screen = Run(data, "item android:list 0\ntap button1\ntap fab_add\ntype EditText Hall\ntap button1\nitem rv_diagrams 0\n"
+                + "tap menu_tools\nitem recyclerView 2\ntap positive_button\ntap menu_tools\nitem recyclerView 2\ntap positive_button\n"
+                + "menu menu_diagram_undo\nmenu menu_diagram_undo\nmenu menu_diagram_redo\nmenu menu_diagram_view\nmenu menu_views_zoom_to_fit\n"
+                + "menu menu_diagram_view\nmenu menu_views_view_options\ntap positive_button\nscreen\n",
+                m => m.Layers[0].Rooms.Count > 0);
+
+            Assert.StartsWith("activity Gartatec.Fep.App.PadDiagramActivity", screen.Substring(screen.LastIndexOf("activity ")));
+            var room = Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.BoundingRect;
+            Assert.Equal(12 * 304.8, room.Width, 3);
+            Assert.Equal(18 * 304.8, room.Height, 3);
+        }
+
+        [Fact]
+        public void AFreeDrawnRoomsWallIsSplitAtATypedLengthAndZeroLengthsAreRefused()
+        {
+            var data = NewData();
+            // A zero width by size is refused; then four corners drawn free (a point lands 96 pixels up and left
+            // of the finger) and closed; the room's Edit, Split wall on the top wall, 0 (refused) and 5 feet typed.
+            var screen = Run(data, Phone + "tap addImageView\nitem recyclerView 2\ntap Width\ntype input_edit_text 0'\ntap btn_done\n"
+                + "tap positive_button\nscreen\ntap button1\ntap negative_button\ntap addImageView\nitem recyclerView 1\n"
+                + string.Concat(new[] { (300, 500), (800, 500), (800, 1000), (300, 1000) }.Select(p =>
+                    $"touch tool_view down {p.Item1} {p.Item2}\ntouch tool_view move {p.Item1 + 20} {p.Item2 + 20}\n"
+                    + $"touch tool_view move {p.Item1 + 96} {p.Item2 + 96}\ntouch tool_view up {p.Item1 + 96} {p.Item2 + 96}\n"))
+                + "item OptionBar 13\ntap positive_button\nback\ntouch tool_view down 500 700\ntouch tool_view up 500 700\n"
+                + "tap button_Edit\nitem RecyclerView 4\ntouch tool_view down 500 450\ntouch tool_view move 520 470\n"
+                + "touch tool_view move 648 548\ntouch tool_view up 648 548\nitem OptionBar 1\ntap 0\ntap Done\ntap 5\ntap Done\n"
+                + "back\nback\nback\n");
+
+            Assert.Contains("message \"Param can not smaller than value Width, 1'0\"\"", screen);
+            Assert.Contains("toast: GreaterThanZero", screen);
+            var lines = Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.Lines;
+            Assert.Equal(5, lines.Count);
+            Assert.Contains(lines, l => Math.Abs(l.Length - 5 * 304.8) < 1e-6);
+        }
+
+        [Fact]
+        public void DoorsStairsAndCurbsComeFromTemplatesAndARoomIsSavedAsOne()
+        {
+            var data = NewData();
+            // A door dropped on the left wall (its details confirmed), the straight stair below the room, one
+            // curb on the right wall; then the room saved as a shower template, which the shower list offers.
+            var screen = Run(data, Phone + RoomBySize
+                + "tap addImageView\nitem recyclerView 5\nitem RecyclerView 0\ntouch tool_view down 600 900\ntouch tool_view move 620 920\n"
+                + "touch tool_view move 446 1096\ntouch tool_view up 446 1096\ntap positive_button\n"
+                + "tap addImageView\nitem recyclerView 6\nitem RecyclerView 0\ntouch tool_view down 500 1500\ntouch tool_view move 520 1520\n"
+                + "touch tool_view move 540 1600\ntouch tool_view up 540 1600\ntap positive_button\n"
+                + "tap addImageView\nitem recyclerView 7\nitem RecyclerView 0\ntouch tool_view down 700 1000\ntouch tool_view move 720 1020\n"
+                + "touch tool_view move 777 1048\ntouch tool_view up 777 1048\ntap positive_button\n"
+                + "touch tool_view down 540 800\ntouch tool_view up 540 800\ntap button_SaveAsTemplate\ntap positive_button\n"
+                + "tap addImageView\nitem recyclerView 7\nscreen\nback\nback\n");
+
+            Assert.Contains("templateNameTextView \"Room\\n18'0\" x 12'0\"\"", screen);
+            var layer = Saved(data).Layers[0];
+            var room = Assert.Single(layer.Rooms);
+            Assert.IsAssignableFrom<IDoor>(Assert.Single(room.OwnWallUnits));
+            Assert.Equal("Straight", Assert.Single(layer.Stairs).Label);
+            Assert.Single(room.Floor.FloorLines, l => l.MissingWall);
+        }
+
+        [Fact]
+        public void ANoteFromASnippetInRedADimensionAndHandwritingAnnotateThePlan()
+        {
+            var data = NewData();
+            // A note dragged from inside the room out: its text picked from a snippet added to the list, its
+            // colour the second of the picker's; a dimension from two taps; a handwritten stroke.
+            Run(data, Phone + RoomBySize
+                + "tap addImageView\nitem recyclerView 11\ntouch tool_view down 500 900\ntouch tool_view move 520 880\n"
+                + "touch tool_view move 600 300\ntouch tool_view up 600 300\ntap Select from list\ntap add_action_button\n"
+                + "type EditText Grout joint 3mm\ntap button1\nitem recyclerView 0\ntap Normal fragment color title\nitem RecyclerView 1\n"
+                + "menu action_done\ntap addImageView\nitem recyclerView 14\n"
+                + "touch tool_view down 300 1500\ntouch tool_view move 320 1500\ntouch tool_view move 348 1548\ntouch tool_view up 348 1548\n"
+                + "touch tool_view down 800 1500\ntouch tool_view move 820 1500\ntouch tool_view move 848 1548\ntouch tool_view up 848 1548\n"
+                + "back\ntap addImageView\nitem recyclerView 12\ntouch tool_view down 300 1700\ntouch tool_view move 320 1720\n"
+                + "touch tool_view move 500 1800\ntouch tool_view up 700 1700\nback\nback\n");
+
+            var layer = Saved(data).Layers[0];
+            var note = Assert.Single(layer.Notes);
+            Assert.Equal("Grout joint 3mm", note.Label);
+            Assert.Equal(0xFFFF0000, note.NoteFont.Color);
+            Assert.Single(layer.Dimensions);
+            Assert.Single(layer.Handwritings);
+        }
+
+        [Fact]
+        public void ARoomRenamedDeactivatedCopiedAndDeletedLeavesItsCopy()
+        {
+            var data = NewData();
+            // The room's details (a new label), Deactivate; a long press copies it, one on empty space pastes
+            // the copy below; the first room deleted.
+            Run(data, Phone + RoomBySize + "touch tool_view down 540 800\ntouch tool_view up 540 800\ntap button_Details\ntap Label\n"
+                + "type EditText Pantry\ntap button1\ntap positive_button\ntouch tool_view down 540 800\ntouch tool_view up 540 800\n"
+                + "tap button_Deactivate\nlongtap tool_view 540 800\ntap Copy\nlongtap tool_view 540 1700\ntap Paste\n"
+                + "touch tool_view down 540 800\ntouch tool_view up 540 800\ntap button_Delete\nback\n");
+
+            var room = Assert.Single(Saved(data).Layers[0].Rooms);
+            Assert.Equal("Pantry", room.Label);
+            Assert.False(room.IsActive);
+            Assert.Equal(12 * 304.8, room.Floor.GeoRegion.BoundingRect.Width, 3);
+            Assert.True(room.Floor.GeoRegion.BoundingRect.Top < -4000);
+        }
+
+        [Fact]
+        public void FloorsAreAddedRenamedAndDeletedAndAnEmptyNameIsRefused()
+        {
+            var data = NewData();
+            // The layers screen (the tools' Tabs): Basement added, renamed (an empty name refused) to Ground;
+            // a second added under its suggested name, then deleted; a row's more button acts on the last row.
+            var screen = Run(data, Phone + "tap addImageView\nitem recyclerView 9\ntap layers_new\ntype EditText Basement\ntap button1\n"
+                + "tap more_btn\nmenu edit\ntap Name\ntype EditText \ntap button1\ntype EditText Ground\ntap button1\nscreen\n"
+                + "tap positive_button\ntap layers_new\ntap button1\ntap more_btn\nmenu delete\ntap button1\nback\nback\n");
+
+            Assert.Contains("toast: Error param required Name", screen);
+            // Duplicating a floor is a licence function, which the guest has not.
+            Assert.Contains("LinearLayout disabled\n          TextView title \"Duplication\"", screen.Replace("\r", ""));
+            Assert.Equal(new[] { "Floor plan default name", "Ground" }, Saved(data).Layers.Select(l => l.Name));
+        }
+
+        [Fact]
+        public void ThePlanUnderlayToolsAreRefusedWithoutThePlanImageLicence()
+        {
+            var screen = Run(NewData(), Phone + "tap addImageView\nscreen\n");
+
+            Assert.Contains("RecyclerView recyclerView 15 items", screen);
+            Assert.DoesNotContain("Tool image", screen);
+            Assert.DoesNotContain("Tool scale", screen);
+            Assert.DoesNotContain("Tool pdf", screen);
+        }
+    }
+}
