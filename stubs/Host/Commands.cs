@@ -64,9 +64,7 @@ namespace Host
                     Open(rest);
                     break;
                 case "meter":
-                    double metres = double.Parse(rest, CultureInfo.InvariantCulture);
-                    int sent = Android.Bluetooth.LaserMeter.Send(metres);
-                    output.WriteLine(sent == 0 ? "meter: no meter is connected" : "meter: sent " + metres.ToString(CultureInfo.InvariantCulture) + " m");
+                    Meter(rest, output);
                     break;
                 case "shot":
                     Shot(rest, output);
@@ -74,6 +72,23 @@ namespace Host
                 default:
                     throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, quit)");
             }
+        }
+
+        /// <summary>`meter VALUE`: a reading in metres; `meter room X,Y X,Y ...`: a room's corners in metres. A meter
+        /// just connected is given a moment (the UI loop runs) to be asked to notify.</summary>
+        private static void Meter(string rest, TextWriter output)
+        {
+            var room = rest.StartsWith("room ") ? rest.Substring(5).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                .Select(c => c.Split(',')).Select(c => (double.Parse(c[0], CultureInfo.InvariantCulture), double.Parse(c[1], CultureInfo.InvariantCulture))).ToList() : null;
+            double metres = room == null ? double.Parse(rest, CultureInfo.InvariantCulture) : 0;
+            int sent = 0;
+            for (int i = 0; i < 20 && (i == 0 || Android.Bluetooth.LaserMeter.Linked); i++)
+            {
+                if (i > 0) ActivityThread.RunUntilIdle(50, 100);
+                if ((sent = room == null ? Android.Bluetooth.LaserMeter.Send(metres) : Android.Bluetooth.LaserMeter.SendRoom(room)) > 0) break;
+            }
+            output.WriteLine(sent == 0 ? "meter: no meter is connected" + (room == null ? "" : " that measures rooms")
+                : "meter: sent " + (room == null ? metres.ToString(CultureInfo.InvariantCulture) + " m" : "a room of " + room.Count + " corners"));
         }
 
         private static string[] Args(string rest, int count, string usage)
@@ -278,7 +293,11 @@ namespace Host
             foreach (var (_, menu) in Menus())
             {
                 var item = (id != 0 ? menu.FindItem(id) : null) ?? FindByTitle(menu, rest);
-                if (item != null) { menu.Perform(item); return; }
+                if (item == null) continue;
+                // An item shown as its action view takes the tap on that view, as on a phone.
+                if (item.ActionView is View action && action.HasOnClickListeners) action.PerformClick();
+                else menu.Perform(item);
+                return;
             }
             throw new InvalidOperationException("no menu item " + rest + " (open menus: " + string.Join(", ", Menus().Select(m => m.Where)) + ")");
         }

@@ -331,6 +331,11 @@ namespace Gartatec.Fep.App
                     StartThreeDActivity();
                     break;
 
+                case Resource.Id.action_tango_measurement:
+                    this.LogClickEvent("more_tango_measurement_button");
+                    StartTangoMeasurement();
+                    break;
+
                 case Resource.Id.action_zoom_to_fit:
                     this.LogClickEvent("more_zoom_to_fit_button");
                     ZoomToFit();

@@ -283,9 +283,9 @@ namespace Gartatec.Fep.Tools
 
         private Point2d? GetNextAutoTurnPoint(double logicLength)
         {
-            // Auto-turn is skipped when this tool is not current, when there is no current point,
+            // Auto-turn is skipped when this tool is not current, when no point is placed yet,
             // or when the triangle, minus, arc or door modes are active.
-            if (this != CurrentTool || _measure.CurrentPoint == null)
+            if (this != CurrentTool || _measure.GetLastPoint() == null)
                 return null;
             if (!EnableAutoTurn)
                 return null;

@@ -67,8 +67,6 @@ namespace Gartatec.Fep.Views
                 LayoutParameters = lp
             };
             AddView(_imageView);
-            // The field starts as None, so the setter's equality check would skip UpdateIcon; the
-            // icon stays unset until another state is assigned.
             ConnectionState = ConnectionState.None;
         }
 
@@ -78,8 +76,7 @@ namespace Gartatec.Fep.Views
             _imageView.ClearAnimation();
             switch (state)
             {
-                // None is shown with the connected icon in green.
-                case ConnectionState.None:
+                case ConnectionState.Connected:
                     _imageView.SetImageResource(Resource.Drawable.ic_distance_meter_connected);
                     _imageView.SetColorFilter(Color.Green);
                     break;
