@@ -293,11 +293,7 @@ namespace Host
             foreach (var (_, menu) in Menus())
             {
                 var item = (id != 0 ? menu.FindItem(id) : null) ?? FindByTitle(menu, rest);
-                if (item == null) continue;
-                // An item shown as its action view takes the tap on that view, as on a phone.
-                if (item.ActionView is View action && action.HasOnClickListeners) action.PerformClick();
-                else menu.Perform(item);
-                return;
+                if (item != null) { menu.Perform(item); return; }
             }
             throw new InvalidOperationException("no menu item " + rest + " (open menus: " + string.Join(", ", Menus().Select(m => m.Where)) + ")");
         }

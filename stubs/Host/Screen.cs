@@ -131,6 +131,7 @@ namespace Host
                 case AbsSeekBar s: parts.Add("value=" + s.Progress + "/" + s.Max); break;
                 case Spinner sp: parts.Add("selected=" + sp.SelectedItemPosition + (sp.SelectedItem != null ? " \"" + sp.SelectedItem + "\"" : "")); break;
                 case AdapterView list: parts.Add(list.Count + " rows"); break;
+                case Android.Webkit.WebView web: if (web.Url != null) parts.Add("url=" + web.Url); break;
                 case AndroidX.RecyclerView.Widget.RecyclerView rv: parts.Add((rv.GetAdapter()?.ItemCount ?? 0) + " items"); break;
                 case AndroidX.ViewPager.Widget.ViewPager pager: parts.Add("page " + pager.CurrentItem + "/" + (pager.Adapter?.Count ?? 0)); break;
                 case AndroidX.ViewPager2.Widget.ViewPager2 pager2: parts.Add("page " + pager2.CurrentItem + "/" + (pager2.Adapter?.ItemCount ?? 0)); break;
