@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using Gartatec.Fep.App.Products.Tree;
 using Gartatec.Production;
@@ -5,9 +7,31 @@ using Xunit;
 
 namespace Gartatec.Tests
 {
-    // The products and estimating screens of 002 (catalogue tree, assignment and worksheet lists).
+    // The products and estimating screens of 002: catalogue, assignment, roll cuts and the dashboard's lists.
     public class ProductScreensTests
     {
+        // The host program in a process of its own, given a new project with one room drawn by
+        // dragging, then the commands; gives what it printed.
+        static string Run(string commands)
+        {
+            var data = Directory.CreateTempSubdirectory("gartatec-products-").FullName;
+            var host = Path.Combine(Path.GetDirectoryName(typeof(Host.Program).Assembly.Location), "Host.dll");
+            var run = Process.Start(new ProcessStartInfo("dotnet", $"\"{host}\" --data \"{data}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            run.StandardInput.Write("tap button1\ntap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n"
+                + "tap addImageView\nitem recyclerView 3\ntouch tool_view down 100 100\ntouch tool_view move 140 140\n"
+                + "touch tool_view move 250 200\ntouch tool_view move 340 240\ntouch tool_view up 340 240\ntap positive_button\nback\n" + commands + "quit\n");
+            run.StandardInput.Close();
+            var output = run.StandardOutput.ReadToEnd();
+            run.WaitForExit();
+            Assert.DoesNotContain("error", output);
+            return output;
+        }
+
         static IProduct Product(IProductDatabase db, ProductType type, string id, string path)
         {
             var product = ProductFactory.Instance.CreateProduct(type);
@@ -32,6 +56,33 @@ namespace Gartatec.Tests
             Assert.Equal("Tile", folder.Title);
             Assert.Same(tile, folder.Children.Single().Product);
             Assert.Equal(new[] { "C1" }, root.Children.Where(n => n.IsProduct).Select(n => n.Product.FepID));
+        }
+
+        [Fact]
+        public void AProductAddedToTheCatalogIsAssignedToTheRoomAndReplacedThere()
+        {
+            var output = Run("tap productButton\nmenu action_product_catalogs\ntap addButton\ntap Product relative\n"
+                + "type EditText Oak Plank\ntap button1\ntap positive_button\nitem recyclerView 1\nitem check_list 0\ntap button1\n"
+                + "back\ntap productButton\nmenu action_assignment\nscreen\ntap menu_image_view\nmenu replace\nitem recyclerView 0\nscreen\n");
+
+            var screens = output.Split("activity Gartatec.Fep.App.AssignmentActivity");
+            Assert.Equal(3, screens.Length);
+            Assert.Contains("recycler_view 1 items", screens[1]);
+            Assert.Contains("Oak Plank\"", screens[1]);
+            Assert.Contains("Sample Carpet\"", screens[2]);
+            Assert.DoesNotContain("Oak Plank", screens[2]);
+        }
+
+        [Fact]
+        public void ARollOnTheRoomIsCutIntoTheCutListAndCountedOnTheDashboard()
+        {
+            var output = Run("tap productButton\nmenu action_product_catalogs\nitem recyclerView 0\nitem check_list 0\ntap button1\nback\n"
+                + "tap estimateButton\nmenu action_optimize\nmenu action_done\ntap estimateButton\nmenu action_cut_sheet\nmenu menu_cut_list\nscreen\n"
+                + "back\nback\nback\ntap rl_dashboard\ntap product_item\nscreen\n");
+
+            Assert.Contains("pieceCutTextView \"A.1.Default room name\"", output);
+            Assert.Contains("activity Gartatec.Fep.App.DashboardProductListActivity", output);
+            Assert.Contains("name \"Sample Carpet\"", output);
         }
     }
 }
