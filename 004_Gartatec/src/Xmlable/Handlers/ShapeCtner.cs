@@ -1,9 +1,0 @@
-namespace Gartatec.Xmlable.Handlers
-{
-    /// <summary>
-    /// Carries shapes through one serialization, as XmlableCtner carries any objects.
-    /// </summary>
-    public class ShapeCtner : XmlableCtner
-    {
-    }
-}
