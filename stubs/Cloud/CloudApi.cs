@@ -1,7 +1,7 @@
 // The cloud server stand-in's endpoints: the ones the app's cloud client (006 M2CloudApi) calls, read as the
 // multipart posts M2CloudHttp builds and answered as the m2ApiResult XML that M2ApiResult parses (a file download
 // answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); the licence and purchase services always refuse
-// and make no key; project and profile sync store what they are sent and hand it back.
+// and make no key; project and profile sync store what they are sent and hand it back, with the common profiles.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,18 +128,24 @@ namespace Cloud
                 case "profile/list":
                     return List(account, account.Profiles, Field(form, "type"), form);
                 case "profile/commonlist":
-                    // No profiles are shared by every account here.
-                    return Ok(datas: Enumerable.Empty<XElement>(), serverTime: DateTime.UtcNow);
+                    // The profiles every account shares: a print template (CommonProfiles).
+                    return List(account, CommonProfiles.Items, Field(form, "type"), form);
                 case "profile/information":
-                    return Information(account, account.Profiles, Field(form, "profileId"));
+                    return Information(account, Profiles(account, Field(form, "profileId")), Field(form, "profileId"));
                 case "profile/download":
-                    return Download(account.Profiles, Field(form, "profileId"));
+                    return Download(Profiles(account, Field(form, "profileId")), Field(form, "profileId"));
                 case "profile/upload":
                     return Upload(account, account.Profiles, Field(form, "profileId"), Field(form, "profileType"), file);
                 case "profile/delete":
                     return Mark(account.Profiles, Field(form, "profileId"), item => item.IsDeleted = true);
             }
             return No("The cloud stand-in does not serve " + path + ".");
+        }
+
+        /// <summary>The account's own profiles, or the common ones where the id is one of theirs.</summary>
+        static Dictionary<string, CloudItem> Profiles(CloudAccount account, string id)
+        {
+            return id != null && CommonProfiles.Items.ContainsKey(id) ? CommonProfiles.Items : account.Profiles;
         }
 
         static string Field(Dictionary<string, string> form, string name)

@@ -49,14 +49,17 @@ namespace Gartatec.Fep.Reports
             int pageNumber = 0;
             foreach (PrintPage page in document.Children.OfType<PrintPage>())
             {
-                // A page taller than a sheet is cut into parts, each drawn on a sheet of its own.
-                foreach (PrintPaging paging in PrintPaging.GetPagings(page))
+                // A page taller than a sheet is cut into parts, each drawn on a sheet of its own. A page on one
+                // sheet shows the whole paper, with the title and borders in its margins.
+                var pagings = PrintPaging.GetPagings(page).ToList();
+                foreach (PrintPaging paging in pagings)
                 {
                     var pdfPage = pdf.StartPage(new PdfDocument.PageInfo.Builder(width, height, ++pageNumber).Create());
                     var canvas = pdfPage.Canvas;
                     canvas.Scale(POINTS_PER_PRINT_UNIT, POINTS_PER_PRINT_UNIT);
                     canvas.Translate(0, (float)(paging.PaperArea.Top - paging.PageArea.Top));
-                    canvas.ClipRect((float)paging.PageArea.Left, (float)paging.PageArea.Top, (float)paging.PageArea.Right, (float)paging.PageArea.Bottom);
+                    var clip = pagings.Count == 1 ? document.BoundingRect : paging.PageArea;
+                    canvas.ClipRect((float)clip.Left, (float)clip.Top, (float)clip.Right, (float)clip.Bottom);
                     page.Draw(printView, canvas);
                     pdf.FinishPage(pdfPage);
                 }

@@ -61,7 +61,7 @@ namespace Gartatec.Droid.Utils
             {
                 foreach (var item in lines)
                 {
-                    int currWidth = (int)paint.GetTextWidth(item);
+                    int currWidth = (int)Math.Ceiling(paint.GetTextWidth(item));
                     if (currWidth > maxWidth)
                     {
                         maxWidth = currWidth;

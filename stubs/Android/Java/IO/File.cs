@@ -19,7 +19,8 @@ namespace Java.IO
         public static readonly char SeparatorChar = '/';
         public static readonly string PathSeparator = ":";
 
-        public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
+        // An empty path names no file (it does not exist), as in Java.
+        public File(string path) { AbsolutePath = string.IsNullOrEmpty(path) ? "" : System.IO.Path.GetFullPath(path); }
 
         public File(File dir, string name) : this(System.IO.Path.Combine(dir.AbsolutePath, name)) { }
 
