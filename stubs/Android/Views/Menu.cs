@@ -166,8 +166,6 @@ namespace Android.Views
             if (mi?.ClickListener != null && mi.ClickListener.OnMenuItemClick(item)) return true;
             // An item shown as its own action view is that view: a tap clicks it.
             if (mi?.ActionView != null && mi.ActionView.HasOnClickListeners) return mi.ActionView.PerformClick();
-            // An item shown as its own action view is that view: a tap clicks it.
-            if (mi?.ActionView != null && mi.ActionView.HasOnClickListeners) return mi.ActionView.PerformClick();
             if (mi?.Intent != null) { Context.StartActivity(mi.Intent); return true; }
             return (OnSelected ?? (mi?.Owner as Menu)?.OnSelected)?.Invoke(item) ?? false;
         }
