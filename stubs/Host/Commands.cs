@@ -278,6 +278,7 @@ namespace Host
             foreach (var (_, menu) in Menus())
             {
                 var item = (id != 0 ? menu.FindItem(id) : null) ?? FindByTitle(menu, rest);
+                if (item?.ActionView is View action && action.HasOnClickListeners) { action.PerformClick(); return; } // an action view shown in the bar takes the tap
                 if (item != null) { menu.Perform(item); return; }
             }
             throw new InvalidOperationException("no menu item " + rest + " (open menus: " + string.Join(", ", Menus().Select(m => m.Where)) + ")");

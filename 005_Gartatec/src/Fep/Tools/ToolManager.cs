@@ -34,7 +34,10 @@ namespace Gartatec.Fep.Tools
         private readonly Dictionary<Type, Tool> _tools = new Dictionary<Type, Tool>();
         private readonly Stack<Type> _toolStack = new Stack<Type>();
 
-        public ToolManager()
+        /// <summary>
+        /// The select tool is the default tool, current until another is selected.
+        /// </summary>
+        public ToolManager() : this(typeof(SelectTool))
         {
         }
 
