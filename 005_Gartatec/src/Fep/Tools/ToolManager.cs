@@ -35,7 +35,7 @@ namespace Gartatec.Fep.Tools
         private readonly Stack<Type> _toolStack = new Stack<Type>();
 
         /// <summary>
-        /// The select tool is the default tool, current until another is selected.
+        /// The editor starts in the select tool, the one it returns to.
         /// </summary>
         public ToolManager() : this(typeof(SelectTool))
         {
