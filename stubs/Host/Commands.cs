@@ -364,7 +364,12 @@ namespace Host
             };
             long now = Android.OS.SystemClock.UptimeMillis();
             if (action == MotionEventActions.Down) downTime = now;
-            v.DispatchTouchEvent(MotionEvent.Obtain(downTime, now, action, x, y, MetaKeyStates.None));
+            // Made at the point on the screen, then moved into the view: its raw coordinates are the screen's.
+            var at = new int[2];
+            v.GetLocationOnScreen(at);
+            var e = MotionEvent.Obtain(downTime, now, action, x + at[0], y + at[1], MetaKeyStates.None);
+            e.OffsetLocation(-at[0], -at[1]);
+            v.DispatchTouchEvent(e);
         }
 
         /// <summary>Another app opens a file with this one: the launcher starts with ACTION_VIEW and the file's address as its data.</summary>

@@ -313,9 +313,9 @@ namespace Gartatec.Fep.App
 
                     _templateManager = TemplateManagers.Room;
 
-                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
-
                     SetTemplateRecyclerView(_labelDecoration, true);
+
+                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
 
                     _dragRecyclerView.SetAdapter(_adapter);
 
@@ -325,9 +325,9 @@ namespace Gartatec.Fep.App
 
                     _templateManager = TemplateManagers.Cutout;
 
-                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
-
                     SetTemplateRecyclerView(_labelDecoration, true);
+
+                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
 
                     _dragRecyclerView.SetAdapter(_adapter);
 
@@ -337,9 +337,9 @@ namespace Gartatec.Fep.App
 
                     _templateManager = TemplateManagers.Stairway;
 
-                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
-
                     SetTemplateRecyclerView(_labelDecoration, true);
+
+                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
 
                     _dragRecyclerView.SetAdapter(_adapter);
 
@@ -348,7 +348,6 @@ namespace Gartatec.Fep.App
                 case SHOWER_TAB_ID:
 
                     _templateManager = TemplateManagers.Shower;
-                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
 
                     _dragRecyclerView.AddItemDecoration(_labelGroupDecoration);
 
@@ -356,6 +355,7 @@ namespace Gartatec.Fep.App
                     // Shower data is loaded after the adapter is attached; the notify calls at the
                     // end redraw it.
                     _showerAdapter.Data = _showerAdapter.LoadShowerShapes(_templateManager);
+                    _templateManager.Shapes.CollectionChanged += ShapeChanged;
 
                     break;
             }
