@@ -64,7 +64,6 @@ namespace Android
 
         public sealed class Style
         {
-            public const int ThemeDeviceDefaultLightDialog = 16974130;
         }
 
         /// <summary>Type, name (as Android names it) and id of each framework resource above.</summary>
@@ -128,9 +127,7 @@ namespace Android
             public const string BluetoothScan = "android.permission.BLUETOOTH_SCAN";
             public const string Camera = "android.permission.CAMERA";
             public const string ReadContacts = "android.permission.READ_CONTACTS";
-            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-            public const string Internet = "android.permission.INTERNET";
         }
     }
 }

@@ -58,18 +58,6 @@ namespace ClipperLib
 
         public List<PolyNode> Childs { get { return m_Childs; } }
         public int ChildCount { get { return m_Childs.Count; } }
-        public List<IntPoint> Contour { get { return m_polygon; } }
-
-        public bool IsHole
-        {
-            get
-            {
-                bool hole = true;
-                for (PolyNode node = Parent; node != null; node = node.Parent)
-                    hole = !hole;
-                return hole;
-            }
-        }
     }
 
     /// <summary>The root: its children are the outermost outlines.</summary>
@@ -85,7 +73,6 @@ namespace ClipperLib
     public class Clipper
     {
         public const int ioReverseSolution = 1;
-        public const int ioStrictlySimple = 2;
         public const int ioPreserveCollinear = 4;
 
         readonly int _options;
@@ -123,12 +110,6 @@ namespace ClipperLib
                 added = true;
             }
             return added;
-        }
-
-        public void Clear()
-        {
-            _subjects.Clear();
-            _clips.Clear();
         }
 
         public bool Execute(ClipType clipType, PolyTree polytree, PolyFillType fillType)

@@ -195,11 +195,8 @@ namespace Gartatec.Dxf.Units
     /// <summary>The $LUNITS values.</summary>
     public enum LinearUnitType
     {
-        Scientific = 1,
         Decimal = 2,
-        Engineering = 3,
         Architectural = 4,
-        Fractional = 5,
     }
 }
 
@@ -280,9 +277,7 @@ namespace Gartatec.Dxf.Objects
 {
     public enum PlotPaperUnits
     {
-        Inches = 0,
         Milimeters = 1,
-        Pixels = 2,
     }
 
     public enum PlotRotation

@@ -7,13 +7,11 @@ namespace Android.Animation
 {
     public interface ITimeInterpolator
     {
-        float GetInterpolation(float input);
     }
 
     public enum ValueAnimatorRepeatMode
     {
         Restart = 1,
-        Reverse = 2,
     }
 
     public abstract class Animator : Java.Lang.Object
@@ -29,10 +27,6 @@ namespace Android.Animation
         public event EventHandler AnimationEnd;
 
         public event EventHandler AnimationCancel;
-
-        public void AddListener(IAnimatorListener listener) => listeners.Add(listener);
-
-        public void RemoveAllListeners() => listeners.Clear();
 
         public virtual Animator SetDuration(long duration) => this;
 
@@ -64,8 +58,6 @@ namespace Android.Animation
             AnimationEnd?.Invoke(this, EventArgs.Empty);
         }
 
-        public virtual void End() { }
-
         /// <summary>Sets the end values.</summary>
         protected virtual void Finish() { }
 
@@ -76,7 +68,6 @@ namespace Android.Animation
             void OnAnimationStart(Animator animation);
             void OnAnimationEnd(Animator animation);
             void OnAnimationCancel(Animator animation);
-            void OnAnimationRepeat(Animator animation);
         }
     }
 
@@ -97,14 +88,6 @@ namespace Android.Animation
         public event EventHandler<AnimatorUpdateEventArgs> Update;
 
         private readonly List<IAnimatorUpdateListener> updateListeners = new List<IAnimatorUpdateListener>();
-
-        public void AddUpdateListener(IAnimatorUpdateListener l) => updateListeners.Add(l);
-
-        public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { values = values };
-
-        public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { values = Array.ConvertAll(values, v => (float)v) };
-
-        public void SetFloatValues(params float[] values) => this.values = values;
 
         public override Animator SetDuration(long duration) { Duration = duration; return this; }
 
@@ -142,9 +125,6 @@ namespace Android.Animation
         public static ObjectAnimator OfFloat(Java.Lang.Object target, Android.Util.Property property, params float[] values) =>
             new ObjectAnimator { target = target, property = property, values = values };
 
-        public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) =>
-            new ObjectAnimator { target = target, propertyName = propertyName, values = values };
-
         protected override void Apply(float value)
         {
             string name = property?.Name ?? propertyName;
@@ -170,10 +150,6 @@ namespace Android.Animation
     {
         private readonly List<Animator> items = new List<Animator>();
 
-        public void PlayTogether(params Animator[] animators) => items.AddRange(animators);
-
-        public void PlaySequentially(params Animator[] animators) => items.AddRange(animators);
-
         public override void Start()
         {
             foreach (var a in items) a.Start();
@@ -183,19 +159,6 @@ namespace Android.Animation
 
     public class LayoutTransition : Java.Lang.Object
     {
-        public const int Appearing = 2;
-        public const int Changing = 4;
-        public const int ChangeAppearing = 0;
-        public const int ChangeDisappearing = 1;
-        public const int Disappearing = 3;
-
-        public void EnableTransitionType(int transitionType) { }
-
-        public void DisableTransitionType(int transitionType) { }
-
-        public void SetDuration(long duration) { }
-
-        public void SetAnimator(int transitionType, Animator animator) { }
     }
 }
 

@@ -25,18 +25,6 @@ namespace Android.App
 
         public virtual void OnCreate() { }
 
-        public virtual void OnTerminate() { }
-
-        public virtual void OnLowMemory() { }
-
-        public virtual void OnTrimMemory(TrimMemory level) { }
-
-        public virtual void OnConfigurationChanged(Configuration newConfig) { }
-
-        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityCallbacks.Add(callback);
-
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => ActivityCallbacks.Remove(callback);
-
         internal readonly List<IActivityLifecycleCallbacks> ActivityCallbacks = new List<IActivityLifecycleCallbacks>();
 
         public interface IActivityLifecycleCallbacks
@@ -46,27 +34,14 @@ namespace Android.App
             void OnActivityResumed(Activity activity);
             void OnActivityPaused(Activity activity);
             void OnActivityStopped(Activity activity);
-            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
             void OnActivityDestroyed(Activity activity);
         }
-    }
-
-    public enum TrimMemory
-    {
-        Complete = 80,
-        Moderate = 60,
-        Background = 40,
-        UiHidden = 20,
-        RunningCritical = 15,
-        RunningLow = 10,
-        RunningModerate = 5,
     }
 
     public enum Result
     {
         Canceled = 0,
         Ok = -1,
-        FirstUser = 1,
     }
 
     public partial class Activity : ContextThemeWrapper
@@ -74,8 +49,6 @@ namespace Android.App
         private Window window;
         private string title;
         private bool windowShown;
-        private int nextRequestCode = 0x10000;
-        private readonly Dictionary<int, Action<Result, Intent>> pendingResults = new Dictionary<int, Action<Result, Intent>>();
 
         public Activity() { }
 
@@ -93,8 +66,6 @@ namespace Android.App
 
         public bool IsDestroyed { get; internal set; }
 
-        public bool IsChangingConfigurations => false;
-
         /// <summary>Set between OnResume and OnPause.</summary>
         public bool IsResumed { get; private set; }
 
@@ -108,27 +79,11 @@ namespace Android.App
 
         public View CurrentFocus => Window.CurrentFocus;
 
-        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
-
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
-
-        public ComponentName ComponentName => new ComponentName(this, GetType());
-
-        public string LocalClassName => GetType().Name;
-
-        public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
 
         public Result ResultCode { get; private set; } = Result.Canceled;
 
         public Intent ResultData { get; private set; }
-
-        public Activity Parent => null;
-
-        public Java.Lang.ICharSequence TitleFormatted
-        {
-            get => new Java.Lang.String(Title);
-            set => Title = value?.ToString();
-        }
 
         public string Title
         {
@@ -145,8 +100,6 @@ namespace Android.App
 
         public void SetTitle(int titleId) => Title = GetString(titleId);
 
-        public void SetTitle(string value) => Title = value;
-
         protected virtual void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color) { }
 
         // Lifecycle.
@@ -162,15 +115,11 @@ namespace Android.App
         protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         protected virtual void OnNewIntent(Intent intent) { }
-        protected virtual void OnUserLeaveHint() { }
         public virtual void OnConfigurationChanged(Configuration newConfig) { }
-        public virtual void OnLowMemory() { }
-        public virtual void OnTrimMemory(TrimMemory level) { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnAttachedToWindow() { }
         public virtual void OnDetachedFromWindow() { }
         public virtual void OnContentChanged() { }
-        public virtual void OnUserInteraction() { }
 
         internal virtual void PerformCreate(Bundle state)
         {
@@ -243,10 +192,6 @@ namespace Android.App
 
         public virtual void SetContentView(View view) { Window.SetContentView(view); OnContentChanged(); }
 
-        public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { Window.SetContentView(view, @params); OnContentChanged(); }
-
-        public virtual void AddContentView(View view, ViewGroup.LayoutParams @params) => Window.AddContentView(view, @params);
-
         public View FindViewById(int id) => Window.FindViewById(id);
 
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
@@ -263,12 +208,6 @@ namespace Android.App
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
 
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
-
-        public virtual void OnOptionsMenuClosed(IMenu menu) { }
-
-        public virtual bool OnMenuOpened(int featureId, IMenu menu) => true;
-
-        public virtual bool OnContextItemSelected(IMenuItem item) => false;
 
         public virtual void InvalidateOptionsMenu() => ActivityThread.Post(() => { if (!IsDestroyed) CreateOptionsMenu(); });
 
@@ -303,25 +242,13 @@ namespace Android.App
 
         public virtual bool OnNavigateUp() => false;
 
-        // Input.
-
-        public virtual bool DispatchTouchEvent(MotionEvent ev)
-        {
-            if (ev.ActionMasked == MotionEventActions.Down) OnUserInteraction();
-            return Window.DecorView.DispatchTouchEvent(ev) || OnTouchEvent(ev);
-        }
-
         public virtual bool OnTouchEvent(MotionEvent e) => false;
-
-        public virtual bool DispatchKeyEvent(KeyEvent e) => e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e);
 
         public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e)
         {
             if (keyCode == Keycode.Back) { OnBackPressed(); return true; }
             return false;
         }
-
-        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
 
         public virtual void OnBackPressed() => Finish();
 
@@ -349,38 +276,19 @@ namespace Android.App
 
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 
-        internal void DispatchActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
-
         public void SetResult(Result resultCode) { ResultCode = resultCode; ResultData = null; }
 
         public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
         public virtual void Finish() => ActivityThread.Finish(this);
 
-        public void FinishAffinity()
-        {
-            foreach (var a in new List<Activity>(ActivityThread.Stack)) a.Finish();
-        }
-
-        public void FinishAndRemoveTask() => FinishAffinity();
-
-        public void FinishActivity(int requestCode) { }
-
-        public bool MoveTaskToBack(bool nonRoot) => true;
-
         public virtual void Recreate() => ActivityThread.Recreate(this);
-
-        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
-
-        public void SetFinishOnTouchOutside(bool finish) { }
 
         public void RunOnUiThread(Action action)
         {
             if (ActivityThread.IsUiThread) action();
             else ActivityThread.Post(action);
         }
-
-        public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
 
         // Permissions: the stand-in phone grants them all.
 

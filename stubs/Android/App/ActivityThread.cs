@@ -32,7 +32,6 @@ namespace Android.App
         private static readonly List<Activity> stack = new List<Activity>();
         private static readonly List<Work> queue = new List<Work>();
         private static readonly Dictionary<Activity, Request> requests = new Dictionary<Activity, Request>();
-        private static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter, Context Context)> receivers = new List<(BroadcastReceiver, IntentFilter, Context)>();
         private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         private static long seq;
         private static int uiThread = -1;
@@ -58,8 +57,6 @@ namespace Android.App
 
         /// <summary>Where the phone shows what the host prints: toasts, intents to other apps, pickers.</summary>
         public static TextWriter Out { get; set; } = Console.Out;
-
-        public static IReadOnlyList<Activity> Stack => stack;
 
         public static Activity Current => stack.Count == 0 ? null : stack[stack.Count - 1];
 
@@ -99,25 +96,6 @@ namespace Android.App
             Application = applicationType == null ? new Application() : (Application)Activator.CreateInstance(applicationType);
             Application.OnCreate();
             return Application;
-        }
-
-        /// <summary>Forgets every activity, window and queued work (a new run in the same process, as tests do).</summary>
-        public static void Reset()
-        {
-            lock (queue) queue.Clear();
-            stack.Clear();
-            requests.Clear();
-            receivers.Clear();
-            Windows.Clear();
-            PendingPicker = null;
-            ExitRequested = false;
-            Application = null;
-        }
-
-        public static Type FindAppType(string className)
-        {
-            var asm = AppAssembly ?? Android.Content.Res.ResourceTable.ResourceClass?.Assembly;
-            return asm?.GetType(className) ?? asm?.GetTypes().FirstOrDefault(t => t.Name == className || t.FullName.EndsWith("." + className));
         }
 
         // Activities.
@@ -325,25 +303,10 @@ namespace Android.App
             Current?.PerformBackPressed();
         }
 
-        /// <summary>The top window: the newest dialog or popup of the current activity, else its own window.</summary>
-        public static Java.Lang.Object TopWindow => (Java.Lang.Object)Windows.LastOrDefault(w => !(w is Dialog d) || d.Context == Current || d.OwnerActivity == Current || d.Context is Application) ?? Current;
-
         public static void Exit(int status)
         {
             ExitCode = status;
             ExitRequested = true;
-        }
-
-        // Broadcasts.
-
-        public static void RegisterReceiver(Context context, BroadcastReceiver receiver, IntentFilter filter) => receivers.Add((receiver, filter, context));
-
-        public static void UnregisterReceiver(BroadcastReceiver receiver) => receivers.RemoveAll(r => r.Receiver == receiver);
-
-        public static void SendBroadcast(Context from, Intent intent)
-        {
-            foreach (var r in receivers.ToList())
-                if (r.Filter == null || r.Filter.HasAction(intent.Action)) Post(() => r.Receiver.OnReceive(r.Context, intent));
         }
 
         // The UI loop.
@@ -361,17 +324,6 @@ namespace Android.App
         {
             if (key == null) return;
             lock (queue) queue.RemoveAll(w => Equals(w.Key, key));
-        }
-
-        public static bool HasCallbacks(object key)
-        {
-            lock (queue) return queue.Any(w => Equals(w.Key, key));
-        }
-
-        /// <summary>Drops the queued work of one Handler (RemoveCallbacksAndMessages(null)).</summary>
-        public static void RemoveCallbacksOf(object handler)
-        {
-            lock (queue) queue.RemoveAll(w => w.Key is ITuple t && t.Length > 0 && ReferenceEquals(t[0], handler));
         }
 
         /// <summary>Runs what is due on the UI loop until nothing due is left, then lays out the shown windows.</summary>

@@ -22,37 +22,19 @@ namespace Android.App
 
         protected AlertDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public ListView ListView => Alert.ListView;
-
         protected override void OnCreate(Bundle savedInstanceState) => Alert.Install();
 
         public Button GetButton(int whichButton) => Alert.GetButton(whichButton);
 
         public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener) => Alert.SetButton(whichButton, text, w => listener?.OnClick(this, w));
 
-        public void SetButton(int whichButton, Java.Lang.ICharSequence text, IDialogInterfaceOnClickListener listener) => SetButton(whichButton, text?.ToString(), listener);
-
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => Alert.SetButton(whichButton, text, w => handler?.Invoke(this, new DialogClickEventArgs(w)));
 
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Positive, text, handler);
 
-        public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Negative, text, handler);
-
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Neutral, text, handler);
-
         public override void SetTitle(string value) { base.SetTitle(value); Alert.SetTitle(value); }
 
-        public void SetMessage(string message) => Alert.SetMessage(message);
-
-        public void SetMessage(Java.Lang.ICharSequence message) => Alert.SetMessage(message?.ToString());
-
         public void SetView(View view) => Alert.View = view;
-
-        public void SetCustomTitle(View customTitleView) => Alert.CustomTitle = customTitleView;
-
-        public void SetIcon(int resId) { }
-
-        public void SetIcon(Drawable icon) { }
 
         public class Builder : Java.Lang.Object
         {
@@ -67,53 +49,15 @@ namespace Android.App
             public Context Context => context;
 
             public Builder SetTitle(string title) { p.Title = title; return this; }
-            public Builder SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
             public Builder SetTitle(int titleId) => SetTitle(context.GetString(titleId));
-            public Builder SetCustomTitle(View customTitleView) { p.CustomTitle = customTitleView; return this; }
             public Builder SetMessage(string message) { p.Message = message; return this; }
-            public Builder SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
             public Builder SetMessage(int messageId) => SetMessage(context.GetString(messageId));
-            public Builder SetIcon(int iconId) => this;
-            public Builder SetIcon(Drawable icon) => this;
             public Builder SetView(View view) { p.View = view; return this; }
-            public Builder SetView(int layoutResId) { p.ViewLayout = layoutResId; return this; }
             public Builder SetCancelable(bool cancelable) { p.Cancelable = cancelable; return this; }
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener l) { p.OnCancel = l; return this; }
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener l) { p.OnDismiss = l; return this; }
-            public Builder SetOnKeyListener(IDialogInterfaceOnKeyListener l) => this;
-
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
-            public Builder SetPositiveButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text?.ToString(), handler);
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, context.GetString(textId), handler);
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Positive, text, listener);
-            public Builder SetPositiveButton(Java.Lang.ICharSequence text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Positive, text?.ToString(), listener);
-            public Builder SetPositiveButton(int textId, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Positive, context.GetString(textId), listener);
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
-            public Builder SetNegativeButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text?.ToString(), handler);
             public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, context.GetString(textId), handler);
-            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Negative, text, listener);
-            public Builder SetNegativeButton(Java.Lang.ICharSequence text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Negative, text?.ToString(), listener);
-            public Builder SetNegativeButton(int textId, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Negative, context.GetString(textId), listener);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
-            public Builder SetNeutralButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text?.ToString(), handler);
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, context.GetString(textId), handler);
-            public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Neutral, text, listener);
-            public Builder SetNeutralButton(int textId, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Neutral, context.GetString(textId), listener);
-
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { p.Items = items; p.OnItem = handler; return this; }
-            public Builder SetItems(Java.Lang.ICharSequence[] items, EventHandler<DialogClickEventArgs> handler) => SetItems(Array.ConvertAll(items, i => i?.ToString()), handler);
-            public Builder SetItems(int itemsId, EventHandler<DialogClickEventArgs> handler) => SetItems(context.Resources.GetStringArray(itemsId), handler);
-            public Builder SetItems(string[] items, IDialogInterfaceOnClickListener listener) { p.Items = items; p.OnItemListener = listener; return this; }
-            public Builder SetAdapter(IListAdapter adapter, EventHandler<DialogClickEventArgs> handler) { p.Adapter = adapter; p.OnItem = handler; return this; }
-            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { p.Items = items; p.CheckedItem = checkedItem; p.SingleChoice = true; p.OnItem = handler; return this; }
-            public Builder SetSingleChoiceItems(Java.Lang.ICharSequence[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(Array.ConvertAll(items, i => i?.ToString()), checkedItem, handler);
-            public Builder SetSingleChoiceItems(int itemsId, int checkedItem, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(context.Resources.GetStringArray(itemsId), checkedItem, handler);
-            public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, EventHandler<DialogClickEventArgs> handler) { p.Adapter = adapter; p.CheckedItem = checkedItem; p.SingleChoice = true; p.OnItem = handler; return this; }
-            public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) { p.Items = items; p.CheckedItems = checkedItems; p.MultiChoice = true; p.OnMulti = handler; return this; }
 
             private Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler) { p.Buttons[which] = (text, handler, null); return this; }
-
-            private Builder Button(DialogButtonType which, string text, IDialogInterfaceOnClickListener listener) { p.Buttons[which] = (text, null, listener); return this; }
 
             public AlertDialog Create()
             {
@@ -180,7 +124,6 @@ namespace Android.App
 
     public enum ProgressDialogStyle
     {
-        Spinner = 0,
         Horizontal = 1,
     }
 
@@ -206,19 +149,6 @@ namespace Android.App
         public void SetProgressStyle(ProgressDialogStyle style) => Style = style;
 
         public void SetProgressNumberFormat(string format) { }
-
-        public void IncrementProgressBy(int diff) => Progress += diff;
-
-        public static ProgressDialog Show(Context context, string title, string message) => Show(context, title, message, false);
-
-        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
-        {
-            var d = new ProgressDialog(context) { Indeterminate = indeterminate };
-            d.SetTitle(title);
-            d.SetMessage(message);
-            d.Show();
-            return d;
-        }
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -256,8 +186,6 @@ namespace Android.App
         }
 
         public DatePicker DatePicker { get; private set; }
-
-        public void UpdateDate(int year, int month, int dayOfMonth) => DatePicker.UpdateDate(year, month, dayOfMonth);
 
         private void DateSet()
         {
@@ -299,8 +227,6 @@ namespace Android.App
             SetButton((int)DialogButtonType.Positive, Context.GetString(Android.Resource.String.Ok), (EventHandler<DialogClickEventArgs>)((s, e) => callback?.Invoke(this, new TimeSetEventArgs(hour, this.minute))));
         }
 
-        public void UpdateTime(int hourOfDay, int minuteOfHour) { hour = hourOfDay; minute = minuteOfHour; }
-
         public class TimeSetEventArgs : EventArgs
         {
             public TimeSetEventArgs(int hourOfDay, int minute) { HourOfDay = hourOfDay; Minute = minute; }
@@ -325,25 +251,12 @@ namespace Android.Widget
 
         public int DayOfMonth { get; private set; }
 
-        public DateTime DateTime => new DateTime(Year, Month + 1, DayOfMonth);
-
-        public long MinDate { get; set; }
-
-        public long MaxDate { get; set; }
-
         public event EventHandler<DateChangedEventArgs> DateChanged;
 
         public void UpdateDate(int year, int month, int dayOfMonth)
         {
             Year = year; Month = month; DayOfMonth = dayOfMonth;
             DateChanged?.Invoke(this, new DateChangedEventArgs(year, month, dayOfMonth));
-        }
-
-        public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener) => UpdateDate(year, monthOfYear, dayOfMonth);
-
-        public interface IOnDateChangedListener
-        {
-            void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth);
         }
 
         public class DateChangedEventArgs : EventArgs

@@ -53,8 +53,6 @@ namespace AndroidX.Activity
         public ViewModelProvider.IFactory DefaultViewModelProviderFactory => new ViewModelProvider.AndroidViewModelFactory(Application);
 
         public ActivityResultRegistry ActivityResultRegistry => ActivityResultRegistry.For(() => this);
-
-        public OnBackPressedDispatcher OnBackPressedDispatcher => dispatcher ??= new OnBackPressedDispatcher(() => base.OnBackPressed());
         private OnBackPressedDispatcher dispatcher;
 
         public ActivityResultLauncher RegisterForActivityResult(ActivityResultContract contract, IActivityResultCallback callback) =>
@@ -85,10 +83,6 @@ namespace AndroidX.Activity
 
         public bool HasEnabledCallbacks => callbacks.Exists(c => c.Enabled);
 
-        public void AddCallback(OnBackPressedCallback callback) => callbacks.Add(callback);
-
-        public void AddCallback(ILifecycleOwner owner, OnBackPressedCallback callback) => callbacks.Add(callback);
-
         public void OnBackPressed()
         {
             var c = callbacks.FindLast(x => x.Enabled);
@@ -103,8 +97,6 @@ namespace AndroidX.Activity
         public bool Enabled { get; set; }
 
         public abstract void HandleOnBackPressed();
-
-        public void Remove() => Enabled = false;
     }
 }
 
@@ -154,8 +146,6 @@ namespace AndroidX.Fragment.App
         }
 
         public virtual void OnAttachFragment(Fragment fragment) { }
-
-        public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
     }
 }
 

@@ -14,20 +14,11 @@ namespace Android.App
         public string Theme { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public Android.Views.SoftInput WindowSoftInputMode { get; set; }
-        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
-        public bool Exported { get; set; }
-        public bool NoHistory { get; set; }
-        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
-        public string ParentActivity { get; set; }
-        public bool ResizeableActivity { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

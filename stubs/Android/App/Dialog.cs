@@ -45,10 +45,6 @@ namespace Android.App
 
         public bool CanceledOnTouchOutside { get; private set; } = true;
 
-        public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
-
-        public View CurrentFocus => Window.CurrentFocus;
-
         public string Title => title;
 
         public event EventHandler DismissEvent;
@@ -57,21 +53,15 @@ namespace Android.App
 
         public event EventHandler ShowEvent;
 
-        public event EventHandler<DialogKeyEventArgs> KeyPress;
-
         protected virtual void OnCreate(Bundle savedInstanceState) { }
 
         protected virtual void OnStart() { }
 
         protected virtual void OnStop() { }
 
-        public virtual void OnBackPressed() { if (IsCancelable) Cancel(); }
-
         public virtual void OnAttachedToWindow() { }
 
         public virtual void OnDetachedFromWindow() { }
-
-        public virtual bool OnTouchEvent(MotionEvent e) => false;
 
         internal void EnsureCreated()
         {
@@ -79,8 +69,6 @@ namespace Android.App
             created = true;
             OnCreate(null);
         }
-
-        public virtual void Create() => EnsureCreated();
 
         public virtual void Show()
         {
@@ -121,43 +109,17 @@ namespace Android.App
 
         public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
 
-        public virtual void SetTitle(Java.Lang.ICharSequence value) => SetTitle(value?.ToString());
-
         public virtual void SetTitle(string value) => title = value;
 
         public virtual void SetTitle(int titleId) => SetTitle(Context.GetString(titleId));
 
         public bool RequestWindowFeature(int featureId) => true;
 
-        public bool RequestWindowFeature(WindowFeatures featureId) => true;
-
         public virtual void SetContentView(View view) => Window.SetContentView(view);
-
-        public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) => Window.SetContentView(view, @params);
-
-        public virtual void SetContentView(int layoutResID) => Window.SetContentView(layoutResID);
-
-        public View FindViewById(int id) => Window.FindViewById(id);
-
-        public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => dismissListener = listener;
 
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => cancelListener = listener;
-
-        public void SetOnShowListener(IDialogInterfaceOnShowListener listener) => showListener = listener;
-
-        public virtual bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (KeyPress != null)
-            {
-                var args = new DialogKeyEventArgs(true, e.KeyCode, e);
-                KeyPress(this, args);
-                if (args.Handled) return true;
-            }
-            if (e.KeyCode == Keycode.Back && e.Action == KeyEventActions.Up) { OnBackPressed(); return true; }
-            return false;
-        }
 
         public class DialogKeyEventArgs : EventArgs
         {
@@ -186,11 +148,6 @@ namespace Android.Content
         void OnClick(IDialogInterface dialog, int which);
     }
 
-    public interface IDialogInterfaceOnMultiChoiceClickListener
-    {
-        void OnClick(IDialogInterface dialog, int which, bool isChecked);
-    }
-
     public interface IDialogInterfaceOnDismissListener
     {
         void OnDismiss(IDialogInterface dialog);
@@ -204,11 +161,6 @@ namespace Android.Content
     public interface IDialogInterfaceOnShowListener
     {
         void OnShow(IDialogInterface dialog);
-    }
-
-    public interface IDialogInterfaceOnKeyListener
-    {
-        bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e);
     }
 
     public enum DialogButtonType

@@ -20,17 +20,5 @@ namespace Android.Content
         public IntentFilter() { }
 
         public IntentFilter(string action) { actions.Add(action); }
-
-        public void AddAction(string action) => actions.Add(action);
-
-        public void AddCategory(string category) { }
-
-        public bool HasAction(string action) => actions.Contains(action);
-
-        public int CountActions() => actions.Count;
-
-        public string GetAction(int index) => actions[index];
-
-        public int Priority { get; set; }
     }
 }

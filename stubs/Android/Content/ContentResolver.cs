@@ -12,9 +12,6 @@ namespace Android.Content
     {
         public const string SchemeContent = "content";
         public const string SchemeFile = "file";
-        public const string SchemeAndroidResource = "android.resource";
-        public const string CursorDirBaseType = "vnd.android.cursor.dir";
-        public const string CursorItemBaseType = "vnd.android.cursor.item";
 
         internal static readonly ContentResolver Instance = new ContentResolver();
 
@@ -38,20 +35,8 @@ namespace Android.Content
             return File.OpenRead(file);
         }
 
-        public Stream OpenOutputStream(Android.Net.Uri uri) => OpenOutputStream(uri, "w");
-
-        public Stream OpenOutputStream(Android.Net.Uri uri, string mode)
-        {
-            string file = Require(uri);
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            return new FileStream(file, mode.Contains("a") ? FileMode.Append : FileMode.Create);
-        }
-
         public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) =>
             Android.OS.ParcelFileDescriptor.Open(new Java.IO.File(Require(uri)), mode.Contains("w") ? Android.OS.ParcelFileMode.ReadWrite : Android.OS.ParcelFileMode.ReadOnly);
-
-        public string GetType(Android.Net.Uri uri) => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(
-            Android.Webkit.MimeTypeMap.GetFileExtensionFromUrl(uri?.ToString() ?? ""));
 
         public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
         {
@@ -71,18 +56,6 @@ namespace Android.Content
             cursor.AddRow(row.ToArray());
             return cursor;
         }
-
-        public int Delete(Android.Net.Uri uri, string where, string[] selectionArgs)
-        {
-            string file = FileOf(uri);
-            if (file == null || !File.Exists(file)) return 0;
-            File.Delete(file);
-            return 1;
-        }
-
-        public void TakePersistableUriPermission(Android.Net.Uri uri, ActivityFlags modeFlags) { }
-
-        public void NotifyChange(Android.Net.Uri uri, Android.Database.ContentObserver observer) { }
     }
 }
 
@@ -90,22 +63,12 @@ namespace Android.Database
 {
     public interface ICursor : IDisposable
     {
-        int Count { get; }
-        int Position { get; }
         bool IsClosed { get; }
-        string[] GetColumnNames();
         int GetColumnIndex(string columnName);
-        int GetColumnIndexOrThrow(string columnName);
         bool MoveToFirst();
         bool MoveToNext();
-        bool MoveToPosition(int position);
         string GetString(int columnIndex);
         int GetInt(int columnIndex);
-        long GetLong(int columnIndex);
-        double GetDouble(int columnIndex);
-        float GetFloat(int columnIndex);
-        byte[] GetBlob(int columnIndex);
-        bool IsNull(int columnIndex);
         void Close();
     }
 
@@ -117,17 +80,9 @@ namespace Android.Database
         public MatrixCursor(string[] columnNames) { columns = columnNames; }
 
         public void AddRow(Java.Lang.Object[] columnValues) => rows.Add(columnValues);
-
-        public int Count => rows.Count;
         public int Position { get; private set; } = -1;
         public bool IsClosed { get; private set; }
-        public string[] GetColumnNames() => columns;
         public int GetColumnIndex(string columnName) => Array.IndexOf(columns, columnName);
-        public int GetColumnIndexOrThrow(string columnName)
-        {
-            int i = GetColumnIndex(columnName);
-            return i >= 0 ? i : throw new Java.Lang.IllegalArgumentException("column '" + columnName + "' does not exist");
-        }
         public bool MoveToFirst() => MoveToPosition(0);
         public bool MoveToNext() => MoveToPosition(Position + 1);
         public bool MoveToPosition(int position)
@@ -139,17 +94,6 @@ namespace Android.Database
         public string GetString(int columnIndex) => Cell(columnIndex)?.ToString();
         public int GetInt(int columnIndex) => (int)GetLong(columnIndex);
         public long GetLong(int columnIndex) => long.TryParse(GetString(columnIndex), out var v) ? v : 0;
-        public double GetDouble(int columnIndex) => double.TryParse(GetString(columnIndex), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : 0;
-        public float GetFloat(int columnIndex) => (float)GetDouble(columnIndex);
-        public byte[] GetBlob(int columnIndex) => null;
-        public bool IsNull(int columnIndex) => Cell(columnIndex) == null;
         public void Close() => IsClosed = true;
-    }
-
-    public abstract class ContentObserver : Java.Lang.Object
-    {
-        protected ContentObserver(Android.OS.Handler handler) { }
-
-        public virtual void OnChange(bool selfChange) { }
     }
 }

@@ -12,27 +12,19 @@ namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
-        public const string AccessibilityService = "accessibility";
         public const string ActivityService = "activity";
-        public const string AlarmService = "alarm";
         public const string AudioService = "audio";
         public const string BluetoothService = "bluetooth";
-        public const string CameraService = "camera";
         public const string ClipboardService = "clipboard";
         public const string ConnectivityService = "connectivity";
         public const string DisplayService = "display";
-        public const string DownloadService = "download";
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";
         public const string LocationService = "location";
         public const string NotificationService = "notification";
-        public const string PowerService = "power";
         public const string SensorService = "sensor";
-        public const string StorageService = "storage";
         public const string TelephonyService = "phone";
-        public const string UsbService = "usb";
         public const string VibratorService = "vibrator";
-        public const string WifiService = "wifi";
         public const string WindowService = "window";
 
         /// <summary>Services of other parts of the stand-in, by service name: the full name of a class made with (Context) or ().</summary>
@@ -66,8 +58,6 @@ namespace Android.Content
 
         public virtual PackageManager PackageManager => PackageManager.Instance;
 
-        public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = Android.App.ActivityThread.DataDir };
-
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
 
         public virtual AssetManager Assets => assets;
@@ -75,42 +65,9 @@ namespace Android.Content
 
         public virtual Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;
 
-        public virtual Java.IO.File FilesDir => Dir("files");
-
         public virtual Java.IO.File CacheDir => Dir("cache");
 
         public virtual Java.IO.File ExternalCacheDir => Dir(Path.Combine("external", "cache"));
-
-        public virtual Java.IO.File DataDir => Dir("");
-
-        public virtual Java.IO.File ObbDir => Dir("obb");
-
-        public virtual Java.IO.File NoBackupFilesDir => Dir("no_backup");
-
-        public virtual Java.IO.File GetExternalFilesDir(string type) => Dir(Path.Combine("external", "files", type ?? ""));
-
-        public virtual Java.IO.File[] GetExternalFilesDirs(string type) => new[] { GetExternalFilesDir(type) };
-
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Dir("app_" + name);
-
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(Dir("databases").AbsolutePath, name));
-
-        public virtual Java.IO.File GetFileStreamPath(string name) => new Java.IO.File(Path.Combine(FilesDir.AbsolutePath, name));
-
-        public virtual Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(FilesDir.AbsolutePath, name));
-
-        public virtual Stream OpenFileOutput(string name, FileCreationMode mode) =>
-            new FileStream(Path.Combine(FilesDir.AbsolutePath, name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
-
-        public virtual bool DeleteFile(string name)
-        {
-            string path = Path.Combine(FilesDir.AbsolutePath, name);
-            if (!File.Exists(path)) return false;
-            File.Delete(path);
-            return true;
-        }
-
-        public virtual string[] FileList() => Array.ConvertAll(Directory.GetFiles(FilesDir.AbsolutePath), Path.GetFileName);
 
         private static Java.IO.File Dir(string name)
         {
@@ -123,45 +80,19 @@ namespace Android.Content
 
         public string GetString(int resId, params object[] formatArgs) => Resources.GetString(resId, formatArgs);
 
-        public Java.Lang.ICharSequence GetText(int resId) => Resources.GetTextFormatted(resId);
-
-        public Java.Lang.ICharSequence GetTextFormatted(int resId) => Resources.GetTextFormatted(resId);
-
         public Android.Graphics.Color GetColor(int id) => Resources.GetColor(id);
-
-        public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id);
 
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Resources.GetDrawable(id);
 
-        public TypedArray ObtainStyledAttributes(int[] attrs) => Theme.ObtainStyledAttributes(attrs);
-
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
-
-        public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
 
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
 
-        public virtual Permission CheckCallingOrSelfPermission(string permission) => Permission.Granted;
-
-        public virtual Permission CheckPermission(string permission, int pid, int uid) => Permission.Granted;
-
         public virtual void StartActivity(Intent intent) => Android.App.ActivityThread.StartActivity(this, intent, null);
 
         public virtual void StartActivity(Intent intent, Android.OS.Bundle options) => Android.App.ActivityThread.StartActivity(this, intent, options);
-
-        public virtual void SendBroadcast(Intent intent) => Android.App.ActivityThread.SendBroadcast(this, intent);
-
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Android.App.ActivityThread.RegisterReceiver(this, receiver, filter); return null; }
-
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, ActivityFlags flags) => RegisterReceiver(receiver, filter);
-
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => Android.App.ActivityThread.UnregisterReceiver(receiver);
-
-        public virtual ComponentName StartService(Intent service) => null;
-
-        public virtual bool StopService(Intent service) => true;
 
         public virtual Java.Lang.Object GetSystemService(string name)
         {
@@ -184,14 +115,6 @@ namespace Android.Content
                 return service;
             }
         }
-
-        public Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass)
-        {
-            foreach (var pair in ServiceClasses)
-                if (pair.Value == serviceClass.Type.FullName) return GetSystemService(pair.Key);
-            if (serviceClass.Type == typeof(Android.Views.InputMethods.InputMethodManager)) return GetSystemService(InputMethodService);
-            return null;
-        }
     }
 
     public class ContextWrapper : Context
@@ -212,28 +135,14 @@ namespace Android.Content
     public enum FileCreationMode
     {
         Private = 0,
-        WorldReadable = 1,
-        WorldWriteable = 2,
-        Append = 32768,
-        MultiProcess = 4,
     }
 
     [Flags]
     public enum ActivityFlags
     {
-        GrantReadUriPermission = 1,
-        GrantWriteUriPermission = 2,
-        NoHistory = 1073741824,
         SingleTop = 536870912,
         NewTask = 268435456,
-        MultipleTask = 134217728,
         ClearTop = 67108864,
-        ForwardResult = 33554432,
-        BroughtToFront = 4194304,
-        ResetTaskIfNeeded = 2097152,
-        ClearWhenTaskReset = 524288,
-        NoAnimation = 65536,
-        ReorderToFront = 131072,
         ClearTask = 32768,
     }
 
@@ -248,7 +157,5 @@ namespace Android.Content
         public string PackageName { get; }
 
         public string ClassName { get; }
-
-        public string ShortClassName => ClassName;
     }
 }

@@ -11,17 +11,12 @@ namespace Android.Content
 {
     public interface ISharedPreferences
     {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
         bool GetBoolean(string key, bool defValue);
         float GetFloat(string key, float defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
         ICollection<string> GetStringSet(string key, ICollection<string> defValues);
-        void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
-        void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
     }
 
     public interface ISharedPreferencesEditor
@@ -29,13 +24,9 @@ namespace Android.Content
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
-        ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
-        void Apply();
     }
 
     public interface ISharedPreferencesOnSharedPreferenceChangeListener
@@ -104,10 +95,6 @@ namespace Android.Content
             new XDocument(new XDeclaration("1.0", "utf-8", "yes"), root).Save(file);
         }
 
-        public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-
-        public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
-
         private T Get<T>(string key, T defValue)
         {
             lock (values)
@@ -121,7 +108,6 @@ namespace Android.Content
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
         public float GetFloat(string key, float defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
-        public long GetLong(string key, long defValue) => Get(key, defValue);
         public string GetString(string key, string defValue) => Get(key, defValue);
         public ICollection<string> GetStringSet(string key, ICollection<string> defValues)
         {
@@ -130,10 +116,6 @@ namespace Android.Content
         }
 
         public ISharedPreferencesEditor Edit() => new Editor(this);
-
-        public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add(listener);
-
-        public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Remove(listener);
 
         private sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
         {
@@ -154,11 +136,8 @@ namespace Android.Content
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
             public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
             public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
             public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new HashSet<string>(values));
-            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
 
             public bool Commit()
             {
@@ -174,8 +153,6 @@ namespace Android.Content
                     foreach (var l in prefs.listeners.ToArray()) l.OnSharedPreferenceChanged(prefs, key);
                 return true;
             }
-
-            public void Apply() => Commit();
         }
     }
 }

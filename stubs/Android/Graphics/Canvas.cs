@@ -27,8 +27,6 @@ namespace Android.Graphics
 
         public void Restore() => SK.Restore();
 
-        public void RestoreToCount(int saveCount) => SK.RestoreToCount(saveCount);
-
         public void Translate(float dx, float dy) => SK.Translate(dx, dy);
 
         public void Scale(float sx, float sy) => SK.Scale(sx, sy);

@@ -27,14 +27,6 @@ namespace Android.Graphics
 
         public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
 
-        // "#RRGGBB" or "#AARRGGBB".
-        public static Color ParseColor(string colorString)
-        {
-            string hex = colorString.TrimStart('#');
-            uint value = System.Convert.ToUInt32(hex, 16);
-            return new Color((int)(hex.Length == 6 ? value | 0xff000000 : value));
-        }
-
         public static implicit operator int(Color c) => c.ToArgb();
 
         public static bool operator ==(Color a, Color b) => a.argb == b.argb;

@@ -13,11 +13,7 @@ namespace Android.Graphics
 
         internal Matrix(SKMatrix m) { M = m; }
 
-        public bool IsIdentity => M.IsIdentity;
-
         public void Reset() => M = SKMatrix.Identity;
-
-        public void Set(Matrix src) => M = src == null ? SKMatrix.Identity : src.M;
 
         public void GetValues(float[] values) => M.Values.CopyTo(values, 0);
 

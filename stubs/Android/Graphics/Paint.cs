@@ -105,8 +105,6 @@ namespace Android.Graphics
             }
         }
 
-        public Style GetStyle() => style;
-
         public void SetStyle(Style value)
         {
             style = value ?? Style.Fill;

@@ -28,8 +28,6 @@ namespace Android.Graphics
         public sealed class FillType : Java.Lang.Object
         {
             private FillType() { }
-
-            public static readonly FillType Winding = new FillType();
             public static readonly FillType EvenOdd = new FillType();
         }
     }

@@ -12,7 +12,6 @@ namespace Android.Graphics
             internal SKBlendMode SK { get; }
 
             public static readonly Mode SrcAtop = new Mode(SKBlendMode.SrcATop);
-            public static readonly Mode SrcIn = new Mode(SKBlendMode.SrcIn);
             public static readonly Mode Overlay = new Mode(SKBlendMode.Overlay);
         }
     }

@@ -24,8 +24,6 @@ namespace Android.Graphics
 
         public float CenterY() => (Top + Bottom) * 0.5f;
 
-        public bool IsEmpty => !(Left < Right && Top < Bottom);
-
         public void Set(float left, float top, float right, float bottom)
         {
             Left = left;

@@ -39,8 +39,6 @@ namespace Android.InputMethodServices
 
         internal List<List<Key>> Rows { get; } = new List<List<Key>>();
 
-        public bool IsShifted { get; set; }
-
         public class Key : Java.Lang.Object
         {
             public int[] Codes { get; set; }
@@ -62,8 +60,6 @@ namespace Android.InputMethodServices
         public IOnKeyboardActionListener OnKeyboardActionListener { get; set; }
 
         public bool PreviewEnabled { get; set; } = true;
-
-        public bool Shifted { get; set; }
 
         public Keyboard Keyboard
         {
@@ -97,10 +93,6 @@ namespace Android.InputMethodServices
             l.OnKey(code, key.Codes.Select(c => (Keycode)c).ToArray());
             l.OnRelease(code);
         }
-
-        public void Closing() { }
-
-        public void InvalidateAllKeys() => Invalidate();
 
         public interface IOnKeyboardActionListener
         {

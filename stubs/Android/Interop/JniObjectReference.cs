@@ -8,7 +8,6 @@ namespace Java.Interop
         Invalid = 0,
         Local = 1,
         Global = 2,
-        WeakGlobal = 3,
     }
 
     public struct JniObjectReference
@@ -16,8 +15,6 @@ namespace Java.Interop
         public IntPtr Handle { get; }
 
         public JniObjectReferenceType Type { get; }
-
-        public bool IsValid => Handle != IntPtr.Zero;
 
         public JniObjectReference(IntPtr handle, JniObjectReferenceType type = JniObjectReferenceType.Invalid)
         {

@@ -57,9 +57,6 @@ namespace Java.Lang
         public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject =>
             (T)JniHandles.GetObject(handle, transfer, typeof(T));
 
-        public static object GetObject(IntPtr handle, JniHandleOwnership transfer, Type type) =>
-            JniHandles.GetObject(handle, transfer, type);
-
         /// <summary>A binding's wrapper shows its Java object's text.</summary>
         public override string ToString()
         {

@@ -5,8 +5,6 @@ namespace Android.Media
 {
     public enum Orientation
     {
-        Undefined = 0,
-        Normal = 1,
         Rotate180 = 3,
         Rotate90 = 6,
         Rotate270 = 8,

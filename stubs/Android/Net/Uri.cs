@@ -8,24 +8,12 @@ namespace Android.Net
 {
     public abstract class Uri : Java.Lang.Object, IComparable, Android.OS.IParcelable
     {
-        /// <summary>The authority of the content:// addresses that name files of this machine.</summary>
-        public const string FileAuthority = "com.gartatec.files";
-
-        public static readonly Uri Empty = new StringUri("");
 
         public static Uri Parse(string uriString) => new StringUri(uriString);
 
         public static Uri FromFile(Java.IO.File file) => new StringUri("file://" + Escape(file.AbsolutePath));
 
-        public static Uri FromParts(string scheme, string ssp, string fragment) =>
-            new StringUri(scheme + ":" + ssp + (fragment != null ? "#" + fragment : ""));
-
-        public static Uri WithAppendedPath(Uri baseUri, string pathSegment) =>
-            new StringUri(baseUri.ToString().TrimEnd('/') + "/" + System.Uri.EscapeDataString(pathSegment));
-
         internal static string Escape(string path) => string.Join("/", path.Split('/').Select(System.Uri.EscapeDataString));
-
-        public static string Encode(string s) => System.Uri.EscapeDataString(s ?? "");
 
         public static string Decode(string s) => System.Uri.UnescapeDataString(s ?? "");
 
@@ -44,28 +32,6 @@ namespace Android.Net
         public abstract string Fragment { get; }
 
         public abstract string SchemeSpecificPart { get; }
-
-        public IList<string> PathSegments => (Path ?? "").Split('/').Where(s => s.Length > 0).ToList();
-
-        public string LastPathSegment => PathSegments.LastOrDefault();
-
-        public bool IsAbsolute => Scheme != null;
-
-        public bool IsRelative => Scheme == null;
-
-        public string GetQueryParameter(string key)
-        {
-            if (Query == null) return null;
-            foreach (var part in Query.Split('&'))
-            {
-                int eq = part.IndexOf('=');
-                string k = Decode(eq < 0 ? part : part.Substring(0, eq));
-                if (k == key) return eq < 0 ? "" : Decode(part.Substring(eq + 1).Replace('+', ' '));
-            }
-            return null;
-        }
-
-        public Builder BuildUpon() => new Builder(ToString());
 
         public int CompareTo(object obj) => string.CompareOrdinal(ToString(), obj?.ToString());
 
@@ -145,16 +111,6 @@ namespace Android.Net
                 }
                 else path = text;
             }
-
-            public Builder Scheme(string value) { scheme = value; return this; }
-            public Builder Authority(string value) { authority = value; return this; }
-            public Builder EncodedAuthority(string value) { authority = value; return this; }
-            public Builder Path(string value) { path = value; return this; }
-            public Builder AppendPath(string segment) { path = path.TrimEnd('/') + "/" + Encode(segment); return this; }
-            public Builder AppendEncodedPath(string segment) { path = path.TrimEnd('/') + "/" + segment.TrimStart('/'); return this; }
-            public Builder AppendQueryParameter(string key, string value) { query.Add(Encode(key) + "=" + Encode(value)); return this; }
-            public Builder ClearQuery() { query.Clear(); return this; }
-            public Builder Fragment(string value) { fragment = value; return this; }
 
             public Uri Build() => new StringUri((scheme != null ? scheme + ":" : "") + (authority != null ? "//" + authority : "") + path
                 + (query.Count > 0 ? "?" + string.Join("&", query) : "") + (fragment != null ? "#" + fragment : ""));

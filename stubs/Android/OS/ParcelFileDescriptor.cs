@@ -12,8 +12,6 @@ namespace Android.OS
         WriteOnly = 536870912,
         ReadWrite = 805306368,
         Create = 134217728,
-        Truncate = 67108864,
-        Append = 33554432,
     }
 
     public class ParcelFileDescriptor : Java.Lang.Object, Java.IO.ICloseable
@@ -28,10 +26,6 @@ namespace Android.OS
         }
 
         public Java.IO.FileDescriptor FileDescriptor { get; }
-
-        public long StatSize => File.Exists(FileDescriptor.FilePath) ? new FileInfo(FileDescriptor.FilePath).Length : -1;
-
-        public int Fd => FileDescriptor.FilePath.GetHashCode() & 0x7fffffff;
 
         public void Close() { }
     }
@@ -49,30 +43,13 @@ namespace Android.OS
             else File.Copy(input.FilePath, output.FilePath, true);
             return new FileInfo(output.FilePath).Length;
         }
-
-        public static long Copy(Stream input, Stream output)
-        {
-            long before = output.CanSeek ? output.Position : 0;
-            input.CopyTo(output);
-            return output.CanSeek ? output.Position - before : 0;
-        }
     }
 
     public static class Environment
     {
-        public const string DirectoryPictures = "Pictures";
         public const string DirectoryDocuments = "Documents";
-        public const string DirectoryDownloads = "Download";
-        public const string DirectoryDcim = "DCIM";
-        public const string MediaMounted = "mounted";
-
-        public static Java.IO.File ExternalStorageDirectory => Dir("sdcard");
-
-        public static string ExternalStorageState => MediaMounted;
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Dir(Path.Combine("sdcard", type ?? ""));
-
-        public static Java.IO.File DataDirectory => Dir("");
 
         private static Java.IO.File Dir(string name)
         {

@@ -18,8 +18,6 @@ namespace Android.Opengl
 
     public class GLSurfaceView : Android.Views.View
     {
-        public const int DebugCheckGlError = 1;
-        public const int DebugLogGlCalls = 2;
 
         private IRenderer renderer;
         private readonly IGL10 gl = new Gl10();
@@ -33,20 +31,12 @@ namespace Android.Opengl
 
         public Rendermode RenderMode { get; set; } = Rendermode.Continuously;
 
-        public bool PreserveEGLContextOnPause { get; set; }
-
-        public int DebugFlags { get; set; }
-
         public int ContextClientVersion { get; private set; } = 1;
 
         /// <summary>How many frames the renderer has drawn.</summary>
         public int FrameCount { get; private set; }
 
         public void SetEGLContextClientVersion(int version) => ContextClientVersion = version;
-
-        public void SetEGLConfigChooser(bool needDepth) { }
-
-        public void SetEGLConfigChooser(int redSize, int greenSize, int blueSize, int alphaSize, int depthSize, int stencilSize) { }
 
         public void SetRenderer(IRenderer value)
         {
@@ -75,8 +65,6 @@ namespace Android.Opengl
         }
 
         public void QueueEvent(Action r) => Android.App.ActivityThread.Post(r);
-
-        public void QueueEvent(Java.Lang.IRunnable r) => Android.App.ActivityThread.Post(r.Run);
 
         public virtual void OnPause() => paused = true;
 

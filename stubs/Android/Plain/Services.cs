@@ -31,40 +31,9 @@ namespace Firebase.Analytics
 
         public void SetDefaultEventParameters(Bundle parameters) => DefaultParameters = parameters;
 
-        public void SetUserProperty(string name, string value) { }
-
-        public void SetAnalyticsCollectionEnabled(bool enabled) { }
-
-        public static class Event
-        {
-            public const string Login = "login";
-            public const string SignUp = "sign_up";
-            public const string ScreenView = "screen_view";
-            public const string SelectContent = "select_content";
-        }
-
         public static class Param
         {
-            public const string Method = "method";
-            public const string ContentType = "content_type";
-            public const string ItemId = "item_id";
-            public const string ScreenName = "screen_name";
-            public const string ScreenClass = "screen_class";
         }
-    }
-}
-
-namespace Microsoft.AppCenter
-{
-    public static class AppCenter
-    {
-        public static bool Configured { get; private set; }
-
-        public static void Start(string appSecret, params Type[] services) => Configured = true;
-
-        public static void Configure(string appSecret) => Configured = true;
-
-        public static void SetUserId(string userId) { }
     }
 }
 
@@ -78,7 +47,6 @@ namespace Microsoft.AppCenter.Crashes
 
     public class ErrorAttachmentLog
     {
-        public static ErrorAttachmentLog AttachmentWithText(string text, string fileName) => new ErrorAttachmentLog();
     }
 }
 
@@ -86,8 +54,6 @@ namespace Microsoft.AppCenter.Analytics
 {
     public static class Analytics
     {
-        public static void TrackEvent(string name, IDictionary<string, string> properties = null) =>
-            Android.Util.Log.Debug("AppCenter", "event " + name);
     }
 }
 
@@ -105,13 +71,9 @@ namespace Com.Google.Android.Play.Core.Tasks
 
         internal Task(Java.Lang.Object result, Java.Lang.Exception exception) { this.result = result; Exception = exception; }
 
-        public bool IsComplete => true;
-
         public bool IsSuccessful => Exception == null;
 
         public Java.Lang.Exception Exception { get; }
-
-        public Java.Lang.Object Result => result;
 
         public Java.Lang.Object GetResult(Java.Lang.Class exceptionType) => result;
 
@@ -155,8 +117,6 @@ namespace AndroidHUD
 {
     public enum MaskType
     {
-        None = 1,
-        Clear = 2,
         Black = 3,
     }
 
@@ -176,15 +136,6 @@ namespace AndroidHUD
             Status = status;
             Android.Util.Log.Debug("AndHUD", "show " + status);
         }
-
-        public void ShowSuccess(Context context, string status = null, MaskType maskType = MaskType.Black, TimeSpan? timeout = null, Action clickCallback = null, Action cancelCallback = null) =>
-            Android.App.ActivityThread.Out.WriteLine("hud: " + status);
-
-        public void ShowError(Context context, string status = null, MaskType maskType = MaskType.Black, TimeSpan? timeout = null, Action clickCallback = null, Action cancelCallback = null) =>
-            Android.App.ActivityThread.Out.WriteLine("hud: " + status);
-
-        public void ShowToast(Context context, string status, MaskType maskType = MaskType.Black, TimeSpan? timeout = null, bool centered = true, Action clickCallback = null, Action cancelCallback = null) =>
-            Android.App.ActivityThread.Out.WriteLine("hud: " + status);
 
         public void Dismiss(Context context = null)
         {

@@ -7,7 +7,5 @@ namespace Android.Runtime
     public static class CharSequence
     {
         public static IntPtr ToLocalJniHandle(Java.Lang.ICharSequence value) => value == null ? IntPtr.Zero : JniHandles.HandleOf(value.ToString());
-
-        public static IntPtr ToLocalJniHandle(string value) => value == null ? IntPtr.Zero : JniHandles.HandleOf(value);
     }
 }

@@ -98,9 +98,6 @@ namespace Android.Runtime
             return JniDispatch.Create(name, MethodName(constructorId).Substring("<init>.".Length), (JniArgumentValue*)constructorParameters);
         }
 
-        public static unsafe IntPtr StartCreateInstance(Type type, string jniCtorSignature, JValue* constructorParameters) =>
-            StartCreateInstance(type, jniCtorSignature, (JniArgumentValue*)constructorParameters);
-
         /// <summary>The Java class of a managed type is the nearest [Register] name up its bases.</summary>
         public static unsafe IntPtr StartCreateInstance(Type type, string jniCtorSignature, JniArgumentValue* constructorParameters)
         {
@@ -119,8 +116,6 @@ namespace Android.Runtime
         public static void FinishCreateInstance(IntPtr instance, string signature, params JValue[] constructorParameters) { }
 
         public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, params JValue[] constructorParameters) { }
-
-        public static unsafe void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) { }
 
         // --- strings
 
@@ -190,16 +185,6 @@ namespace Android.Runtime
         public static void CopyArray(IntPtr src, double[] dest) => Copy(src, dest);
         public static void CopyArray(IntPtr src, string[] dest) => Copy(src, dest);
         public static void CopyArray<T>(IntPtr src, T[] dest) => Copy(src, dest);
-
-        public static void CopyArray(bool[] src, IntPtr dest) => Copy(src, dest);
         public static void CopyArray(byte[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(char[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(short[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(int[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(long[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(float[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(double[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray(string[] src, IntPtr dest) => Copy(src, dest);
-        public static void CopyArray<T>(T[] src, IntPtr dest) => Copy(src, dest);
     }
 }

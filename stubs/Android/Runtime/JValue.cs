@@ -18,7 +18,5 @@ namespace Android.Runtime
         public JValue(double value) { this.value = new JniArgumentValue(value); }
         public JValue(IntPtr value) { this.value = new JniArgumentValue(value); }
         public JValue(IJavaObject value) { this.value = new JniArgumentValue(value == null ? IntPtr.Zero : value.Handle); }
-
-        internal JniArgumentValue Value => value;
     }
 }

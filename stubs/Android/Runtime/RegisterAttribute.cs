@@ -29,7 +29,5 @@ namespace Android.Runtime
         public string ConnectorInfo => Connector;
 
         public bool DoNotGenerateAcw { get; set; }
-
-        public int ApiSince { get; set; }
     }
 }

@@ -11,46 +11,28 @@ namespace Android.Text
 {
     public interface ISpanned : ICharSequence
     {
-        Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type);
-        int GetSpanStart(Java.Lang.Object tag);
-        int GetSpanEnd(Java.Lang.Object tag);
     }
 
     public interface ISpannable : ISpanned
     {
-        void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags);
-        void RemoveSpan(Java.Lang.Object what);
     }
 
     public interface IEditable : ISpannable
     {
-        IEditable Append(ICharSequence text);
-        IEditable Append(char text);
         void Clear();
         IEditable Delete(int st, int en);
         IEditable Insert(int where, ICharSequence text);
-        IEditable Replace(int st, int en, ICharSequence text);
-        IInputFilter[] GetFilters();
-        void SetFilters(IInputFilter[] filters);
     }
 
     public static class IEditableExtensions
     {
         public static IEditable Insert(this IEditable self, int where, string text) => self.Insert(where, new Java.Lang.String(text));
-
-        public static IEditable Append(this IEditable self, string text) => self.Append(new Java.Lang.String(text));
-
-        public static IEditable Replace(this IEditable self, int st, int en, string text) => self.Replace(st, en, new Java.Lang.String(text));
     }
 
     [Flags]
     public enum SpanTypes
     {
         InclusiveExclusive = 17,
-        InclusiveInclusive = 18,
-        ExclusiveExclusive = 33,
-        ExclusiveInclusive = 34,
-        Paragraph = 51,
     }
 
     public class SpannableString : Java.Lang.Object, ISpannable
@@ -62,24 +44,11 @@ namespace Android.Text
 
         public SpannableString(ICharSequence source) { text = source?.ToString() ?? ""; if (source is SpannableString s) spans.AddRange(s.spans); }
 
-        public static SpannableString ValueOf(ICharSequence source) => source as SpannableString ?? new SpannableString(source);
-
-        public char CharAt(int index) => text[index];
-
         public int Length() => text.Length;
-
-        public ICharSequence SubSequenceFormatted(int start, int end) => new SpannableString(text.Substring(start, end - start));
 
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { RemoveSpan(what); spans.Add((what, start, end)); }
 
         public void RemoveSpan(Java.Lang.Object what) => spans.RemoveAll(s => ReferenceEquals(s.What, what));
-
-        public Java.Lang.Object[] GetSpans(int start, int end, Java.Lang.Class type) =>
-            spans.Where(s => s.Start < end && s.End > start && (type == null || type.Type.IsInstanceOfType(s.What))).Select(s => s.What).ToArray();
-
-        public int GetSpanStart(Java.Lang.Object tag) => spans.Where(s => ReferenceEquals(s.What, tag)).Select(s => s.Start).DefaultIfEmpty(-1).First();
-
-        public int GetSpanEnd(Java.Lang.Object tag) => spans.Where(s => ReferenceEquals(s.What, tag)).Select(s => s.End).DefaultIfEmpty(-1).First();
 
         public IEnumerator<char> GetEnumerator() => text.GetEnumerator();
 
@@ -102,12 +71,6 @@ namespace Android.Text
         /// <summary>Called with (start, before, count) after a change.</summary>
         internal Action<string, int, int, int> Changing;
         internal Action<int, int, int> Changed;
-
-        public IEditable Append(ICharSequence s) => Replace(text.Length, text.Length, s);
-
-        public IEditable Append(char c) => Replace(text.Length, text.Length, new Java.Lang.String(c.ToString()));
-
-        public IEditable Append(string s) => Replace(text.Length, text.Length, new Java.Lang.String(s));
 
         public void Clear() => Replace(0, text.Length, new Java.Lang.String(""));
 
@@ -132,8 +95,6 @@ namespace Android.Text
         /// <summary>Sets the whole text without filters (TextView.Text).</summary>
         internal void SetText(string value) => text = value ?? "";
 
-        public IInputFilter[] GetFilters() => filters;
-
         public void SetFilters(IInputFilter[] value) => filters = value ?? new IInputFilter[0];
     }
 
@@ -143,8 +104,6 @@ namespace Android.Text
         void BeforeTextChanged(ICharSequence s, int start, int count, int after);
         void OnTextChanged(ICharSequence s, int start, int before, int count);
     }
-
-    public interface INoCopySpan { }
 
     public class TextChangedEventArgs : EventArgs
     {
@@ -200,49 +159,27 @@ namespace Android.Text
         ClassNumber = 2,
         ClassPhone = 3,
         ClassDatetime = 4,
-        TextFlagCapCharacters = 4096,
         TextFlagCapWords = 8192,
         TextFlagCapSentences = 16384,
-        TextFlagAutoCorrect = 32768,
-        TextFlagAutoComplete = 65536,
         TextFlagMultiLine = 131072,
-        TextFlagImeMultiLine = 262144,
         TextFlagNoSuggestions = 524288,
         TextVariationUri = 16,
         TextVariationEmailAddress = 32,
         TextVariationPersonName = 96,
         TextVariationPostalAddress = 112,
         TextVariationPassword = 128,
-        TextVariationVisiblePassword = 144,
         NumberFlagSigned = 4096,
         NumberFlagDecimal = 8192,
-        NumberVariationPassword = 16,
         DatetimeVariationDate = 16,
-        MaskClass = 15,
-        MaskVariation = 4080,
-        MaskFlags = 16773120,
     }
 
     public static class TextUtils
     {
         public static bool IsEmpty(ICharSequence str) => str == null || str.Length() == 0;
 
-        public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-
-        public static string Join(string delimiter, IEnumerable tokens) => string.Join(delimiter, tokens.Cast<object>());
-
-        public static bool Equals(ICharSequence a, ICharSequence b) => a?.ToString() == b?.ToString();
-
-        public static string HtmlEncode(string s) => System.Net.WebUtility.HtmlEncode(s);
-
-        public static bool IsDigitsOnly(ICharSequence str) => str.ToString().All(char.IsDigit);
-
         public enum TruncateAt
         {
-            Start = 0,
-            Middle = 1,
             End = 2,
-            Marquee = 3,
         }
     }
 }

@@ -25,21 +25,5 @@ namespace Android.Text
             s = System.Net.WebUtility.HtmlDecode(s);
             return new SpannableString(s.Trim('\n', ' '));
         }
-
-        public static ISpanned FromHtml(string source, FromHtmlOptions flags, IImageGetter imageGetter, ITagHandler tagHandler) => FromHtml(source, flags);
-
-        public static string ToHtml(ISpanned text) => "<p dir=\"ltr\">" + System.Net.WebUtility.HtmlEncode(text?.ToString() ?? "") + "</p>\n";
-
-        public static string EscapeHtml(Java.Lang.ICharSequence text) => System.Net.WebUtility.HtmlEncode(text?.ToString() ?? "");
-
-        public interface IImageGetter
-        {
-            Android.Graphics.Drawables.Drawable GetDrawable(string source);
-        }
-
-        public interface ITagHandler
-        {
-            void HandleTag(bool opening, string tag, IEditable output, System.Xml.XmlReader xmlReader);
-        }
     }
 }

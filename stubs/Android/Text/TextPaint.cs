@@ -11,10 +11,6 @@ namespace Android.Text
         public TextPaint() { }
 
         public TextPaint(Paint p) : base(p) { }
-
-        public float Density { get; set; } = 1f;
-
-        public int LinkColor { get; set; }
     }
 
     public abstract class Layout : Java.Lang.Object
@@ -43,32 +39,17 @@ namespace Android.Text
 
         public float SpacingAdd { get; }
 
-        public TextPaint Paint => paint;
-
         public int LineCount => lines.Count;
 
         private float LineHeight => (paint.TextSize * 1.17f) * SpacingMultiplier + SpacingAdd;
 
         public int Height => (int)Math.Ceiling(LineHeight * lines.Count);
 
-        public int GetLineTop(int line) => (int)(LineHeight * line);
-
-        public int GetLineBottom(int line) => (int)(LineHeight * (line + 1));
-
         public int GetLineBaseline(int line) => (int)(LineHeight * line + paint.TextSize);
 
         public float GetLineWidth(int line) => paint.MeasureText(lines[line]);
 
         public float GetLineLeft(int line) => Align == Alignment.AlignCenter ? (Width - GetLineWidth(line)) / 2 : Align == Alignment.AlignOpposite ? Width - GetLineWidth(line) : 0;
-
-        public int GetLineStart(int line)
-        {
-            int start = 0;
-            for (int i = 0; i < line; i++) start += lines[i].Length;
-            return start;
-        }
-
-        public int GetLineEnd(int line) => GetLineStart(line) + lines[line].Length;
 
         private void Break()
         {
@@ -136,18 +117,6 @@ namespace Android.Text
 
             public static Builder Obtain(string source, int start, int end, TextPaint paint, int width) => new Builder(source.Substring(start, end - start), paint, width);
 
-            public static Builder Obtain(Java.Lang.ICharSequence source, int start, int end, TextPaint paint, int width) => Obtain(source.ToString(), start, end, paint, width);
-
-            public Builder SetAlignment(Alignment alignment) { align = alignment; return this; }
-
-            public Builder SetLineSpacing(float spacingAdd, float spacingMult) { add = spacingAdd; mult = spacingMult; return this; }
-
-            public Builder SetIncludePad(bool includePad) => this;
-
-            public Builder SetMaxLines(int maxLines) => this;
-
-            public Builder SetEllipsize(TextUtils.TruncateAt ellipsize) => this;
-
             public StaticLayout Build() => new StaticLayout(text, paint, width, align, mult, add, false);
         }
     }
@@ -156,8 +125,6 @@ namespace Android.Text
 namespace Android.Text.Method
 {
     public interface IMovementMethod { }
-
-    public interface ITransformationMethod { }
 
     public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
     {
@@ -168,23 +135,6 @@ namespace Android.Text.Method
     {
         public static IMovementMethod Instance { get; } = new ScrollingMovementMethod();
     }
-
-    public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
-    {
-        public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod();
-    }
-
-    public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod
-    {
-        public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod();
-    }
-
-    public class DigitsKeyListener : Java.Lang.Object
-    {
-        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener();
-
-        public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener();
-    }
 }
 
 namespace Android.Text.Style
@@ -194,8 +144,6 @@ namespace Android.Text.Style
     public abstract class ClickableSpan : CharacterStyle
     {
         public abstract void OnClick(Android.Views.View widget);
-
-        public virtual void UpdateDrawState(TextPaint ds) { }
     }
 
     public class ForegroundColorSpan : CharacterStyle
@@ -218,8 +166,6 @@ namespace Android.Text.Style
 
         public TypefaceStyle Style { get; }
     }
-
-    public class UnderlineSpan : CharacterStyle { }
 
     public class RelativeSizeSpan : CharacterStyle
     {

@@ -6,19 +6,8 @@ namespace Android.Util
 {
     public interface IAttributeSet
     {
-        int AttributeCount { get; }
-
-        string GetAttributeName(int index);
-
-        string GetAttributeValue(int index);
 
         string GetAttributeValue(string namespaceUri, string name);
-
-        int GetAttributeResourceValue(string namespaceUri, string name, int defaultValue);
-
-        bool GetAttributeBooleanValue(string namespaceUri, string name, bool defaultValue);
-
-        int GetAttributeIntValue(string namespaceUri, string name, int defaultValue);
     }
 
     /// <summary>The attributes of one layout element, by their local names (android:text and app:text alike).</summary>
@@ -50,17 +39,5 @@ namespace Android.Util
         public string GetAttributeValue(int index) => items[index].Value;
 
         public string GetAttributeValue(string namespaceUri, string name) => this[name];
-
-        public int GetAttributeResourceValue(string namespaceUri, string name, int defaultValue)
-        {
-            string v = this[name];
-            return v == null ? defaultValue : Android.Content.Res.Resources.System.GetIdentifierOf(v, defaultValue);
-        }
-
-        public bool GetAttributeBooleanValue(string namespaceUri, string name, bool defaultValue) =>
-            bool.TryParse(this[name], out var b) ? b : defaultValue;
-
-        public int GetAttributeIntValue(string namespaceUri, string name, int defaultValue) =>
-            int.TryParse(this[name], out var i) ? i : defaultValue;
     }
 }

@@ -14,14 +14,6 @@ namespace Android.Util
         public int Size() => items.Count;
 
         public void Clear() => items.Clear();
-
-        public int KeyAt(int index) => items.Keys[index];
-
-        public int IndexOfKey(int key) => items.IndexOfKey(key);
-
-        public void Remove(int key) => items.Remove(key);
-
-        public void Delete(int key) => items.Remove(key);
     }
 
     public class SparseArray<E> : SparseArray
@@ -31,8 +23,6 @@ namespace Android.Util
         public SparseArray(int capacity) { }
 
         public E Get(int key) => items.TryGetValue(key, out var v) ? (E)v : default;
-
-        public E Get(int key, E valueIfKeyNotFound) => items.TryGetValue(key, out var v) ? (E)v : valueIfKeyNotFound;
 
         public void Put(int key, E value) => items[key] = value;
 
@@ -52,8 +42,6 @@ namespace Android.Util
         public LruCache(int maxSize) { MaxSize = maxSize; }
 
         public int MaxSize { get; }
-
-        public int Size() => size;
 
         /// <summary>How many times Put was called.</summary>
         public int PutCount() => putCount;

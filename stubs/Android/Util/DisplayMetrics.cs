@@ -4,7 +4,6 @@ namespace Android.Util
 {
     public class DisplayMetrics : Java.Lang.Object
     {
-        public const int DensityDefault = 160;
 
         public int WidthPixels { get; set; } = 1080;
         public int HeightPixels { get; set; } = 1920;
@@ -12,12 +11,10 @@ namespace Android.Util
         public float ScaledDensity { get; set; } = 2f;
         public DisplayMetricsDensity DensityDpi { get; set; } = DisplayMetricsDensity.Xhigh;
         public float Xdpi { get; set; } = 320f;
-        public float Ydpi { get; set; } = 320f;
     }
 
     public enum DisplayMetricsDensity
     {
-        Low = 120,
         Medium = 160,
         Tv = 213,
         High = 240,
@@ -40,7 +37,6 @@ namespace Android.Util
     {
         public int Data { get; set; }
         public int ResourceId { get; set; }
-        public int Type { get; set; }
 
         public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
         {

@@ -6,20 +6,11 @@ namespace Android.Util
     public static class Log
     {
         public static bool Quiet { get; set; }
-
-        public static int Verbose(string tag, string msg) => Write("V", tag, msg);
         public static int Debug(string tag, string msg) => Write("D", tag, msg);
         public static int Info(string tag, string msg) => Write("I", tag, msg);
         public static int Warn(string tag, string msg) => Write("W", tag, msg);
         public static int Error(string tag, string msg) => Write("E", tag, msg);
         public static int Error(string tag, string msg, Exception e) => Write("E", tag, msg + " " + e);
-        public static int Wtf(string tag, string msg) => Write("F", tag, msg);
-
-        public static int Verbose(string tag, string format, params object[] args) => Write("V", tag, string.Format(format, args));
-        public static int Debug(string tag, string format, params object[] args) => Write("D", tag, string.Format(format, args));
-        public static int Info(string tag, string format, params object[] args) => Write("I", tag, string.Format(format, args));
-        public static int Warn(string tag, string format, params object[] args) => Write("W", tag, string.Format(format, args));
-        public static int Error(string tag, string format, params object[] args) => Write("E", tag, string.Format(format, args));
 
         private static int Write(string level, string tag, string msg)
         {

@@ -27,8 +27,6 @@ namespace Android.Views
 
         public static LayoutInflater FromContext(Context context) => new LayoutInflater(context);
 
-        public virtual LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(newContext);
-
         /// <summary>Makes a fragment for a &lt;fragment&gt; element and returns the view that stands for it (set by the fragment stand-in).</summary>
         public static Func<Context, XmlAttributeSet, ViewGroup, View> FragmentElement { get; set; }
 

@@ -20,7 +20,6 @@ namespace Android.Views
         private static int nextGeneratedId = 1;
         private ViewStates visibility = ViewStates.Visible;
         private bool enabled = true;
-        private Dictionary<int, Java.Lang.Object> keyedTags;
         private ViewTreeObserver observer;
         internal bool dirty = true;
 
@@ -41,10 +40,6 @@ namespace Android.Views
         public virtual int Id { get; set; } = NoId;
 
         public Java.Lang.Object Tag { get; set; }
-
-        public Java.Lang.Object GetTag(int key) => keyedTags != null && keyedTags.TryGetValue(key, out var v) ? v : null;
-
-        public void SetTag(int key, Java.Lang.Object tag) => (keyedTags ??= new Dictionary<int, Java.Lang.Object>())[key] = tag;
 
         public string ContentDescription { get; set; }
 
@@ -68,10 +63,6 @@ namespace Android.Views
 
         public virtual bool Selected { get; set; }
 
-        public virtual bool Activated { get; set; }
-
-        public virtual bool Pressed { get; set; }
-
         public bool Clickable { get; set; }
 
         public bool LongClickable { get; set; }
@@ -80,21 +71,9 @@ namespace Android.Views
 
         public bool FocusableInTouchMode { get; set; }
 
-        public bool HapticFeedbackEnabled { get; set; } = true;
-
-        public bool SoundEffectsEnabled { get; set; } = true;
-
-        public bool KeepScreenOn { get; set; }
-
         public float Alpha { get; set; } = 1f;
 
-        public float Elevation { get; set; }
-
-        public float TranslationZ { get; set; }
-
         public Drawable Background { get; set; }
-
-        public Drawable Foreground { get; set; }
 
         public int ScrollX { get; set; }
 
@@ -103,8 +82,6 @@ namespace Android.Views
         public void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); Invalidate(); }
 
         public void SetBackgroundResource(int resid) { Background = resid == 0 ? null : Resources.DrawableOf(resid); Invalidate(); }
-
-        public void SetBackgroundDrawable(Drawable background) { Background = background; Invalidate(); }
 
         // Bounds, relative to the parent, set by Layout.
         public int Left { get; private set; }
@@ -116,15 +93,11 @@ namespace Android.Views
 
         public int MeasuredWidth { get; private set; }
         public int MeasuredHeight { get; private set; }
-        public int MeasuredWidthAndState => MeasuredWidth;
-        public int MeasuredHeightAndState => MeasuredHeight;
 
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
-        public int PaddingStart => PaddingLeft;
-        public int PaddingEnd => PaddingRight;
 
         public virtual void SetPadding(int left, int top, int right, int bottom)
         {
@@ -132,11 +105,8 @@ namespace Android.Views
             RequestLayout();
         }
 
-        public virtual void SetPaddingRelative(int start, int top, int end, int bottom) => SetPadding(start, top, end, bottom);
-
         public int MinimumWidth { get; private set; }
         public int MinimumHeight { get; private set; }
-        public void SetMinimumWidth(int minWidth) { MinimumWidth = minWidth; RequestLayout(); }
         public void SetMinimumHeight(int minHeight) { MinimumHeight = minHeight; RequestLayout(); }
         protected virtual int SuggestedMinimumWidth => MinimumWidth;
         protected virtual int SuggestedMinimumHeight => MinimumHeight;
@@ -158,8 +128,6 @@ namespace Android.Views
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
         public float Rotation { get; set; }
-        public float RotationX { get; set; }
-        public float RotationY { get; set; }
         public float PivotX { get; set; }
         public float PivotY { get; set; }
         public float TranslationX { get; set; }
@@ -170,8 +138,7 @@ namespace Android.Views
         public void SetX(float x) => TranslationX = x - Left;
         public void SetY(float y) => TranslationY = y - Top;
 
-        // The animatable properties (View.X, View.Y ... for ObjectAnimator).
-        public static Property X { get; } = new ViewProperty("x");
+        // The animatable properties (View.Y ... for ObjectAnimator).
         public static Property Y { get; } = new ViewProperty("y");
         
         private sealed class ViewProperty : Property
@@ -180,7 +147,6 @@ namespace Android.Views
         }
 
         public void OffsetTopAndBottom(int offset) { Top += offset; Bottom += offset; }
-        public void OffsetLeftAndRight(int offset) { Left += offset; Right += offset; }
 
         public ViewTreeObserver ViewTreeObserver
         {
@@ -196,27 +162,8 @@ namespace Android.Views
 
         public IBinder WindowToken => IsAttachedToWindow ? Binder.WindowToken : null;
 
-        public IBinder ApplicationWindowToken => WindowToken;
-
-        public bool IsShown
-        {
-            get
-            {
-                for (View v = this; v != null; v = v.Parent as View)
-                    if (v.Visibility != ViewStates.Visible) return false;
-                return IsAttachedToWindow;
-            }
-        }
-
-        public bool IsLaidOut => Width > 0 || Height > 0;
-
-        public bool IsInEditMode => false;
-
-        public Handler Handler => new Handler(Looper.MainLooper);
-
         // Focus.
         public bool IsFocused { get; private set; }
-        public bool HasFocus => IsFocused || (this is ViewGroup g && g.FindFocus() != null);
 
         public bool RequestFocus()
         {
@@ -275,15 +222,7 @@ namespace Android.Views
 
         public void SetOnClickListener(IOnClickListener l) { clickListener = l; click = null; Clickable = Clickable || l != null; }
 
-        public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; LongClickable = LongClickable || l != null; }
-
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
-
-        public void SetOnFocusChangeListener(IOnFocusChangeListener l) => focusListener = l;
-
-        public void AddOnLayoutChangeListener(IOnLayoutChangeListener l) => layoutChangeListeners.Add(l);
-
-        public void RemoveOnLayoutChangeListener(IOnLayoutChangeListener l) => layoutChangeListeners.Remove(l);
 
         public virtual bool PerformClick()
         {
@@ -292,8 +231,6 @@ namespace Android.Views
             if (click != null) { click(this, EventArgs.Empty); handled = true; }
             return handled;
         }
-
-        public bool CallOnClick() => PerformClick();
 
         public virtual bool PerformLongClick()
         {
@@ -307,8 +244,6 @@ namespace Android.Views
             }
             return handled;
         }
-
-        public virtual bool PerformHapticFeedback(FeedbackConstants feedbackConstant) => true;
 
         public virtual bool DispatchTouchEvent(MotionEvent e)
         {
@@ -353,12 +288,6 @@ namespace Android.Views
 
         public virtual void Invalidate() { InvalidateCount++; dirty = true; OnInvalidated(); }
 
-        public void Invalidate(Rect dirtyRect) => Invalidate();
-
-        public void PostInvalidate() => Post(Invalidate);
-
-        public void PostInvalidateOnAnimation() => Post(Invalidate);
-
         /// <summary>Called on every Invalidate (views that draw at once, like SKCanvasView, hook here).</summary>
         internal virtual void OnInvalidated() { }
 
@@ -381,12 +310,6 @@ namespace Android.Views
 
         public virtual void OnDrawForeground(Canvas canvas) { }
 
-        public void SetLayerType(LayerType layerType, Paint paint) { }
-
-        public bool WillNotDraw { get; private set; }
-
-        public void SetWillNotDraw(bool willNotDraw) => WillNotDraw = willNotDraw;
-
         public virtual void RefreshDrawableState() => Invalidate();
 
         // Measure and layout.
@@ -399,8 +322,6 @@ namespace Android.Views
             if (Parent is View p && !p.IsLayoutRequested) p.RequestLayout();
             else Parent?.RequestLayout();
         }
-
-        public void ForceLayout() => IsLayoutRequested = true;
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
 
@@ -425,8 +346,6 @@ namespace Android.Views
             int specSize = MeasureSpec.GetSize(measureSpec);
             return mode == MeasureSpecMode.Exactly ? specSize : mode == MeasureSpecMode.AtMost ? Math.Min(size, specSize) : size;
         }
-
-        public static int ResolveSizeAndState(int size, int measureSpec, int childMeasuredState) => ResolveSize(size, measureSpec);
 
         public void Layout(int l, int t, int r, int b)
         {
@@ -473,22 +392,6 @@ namespace Android.Views
             outLocation[1] = (int)y;
         }
 
-        public void GetLocationInWindow(int[] outLocation) => GetLocationOnScreen(outLocation);
-
-        public void GetHitRect(Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
-
-        public void GetDrawingRect(Rect outRect) => outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height);
-
-        public bool GetGlobalVisibleRect(Rect r)
-        {
-            var loc = new int[2];
-            GetLocationOnScreen(loc);
-            r.Set(loc[0], loc[1], loc[0] + Width, loc[1] + Height);
-            return IsShown;
-        }
-
-        public bool GetLocalVisibleRect(Rect r) { r.Set(0, 0, Width, Height); return IsShown; }
-
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; Invalidate(); }
 
         public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
@@ -502,15 +405,7 @@ namespace Android.Views
 
         public bool Post(Action action) { Android.App.ActivityThread.Post(action); return true; }
 
-        public bool Post(Java.Lang.IRunnable action) => Post(action.Run);
-
         public bool PostDelayed(Action action, long delayMillis) { Android.App.ActivityThread.PostDelayed(action, delayMillis, action); return true; }
-
-        public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) { Android.App.ActivityThread.PostDelayed(action.Run, delayMillis, action); return true; }
-
-        public bool RemoveCallbacks(Java.Lang.IRunnable action) { Android.App.ActivityThread.RemoveCallbacks(action); return true; }
-
-        public bool RemoveCallbacks(Action action) { Android.App.ActivityThread.RemoveCallbacks(action); return true; }
 
         // Animation.
 
@@ -537,8 +432,6 @@ namespace Android.Views
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
         internal virtual View FindViewTraversal(int id) => Id == id ? this : null;
-
-        public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
 
         internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) => tag != null && tag.Equals(Tag) ? this : null;
 
@@ -601,11 +494,6 @@ namespace Android.Views
         public interface IOnLayoutChangeListener
         {
             void OnLayoutChange(View v, int left, int top, int right, int bottom, int oldLeft, int oldTop, int oldRight, int oldBottom);
-        }
-
-        public interface IOnKeyListener
-        {
-            bool OnKey(View v, Keycode keyCode, KeyEvent e);
         }
 
         public static class MeasureSpec

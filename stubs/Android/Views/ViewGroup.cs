@@ -48,17 +48,7 @@ namespace Android.Views
 
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
-        public int IndexOfChild(View child) => children.IndexOf(child);
-
         public Android.Animation.LayoutTransition LayoutTransition { get; set; }
-
-        public bool ClipChildren { get; set; } = true;
-
-        public bool ClipToPadding { get; set; } = true;
-
-        public DescendantFocusability DescendantFocusability { get; set; }
-
-        public bool MotionEventSplittingEnabled { get; set; } = true;
 
         public virtual void AddView(View child) => AddView(child, -1);
 
@@ -91,8 +81,6 @@ namespace Android.Views
             Invalidate();
         }
 
-        protected bool AddViewInLayout(View child, int index, LayoutParams @params) { AddView(child, index, @params); return true; }
-
         public void UpdateViewLayout(View view, LayoutParams @params) { view.LayoutParameters = @params; RequestLayout(); }
 
         public virtual void RemoveView(View view)
@@ -113,19 +101,10 @@ namespace Android.Views
             Invalidate();
         }
 
-        public void RemoveViewInLayout(View view) => RemoveView(view);
-
-        public virtual void RemoveViews(int start, int count)
-        {
-            for (int i = start + count - 1; i >= start; i--) RemoveViewAt(i);
-        }
-
         public virtual void RemoveAllViews()
         {
             for (int i = children.Count - 1; i >= 0; i--) RemoveViewAt(i);
         }
-
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
 
         public virtual void OnViewAdded(View child) { }
 
@@ -283,7 +262,6 @@ namespace Android.Views
         public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
@@ -342,8 +320,6 @@ namespace Android.Views
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
-            public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
-            public int MarginEnd { get => RightMargin; set => RightMargin = value; }
 
             public void SetMargins(int left, int top, int right, int bottom)
             {

@@ -10,21 +10,11 @@ namespace Android.Views
         private readonly List<IOnGlobalLayoutListener> globalLayout = new List<IOnGlobalLayoutListener>();
         private readonly List<IOnPreDrawListener> preDraw = new List<IOnPreDrawListener>();
 
-        public bool IsAlive => true;
-
         public event EventHandler GlobalLayout;
 
         public event EventHandler<PreDrawEventArgs> PreDraw;
 
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Add(listener);
-
-        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
-
-        public void RemoveGlobalOnLayoutListener(IOnGlobalLayoutListener listener) => globalLayout.Remove(listener);
-
-        public void AddOnPreDrawListener(IOnPreDrawListener listener) => preDraw.Add(listener);
-
-        public void RemoveOnPreDrawListener(IOnPreDrawListener listener) => preDraw.Remove(listener);
 
         /// <summary>Called by the UI loop after a layout pass.</summary>
         public void DispatchOnGlobalLayout()

@@ -32,19 +32,11 @@ namespace Android.Views
 
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
 
-        public WindowManagerFlags Flags => Attributes.Flags;
-
         public SoftInput SoftInputMode { get; private set; }
-
-        public int StatusBarColor { get; set; }
-
-        public int NavigationBarColor { get; set; }
 
         public Drawable BackgroundDrawable { get; private set; }
 
         public View CurrentFocus => DecorView.FindFocus();
-
-        public IWindowManager WindowManager => Android.Views.WindowManager.Instance;
 
         public void SetContentView(View view) => SetContentView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, dialog ? ViewGroup.LayoutParams.WrapContent : ViewGroup.LayoutParams.MatchParent));
 
@@ -60,37 +52,15 @@ namespace Android.Views
             LayoutInflater.From(Context).Inflate(layoutResId, ContentParent, true);
         }
 
-        public void AddContentView(View view, ViewGroup.LayoutParams @params) => ContentParent.AddView(view, @params);
-
         public View FindViewById(int id) => DecorView.FindViewById(id);
 
-        public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
-
-        public void AddFlags(WindowManagerFlags flags) => Attributes.Flags |= flags;
-
         public void ClearFlags(WindowManagerFlags flags) => Attributes.Flags &= ~flags;
-
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask);
 
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
 
         public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
 
-        public void SetBackgroundDrawableResource(int resId) => BackgroundDrawable = Context.Resources.GetDrawable(resId);
-
-        public void SetLayout(int width, int height) { Attributes.Width = width; Attributes.Height = height; DecorView.RequestLayout(); }
-
-        public void SetGravity(GravityFlags gravity) => Attributes.Gravity = gravity;
-
-        public void SetDimAmount(float amount) => Attributes.DimAmount = amount;
-
-        public void SetWindowAnimations(int resId) { }
-
         public bool RequestFeature(WindowFeatures featureId) => true;
-
-        public void SetStatusBarColor(Android.Graphics.Color color) => StatusBarColor = color.ToArgb();
-
-        public void SetNavigationBarColor(Android.Graphics.Color color) => NavigationBarColor = color.ToArgb();
 
         /// <summary>Attaches (shows) or detaches the window's views.</summary>
         internal void SetShown(bool shown)
@@ -139,13 +109,6 @@ namespace Android.Views
 
         public GravityFlags Gravity { get; set; }
         public WindowManagerFlags Flags { get; set; }
-        public float DimAmount { get; set; } = 0.6f;
-        public float Alpha { get; set; } = 1f;
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int WindowAnimations { get; set; }
-        public SoftInput SoftInputMode { get; set; }
-        public float ScreenBrightness { get; set; } = -1f;
     }
 
     public interface IWindowManager : IViewManager
@@ -168,31 +131,7 @@ namespace Android.Views
 
     public class Display : Java.Lang.Object
     {
-        public int DisplayId => 0;
 
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
-
-        public int Width => Android.Content.Res.Resources.System.DisplayMetrics.WidthPixels;
-
-        public int Height => Android.Content.Res.Resources.System.DisplayMetrics.HeightPixels;
-
-        public float RefreshRate => 60f;
-
-        public string Name => "Built-in Screen";
-
-        public void GetMetrics(DisplayMetrics outMetrics) => Copy(outMetrics);
-
-        public void GetRealMetrics(DisplayMetrics outMetrics) => Copy(outMetrics);
-
-        public void GetSize(Android.Graphics.Point outSize) { outSize.X = Width; outSize.Y = Height; }
-
-        public void GetRealSize(Android.Graphics.Point outSize) => GetSize(outSize);
-
-        private static void Copy(DisplayMetrics m)
-        {
-            var s = Android.Content.Res.Resources.System.DisplayMetrics;
-            m.WidthPixels = s.WidthPixels; m.HeightPixels = s.HeightPixels; m.Density = s.Density; m.ScaledDensity = s.ScaledDensity;
-            m.DensityDpi = s.DensityDpi; m.Xdpi = s.Xdpi; m.Ydpi = s.Ydpi;
-        }
     }
 }

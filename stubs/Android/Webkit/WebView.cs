@@ -36,21 +36,11 @@ namespace Android.Webkit
 
         public int Progress { get; private set; }
 
-        public bool CanGoBack() => history.Count > 1;
-
         private readonly List<string> history = new List<string>();
 
         public void SetWebViewClient(WebViewClient value) => client = value ?? new WebViewClient();
 
         public void SetWebChromeClient(WebChromeClient value) => chrome = value;
-
-        public WebViewClient WebViewClient => client;
-
-        public WebChromeClient WebChromeClient => chrome;
-
-        public static void SetWebContentsDebuggingEnabled(bool enabled) { }
-
-        public void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) { }
 
         public void LoadUrl(string url) => LoadUrl(url, null);
 
@@ -59,10 +49,6 @@ namespace Android.Webkit
             if (client.ShouldOverrideUrlLoading(this, new WebResourceRequest(url))) return;
             Load(url, ReadLocal(url));
         }
-
-        public void LoadData(string data, string mimeType, string encoding) => Load("data:" + mimeType, data);
-
-        public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Load(baseUrl ?? "about:blank", data);
 
         private static string ReadLocal(string url)
         {
@@ -89,31 +75,8 @@ namespace Android.Webkit
             });
         }
 
-        public void Reload() { if (Url != null) LoadUrl(Url); }
-
-        public void StopLoading() { }
-
-        public void GoBack()
-        {
-            if (history.Count < 2) return;
-            history.RemoveAt(history.Count - 1);
-            string url = history[history.Count - 1];
-            history.RemoveAt(history.Count - 1);
-            LoadUrl(url);
-        }
-
-        public void ClearCache(bool includeDiskFiles) { }
-
-        public void ClearHistory() => history.Clear();
-
         public void EvaluateJavascript(string script, IValueCallback resultCallback) =>
             Android.App.ActivityThread.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String("null")));
-
-        public void Destroy() { }
-
-        public void OnPause() { }
-
-        public void OnResume() { }
     }
 
     public class WebSettings : Java.Lang.Object
@@ -121,26 +84,6 @@ namespace Android.Webkit
         public bool JavaScriptEnabled { get; set; }
         public bool DomStorageEnabled { get; set; }
         public bool AllowFileAccess { get; set; } = true;
-        public bool AllowContentAccess { get; set; } = true;
-        public bool BuiltInZoomControls { get; set; }
-        public bool DisplayZoomControls { get; set; } = true;
-        public bool LoadWithOverviewMode { get; set; }
-        public bool UseWideViewPort { get; set; }
-        public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
-        public bool AllowFileAccessFromFileURLs { get; set; }
-        public bool AllowUniversalAccessFromFileURLs { get; set; }
-        public bool DatabaseEnabled { get; set; }
-        public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android 14; Host) Gartatec";
-        public string DefaultTextEncodingName { get; set; } = "UTF-8";
-        public int TextZoom { get; set; } = 100;
-        public CacheModes CacheMode { get; set; } = CacheModes.Default;
-        public MixedContentHandling MixedContentMode { get; set; }
-        public void SetSupportZoom(bool support) { }
-        public void SetAppCacheEnabled(bool flag) { }
-
-        public enum CacheModes { Default = -1, Normal = 0, CacheElseNetwork = 1, NoCache = 2, CacheOnly = 3 }
-
-        public enum MixedContentHandling { AlwaysAllow = 0, NeverAllow = 1, CompatibilityMode = 2 }
     }
 
     public class WebViewClient : Java.Lang.Object
@@ -154,10 +97,6 @@ namespace Android.Webkit
         public virtual void OnPageFinished(WebView view, string url) { }
 
         public virtual void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error) { }
-
-        public virtual void OnReceivedHttpError(WebView view, IWebResourceRequest request, WebResourceResponse errorResponse) { }
-
-        public virtual WebResourceResponse ShouldInterceptRequest(WebView view, IWebResourceRequest request) => null;
     }
 
     public class WebChromeClient : Java.Lang.Object
@@ -165,34 +104,17 @@ namespace Android.Webkit
         public virtual void OnProgressChanged(WebView view, int newProgress) { }
 
         public virtual void OnReceivedTitle(WebView view, string title) { }
-
-        public virtual bool OnJsAlert(WebView view, string url, string message, JsResult result) => false;
-    }
-
-    public class JsResult : Java.Lang.Object
-    {
-        public void Confirm() { }
-
-        public void Cancel() { }
     }
 
     public interface IWebResourceRequest
     {
         Android.Net.Uri Url { get; }
-        string Method { get; }
-        bool IsForMainFrame { get; }
-        bool HasGesture { get; }
-        IDictionary<string, string> RequestHeaders { get; }
     }
 
     internal sealed class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
     {
         public WebResourceRequest(string url) { Url = Android.Net.Uri.Parse(url); }
         public Android.Net.Uri Url { get; }
-        public string Method => "GET";
-        public bool IsForMainFrame => true;
-        public bool HasGesture => false;
-        public IDictionary<string, string> RequestHeaders { get; } = new Dictionary<string, string>();
     }
 
     public class WebResourceError : Java.Lang.Object
@@ -202,8 +124,6 @@ namespace Android.Webkit
         public int ErrorCode { get; }
 
         public Java.Lang.ICharSequence DescriptionFormatted { get; }
-
-        public string Description => DescriptionFormatted?.ToString();
     }
 
     public class WebResourceResponse : Java.Lang.Object
@@ -215,24 +135,11 @@ namespace Android.Webkit
         public string Encoding { get; }
 
         public System.IO.Stream Data { get; }
-
-        public int StatusCode { get; set; } = 200;
     }
 
     public interface IValueCallback
     {
         void OnReceiveValue(Java.Lang.Object value);
-    }
-
-    public class CookieManager : Java.Lang.Object
-    {
-        public static CookieManager Instance { get; } = new CookieManager();
-
-        public void SetAcceptCookie(bool accept) { }
-
-        public void RemoveAllCookies(IValueCallback callback) { }
-
-        public void Flush() { }
     }
 }
 

@@ -49,18 +49,9 @@ namespace Android.Widget
 
         public int FirstVisiblePosition => 0;
 
-        public int LastVisiblePosition => ChildCount - 1;
-
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
 
         public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? InvalidRowId;
-
-        public int GetPositionForView(View view)
-        {
-            for (View v = view; v != null; v = v.Parent as View)
-                if (v.Parent == this) return IndexOfChild(v) + FirstVisiblePosition;
-            return InvalidPosition;
-        }
 
         public virtual void SetSelection(int position) => SelectPosition(position);
 
@@ -275,16 +266,6 @@ namespace Android.Widget
 
         public ChoiceMode ChoiceMode { get; set; }
 
-        public int CheckedItemPosition => checkedItems.Count == 1 ? System.Linq.Enumerable.First(checkedItems) : InvalidPosition;
-
-        public int CheckedItemCount => checkedItems.Count;
-
-        public bool FastScrollEnabled { get; set; }
-
-        public bool SmoothScrollbarEnabled { get; set; } = true;
-
-        public bool TextFilterEnabled { get; set; }
-
         public bool IsItemChecked(int position) => checkedItems.Contains(position);
 
         public void SetItemChecked(int position, bool value)
@@ -294,40 +275,11 @@ namespace Android.Widget
             if (GetChildAt(position) is ICheckable c) c.Checked = value;
         }
 
-        public void ClearChoices() => checkedItems.Clear();
-
-        public Android.Util.SparseBooleanArray CheckedItemPositions
-        {
-            get
-            {
-                var a = new Android.Util.SparseBooleanArray();
-                foreach (var p in checkedItems) a.Put(p, true);
-                return a;
-            }
-        }
-
         public override bool PerformItemClick(View view, int position, long id)
         {
             if (ChoiceMode == ChoiceMode.Single) SetItemChecked(position, true);
             else if (ChoiceMode == ChoiceMode.Multiple || ChoiceMode == ChoiceMode.MultipleModal) SetItemChecked(position, !IsItemChecked(position));
             return base.PerformItemClick(view, position, id);
-        }
-
-        public void SmoothScrollToPosition(int position) { }
-
-        public void SetSelectionFromTop(int position, int y) => SetSelection(position);
-
-        public event EventHandler<ScrollEventArgs> Scroll;
-
-        public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
-
-        public void SetOnScrollListener(IOnScrollListener l) { }
-
-        public interface IOnScrollListener
-        {
-            void OnScroll(AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount);
-
-            void OnScrollStateChanged(AbsListView view, ScrollState scrollState);
         }
 
         public class ScrollEventArgs : EventArgs
@@ -352,9 +304,6 @@ namespace Android.Widget
 
     public enum ScrollState
     {
-        Idle = 0,
-        TouchScroll = 1,
-        Fling = 2,
     }
 
     public class ListView : AbsListView
@@ -366,22 +315,6 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 
         protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public Android.Graphics.Drawables.Drawable Divider { get; set; }
-
-        public int DividerHeight { get; set; }
-
-        public bool ItemsCanFocus { get; set; }
-
-        public int HeaderViewsCount => 0;
-
-        public int FooterViewsCount => 0;
-
-        public void AddHeaderView(View v) { }
-
-        public void AddFooterView(View v) { }
-
-        public bool RemoveFooterView(View v) => true;
     }
 
     public class GridView : AbsListView
@@ -396,24 +329,6 @@ namespace Android.Widget
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int NumColumns { get; set; } = 1;
-
-        public void SetNumColumns(int numColumns) => NumColumns = numColumns;
-
-        public int HorizontalSpacing { get; set; }
-
-        public int VerticalSpacing { get; set; }
-
-        public void SetColumnWidth(int columnWidth) { }
-
-        public void SetStretchMode(StretchMode mode) { }
-    }
-
-    public enum StretchMode
-    {
-        NoStretch = 0,
-        SpacingWidth = 1,
-        ColumnWidth = 2,
-        SpacingWidthUniform = 3,
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -435,8 +350,6 @@ namespace Android.Widget
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
 
         protected Spinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public string Prompt { get; set; }
 
         protected override void OnDataChanged()
         {
@@ -461,8 +374,6 @@ namespace Android.Widget
             if (changed) OnDataChanged();
         }
 
-        public void SetSelection(int position, bool animate) => SetSelection(position);
-
         public override bool PerformItemClick(View view, int position, long id)
         {
             SetSelection(position);
@@ -473,27 +384,9 @@ namespace Android.Widget
     public interface ICheckable
     {
         bool Checked { get; set; }
-
-        void Toggle();
     }
 }
 
 namespace Android.Util
 {
-    public class SparseBooleanArray : Java.Lang.Object
-    {
-        private readonly System.Collections.Generic.SortedList<int, bool> items = new System.Collections.Generic.SortedList<int, bool>();
-
-        public void Put(int key, bool value) => items[key] = value;
-
-        public bool Get(int key) => items.TryGetValue(key, out var v) && v;
-
-        public bool Get(int key, bool valueIfKeyNotFound) => items.TryGetValue(key, out var v) ? v : valueIfKeyNotFound;
-
-        public int Size() => items.Count;
-
-        public int KeyAt(int index) => items.Keys[index];
-
-        public bool ValueAt(int index) => items.Values[index];
-    }
 }

@@ -37,7 +37,6 @@ namespace Android.Widget
 
     public interface IFilterable
     {
-        Filter Filter { get; }
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
@@ -63,8 +62,6 @@ namespace Android.Widget
         public virtual void UnregisterDataSetObserver(DataSetObserver observer) => observers.Remove(observer);
 
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToArray()) o.OnChanged(); }
-
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in observers.ToArray()) o.OnInvalidated(); }
     }
 
     /// <summary>The typed form the bindings give BaseAdapter: items are T.</summary>
@@ -98,37 +95,11 @@ namespace Android.Widget
             dropDownResource = resource;
         }
 
-        public Context Context => context;
-
         public override int Count => items.Count;
 
         public override Java.Lang.Object GetItem(int position) => Java.Lang.Reflect.Field.Wrap(items[position]);
 
         public override long GetItemId(int position) => position;
-
-        public bool NotifyOnChange { get; set; } = true;
-
-        public void SetNotifyOnChange(bool notifyOnChange) => NotifyOnChange = notifyOnChange;
-
-        public void SetDropDownViewResource(int resource) => dropDownResource = resource;
-
-        public Filter Filter => new ArrayFilter(this);
-
-        private void Changed() { if (NotifyOnChange) NotifyDataSetChanged(); }
-
-        public void Add(Java.Lang.Object item) { items.Add(Unwrap(item)); Changed(); }
-
-        public void AddAll(System.Collections.ICollection collection) { items.AddRange(collection.Cast<object>()); Changed(); }
-
-        public void Insert(Java.Lang.Object item, int index) { items.Insert(index, Unwrap(item)); Changed(); }
-
-        public void Remove(Java.Lang.Object item) { items.Remove(Unwrap(item)); Changed(); }
-
-        public void Clear() { items.Clear(); Changed(); }
-
-        public int GetPosition(Java.Lang.Object item) => items.IndexOf(Unwrap(item));
-
-        private static object Unwrap(Java.Lang.Object item) => item is Java.Lang.String s ? s.ToString() : item;
 
         public override View GetView(int position, View convertView, ViewGroup parent) => Bind(position, convertView, parent, resource);
 
@@ -167,26 +138,6 @@ namespace Android.Widget
         public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<T> objects) : base(context, resource, textViewResourceId, (System.Collections.IList)new List<T>(objects)) { }
 
         public ArrayAdapter(Context context, int resource, int textViewResourceId, T[] objects) : base(context, resource, textViewResourceId, (System.Collections.IList)new List<T>(objects)) { }
-
-        public new T GetItem(int position) => (T)items[position];
-
-        public void Add(T item) { items.Add(item); if (NotifyOnChange) NotifyDataSetChanged(); }
-
-        public void AddAll(ICollection<T> collection) { foreach (var i in collection) items.Add(i); if (NotifyOnChange) NotifyDataSetChanged(); }
-
-        public void Insert(T item, int index) { items.Insert(index, item); if (NotifyOnChange) NotifyDataSetChanged(); }
-
-        public void Remove(T item) { items.Remove(item); if (NotifyOnChange) NotifyDataSetChanged(); }
-
-        public int GetPosition(T item) => items.IndexOf(item);
-
-        public void Sort(IComparer<T> comparer)
-        {
-            var sorted = items.Cast<T>().OrderBy(x => x, comparer).ToList();
-            items.Clear();
-            items.AddRange(sorted.Cast<object>());
-            if (NotifyOnChange) NotifyDataSetChanged();
-        }
     }
 
     public abstract class Filter : Java.Lang.Object
@@ -195,19 +146,9 @@ namespace Android.Widget
 
         protected abstract void PublishResults(Java.Lang.ICharSequence constraint, FilterResults results);
 
-        public void InvokeFilter(Java.Lang.ICharSequence constraint)
-        {
-            var r = PerformFiltering(constraint);
-            Android.App.ActivityThread.Post(() => PublishResults(constraint, r));
-        }
-
-        public void InvokeFilter(string constraint) => InvokeFilter(new Java.Lang.String(constraint ?? ""));
-
         public class FilterResults : Java.Lang.Object
         {
             public int Count { get; set; }
-
-            public Java.Lang.Object Values { get; set; }
         }
     }
 }

@@ -52,16 +52,6 @@ namespace Android.Widget
 
         public virtual void Toggle() => Checked = !Checked;
 
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => listener = l;
-
-        public Android.Graphics.Drawables.Drawable ButtonDrawable { get; private set; }
-
-        public void SetButtonDrawable(Android.Graphics.Drawables.Drawable d) => ButtonDrawable = d;
-
-        public void SetButtonDrawable(int resId) => ButtonDrawable = resId == 0 ? null : Resources.GetDrawable(resId);
-
-        public Android.Content.Res.ColorStateList ButtonTintList { get; set; }
-
         public override bool PerformClick()
         {
             Toggle();
@@ -101,12 +91,6 @@ namespace Android.Widget
         public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 
         protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public string TextOn { get; set; }
-
-        public string TextOff { get; set; }
-
-        public bool ShowText { get; set; }
     }
 
     public class ToggleButton : CompoundButton
@@ -114,10 +98,6 @@ namespace Android.Widget
         public ToggleButton(Context context) : base(context) { }
 
         public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public string TextOn { get; set; }
-
-        public string TextOff { get; set; }
     }
 
     public class RadioButton : CompoundButton
@@ -148,10 +128,6 @@ namespace Android.Widget
         }
 
         public bool Checked { get => isChecked; set { isChecked = value; RefreshDrawableState(); } }
-
-        public void Toggle() => Checked = !Checked;
-
-        public void SetCheckMarkDrawable(int resId) { }
     }
 
     public class RadioGroup : LinearLayout
@@ -174,8 +150,6 @@ namespace Android.Widget
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
         public int CheckedRadioButtonId => checkedId;
-
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => listener = l;
 
         public override void OnViewAdded(View child)
         {

@@ -19,10 +19,6 @@ namespace Android.Widget
 
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public GravityFlags ForegroundGravity { get; set; }
-
-        public bool MeasureAllChildren { get; set; }
-
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
             int w = 0, h = 0;

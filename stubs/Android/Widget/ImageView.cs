@@ -40,16 +40,6 @@ namespace Android.Widget
 
         public ColorFilter ColorFilter { get; private set; }
 
-        public Android.Content.Res.ColorStateList ImageTintList { get; set; }
-
-        public bool AdjustViewBounds { get; set; }
-
-        public int ImageAlpha { get; set; } = 255;
-
-        public Matrix ImageMatrix { get; set; } = new Matrix();
-
-        public ScaleType GetScaleType() => scaleType;
-
         public void SetScaleType(ScaleType value) { scaleType = value; Invalidate(); }
 
         public void SetImageBitmap(Bitmap bm)
@@ -79,25 +69,9 @@ namespace Android.Widget
             Invalidate();
         }
 
-        public void SetImageURI(Android.Net.Uri uri)
-        {
-            string file = ContentResolver.FileOf(uri);
-            SetImageBitmap(file == null ? null : BitmapFactory.DecodeFile(file));
-        }
-
         public void SetColorFilter(Color color) => SetColorFilter(new PorterDuffColorFilter(color, PorterDuff.Mode.SrcAtop));
 
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => SetColorFilter(new PorterDuffColorFilter(color, mode));
-
         public void SetColorFilter(ColorFilter cf) { ColorFilter = cf; Drawable?.SetColorFilter(cf); Invalidate(); }
-
-        public void ClearColorFilter() => SetColorFilter((ColorFilter)null);
-
-        public void SetImageAlpha(int alpha) => ImageAlpha = alpha;
-
-        public void SetMaxHeight(int maxHeight) { }
-
-        public void SetMaxWidth(int maxWidth) { }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {

@@ -18,10 +18,7 @@ namespace Android.Widget
     [Flags]
     public enum ShowDividers
     {
-        None = 0,
-        Beginning = 1,
         Middle = 2,
-        End = 4,
     }
 
     public class LinearLayout : ViewGroup
@@ -52,15 +49,7 @@ namespace Android.Widget
 
         public Drawable DividerDrawable { get; private set; }
 
-        public int DividerPadding { get; set; }
-
-        public bool BaselineAligned { get; set; } = true;
-
         public void SetGravity(GravityFlags gravity) { Gravity = gravity; RequestLayout(); }
-
-        public void SetHorizontalGravity(GravityFlags gravity) => SetGravity((Gravity & GravityFlags.VerticalGravityMask) | gravity);
-
-        public void SetVerticalGravity(GravityFlags gravity) => SetGravity((Gravity & GravityFlags.HorizontalGravityMask) | gravity);
 
         public void SetDividerDrawable(Drawable divider) => DividerDrawable = divider;
 

@@ -60,15 +60,11 @@ namespace Android.Widget
 
         public bool IsShowing { get; private set; }
 
-        public SoftInput SoftInputMode { get; set; }
-
         public View Anchor { get; private set; }
 
         public event EventHandler DismissEvent;
 
         public void SetBackgroundDrawable(Drawable background) => Background = background;
-
-        public void SetOnDismissListener(IOnDismissListener l) => dismissListener = l;
 
         public virtual void ShowAsDropDown(View anchor) => ShowAt(anchor);
 
@@ -77,12 +73,6 @@ namespace Android.Widget
         public virtual void ShowAsDropDown(View anchor, int xoff, int yoff, GravityFlags gravity) => ShowAt(anchor);
 
         public virtual void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => ShowAt(parent);
-
-        public virtual void Update() => window.DecorView.RequestLayout();
-
-        public void Update(int width, int height) { Width = width; Height = height; Update(); }
-
-        public void Update(int x, int y, int width, int height) => Update(width, height);
 
         private void ShowAt(View anchor)
         {
@@ -104,8 +94,6 @@ namespace Android.Widget
             DismissEvent?.Invoke(this, EventArgs.Empty);
             dismissListener?.OnDismiss();
         }
-
-        internal View DecorView => window.DecorView;
 
         internal void LayoutIfNeeded() => window.LayoutIfNeeded();
 
@@ -137,8 +125,6 @@ namespace Android.Widget
 
         public MenuInflater MenuInflater => new MenuInflater(Context);
 
-        public GravityFlags Gravity { get; set; }
-
         public bool IsShowing { get; private set; }
 
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
@@ -146,8 +132,6 @@ namespace Android.Widget
         public event EventHandler<DismissEventArgs> DismissEvent;
 
         public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
-
-        public void SetOnMenuItemClickListener(IOnMenuItemClickListener l) => clickListener = l;
 
         public void Show()
         {
@@ -221,15 +205,7 @@ namespace Android.Widget
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { Text = text, Duration = duration };
 
-        public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => MakeText(context, text?.ToString(), duration);
-
         public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, context.GetString(resId), duration);
-
-        public void SetText(string s) => Text = s;
-
-        public void SetText(int resId) => Text = Context.GetString(resId);
-
-        public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }
 
         /// <summary>The last toast shown (tests read it).</summary>
         public static string LastText { get; private set; }
@@ -239,7 +215,5 @@ namespace Android.Widget
             LastText = Text ?? (View as TextView)?.Text;
             Android.App.ActivityThread.Out.WriteLine("toast: " + LastText);
         }
-
-        public void Cancel() { }
     }
 }

@@ -33,14 +33,6 @@ namespace Android.Widget
 
         public bool Indeterminate { get; set; }
 
-        public int SecondaryProgress { get; set; }
-
-        public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
-
-        public Android.Content.Res.ColorStateList ProgressTintList { get; set; }
-
-        public Android.Content.Res.ColorStateList IndeterminateTintList { get; set; }
-
         public virtual int Progress
         {
             get => progress;
@@ -58,8 +50,6 @@ namespace Android.Widget
 
         internal virtual void OnProgressSet(int value) { }
 
-        public void IncrementProgressBy(int diff) => Progress += diff;
-
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
             SetMeasuredDimension(ResolveSize(Math.Max(96, SuggestedMinimumWidth), widthMeasureSpec), ResolveSize(Math.Max(48, SuggestedMinimumHeight), heightMeasureSpec));
     }
@@ -71,10 +61,6 @@ namespace Android.Widget
         protected AbsSeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         protected AbsSeekBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public Android.Graphics.Drawables.Drawable Thumb { get; set; }
-
-        public int KeyProgressIncrement { get; set; } = 1;
     }
 
     public class SeekBar : AbsSeekBar
@@ -94,8 +80,6 @@ namespace Android.Widget
         public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
 
         public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
-
-        public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => listener = l;
 
         private bool fromUser;
 
@@ -149,11 +133,5 @@ namespace Android.Widget
         public RatingBar(Context context) : base(context) { }
 
         public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public float Rating { get; set; }
-
-        public int NumStars { get; set; } = 5;
-
-        public float StepSize { get; set; } = 0.5f;
     }
 }

@@ -20,24 +20,7 @@ namespace Android.Widget
 
         protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public bool FillViewport { get; set; }
-
-        public bool SmoothScrollingEnabled { get; set; } = true;
-
-        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
-
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-
-        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
-
-        public bool FullScroll(FocusSearchDirection direction)
-        {
-            var child = GetChildAt(0);
-            if (child == null) return false;
-            ScrollTo(0, direction == FocusSearchDirection.Down ? Math.Max(0, child.Height - Height) : 0);
-            ScrollChange?.Invoke(this, new ScrollChangeEventArgs(ScrollX, ScrollY));
-            return true;
-        }
 
         protected override void MeasureChildWithMargins(View child, int parentWidthMeasureSpec, int widthUsed, int parentHeightMeasureSpec, int heightUsed)
         {
@@ -64,14 +47,6 @@ namespace Android.Widget
 
         protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public bool FillViewport { get; set; }
-
-        public bool SmoothScrollingEnabled { get; set; } = true;
-
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-
-        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
-
         public bool FullScroll(FocusSearchDirection direction)
         {
             var child = GetChildAt(0);
@@ -94,7 +69,6 @@ namespace Android.Widget
         RightOf = 1,
         Above = 2,
         Below = 3,
-        AlignBaseline = 4,
         AlignLeft = 5,
         AlignTop = 6,
         AlignRight = 7,
@@ -280,15 +254,11 @@ namespace Android.Widget
 
             internal bool Has(LayoutRules rule) => rules[(int)rule] != 0;
 
-            public void AddRule(LayoutRules verb) => rules[(int)verb] = True;
-
             public void AddRule(LayoutRules verb, int subject) => rules[(int)verb] = subject;
 
             public void RemoveRule(LayoutRules verb) => rules[(int)verb] = 0;
 
             public int GetRule(LayoutRules verb) => rules[(int)verb];
-
-            public int[] GetRules() => (int[])rules.Clone();
         }
     }
 
@@ -319,16 +289,5 @@ namespace Android.Views
         public int LayoutResource { get; set; }
 
         public int InflatedId { get; set; }
-
-        public View Inflate()
-        {
-            var parent = Parent as ViewGroup ?? throw new Java.Lang.IllegalStateException("ViewStub must have a non-null ViewGroup viewParent");
-            int index = parent.IndexOfChild(this);
-            var view = LayoutInflater.From(Context).Inflate(LayoutResource, parent, false);
-            if (InflatedId != 0) view.Id = InflatedId;
-            parent.RemoveViewAt(index);
-            parent.AddView(view, index, LayoutParameters ?? view.LayoutParameters);
-            return view;
-        }
     }
 }

@@ -29,35 +29,15 @@ namespace Android.Widget
 
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
 
-        public event EventHandler<CloseEventArgs> Close;
-
         public string Query => edit.Text;
 
-        public Java.Lang.ICharSequence QueryFormatted => new Java.Lang.String(edit.Text);
-
         public string QueryHint { get => edit.Hint; set => edit.Hint = value; }
-
-        public bool Iconified { get; set; } = true;
-
-        public bool IconifiedByDefault { get; set; } = true;
-
-        public bool SubmitButtonEnabled { get; set; }
-
-        public int MaxWidth { get; set; }
-
-        public int ImeOptions { get; set; }
-
-        public void SetIconifiedByDefault(bool iconified) => IconifiedByDefault = iconified;
-
-        public void SetOnQueryTextListener(IOnQueryTextListener l) => listener = l;
 
         public void SetQuery(string query, bool submit)
         {
             edit.Text = query;
             if (submit) Submit();
         }
-
-        public void SetQuery(Java.Lang.ICharSequence query, bool submit) => SetQuery(query?.ToString(), submit);
 
         private void Changed(string text)
         {
@@ -71,10 +51,6 @@ namespace Android.Widget
             bool handled = listener?.OnQueryTextSubmit(Query) ?? false;
             if (QueryTextSubmit != null) QueryTextSubmit(this, new QueryTextSubmitEventArgs(handled, Query));
         }
-
-        public void OnActionViewExpanded() => Iconified = false;
-
-        public void OnActionViewCollapsed() { Iconified = true; Close?.Invoke(this, new CloseEventArgs(false)); }
 
         public interface IOnQueryTextListener
         {
@@ -132,25 +108,11 @@ namespace AndroidX.AppCompat.Widget
 
         public string QueryHint { get => edit.Hint; set => edit.Hint = value; }
 
-        public Java.Lang.ICharSequence QueryHintFormatted { get => new Java.Lang.String(edit.Hint); set => edit.Hint = value?.ToString(); }
-
-        public bool Iconified { get; set; } = true;
-
-        public bool SubmitButtonEnabled { get; set; }
-
-        public int MaxWidth { get; set; }
-
-        public void SetIconifiedByDefault(bool iconified) { }
-
-        public void SetOnQueryTextListener(IOnQueryTextListener l) => listener = l;
-
         public void SetQuery(string query, bool submit)
         {
             edit.Text = query;
             if (submit) Submit();
         }
-
-        public void SetQuery(Java.Lang.ICharSequence query, bool submit) => SetQuery(query?.ToString(), submit);
 
         private void Changed(string text)
         {

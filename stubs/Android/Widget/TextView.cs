@@ -120,12 +120,6 @@ namespace Android.Widget
             set => SetText(value == null ? null : new Java.Lang.String(value), BufferType.Normal);
         }
 
-        public Java.Lang.ICharSequence TextFormatted
-        {
-            get => formatted ?? new Java.Lang.String(text.ToString());
-            set => SetText(value, BufferType.Normal);
-        }
-
         public IEditable EditableText => this is EditText ? text : null;
 
         public virtual void SetText(Java.Lang.ICharSequence value, BufferType type)
@@ -138,35 +132,11 @@ namespace Android.Widget
             Notify(0, old.Length, s.Length);
         }
 
-        public void SetText(string value, BufferType type) => SetText(value == null ? null : new Java.Lang.String(value), type);
-
         public void SetText(int resid) => Text = Resources.GetString(resid);
-
-        public void SetText(int resid, BufferType type) => Text = Resources.GetString(resid);
-
-        public void SetText(char[] value, int start, int len) => Text = new string(value, start, len);
-
-        public void Append(string value) => text.Append(value);
-
-        public void Append(Java.Lang.ICharSequence value) => text.Append(value);
-
-        public int Length() => text.Length();
 
         public string Hint { get; set; }
 
-        public Java.Lang.ICharSequence HintFormatted { get => Hint == null ? null : new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
-
-        public void SetHint(int resid) => Hint = Resources.GetString(resid);
-
         public string Error { get; set; }
-
-        public void SetError(string error, Drawable icon) => Error = error;
-
-        public Java.Lang.ICharSequence ErrorFormatted { get => Error == null ? null : new Java.Lang.String(Error); set => Error = value?.ToString(); }
-
-        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
 
         public void SetOnEditorActionListener(IOnEditorActionListener l) => editorListener = l;
 
@@ -193,23 +163,13 @@ namespace Android.Widget
 
         public void SetTextSize(ComplexUnitType unit, float size) { Paint.TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics); RequestLayout(); }
 
-        public int CurrentTextColor => Paint.Color.ToArgb();
-
-        public ColorStateList TextColors => ColorStateList.ValueOf(Paint.Color);
-
         public void SetTextColor(Color color) { Paint.Color = color; Invalidate(); }
-
-        public void SetTextColor(ColorStateList colors) => SetTextColor(new Color(colors.DefaultColor));
 
         public int CurrentHintTextColor { get; private set; } = unchecked((int)0x61000000);
 
         public void SetHintTextColor(Color color) => CurrentHintTextColor = color.ToArgb();
 
-        public void SetHintTextColor(ColorStateList colors) => CurrentHintTextColor = colors.DefaultColor;
-
         private Typeface typeface;
-
-        public Typeface Typeface { get => typeface; set => SetTypeface(value); }
 
         public void SetTypeface(Typeface tf) { typeface = tf; Paint.SetTypeface(tf); RequestLayout(); }
 
@@ -223,31 +183,15 @@ namespace Android.Widget
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
 
-        public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
-
         public TextUtils.TruncateAt Ellipsize { get; set; }
 
         public bool ShowSoftInputOnFocus { get; set; } = true;
 
-        public bool LinksClickable { get; set; } = true;
-
-        public int AutoLinkMask { get; set; }
-
-        public bool IsAllCaps => allCaps;
-
         public void SetAllCaps(bool value) { allCaps = value; if (value) text.SetText(Caps(text.ToString())); }
-
-        public int MaxLines => maxLines;
 
         public void SetMaxLines(int maxLines) { this.maxLines = maxLines; RequestLayout(); }
 
         public void SetLines(int lines) { maxLines = lines; RequestLayout(); }
-
-        public void SetMinLines(int minLines) { }
-
-        public void SetSingleLine() => SetMaxLines(1);
-
-        public void SetSingleLine(bool singleLine) => SetMaxLines(singleLine ? 1 : int.MaxValue);
 
         public int MaxWidth { get; private set; } = int.MaxValue;
 
@@ -257,25 +201,7 @@ namespace Android.Widget
 
         public void SetMinWidth(int minPixels) { MinWidth = minPixels; RequestLayout(); }
 
-        public void SetMaxEms(int maxEms) { }
-
-        public void SetEms(int ems) { }
-
-        public void SetLineSpacing(float add, float mult) { }
-
-        public void SetTextIsSelectable(bool selectable) { }
-
-        public void SetHorizontallyScrolling(bool whether) { }
-
-        public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
-
-        public void SetTextAppearance(int resId) { }
-
-        public void SetTextAppearance(Context context, int resId) { }
-
         public void SetFilters(IInputFilter[] filters) => text.SetFilters(filters);
-
-        public IInputFilter[] GetFilters() => text.GetFilters();
 
         public int SelectionStart { get; private set; }
 
@@ -283,36 +209,16 @@ namespace Android.Widget
 
         internal void Select(int start, int end) { SelectionStart = start; SelectionEnd = end; }
 
-        public int LineCount => new StaticLayout(text.ToString(), Paint, Math.Max(1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, false).LineCount;
-
         public int LineHeight => (int)(Paint.TextSize * 1.17f);
-
-        public Android.Text.Layout Layout => new StaticLayout(text.ToString(), Paint, Math.Max(1, Width - PaddingLeft - PaddingRight), Android.Text.Layout.Alignment.AlignNormal, 1, 0, false);
 
         // Compound drawables: left, top, right, bottom.
         private readonly Drawable[] compound = new Drawable[4];
 
         public int CompoundDrawablePadding { get; set; }
 
-        public Drawable[] GetCompoundDrawables() => (Drawable[])compound.Clone();
-
-        public Drawable[] GetCompoundDrawablesRelative() => (Drawable[])compound.Clone();
-
         public void SetCompoundDrawables(Drawable left, Drawable top, Drawable right, Drawable bottom) { compound[0] = left; compound[1] = top; compound[2] = right; compound[3] = bottom; RequestLayout(); }
 
-        public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) => SetCompoundDrawables(left, top, right, bottom);
-
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) =>
-            SetCompoundDrawables(D(left), D(top), D(right), D(bottom));
-
-        public void SetCompoundDrawablesRelative(Drawable start, Drawable top, Drawable end, Drawable bottom) => SetCompoundDrawables(start, top, end, bottom);
-
         public void SetCompoundDrawablesRelativeWithIntrinsicBounds(Drawable start, Drawable top, Drawable end, Drawable bottom) => SetCompoundDrawables(start, top, end, bottom);
-
-        public void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom) =>
-            SetCompoundDrawables(D(start), D(top), D(end), D(bottom));
-
-        private Drawable D(int id) => id == 0 ? null : Resources.GetDrawable(id);
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
@@ -364,7 +270,6 @@ namespace Android.Widget
 
             public static readonly BufferType Normal = new BufferType();
             public static readonly BufferType Spannable = new BufferType();
-            public static readonly BufferType Editable = new BufferType();
         }
     }
 
@@ -390,12 +295,6 @@ namespace Android.Widget
         }
 
         public void SelectAll() => Select(0, Text.Length);
-
-        public void SetSelection(int index) => Select(index, index);
-
-        public void SetSelection(int start, int stop) => Select(start, stop);
-
-        public void ExtendSelection(int index) => Select(SelectionStart, index);
     }
 
     public class AutoCompleteTextView : EditText
@@ -403,20 +302,6 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context) : base(context) { }
 
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public IListAdapter Adapter { get; private set; }
-
-        public int Threshold { get; set; } = 2;
-
-        public void SetAdapter(IListAdapter adapter) => Adapter = adapter;
-
-        public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-
-        public void ShowDropDown() { }
-
-        public void DismissDropDown() { }
-
-        internal void PerformItemClick(int position) => ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, this, position, position));
     }
 
     public class Button : TextView

@@ -50,9 +50,6 @@ namespace AndroidX.Activity.Result
 
         private Func<Context> context;
 
-        public ActivityResultLauncher Register(string key, ActivityResultContract contract, IActivityResultCallback callback) =>
-            new Launcher(context, contract, callback);
-
         public ActivityResultLauncher Register(string key, AndroidX.Lifecycle.ILifecycleOwner owner, ActivityResultContract contract, IActivityResultCallback callback) =>
             new Launcher(context, contract, callback);
 
@@ -185,8 +182,5 @@ namespace AndroidX.Core.App
 {
     public class ActivityOptionsCompat : Java.Lang.Object
     {
-        public static ActivityOptionsCompat MakeBasic() => new ActivityOptionsCompat();
-
-        public Android.OS.Bundle ToBundle() => new Android.OS.Bundle();
     }
 }

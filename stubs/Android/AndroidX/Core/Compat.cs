@@ -16,21 +16,9 @@ namespace AndroidX.Core.Content
     {
         public static int GetColor(Context context, int id) => context.Resources.GetColor(id).ToArgb();
 
-        public static Android.Content.Res.ColorStateList GetColorStateList(Context context, int id) => context.Resources.GetColorStateList(id);
-
         public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
 
         public static Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
-
-        public static void StartActivity(Context context, Intent intent, Bundle options) => context.StartActivity(intent, options);
-
-        public static Java.IO.File[] GetExternalFilesDirs(Context context, string type) => context.GetExternalFilesDirs(type);
-
-        public static Java.IO.File[] GetExternalCacheDirs(Context context) => new[] { context.ExternalCacheDir };
-
-        public static Java.IO.File GetNoBackupFilesDir(Context context) => context.NoBackupFilesDir;
-
-        public static Java.Lang.Object GetSystemService(Context context, Java.Lang.Class serviceClass) => context.GetSystemService(serviceClass);
     }
 
     /// <summary>Hands out a file as content://AUTHORITY/PATH; the content resolver reads the path back.</summary>
@@ -38,18 +26,6 @@ namespace AndroidX.Core.Content
     {
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file) =>
             Android.Net.Uri.Parse("content://" + authority + Android.Net.Uri.Escape(file.AbsolutePath));
-    }
-
-    namespace Res
-    {
-        public static class ResourcesCompat
-        {
-            public static Drawable GetDrawable(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetDrawable(id);
-
-            public static int GetColor(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetColor(id).ToArgb();
-
-            public static Android.Graphics.Typeface GetFont(Context context, int id) => Android.Graphics.Typeface.Default;
-        }
     }
 }
 
@@ -60,12 +36,6 @@ namespace AndroidX.Core.App
         public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode) => activity.RequestPermissions(permissions, requestCode);
 
         public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => activity.ShouldShowRequestPermissionRationale(permission);
-
-        public static void StartActivityForResult(Android.App.Activity activity, Intent intent, int requestCode, Bundle options) => activity.StartActivityForResult(intent, requestCode, options);
-
-        public static void FinishAffinity(Android.App.Activity activity) => activity.FinishAffinity();
-
-        public static void Recreate(Android.App.Activity activity) => activity.Recreate();
     }
 }
 
@@ -73,21 +43,6 @@ namespace AndroidX.Core.View
 {
     public static class ViewCompat
     {
-        public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;
-
-        public static float GetElevation(Android.Views.View view) => view.Elevation;
-
-        public static bool IsAttachedToWindow(Android.Views.View view) => view.IsAttachedToWindow;
-
-        public static bool IsLaidOut(Android.Views.View view) => view.IsLaidOut;
-
-        public static int GenerateViewId() => Android.Views.View.GenerateViewId();
-
-        public static void SetBackgroundTintList(Android.Views.View view, Android.Content.Res.ColorStateList tint) { }
-
-        public static void PostInvalidateOnAnimation(Android.Views.View view) => view.PostInvalidateOnAnimation();
-
-        public static void PostOnAnimation(Android.Views.View view, Java.Lang.IRunnable action) => view.Post(action);
     }
 }
 

@@ -11,11 +11,6 @@ namespace AndroidX.DrawerLayout.Widget
 {
     public class DrawerLayout : ViewGroup
     {
-        public const int LockModeUnlocked = 0;
-        public const int LockModeLockedClosed = 1;
-        public const int LockModeLockedOpen = 2;
-        public const int LockModeUndefined = 3;
-        public const int StateIdle = 0;
 
         private readonly HashSet<View> open = new HashSet<View>();
         private readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
@@ -34,27 +29,9 @@ namespace AndroidX.DrawerLayout.Widget
 
         public event EventHandler<DrawerSlideEventArgs> DrawerSlide;
 
-        public event EventHandler<DrawerStateChangedEventArgs> DrawerStateChanged;
-
         public int LockMode { get; private set; }
 
-        public float DrawerElevation { get; set; }
-
-        public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
-
-        public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
-
-        public void SetDrawerListener(IDrawerListener listener) { listeners.Clear(); if (listener != null) listeners.Add(listener); }
-
         public void SetDrawerLockMode(int lockMode) => LockMode = lockMode;
-
-        public void SetDrawerLockMode(int lockMode, int edgeGravity) => LockMode = lockMode;
-
-        public void SetDrawerLockMode(int lockMode, View drawerView) => LockMode = lockMode;
-
-        public void SetScrimColor(Android.Graphics.Color color) { }
-
-        public void SetDrawerShadow(int resId, int gravity) { }
 
         private static GravityFlags GravityOf(View child) =>
             (child.LayoutParameters as LayoutParams)?.Gravity ?? (child.LayoutParameters as Android.Widget.FrameLayout.LayoutParams)?.Gravity ?? GravityFlags.NoGravity;
@@ -93,8 +70,6 @@ namespace AndroidX.DrawerLayout.Widget
             DrawerOpened?.Invoke(this, new DrawerOpenedEventArgs(drawerView));
         }
 
-        public void OpenDrawer(View drawerView, bool animate) => OpenDrawer(drawerView);
-
         public void CloseDrawer(int gravity) => CloseDrawer(gravity, true);
 
         public void CloseDrawer(int gravity, bool animate)
@@ -112,20 +87,7 @@ namespace AndroidX.DrawerLayout.Widget
             DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(drawerView));
         }
 
-        public void CloseDrawer(View drawerView, bool animate) => CloseDrawer(drawerView);
-
-        public void CloseDrawers()
-        {
-            foreach (var d in new List<View>(open)) CloseDrawer(d);
-        }
-
         public bool IsDrawerOpen(int drawerGravity) { var d = FindDrawer(drawerGravity); return d != null && open.Contains(d); }
-
-        public bool IsDrawerOpen(View drawer) => open.Contains(drawer);
-
-        public bool IsDrawerVisible(int drawerGravity) => IsDrawerOpen(drawerGravity);
-
-        public bool IsDrawerVisible(View drawer) => IsDrawerOpen(drawer);
 
         /// <summary>Whether a child is shown: the content always, a drawer while open.</summary>
         public bool IsShownChild(View child) => !IsDrawer(child) || open.Contains(child);
@@ -194,15 +156,6 @@ namespace AndroidX.DrawerLayout.Widget
             void OnDrawerClosed(View drawerView);
             void OnDrawerOpened(View drawerView);
             void OnDrawerSlide(View drawerView, float slideOffset);
-            void OnDrawerStateChanged(int newState);
-        }
-
-        public class SimpleDrawerListener : Java.Lang.Object, IDrawerListener
-        {
-            public virtual void OnDrawerClosed(View drawerView) { }
-            public virtual void OnDrawerOpened(View drawerView) { }
-            public virtual void OnDrawerSlide(View drawerView, float slideOffset) { }
-            public virtual void OnDrawerStateChanged(int newState) { }
         }
 
         public class DrawerOpenedEventArgs : EventArgs
@@ -250,21 +203,6 @@ namespace AndroidX.AppCompat.App
             toolbar?.SetNavigationOnClickListener(new ToggleClick(this));
         }
 
-        public bool DrawerIndicatorEnabled { get; set; } = true;
-
-        public bool DrawerSlideAnimationEnabled { get; set; } = true;
-
-        public void SyncState() { }
-
-        public void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-
-        public bool OnOptionsItemSelected(Android.Views.IMenuItem item)
-        {
-            if (item?.ItemId != Android.Resource.Id.Home || !DrawerIndicatorEnabled) return false;
-            Toggle();
-            return true;
-        }
-
         private void Toggle()
         {
             if (drawer.IsDrawerOpen((int)Android.Views.GravityFlags.Start)) drawer.CloseDrawer((int)Android.Views.GravityFlags.Start);
@@ -274,7 +212,6 @@ namespace AndroidX.AppCompat.App
         public virtual void OnDrawerClosed(Android.Views.View drawerView) { }
         public virtual void OnDrawerOpened(Android.Views.View drawerView) { }
         public virtual void OnDrawerSlide(Android.Views.View drawerView, float slideOffset) { }
-        public virtual void OnDrawerStateChanged(int newState) { }
 
         private sealed class ToggleClick : Java.Lang.Object, Android.Views.View.IOnClickListener
         {

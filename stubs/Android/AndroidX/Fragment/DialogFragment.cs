@@ -13,9 +13,6 @@ namespace AndroidX.Fragment.App
     public partial class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
     {
         public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
-        public const int StyleNoFrame = 2;
-        public const int StyleNoInput = 3;
 
         private bool cancelable = true;
         private bool dismissed = true;
@@ -38,10 +35,6 @@ namespace AndroidX.Fragment.App
             set { cancelable = value; Dialog?.SetCancelable(value); }
         }
 
-        public void SetStyle(int style, int theme) => Theme = theme;
-
-        public Dialog RequireDialog() => Dialog ?? throw new Java.Lang.IllegalStateException("DialogFragment " + this + " does not have a Dialog.");
-
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireContext(), Theme);
 
         public virtual void Show(FragmentManager manager, string tag)
@@ -50,23 +43,7 @@ namespace AndroidX.Fragment.App
             manager.BeginTransaction().Add(this, tag).Commit();
         }
 
-        public virtual int Show(FragmentTransaction transaction, string tag)
-        {
-            dismissed = false;
-            return transaction.Add(this, tag).Commit();
-        }
-
-        public virtual void ShowNow(FragmentManager manager, string tag)
-        {
-            dismissed = false;
-            manager.BeginTransaction().Add(this, tag).CommitNow();
-        }
-
         public virtual void Dismiss() => DismissInternal(false);
-
-        public virtual void DismissAllowingStateLoss() => DismissInternal(false);
-
-        public virtual void DismissNow() => DismissInternal(true);
 
         private void DismissInternal(bool now)
         {
@@ -161,7 +138,5 @@ namespace AndroidX.AppCompat.App
         public AppCompatDialog(Context context) : base(context) { }
 
         public AppCompatDialog(Context context, int theme) : base(context, theme) { }
-
-        public bool SupportRequestWindowFeature(int featureId) => true;
     }
 }

@@ -68,8 +68,6 @@ namespace AndroidX.Fragment.App
 
         public View View { get; private set; }
 
-        public ILifecycleOwner ViewLifecycleOwner => viewLifecycle ?? throw new Java.Lang.IllegalStateException("Can't access the Fragment View's LifecycleOwner when getView() is null");
-
         public LiveData ViewLifecycleOwnerLiveData { get; } = new MutableLiveData();
 
         public bool IsAdded => Manager != null && !Removing;
@@ -80,14 +78,6 @@ namespace AndroidX.Fragment.App
 
         public bool IsRemoving => Removing;
 
-        public bool IsResumed => State == FragmentState.Resumed;
-
-        public bool IsVisible => IsAdded && !IsHidden && View != null && View.IsAttachedToWindow && View.Visibility == ViewStates.Visible;
-
-        public bool IsInLayout { get; internal set; }
-
-        public bool IsStateSaved => false;
-
         private bool hasOptionsMenu;
 
         public bool HasOptionsMenu { get => hasOptionsMenu; set => SetHasOptionsMenu(value); }
@@ -95,12 +85,6 @@ namespace AndroidX.Fragment.App
         public bool MenuVisibility { get; private set; } = true;
 
         public virtual bool UserVisibleHint { get; set; } = true;
-
-        public bool RetainInstance { get; set; }
-
-        public Fragment TargetFragment { get; private set; }
-
-        public int TargetRequestCode { get; private set; }
 
         public LayoutInflater LayoutInflater => OnGetLayoutInflater(null);
 
@@ -112,28 +96,15 @@ namespace AndroidX.Fragment.App
 
         public void SetHasOptionsMenu(bool hasMenu) { hasOptionsMenu = hasMenu; if (IsAdded) Activity?.InvalidateOptionsMenu(); }
 
-        public void SetMenuVisibility(bool menuVisible) => MenuVisibility = menuVisible;
-
-        public void SetTargetFragment(Fragment fragment, int requestCode) { TargetFragment = fragment; TargetRequestCode = requestCode; }
-
         public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to an activity.");
 
         public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " not attached to a context.");
-
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " did not return a View from onCreateView() or this was called before onCreateView().");
-
-        public Bundle RequireArguments() => Arguments ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " does not have any arguments.");
 
         public Fragment RequireParentFragment() => ParentFragment ?? throw new Java.Lang.IllegalStateException("Fragment " + this + " is not a child Fragment.");
 
         public string GetString(int resId) => Resources.GetString(resId);
 
         public string GetString(int resId, params object[] formatArgs) => Resources.GetString(resId, formatArgs);
-
-        public Java.Lang.ICharSequence GetText(int resId) => Resources.GetTextFormatted(resId);
-
-        // Lifecycle callbacks.
-        public virtual void OnAttach(Context context) { }
         public virtual void OnAttach(Android.App.Activity activity) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) =>
@@ -148,10 +119,8 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
-        public virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnConfigurationChanged(Configuration newConfig) { }
-        public virtual void OnLowMemory() { }
         public virtual void OnAttachFragment(Fragment childFragment) { }
         public virtual LayoutInflater OnGetLayoutInflater(Bundle savedInstanceState) => LayoutInflater.From(RequireContext());
 
@@ -159,13 +128,9 @@ namespace AndroidX.Fragment.App
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual void OnPrepareOptionsMenu(IMenu menu) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
-        public virtual void OnDestroyOptionsMenu() { }
-        public virtual bool OnContextItemSelected(IMenuItem item) => false;
 
         // Other screens, results and permissions.
         public void StartActivity(Intent intent) => RequireActivity().StartActivity(intent);
-
-        public void StartActivity(Intent intent, Bundle options) => RequireActivity().StartActivity(intent, options);
 
         public void StartActivityForResult(Intent intent, int requestCode) => StartActivityForResult(intent, requestCode, null);
 

@@ -39,12 +39,6 @@ namespace AndroidX.Fragment.App
 
         public int BackStackEntryCount => backStack.Count;
 
-        public bool IsDestroyed => hostState == FragmentState.None && Activity != null && Activity.IsDestroyed;
-
-        public bool IsStateSaved => false;
-
-        public Fragment PrimaryNavigationFragment { get; internal set; }
-
         public event EventHandler BackStackChanged;
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
@@ -52,21 +46,9 @@ namespace AndroidX.Fragment.App
         public Fragment FindFragmentByTag(string tag) =>
             added.LastOrDefault(f => f.Tag == tag && tag != null) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Tag == tag && tag != null);
 
-        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.Id == id && id != 0);
-
         public IBackStackEntry GetBackStackEntryAt(int index) => backStack[index];
 
-        public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => backStackListeners.Add(listener);
-
-        public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) => backStackListeners.Remove(listener);
-
         public void PopBackStack() => Android.App.ActivityThread.Post(() => PopBackStackImmediate());
-
-        public void PopBackStack(string name, int flags) => Android.App.ActivityThread.Post(() => PopBackStackImmediate(name, flags));
-
-        public void PopBackStack(int id, int flags) => Android.App.ActivityThread.Post(() => PopBackStackImmediate(id, flags));
-
-        public const int PopBackStackInclusive = 1;
 
         public bool PopBackStackImmediate()
         {
@@ -77,29 +59,6 @@ namespace AndroidX.Fragment.App
             t.Undo();
             OnBackStackChanged();
             return true;
-        }
-
-        public bool PopBackStackImmediate(string name, int flags)
-        {
-            ExecutePendingTransactions();
-            int at = name == null ? backStack.Count - 1 : backStack.FindLastIndex(t => t.Name == name);
-            if (at < 0) return false;
-            if ((flags & PopBackStackInclusive) == 0) at++;
-            if (at >= backStack.Count) return false;
-            while (backStack.Count > at)
-            {
-                var t = backStack[backStack.Count - 1];
-                backStack.RemoveAt(backStack.Count - 1);
-                t.Undo();
-            }
-            OnBackStackChanged();
-            return true;
-        }
-
-        public bool PopBackStackImmediate(int id, int flags)
-        {
-            int at = backStack.FindIndex(t => t.Id == id);
-            return at >= 0 && PopBackStackImmediate(backStack[at].Name, flags);
         }
 
         public bool ExecutePendingTransactions()
@@ -124,16 +83,12 @@ namespace AndroidX.Fragment.App
             else results[requestKey] = result;
         }
 
-        public void ClearFragmentResult(string requestKey) => results.Remove(requestKey);
-
         public void SetFragmentResultListener(string requestKey, ILifecycleOwner lifecycleOwner, IFragmentResultListener listener)
         {
             if (lifecycleOwner.Lifecycle.CurrentState == Lifecycle.Lifecycle.State.Destroyed) return;
             resultListeners[requestKey] = (lifecycleOwner, listener);
             lifecycleOwner.Lifecycle.AddObserver(new ResultObserver(this, requestKey));
         }
-
-        public void ClearFragmentResultListener(string requestKey) => resultListeners.Remove(requestKey);
 
         private sealed class ResultObserver : Java.Lang.Object, ILifecycleEventObserver
         {
@@ -322,7 +277,6 @@ namespace AndroidX.Fragment.App
 
         public interface IBackStackEntry
         {
-            int Id { get; }
 
             string Name { get; }
         }
@@ -354,10 +308,6 @@ namespace AndroidX.Fragment.App
 
         public string Name { get; private set; }
 
-        public bool IsEmpty => ops.Count == 0;
-
-        public bool IsAddToBackStackAllowed => true;
-
         private FragmentTransaction Do(Op op, Fragment f, int containerId = 0, ViewGroup container = null, string tag = null)
         {
             ops.Add((op, f, containerId, container, tag));
@@ -366,10 +316,8 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Do(Op.Add, fragment, 0, null, tag);
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Do(Op.Add, fragment, containerViewId);
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Do(Op.Add, fragment, containerViewId, null, tag);
         public FragmentTransaction Add(ViewGroup container, Fragment fragment, string tag) => Do(Op.Add, fragment, container.Id == View.NoId ? 0 : container.Id, container, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Do(Op.Replace, fragment, containerViewId);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Do(Op.Replace, fragment, containerViewId, null, tag);
         public FragmentTransaction Remove(Fragment fragment) => Do(Op.Remove, fragment);
         public FragmentTransaction Hide(Fragment fragment) => Do(Op.Hide, fragment);
         public FragmentTransaction Show(Fragment fragment) => Do(Op.Show, fragment);
@@ -377,21 +325,8 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Attach(Fragment fragment) => Do(Op.Attach, fragment);
 
         public FragmentTransaction AddToBackStack(string name) { AddToStack = true; Name = name; return this; }
-        public FragmentTransaction DisallowAddToBackStack() { AddToStack = false; return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
-        public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
-        public FragmentTransaction SetPrimaryNavigationFragment(Fragment fragment) { manager.PrimaryNavigationFragment = fragment; return this; }
-        public FragmentTransaction SetMaxLifecycle(Fragment fragment, Lifecycle.Lifecycle.State state) => this;
-        public FragmentTransaction RunOnCommit(Action action) { OnCommit.Add(action); return this; }
-
-        public const int TransitFragmentOpen = 4097;
-        public const int TransitFragmentClose = 8194;
-        public const int TransitFragmentFade = 4099;
 
         public int Commit() => Enqueue(false);
-        public int CommitAllowingStateLoss() => Enqueue(false);
         public void CommitNow() => Enqueue(true);
         public void CommitNowAllowingStateLoss() => Enqueue(true);
 

@@ -54,8 +54,6 @@ namespace AndroidX.Lifecycle
 
             public int CompareTo(object obj) => order.CompareTo(((State)obj).order);
 
-            internal int Order => order;
-
             public override string ToString() => name;
         }
 
@@ -71,7 +69,6 @@ namespace AndroidX.Lifecycle
             public static readonly Event OnPause = new Event("ON_PAUSE", State.Started);
             public static readonly Event OnStop = new Event("ON_STOP", State.Created);
             public static readonly Event OnDestroy = new Event("ON_DESTROY", State.Destroyed);
-            public static readonly Event OnAny = new Event("ON_ANY", null);
 
             public State TargetState { get; }
 
@@ -104,8 +101,6 @@ namespace AndroidX.Lifecycle
             state = e.TargetState;
             foreach (var o in observers.ToArray()) Dispatch(o, e);
         }
-
-        public void SetCurrentState(State value) => state = value;
 
         private void Dispatch(ILifecycleObserver observer, Event e)
         {
@@ -155,25 +150,12 @@ namespace AndroidX.Lifecycle
 
         public virtual Java.Lang.Object Value => value;
 
-        public bool HasObservers => bindings.Count > 0;
-
-        public bool HasActiveObservers => bindings.Exists(b => b.Active);
-
-        public bool IsInitialized => version >= 0;
-
         public virtual void Observe(ILifecycleOwner owner, IObserver observer)
         {
             if (owner.Lifecycle.CurrentState == Lifecycle.State.Destroyed) return;
             var b = new Binding { Data = this, Owner = owner, Observer = observer };
             bindings.Add(b);
             owner.Lifecycle.AddObserver(b);
-        }
-
-        public virtual void ObserveForever(IObserver observer)
-        {
-            var b = new Binding { Data = this, Observer = observer };
-            bindings.Add(b);
-            Consider(b);
         }
 
         public virtual void RemoveObserver(IObserver observer)
@@ -183,11 +165,6 @@ namespace AndroidX.Lifecycle
                 bindings.Remove(b);
                 b.Owner?.Lifecycle.RemoveObserver(b);
             }
-        }
-
-        public virtual void RemoveObservers(ILifecycleOwner owner)
-        {
-            foreach (var b in bindings.FindAll(b => b.Owner == owner)) RemoveObserver(b.Observer);
         }
 
         protected virtual void SetValue(Java.Lang.Object newValue)
@@ -205,10 +182,6 @@ namespace AndroidX.Lifecycle
             b.Version = version;
             b.Observer.OnChanged(value);
         }
-
-        protected virtual void OnActive() { }
-
-        protected virtual void OnInactive() { }
     }
 
     public class MutableLiveData : LiveData

@@ -33,8 +33,6 @@ namespace AndroidX.Lifecycle
             map[key] = vm;
         }
 
-        public ICollection<string> Keys() => map.Keys;
-
         public void Clear()
         {
             foreach (var vm in map.Values) vm.Clear();
@@ -76,8 +74,6 @@ namespace AndroidX.Lifecycle
             return vm;
         }
 
-        public T Get<T>() where T : ViewModel => (T)Get(Java.Lang.Class.FromType(typeof(T)));
-
         public interface IFactory
         {
             Java.Lang.Object Create(Java.Lang.Class modelClass);
@@ -100,8 +96,6 @@ namespace AndroidX.Lifecycle
             private readonly Application application;
 
             public AndroidViewModelFactory(Application application) { this.application = application; }
-
-            public static AndroidViewModelFactory GetInstance(Application application) => new AndroidViewModelFactory(application);
 
             public override Java.Lang.Object Create(Java.Lang.Class modelClass)
             {

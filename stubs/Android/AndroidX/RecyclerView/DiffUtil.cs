@@ -19,7 +19,6 @@ namespace AndroidX.RecyclerView.Widget
             public abstract int NewListSize { get; }
             public abstract bool AreItemsTheSame(int oldItemPosition, int newItemPosition);
             public abstract bool AreContentsTheSame(int oldItemPosition, int newItemPosition);
-            public virtual Java.Lang.Object GetChangePayload(int oldItemPosition, int newItemPosition) => null;
         }
 
         public abstract class ItemCallback : Java.Lang.Object

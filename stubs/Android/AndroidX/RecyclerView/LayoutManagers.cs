@@ -14,7 +14,6 @@ namespace AndroidX.RecyclerView.Widget
     {
         public const int Horizontal = 0;
         public const int Vertical = 1;
-        public const int InvalidOffset = int.MinValue;
 
         public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
 
@@ -31,12 +30,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public bool ReverseLayout { get; set; }
 
-        public bool StackFromEnd { get; set; }
-
-        public bool SmoothScrollbarEnabled { get; set; } = true;
-
-        public int InitialPrefetchItemCount { get; set; }
-
         internal override bool IsVertical => Orientation == Vertical;
 
         public override RecyclerView.LayoutParams GenerateDefaultLayoutParams() => Orientation == Vertical
@@ -48,12 +41,6 @@ namespace AndroidX.RecyclerView.Widget
         public override bool CanScrollHorizontally() => Orientation == Horizontal;
 
         public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : RecyclerView.NoPosition;
-
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-
-        public int FindLastVisibleItemPosition() => ItemCount - 1;
-
-        public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
 
         public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
     }
@@ -77,8 +64,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SetSpanSizeLookup(SpanSizeLookup spanSizeLookup) => Lookup = spanSizeLookup ?? new DefaultSpanSizeLookup();
 
-        public SpanSizeLookup GetSpanSizeLookup() => Lookup;
-
         internal override int Spans => Math.Max(1, SpanCount);
 
         internal override int SpanOf(int position) => position < 0 ? 1 : Lookup.GetSpanSize(position);
@@ -86,10 +71,6 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class SpanSizeLookup : Java.Lang.Object
         {
             public abstract int GetSpanSize(int position);
-
-            public virtual int GetSpanIndex(int position, int spanCount) => position % spanCount;
-
-            public bool SpanIndexCacheEnabled { get; set; }
         }
 
         public sealed class DefaultSpanSizeLookup : SpanSizeLookup
@@ -100,7 +81,6 @@ namespace AndroidX.RecyclerView.Widget
 
     public class StaggeredGridLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
 
         public StaggeredGridLayoutManager(int spanCount, int orientation) { SpanCount = spanCount; Orientation = orientation; }
@@ -119,7 +99,6 @@ namespace AndroidX.RecyclerView.Widget
 
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
 
         private Drawable divider;
@@ -131,10 +110,6 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         public int Orientation { get; set; }
-
-        public Drawable Drawable => divider;
-
-        public void SetDrawable(Drawable drawable) => divider = drawable;
 
         private int Thickness => Math.Max(1, Orientation == Vertical ? divider?.IntrinsicHeight ?? 1 : divider?.IntrinsicWidth ?? 1);
 
@@ -158,7 +133,6 @@ namespace AndroidX.RecyclerView.Widget
 
     public class DefaultItemAnimator : RecyclerView.ItemAnimator
     {
-        public bool SupportsChangeAnimations { get; set; } = true;
     }
 
     public abstract class SnapHelper : Java.Lang.Object
@@ -166,13 +140,9 @@ namespace AndroidX.RecyclerView.Widget
         public RecyclerView RecyclerView { get; private set; }
 
         public virtual void AttachToRecyclerView(RecyclerView recyclerView) => RecyclerView = recyclerView;
-
-        public virtual View FindSnapView(RecyclerView.LayoutManager layoutManager) => layoutManager.GetChildAt(0);
     }
 
     public class PagerSnapHelper : SnapHelper { }
-
-    public class LinearSnapHelper : SnapHelper { }
 
     /// <summary>Drag and swipe of items. The stand-in has no drag gesture: the helper keeps its callback, and
     /// StartDrag/StartSwipe are the hooks the app's own code calls.</summary>
@@ -182,8 +152,6 @@ namespace AndroidX.RecyclerView.Widget
         public const int Down = 2;
         public const int Left = 4;
         public const int Right = 8;
-        public const int Start = 16;
-        public const int End = 32;
         public const int ActionStateIdle = 0;
         public const int ActionStateSwipe = 1;
         public const int ActionStateDrag = 2;
@@ -201,34 +169,8 @@ namespace AndroidX.RecyclerView.Widget
             view?.AddItemDecoration(this);
         }
 
-        public void StartDrag(RecyclerView.ViewHolder viewHolder) => callback.OnSelectedChanged(viewHolder, ActionStateDrag);
-
-        public void StartSwipe(RecyclerView.ViewHolder viewHolder) => callback.OnSelectedChanged(viewHolder, ActionStateSwipe);
-
-        /// <summary>Moves an item as a finished drag would (the app's OnMove decides).</summary>
-        public bool Move(int from, int to)
-        {
-            var a = view?.FindViewHolderForAdapterPosition(from);
-            var b = view?.FindViewHolderForAdapterPosition(to);
-            if (a == null || b == null) return false;
-            callback.OnSelectedChanged(a, ActionStateDrag);
-            bool moved = callback.OnMove(view, a, b);
-            callback.OnSelectedChanged(null, ActionStateIdle);
-            callback.ClearView(view, a);
-            return moved;
-        }
-
-        /// <summary>Swipes an item away as a finished swipe would.</summary>
-        public void Swipe(int position, int direction)
-        {
-            var a = view?.FindViewHolderForAdapterPosition(position);
-            if (a != null) callback.OnSwiped(a, direction);
-        }
-
         public abstract class Callback : Java.Lang.Object
         {
-            public const int DefaultDragAnimationDuration = 200;
-            public const int DefaultSwipeAnimationDuration = 250;
 
             public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
 
@@ -239,16 +181,6 @@ namespace AndroidX.RecyclerView.Widget
             public virtual bool IsLongPressDragEnabled => true;
 
             public virtual bool IsItemViewSwipeEnabled => true;
-
-            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
-
-            public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
-
-            public virtual void OnChildDraw(Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
-
-            public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
-
-            public virtual bool CanDropOver(RecyclerView recyclerView, RecyclerView.ViewHolder current, RecyclerView.ViewHolder target) => true;
 
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) =>
                 MakeFlag(ActionStateIdle, swipeFlags | dragFlags) | MakeFlag(ActionStateSwipe, swipeFlags) | MakeFlag(ActionStateDrag, dragFlags);

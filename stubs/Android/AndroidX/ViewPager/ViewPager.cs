@@ -45,17 +45,11 @@ namespace AndroidX.ViewPager.Widget
 
         public string GetPageTitle(int position) => GetPageTitleFormatted(position)?.ToString();
 
-        public virtual float GetPageWidth(int position) => 1f;
-
         public virtual void NotifyDataSetChanged()
         {
             Changed?.Invoke();
             foreach (var o in observers.ToArray()) o.OnChanged();
         }
-
-        public void RegisterDataSetObserver(DataSetObserver observer) => observers.Add(observer);
-
-        public void UnregisterDataSetObserver(DataSetObserver observer) => observers.Remove(observer);
     }
 
     public class ViewPager : ViewGroup
@@ -73,13 +67,7 @@ namespace AndroidX.ViewPager.Widget
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
 
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
-
-        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
-
         public int OffscreenPageLimit { get; set; } = 1;
-
-        public int PageMargin { get; set; }
 
         public int CurrentItem
         {
@@ -155,14 +143,6 @@ namespace AndroidX.ViewPager.Widget
 
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
 
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
-
-        public void ClearOnPageChangeListeners() => listeners.Clear();
-
-        public void SetOnPageChangeListener(IOnPageChangeListener listener) { listeners.Clear(); listeners.Add(listener); }
-
-        public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer) { }
-
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
             int w = MeasureSpec.GetSize(widthMeasureSpec), h = MeasureSpec.GetSize(heightMeasureSpec);
@@ -194,18 +174,6 @@ namespace AndroidX.ViewPager.Widget
             void OnPageSelected(int position);
         }
 
-        public interface IPageTransformer
-        {
-            void TransformPage(View page, float position);
-        }
-
-        public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
-        {
-            public virtual void OnPageScrollStateChanged(int state) { }
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
-            public virtual void OnPageSelected(int position) { }
-        }
-
         public class PageSelectedEventArgs : EventArgs
         {
             public PageSelectedEventArgs(int position) { Position = position; }
@@ -234,7 +202,6 @@ namespace AndroidX.Fragment.App
     public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
         public const int BehaviorSetUserVisibleHint = 0;
-        public const int BehaviorResumeOnlyCurrentFragment = 1;
 
         private readonly FragmentManager manager;
         private FragmentTransaction transaction;
@@ -323,9 +290,6 @@ namespace AndroidX.ViewPager2.Widget
     /// <summary>Pages from a RecyclerView adapter, one page shown at a time.</summary>
     public sealed class ViewPager2 : ViewGroup
     {
-        public const int OrientationHorizontal = 0;
-        public const int OrientationVertical = 1;
-        public const int OffscreenPageLimitDefault = -1;
 
         private readonly AndroidX.RecyclerView.Widget.RecyclerView pages;
         private readonly List<OnPageChangeCallback> callbacks = new List<OnPageChangeCallback>();
@@ -354,12 +318,6 @@ namespace AndroidX.ViewPager2.Widget
 
         public bool UserInputEnabled { get; set; } = true;
 
-        public int OffscreenPageLimit { get; set; } = OffscreenPageLimitDefault;
-
-        public int Orientation { get; set; } = OrientationHorizontal;
-
-        public int ScrollState => 0;
-
         public void SetCurrentItem(int item, bool smoothScroll)
         {
             int count = Adapter?.ItemCount ?? 0;
@@ -373,16 +331,6 @@ namespace AndroidX.ViewPager2.Widget
 
         /// <summary>The view of the current page.</summary>
         public View CurrentPageView => pages.FindViewHolderForAdapterPosition(current)?.ItemView;
-
-        public void RegisterOnPageChangeCallback(OnPageChangeCallback callback)
-        {
-            callbacks.Add(callback);
-            if ((Adapter?.ItemCount ?? 0) > 0) Android.App.ActivityThread.Post(() => callback.OnPageSelected(current));
-        }
-
-        public void UnregisterOnPageChangeCallback(OnPageChangeCallback callback) => callbacks.Remove(callback);
-
-        public void SetPageTransformer(IPageTransformer transformer) { }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
@@ -422,14 +370,7 @@ namespace AndroidX.ViewPager2.Widget
 
         public abstract class OnPageChangeCallback : Java.Lang.Object
         {
-            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
             public virtual void OnPageSelected(int position) { }
-            public virtual void OnPageScrollStateChanged(int state) { }
-        }
-
-        public interface IPageTransformer
-        {
-            void TransformPage(View page, float position);
         }
     }
 }
@@ -451,8 +392,6 @@ namespace AndroidX.ViewPager2.Adapter
         public abstract AndroidX.Fragment.App.Fragment CreateFragment(int position);
 
         public override long GetItemId(int position) => position;
-
-        public virtual bool ContainsItem(long itemId) => itemId >= 0 && itemId < ItemCount;
 
         public override AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {

@@ -33,23 +33,14 @@ namespace Android.Bluetooth.LE
     public enum ScanCallbackType
     {
         AllMatches = 1,
-        FirstMatch = 2,
-        MatchLost = 4,
     }
 
     public enum ScanFailure
     {
-        AlreadyStarted = 1,
-        ApplicationRegistrationFailed = 2,
-        InternalError = 3,
-        FeatureUnsupported = 4,
     }
 
     public enum ScanMode
     {
-        Opportunistic = -1,
-        LowPower = 0,
-        Balanced = 1,
         LowLatency = 2,
     }
 

@@ -32,29 +32,11 @@ namespace Android.Content.Res
 
         public string GetString(int id, params object[] formatArgs) => Java.Lang.String.Format(GetString(id), formatArgs);
 
-        public Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
-
-        public string GetText(int id) => GetString(id);
-
-        public string GetQuantityString(int id, int quantity, params object[] formatArgs)
-        {
-            var e = Element(id, "plurals");
-            var item = e.Elements().FirstOrDefault(i => (string)i.Attribute("quantity") == (quantity == 1 ? "one" : quantity == 0 ? "zero" : "other"))
-                ?? e.Elements().FirstOrDefault(i => (string)i.Attribute("quantity") == "other") ?? e.Elements().Last();
-            return Java.Lang.String.Format(ResourceTable.Text(item), formatArgs);
-        }
-
         public string[] GetStringArray(int id) => Element(id, "array").Elements().Select(i => Resolve(ResourceTable.Text(i))).ToArray();
-
-        public int[] GetIntArray(int id) => Element(id, "array").Elements().Select(i => int.Parse(Resolve(ResourceTable.Text(i)), CultureInfo.InvariantCulture)).ToArray();
 
         public TypedArray ObtainTypedArray(int id) => new TypedArray(this, Element(id, "array").Elements().Select(i => ResourceTable.Text(i)).ToArray());
 
         public Android.Graphics.Color GetColor(int id) => new Android.Graphics.Color(ColorOf(id));
-
-        public Android.Graphics.Color GetColor(int id, Theme theme) => GetColor(id);
-
-        public ColorStateList GetColorStateList(int id) => ColorStateList.ValueOf(GetColor(id));
 
         public float GetDimension(int id) => Dimension(Resolve(ResourceTable.Text(Element(id, "dimen"))));
 
@@ -67,47 +49,7 @@ namespace Android.Content.Res
 
         public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
-        public int GetInteger(int id) => int.Parse(Resolve(ResourceTable.Text(Element(id, "integer"))), CultureInfo.InvariantCulture);
-
-        public bool GetBoolean(int id) => bool.Parse(Resolve(ResourceTable.Text(Element(id, "bool"))));
-
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => DrawableOf(id);
-
-        public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) => DrawableOf(id);
-
-        public Stream OpenRawResource(int id)
-        {
-            string file = ResourceTable.File(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-            return global::System.IO.File.OpenRead(file);
-        }
-
-        public int GetIdentifier(string name, string defType, string defPackage)
-        {
-            string type = defType;
-            if (name.StartsWith("@")) name = name.Substring(1);
-            int slash = name.IndexOf('/');
-            if (slash >= 0) { type = name.Substring(0, slash); name = name.Substring(slash + 1); }
-            int colon = name.IndexOf(':');
-            if (colon >= 0) name = name.Substring(colon + 1);
-            return ResourceTable.IdOf(defPackage == "android" ? "android:" + type : type, name);
-        }
-
-        public string GetResourceEntryName(int id) => ResourceTable.NameOf(id)?.Name ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-
-        public string GetResourceName(int id)
-        {
-            var n = ResourceTable.NameOf(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-            return n.Type + "/" + n.Name;
-        }
-
-        public string GetResourceTypeName(int id) => ResourceTable.NameOf(id)?.Type ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-
-        /// <summary>The id a reference ("@string/x") names, or defaultValue.</summary>
-        internal int GetIdentifierOf(string reference, int defaultValue)
-        {
-            int id = ResourceTable.IdOfReference(reference);
-            return id != 0 ? id : defaultValue;
-        }
 
         /// <summary>A value as written in a layout or in values/: "@type/name" references are followed to their text.</summary>
         public string Resolve(string value)
@@ -197,20 +139,14 @@ namespace Android.Content.Res
 
             internal Theme(Resources resources) { this.resources = resources; }
 
-            public Resources Resources => resources;
-
             public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs)
             {
                 if (outValue != null) { outValue.ResourceId = 0; outValue.Data = 0; }
                 return false;
             }
 
-            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(resources, new string[attrs.Length]);
-
             public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) =>
                 TypedArray.From(resources, set, attrs);
-
-            public void ApplyStyle(int resId, bool force) { }
         }
     }
 
@@ -230,25 +166,19 @@ namespace Android.Content.Res
         public int ScreenWidthDp { get; set; } = 540;
         public int ScreenHeightDp { get; set; } = 960;
         public int SmallestScreenWidthDp { get; set; } = 540;
-        public float FontScale { get; set; } = 1f;
     }
 
     public enum Orientation
     {
-        Undefined = 0,
         Portrait = 1,
         Landscape = 2,
-        Square = 3,
     }
 
     [Flags]
     public enum ScreenLayout
     {
-        SizeUndefined = 0,
-        SizeSmall = 1,
         SizeNormal = 2,
         SizeLarge = 3,
-        SizeXlarge = 4,
         SizeMask = 15,
     }
 
@@ -257,8 +187,6 @@ namespace Android.Content.Res
         public ColorStateList(int[][] states, int[] colors) { DefaultColor = colors.Length == 0 ? 0 : colors[colors.Length - 1]; }
 
         public int DefaultColor { get; }
-
-        public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(new[] { new int[0] }, new[] { color.ToArgb() });
     }
 
     /// <summary>Values read by index: an array resource (ObtainTypedArray) or a view's attributes (ObtainStyledAttributes).</summary>
@@ -282,41 +210,11 @@ namespace Android.Content.Res
 
         public int Length() => items.Length;
 
-        public int IndexCount => items.Count(i => i != null);
-
         public bool HasValue(int index) => index < items.Length && items[index] != null;
 
         public string GetString(int index) => HasValue(index) ? resources.Resolve(items[index]) : null;
 
-        public Java.Lang.ICharSequence GetText(int index) => HasValue(index) ? new Java.Lang.String(GetString(index)) : null;
-
         public Android.Graphics.Color GetColor(int index, int defValue) => new Android.Graphics.Color(HasValue(index) ? resources.Color(items[index]) : defValue);
-
-        public int GetInt(int index, int defValue) => HasValue(index) && int.TryParse(resources.Resolve(items[index]), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defValue;
-
-        public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-
-        public float GetFloat(int index, float defValue) => HasValue(index) && float.TryParse(resources.Resolve(items[index]), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defValue;
-
-        public bool GetBoolean(int index, bool defValue) => HasValue(index) && bool.TryParse(resources.Resolve(items[index]), out var v) ? v : defValue;
-
-        public float GetDimension(int index, float defValue) => HasValue(index) ? resources.Dimension(items[index]) : defValue;
-
-        public int GetDimensionPixelSize(int index, int defValue) => HasValue(index) ? (int)(resources.Dimension(items[index]) + 0.5f) : defValue;
-
-        public int GetDimensionPixelOffset(int index, int defValue) => HasValue(index) ? (int)resources.Dimension(items[index]) : defValue;
-
-        public int GetResourceId(int index, int defValue)
-        {
-            int id = HasValue(index) ? ResourceTable.IdOfReference(items[index]) : 0;
-            return id != 0 ? id : defValue;
-        }
-
-        public Android.Graphics.Drawables.Drawable GetDrawable(int index)
-        {
-            int id = GetResourceId(index, 0);
-            return id != 0 ? resources.DrawableOf(id) : HasValue(index) ? new Android.Graphics.Drawables.ColorDrawable(new Android.Graphics.Color(resources.Color(items[index]))) : null;
-        }
 
         public void Recycle() { }
     }
@@ -326,21 +224,11 @@ namespace Android.Content.Res
     {
         public Stream Open(string fileName) => global::System.IO.File.OpenRead(Path.Combine(ResourceTable.AssetsDirectory, fileName));
 
-        public Stream Open(string fileName, Access accessMode) => Open(fileName);
-
         public string[] List(string path)
         {
             string dir = Path.Combine(ResourceTable.AssetsDirectory, path);
             if (!Directory.Exists(dir)) return new string[0];
             return Directory.GetFileSystemEntries(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
         }
-    }
-
-    public enum Access
-    {
-        Unknown = 0,
-        Random = 1,
-        Streaming = 2,
-        Buffer = 3,
     }
 }

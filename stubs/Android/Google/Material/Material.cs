@@ -14,7 +14,6 @@ namespace Google.Android.Material.FloatingActionButton
     {
         public const int SizeNormal = 0;
         public const int SizeMini = 1;
-        public const int SizeAuto = -1;
 
         public FloatingActionButton(Context context) : base(context) { }
 
@@ -25,16 +24,6 @@ namespace Google.Android.Material.FloatingActionButton
         protected FloatingActionButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int Size { get; set; } = SizeNormal;
-
-        public int CustomSize { get; set; }
-
-        public bool UseCompatPadding { get; set; }
-
-        public bool IsOrWillBeShown => Visibility == ViewStates.Visible;
-
-        public bool IsOrWillBeHidden => Visibility != ViewStates.Visible;
-
-        public global::Android.Content.Res.ColorStateList BackgroundTintList { get; set; }
 
         public virtual void Show() => Visibility = ViewStates.Visible;
 
@@ -52,16 +41,6 @@ namespace Google.Android.Material.FloatingActionButton
         public ExtendedFloatingActionButton(Context context) : base(context) { }
 
         public ExtendedFloatingActionButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public bool Extended { get; private set; } = true;
-
-        public void Show() => Visibility = ViewStates.Visible;
-
-        public void Hide() => Visibility = ViewStates.Gone;
-
-        public void Extend() => Extended = true;
-
-        public void Shrink() => Extended = false;
     }
 }
 
@@ -88,8 +67,6 @@ namespace Google.Android.Material.TextField
 
         public string Hint { get; set; }
 
-        public bool HintEnabled { get; set; } = true;
-
         public bool ErrorEnabled { get; set; }
 
         public string Error
@@ -97,22 +74,6 @@ namespace Google.Android.Material.TextField
             get => error;
             set { error = value; if (!string.IsNullOrEmpty(value)) ErrorEnabled = true; }
         }
-
-        public Java.Lang.ICharSequence ErrorFormatted { get => error == null ? null : new Java.Lang.String(error); set => Error = value?.ToString(); }
-
-        public string HelperText { get; set; }
-
-        public bool HelperTextEnabled { get; set; }
-
-        public bool CounterEnabled { get; set; }
-
-        public int CounterMaxLength { get; set; }
-
-        public int EndIconMode { get; set; }
-
-        public bool PasswordVisibilityToggleEnabled { get; set; }
-
-        public void SetErrorTextAppearance(int resId) { }
 
         public override void AddView(View child, int index, ViewGroup.LayoutParams @params)
         {
@@ -142,58 +103,13 @@ namespace Google.Android.Material.Snackbar
     /// <summary>A snackbar: the host prints it; Last.PerformAction() stands for a tap on its action.</summary>
     public class Snackbar : Java.Lang.Object
     {
-        public const int LengthIndefinite = -2;
-        public const int LengthShort = -1;
-        public const int LengthLong = 0;
-
-        private Action<View> action;
         private readonly View view;
 
         private Snackbar(View view, string text, int duration) { this.view = view; Text = text; Duration = duration; }
 
         public string Text { get; private set; }
 
-        public string ActionText { get; private set; }
-
         public int Duration { get; set; }
-
-        public bool IsShown { get; private set; }
-
-        public View View => view;
-
-        public static Snackbar Last { get; private set; }
-
-        public static Snackbar Make(View view, string text, int duration) => new Snackbar(view, text, duration);
-
-        public static Snackbar Make(View view, Java.Lang.ICharSequence text, int duration) => new Snackbar(view, text?.ToString(), duration);
-
-        public static Snackbar Make(View view, int resId, int duration) => new Snackbar(view, view.Context.GetString(resId), duration);
-
-        public Snackbar SetText(string text) { Text = text; return this; }
-
-        public Snackbar SetAction(string text, Action<View> clickHandler) { ActionText = text; action = clickHandler; return this; }
-
-        public Snackbar SetAction(int resId, Action<View> clickHandler) => SetAction(view.Context.GetString(resId), clickHandler);
-
-        public Snackbar SetAction(string text, View.IOnClickListener listener) => SetAction(text, v => listener?.OnClick(v));
-
-        public Snackbar SetActionTextColor(global::Android.Graphics.Color color) => this;
-
-        public void Show()
-        {
-            IsShown = true;
-            Last = this;
-            global::Android.App.ActivityThread.Out.WriteLine("snackbar: " + Text + (ActionText != null ? " [" + ActionText + "]" : ""));
-        }
-
-        public void Dismiss() => IsShown = false;
-
-        /// <summary>The snackbar's action, as a tap on it.</summary>
-        public void PerformAction()
-        {
-            action?.Invoke(view);
-            Dismiss();
-        }
     }
 }
 
@@ -204,12 +120,6 @@ namespace Google.Android.Material.ProgressIndicator
         public LinearProgressIndicator(Context context) : base(context) { }
 
         public LinearProgressIndicator(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public void SetProgressCompat(int progress, bool animated) => Progress = progress;
-
-        public void Show() => Visibility = ViewStates.Visible;
-
-        public void Hide() => Visibility = ViewStates.Gone;
     }
 
     public class CircularProgressIndicator : ProgressBar
@@ -217,11 +127,5 @@ namespace Google.Android.Material.ProgressIndicator
         public CircularProgressIndicator(Context context) : base(context) { }
 
         public CircularProgressIndicator(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public void SetProgressCompat(int progress, bool animated) => Progress = progress;
-
-        public void Show() => Visibility = ViewStates.Visible;
-
-        public void Hide() => Visibility = ViewStates.Gone;
     }
 }

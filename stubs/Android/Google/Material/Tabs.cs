@@ -15,10 +15,6 @@ namespace Google.Android.Material.Tabs
     {
         public const int ModeScrollable = 0;
         public const int ModeFixed = 1;
-        public const int ModeAuto = 2;
-        public const int GravityFill = 0;
-        public const int GravityCenter = 1;
-        public const int GravityStart = 2;
 
         private readonly List<Tab> tabs = new List<Tab>();
         private readonly List<IOnTabSelectedListener> listeners = new List<IOnTabSelectedListener>();
@@ -40,13 +36,9 @@ namespace Google.Android.Material.Tabs
 
         public int TabMode { get; set; } = ModeFixed;
 
-        public int TabGravity { get; set; } = GravityFill;
-
         public int TabCount => tabs.Count;
 
         public int SelectedTabPosition => selected?.Position ?? -1;
-
-        public bool TabIndicatorFullWidth { get; set; } = true;
 
         public event EventHandler<TabSelectedEventArgs> TabSelected;
 
@@ -58,11 +50,7 @@ namespace Google.Android.Material.Tabs
 
         public Tab GetTabAt(int index) => index >= 0 && index < tabs.Count ? tabs[index] : null;
 
-        public void AddTab(Tab tab) => AddTab(tab, tabs.Count, tabs.Count == 0);
-
         public void AddTab(Tab tab, bool setSelected) => AddTab(tab, tabs.Count, setSelected);
-
-        public void AddTab(Tab tab, int position) => AddTab(tab, position, tabs.Count == 0);
 
         public void AddTab(Tab tab, int position, bool setSelected)
         {
@@ -71,15 +59,6 @@ namespace Google.Android.Material.Tabs
             if (setSelected) SelectTab(tab);
         }
 
-        public void RemoveTab(Tab tab)
-        {
-            tabs.Remove(tab);
-            strip.RemoveView(tab.View);
-            if (selected == tab) selected = null;
-        }
-
-        public void RemoveTabAt(int position) => RemoveTab(tabs[position]);
-
         public void RemoveAllTabs()
         {
             tabs.Clear();
@@ -87,19 +66,7 @@ namespace Google.Android.Material.Tabs
             selected = null;
         }
 
-        public void AddOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Add(listener);
-
-        public void RemoveOnTabSelectedListener(IOnTabSelectedListener listener) => listeners.Remove(listener);
-
-        public void ClearOnTabSelectedListeners() => listeners.Clear();
-
         public void SetTabTextColors(int normalColor, int selectedColor) { }
-
-        public void SetSelectedTabIndicatorColor(int color) { }
-
-        public void SetSelectedTabIndicatorHeight(int height) { }
-
-        public void SetSelectedTabIndicator(Drawable tabSelectedIndicator) { }
 
         public void SelectTab(Tab tab)
         {
@@ -155,39 +122,7 @@ namespace Google.Android.Material.Tabs
 
             public int Position => parent.tabs.IndexOf(this);
 
-            public string Text { get => text; set => SetText(value); }
-
-            public Java.Lang.ICharSequence TextFormatted { get => text == null ? null : new Java.Lang.String(text); set => SetText(value?.ToString()); }
-
-            public Drawable Icon { get; private set; }
-
-            public Java.Lang.Object Tag { get; set; }
-
-            public string ContentDescription { get; set; }
-
-            public global::Android.Views.View CustomView { get; private set; }
-
-            public bool IsSelected => parent.selected == this;
-
             public Tab SetText(string value) { text = value; View.Text = value; return this; }
-
-            public Tab SetText(int resId) => SetText(parent.Context.GetString(resId));
-
-            public Tab SetIcon(Drawable icon) { Icon = icon; return this; }
-
-            public Tab SetIcon(int resId) { Icon = parent.Context.GetDrawable(resId); return this; }
-
-            public Tab SetTag(Java.Lang.Object tag) { Tag = tag; return this; }
-
-            public Tab SetCustomView(global::Android.Views.View view)
-            {
-                CustomView = view;
-                View.RemoveCustom();
-                if (view != null) View.AddCustom(view);
-                return this;
-            }
-
-            public Tab SetCustomView(int layoutResId) => SetCustomView(LayoutInflater.From(parent.Context).Inflate(layoutResId, View, false));
 
             public void Select() => parent.SelectTab(this);
         }
@@ -206,14 +141,6 @@ namespace Google.Android.Material.Tabs
             }
 
             public string Text { get => label.Text; set => label.Text = value; }
-
-            internal void AddCustom(global::Android.Views.View view) { label.Visibility = ViewStates.Gone; AddView(view); }
-
-            internal void RemoveCustom()
-            {
-                for (int i = ChildCount - 1; i >= 0; i--) if (GetChildAt(i) != label) RemoveViewAt(i);
-                label.Visibility = ViewStates.Visible;
-            }
         }
 
         public interface IOnTabSelectedListener
@@ -254,27 +181,8 @@ namespace Google.Android.Material.Tabs
             tabs = tabLayout; pager = viewPager; strategy = tabConfigurationStrategy;
         }
 
-        public bool IsAttached { get; private set; }
-
-        public void Attach()
-        {
-            IsAttached = true;
-            tabs.RemoveAllTabs();
-            int count = pager.Adapter?.ItemCount ?? 0;
-            for (int i = 0; i < count; i++)
-            {
-                var tab = tabs.NewTab();
-                strategy.OnConfigureTab(tab, i);
-                tabs.AddTab(tab, i == pager.CurrentItem);
-            }
-            tabs.TabSelected += (s, e) => pager.CurrentItem = e.Tab.Position;
-        }
-
-        public void Detach() => IsAttached = false;
-
         public interface ITabConfigurationStrategy
         {
-            void OnConfigureTab(TabLayout.Tab tab, int position);
         }
     }
 }

@@ -10,7 +10,6 @@ namespace Android.Graphics.Pdf
 {
     public enum PdfRenderMode
     {
-        ForDisplay = 1,
         ForPrint = 2,
     }
 

@@ -14,17 +14,12 @@ namespace Java.Lang
 
     public sealed class Integer : Number
     {
-        public const int MaxValue = int.MaxValue;
-        public const int MinValue = int.MinValue;
 
         public Integer(int value) { Value = value; }
         public int Value { get; }
         public override double DoubleValue() => Value;
         public override int IntValue() => Value;
         public static int ParseInt(string s) => int.Parse(s, CultureInfo.InvariantCulture);
-        public static int ParseInt(string s, int radix) => System.Convert.ToInt32(s, radix);
-        public static Integer ValueOf(int value) => new Integer(value);
-        public static string ToHexString(int value) => value.ToString("x");
         public override bool Equals(object obj) => obj is Integer i && i.Value == Value;
         public override int GetHashCode() => Value;
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture);
@@ -38,7 +33,6 @@ namespace Java.Lang
         public long Value { get; }
         public override double DoubleValue() => Value;
         public override long LongValue() => Value;
-        public static long ParseLong(string s) => long.Parse(s, CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Long l && l.Value == Value;
         public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture);
@@ -52,8 +46,6 @@ namespace Java.Lang
         public float Value { get; }
         public override double DoubleValue() => Value;
         public override float FloatValue() => Value;
-        public static float ParseFloat(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-        public static bool IsNaN(float v) => float.IsNaN(v);
         public override bool Equals(object obj) => obj is Float f && f.Value.Equals(Value);
         public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture);
@@ -65,8 +57,6 @@ namespace Java.Lang
         public Double(double value) { Value = value; }
         public double Value { get; }
         public override double DoubleValue() => Value;
-        public static double ParseDouble(string s) => double.Parse(s, CultureInfo.InvariantCulture);
-        public static bool IsNaN(double v) => double.IsNaN(v);
         public override bool Equals(object obj) => obj is Double d && d.Value.Equals(Value);
         public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString(CultureInfo.InvariantCulture);
@@ -76,14 +66,10 @@ namespace Java.Lang
     public sealed class Boolean : Object
     {
         public static readonly Boolean True = new Boolean(true);
-        public static readonly Boolean False = new Boolean(false);
         public static readonly Class Type = Class.FromType(typeof(bool));
 
         public Boolean(bool value) { Value = value; }
         public bool Value { get; }
-        public bool BooleanValue() => Value;
-        public static bool ParseBoolean(string s) => string.Equals(s, "true", System.StringComparison.OrdinalIgnoreCase);
-        public static Boolean ValueOf(bool b) => b ? True : False;
         public override bool Equals(object obj) => obj is Boolean b && b.Value == Value;
         public override int GetHashCode() => Value ? 1231 : 1237;
         public override string ToString() => Value ? "true" : "false";

@@ -15,21 +15,7 @@ namespace Java.Lang
 
         public static Class FromType(Type type) => new Class(type);
 
-        public static Class ForName(string className) => new Class(System.Type.GetType(className, true));
-
         public string Name => Type.FullName;
-
-        public string SimpleName => Type.Name;
-
-        public string CanonicalName => Type.FullName;
-
-        public Class Superclass => Type.BaseType == null ? null : new Class(Type.BaseType);
-
-        public bool IsInstance(Object o) => o != null && Type.IsInstanceOfType(o);
-
-        public bool IsAssignableFrom(Class c) => Type.IsAssignableFrom(c.Type);
-
-        public Object NewInstance() => (Object)Activator.CreateInstance(Type);
 
         public Reflect.Field GetDeclaredField(string name)
         {
@@ -47,8 +33,6 @@ namespace Java.Lang
                 ?? throw new NoSuchMethodException(name);
             return new Reflect.Method(m);
         }
-
-        public Reflect.Method GetMethod(string name, params Class[] parameterTypes) => GetDeclaredMethod(name, parameterTypes);
 
         public override bool Equals(object obj) => obj is Class c && c.Type == Type;
 
@@ -92,14 +76,7 @@ namespace Java.Lang.Reflect
 
         internal Field(FieldInfo info, PropertyInfo property) { this.info = info; this.property = property; }
 
-        public string Name => info?.Name ?? property.Name;
-
         public Java.Lang.Object Get(Java.Lang.Object obj) => Wrap(info != null ? info.GetValue(obj) : property.GetValue(obj));
-
-        public void Set(Java.Lang.Object obj, Java.Lang.Object value)
-        {
-            if (info != null) info.SetValue(obj, value); else property.SetValue(obj, value);
-        }
 
         internal static Java.Lang.Object Wrap(object value) => value switch
         {
@@ -120,8 +97,6 @@ namespace Java.Lang.Reflect
         private readonly MethodInfo method;
 
         internal Method(MethodInfo method) { this.method = method; }
-
-        public string Name => method.Name;
 
         public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args)
         {

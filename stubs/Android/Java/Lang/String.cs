@@ -10,11 +10,8 @@ namespace Java.Lang
 {
     public interface ICharSequence : IEnumerable<char>, Android.Runtime.IJavaObject
     {
-        char CharAt(int index);
 
         int Length();
-
-        ICharSequence SubSequenceFormatted(int start, int end);
 
         string ToString();
     }
@@ -29,13 +26,7 @@ namespace Java.Lang
 
         public String(char[] value) { this.value = new string(value); }
 
-        public char CharAt(int index) => value[index];
-
         public int Length() => value.Length;
-
-        public ICharSequence SubSequenceFormatted(int start, int end) => new String(value.Substring(start, end - start));
-
-        public bool IsEmpty => value.Length == 0;
 
         public int CompareTo(object obj) => string.CompareOrdinal(value, obj?.ToString());
 
@@ -50,8 +41,6 @@ namespace Java.Lang
         IEnumerator IEnumerable.GetEnumerator() => value.GetEnumerator();
 
         public static explicit operator string(String s) => s?.value;
-
-        public static string ValueOf(object o) => o?.ToString() ?? "null";
 
         /// <summary>Java's String.format: %[index$][flags][width][.precision]conversion.</summary>
         public static string Format(string format, params object[] args)

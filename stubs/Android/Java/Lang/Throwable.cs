@@ -13,13 +13,7 @@ namespace Java.Lang
 
         public Throwable(Throwable cause) : base(cause?.Message, cause) { }
 
-        public Throwable Cause => InnerException as Throwable;
-
-        public string LocalizedMessage => Message;
-
         public virtual void PrintStackTrace() => Console.Error.WriteLine(ToString());
-
-        public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e.Message);
     }
 
     public partial class Exception : Throwable

@@ -25,21 +25,9 @@ namespace Java.Util
         }
 
         public static Locale Default => new Locale(CultureInfo.CurrentCulture);
-        public static Locale English => new Locale("en");
-        public static Locale Us => new Locale("en", "US");
-        public static Locale Uk => new Locale("en", "GB");
-        public static Locale Root => new Locale(CultureInfo.InvariantCulture);
 
         public string Language { get; }
         public string Country { get; }
-        public string DisplayLanguage => culture.DisplayName;
-        public string DisplayName => culture.DisplayName;
-
-        public string ToLanguageTag() => Country.Length > 0 ? Language + "-" + Country : Language;
-
-        public CultureInfo ToCulture() => culture;
-
-        public static Locale GetDefault() => Default;
 
         public override string ToString() => Country.Length > 0 ? Language + "_" + Country : Language;
     }

@@ -12,16 +12,6 @@ namespace Java.Util
         internal bool Cancelled;
 
         public abstract void Run();
-
-        public virtual bool Cancel()
-        {
-            bool was = !Cancelled;
-            Cancelled = true;
-            Owner?.Drop(this);
-            return was;
-        }
-
-        public long ScheduledExecutionTime() => 0;
     }
 
     /// <summary>A timer: its tasks run on a background thread once or at a fixed rate until cancelled.</summary>
@@ -60,8 +50,6 @@ namespace Java.Util
 
         public void Schedule(TimerTask task, long delay) => Add(task, delay, 0);
 
-        public void Schedule(TimerTask task, long delay, long period) => Add(task, delay, period);
-
         public void ScheduleAtFixedRate(TimerTask task, long delay, long period) => Add(task, delay, period);
 
         public void Cancel()
@@ -73,8 +61,6 @@ namespace Java.Util
                 tasks.Clear();
             }
         }
-
-        public int Purge() => 0;
     }
 }
 
@@ -92,8 +78,6 @@ namespace Java.Util.Concurrent.Atomic
 
         public void Set(bool newValue) => Volatile.Write(ref value, newValue ? 1 : 0);
 
-        public bool GetAndSet(bool newValue) => Interlocked.Exchange(ref value, newValue ? 1 : 0) != 0;
-
         public bool CompareAndSet(bool expect, bool update) =>
             Interlocked.CompareExchange(ref value, update ? 1 : 0, expect ? 1 : 0) == (expect ? 1 : 0);
 
@@ -110,18 +94,6 @@ namespace Java.Util.Concurrent.Atomic
 
         public int Get() => Volatile.Read(ref value);
 
-        public void Set(int newValue) => Volatile.Write(ref value, newValue);
-
-        public int IncrementAndGet() => Interlocked.Increment(ref value);
-
-        public int DecrementAndGet() => Interlocked.Decrement(ref value);
-
-        public int GetAndIncrement() => Interlocked.Increment(ref value) - 1;
-
-        public int AddAndGet(int delta) => Interlocked.Add(ref value, delta);
-
-        public bool CompareAndSet(int expect, int update) => Interlocked.CompareExchange(ref value, update, expect) == expect;
-
         public override double DoubleValue() => Get();
 
         public override int IntValue() => Get();
@@ -136,11 +108,5 @@ namespace Java.Util.Concurrent.Atomic
         public AtomicReference() { }
 
         public AtomicReference(Java.Lang.Object initialValue) { value = initialValue; }
-
-        public Java.Lang.Object Get() => Volatile.Read(ref value);
-
-        public void Set(Java.Lang.Object newValue) => Volatile.Write(ref value, newValue);
-
-        public bool CompareAndSet(Java.Lang.Object expect, Java.Lang.Object update) => Interlocked.CompareExchange(ref value, update, expect) == expect;
     }
 }

@@ -8,48 +8,28 @@ namespace Android.Views.Animations
 {
     public enum Dimension
     {
-        Absolute = 0,
         RelativeToSelf = 1,
-        RelativeToParent = 2,
     }
 
     public enum RepeatMode
     {
         Restart = 1,
-        Reverse = 2,
     }
 
     public interface IInterpolator : Android.Animation.ITimeInterpolator { }
 
     public class LinearInterpolator : Java.Lang.Object, IInterpolator
     {
-        public float GetInterpolation(float input) => input;
     }
 
     public class AccelerateInterpolator : Java.Lang.Object, IInterpolator
     {
         public AccelerateInterpolator() { }
         public AccelerateInterpolator(float factor) { }
-        public float GetInterpolation(float input) => input * input;
-    }
-
-    public class DecelerateInterpolator : Java.Lang.Object, IInterpolator
-    {
-        public DecelerateInterpolator() { }
-        public DecelerateInterpolator(float factor) { }
-        public float GetInterpolation(float input) => 1 - (1 - input) * (1 - input);
     }
 
     public class AccelerateDecelerateInterpolator : Java.Lang.Object, IInterpolator
     {
-        public float GetInterpolation(float input) => (float)(Math.Cos((input + 1) * Math.PI) / 2.0 + 0.5);
-    }
-
-    public class OvershootInterpolator : Java.Lang.Object, IInterpolator
-    {
-        public OvershootInterpolator() { }
-        public OvershootInterpolator(float tension) { }
-        public float GetInterpolation(float input) => input;
     }
 
     public abstract class Animation : Java.Lang.Object
@@ -60,17 +40,11 @@ namespace Android.Views.Animations
 
         public long Duration { get; set; }
 
-        public long StartOffset { get; set; }
-
         public IInterpolator Interpolator { get; set; }
 
         public int RepeatCount { get; set; }
 
         public RepeatMode RepeatMode { get; set; } = RepeatMode.Restart;
-
-        public bool FillAfter { get; set; }
-
-        public bool FillBefore { get; set; } = true;
 
         public bool HasStarted { get; private set; }
 
@@ -84,20 +58,12 @@ namespace Android.Views.Animations
 
         private IAnimationListener listener;
 
-        public void SetAnimationListener(IAnimationListener l) => listener = l;
-
-        public void SetInterpolator(Context context, int resId) { }
-
-        public void Start() => HasStarted = false;
-
         public void Cancel()
         {
             if (!running) return;
             running = false;
             End();
         }
-
-        public void Reset() { HasStarted = false; HasEnded = false; }
 
         /// <summary>Runs the animation on a view: start now, end on the UI loop (a repeating one when cleared).</summary>
         internal void Run(View view)
@@ -172,31 +138,5 @@ namespace Android.Views.Animations
 
         public TranslateAnimation(Dimension fromXType, float fromXValue, Dimension toXType, float toXValue,
             Dimension fromYType, float fromYValue, Dimension toYType, float toYValue) { }
-    }
-
-    public class AlphaAnimation : Animation
-    {
-        public AlphaAnimation(float fromAlpha, float toAlpha) { }
-    }
-
-    public class ScaleAnimation : Animation
-    {
-        public ScaleAnimation(float fromX, float toX, float fromY, float toY) { }
-
-        public ScaleAnimation(float fromX, float toX, float fromY, float toY, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) { }
-    }
-
-    public class AnimationSet : Animation
-    {
-        public AnimationSet(bool shareInterpolator) { }
-
-        public void AddAnimation(Animation a) { }
-    }
-
-    public static class AnimationUtils
-    {
-        public static Animation LoadAnimation(Context context, int id) => new AlphaAnimation(1, 1);
-
-        public static long CurrentAnimationTimeMillis() => Android.OS.SystemClock.UptimeMillis();
     }
 }

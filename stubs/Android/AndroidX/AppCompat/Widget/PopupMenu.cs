@@ -9,7 +9,5 @@ namespace AndroidX.AppCompat.Widget
         public PopupMenu(Context context, Android.Views.View anchor) : base(context, anchor) { }
 
         public PopupMenu(Context context, Android.Views.View anchor, GravityFlags gravity) : base(context, anchor, gravity) { }
-
-        public void SetForceShowIcon(bool forceShow) { }
     }
 }
