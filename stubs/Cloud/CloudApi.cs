@@ -1,6 +1,7 @@
 // The cloud server stand-in's endpoints: the ones the app's cloud client (006 M2CloudApi) calls, read as the
 // multipart posts M2CloudHttp builds and answered as the m2ApiResult XML that M2ApiResult parses (a file download
-// answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); the licence and purchase services always refuse
+// answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); an account registered
+// here needs its password and is asked for the survey until it is answered; the licence and purchase services always refuse
 // and make no key; project and profile sync store what they are sent and hand it back.
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,7 @@ namespace Cloud
             public DateTime? ServerTime;
             public XElement Data;
             public IEnumerable<XElement> Datas;
+            public Dictionary<string, string> Dict;
             public byte[] File;
         }
 
@@ -82,7 +84,10 @@ namespace Cloud
                     return Ok();
                 case "user/login":
                     account = _store.Account(Field(form, "m2Id"));
-                    return Ok();
+                    string password;
+                    if (account.Details != null && account.Details.TryGetValue("password", out password) && password != Field(form, "password"))
+                        return No("The e-mail or password is wrong.");
+                    return new Reply { Result = true, Dict = new Dictionary<string, string> { { "IsNeedSurvey", (account.Details != null && account.Survey == null).ToString() } } };
                 case "user/thirdpartylogin":
                     account = _store.Account(Field(form, "ThirdPartyEmail") ?? Field(form, "ThirdPartyUserId"));
                     return Ok(new XElement("M2User", new XAttribute("UserAccount", account.Id)));
@@ -102,7 +107,9 @@ namespace Cloud
             switch (path)
             {
                 case "user/islogined":
+                    return Ok();
                 case "user/usersurvey":
+                    account.Survey = Field(form, "surveyString");
                     return Ok();
                 case "user/token":
                     return Ok(message: Guid.NewGuid().ToString("N"));
@@ -289,7 +296,8 @@ namespace Cloud
                     reply.Message == null ? null : new XAttribute("message", reply.Message),
                     reply.ServerTime == null ? null : new XAttribute("serverTime", reply.ServerTime.Value),
                     reply.Data == null ? null : new XElement("data", reply.Data),
-                    reply.Datas == null ? null : new XElement("datas", reply.Datas));
+                    reply.Datas == null ? null : new XElement("datas", reply.Datas),
+                    reply.Dict == null ? null : new XElement("dict", reply.Dict.Select(kv => new XElement("item", new XAttribute("key", kv.Key), new XAttribute("value", kv.Value)))));
                 bytes = Encoding.UTF8.GetBytes(root.ToString(SaveOptions.DisableFormatting));
                 response.ContentType = "text/xml; charset=utf-8";
             }

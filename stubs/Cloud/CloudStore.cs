@@ -29,6 +29,8 @@ namespace Cloud
         public string Id;
         /// <summary>What the account was registered with (names, phone, business...).</summary>
         public IDictionary<string, string> Details;
+        /// <summary>The survey's answers (JSON), once sent.</summary>
+        public string Survey;
         public readonly Dictionary<string, CloudItem> Projects = new Dictionary<string, CloudItem>();
         public readonly Dictionary<string, CloudItem> Profiles = new Dictionary<string, CloudItem>();
         public XElement TagTree;

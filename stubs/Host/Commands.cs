@@ -342,6 +342,8 @@ namespace Host
             if (!on && a[1] != "off" && a[1] != "false" && a[1] != "0") throw new ArgumentException("usage: check ID on|off");
             var v = Find(a[0]);
             Require(v);
+            // A row's title names the row's own check box or switch (a settings row).
+            if (!(v is ICheckable) && v.Parent is ViewGroup row) v = Screen.All(row).FirstOrDefault(x => x is ICheckable) ?? v;
             if (!(v is ICheckable c)) throw new InvalidOperationException("view " + Screen.Name(v) + " can't be checked");
             if (v is RadioButton && !on) throw new InvalidOperationException("a radio button is unchecked by checking another");
             c.Checked = on;

@@ -73,7 +73,7 @@ namespace Host
         {
             AndroidX.ViewPager.Widget.ViewPager pager => pager.IsCurrentPage(child),
             AndroidX.DrawerLayout.Widget.DrawerLayout drawer => drawer.IsShownChild(child),
-            AndroidX.RecyclerView.Widget.RecyclerView list when list.Parent?.Parent is AndroidX.ViewPager2.Widget.ViewPager2 p2 => p2.CurrentPageView == child,
+            AndroidX.RecyclerView.Widget.RecyclerView list when list.Parent is AndroidX.ViewPager2.Widget.ViewPager2 p2 => p2.CurrentPageView == child,
             _ => true,
         };
 

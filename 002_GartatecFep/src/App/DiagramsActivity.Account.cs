@@ -1,3 +1,5 @@
+using Gartatec.Droid.Lifecycle;
+
 namespace Gartatec.Fep.App
 {
     /// <summary>
@@ -10,6 +12,13 @@ namespace Gartatec.Fep.App
             SupportFragmentManager.BeginTransaction()
                 .Replace(Resource.Id.fl_drawer, new AccountInfoFragment())
                 .Commit();
+            // A log out in the drawer changes what the list offers, as a sign-in does.
+            AccountViewModel.Create(this, Application).LdLogoutSeccessed.Observe(this, new CustomObserver(v =>
+            {
+                InvalidateOptionsMenu();
+                _viewModel.RefreshLicenseInfo();
+                ShowTags();
+            }));
         }
 
         partial void ShowLoginTip()

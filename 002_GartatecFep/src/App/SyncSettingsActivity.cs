@@ -125,8 +125,8 @@ namespace Gartatec.Fep.App
                 _dialog.Dismiss();
             }
             // PostAction runs on the UI thread after the worker has produced its result; clearing
-            // _thread is what lets the next upload or download start.
-            _thread.Abort();
+            // _thread is what lets the next upload or download start. The worker has handed its
+            // result on; .NET cannot abort a thread, so it is only let go.
             _thread = null;
             string message;
             if(result.Item1)
