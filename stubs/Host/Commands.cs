@@ -71,8 +71,11 @@ namespace Host
                 case "shot":
                     Shot(rest, output);
                     break;
+                case "wait":
+                    Wait(rest);
+                    break;
                 default:
-                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, quit)");
+                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, wait, quit)");
             }
         }
 
@@ -342,9 +345,22 @@ namespace Host
             if (!on && a[1] != "off" && a[1] != "false" && a[1] != "0") throw new ArgumentException("usage: check ID on|off");
             var v = Find(a[0]);
             Require(v);
+            // A row's title names the row's own check box or switch (a settings row).
+            if (!(v is ICheckable) && v.Parent is ViewGroup row) v = Screen.All(row).FirstOrDefault(x => x is ICheckable) ?? v;
             if (!(v is ICheckable c)) throw new InvalidOperationException("view " + Screen.Name(v) + " can't be checked");
             if (v is RadioButton && !on) throw new InvalidOperationException("a radio button is unchecked by checking another");
             c.Checked = on;
+        }
+
+        /// <summary>Runs the UI loop until the view is shown (at most 10 s): for work the app does off the UI thread.</summary>
+        private static void Wait(string name)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                try { Find(name); return; }
+                catch (InvalidOperationException) when (clock.ElapsedMilliseconds < 10000) { ActivityThread.RunUntilIdle(20, 100); }
+            }
         }
 
         private static void Touch(string rest)
