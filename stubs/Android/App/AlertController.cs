@@ -57,12 +57,6 @@ namespace Android.App
             if (titleView != null) { titleView.Text = title; titleView.Visibility = string.IsNullOrEmpty(title) ? ViewStates.Gone : ViewStates.Visible; }
         }
 
-        public void SetMessage(string message)
-        {
-            Message = message;
-            if (messageView != null) { messageView.Text = message; messageView.Visibility = string.IsNullOrEmpty(message) ? ViewStates.Gone : ViewStates.Visible; }
-        }
-
         /// <summary>Builds the dialog's views.</summary>
         public void Install()
         {

@@ -26,8 +26,6 @@ namespace Android.OS
         }
 
         public Java.IO.FileDescriptor FileDescriptor { get; }
-
-        public void Close() { }
     }
 
     public static class FileUtils

@@ -13,61 +13,38 @@ namespace Android.Views
 {
     public interface IMenu
     {
-        bool HasVisibleItems { get; }
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        IMenuItem Add(int groupId, int itemId, int order, int titleRes);
-        IMenuItem Add(string title);
-        IMenuItem Add(int titleRes);
         ISubMenu AddSubMenu(int groupId, int itemId, int order, string title);
-        ISubMenu AddSubMenu(string title);
-        void Clear();
-        void Close();
         IMenuItem FindItem(int id);
         IMenuItem GetItem(int index);
-        void RemoveGroup(int groupId);
         void RemoveItem(int id);
-        void SetGroupCheckable(int group, bool checkable, bool exclusive);
-        void SetGroupEnabled(int group, bool enabled);
-        void SetGroupVisible(int group, bool visible);
         int Size();
     }
 
     public interface ISubMenu : IMenu
     {
         IMenuItem Item { get; }
-        ISubMenu SetHeaderTitle(string title);
     }
 
     public interface IMenuItem
     {
         View ActionView { get; }
-        bool HasSubMenu { get; }
         Drawable Icon { get; }
-        int GroupId { get; }
         int ItemId { get; }
-        int Order { get; }
-        bool IsCheckable { get; }
-        bool IsChecked { get; }
         bool IsEnabled { get; }
         bool IsVisible { get; }
         ISubMenu SubMenu { get; }
         Java.Lang.ICharSequence TitleFormatted { get; }
-        Intent Intent { get; }
-        bool CollapseActionView();
-        bool ExpandActionView();
         IMenuItem SetActionView(View view);
         IMenuItem SetActionView(int resId);
         IMenuItem SetCheckable(bool checkable);
         IMenuItem SetChecked(bool @checked);
         IMenuItem SetEnabled(bool enabled);
-        IMenuItem SetIcon(Drawable icon);
         IMenuItem SetIcon(int iconRes);
-        IMenuItem SetIntent(Intent intent);
         IMenuItem SetShowAsAction(ShowAsAction actionEnum);
         IMenuItem SetTitle(Java.Lang.ICharSequence title);
         IMenuItem SetTitle(int title);
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener);
     }
 
     public interface IMenuItemOnMenuItemClickListener
@@ -78,13 +55,6 @@ namespace Android.Views
     public static class IMenuItemExtensions
     {
         public static IMenuItem SetTitle(this IMenuItem item, string title) => item.SetTitle(new Java.Lang.String(title));
-
-        public static IMenuItem SetTitleCondensed(this IMenuItem item, string title) => item;
-    }
-
-    public static class IMenuExtensions
-    {
-        public static ISubMenu AddSubMenu(this IMenu menu, int groupId, int itemId, int order, Java.Lang.ICharSequence title) => menu.AddSubMenu(groupId, itemId, order, title?.ToString());
     }
 
     /// <summary>The stand-in's menu: a list of items in order.</summary>
@@ -101,8 +71,6 @@ namespace Android.Views
         /// <summary>Called when an item is selected (the owner: an activity, a popup, an action mode).</summary>
         public Func<IMenuItem, bool> OnSelected { get; set; }
 
-        public bool HasVisibleItems => items.Any(i => i.IsVisible);
-
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
             var item = new MenuItem(this, groupId, itemId, order, title);
@@ -110,28 +78,12 @@ namespace Android.Views
             return item;
         }
 
-        public IMenuItem Add(int groupId, int itemId, int order, int titleRes) => Add(groupId, itemId, order, Context.GetString(titleRes));
-
-        public IMenuItem Add(string title) => Add(0, 0, 0, title);
-
-        public IMenuItem Add(int titleRes) => Add(0, 0, 0, titleRes);
-
-        public IMenuItem Add(Java.Lang.ICharSequence title) => Add(0, 0, 0, title?.ToString());
-
-        public IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title) => Add(groupId, itemId, order, title?.ToString());
-
         public ISubMenu AddSubMenu(int groupId, int itemId, int order, string title)
         {
             var item = (MenuItem)Add(groupId, itemId, order, title);
             item.Sub = new SubMenu(Context, item);
             return item.Sub;
         }
-
-        public ISubMenu AddSubMenu(string title) => AddSubMenu(0, 0, 0, title);
-
-        public void Clear() => items.Clear();
-
-        public void Close() { }
 
         public IMenuItem FindItem(int id)
         {
@@ -146,15 +98,7 @@ namespace Android.Views
 
         public IMenuItem GetItem(int index) => items[index];
 
-        public void RemoveGroup(int groupId) => items.RemoveAll(i => i.GroupId == groupId);
-
         public void RemoveItem(int id) => items.RemoveAll(i => i.ItemId == id);
-
-        public void SetGroupCheckable(int group, bool checkable, bool exclusive) { foreach (var i in items.Where(i => i.GroupId == group)) i.SetCheckable(checkable); }
-
-        public void SetGroupEnabled(int group, bool enabled) { foreach (var i in items.Where(i => i.GroupId == group)) i.SetEnabled(enabled); }
-
-        public void SetGroupVisible(int group, bool visible) { foreach (var i in items.Where(i => i.GroupId == group)) i.SetVisible(visible); }
 
         public int Size() => items.Count;
 
@@ -176,8 +120,6 @@ namespace Android.Views
         internal SubMenu(Context context, MenuItem item) : base(context) { Item = item; }
 
         public IMenuItem Item { get; }
-
-        public ISubMenu SetHeaderTitle(string title) => this;
     }
 
     public sealed class MenuItem : Java.Lang.Object, IMenuItem
@@ -193,7 +135,6 @@ namespace Android.Views
 
         public string Title { get; private set; }
         public View ActionView { get; private set; }
-        public bool HasSubMenu => Sub != null;
         public Drawable Icon { get; private set; }
         public int GroupId { get; }
         public int ItemId { get; }
@@ -202,27 +143,20 @@ namespace Android.Views
         public bool IsChecked { get; private set; }
         public bool IsEnabled { get; private set; } = true;
         public bool IsVisible { get; private set; } = true;
-        public bool IsActionViewExpanded { get; private set; }
         public ShowAsAction ShowAsAction { get; private set; }
         public ISubMenu SubMenu => Sub;
         public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
         public Intent Intent { get; private set; }
-
-        public bool CollapseActionView() { IsActionViewExpanded = false; return true; }
-        public bool ExpandActionView() { IsActionViewExpanded = true; return true; }
         public IMenuItem SetActionView(View view) { ActionView = view; return this; }
         public IMenuItem SetActionView(int resId) { ActionView = LayoutInflater.From(Owner.Context).Inflate(resId, null); return this; }
         public IMenuItem SetCheckable(bool checkable) { IsCheckable = checkable; return this; }
         public IMenuItem SetChecked(bool @checked) { IsChecked = @checked; return this; }
         public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
-        public IMenuItem SetIcon(Drawable icon) { Icon = icon; return this; }
         public IMenuItem SetIcon(int iconRes) { Icon = iconRes == 0 ? null : Owner.Context.Resources.GetDrawable(iconRes); return this; }
-        public IMenuItem SetIntent(Intent intent) { Intent = intent; return this; }
         public IMenuItem SetShowAsAction(ShowAsAction actionEnum) { ShowAsAction = actionEnum; return this; }
         public IMenuItem SetTitle(Java.Lang.ICharSequence title) { Title = title?.ToString(); return this; }
         public IMenuItem SetTitle(int title) { Title = Owner.Context.GetString(title); return this; }
         public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-        public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener l) { ClickListener = l; return this; }
 
         public override string ToString() => Title;
     }

@@ -394,8 +394,6 @@ namespace Android.Views
 
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; Invalidate(); }
 
-        public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
-
         public void BringToFront()
         {
             if (Parent is ViewGroup g) g.MoveToFront(this);

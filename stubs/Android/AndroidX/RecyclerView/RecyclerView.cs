@@ -16,11 +16,8 @@ namespace AndroidX.RecyclerView.Widget
     public partial class RecyclerView : ViewGroup
     {
         public const int NoPosition = -1;
-        public const int Horizontal = 0;
         public const int Vertical = 1;
         public const int ScrollStateIdle = 0;
-        public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
         public const long NoId = -1;
 
         private Adapter adapter;
@@ -44,18 +41,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public bool HasFixedSize { get; set; }
 
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
-
-        public bool NestedScrollingEnabled { get; set; } = true;
-
         public ItemAnimator ItemAnimatorValue { get; private set; }
-
-        public int ScrollState { get; private set; } = ScrollStateIdle;
-
-        public int ItemDecorationCount => decorations.Count;
-
-        /// <summary>The bound holders, one per item, in adapter order.</summary>
-        public IReadOnlyList<ViewHolder> Holders => holders;
 
         public Adapter GetAdapter() => adapter;
 
@@ -71,8 +57,6 @@ namespace AndroidX.RecyclerView.Widget
             MarkStale();
         }
 
-        public void SwapAdapter(Adapter value, bool removeAndRecycleExistingViews) => SetAdapter(value);
-
         public LayoutManager GetLayoutManager() => layout;
 
         public virtual void SetLayoutManager(LayoutManager value)
@@ -84,70 +68,21 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SetItemAnimator(ItemAnimator animator) => ItemAnimatorValue = animator;
 
-        public ItemAnimator GetItemAnimator() => ItemAnimatorValue;
-
         public void AddItemDecoration(ItemDecoration decor) { decorations.Add(decor); RequestLayout(); }
-
-        public void AddItemDecoration(ItemDecoration decor, int index) { decorations.Insert(index < 0 ? decorations.Count : index, decor); RequestLayout(); }
 
         public void RemoveItemDecoration(ItemDecoration decor) { decorations.Remove(decor); RequestLayout(); }
 
-        public void RemoveItemDecorationAt(int index) { decorations.RemoveAt(index); RequestLayout(); }
-
-        public ItemDecoration GetItemDecorationAt(int index) => decorations[index];
-
-        public void InvalidateItemDecorations() => RequestLayout();
-
         public void AddOnItemTouchListener(IOnItemTouchListener listener) => touchListeners.Add(listener);
-
-        public void RemoveOnItemTouchListener(IOnItemTouchListener listener) => touchListeners.Remove(listener);
 
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
 
-        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
-
-        public void ClearOnScrollListeners() => scrollListeners.Clear();
-
-        public event EventHandler<ScrollEventArgs> ScrollChange;
-
         public void ScrollToPosition(int position) => layout?.ScrollToPosition(position);
-
-        public void SmoothScrollToPosition(int position) => ScrollToPosition(position);
-
-        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
-
-        public void StopScroll() { }
-
-        public bool CanScrollVertically(int direction) => false;
-
-        public bool CanScrollHorizontally(int direction) => false;
-
-        public bool IsComputingLayout => false;
-
-        public bool IsAnimating => false;
 
         public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
 
-        public int GetChildLayoutPosition(View child) => GetChildAdapterPosition(child);
-
-        public long GetChildItemId(View child) => GetChildViewHolder(child)?.ItemId ?? NoId;
-
         public ViewHolder GetChildViewHolder(View child) => holders.FirstOrDefault(h => h.ItemView == child);
 
-        public ViewHolder FindContainingViewHolder(View view)
-        {
-            for (View v = view; v != null; v = v.Parent as View)
-                if (v.Parent == this) return GetChildViewHolder(v);
-            return null;
-        }
-
-        public View FindContainingItemView(View view) => FindContainingViewHolder(view)?.ItemView;
-
         public ViewHolder FindViewHolderForAdapterPosition(int position) => holders.FirstOrDefault(h => h.AdapterPosition == position);
-
-        public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
-
-        public ViewHolder FindViewHolderForItemId(long id) => holders.FirstOrDefault(h => h.ItemId == id);
 
         public View FindChildViewUnder(float x, float y)
         {
@@ -283,12 +218,6 @@ namespace AndroidX.RecyclerView.Widget
 
         protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams;
 
-        internal void DispatchScrolled(int dx, int dy)
-        {
-            foreach (var l in scrollListeners.ToArray()) l.OnScrolled(this, dx, dy);
-            ScrollChange?.Invoke(this, new ScrollEventArgs(dx, dy));
-        }
-
         public class ScrollEventArgs : EventArgs
         {
             public ScrollEventArgs(int dx, int dy) { Dx = dx; Dy = dy; }
@@ -309,36 +238,15 @@ namespace AndroidX.RecyclerView.Widget
             internal ViewHolder Holder { get; set; }
 
             public int ViewAdapterPosition => Holder?.AdapterPosition ?? NoPosition;
-
-            public int ViewLayoutPosition => Holder?.LayoutPosition ?? NoPosition;
-
-            public int AbsoluteAdapterPosition => ViewAdapterPosition;
-
-            public int BindingAdapterPosition => ViewAdapterPosition;
-
-            public bool IsItemChanged => false;
-
-            public bool IsItemRemoved => false;
-
-            public bool IsViewInvalid => false;
         }
 
         public class State : Java.Lang.Object
         {
             public int ItemCount { get; internal set; }
-
-            public bool IsPreLayout => false;
-
-            public bool IsMeasuring => false;
-
-            public bool WillRunPredictiveAnimations() => false;
-
-            public bool DidStructureChange() => false;
         }
 
         public class Recycler : Java.Lang.Object
         {
-            public View GetViewForPosition(int position) => null;
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -355,23 +263,11 @@ namespace AndroidX.RecyclerView.Widget
 
             public int AdapterPosition => Position;
 
-            public int LayoutPosition => Position;
-
             public int BindingAdapterPosition => Position;
-
-            public int AbsoluteAdapterPosition => Position;
-
-            public int OldPosition => NoPosition;
 
             public long ItemId { get; internal set; } = NoId;
 
             public int ItemViewType { get; internal set; }
-
-            public bool IsRecyclable { get; private set; } = true;
-
-            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
-
-            public Adapter BindingAdapter => Owner?.adapter;
 
             public override string ToString() => GetType().Name + "{position=" + Position + "}";
         }
@@ -389,8 +285,6 @@ namespace AndroidX.RecyclerView.Widget
 
             public bool HasStableIds { get; private set; }
 
-            public void SetHasStableIds(bool hasStableIds) => HasStableIds = hasStableIds;
-
             public virtual long GetItemId(int position) => NoId;
 
             public virtual int GetItemViewType(int position) => 0;
@@ -400,12 +294,6 @@ namespace AndroidX.RecyclerView.Widget
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
 
             public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
-
-            public virtual void OnViewRecycled(ViewHolder holder) { }
-
-            public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
-
-            public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
 
             public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
 
@@ -420,12 +308,6 @@ namespace AndroidX.RecyclerView.Widget
 
             public void BindViewHolder(ViewHolder holder, int position) => OnBindViewHolder(holder, position, new List<Java.Lang.Object>());
 
-            public void RegisterAdapterDataObserver(AdapterDataObserver observer) => observers.Add(observer);
-
-            public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => observers.Remove(observer);
-
-            public bool HasObservers => observers.Count > 0 || views.Count > 0;
-
             internal void Attach(RecyclerView view) { views.Add(view); OnAttachedToRecyclerView(view); }
 
             internal void Detach(RecyclerView view) { views.Remove(view); OnDetachedFromRecyclerView(view); }
@@ -438,9 +320,7 @@ namespace AndroidX.RecyclerView.Widget
 
             public void NotifyDataSetChanged() => Changed(o => o.OnChanged());
             public void NotifyItemChanged(int position) => Changed(o => o.OnItemRangeChanged(position, 1));
-            public void NotifyItemChanged(int position, Java.Lang.Object payload) => Changed(o => o.OnItemRangeChanged(position, 1));
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed(o => o.OnItemRangeChanged(positionStart, itemCount));
-            public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Changed(o => o.OnItemRangeChanged(positionStart, itemCount));
             public void NotifyItemInserted(int position) => Changed(o => o.OnItemRangeInserted(position, 1));
             public void NotifyItemRangeInserted(int positionStart, int itemCount) => Changed(o => o.OnItemRangeInserted(positionStart, itemCount));
             public void NotifyItemRemoved(int position) => Changed(o => o.OnItemRangeRemoved(position, 1));
@@ -468,10 +348,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract class ItemAnimator : Java.Lang.Object
         {
-            public long AddDuration { get; set; } = 120;
-            public long RemoveDuration { get; set; } = 120;
-            public long MoveDuration { get; set; } = 250;
-            public long ChangeDuration { get; set; } = 250;
         }
 
         public interface IOnItemTouchListener
@@ -481,16 +357,8 @@ namespace AndroidX.RecyclerView.Widget
             void OnRequestDisallowInterceptTouchEvent(bool disallowIntercept);
         }
 
-        public class SimpleOnItemTouchListener : Java.Lang.Object, IOnItemTouchListener
-        {
-            public virtual bool OnInterceptTouchEvent(RecyclerView rv, MotionEvent e) => false;
-            public virtual void OnTouchEvent(RecyclerView rv, MotionEvent e) { }
-            public virtual void OnRequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
-        }
-
         public abstract class OnScrollListener : Java.Lang.Object
         {
-            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
             public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
 
@@ -507,23 +375,7 @@ namespace AndroidX.RecyclerView.Widget
 
             public int ItemCount => RecyclerView?.adapter?.ItemCount ?? 0;
 
-            public int Width => RecyclerView?.Width ?? 0;
-
-            public int Height => RecyclerView?.Height ?? 0;
-
-            public int PaddingLeft => RecyclerView?.PaddingLeft ?? 0;
-
-            public int PaddingRight => RecyclerView?.PaddingRight ?? 0;
-
-            public int PaddingTop => RecyclerView?.PaddingTop ?? 0;
-
-            public int PaddingBottom => RecyclerView?.PaddingBottom ?? 0;
-
-            public bool AutoMeasureEnabled { get; set; } = true;
-
             public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
-
-            public View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
 
             public int GetPosition(View view) => RecyclerView?.GetChildAdapterPosition(view) ?? NoPosition;
 
@@ -536,8 +388,6 @@ namespace AndroidX.RecyclerView.Widget
             public virtual bool CanScrollVertically() => false;
 
             public virtual bool CanScrollHorizontally() => false;
-
-            public void RequestLayout() => RecyclerView?.RequestLayout();
 
             /// <summary>The items in one column (or row); a grid's column count.</summary>
             internal virtual bool IsVertical => true;

@@ -10,14 +10,11 @@ namespace Java.IO
 
     public interface ICloseable : IDisposable
     {
-        void Close();
     }
 
     public class File : Java.Lang.Object, ISerializable, IComparable
     {
         public static readonly string Separator = "/";
-        public static readonly char SeparatorChar = '/';
-        public static readonly string PathSeparator = ":";
 
         // An empty path names no file (it does not exist), as in Java.
         public File(string path) { AbsolutePath = string.IsNullOrEmpty(path) ? "" : System.IO.Path.GetFullPath(path); }
@@ -30,12 +27,6 @@ namespace Java.IO
 
         public string AbsolutePath { get; }
 
-        public File AbsoluteFile => this;
-
-        public string CanonicalPath => AbsolutePath;
-
-        public File CanonicalFile => this;
-
         public string Path => AbsolutePath;
 
         public string Name => System.IO.Path.GetFileName(AbsolutePath.TrimEnd('/'));
@@ -44,45 +35,11 @@ namespace Java.IO
 
         public File ParentFile => Parent == null ? null : new File(Parent);
 
-        public bool IsDirectory => Directory.Exists(AbsolutePath);
-
-        public bool IsFile => System.IO.File.Exists(AbsolutePath);
-
-        public bool IsHidden => Name.StartsWith(".");
-
-        public bool CanRead() => Exists();
-
-        public bool CanWrite() => true;
-
-        public long Length() => IsFile ? new FileInfo(AbsolutePath).Length : 0;
-
-        public long LastModified() => Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(AbsolutePath)).ToUnixTimeMilliseconds() : 0;
-
-        public bool SetLastModified(long time)
-        {
-            if (!Exists()) return false;
-            System.IO.File.SetLastWriteTimeUtc(AbsolutePath, DateTimeOffset.FromUnixTimeMilliseconds(time).UtcDateTime);
-            return true;
-        }
-
-        public long FreeSpace => new DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath) ?? "/").AvailableFreeSpace;
-
-        public long UsableSpace => FreeSpace;
-
-        public long TotalSpace => new DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath) ?? "/").TotalSize;
-
         public bool Exists() => System.IO.File.Exists(AbsolutePath) || Directory.Exists(AbsolutePath);
 
         public bool Mkdirs()
         {
             if (Exists()) return false;
-            Directory.CreateDirectory(AbsolutePath);
-            return true;
-        }
-
-        public bool Mkdir()
-        {
-            if (Exists() || !Directory.Exists(Parent)) return false;
             Directory.CreateDirectory(AbsolutePath);
             return true;
         }
@@ -95,42 +52,12 @@ namespace Java.IO
             return true;
         }
 
-        public static File CreateTempFile(string prefix, string suffix, File directory)
-        {
-            string dir = directory?.AbsolutePath ?? System.IO.Path.GetTempPath();
-            Directory.CreateDirectory(dir);
-            string path = System.IO.Path.Combine(dir, prefix + Guid.NewGuid().ToString("N").Substring(0, 12) + (suffix ?? ".tmp"));
-            System.IO.File.WriteAllBytes(path, new byte[0]);
-            return new File(path);
-        }
-
-        public static File CreateTempFile(string prefix, string suffix) => CreateTempFile(prefix, suffix, null);
-
         public bool Delete()
         {
             if (System.IO.File.Exists(AbsolutePath)) { System.IO.File.Delete(AbsolutePath); return true; }
             if (Directory.Exists(AbsolutePath) && !Directory.EnumerateFileSystemEntries(AbsolutePath).Any()) { Directory.Delete(AbsolutePath); return true; }
             return false;
         }
-
-        public void DeleteOnExit() { }
-
-        public bool RenameTo(File dest)
-        {
-            if (System.IO.File.Exists(AbsolutePath)) { System.IO.File.Move(AbsolutePath, dest.AbsolutePath, true); return true; }
-            if (Directory.Exists(AbsolutePath)) { Directory.Move(AbsolutePath, dest.AbsolutePath); return true; }
-            return false;
-        }
-
-        public string[] List() => IsDirectory ? Directory.GetFileSystemEntries(AbsolutePath).Select(System.IO.Path.GetFileName).ToArray() : null;
-
-        public File[] ListFiles() => IsDirectory ? Directory.GetFileSystemEntries(AbsolutePath).Select(p => new File(p)).ToArray() : null;
-
-        public File[] ListFiles(IFileFilter filter) => ListFiles()?.Where(filter.Accept).ToArray();
-
-        public File[] ListFiles(IFilenameFilter filter) => ListFiles()?.Where(f => filter.Accept(this, f.Name)).ToArray();
-
-        public System.Uri ToURI() => new System.Uri(AbsolutePath);
 
         public int CompareTo(object obj) => string.CompareOrdinal(AbsolutePath, (obj as File)?.AbsolutePath);
 
@@ -139,16 +66,6 @@ namespace Java.IO
         public override int GetHashCode() => AbsolutePath.GetHashCode();
 
         public override string ToString() => AbsolutePath;
-    }
-
-    public interface IFileFilter
-    {
-        bool Accept(File pathname);
-    }
-
-    public interface IFilenameFilter
-    {
-        bool Accept(File dir, string name);
     }
 
     /// <summary>An open file, as a ParcelFileDescriptor or a stream hands it out.</summary>
@@ -161,8 +78,6 @@ namespace Java.IO
 
         /// <summary>The open stream behind it, when a FileOutputStream made it.</summary>
         internal Stream Stream { get; set; }
-
-        public bool Valid() => FilePath != null;
     }
 
     public class FileOutputStream : Stream, ICloseable
@@ -184,8 +99,6 @@ namespace Java.IO
         public FileOutputStream(FileDescriptor fd) : this(fd.FilePath, false) { }
 
         public FileDescriptor FD { get; }
-
-        public void Write(byte[] buffer) => stream.Write(buffer, 0, buffer.Length);
 
         public override bool CanRead => false;
         public override bool CanSeek => false;

@@ -56,12 +56,6 @@ namespace AndroidX.AppCompat.App
 
         public override bool OnNavigateUp() => OnSupportNavigateUp();
 
-        public AppCompatDelegate Delegate => AppCompatDelegate.Instance;
-
-        public bool SupportRequestWindowFeature(int featureId) => true;
-
-        public void SupportInvalidateOptionsMenu2() => InvalidateOptionsMenu();
-
         protected override void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color)
         {
             base.OnTitleChanged(title, color);
@@ -75,26 +69,9 @@ namespace AndroidX.AppCompat.App
         }
     }
 
-    public class AppCompatDelegate : Java.Lang.Object
-    {
-        internal static readonly AppCompatDelegate Instance = new AppCompatDelegate();
-
-        public const int ModeNightNo = 1;
-        public const int ModeNightYes = 2;
-        public const int ModeNightFollowSystem = -1;
-
-        public static int DefaultNightMode { get; set; } = ModeNightFollowSystem;
-
-        public static bool CompatVectorFromResourcesEnabled { get; set; }
-    }
-
     /// <summary>The action bar over the activity's toolbar: title, subtitle, up button and a custom view.</summary>
     public class ActionBar : Java.Lang.Object
     {
-        public const int DisplayShowHome = 2;
-        public const int DisplayHomeAsUp = 4;
-        public const int DisplayShowTitle = 8;
-        public const int DisplayShowCustom = 16;
 
         private readonly AppCompatActivity activity;
 
@@ -104,16 +81,6 @@ namespace AndroidX.AppCompat.App
 
         public string Title { get => Toolbar.Title; set => Toolbar.Title = value; }
 
-        public Java.Lang.ICharSequence TitleFormatted { get => new Java.Lang.String(Title); set => Title = value?.ToString(); }
-
-        public string Subtitle { get => Toolbar.Subtitle; set => Toolbar.Subtitle = value; }
-
-        public void SetTitle(int resId) => Title = activity.GetString(resId);
-
-        public void SetSubtitle(int resId) => Subtitle = activity.GetString(resId);
-
-        public bool IsShowing { get; private set; } = true;
-
         public bool HomeAsUp { get; private set; }
 
         public bool ShowTitle { get; private set; } = true;
@@ -122,39 +89,11 @@ namespace AndroidX.AppCompat.App
 
         public Android.Views.View CustomView { get; private set; }
 
-        public int DisplayOptions { get; set; }
-
-        public float Elevation { get; set; }
-
-        public int Height => 112;
-
-        public void Show() { IsShowing = true; Toolbar.Visibility = ViewStates.Visible; }
-
-        public void Hide() { IsShowing = false; Toolbar.Visibility = ViewStates.Gone; }
-
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
-
-        public void SetHomeButtonEnabled(bool enabled) { }
-
-        public void SetDisplayShowHomeEnabled(bool showHome) { }
 
         public void SetDisplayShowTitleEnabled(bool showTitle) => ShowTitle = showTitle;
 
         public void SetDisplayShowCustomEnabled(bool showCustom) => ShowCustom = showCustom;
-
-        public void SetDisplayUseLogoEnabled(bool useLogo) { }
-
-        public void SetHomeAsUpIndicator(int resId) { }
-
-        public void SetHomeAsUpIndicator(Drawable indicator) { }
-
-        public void SetIcon(int resId) { }
-
-        public void SetLogo(int resId) { }
-
-        public void SetBackgroundDrawable(Drawable d) { }
-
-        public void SetCustomView(Android.Views.View view) => SetCustomView(view, new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent));
 
         public void SetCustomView(Android.Views.View view, LayoutParams layoutParams)
         {
@@ -162,8 +101,6 @@ namespace AndroidX.AppCompat.App
             CustomView = view;
             if (view != null) Toolbar.AddView(view, layoutParams);
         }
-
-        public void SetCustomView(int resId) => SetCustomView(LayoutInflater.From(activity).Inflate(resId, Toolbar, false));
 
         public new class LayoutParams : ViewGroup.MarginLayoutParams
         {
@@ -187,27 +124,11 @@ namespace AndroidX.AppCompat.App
 
         protected AlertDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(null) { }
 
-        public ListView ListView => Alert.ListView;
-
         protected override void OnCreate(Bundle savedInstanceState) => Alert.Install();
 
         public Button GetButton(int whichButton) => Alert.GetButton(whichButton);
 
-        public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener) => Alert.SetButton(whichButton, text, w => listener?.OnClick(this, w));
-
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => Alert.SetButton(whichButton, text, w => handler?.Invoke(this, new DialogClickEventArgs(w)));
-
         public override void SetTitle(string value) { base.SetTitle(value); Alert.SetTitle(value); }
-
-        public void SetMessage(string message) => Alert.SetMessage(message);
-
-        public void SetMessage(Java.Lang.ICharSequence message) => Alert.SetMessage(message?.ToString());
-
-        public void SetView(Android.Views.View view) => Alert.View = view;
-
-        public void SetCustomTitle(Android.Views.View customTitleView) => Alert.CustomTitle = customTitleView;
-
-        public void SetIcon(int resId) { }
 
         public class Builder : Java.Lang.Object
         {
@@ -222,46 +143,21 @@ namespace AndroidX.AppCompat.App
             public Context Context => context;
 
             public Builder SetTitle(string title) { p.Title = title; return this; }
-            public Builder SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
             public Builder SetTitle(int titleId) => SetTitle(context.GetString(titleId));
-            public Builder SetCustomTitle(Android.Views.View customTitleView) { p.CustomTitle = customTitleView; return this; }
             public Builder SetMessage(string message) { p.Message = message; return this; }
-            public Builder SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
             public Builder SetMessage(int messageId) => SetMessage(context.GetString(messageId));
-            public Builder SetIcon(int iconId) => this;
-            public Builder SetIcon(Drawable icon) => this;
             public Builder SetView(Android.Views.View view) { p.View = view; return this; }
-            public Builder SetView(int layoutResId) { p.ViewLayout = layoutResId; return this; }
             public Builder SetCancelable(bool cancelable) { p.Cancelable = cancelable; return this; }
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener l) { p.OnCancel = l; return this; }
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener l) { p.OnDismiss = l; return this; }
-
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
-            public Builder SetPositiveButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text?.ToString(), handler);
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, context.GetString(textId), handler);
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Positive, text, listener);
-            public Builder SetPositiveButton(int textId, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Positive, context.GetString(textId), listener);
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
-            public Builder SetNegativeButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text?.ToString(), handler);
             public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, context.GetString(textId), handler);
-            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Negative, text, listener);
-            public Builder SetNegativeButton(int textId, IDialogInterfaceOnClickListener listener) => Button(DialogButtonType.Negative, context.GetString(textId), listener);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
-            public Builder SetNeutralButton(Java.Lang.ICharSequence text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text?.ToString(), handler);
             public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, context.GetString(textId), handler);
 
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { p.Items = items; p.OnItem = handler; return this; }
-            public Builder SetItems(Java.Lang.ICharSequence[] items, EventHandler<DialogClickEventArgs> handler) => SetItems(Array.ConvertAll(items, i => i?.ToString()), handler);
-            public Builder SetItems(int itemsId, EventHandler<DialogClickEventArgs> handler) => SetItems(context.Resources.GetStringArray(itemsId), handler);
-            public Builder SetAdapter(IListAdapter adapter, EventHandler<DialogClickEventArgs> handler) { p.Adapter = adapter; p.OnItem = handler; return this; }
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { p.Items = items; p.CheckedItem = checkedItem; p.SingleChoice = true; p.OnItem = handler; return this; }
-            public Builder SetSingleChoiceItems(Java.Lang.ICharSequence[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(Array.ConvertAll(items, i => i?.ToString()), checkedItem, handler);
-            public Builder SetSingleChoiceItems(int itemsId, int checkedItem, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(context.Resources.GetStringArray(itemsId), checkedItem, handler);
             public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) { p.Items = items; p.CheckedItems = checkedItems; p.MultiChoice = true; p.OnMulti = handler; return this; }
 
             private Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler) { p.Buttons[which] = (text, handler, null); return this; }
-
-            private Builder Button(DialogButtonType which, string text, IDialogInterfaceOnClickListener listener) { p.Buttons[which] = (text, null, listener); return this; }
 
             public AlertDialog Create()
             {
@@ -301,18 +197,6 @@ namespace AndroidX.AppCompat.View
         public IMenu Menu { get; }
 
         public MenuInflater MenuInflater => new MenuInflater(activity);
-
-        public string Title { get; set; }
-
-        public string Subtitle { get; set; }
-
-        public Java.Lang.Object Tag { get; set; }
-
-        public Android.Views.View CustomView { get; set; }
-
-        public void SetTitle(int resId) => Title = activity.GetString(resId);
-
-        public void Invalidate() => callback.OnPrepareActionMode(this, Menu);
 
         public void Finish()
         {
@@ -356,24 +240,6 @@ namespace AndroidX.AppCompat.Widget
 
         public string Title { get => title; set { title = value; Invalidate(); } }
 
-        public string Subtitle { get => subtitle; set { subtitle = value; Invalidate(); } }
-
-        public Java.Lang.ICharSequence TitleFormatted { get => title == null ? null : new Java.Lang.String(title); set => Title = value?.ToString(); }
-
-        public void SetTitle(int resId) => Title = Context.GetString(resId);
-
-        public void SetSubtitle(int resId) => Subtitle = Context.GetString(resId);
-
-        public void SetTitleTextColor(Android.Graphics.Color color) { }
-
-        public void SetSubtitleTextColor(Android.Graphics.Color color) { }
-
-        public Drawable NavigationIcon { get; set; }
-
-        public void SetNavigationIcon(int resId) => NavigationIcon = resId == 0 ? null : Resources.GetDrawable(resId);
-
-        public string NavigationContentDescription { get; set; }
-
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
 
         public void SetNavigationOnClickListener(Android.Views.View.IOnClickListener listener) => navigationListener = listener;
@@ -403,13 +269,7 @@ namespace AndroidX.AppCompat.Widget
 
         private IOnMenuItemClickListener menuListener;
 
-        public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => menuListener = listener;
-
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-
-        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
-
-        public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { }
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {

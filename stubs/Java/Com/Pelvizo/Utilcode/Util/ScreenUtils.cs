@@ -15,7 +15,5 @@ namespace JavaSide.Pelvizo.Utilcode
         public static int ScreenHeight => Metrics.HeightPixels;
 
         public static float ScreenDensity => Metrics.Density;
-
-        public static int ScreenDensityDpi => (int)Metrics.DensityDpi;
     }
 }
