@@ -11,6 +11,12 @@ namespace OpenTK.Graphics
         private static readonly List<string> calls = new List<string>();
         private static uint lastName;
 
+        // The latest calls, oldest first, as "Name(arg, ...)".
+        public static IReadOnlyList<string> Calls
+        {
+            get { lock (calls) return calls.ToArray(); }
+        }
+
         internal static void Record(string name, params object[] args)
         {
             lock (calls)
