@@ -1,10 +1,11 @@
 // The cloud server stand-in's common profiles, shared by every account: one plain print template of its own
-// (a plan page for each chosen floor and a page for each chosen work sheet, bound to the app's print engine), so
-// that a signed-in account has a template to print its reports with.
+// (a plan page for each chosen floor and a page for each chosen work sheet, bound to the app's print engine, with
+// the company and signature options the quotation screen fills), so that a signed-in account can print.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace Cloud
@@ -48,23 +49,46 @@ namespace Cloud
             return new XElement("PrintText", new XAttribute("Text", text));
         }
 
+        static XElement Option(string key, string type)
+        {
+            return new XElement("item", new XAttribute("key", key), new XAttribute("type", type));
+        }
+
+        static XElement Row(params XElement[] columns)
+        {
+            return new XElement("PrintRow", columns);
+        }
+
         /// <summary>
-        /// The report's name and the date above every page; a page a floor (its plan), then a page a work sheet: its
-        /// name, its lines (name, quantity, unit, price, amount), its tax and total.
+        /// The company's logo, name, tagline and contact, and a signature a form kind, as the template's options (the
+        /// quotation screen fills them). The report's name and the date above every page; a page a floor (its plan),
+        /// then a page a work sheet: the company, bill-to and ship-to, its lines (name, quantity, unit, price,
+        /// amount), discount, freight, tax, deposit and total, and the signature of its kind.
         /// </summary>
         static XElement PlanAndSheets()
         {
+            string[] forms = { "Proposal", "Quotation", "WorkOrder", "Invoice", "PurchaseOrder" };
             return new XElement("PrintDocument", new XAttribute("_xid", "id0"),
-                new XElement("TopBorder", new XElement("PrintRow", Text("doc.Title"), Text("doc.DateShort"))),
+                new XElement("Options", Option("CorpLogo", "Image"), Option("CorpName", "EditText"), Option("CorpTagline", "EditText"),
+                    Option("CorpContact", "LongEditText"), forms.Select(f => Option(f + "Signature", "Signature"))),
+                new XElement("TopBorder", Row(Text("doc.Title"), Text("doc.DateShort"))),
                 new XElement("PrintPage", new XAttribute("ItemsSourceBinding", "doc.SelectedLayers"),
-                    new XElement("PrintRow", new XElement("PrintDiagram"))),
+                    Row(new XElement("PrintDiagram"))),
                 new XElement("PrintPage", new XAttribute("ItemsSourceBinding", "doc.SelectedWorksheets|WorkSheetsToWorkSheetViews"),
-                    new XElement("PrintRow", Text("FepWorkSheet.Name")),
-                    new XElement("PrintRow", Label("Item"), Label("Qty"), Label("Unit"), Label("Price"), Label("Amount")),
+                    Row(new XElement("PrintImage", new XAttribute("ImageFileBinding", "doc$.Options.['CorpLogo']"), new XAttribute("Height", "40")),
+                        Text("doc$.Options.['CorpName']"), Text("doc$.Options.['CorpTagline']"), Text("doc$.Options.['CorpContact']")),
+                    Row(Text("FepWorkSheet.Name")),
+                    Row(Label("Bill to"), Text("FepWorkSheet.Contact1"), Label("Ship to"), Text("FepWorkSheet.Contact2")),
+                    Row(Label("Item"), Label("Qty"), Label("Unit"), Label("Price"), Label("Amount")),
                     new XElement("PrintRow", new XAttribute("ItemsSourceBinding", "FepItems|WorkViewItemsToPrintItems"),
                         Text("ItemName"), Text("Qty"), Text("Unit"), Text("SalesPrice"), Text("SalesAmount")),
-                    new XElement("PrintRow", Label(""), Label(""), Label(""), Label("Tax"), Text("TotalTaxAmount")),
-                    new XElement("PrintRow", Label(""), Label(""), Label(""), Label("Total"), Text("TotalAmount"))));
+                    Row(Label(""), Label(""), Label(""), Label("Discount"), Text("DiscountAmount")),
+                    Row(Label(""), Label(""), Label(""), Label("Freight"), Text("FreightAmount")),
+                    Row(Label(""), Label(""), Label(""), Label("Tax"), Text("TotalTaxAmount")),
+                    Row(Label(""), Label(""), Label(""), Label("Deposit"), Text("DepositAmount")),
+                    Row(Label(""), Label(""), Label(""), Label("Total"), Text("TotalAmount")),
+                    Row(forms.Select(f => new XElement("PrintImage",
+                        new XAttribute("ImageFileBinding", "doc$.Options.['" + f + "Signature']"), new XAttribute("Height", "60"))).ToArray())));
         }
     }
 }
