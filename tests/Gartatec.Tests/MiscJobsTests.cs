@@ -258,7 +258,7 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void ASignatureIsSavedAsAPngAndNothingDrawnGivesNoFile()
+        public void ASignatureKeepsThePadsProportionAndNothingDrawnGivesNoFile()
         {
             var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
             string Sign(string strokes)
