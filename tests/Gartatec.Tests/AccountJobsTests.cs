@@ -81,7 +81,7 @@ namespace Gartatec.Tests
         {
             const string unit = "tap Measurement settings title\ntap Lbl length unit\nitem android:list {0}\ntap button1\nmenu action_done\n";
             var screens = Run(NewData(), Settings + "tap Sync settings\ntap Upload settings\nwait message\nscreen\ntap button1\n"
-                + "type login_email ann@example.com\ntype login_password secret\ntap login_button\nwait Upload settings\nback\n"
+                + "type login_email ann@example.com\ntype login_password secret\ntap login_button\nwait fab_add\n"
                 + string.Format(unit, 2) + "tap Sync settings\ntap Upload settings\nwait message\nscreen\ntap button1\nback\n"
                 + string.Format(unit, 0) + "tap Sync settings\ntap Download settings\nwait button1\ntap button1\nwait message\ntap button1\nback\n"
                 + "tap Measurement settings title\nscreen\n");
@@ -120,6 +120,27 @@ namespace Gartatec.Tests
             // Signed in again, the survey is not asked twice.
             Assert.StartsWith("Gartatec.Fep.App.DiagramsActivity", screens[5]);
             Assert.Contains("tv_account_name \"ann@example.com\"", screens[5]);
+        }
+
+        [Fact]
+        public void AGuestSigningInFromTheEditorGoesBackToTheListAndBringsTheDrawnProjectIntoTheAccount()
+        {
+            var data = NewData();
+            var screens = Run(data, "tap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n"
+                + "tap addImageView\nitem recyclerView 3\ntouch tool_view down 200 400\ntouch tool_view move 250 450\n"
+                + "touch tool_view move 700 900\ntouch tool_view up 700 900\ntap positive_button\nback\n"
+                + "tap reportsButton\nmenu action_work_sheet\ntap button1\ntype login_email ann@example.com\n"
+                + "type login_password secret\ntap login_button\nwait fab_add\nscreen\n"
+                + "tap button1\nitem rv_diagrams 0\ntap reportsButton\nmenu action_work_sheet\nscreen\n");
+
+            Assert.StartsWith("Gartatec.Fep.App.DiagramsActivity", screens[0]);
+            Assert.Contains("TextView message \"Message import guest projects\"", screens[0]);
+            Assert.StartsWith("Gartatec.Fep.App.WorkSheetActivity", screens[1]);
+            // The guest's file, with the room drawn before the sign-in, now is the account's.
+            var file = Directory.GetFiles(Path.Combine(data, "files", "ann@example.com", "Projects"), "*.fez").Single();
+            using var zip = System.IO.Compression.ZipFile.OpenRead(file);
+            Assert.Contains("<FepRoom", new StreamReader(zip.GetEntry("_serialized_content.xml").Open()).ReadToEnd());
+            Assert.Empty(Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez"));
         }
 
         [Fact]

@@ -1512,6 +1512,9 @@ namespace Gartatec.Fep.App
             }
             else
             {
+                // A sign-in leaves the guest's project for the account's list, which takes in the
+                // guest's saved files: the edits are saved first.
+                Save();
                 LoginHelper.ShowLoginTip(this);
             }
         }

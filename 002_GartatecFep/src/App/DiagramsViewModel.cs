@@ -994,7 +994,7 @@ namespace Gartatec.Fep.App
         {
             if (_thread != null)
             {
-                _thread.Abort();
+                _thread.Interrupt();
                 _thread = null;
             }
             IsSyncingProject = false;

@@ -103,10 +103,15 @@ namespace Gartatec.Fep.App
             Setting.LastLoginAccount = email;
             AppContext.Default.NotifyLogined();
             AppContext.Default.RunBackgroundTask();
-            // The survey returns to the projects list when it is answered.
+            // The screens below hold the guest's projects, which the account does not: the app goes back
+            // to the projects list, as the survey does when it is answered.
             if (needSurvey)
             {
                 StartActivity(SurveyActivity.CreateIntent(this));
+            }
+            else
+            {
+                StartActivity(DiagramsActivity.CreateIntent(this, null).SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop));
             }
             SetResult(Result.Ok);
             Finish();
