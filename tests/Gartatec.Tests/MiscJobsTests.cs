@@ -27,7 +27,9 @@ namespace Gartatec.Tests
     {
         const string Project = "tap fab_add\ntype EditText Kitchen\ntap button1\n";
 
-        const string SignIn = "tap button1\ntype login_email tester@example.com\ntype login_password secret\ntap login_button\n";
+        // A sign-in from the editor goes back to the list, which brings in the guest's project: it is opened again.
+        const string SignIn = "tap button1\ntype login_email tester@example.com\ntype login_password secret\ntap login_button\n"
+            + "wait fab_add\ntap button1\nitem rv_diagrams 0\n";
 
         /// <summary>Runs the host on a data folder (a new one by default): the device type asked first, a project
         /// made and opened in the editor when asked, then the commands; its output.</summary>
