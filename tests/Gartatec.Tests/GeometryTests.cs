@@ -1,12 +1,14 @@
 using System.Globalization;
 using System.Threading;
 using System.Linq;
+using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepModel3D.Geometry2D;
 using Gartatec.Fep.FepModel3D.Geometry3D;
 using Gartatec.Fep.FepModel3D.M3d;
 using Gartatec.Fep.FepModel3D.M3d.Room;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.ClipperEx;
+using Gartatec.Fep.Model;
 using Gartatec.Measurement;
 using Xunit;
 
@@ -14,6 +16,11 @@ namespace Gartatec.Tests
 {
     public class GeometryTests
     {
+        public GeometryTests()
+        {
+            FepShape.Initialize();
+        }
+
         [Fact]
         public void LengthTextReadsInAnyUnitAndWritesInTheDefault()
         {
@@ -51,6 +58,31 @@ namespace Gartatec.Tests
             Assert.Equal(4000 * 3000 - 500 * 500, left[0].SignedArea, 3);
             Assert.Contains(left[0].Lines, l => "wall0".Equals(l.Data) && l.Length > 3999);
             Assert.Null(ClipperAdapter.polygon_clip(room.PolyInfo, Poly(5000, 0, 6000, 0, 6000, 1000, 5000, 1000).PolyInfo, true, true));
+        }
+
+        [Fact]
+        public void AnElevationInARoomStaysWhenItsCommandCommits()
+        {
+            // The floor's update rebuilds the elevation from the pieces GetDivideRegion cuts, which must lead back
+            // to the elevation's own lines, or it is dropped.
+            var model = new FepModel();
+            IRoom room;
+            using (model.CommandMgr.Start("", false))
+            {
+                model.Layers.Add(Shape.Factory.CreateLayer("Level 1", new Size2d(20000, 20000)));
+                room = Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, 3000, 4000, 0)), false);
+                model.Layers[0].Rooms.Add(room);
+                model.CommandMgr.Commit(false);
+            }
+            using (model.CommandMgr.Start("", false))
+            {
+                var elevation = Shape.Factory.CreateElevation(Poly(1000, 1000, 2000, 1000, 2000, 2000, 1000, 2000), 100, false);
+                elevation.Deck = room.Floor;
+                room.AddElevation(elevation);
+                room.Floor.Update(true);
+                model.CommandMgr.Commit(false);
+            }
+            Assert.Equal(1e6, Assert.Single(room.FloorElevations).Floor.GeoRegion.SignedArea, 3);
         }
 
         [Fact]

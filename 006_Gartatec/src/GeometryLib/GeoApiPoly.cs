@@ -2925,7 +2925,7 @@ namespace Gartatec.GeometryLib
                 ConnectedLinesPoly2dInfo basisPoly = new ConnectedLinesPoly2dInfo(basisRoute);
                 List<List<Line2dObj>> lhs = new List<List<Line2dObj>>();
                 List<List<Line2dObj>> tmp = new List<List<Line2dObj>>();
-                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines)) // release double referenced Line2dObj
+                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // each piece's Data is the route line it comes from
                 {
                     GetRoutes(rgnInfo, basisPoly, true, true, lhs, tmp, true, false);
                     basisPoly.RemoveCloseLineFromRoute(tmp);
