@@ -153,7 +153,7 @@ namespace Gartatec.Fep.App
             IsAddOnProructChanged(_product, _workingProduct);
 
             var affect = _model.GetProductChangeAffect(_product, _workingProduct);
-            // A change that affects the plan, so the change is applied only after the user
+            // A change that affects the model is applied only after the user
             // confirms; cancelling leaves the model as it was.
             if ((affect & ProductChangeAffect.Model) != ProductChangeAffect.None)
             {
