@@ -1,6 +1,7 @@
 // The cloud server stand-in's common profiles, shared by every account: one plain print template of its own
 // (a plan page for each chosen floor and a page for each chosen work sheet, bound to the app's print engine, with
-// the company and signature options the quotation screen fills), so that a signed-in account can print.
+// the company and signature options the quotation screen fills), so that a signed-in account can print; and one
+// plain shape form (the floor condition of a room), so that a signed-in account can fill a room's form.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,27 +18,64 @@ namespace Cloud
         public static readonly Dictionary<string, CloudItem> Items = new Dictionary<string, CloudItem>
         {
             ["print-template-plan-and-sheets"] = Item("print-template-plan-and-sheets", "Print Template", "Plan and work sheets", PlanAndSheets()),
+            ["html-form-floor-condition"] = Item("html-form-floor-condition", "HTML Form", "Floor condition", FloorCondition(),
+                ("HtmlFormInfo.xml", "<HtmlFormInfo _xid=\"id0\" _xref=\"false\" formType=\"1\" formId=\"html-form-floor-condition\" />"),
+                ("room.htm", RoomForm), ("default.htm", FormPage)),
         };
 
-        static CloudItem Item(string id, string type, string name, XElement content)
+        static CloudItem Item(string id, string type, string name, XElement content, params (string Name, string Text)[] files)
         {
             var created = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             return new CloudItem
             {
                 Id = id, Type = type, Name = name, Revision = 1, Creator = Owner, CreatedTime = created,
-                Modifier = Owner, ModifiedTime = created, Data = Zip(content),
+                Modifier = Owner, ModifiedTime = created, Data = Zip(content, files),
             };
         }
 
-        /// <summary>The file the client reads (XmlZip): the serialized content as one zip entry.</summary>
-        static byte[] Zip(XElement content)
+        /// <summary>The file the client reads (XmlZip): the serialized content as one zip entry, and the files it
+        /// holds beside it.</summary>
+        static byte[] Zip(XElement content, params (string Name, string Text)[] files)
         {
             var stream = new MemoryStream();
             using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
-            using (var writer = new StreamWriter(zip.CreateEntry("_serialized_content.xml").Open()))
-                writer.Write(content.ToString());
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry("_serialized_content.xml").Open()))
+                    writer.Write(content.ToString());
+                foreach (var (name, text) in files)
+                    using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                        writer.Write(text);
+            }
             return stream.ToArray();
         }
+
+        /// <summary>
+        /// A shape form: the room's page and the page the app puts the form's script in.
+        /// </summary>
+        static XElement FloorCondition()
+        {
+            return new XElement("HtmlForm", new XAttribute("_xid", "id0"), new XAttribute("name", "Floor condition"), new XAttribute("htmlFile", "room.htm"),
+                new XElement("supportFiles", new XElement("item", new XAttribute("path", "default.htm"))));
+        }
+
+        /// <summary>The room's floor condition: its values kept in the script, shown in and read from the page's
+        /// fields where there is a document, handed to the app as JSON.</summary>
+        const string RoomForm = @"<html><head><title>Floor condition</title><script>
+var m2Values = { condition: 'Not checked', moisture: '', notes: '' };
+function m2Fields() { return typeof document === 'undefined' ? [] : ['condition', 'moisture', 'notes']; }
+function m2SetMetaData(data) {
+    m2Values = JSON.parse(data);
+    m2Fields().forEach(function (name) { document.getElementById(name).value = m2Values[name]; });
+}
+function m2GetMetaData() {
+    m2Fields().forEach(function (name) { m2Values[name] = document.getElementById(name).value; });
+    return JSON.stringify(m2Values);
+}
+</script></head><body></body></html>";
+
+        const string FormPage = @"<html><head><title>Floor condition</title></head><body>
+<p>Condition <input id=""condition"" /></p><p>Moisture <input id=""moisture"" /></p><p>Notes <textarea id=""notes""></textarea></p>
+</body></html>";
 
         static XElement Text(string binding)
         {

@@ -68,14 +68,14 @@ namespace Gartatec.Tests
             return path;
         }
 
-        /// <summary>The project the guest saved, read back.</summary>
-        static IModel Saved(string data)
+        /// <summary>The project the account (the guest by default) saved, read back.</summary>
+        static IModel Saved(string data, string account = "valvolio.corp")
         {
             FepShape.Initialize(null);
             IModel saved = Shape.Factory.CreateModel();
             saved.XmlZipBaseFolder = Path.Combine(data, "load");
             using (saved.CommandMgr.Init())
-                ModelStore.Load(saved, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp"), "*.fez", SearchOption.AllDirectories).Single());
+                ModelStore.Load(saved, Directory.GetFiles(Path.Combine(data, "files", account), "*.fez", SearchOption.AllDirectories).Single());
             return saved;
         }
 
@@ -135,6 +135,37 @@ namespace Gartatec.Tests
             Assert.Contains("PlanView floor_plan", screens[^2]);
             Assert.StartsWith("Gartatec.Fep.App.DiagramActivity", screens[^1]);
             Assert.Contains("textView_Description \"215.28SF, 59'1\"\"", screens[^1]);
+        }
+
+        [Fact]
+        public void ARoomsFloorConditionFormIsKeptWithItAndAppliedToAnother()
+        {
+            // Forms need sign-in: a signed-in account without a licence opens a shared project of two rooms.
+            var data = NewData();
+            FepShape.Initialize(null);
+            IModel shared = Shape.Factory.CreateModel();
+            shared.XmlZipBaseFolder = Path.Combine(data, "made");
+            using (shared.CommandMgr.Start())
+            {
+                shared.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, 0, 4000, 3000))));
+                shared.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(5000, 0, 7000, 3000))));
+                shared.CommandMgr.Commit();
+            }
+            var file = Path.Combine(data, "Two.fez");
+            Assert.True(ModelStore.Save(shared, file));
+            var output = Run("menu home\ntap bt_sign_in\n" + SignIn.Substring("tap button1\n".Length) + $"back\nopen {file}\n"
+                + "touch tool_view down 323 958\ntouch tool_view up 323 958\ntap textView_FloorCondition\nscreen\nback\n"
+                + "tap textView_FloorCondition\nmenu setting\nitem check_list 0\nscreen\ntap button1\nback\nback", editor: false, data: data);
+
+            // The form the cloud stand-in serves, its script's values handed back when the form is left.
+            Assert.Contains("WebView web_view url=/", Screens(output)[0]);
+            Assert.Contains("titleTextView \"Apply condition\"", Screens(output)[1]);
+            var saved = Saved(data, "tester@example.com");
+            Assert.All(saved.Layers[0].Rooms, room =>
+            {
+                Assert.True(saved.GetShapeHtmlData(room, out var values));
+                Assert.Equal("{\"condition\":\"Not checked\",\"moisture\":\"\",\"notes\":\"\"}", values);
+            });
         }
 
         [Fact]

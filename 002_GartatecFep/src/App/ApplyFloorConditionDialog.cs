@@ -50,9 +50,8 @@ namespace Gartatec.Fep.App
             {
                 foreach (var item in GetCheckedItems())
                 {
-                    // Only floor shapes receive the content; other checked shape types are
-                    // skipped.
-                    if (item.ShapeType == ShapeType.Floor)
+                    // Only rooms receive the content; other checked shape types are skipped.
+                    if (item.ShapeType == ShapeType.Room)
                     {
                         item.Model.SetShapeHtmlData(item, content);
                     }

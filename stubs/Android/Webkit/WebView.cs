@@ -1,5 +1,7 @@
 // Stand-in for the Android host: WebView. There is no browser engine: loading a page records its address,
-// reports start and finish to the clients and reads a local file's text (file://); scripts evaluate to null.
+// reports start and finish to the clients and reads a local file's text (file://, or a bare path as WebView fixes
+// it up); the page's scripts run in a JavaScript engine (the Jint package) with no document, and a script the app
+// evaluates gives its value as JSON, as a browser hands it back (null where there is no page or it fails).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -52,8 +54,8 @@ namespace Android.Webkit
 
         private static string ReadLocal(string url)
         {
-            if (url == null || !url.StartsWith("file://")) return null;
-            string path = Android.Net.Uri.Parse(url).Path;
+            if (url == null || !url.StartsWith("file://") && !url.StartsWith("/")) return null;
+            string path = url.StartsWith("/") ? url : Android.Net.Uri.Parse(url).Path;
             if (path.StartsWith("/android_asset/")) path = System.IO.Path.Combine(Android.Content.Res.ResourceTable.AssetsDirectory, path.Substring(15));
             return System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : null;
         }
@@ -62,6 +64,7 @@ namespace Android.Webkit
         {
             Url = OriginalUrl = url;
             Content = content;
+            scripts = Scripts(content);
             history.Add(url);
             var m = content == null ? null : System.Text.RegularExpressions.Regex.Match(content, "<title>(.*?)</title>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
             Title = m != null && m.Success ? m.Groups[1].Value.Trim() : url;
@@ -76,7 +79,38 @@ namespace Android.Webkit
         }
 
         public void EvaluateJavascript(string script, IValueCallback resultCallback) =>
-            Android.App.ActivityThread.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String("null")));
+            Android.App.ActivityThread.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String(Evaluate(script))));
+
+        private Jint.Engine scripts;
+
+        /// <summary>The page's script blocks run in turn; one that needs a document fails alone.</summary>
+        private static Jint.Engine Scripts(string content)
+        {
+            if (content == null) return null;
+            var engine = new Jint.Engine();
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(content, "<script[^>]*>(.*?)</script>",
+                System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline))
+            {
+                try { engine.Execute(m.Groups[1].Value); }
+                catch (Exception) { }
+            }
+            return engine;
+        }
+
+        private string Evaluate(string script)
+        {
+            if (scripts == null) return "null";
+            try
+            {
+                scripts.SetValue("__evaluated", scripts.Evaluate(script));
+                var json = scripts.Evaluate("JSON.stringify(__evaluated)");
+                return json.Type == Jint.Runtime.Types.String ? json.ToString() : "null";
+            }
+            catch (Exception)
+            {
+                return "null";
+            }
+        }
     }
 
     public class WebSettings : Java.Lang.Object

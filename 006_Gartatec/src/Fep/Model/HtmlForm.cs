@@ -56,8 +56,9 @@ namespace Gartatec.Fep.Model
         public virtual void FromXml(XmlElement xmlEle, IXmlContext cnt)
         {
             this._name = xmlEle.GetAttribute("name");
-            this._htmlFile = xmlEle.GetUnzippedPathFromAttribute(cnt, "htmlFile");
-            xmlEle.FromChildElementPath(cnt, "supportFiles", _supportFiles);
+            // The form's pages are extracted as files beside each other, as the web view opens them.
+            this._htmlFile = xmlEle.GetUnzippedPathFromAttribute(cnt, "htmlFile", XmlZip.UnzipAsFileResolver);
+            xmlEle.FromChildElementPath(cnt, "supportFiles", _supportFiles, XmlZip.UnzipAsFileResolver);
         }
         public virtual void ToXml(XmlElement xmlEle, IXmlContext cnt)
         {
