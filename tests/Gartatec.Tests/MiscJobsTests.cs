@@ -27,9 +27,10 @@ namespace Gartatec.Tests
     {
         const string Project = "tap fab_add\ntype EditText Kitchen\ntap button1\n";
 
+        const string LogIn = "type login_email tester@example.com\ntype login_password secret\ntap login_button\n";
+
         // A sign-in from the editor goes back to the list, which brings in the guest's project: it is opened again.
-        const string SignIn = "tap button1\ntype login_email tester@example.com\ntype login_password secret\ntap login_button\n"
-            + "wait fab_add\ntap button1\nitem rv_diagrams 0\n";
+        const string SignIn = "tap button1\n" + LogIn + "wait fab_add\ntap button1\nitem rv_diagrams 0\n";
 
         /// <summary>Runs the host on a data folder (a new one by default): the device type asked first, a project
         /// made and opened in the editor when asked, then the commands; its output.</summary>
@@ -155,7 +156,7 @@ namespace Gartatec.Tests
             }
             var file = Path.Combine(data, "Two.fez");
             Assert.True(ModelStore.Save(shared, file));
-            var output = Run("menu home\ntap bt_sign_in\n" + SignIn.Substring("tap button1\n".Length) + $"back\nopen {file}\n"
+            var output = Run("menu home\ntap bt_sign_in\n" + LogIn + $"back\nopen {file}\n"
                 + "touch tool_view down 323 958\ntouch tool_view up 323 958\ntap textView_FloorCondition\nscreen\nback\n"
                 + "tap textView_FloorCondition\nmenu setting\nitem check_list 0\nscreen\ntap button1\nback\nback", editor: false, data: data);
 
