@@ -356,7 +356,7 @@ namespace Gartatec.Fep.App
 
         /// <summary>
         /// The new name is set on both the local project and its cloud metadata. The metadata is
-        /// saved marked modified, as DiagramsViewModel.RenameProject saves it.
+        /// saved with cloud sync skipped.
         /// </summary>
         public void RenameProject(string name)
         {
@@ -364,7 +364,7 @@ namespace Gartatec.Fep.App
             var dataMeta = M2CloudClient.M2Client.Instance.ProjectMgr.GetProject(Project.Id);
             dataMeta.CloudSyncMeta.Name = name;
             Project.LastModified = DateTime.UtcNow;
-            M2CloudClient.M2Client.Instance.ProjectMgr.SaveProjectMetas(dataMeta.CloudSyncMeta.Id, true);
+            M2CloudClient.M2Client.Instance.ProjectMgr.SaveProjectMetas(dataMeta.CloudSyncMeta.Id, dirty: null);
 
             AppContext.Default.ProjectManager.ChangeProject(Project);
         }
