@@ -11,8 +11,8 @@ namespace Gartatec.Tests
     public class ProductScreensTests
     {
         // The host program in a process of its own, given a new project with one room drawn by
-        // dragging, then the commands; gives what it printed.
-        static string Run(string commands)
+        // dragging (on the phone, or on the tablet's canvas), then the commands; gives what it printed.
+        static string Run(string commands, bool tablet = false)
         {
             var data = Directory.CreateTempSubdirectory("gartatec-products-").FullName;
             var host = Path.Combine(Path.GetDirectoryName(typeof(Host.Program).Assembly.Location), "Host.dll");
@@ -22,9 +22,10 @@ namespace Gartatec.Tests
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             });
-            run.StandardInput.Write("tap button1\ntap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n"
-                + "tap addImageView\nitem recyclerView 3\ntouch tool_view down 100 100\ntouch tool_view move 140 140\n"
-                + "touch tool_view move 250 200\ntouch tool_view move 340 240\ntouch tool_view up 340 240\ntap positive_button\nback\n" + commands + "quit\n");
+            run.StandardInput.Write((tablet ? "item android:list 0\n" : "") + "tap button1\ntap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n"
+                + (tablet ? "tap menu_tools\nitem recyclerView 3\ntouch toolview down 300 300\ntouch toolview move 340 340\ntouch toolview move 700 600\ntouch toolview up 700 600\n"
+                : "tap addImageView\nitem recyclerView 3\ntouch tool_view down 100 100\ntouch tool_view move 140 140\n"
+                + "touch tool_view move 250 200\ntouch tool_view move 340 240\ntouch tool_view up 340 240\n") + "tap positive_button\nback\n" + commands + "quit\n");
             run.StandardInput.Close();
             var output = run.StandardOutput.ReadToEnd();
             run.WaitForExit();
@@ -83,6 +84,18 @@ namespace Gartatec.Tests
             Assert.Contains("pieceCutTextView \"A.1.Default room name\"", output);
             Assert.Contains("activity Gartatec.Fep.App.DashboardProductListActivity", output);
             Assert.Contains("name \"Sample Carpet\"", output);
+        }
+
+        [Fact]
+        public void ADefaultPatternDraggedOntoTheRoomLaysTheTilePickedForIt()
+        {
+            // The tablet's patterns list, its second pattern dragged onto the room, the sample tile picked for its unit.
+            var output = Run("check patterns on\nscreen\n" + string.Concat(new[] { "down 100 300", "move 140 300", "move 400 -800",
+                "move 500 -1400", "up 500 -1450" }.Select(step => $"touch DragRecyclerView {step}\n"))
+                + "tap tile_unit_view\nitem RecyclerView 0\ntap positive_button\ncheck assignment on\ncheck patternTab on\nscreen\n", tablet: true);
+
+            Assert.Contains("name_text_view \"Brick\"\n          [1]\n            ImageView image_view\n            TextView name_text_view \"Straight\"", output);
+            Assert.Contains("tvTitle \"Straight\"", output);
         }
     }
 }
