@@ -110,6 +110,17 @@ namespace Host
         public static View Find(string name)
         {
             if (name.Length == 0) throw new ArgumentException("which view? (an id name)");
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int nth))
+            {
+                // ID#N: the N-th shown view with that id (or of that class), in the order `screen` prints them (a row's button).
+                string first = name.Substring(0, hash);
+                int rowId = IdOf(first);
+                Func<View, bool> match = x => rowId != 0 ? x.Id == rowId : x.GetType().Name == first;
+                var root = Roots().FirstOrDefault(r => FindShown(r, match) != null);
+                return (root == null ? null : Screen.All(root).Where(x => match(x) && IsShown(x, root)).ElementAtOrDefault(nth))
+                    ?? throw new InvalidOperationException("no view " + name + " on the screen");
+            }
             int id = IdOf(name);
             if (id != 0)
                 foreach (var root in Roots())
@@ -124,6 +135,9 @@ namespace Host
                     ?? FindShown(root, x => x.GetType().Name == name);
                 if (v != null) return v;
             }
+            // A menu item's action view (a search view in the action bar) by the item's id.
+            if (id != 0 && ActivityThread.Current != null && Menus().Select(m => m.Menu.FindItem(id)?.ActionView).FirstOrDefault(a => a != null) is View action)
+                return action;
             if (id != 0)
                 foreach (var root in Roots())
                 {
@@ -131,6 +145,14 @@ namespace Host
                     if (hidden != null) throw new InvalidOperationException("view " + name + " is not shown");
                 }
             throw new InvalidOperationException("no view " + name + " on the screen");
+        }
+
+        /// <summary>Whether v and each parent up to root are visible and shown by their parent (a pager's page).</summary>
+        private static bool IsShown(View v, View root)
+        {
+            for (; v != null && v != root; v = v.Parent as View)
+                if (v.Visibility != ViewStates.Visible || (v.Parent is ViewGroup g && !Screen.IsShownChild(g, v))) return false;
+            return v == root && root.Visibility == ViewStates.Visible;
         }
 
         private static View FindShown(View v, Func<View, bool> match)
