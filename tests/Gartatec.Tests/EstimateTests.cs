@@ -98,7 +98,7 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void RollLengthCoversTheRoomInTwoCutsWithOneSeam()
+        public void RollLengthCoversTheRoomWithTheStripLeftFilledByTSeamedPieces()
         {
             var roll = (IRollProduct)ProductFactory.Instance.CreateProduct(ProductType.CarpetRoll);
             roll.FepID = "R1";
@@ -108,13 +108,14 @@ namespace Gartatec.Tests
 
             var result = (IRollEstimateResult)Estimate(6000, 5000, roll, out var region, out _);
 
-            // 5 m across a 4 m roll takes a 4 m and a 1 m wide cut, each 6 m long plus the 100 mm
-            // cut margin, joined by one 6 m seam: 2 x 6.1 m of roll, 6.1 m x 4 m x 2 of area.
+            // 5 m across a 4 m roll takes a 4 m wide cut 6 m long plus the 100 mm cut margin; the
+            // 1 m strip left is filled with three 2 m pieces (two T seams, the default most),
+            // cut side by side from 2.1 m of roll: 8.2 m of roll, one 6 m seam and two of 1 m.
             Assert.Equal(ResultError.None, result.Error);
-            Assert.Equal(2, region.Cuts.Count());
-            Assert.Equal(6000, result.SeamLength, 3);
-            Assert.Equal(12200, result.UsedLinearLength, 3);
-            Assert.Equal(12200 * 4000, result.Usage, 3);
+            Assert.Equal(4, region.Cuts.Count());
+            Assert.Equal(8000, result.SeamLength, 3);
+            Assert.Equal(8200, result.UsedLinearLength, 3);
+            Assert.Equal(8200 * 4000, result.Usage, 3);
         }
     }
 }

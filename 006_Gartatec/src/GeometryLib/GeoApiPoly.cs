@@ -2925,7 +2925,9 @@ namespace Gartatec.GeometryLib
                 ConnectedLinesPoly2dInfo basisPoly = new ConnectedLinesPoly2dInfo(basisRoute);
                 List<List<Line2dObj>> lhs = new List<List<Line2dObj>>();
                 List<List<Line2dObj>> tmp = new List<List<Line2dObj>>();
-                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines)) // release double referenced Line2dObj
+                // Each line's Data points at the line itself while the routes are taken, so the
+                // pieces of the added close line can be found and dropped.
+                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // release double referenced Line2dObj
                 {
                     GetRoutes(rgnInfo, basisPoly, true, true, lhs, tmp, true, false);
                     basisPoly.RemoveCloseLineFromRoute(tmp);
@@ -2933,10 +2935,7 @@ namespace Gartatec.GeometryLib
                 
                 foreach (List<Line2dObj> sr in tmp)
                 {
-                    if (!copyLineData)
-                    {
-                        foreach (Line2dObj ln in sr) ln.Data = null;
-                    }
+                    foreach (Line2dObj ln in sr) ln.Data = null;
                     splitRoutes.Add(sr);
                 }
             }
