@@ -1,7 +1,8 @@
 // The cloud server stand-in's endpoints: the ones the app's cloud client (006 M2CloudApi) calls, read as the
 // multipart posts M2CloudHttp builds and answered as the m2ApiResult XML that M2ApiResult parses (a file download
-// answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); the licence and purchase services always refuse
-// and make no key; project and profile sync store what they are sent and hand it back.
+// answers with the bytes). Sign-in accepts and keeps the account (which holds no licence); an account registered
+// here needs its password and is asked for the survey until it is answered; the licence and purchase services always refuse
+// and make no key; project and profile sync store what they are sent and hand it back, with the common profiles.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +30,7 @@ namespace Cloud
             public DateTime? ServerTime;
             public XElement Data;
             public IEnumerable<XElement> Datas;
+            public Dictionary<string, string> Dict;
             public byte[] File;
         }
 
@@ -82,7 +84,10 @@ namespace Cloud
                     return Ok();
                 case "user/login":
                     account = _store.Account(Field(form, "m2Id"));
-                    return Ok();
+                    string password;
+                    if (account.Details != null && account.Details.TryGetValue("password", out password) && password != Field(form, "password"))
+                        return No("The e-mail or password is wrong.");
+                    return new Reply { Result = true, Dict = new Dictionary<string, string> { { "IsNeedSurvey", (account.Details != null && account.Survey == null).ToString() } } };
                 case "user/thirdpartylogin":
                     account = _store.Account(Field(form, "ThirdPartyEmail") ?? Field(form, "ThirdPartyUserId"));
                     return Ok(new XElement("M2User", new XAttribute("UserAccount", account.Id)));
@@ -102,7 +107,9 @@ namespace Cloud
             switch (path)
             {
                 case "user/islogined":
+                    return Ok();
                 case "user/usersurvey":
+                    account.Survey = Field(form, "surveyString");
                     return Ok();
                 case "user/token":
                     return Ok(message: Guid.NewGuid().ToString("N"));
@@ -128,18 +135,24 @@ namespace Cloud
                 case "profile/list":
                     return List(account, account.Profiles, Field(form, "type"), form);
                 case "profile/commonlist":
-                    // No profiles are shared by every account here.
-                    return Ok(datas: Enumerable.Empty<XElement>(), serverTime: DateTime.UtcNow);
+                    // The profiles every account shares: a print template (CommonProfiles).
+                    return List(account, CommonProfiles.Items, Field(form, "type"), form);
                 case "profile/information":
-                    return Information(account, account.Profiles, Field(form, "profileId"));
+                    return Information(account, Profiles(account, Field(form, "profileId")), Field(form, "profileId"));
                 case "profile/download":
-                    return Download(account.Profiles, Field(form, "profileId"));
+                    return Download(Profiles(account, Field(form, "profileId")), Field(form, "profileId"));
                 case "profile/upload":
                     return Upload(account, account.Profiles, Field(form, "profileId"), Field(form, "profileType"), file);
                 case "profile/delete":
                     return Mark(account.Profiles, Field(form, "profileId"), item => item.IsDeleted = true);
             }
             return No("The cloud stand-in does not serve " + path + ".");
+        }
+
+        /// <summary>The account's own profiles, or the common ones where the id is one of theirs.</summary>
+        static Dictionary<string, CloudItem> Profiles(CloudAccount account, string id)
+        {
+            return id != null && CommonProfiles.Items.ContainsKey(id) ? CommonProfiles.Items : account.Profiles;
         }
 
         static string Field(Dictionary<string, string> form, string name)
@@ -289,7 +302,8 @@ namespace Cloud
                     reply.Message == null ? null : new XAttribute("message", reply.Message),
                     reply.ServerTime == null ? null : new XAttribute("serverTime", reply.ServerTime.Value),
                     reply.Data == null ? null : new XElement("data", reply.Data),
-                    reply.Datas == null ? null : new XElement("datas", reply.Datas));
+                    reply.Datas == null ? null : new XElement("datas", reply.Datas),
+                    reply.Dict == null ? null : new XElement("dict", reply.Dict.Select(kv => new XElement("item", new XAttribute("key", kv.Key), new XAttribute("value", kv.Value)))));
                 bytes = Encoding.UTF8.GetBytes(root.ToString(SaveOptions.DisableFormatting));
                 response.ContentType = "text/xml; charset=utf-8";
             }

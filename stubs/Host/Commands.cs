@@ -71,8 +71,11 @@ namespace Host
                 case "shot":
                     Shot(rest, output);
                     break;
+                case "wait":
+                    Wait(rest);
+                    break;
                 default:
-                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, quit)");
+                    throw new InvalidOperationException("unknown command: " + words[0] + " (screen, tap, longtap, item, menu, back, type, check, touch, pick, open, meter, shot, wait, quit)");
             }
         }
 
@@ -364,9 +367,22 @@ namespace Host
             if (!on && a[1] != "off" && a[1] != "false" && a[1] != "0") throw new ArgumentException("usage: check ID on|off");
             var v = Find(a[0]);
             Require(v);
+            // A row's title names the row's own check box or switch (a settings row).
+            if (!(v is ICheckable) && v.Parent is ViewGroup row) v = Screen.All(row).FirstOrDefault(x => x is ICheckable) ?? v;
             if (!(v is ICheckable c)) throw new InvalidOperationException("view " + Screen.Name(v) + " can't be checked");
             if (v is RadioButton && !on) throw new InvalidOperationException("a radio button is unchecked by checking another");
             c.Checked = on;
+        }
+
+        /// <summary>Runs the UI loop until the view is shown (at most 10 s): for work the app does off the UI thread.</summary>
+        private static void Wait(string name)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (true)
+            {
+                try { Find(name); return; }
+                catch (InvalidOperationException) when (clock.ElapsedMilliseconds < 10000) { ActivityThread.RunUntilIdle(20, 100); }
+            }
         }
 
         private static void Touch(string rest)
@@ -386,7 +402,12 @@ namespace Host
             };
             long now = Android.OS.SystemClock.UptimeMillis();
             if (action == MotionEventActions.Down) downTime = now;
-            v.DispatchTouchEvent(MotionEvent.Obtain(downTime, now, action, x, y, MetaKeyStates.None));
+            // Made at the point on the screen, then moved into the view: its raw coordinates are the screen's.
+            var at = new int[2];
+            v.GetLocationOnScreen(at);
+            var e = MotionEvent.Obtain(downTime, now, action, x + at[0], y + at[1], MetaKeyStates.None);
+            e.OffsetLocation(-at[0], -at[1]);
+            v.DispatchTouchEvent(e);
         }
 
         /// <summary>Another app opens a file with this one: the launcher starts with ACTION_VIEW and the file's address as its data.</summary>
