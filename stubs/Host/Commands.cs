@@ -387,7 +387,7 @@ namespace Host
 
         private static void Touch(string rest)
         {
-            var a = Args(rest, 4, "touch ID down|move|up X Y");
+            var a = Args(rest, 4, "touch ID down|move|up X Y [X2 Y2]");
             var v = Find(a[0]);
             var xy = a[3].Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (xy.Length < 1) throw new ArgumentException("usage: touch ID down|move|up X Y");
@@ -405,6 +405,26 @@ namespace Host
             // Made at the point on the screen, then moved into the view: its raw coordinates are the screen's.
             var at = new int[2];
             v.GetLocationOnScreen(at);
+            if (xy.Length >= 3)
+            {
+                // A second finger at X2 Y2: it goes down after the first and lifts before it.
+                float[] xs = { x + at[0], float.Parse(xy[1], CultureInfo.InvariantCulture) + at[0] };
+                float[] ys = { y + at[1], float.Parse(xy[2], CultureInfo.InvariantCulture) + at[1] };
+                var second = (MotionEventActions)(1 << 8);
+                var steps = action switch
+                {
+                    MotionEventActions.Down => new[] { (MotionEventActions.Down, 1), (MotionEventActions.PointerDown | second, 2) },
+                    MotionEventActions.Up => new[] { (MotionEventActions.PointerUp | second, 2), (MotionEventActions.Up, 1) },
+                    _ => new[] { (action, 2) },
+                };
+                foreach (var (step, fingers) in steps)
+                {
+                    var two = MotionEvent.Obtain(downTime, now, step, xs.Take(fingers).ToArray(), ys.Take(fingers).ToArray(), MetaKeyStates.None);
+                    two.OffsetLocation(-at[0], -at[1]);
+                    v.DispatchTouchEvent(two);
+                }
+                return;
+            }
             var e = MotionEvent.Obtain(downTime, now, action, x + at[0], y + at[1], MetaKeyStates.None);
             e.OffsetLocation(-at[0], -at[1]);
             v.DispatchTouchEvent(e);

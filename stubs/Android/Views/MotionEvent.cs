@@ -1,4 +1,4 @@
-// Stand-in for the Android host: MotionEvent and KeyEvent. The host's `touch` command makes a single-finger
+// Stand-in for the Android host: MotionEvent and KeyEvent. The host's `touch` command makes a one- or two-finger
 // MotionEvent; the app's gesture code can obtain and copy them as on the phone.
 using System;
 using System.Collections.Generic;
@@ -40,6 +40,14 @@ namespace Android.Views
         {
             var e = new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, MetaState = metaState };
             e.pointers.Add((0, x, y, MotionEventToolType.Finger));
+            return e;
+        }
+
+        /// <summary>The host's: an event with a finger at each point, the first being pointer 0 (a two-finger gesture).</summary>
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float[] xs, float[] ys, MetaKeyStates metaState)
+        {
+            var e = new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, MetaState = metaState };
+            for (int i = 0; i < xs.Length; i++) e.pointers.Add((i, xs[i], ys[i], MotionEventToolType.Finger));
             return e;
         }
 
