@@ -2925,9 +2925,7 @@ namespace Gartatec.GeometryLib
                 ConnectedLinesPoly2dInfo basisPoly = new ConnectedLinesPoly2dInfo(basisRoute);
                 List<List<Line2dObj>> lhs = new List<List<Line2dObj>>();
                 List<List<Line2dObj>> tmp = new List<List<Line2dObj>>();
-                // Each line's Data points at the line itself while the routes are taken, so the
-                // pieces of the added close line can be found and dropped.
-                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // release double referenced Line2dObj
+                using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // each piece's Data is the route line it comes from
                 {
                     GetRoutes(rgnInfo, basisPoly, true, true, lhs, tmp, true, false);
                     basisPoly.RemoveCloseLineFromRoute(tmp);
@@ -2935,7 +2933,10 @@ namespace Gartatec.GeometryLib
                 
                 foreach (List<Line2dObj> sr in tmp)
                 {
-                    foreach (Line2dObj ln in sr) ln.Data = null;
+                    if (!copyLineData)
+                    {
+                        foreach (Line2dObj ln in sr) ln.Data = null;
+                    }
                     splitRoutes.Add(sr);
                 }
             }
