@@ -128,6 +128,17 @@ namespace Host
         public static View Find(string name)
         {
             if (name.Length == 0) throw new ArgumentException("which view? (an id name)");
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int nth))
+            {
+                // ID#N: the N-th shown view with that id (or of that class), in the order `screen` prints them (a row's button).
+                string first = name.Substring(0, hash);
+                int rowId = IdOf(first);
+                Func<View, bool> match = x => rowId != 0 ? x.Id == rowId : x.GetType().Name == first;
+                var root = Roots().FirstOrDefault(r => FindShown(r, match) != null);
+                return (root == null ? null : Screen.All(root).Where(x => match(x) && IsShown(x, root)).ElementAtOrDefault(nth))
+                    ?? throw new InvalidOperationException("no view " + name + " on the screen");
+            }
             int id = IdOf(name);
             if (id != 0)
                 foreach (var root in Roots())
@@ -142,6 +153,9 @@ namespace Host
                     ?? FindShown(root, x => x.GetType().Name == name);
                 if (v != null) return v;
             }
+            // A menu item's action view (a search view in the action bar) by the item's id.
+            if (id != 0 && ActivityThread.Current != null && Menus().Select(m => m.Menu.FindItem(id)?.ActionView).FirstOrDefault(a => a != null) is View action)
+                return action;
             if (id != 0)
                 foreach (var root in Roots())
                 {
@@ -149,6 +163,14 @@ namespace Host
                     if (hidden != null) throw new InvalidOperationException("view " + name + " is not shown");
                 }
             throw new InvalidOperationException("no view " + name + " on the screen");
+        }
+
+        /// <summary>Whether v and each parent up to root are visible and shown by their parent (a pager's page).</summary>
+        private static bool IsShown(View v, View root)
+        {
+            for (; v != null && v != root; v = v.Parent as View)
+                if (v.Visibility != ViewStates.Visible || (v.Parent is ViewGroup g && !Screen.IsShownChild(g, v))) return false;
+            return v == root && root.Visibility == ViewStates.Visible;
         }
 
         private static View FindShown(View v, Func<View, bool> match)
@@ -398,7 +420,7 @@ namespace Host
 
         private static void Touch(string rest)
         {
-            var a = Args(rest, 4, "touch ID down|move|up X Y");
+            var a = Args(rest, 4, "touch ID down|move|up X Y [X2 Y2]");
             var v = Find(a[0]);
             var xy = a[3].Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (xy.Length < 1) throw new ArgumentException("usage: touch ID down|move|up X Y");
@@ -416,6 +438,26 @@ namespace Host
             // Made at the point on the screen, then moved into the view: its raw coordinates are the screen's.
             var at = new int[2];
             v.GetLocationOnScreen(at);
+            if (xy.Length >= 3)
+            {
+                // A second finger at X2 Y2: it goes down after the first and lifts before it.
+                float[] xs = { x + at[0], float.Parse(xy[1], CultureInfo.InvariantCulture) + at[0] };
+                float[] ys = { y + at[1], float.Parse(xy[2], CultureInfo.InvariantCulture) + at[1] };
+                var second = (MotionEventActions)(1 << 8);
+                var steps = action switch
+                {
+                    MotionEventActions.Down => new[] { (MotionEventActions.Down, 1), (MotionEventActions.PointerDown | second, 2) },
+                    MotionEventActions.Up => new[] { (MotionEventActions.PointerUp | second, 2), (MotionEventActions.Up, 1) },
+                    _ => new[] { (action, 2) },
+                };
+                foreach (var (step, fingers) in steps)
+                {
+                    var two = MotionEvent.Obtain(downTime, now, step, xs.Take(fingers).ToArray(), ys.Take(fingers).ToArray(), MetaKeyStates.None);
+                    two.OffsetLocation(-at[0], -at[1]);
+                    v.DispatchTouchEvent(two);
+                }
+                return;
+            }
             var e = MotionEvent.Obtain(downTime, now, action, x + at[0], y + at[1], MetaKeyStates.None);
             e.OffsetLocation(-at[0], -at[1]);
             v.DispatchTouchEvent(e);
