@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Android.App;
-using Android.Content;
 using Gartatec.Droid.Widget;
 using Gartatec.Fep.App;
 using Gartatec.M2CloudClient;
@@ -63,17 +62,21 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void ViewOptionsDoneInTheEditorAreKeptAndCancelledOnesAreNot()
+        public void ViewOptionsDoneInTheEditorAreKeptAndCancelledOnesAreNotAndProjectSettingsAreKeptWithTheProject()
         {
             var data = NewData();
             Run(data, "tap fab_add\ntype EditText Kitchen\ntap button1\nitem rv_diagrams 0\n"
                 + "menu action_more\nmenu action_view_options\ncheck Grid off\ncheck Dimension off\ntap positive_button\n"
-                + "menu action_more\nmenu action_view_options\ncheck Label off\ntap negative_button\n");
+                + "menu action_more\nmenu action_view_options\ncheck Label off\ntap negative_button\n"
+                + "menu action_more\nmenu action_setting\ntap Measure system\nitem ListView 0\ntap button1\nmenu action_done\nback\n");
 
-            var options = Run(data, "item rv_diagrams 0\nmenu action_more\nmenu action_view_options\nscreen\n", first: false)[0];
-            Assert.Contains("\"Grid\"\n        FrameLayout widget_layout\n          Switch unchecked", options);
-            Assert.Contains("\"Dimension\"\n        FrameLayout widget_layout\n          Switch unchecked", options);
-            Assert.Contains("\"Label\"\n        FrameLayout widget_layout\n          Switch checked", options);
+            var screens = Run(data, "item rv_diagrams 0\nmenu action_more\nmenu action_view_options\nscreen\ntap negative_button\n"
+                + "menu action_more\nmenu action_setting\nscreen\n", first: false);
+            Assert.Contains("\"Grid\"\n        FrameLayout widget_layout\n          Switch unchecked", screens[0]);
+            Assert.Contains("\"Dimension\"\n        FrameLayout widget_layout\n          Switch unchecked", screens[0]);
+            Assert.Contains("\"Label\"\n        FrameLayout widget_layout\n          Switch checked", screens[0]);
+            Assert.StartsWith("Gartatec.Fep.App.ProjectSettingsActivity", screens[1]);
+            Assert.Contains("TextView title \"Measure system\"\n      FrameLayout widget_layout\n        TextView \"Metric\"", screens[1]);
         }
 
         [Fact]

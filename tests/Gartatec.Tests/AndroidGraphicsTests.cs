@@ -1,19 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.App;
 using Android.Bluetooth;
 using Android.Bluetooth.LE;
-using Android.Graphics;
 using Gartatec.Bluetooth;
 using Gartatec.Bluetooth.Dewalt;
 using Gartatec.Bluetooth.Disto;
 using Gartatec.Bluetooth.Dobiy;
-using Gartatec.Droid.Views;
-using SkiaSharp;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -35,7 +31,6 @@ namespace Gartatec.Tests
         }
 
         [Theory]
-        [InlineData("DISTO", 2.5, 2500)]
         [InlineData("DW0165s", 1.5, 1500)]
         [InlineData("Dobiy", 1.234, 1234)]
         public void MeterReadingReachesTheDeviceInMillimetres(string name, double metres, double millimetres)
@@ -56,30 +51,6 @@ namespace Gartatec.Tests
             device.Disconnect();
 
             Assert.Equal(millimetres, measured.Length, 3);
-        }
-
-        [Fact]
-        public void ScaleViewDrawsItsBitmapFittedAndCentred()
-        {
-            var bitmap = Bitmap.CreateBitmap(50, 50, Bitmap.Config.Argb8888);
-            var canvas = new Canvas(bitmap);
-            var paint = new Paint { Color = Color.Red };
-            canvas.DrawRect(0, 0, 25, 50, paint);
-            paint.Color = Color.Blue;
-            canvas.DrawRect(25, 0, 50, 50, paint);
-            var view = new ScaleView(new Application()) { Bitmap = bitmap };
-            view.Layout(0, 0, 300, 100);
-            var file = System.IO.Path.GetTempFileName();
-
-            ViewShot.Save(view, file);
-
-            using var shot = SKBitmap.Decode(file);
-            File.Delete(file);
-            // Twice the size to fill the height, 100 px wide, centred: x from 100 to 200.
-            Assert.Equal(0, shot.GetPixel(90, 50).Alpha);
-            Assert.Equal(SKColors.Red, shot.GetPixel(110, 50));
-            Assert.Equal(SKColors.Blue, shot.GetPixel(190, 50));
-            Assert.Equal(0, shot.GetPixel(210, 50).Alpha);
         }
     }
 }

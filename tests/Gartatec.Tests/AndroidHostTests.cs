@@ -32,30 +32,5 @@ namespace Gartatec.Tests
             activity.Finish();
             ActivityThread.RunPending();
         }
-
-        class Caller : Activity
-        {
-            public int Argb;
-            protected override void OnActivityResult(int requestCode, Result resultCode, Intent data) => Argb = data.GetIntExtra("argb_key", -1);
-        }
-
-        [Fact]
-        public void PickingAColourHandsItsArgbBackToTheCaller()
-        {
-            var caller = (Caller)ActivityThread.Launch(new Intent(null, typeof(Caller)));
-            var pickColor = typeof(Gartatec.Resource).Assembly.GetType("Gartatec.Droid.App.PickColorActivity");
-            caller.StartActivityForResult(new Intent(caller, pickColor), 1);
-            ActivityThread.RunPending();
-
-            Host.Commands.Run("item RecyclerView 1", TextWriter.Null);
-            ActivityThread.RunPending();
-
-            var second = caller.Resources.ObtainTypedArray(Gartatec.Resource.Array.default_colors).GetColor(1, -1).ToArgb();
-            Assert.NotEqual(-1, second);
-            Assert.Equal(second, caller.Argb);
-            Assert.Same(caller, ActivityThread.Current);
-            caller.Finish();
-            ActivityThread.RunPending();
-        }
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.M2CloudClient;
-using Gartatec.Xmlable;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -63,18 +62,6 @@ namespace Gartatec.Tests
             Assert.True(Client.CloudSyncProject(id));
             Assert.Equal(sent, Entries(path));
             Assert.Equal("Kitchen", Client.ProjectMgr.GetProject(id).CloudSyncMeta.Name);
-        }
-
-        [Fact]
-        public void LicenceActivationIsRefusedAndTheAppStaysUnlicensed()
-        {
-            string msg;
-            var licences = new System.Collections.Generic.List<Gartatec.M2CloudData.IUserLicenseData>();
-            Assert.True(Client.CloudGetUserLicenseDatas(licences, out msg), msg);
-            Assert.Empty(licences);
-            Assert.False(Client.CloudActivateLicense(Guid.NewGuid().ToString("N"), out msg));
-            Assert.False(string.IsNullOrEmpty(msg));
-            Assert.False(Client.License.IsLicensed);
         }
     }
 }

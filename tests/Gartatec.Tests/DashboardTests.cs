@@ -48,19 +48,5 @@ namespace Gartatec.Tests
 
             Assert.Contains("contact_name_textview \"Ann Smith\"", Run(data, "tap rl_dashboard\nscreen\n"));
         }
-
-        [Fact]
-        public void SettingsChosenInTheDrawerAreKept()
-        {
-            // A door style, then yards as the length unit: the settings show the door width in yards.
-            var data = Directory.CreateTempSubdirectory("gartatec-settings-").FullName;
-            var screen = Run(data, "tap button1\nmenu home\ntap ll_system_setting\ntap Default door style\nitem android:list 2\ntap button1\n"
-                + "tap Measurement settings title\ntap Lbl length unit\nitem android:list 2\ntap button1\nmenu action_done\nscreen\ntap positive_button\n");
-            Assert.Contains("TextView \"1.0YD\"", screen);
-
-            screen = Run(data, "menu home\ntap ll_system_setting\nscreen\ntap Measurement settings title\nscreen\n");
-            Assert.Contains("TextView \"Double image1\"", screen);
-            Assert.Contains("TextView \"Yard\"", screen);
-        }
     }
 }

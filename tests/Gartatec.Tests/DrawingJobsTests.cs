@@ -84,6 +84,24 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void ARoomDraggedToSizeIsMovedByDraggingItAndSavedOnLeavingTheEditor()
+        {
+            var data = NewData();
+            // The tools' "drag to size" (row 3), a square drag, the room's details confirmed; then the room
+            // dragged 90 pixels right (the select tool hands it to the move tool) and the editor left.
+            Run(data, Phone + "tap addImageView\nitem recyclerView 3\ntouch tool_view down 200 400\ntouch tool_view move 250 450\n"
+                + "touch tool_view move 700 900\ntouch tool_view up 700 900\ntap positive_button\nback\n"
+                + "touch tool_view down 475 675\ntouch tool_view move 505 675\ntouch tool_view move 565 675\ntouch tool_view up 565 675\nback\nback\n");
+
+            var bounds = Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.BoundingRect;
+            // From the drag's first move (250, 450) to (700, 900): 450 pixels square at the editor's starting scale.
+            Assert.Equal(bounds.Width, bounds.Height, 6);
+            Assert.Equal(4167, bounds.Width, 0);
+            // Drawn from -2685, then moved 90 pixels right.
+            Assert.Equal(-1852, bounds.Left, 0);
+        }
+
+        [Fact]
         public void AFreeDrawnRoomsWallIsSplitAtATypedLengthAndZeroLengthsAreRefused()
         {
             var data = NewData();
@@ -125,7 +143,7 @@ namespace Gartatec.Tests
             Assert.Contains("templateNameTextView \"Room\\n18'0\" x 12'0\"\"", screen);
             var layer = Saved(data).Layers[0];
             var room = Assert.Single(layer.Rooms);
-            Assert.IsAssignableFrom<IDoor>(Assert.Single(room.OwnWallUnits));
+            Assert.Contains(Assert.IsAssignableFrom<IDoor>(Assert.Single(room.OwnWallUnits)).FloorLine, room.Floor.FloorLines);
             Assert.Equal("Straight", Assert.Single(layer.Stairs).Label);
             Assert.Single(room.Floor.FloorLines, l => l.MissingWall);
         }

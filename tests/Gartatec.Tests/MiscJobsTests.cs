@@ -320,7 +320,8 @@ namespace Gartatec.Tests
         }
     }
 
-    // A Meazor's room outline, as its frames arrive: the ends closed into a ring.
+    // A Meazor's room outline, as its frames arrive: ends close together are joined (MiscJobsTests draws one whose
+    // ends are apart).
     [Collection("Laser meter")]
     public class MeazorRoomTests
     {
@@ -337,13 +338,11 @@ namespace Gartatec.Tests
             return done();
         }
 
-        [Theory]
-        // Ends 3 m apart: the first corner is added again at the end.
-        [InlineData("0,0 4,0 4,-3 0,-3", 5)]
-        // Ends 10 cm apart: the last corner is taken for the first.
-        [InlineData("0,0 4,0 4,-3 0,-3 0,-0.1", 5)]
-        public void TheOutlineEndsWhereItStarted(string corners, int count)
+        [Fact]
+        public void AnOutlineEndingCloseToItsStartEndsOnIt()
         {
+            // Ends 10 cm apart: the last corner is taken for the first.
+            const string corners = "0,0 4,0 4,-3 0,-3 0,-0.1";
             var scan = new Scan();
             BluetoothAdapter.DefaultAdapter.BluetoothLeScanner.StartScan(new List<ScanFilter>(), null, scan);
             Assert.True(Until(() => { lock (scan.Results) return scan.Results.Any(r => r.Device.Name.StartsWith("Meazor")); }));
@@ -361,7 +360,7 @@ namespace Gartatec.Tests
             device.Disconnect();
 
             Assert.Equal(MeasureDataType.Room, measured.Type);
-            Assert.Equal(count, measured.RoomData.Count);
+            Assert.Equal(5, measured.RoomData.Count);
             Assert.Equal(measured.RoomData[0], measured.RoomData[^1]);
             // The meter's y runs up, the plan's down: (4, -3) m is at (4000, 3000) mm.
             Assert.Equal(4000, measured.RoomData[2].X, 10.0);

@@ -92,11 +92,14 @@ namespace Gartatec.Tests
         static string Drag(string list) => string.Concat(new[] { "down 100 72", "move 140 72", "move 400 -300", "move 600 -672", "up 600 -672" }
             .Select(step => $"touch {list} {step}\n"));
 
+        /// <summary>A room dragged on the tablet's canvas.</summary>
+        const string TabletRoom = "tap menu_tools\nitem recyclerView 3\ntouch toolview down 300 300\ntouch toolview move 340 340\n"
+            + "touch toolview move 700 600\ntouch toolview up 700 600\ntap positive_button\nback\n";
+
         [Fact]
         public void OnTheTabletAnAddonAndARollDraggedOntoARoomAreAssignedAndTheAddonIsEditedAndCountedAtTheCorners()
         {
-            var screens = Screens(Run("tap menu_tools\nitem recyclerView 3\ntouch toolview down 300 300\ntouch toolview move 340 340\n"
-                + "touch toolview move 700 600\ntouch toolview up 700 600\ntap positive_button\nback\n"
+            var screens = Screens(Run(TabletRoom
                 // An add-on, Glue, counted twice in the room, then its price edited there.
                 + "check products on\ncheck add_on_group_button on\ntap add_new_product_button\ntap Product item name product name\n"
                 + "type EditText Glue\ntap button1\ntap positive_button\n" + Drag("recyclerview")
@@ -115,6 +118,33 @@ namespace Gartatec.Tests
             // 2 in the room and 4 at the carpet's corners.
             Assert.Contains("title_text_view \"Glue\"\n              TextView detail_text_view \"¤4.50    6.0\"", screens[3]);
             Assert.Contains("title_text_view \"13'1\" Sample Carpet  (*1)\"", screens[3]);
+        }
+
+        [Fact]
+        public void ADefaultPatternDraggedOntoTheRoomLaysTheTilePickedForIt()
+        {
+            // The tablet's patterns list, its second pattern dragged onto the room, the sample tile picked for its unit.
+            var output = Run(TabletRoom + "check patterns on\nscreen\n" + string.Concat(new[] { "down 100 300", "move 140 300", "move 400 -300",
+                "move 500 -672", "up 500 -672" }.Select(step => $"touch DragRecyclerView {step}\n"))
+                + "tap tile_unit_view\nitem RecyclerView 0\ntap positive_button\ncheck assignment on\ncheck patternTab on\nscreen\n", tablet: true).Output;
+
+            Assert.Contains("name_text_view \"Brick\"\n          [1]\n            ImageView image_view\n            TextView name_text_view \"Straight\"", output);
+            Assert.Contains("tvTitle \"Straight\"", output);
+        }
+
+        [Fact]
+        public void AProductAddedToTheCatalogIsAssignedToTheRoomFromThereAndReplacedInTheAssignments()
+        {
+            var output = Run(Room(100, 100, 340, 240) + "tap productButton\nmenu action_product_catalogs\ntap addButton\ntap Product relative\n"
+                + "type EditText Oak Plank\ntap button1\ntap positive_button\nitem recyclerView 1\nitem check_list 0\ntap button1\n"
+                + "back\ntap productButton\nmenu action_assignment\nscreen\ntap menu_image_view\nmenu replace\nitem recyclerView 0\nscreen\n").Output;
+
+            var screens = output.Split("activity Gartatec.Fep.App.AssignmentActivity");
+            Assert.Equal(3, screens.Length);
+            Assert.Contains("recycler_view 1 items", screens[1]);
+            Assert.Contains("Oak Plank\"", screens[1]);
+            Assert.Contains("Sample Carpet\"", screens[2]);
+            Assert.DoesNotContain("Oak Plank", screens[2]);
         }
 
         [Fact]
