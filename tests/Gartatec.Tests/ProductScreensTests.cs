@@ -91,7 +91,7 @@ namespace Gartatec.Tests
         {
             // The tablet's patterns list, its second pattern dragged onto the room, the sample tile picked for its unit.
             var output = Run("check patterns on\nscreen\n" + string.Concat(new[] { "down 100 300", "move 140 300", "move 400 -800",
-                "move 500 -1400", "up 500 -1450" }.Select(step => $"touch DragRecyclerView {step}\n"))
+                "move 500 -850", "up 500 -850" }.Select(step => $"touch DragRecyclerView {step}\n"))
                 + "tap tile_unit_view\nitem RecyclerView 0\ntap positive_button\ncheck assignment on\ncheck patternTab on\nscreen\n", tablet: true);
 
             Assert.Contains("name_text_view \"Brick\"\n          [1]\n            ImageView image_view\n            TextView name_text_view \"Straight\"", output);
