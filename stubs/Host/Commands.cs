@@ -85,7 +85,7 @@ namespace Host
                 .Select(c => c.Split(',')).Select(c => (double.Parse(c[0], CultureInfo.InvariantCulture), double.Parse(c[1], CultureInfo.InvariantCulture))).ToList() : null;
             double metres = room == null ? double.Parse(rest, CultureInfo.InvariantCulture) : 0;
             int sent = 0;
-            for (int i = 0; i < 20 && (i == 0 || Android.Bluetooth.LaserMeter.Linked); i++)
+            for (int i = 0; i < 200 && (i == 0 || Android.Bluetooth.LaserMeter.Linked); i++)
             {
                 if (i > 0) ActivityThread.RunUntilIdle(50, 100);
                 if ((sent = room == null ? Android.Bluetooth.LaserMeter.Send(metres) : Android.Bluetooth.LaserMeter.SendRoom(room)) > 0) break;
