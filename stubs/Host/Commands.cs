@@ -368,9 +368,6 @@ namespace Host
                 case SearchView search:
                     search.SetQuery(text, enter);
                     return;
-                case AndroidX.AppCompat.Widget.SearchView search2:
-                    search2.SetQuery(text, enter);
-                    return;
                 case SeekBar seek:
                     seek.Drag(int.Parse(text, CultureInfo.InvariantCulture));
                     return;

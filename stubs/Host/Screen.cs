@@ -120,7 +120,6 @@ namespace Host
             switch (v)
             {
                 case SearchView sv: parts.Add("query=\"" + sv.Query + "\""); break;
-                case AndroidX.AppCompat.Widget.SearchView sv2: parts.Add("query=\"" + sv2.Query + "\""); break;
                 case AndroidX.AppCompat.Widget.Toolbar bar: if (bar.Title != null) parts.Add("\"" + bar.Title + "\""); break;
                 case TextView t:
                     if (t.Text.Length > 0) parts.Add("\"" + Short(t.Text) + "\"");

@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Android.App;
 using System.IO;
 using Android.Bluetooth;
+using Android.Bluetooth.LE;
 using Gartatec.Bluetooth;
+using Gartatec.Bluetooth.Dewalt;
+using Gartatec.Bluetooth.Disto;
+using Gartatec.Bluetooth.Dobiy;
 using Gartatec.Bluetooth.Ixdalin;
+using Gartatec.Bluetooth.Meazor;
 using Gartatec.Fep.Export;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
@@ -17,13 +23,19 @@ using Xunit;
 
 namespace Gartatec.Tests
 {
-    // Part 005's devices and exports: the Ixdalin meter through the MT protocol, the DXF export.
+    // Part 005's devices and exports: the meters' readings and a Meazor's room outline, the DXF export.
     [Collection("Laser meter")]
     public class DevicesTests
     {
         public DevicesTests()
         {
             FepShape.Initialize(null);
+        }
+
+        class Scan : ScanCallback
+        {
+            public readonly List<ScanResult> Results = new List<ScanResult>();
+            public override void OnScanResult(ScanCallbackType callbackType, ScanResult result) { lock (Results) Results.Add(result); }
         }
 
         static bool Until(Func<bool> done)
@@ -81,6 +93,60 @@ namespace Gartatec.Tests
             Assert.Contains("1_Main Floor_Common 4000.0 0.0 0.0 4000.0 3000.0 0.0", lines);
             Assert.Contains("1_Main Floor_Common 4000.0 3000.0 0.0 0.0 3000.0 0.0", lines);
             Assert.Contains("1_Main Floor_Common 0.0 3000.0 0.0 0.0 0.0 0.0", lines);
+        }
+
+        [Theory]
+        [InlineData("DW0165s", 1.5, 1500)]
+        [InlineData("Dobiy", 1.234, 1234)]
+        public void MeterReadingReachesTheDeviceInMillimetres(string name, double metres, double millimetres)
+        {
+            var scan = new Scan();
+            BluetoothAdapter.DefaultAdapter.BluetoothLeScanner.StartScan(new List<ScanFilter>(), null, scan);
+            Assert.True(Until(() => { lock (scan.Results) return scan.Results.Any(r => r.Device.Name.StartsWith(name)); }));
+            var result = scan.Results.First(r => r.Device.Name.StartsWith(name));
+            var device = new BleDeviceCreator[] { new DistoDeviceCreator(), new DewaltDeviceCreator(), new DobiyDeviceCreator() }
+                .Select(c => c.CreateBleDevice(result)).First(d => d != null);
+            MeasureData measured = null;
+            device.OnMeasured = (d, data) => measured = data;
+
+            device.Connect(null);
+            // Notifications are switched on half a second after the services are found.
+            Assert.True(Until(() => device.BleConnectionState == BleConnectionState.Connected && LaserMeter.Send(metres) > 0));
+            Assert.True(Until(() => { ActivityThread.RunPending(); return measured != null; }));
+            device.Disconnect();
+
+            Assert.Equal(millimetres, measured.Length, 3);
+        }
+
+        // A Meazor's room outline, as its frames arrive: ends close together are joined (MiscJobsTests draws one whose
+        // ends are apart).
+        [Fact]
+        public void AnOutlineEndingCloseToItsStartEndsOnIt()
+        {
+            // Ends 10 cm apart: the last corner is taken for the first.
+            const string corners = "0,0 4,0 4,-3 0,-3 0,-0.1";
+            var scan = new Scan();
+            BluetoothAdapter.DefaultAdapter.BluetoothLeScanner.StartScan(new List<ScanFilter>(), null, scan);
+            Assert.True(Until(() => { lock (scan.Results) return scan.Results.Any(r => r.Device.Name.StartsWith("Meazor")); }));
+            var device = new MeazorDeviceCreator().CreateBleDevice(scan.Results.First(r => r.Device.Name.StartsWith("Meazor")).Device);
+            MeasureData measured = null;
+            device.OnMeasured = (d, data) => measured = data;
+            var room = corners.Split(' ').Select(c => c.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+                .Select(c => (c[0], c[1])).ToList();
+
+            device.Connect(null);
+            // Sent once: a second frame close behind would join the first.
+            int sent = 0;
+            Assert.True(Until(() => sent > 0 || device.BleConnectionState == BleConnectionState.Connected && (sent = LaserMeter.SendRoom(room)) > 0));
+            Assert.True(Until(() => { ActivityThread.RunPending(); return measured != null; }));
+            device.Disconnect();
+
+            Assert.Equal(MeasureDataType.Room, measured.Type);
+            Assert.Equal(5, measured.RoomData.Count);
+            Assert.Equal(measured.RoomData[0], measured.RoomData[^1]);
+            // The meter's y runs up, the plan's down: (4, -3) m is at (4000, 3000) mm.
+            Assert.Equal(4000, measured.RoomData[2].X, 10.0);
+            Assert.Equal(3000, measured.RoomData[2].Y, 10.0);
         }
     }
 }

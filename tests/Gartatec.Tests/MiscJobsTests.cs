@@ -1,16 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Android.App;
 using Activity = Android.App.Activity;
-using Android.Bluetooth;
-using Android.Bluetooth.LE;
 using Android.Content;
-using Gartatec.Bluetooth;
-using Gartatec.Bluetooth.Meazor;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.Fep.ViewModels;
@@ -317,54 +312,6 @@ namespace Gartatec.Tests
             Assert.Contains(Enumerable.Range(0, 405).Select(y => png.GetPixel(300, y)), c => c.Red < 100);
             caller.Finish();
             ActivityThread.RunPending();
-        }
-    }
-
-    // A Meazor's room outline, as its frames arrive: ends close together are joined (MiscJobsTests draws one whose
-    // ends are apart).
-    [Collection("Laser meter")]
-    public class MeazorRoomTests
-    {
-        class Scan : ScanCallback
-        {
-            public readonly List<ScanResult> Results = new List<ScanResult>();
-            public override void OnScanResult(ScanCallbackType callbackType, ScanResult result) { lock (Results) Results.Add(result); }
-        }
-
-        static bool Until(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < 5000) Thread.Sleep(20);
-            return done();
-        }
-
-        [Fact]
-        public void AnOutlineEndingCloseToItsStartEndsOnIt()
-        {
-            // Ends 10 cm apart: the last corner is taken for the first.
-            const string corners = "0,0 4,0 4,-3 0,-3 0,-0.1";
-            var scan = new Scan();
-            BluetoothAdapter.DefaultAdapter.BluetoothLeScanner.StartScan(new List<ScanFilter>(), null, scan);
-            Assert.True(Until(() => { lock (scan.Results) return scan.Results.Any(r => r.Device.Name.StartsWith("Meazor")); }));
-            var device = new MeazorDeviceCreator().CreateBleDevice(scan.Results.First(r => r.Device.Name.StartsWith("Meazor")).Device);
-            MeasureData measured = null;
-            device.OnMeasured = (d, data) => measured = data;
-            var room = corners.Split(' ').Select(c => c.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
-                .Select(c => (c[0], c[1])).ToList();
-
-            device.Connect(null);
-            // Sent once: a second frame close behind would join the first.
-            int sent = 0;
-            Assert.True(Until(() => sent > 0 || device.BleConnectionState == BleConnectionState.Connected && (sent = LaserMeter.SendRoom(room)) > 0));
-            Assert.True(Until(() => { ActivityThread.RunPending(); return measured != null; }));
-            device.Disconnect();
-
-            Assert.Equal(MeasureDataType.Room, measured.Type);
-            Assert.Equal(5, measured.RoomData.Count);
-            Assert.Equal(measured.RoomData[0], measured.RoomData[^1]);
-            // The meter's y runs up, the plan's down: (4, -3) m is at (4000, 3000) mm.
-            Assert.Equal(4000, measured.RoomData[2].X, 10.0);
-            Assert.Equal(3000, measured.RoomData[2].Y, 10.0);
         }
     }
 }
