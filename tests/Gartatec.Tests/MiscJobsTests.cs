@@ -141,12 +141,15 @@ namespace Gartatec.Tests
             // Forms need sign-in: a signed-in account without a licence opens a shared project of two rooms.
             var data = NewData();
             FepShape.Initialize(null);
+            // The tapped room's form was filled before: its values are the stored shape data.
+            const string Filled = "{\"condition\":\"Cracked\",\"moisture\":\"12%\",\"notes\":\"Near the door\"}";
             IModel shared = Shape.Factory.CreateModel();
             shared.XmlZipBaseFolder = Path.Combine(data, "made");
             using (shared.CommandMgr.Start())
             {
                 shared.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, 0, 4000, 3000))));
                 shared.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(5000, 0, 7000, 3000))));
+                shared.SetShapeHtmlData(shared.Layers[0].Rooms[0], Filled);
                 shared.CommandMgr.Commit();
             }
             var file = Path.Combine(data, "Two.fez");
@@ -155,14 +158,15 @@ namespace Gartatec.Tests
                 + "touch tool_view down 323 958\ntouch tool_view up 323 958\ntap textView_FloorCondition\nscreen\nback\n"
                 + "tap textView_FloorCondition\nmenu setting\nitem check_list 0\nscreen\ntap button1\nback\nback", editor: false, data: data);
 
-            // The form the cloud stand-in serves, its script's values handed back when the form is left.
+            // The form the cloud stand-in serves, its values put in when it opens and handed back when it is left:
+            // kept on reopening, and the Apply copies them to the other room.
             Assert.Contains("WebView web_view url=/", Screens(output)[0]);
             Assert.Contains("titleTextView \"Apply condition\"", Screens(output)[1]);
             var saved = Saved(data, "tester@example.com");
             Assert.All(saved.Layers[0].Rooms, room =>
             {
                 Assert.True(saved.GetShapeHtmlData(room, out var values));
-                Assert.Equal("{\"condition\":\"Not checked\",\"moisture\":\"\",\"notes\":\"\"}", values);
+                Assert.Equal(Filled, values);
             });
         }
 

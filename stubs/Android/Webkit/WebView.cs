@@ -79,7 +79,7 @@ namespace Android.Webkit
         }
 
         public void EvaluateJavascript(string script, IValueCallback resultCallback) =>
-            Android.App.ActivityThread.Post(() => resultCallback?.OnReceiveValue(new Java.Lang.String(Evaluate(script))));
+            Android.App.ActivityThread.Post(() => { var value = Evaluate(script); resultCallback?.OnReceiveValue(new Java.Lang.String(value)); });
 
         private Jint.Engine scripts;
 

@@ -99,6 +99,7 @@ namespace Gartatec.Fep.Dialogs
             // The manager is loaded before adding, so the new shape joins the existing templates.
             templateManager.ForceLoad();
             templateManager.Shapes.Add(DataContext.Shape);
+            templateManager.Save();
         }
     }
 }
