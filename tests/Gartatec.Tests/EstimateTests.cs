@@ -27,19 +27,26 @@ namespace Gartatec.Tests
                 model.Layers.Add(layer);
                 var room = Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, h, w, 0)), false);
                 layer.Rooms.Add(room);
-                region = ((IFepFloor)room.Floor).PlanRegions.Single();
-                IProduct assigned = product is ITileProduct tile
-                    ? model.GetTilePatternForAssignment(tile, null, 0, true, true)
-                    : model.GetProductForAssignment(product, null);
-                Assert.True(region.AreaAssignment.Assign(assigned, false));
+                region = Assign(model, room, product);
                 model.CommandMgr.Commit(false);
             }
             model.Estimate();
             return model.EstimateAreas.Single().EstimateResults.Single(r => r.Product.FepID == product.FepID);
         }
 
+        // The product assigned to the room's floor, in the command open; gives the floor's region.
+        internal static IPlanRegion Assign(IFepModel model, IRoom room, IProduct product)
+        {
+            var region = ((IFepFloor)room.Floor).PlanRegions.Single();
+            IProduct assigned = product is ITileProduct tile
+                ? model.GetTilePatternForAssignment(tile, null, 0, true, true)
+                : model.GetProductForAssignment(product, null);
+            Assert.True(region.AreaAssignment.Assign(assigned, false));
+            return region;
+        }
+
         // A 300 x 300 mm tile with a 10 % waste addon.
-        static ITileProduct Tile()
+        internal static ITileProduct Tile()
         {
             var tile = (ITileProduct)ProductFactory.Instance.CreateProduct(ProductType.Tile);
             tile.FepID = "T1";
@@ -100,10 +107,7 @@ namespace Gartatec.Tests
         [Fact]
         public void RollLengthCoversTheRoomWithTheStripLeftFilledByTSeamedPieces()
         {
-            var roll = (IRollProduct)ProductFactory.Instance.CreateProduct(ProductType.CarpetRoll);
-            roll.FepID = "R1";
-            roll.PreWidth = new PrecisionDouble(4000, 0);
-            roll.PreLength = new PrecisionDouble(50000, 0);
+            var roll = Roll();
             FepShape.Settings.CarpetLayoutSetting.PreCutMargin = new PrecisionDouble(100, 0);
 
             var result = (IRollEstimateResult)Estimate(6000, 5000, roll, out var region, out _);
@@ -116,6 +120,16 @@ namespace Gartatec.Tests
             Assert.Equal(8000, result.SeamLength, 3);
             Assert.Equal(8200, result.UsedLinearLength, 3);
             Assert.Equal(8200 * 4000, result.Usage, 3);
+        }
+
+        // A 4 m wide roll, 50 m long.
+        internal static IRollProduct Roll()
+        {
+            var roll = (IRollProduct)ProductFactory.Instance.CreateProduct(ProductType.CarpetRoll);
+            roll.FepID = "R1";
+            roll.PreWidth = new PrecisionDouble(4000, 0);
+            roll.PreLength = new PrecisionDouble(50000, 0);
+            return roll;
         }
     }
 }

@@ -43,17 +43,19 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void CancelTakesBackTheChangesOfTheCommand()
+        public void CancelTakesBackTheChangesOfTheCommandSinceTheHistoryWasCleared()
         {
             IModel model = NewModel(Path.GetTempPath());
             IRoom room = AddRoomWithDoor(model);
             using (model.CommandMgr.Start())
             {
                 room.Label = "Hall";
+                model.CommandMgr.ClearHistory();
+                room.Label = "Store";
                 // a disposer left open ends without Commit
             }
-            Assert.Equal("Kitchen", room.Label);
-            Assert.Equal(1, model.CommandMgr.HistoryCount);
+            Assert.Equal("Hall", room.Label);
+            Assert.Equal(0, model.CommandMgr.HistoryCount);
         }
     }
 }

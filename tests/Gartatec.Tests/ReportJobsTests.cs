@@ -7,6 +7,8 @@ using System.Threading;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
+using Gartatec.Measurement;
+using Gartatec.Production;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -25,17 +27,30 @@ namespace Gartatec.Tests
         static string SignIn(string project) => "tap button1\nmenu home\ntap bt_sign_in\ntype login_email reports@example.com\n"
             + $"type login_password secret\ntap login_button\nback\nopen {project}\n";
 
-        /// <summary>A project of two rooms, as another app would hand it over.</summary>
+        /// <summary>A project of two rooms, as another app would hand it over: the R1 carpet (10 a square metre, cut with a
+        /// 100 mm margin) on the 4 x 3 m room, the T1 tile (20 a square metre) on the 2 x 3 m one.</summary>
         static string SharedProject(string data)
         {
-            IModel model = Shape.Factory.CreateModel();
+            var model = (IFepModel)Shape.Factory.CreateModel();
             model.XmlZipBaseFolder = Path.Combine(data, "made");
+            var carpet = EstimateTests.Roll();
+            carpet.Unit = ProductUnit.SquareMeter;
+            carpet.PreSalesPrice = new PrecisionDouble(10, 2);
+            FepShape.Settings.CarpetLayoutSetting.PreCutMargin = new PrecisionDouble(100, 0);
+            var tile = EstimateTests.Tile();
+            tile.Unit = ProductUnit.SquareMeter;
+            tile.PreSalesPrice = new PrecisionDouble(20, 2);
             using (model.CommandMgr.Start())
             {
-                model.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, 0, 4000, 3000))));
-                model.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(5000, 0, 7000, 3000))));
+                foreach (var (rect, product) in new[] { (new Rect2d(0, 3000, 4000, 0), (IProduct)carpet), (new Rect2d(5000, 3000, 7000, 0), tile) })
+                {
+                    var room = Shape.Factory.CreateRoom(new Polygon2d(rect));
+                    model.Layers[0].Rooms.Add(room);
+                    EstimateTests.Assign(model, room, product);
+                }
                 model.CommandMgr.Commit();
             }
+            model.Estimate();
             var file = Path.Combine(data, "Kitchen.fez");
             Assert.True(ModelStore.Save(model, file));
             return file;
@@ -88,6 +103,24 @@ namespace Gartatec.Tests
 
         static string Report(string data) => Directory.GetFiles(data, "*.pdf", SearchOption.AllDirectories).Single();
 
+        /// <summary>The report's text ("" before it is written, or while the app writes it again).</summary>
+        static string ReportText(string data)
+        {
+            try
+            {
+                using var reader = Docnet.Core.DocLib.Instance.GetDocReader(File.ReadAllBytes(Report(data)), new Docnet.Core.Models.PageDimensions(1.0));
+                return string.Concat(Enumerable.Range(0, reader.GetPageCount()).Select(i =>
+                {
+                    using var page = reader.GetPageReader(i);
+                    return page.GetText() + "\n";
+                }));
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
         /// <summary>The text of the account's saved project file (its zip entries).</summary>
         static string SavedProject(string data)
         {
@@ -118,19 +151,25 @@ namespace Gartatec.Tests
         public void AWorkSheetTakesLinesFromScratchAndTheCatalogAndTotalsThem()
         {
             var data = Data();
-            var output = Run(data, (SignIn(SharedProject(data)) + "tap reportsButton\nmenu action_work_sheet\n"
+            var output = Run(data, (SignIn(SharedProject(data)) + "tap reportsButton\nmenu action_work_sheet\nscreen\n"
                 + "menu action_edit\nmenu action_pick_from_scratch\nmenu action_edit\nmenu action_pick_from_product_database\nitem RecyclerView 1\n"
-                + "item workSheet 0\ntap Name\ntype EditText Install labour\ntap button1\ntap Sales price\ntype EditText 25\ntap button1\n"
+                + "item workSheet 2\ntap Name\ntype EditText Install labour\ntap button1\ntap Sales price\ntype EditText 25\ntap button1\n"
                 + "tap Work item qty\ntype EditText 3\ntap button1\ntap positive_button\nscreen\n"
                 // A second form, named in the list: an empty name is refused.
                 + "menu action_edit\nmenu action_manage_forms_list\ntap fab\nmenu menu_add_pfc\ntap positive_button\n"
                 + "tap ib_menu\nmenu action_menu_rename\ntype EditText \ntap button1\ntype EditText Main sheet\ntap button1\nback\nscreen\n", null));
 
+            // A new sheet lists the rooms' products, with their estimated quantities.
+            var opened = output.Remove(output.IndexOf("menu (options)"));
+            Assert.Contains("tvSku \"R1\"\n        TextView tvQty \"16.40\"\n        TextView tvUnit \"M²\"\n        TextView tvPrice \"10.00\"\n"
+                + "        TextView tvAmount \"164.00\"", opened);
+            Assert.Contains("tvSku \"T1\"\n        TextView tvQty \"6.60\"", opened);
+            Assert.Contains("tvGrandTotal \"¤325.60\"", opened);
             var sheet = Last(output, "activity Gartatec.Fep.App.WorkSheetActivity \"String fep default work sheet name\"");
             Assert.Contains("tvSku \"Install labour\"\n        TextView tvQty \"3\"\n        TextView tvUnit \"EA\"\n        TextView tvPrice \"25.0\"\n"
                 + "        TextView tvAmount \"75.00\"", sheet);
             Assert.Contains("tvSku \"Sample Tile\"", sheet);
-            Assert.Contains("tvGrandTotal \"¤82.50\"", sheet);
+            Assert.Contains("tvGrandTotal \"¤408.10\"", sheet);
             Assert.Contains("toast: Content can not be empty", output);
             Assert.Contains("activity Gartatec.Fep.App.WorkSheetActivity \"Main sheet (2/2)\"", output);
         }
@@ -155,9 +194,12 @@ namespace Gartatec.Tests
             Assert.Contains("TextView message \"Error param required Product\"", output);
             Assert.Contains("txtTaxRate \"10.000 %\"", output);
             var quotation = Last(output, "activity Gartatec.Fep.App.QuotationActivity");
+            // The rooms' products (164 and 132) and the line from scratch (1), 8 % tax, less 5 and 20, plus 12.
+            Assert.Contains("tvSku \"R1\"\n          TextView tvQty \"16.40\"", quotation);
+            Assert.Contains("tvSku \"T1\"\n          TextView tvQty \"6.60\"", quotation);
             Assert.Contains("tvSku \"Sample Carpet\"", quotation);
             Assert.Contains("edtShipTo \"Jane Doe\"", quotation);
-            Assert.Contains("txtGrantTotal \"¤-11.92\"", quotation);
+            Assert.Contains("txtGrantTotal \"¤307.76\"", quotation);
             Assert.Contains("activity Gartatec.Fep.App.ReportActivity \"Quotation\"", output);
 
             var pdf = File.ReadAllBytes(Report(data));
@@ -167,7 +209,8 @@ namespace Gartatec.Tests
                 using var sheet = reader.GetPageReader(1);
                 var text = sheet.GetText();
                 Assert.Contains("Jane Doe", text);
-                Assert.Contains("-11.92", text);
+                Assert.Contains("R1 16.40", text);
+                Assert.Contains("307.76", text);
             }
             // The signature drawn is the one image of the report.
             Assert.Contains("/Subtype /Image", System.Text.Encoding.ASCII.GetString(pdf));
@@ -178,12 +221,18 @@ namespace Gartatec.Tests
         {
             var data = Data();
             var output = Run(data, (SignIn(SharedProject(data)) + "back\ntap rl_dashboard\ntap Add\nmenu order_template_material_sheet\n"
-                + "tap positive_button\nscreen\nback\ntap Add\nmenu order_template_time_record\ntap positive_button\nback\ntap orders_item\nscreen\n", null));
+                + "tap positive_button\nscreen\nback\ntap Add\nmenu order_template_time_record\ntap positive_button\nback\ntap orders_item\nscreen\n",
+                () => ReportText(data).Contains("LaborCost")));
 
             Assert.Contains("activity Gartatec.Fep.App.ReportActivity \"MaterialSheet\"", output);
             var orders = Last(output, "activity Gartatec.Fep.App.DashboardOrderListActivity");
             Assert.Contains("RecyclerView 2 items", orders);
             Assert.True(orders.IndexOf("Type \"LaborCost\"") < orders.IndexOf("Type \"MaterialSheet\""));
+            // Each takes the rooms' products: its report lists them.
+            Assert.Equal(2, Regex.Matches(orders, "total \"325.60\"\n        TextView price \"Project detail item count 2\"").Count);
+            var report = ReportText(data);
+            Assert.Contains("R1 16.40 M² ¤10.00 ¤164.00", report);
+            Assert.Contains("T1 6.60 M² ¤20.00 ¤132.00", report);
             // Both are kept in the project.
             var saved = SavedProject(data);
             Assert.Contains("MaterialSheet", saved);

@@ -211,10 +211,17 @@ namespace Gartatec.Revertible
             }
         }
 
+        /// <summary>
+        /// Forgets the undo and redo steps and what the open command has recorded so far (what it
+        /// did stays), so a later Cancel takes back nothing before this.
+        /// </summary>
         public void ClearHistory()
         {
             _history.Clear();
             _redos.Clear();
+            _current?.SetChanges(new List<Change>());
+            for (int i = 0; i < _marks.Count; i++)
+                _marks[i] = 0;
         }
 
         /// <summary>
