@@ -64,7 +64,9 @@ namespace Gartatec.Tests
         public void ASignedInUserWithoutALicenceIsShownTheBannerAndRefusedTrialNewProjectsAndSync()
         {
             var output = Run(NewData(), "menu home\ntap bt_sign_in\ntype login_email tester@example.com\ntype login_password secret\n"
-                + "tap login_button\nback\nscreen\ntap fab_add\nscreen\nitem android:list 0\nscreen\nback\ntap fab_add\nitem android:list 1");
+                + "tap login_button\nback\nscreen\ntap fab_add\nscreen\nitem android:list 0\nscreen\nback\ntap fab_add\nitem android:list 1\n"
+                + "menu home\ntap aov_subscription\nmenu home\ntap aov_m2_cloud\nmenu home\ntap aov_logout\ntap button1\nwait bt_sign_in\n"
+                + "tap bt_sign_in\ntype login_email second@example.com\ntype login_password secret\ntap login_button\nback");
             var screens = Screens(output);
 
             // The cloud stand-in grants no trial and lists no licence.
@@ -77,6 +79,10 @@ namespace Gartatec.Tests
             Assert.StartsWith("Gartatec.Fep.App.LicenseManagementActivity", screens[2]);
             Assert.Contains("recyclerView 0 items", screens[2]);
             Assert.Contains("intent: android.intent.action.SENDTO mailto:", output);
+            // Subscription and Cloud are web pages; a second account signing in is tried for the trial too.
+            Assert.Matches("intent: android.intent.action.VIEW http://[^ ]*/purchase/product", output);
+            Assert.Matches("intent: android.intent.action.VIEW http://[^ ]*targetUrl=https://cloud", output);
+            Assert.Equal(2, output.Split("toast: No licence is available for this account.").Length - 1);
         }
 
         [Fact]
@@ -142,7 +148,7 @@ namespace Gartatec.Tests
                 + "tap iv_dashboard_more\nmenu duplicate_menu\nscreen\n"
                 + "tap iv_dashboard_more\nmenu delete_menu\ntap button1\ntap iv_dashboard_more\nmenu delete_menu\ntap button1\n"
                 + "menu action_recycle_bin\nscreen\nitem recycleView 0\ntap button6\nscreen\n"
-                + "tap text7\ntap button2\ntap Ok\nscreen");
+                + "tap text7\ntap button2\ntap Ok\nscreen\n" + Add("Hall", "Den", "Attic") + "tap iv_dashboard_more\nmenu duplicate_menu\nscreen");
             var screens = Screens(output);
 
             Assert.Contains("toast: Content can not be empty", output);
@@ -154,7 +160,9 @@ namespace Gartatec.Tests
             Assert.Contains("recycleView 1 items", screens[2]);
             Assert.Contains("recycleView 0 items", screens[3]);
             Assert.Empty(Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "ProjectsRecycleBin")));
-            Assert.Equal(2, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez").Length);
+            // At the guest's five a copy is refused as a new project is: no sixth.
+            Assert.Contains("dialog AlertDialog \"Tip\"", screens[4]);
+            Assert.Equal(5, Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Projects"), "*.fez").Length);
         }
 
         [Fact]

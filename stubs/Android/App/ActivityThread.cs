@@ -133,8 +133,19 @@ namespace Android.App
             if (intent.Action == null || AppAssembly == null) return null;
             foreach (var t in AppAssembly.GetTypes())
                 foreach (var f in t.GetCustomAttributes<IntentFilterAttribute>())
-                    if (f.Actions != null && f.Actions.Contains(intent.Action) && typeof(Activity).IsAssignableFrom(t)) return t;
+                    if (f.Actions != null && f.Actions.Contains(intent.Action) && MatchesData(f, intent) && typeof(Activity).IsAssignableFrom(t)) return t;
             return null;
+        }
+
+        /// <summary>Android's data match: a filter naming neither schemes nor types takes no data and no type; else the
+        /// intent's scheme is one it names (none named: no data, content: or file:) and its type one it names (none: no type).</summary>
+        private static bool MatchesData(IntentFilterAttribute f, Intent intent)
+        {
+            string scheme = intent.Data?.Scheme ?? "", type = f.DataMimeType;
+            if (f.DataSchemes == null && type == null) return intent.Data == null && intent.Type == null;
+            if (!(f.DataSchemes?.Contains(scheme) ?? scheme is "" or "content" or "file")) return false;
+            return type == null ? intent.Type == null
+                : intent.Type != null && (type == "*/*" || type == intent.Type || type.EndsWith("/*") && intent.Type.StartsWith(type[..^1]));
         }
 
         private static bool IsPicker(Intent intent) => intent.Action == Intent.ActionGetContent || intent.Action == Intent.ActionPick
