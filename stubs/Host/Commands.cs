@@ -139,11 +139,12 @@ namespace Host
                 return (root == null ? null : Screen.All(root).Where(x => match(x) && IsShown(x, root)).ElementAtOrDefault(nth))
                     ?? throw new InvalidOperationException("no view " + name + " on the screen");
             }
-            int id = IdOf(name);
+            // A name that is both the app's id and a platform one (button2) finds a view with either.
+            int id = IdOf(name), platform = ResourceTable.IdOf("android:id", name);
             if (id != 0)
                 foreach (var root in Roots())
                 {
-                    var v = FindShown(root, x => x.Id == id);
+                    var v = FindShown(root, x => x.Id == id || platform != 0 && x.Id == platform);
                     if (v != null) return v;
                 }
             foreach (var root in Roots())
@@ -392,7 +393,10 @@ namespace Host
 
         private static void Check(string rest)
         {
-            var a = Args(rest, 2, "check ID on|off");
+            // The ID is all but the last word (a settings row's title).
+            int space = rest.LastIndexOf(' ');
+            if (space <= 0) throw new ArgumentException("usage: check ID on|off");
+            var a = new[] { rest.Substring(0, space).TrimEnd(), rest.Substring(space + 1) };
             bool on = a[1] == "on" || a[1] == "true" || a[1] == "1";
             if (!on && a[1] != "off" && a[1] != "false" && a[1] != "0") throw new ArgumentException("usage: check ID on|off");
             var v = Find(a[0]);

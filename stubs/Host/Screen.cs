@@ -137,6 +137,7 @@ namespace Host
                 case Google.Android.Material.Tabs.TabLayout tabs: parts.Add("tab " + tabs.SelectedTabPosition + "/" + tabs.TabCount); break;
                 case Google.Android.Material.TextField.TextInputLayout til: if (til.ErrorEnabled && til.Error != null) parts.Add("error=\"" + til.Error + "\""); break;
                 case ImageView iv when iv.ImageResourceId != 0: parts.Add("image=" + ResourceTable.NameOf(iv.ImageResourceId)?.Name); break;
+                case Android.Opengl.GLSurfaceView gl when gl.LastFrame != null: parts.Add(Frame(gl.LastFrame)); break;
             }
             if (v is ICheckable c) parts.Add(c.Checked ? "checked" : "unchecked");
             if (v.Visibility == ViewStates.Invisible) parts.Add("invisible");
@@ -144,6 +145,21 @@ namespace Host
             if (v.Selected) parts.Add("selected");
             if (v.IsFocused) parts.Add("focused");
             return parts.Count == 0 ? "" : " " + string.Join(" ", parts);
+        }
+
+        /// <summary>A GL view's last frame, as recorded: its draw calls and the triangles they make.</summary>
+        private static string Frame(IReadOnlyList<string> calls)
+        {
+            int draws = 0, triangles = 0;
+            foreach (var c in calls.Where(c => c.StartsWith("DrawArrays(") || c.StartsWith("DrawElements(")))
+            {
+                // DrawArrays(mode, first, count), DrawElements(mode, count, type).
+                var a = c.Split('(', ')')[1].Split(", ");
+                int n = int.Parse(c.StartsWith("DrawArrays(") ? a[2] : a[1]);
+                draws++;
+                triangles += a[0] == "Triangles" ? n / 3 : a[0] == "TriangleStrip" || a[0] == "TriangleFan" ? Math.Max(0, n - 2) : 0;
+            }
+            return "last frame: " + draws + " draw calls, " + triangles + " triangles";
         }
 
         private static string Short(string s)

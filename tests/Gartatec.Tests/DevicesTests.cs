@@ -144,9 +144,9 @@ namespace Gartatec.Tests
             Assert.Equal(MeasureDataType.Room, measured.Type);
             Assert.Equal(5, measured.RoomData.Count);
             Assert.Equal(measured.RoomData[0], measured.RoomData[^1]);
-            // The meter's y runs up, the plan's down: (4, -3) m is at (4000, 3000) mm.
+            // (4, -3) m is at (4000, -3000) mm.
             Assert.Equal(4000, measured.RoomData[2].X, 10.0);
-            Assert.Equal(3000, measured.RoomData[2].Y, 10.0);
+            Assert.Equal(-3000, measured.RoomData[2].Y, 10.0);
         }
     }
 }

@@ -100,10 +100,10 @@ namespace Gartatec.Tests
         [Fact]
         public void MeterReadingsBecomeRoomsInTheEditor()
         {
-            // A Meazor room (a crossing outline refused, then a 3 x 2 m one), then a Disto's readings with
-            // "continuous ortho line" on: 4, 0 (refused), 3, 4 m; the outline closed into a room.
+            // A Meazor room (a crossing outline refused, then a 3 x 2 m one above the view's centre: y runs up), then a
+            // Disto's readings with "continuous ortho line" on: 4, 0 (refused), 3, 4 m; the outline closed into a room.
             var screens = Screens(Run("tap device_connection_view\n" + SignIn + "tap device_connection_view\nitem recyclerView 5\n"
-                + "meter room 0,0 4,3 4,0 0,3\nscreen\ntap button1\nmeter room 0,-1 3,-1 3,-3 0,-3\n"
+                + "meter room 0,0 4,3 4,0 0,3\nscreen\ntap button1\nmeter room 0,1 3,1 3,3 0,3\n"
                 + "touch tool_view down 702 760\ntouch tool_view up 702 760\nscreen\ntap button_Close\n"
                 + "tap device_connection_view\nitem recyclerView 1\ntap addImageView\nitem recyclerView 1\n"
                 + "touch tool_view down 300 300\ntouch tool_view move 400 300\ntouch tool_view up 400 300\nitem OptionBar 4\n"
@@ -274,14 +274,14 @@ namespace Gartatec.Tests
             using (model.CommandMgr.Init())
                 model.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Rect2d(0, 3000, 4000, 0)), false));
             Gartatec.Fep.AppContext.Default.ProjectPool.Put("three-d", new ModelContext(model, new Size2d(1080, 1920), typeof(LayerContext)));
-            int drawn = OpenTK.Graphics.GLRecorder.Calls.Count(c => c.StartsWith("DrawArrays(Triangles"));
 
             var view = ActivityThread.Launch(Gartatec.Fep.Drawing3D.Model3dActivity.CreateIntent(null, "three-d"));
             ActivityThread.RunUntilIdle();
+            var screen = new StringWriter();
+            Host.Commands.Run("screen", screen);
 
             // The floor and the four walls' faces, each a quad of two triangles buffered once.
-            var calls = OpenTK.Graphics.GLRecorder.Calls;
-            Assert.Equal(22, calls.Count(c => c.StartsWith("DrawArrays(Triangles, 0, 6)")) - drawn);
+            Assert.Contains("ModelGLView model_gl_view last frame: 22 draw calls, 44 triangles", screen.ToString());
             view.Finish();
             ActivityThread.RunPending();
         }

@@ -100,6 +100,9 @@ namespace Gartatec.Tests
         public void OnTheTabletAnAddonAndARollDraggedOntoARoomAreAssignedAndTheAddonIsEditedAndCountedAtTheCorners()
         {
             var screens = Screens(Run(TabletRoom
+                // A grout add-on sold by the box would show its coverage chart, a licence function the guest has not.
+                + "check products on\ncheck add_on_group_button on\ntap add_new_product_button\ntap Product item name type\nitem list 0\n"
+                + "tap button1\ncheck Product item name only sell by box Product box name on\nscreen\ntap negative_button\n"
                 // An add-on, Glue, counted twice in the room, then its price edited there.
                 + "check products on\ncheck add_on_group_button on\ntap add_new_product_button\ntap Product item name product name\n"
                 + "type EditText Glue\ntap button1\ntap positive_button\n" + Drag("recyclerview")
@@ -111,13 +114,15 @@ namespace Gartatec.Tests
                 + "menu edit\ntap Product addon\nmenu menu_add\nitem RecyclerView 0\nscreen\nmenu action_done\nscreen\nback\nmenu action_done\nscreen",
                 tablet: true).Output);
 
-            Assert.Contains("title_text_view \"Glue\"\n              TextView detail_text_view \"¤4.50    2.0\"", screens[0]);
-            Assert.StartsWith("Gartatec.Fep.App.Products.AddOnInfoActivity", screens[1]);
-            Assert.Contains("TextView \"Product add on method all corner cnt\"", screens[1]);
-            Assert.Contains("title_text_view \"Glue  Product add on method all corner cnt\"", screens[2]);
+            Assert.Contains("title \"Product item name box unit amount Product box name\"", screens[0]);
+            Assert.DoesNotContain("Product item name grout coverage", screens[0]);
+            Assert.Contains("title_text_view \"Glue\"\n              TextView detail_text_view \"¤4.50    2.0\"", screens[1]);
+            Assert.StartsWith("Gartatec.Fep.App.Products.AddOnInfoActivity", screens[2]);
+            Assert.Contains("TextView \"Product add on method all corner cnt\"", screens[2]);
+            Assert.Contains("title_text_view \"Glue  Product add on method all corner cnt\"", screens[3]);
             // 2 in the room and 4 at the carpet's corners.
-            Assert.Contains("title_text_view \"Glue\"\n              TextView detail_text_view \"¤4.50    6.0\"", screens[3]);
-            Assert.Contains("title_text_view \"13'1\" Sample Carpet  (*1)\"", screens[3]);
+            Assert.Contains("title_text_view \"Glue\"\n              TextView detail_text_view \"¤4.50    6.0\"", screens[4]);
+            Assert.Contains("title_text_view \"13'1\" Sample Carpet  (*1)\"", screens[4]);
         }
 
         [Fact]
@@ -151,7 +156,7 @@ namespace Gartatec.Tests
         public void AnAssignedProductKeepsItsNameWhenAnotherHasItAndTakesANewPrice()
         {
             var output = Run(Room(100, 100, 340, 240) + Tap(220, 170) + FloorAndWall + "back\ntap productButton\nmenu action_assignment\n"
-                + "tap menu_image_view#0\nmenu edit\ntap Product relative\ntype EditText Sample Tile\ntap button1\ntap android:button2\n"
+                + "tap menu_image_view#0\nmenu edit\ntap Product relative\ntype EditText Sample Tile\ntap button1\ntap button2\n"
                 + "tap Product sales price\ntype EditText 3\ntap button1\nmenu action_done\nscreen").Output;
 
             Assert.Contains("toast: Error already exists Product relative", output);
@@ -161,19 +166,15 @@ namespace Gartatec.Tests
         }
 
         [Fact]
-        public void AWiderGroutLaysFewerTilesAndTheGroutChartStaysBehindTheLicence()
+        public void AWiderGroutLaysFewerTiles()
         {
             var screens = Screens(Run(Room(100, 100, 340, 240) + Tap(220, 170) + "tap button_Products\ntap add_action_button\nitem RecyclerView 0\n"
                 + "item RecyclerView 1\nback\ntap productButton\nmenu action_assignment\nscreen\nitem view_pager 2\ntap ivMenu\nmenu action_edit\n"
-                + "tap Grout width\ntype EditText 1/8\"\ntap button1\ntap positive_button\nscreen\nitem view_pager 0\nscreen\nback\n"
-                // A tile sold by the box would show its grout chart, a licence function the guest has not.
-                + "tap productButton\nmenu action_product_catalogs\ntype searchView Sample Tile\ntap menu_image_view\nmenu menu_edit\ncheck Switch#0 on\nscreen").Output);
+                + "tap Grout width\ntype EditText 1/8\"\ntap button1\ntap positive_button\nscreen\nitem view_pager 0\nscreen").Output);
 
             Assert.Contains("Sample Tile\"\n          TextView detail_text_view \"¤0.00    1.7147M² (43PCs)\"", screens[0]);
             Assert.Contains("tvGroutWidth \"0-1/8\" Grout width\"", screens[1]);
             Assert.Contains("Sample Tile\"\n          TextView detail_text_view \"¤0.00    1.6615M² (42PCs)\"", screens[2]);
-            Assert.Contains("title \"Product qty per box BoxName\"", screens[3]);
-            Assert.DoesNotContain("Product grout coverage chart title", screens[3]);
         }
 
         [Fact]

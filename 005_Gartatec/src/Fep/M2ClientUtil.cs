@@ -84,8 +84,7 @@ namespace Gartatec.Fep
         }
 
         /// <summary>
-        /// The server address is a setting, the GARTATEC_CLOUD_URL environment variable, which the host and the
-        /// tests point at the cloud stand-in on 127.0.0.1.
+        /// The server address is a setting, the GARTATEC_CLOUD_URL environment variable.
         /// </summary>
         public static string GetServerRootUrl()
         {

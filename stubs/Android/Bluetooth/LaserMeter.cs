@@ -78,10 +78,11 @@ namespace Android.Bluetooth
                 Service = Uuid("0000fff0-0000-1000-8000-00805f9b34fb"), Characteristic = Uuid("0000fff2-0000-1000-8000-00805f9b34fb"),
                 Encode = m => Encoding.ASCII.GetBytes("AB020000" + ((int)Math.Round(m * 1000)).ToString("X8") + "00"),
                 // "AB", type "03" (room), the corner count three times, then for each corner two reserved, the
-                // angle in tenths of a degree (counter-clockwise from x) in four and millimetres in eight, a check code.
+                // angle in tenths of a degree (clockwise from x, as the app reads it) in four and millimetres in
+                // eight, a check code.
                 EncodeRoom = corners => Encoding.ASCII.GetBytes("AB03" + string.Concat(Enumerable.Repeat(corners.Count.ToString("X2"), 3))
                     + string.Concat(corners.Select(c => "00"
-                        + ((int)Math.Round((Math.Atan2(c.Y, c.X) * 180 / Math.PI + 360) % 360 * 10)).ToString("X4")
+                        + ((int)Math.Round((Math.Atan2(-c.Y, c.X) * 180 / Math.PI + 360) % 360 * 10)).ToString("X4")
                         + ((int)Math.Round(Math.Sqrt(c.X * c.X + c.Y * c.Y) * 1000)).ToString("X8"))) + "00"),
             },
             // A serial meter speaking the MT protocol: its frames come from the protocol's replacement, which sets

@@ -2,6 +2,8 @@
 // the view is laid out its renderer gets OnSurfaceCreated and OnSurfaceChanged, and each RequestRender
 // (or size change) one OnDrawFrame, on the UI loop, with the recording GL stand-in.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -36,6 +38,9 @@ namespace Android.Opengl
         /// <summary>How many frames the renderer has drawn.</summary>
         public int FrameCount { get; private set; }
 
+        /// <summary>The GL calls its renderer made in its last frame.</summary>
+        public IReadOnlyList<string> LastFrame { get; private set; }
+
         public void SetEGLContextClientVersion(int version) => ContextClientVersion = version;
 
         public void SetRenderer(IRenderer value)
@@ -60,7 +65,9 @@ namespace Android.Opengl
                     renderer.OnSurfaceChanged(gl, Width, Height);
                 }
                 FrameCount++;
+                int from = OpenTK.Graphics.GLRecorder.Count;
                 renderer.OnDrawFrame(gl);
+                LastFrame = OpenTK.Graphics.GLRecorder.Calls.TakeLast(OpenTK.Graphics.GLRecorder.Count - from).ToList();
             });
         }
 

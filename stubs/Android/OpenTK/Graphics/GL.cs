@@ -17,10 +17,14 @@ namespace OpenTK.Graphics
             get { lock (calls) return calls.ToArray(); }
         }
 
+        // How many calls were recorded in all.
+        public static int Count { get; private set; }
+
         internal static void Record(string name, params object[] args)
         {
             lock (calls)
             {
+                Count++;
                 if (calls.Count == Kept) calls.RemoveAt(0);
                 calls.Add(name + "(" + string.Join(", ", args) + ")");
             }
