@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.Model;
+using SkiaSharp;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -63,21 +64,39 @@ namespace Gartatec.Tests
             return saved;
         }
 
+        /// <summary>The box of a canvas shot's walls (their opaque light grey fill), in pixels.</summary>
+        static (int Left, int Top, int Right, int Bottom) Walls(string png)
+        {
+            using var shot = SKBitmap.Decode(png);
+            var wall = Enumerable.Range(0, shot.Width * shot.Height).Where(i => shot.GetPixel(i % shot.Width, i / shot.Width) == SKColors.LightGray)
+                .Select(i => (X: i % shot.Width, Y: i / shot.Width)).ToList();
+            return (wall.Min(p => p.X), wall.Min(p => p.Y), wall.Max(p => p.X) + 1, wall.Max(p => p.Y) + 1);
+        }
+
         static string NewData() => Directory.CreateTempSubdirectory("gartatec-drawing-").FullName;
 
         [Fact]
         public void TheTabletEditorUndoesRedoesAndSavesEveryThirtySeconds()
         {
             var data = NewData();
-            // The tablet picked at the first start; two rooms by size, both undone, one redone, then zoom to
-            // fit and the view options; the editor stays open until its timer saves the project.
+            string bySize = Path.Combine(data, "by-size.png"), fitted = Path.Combine(data, "fitted.png");
+            // The tablet picked at the first start; two rooms by size (the canvas shot after the first), both undone,
+            // one redone, then zoom to fit (shot again) and the view options; the editor stays open until its timer
+            // saves the project.
             var screen = Run(data, "item android:list 0\ntap button1\ntap fab_add\ntype EditText Hall\ntap button1\nitem rv_diagrams 0\n"
-                + "tap menu_tools\nitem recyclerView 2\ntap positive_button\ntap menu_tools\nitem recyclerView 2\ntap positive_button\n"
+                + $"tap menu_tools\nitem recyclerView 2\ntap positive_button\nshot model_view {bySize}\ntap menu_tools\nitem recyclerView 2\ntap positive_button\n"
                 + "menu menu_diagram_undo\nmenu menu_diagram_undo\nmenu menu_diagram_redo\nmenu menu_diagram_view\nmenu menu_views_zoom_to_fit\n"
-                + "menu menu_diagram_view\nmenu menu_views_view_options\ntap positive_button\nscreen\n",
+                + $"shot model_view {fitted}\nmenu menu_diagram_view\nmenu menu_views_view_options\ntap positive_button\nscreen\n",
                 m => m.Layers[0].Rooms.Count > 0);
 
             Assert.StartsWith("activity Gartatec.Fep.App.PadDiagramActivity", screen.Substring(screen.LastIndexOf("activity ")));
+            // The canvas is the screen below the toolbar; the room by size is in its middle, and zoomed to fit the
+            // 12' x 18' plan spans its width less the 8 dp margins (and the walls' outline), in the middle of its height.
+            Assert.Contains($"shot: 1080x1808 -> {fitted}", screen);
+            var walls = Walls(bySize);
+            Assert.Equal((540, 904), ((walls.Left + walls.Right) / 2, (walls.Top + walls.Bottom) / 2));
+            walls = Walls(fitted);
+            Assert.Equal((17, 1080 - 17, 904), (walls.Left, walls.Right, (walls.Top + walls.Bottom) / 2));
             var room = Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.BoundingRect;
             Assert.Equal(12 * 304.8, room.Width, 3);
             Assert.Equal(18 * 304.8, room.Height, 3);

@@ -87,14 +87,14 @@ namespace Gartatec.Tests
             Assert.DoesNotContain("Sample Carpet", screens[1]);
         }
 
-        /// <summary>On the tablet, a product dragged from a side bar list (below the canvas) onto the room: sideways
-        /// first, so the list lets the drag go, then up over the room drawn on the canvas.</summary>
-        static string Drag(string list) => string.Concat(new[] { "down 100 72", "move 140 72", "move 400 -300", "move 600 -672", "up 600 -672" }
+        /// <summary>On the tablet, a product dragged from a side bar list (over the canvas's left side) onto the room:
+        /// sideways, so the list lets the drag go, then right of the side bar over the room.</summary>
+        static string Drag(string list) => string.Concat(new[] { "down 100 72", "move 140 72", "move 900 400", "up 900 400" }
             .Select(step => $"touch {list} {step}\n"));
 
-        /// <summary>A room dragged on the tablet's canvas.</summary>
-        const string TabletRoom = "tap menu_tools\nitem recyclerView 3\ntouch toolview down 300 300\ntouch toolview move 340 340\n"
-            + "touch toolview move 700 600\ntouch toolview up 700 600\ntap positive_button\nback\n";
+        /// <summary>A room dragged on the tablet's canvas, its right part clear of the side bar (which the tool hides).</summary>
+        const string TabletRoom = "tap menu_tools\nitem recyclerView 3\ntouch toolview down 660 300\ntouch toolview move 700 340\n"
+            + "touch toolview move 1060 600\ntouch toolview up 1060 600\ntap positive_button\nback\n";
 
         [Fact]
         public void OnTheTabletAnAddonAndARollDraggedOntoARoomAreAssignedAndTheAddonIsEditedAndCountedAtTheCorners()
@@ -124,8 +124,8 @@ namespace Gartatec.Tests
         public void ADefaultPatternDraggedOntoTheRoomLaysTheTilePickedForIt()
         {
             // The tablet's patterns list, its second pattern dragged onto the room, the sample tile picked for its unit.
-            var output = Run(TabletRoom + "check patterns on\nscreen\n" + string.Concat(new[] { "down 100 300", "move 140 300", "move 400 -300",
-                "move 500 -672", "up 500 -672" }.Select(step => $"touch DragRecyclerView {step}\n"))
+            var output = Run(TabletRoom + "check patterns on\nscreen\n" + string.Concat(new[] { "down 100 300", "move 140 300", "move 900 400",
+                "up 900 400" }.Select(step => $"touch DragRecyclerView {step}\n"))
                 + "tap tile_unit_view\nitem RecyclerView 0\ntap positive_button\ncheck assignment on\ncheck patternTab on\nscreen\n", tablet: true).Output;
 
             Assert.Contains("name_text_view \"Brick\"\n          [1]\n            ImageView image_view\n            TextView name_text_view \"Straight\"", output);
