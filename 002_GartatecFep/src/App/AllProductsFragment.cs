@@ -70,9 +70,6 @@ namespace Gartatec.Fep.App
 
             InitListAdapter();
             InitTreeAdapter();
-            // Runs in OnCreate, so when the fragment is opened with the add flag, the add flow
-            // starts before the view is built.
-            InitAddNewProduct();
         }
 
         public override void OnDestroy()
@@ -127,6 +124,9 @@ namespace Gartatec.Fep.App
             InitViews(view);
 
             LoadProducts();
+            // Runs after the products are loaded, so when the fragment is opened with the add flag,
+            // the add flow starts once the view and the tree are built.
+            InitAddNewProduct();
 
             return view;
         }
@@ -282,6 +282,7 @@ namespace Gartatec.Fep.App
         {
             if (GetValueOfAddNewProduct())
             {
+                Arguments.PutBoolean(IS_ADD_NEW_PRODUCT, false);
                 ModifyData(() => AddNewProduct());
             }
         }
@@ -723,8 +724,8 @@ namespace Gartatec.Fep.App
             // Matching is by prefix, so every nested folder path under the renamed one is
             // collected before the title changes; once the title changes GetFolderPath returns the
             // new path and the old prefix can no longer be computed.
-            string[] foldersNeedModify = productDatabase.PredefinedPaths.Where(p => p.StartsWith(path, StringComparison.OrdinalIgnoreCase)).ToArray();
-            var productsNeedModify = productDatabase.Products.Where(p => p.ProductPath.StartsWith(path, StringComparison.OrdinalIgnoreCase));
+            string[] foldersNeedModify = productDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + '\\', StringComparison.OrdinalIgnoreCase)).ToArray();
+            var productsNeedModify = productDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + '\\', StringComparison.OrdinalIgnoreCase));
 
             node.Title = name;
 
@@ -740,7 +741,7 @@ namespace Gartatec.Fep.App
 
             foreach (var product in productsNeedModify)
             {
-                product.ProductPath = newPath;
+                product.ProductPath = newPath + product.ProductPath.Substring(path.Length);
             }
 
             ProductDatabaseManager.Save(productDatabase);
