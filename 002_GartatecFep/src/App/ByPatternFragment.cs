@@ -40,7 +40,7 @@ namespace Gartatec.Fep.App
             set
             {
                 base.UserVisibleHint = value;
-                if (value)
+                if (value && _adapter != null)
                 {
                     RefreshData();
                 }
@@ -212,7 +212,7 @@ namespace Gartatec.Fep.App
         private void EditPattern(int position)
         {
             var pItem = _adapter.GetItem(position);
-            var tp = pItem.Product as ITilePattern;
+            var tp = pItem?.Product as ITilePattern;
             if (tp == null)
             {
                 return;
@@ -230,12 +230,17 @@ namespace Gartatec.Fep.App
 
         private void ConfirmToDeletePattern(int position)
         {
+            var target = _adapter.GetItem(position)?.Product;
             new AlertDialog.Builder(this.Activity)
                 .SetTitle(Resource.String.confirm_to_delete)
                 .SetMessage(Resource.String.confirm_to_delete_pattern)
                 .SetPositiveButton(Resource.String.confirm, delegate (object a, DialogClickEventArgs b)
                 {
-                    DeletePattern(position);
+                    var i = _adapter.Data.FindIndex(p => p.Product == target);
+                    if (target != null && i >= 0)
+                    {
+                        DeletePattern(i);
+                    }
                 })
                 .SetNegativeButton(Resource.String.cancel, delegate (object a, DialogClickEventArgs b)
                 {
