@@ -148,10 +148,6 @@ namespace Gartatec.Fep.App
                 return;
             }
 
-            // The return value is not used; this runs only to remove add-ons that were taken off
-            // and are no longer directly assigned.
-            IsAddOnProructChanged(_product, _workingProduct);
-
             var affect = _model.GetProductChangeAffect(_product, _workingProduct);
             // A change that affects the model is applied only after the user
             // confirms; cancelling leaves the model as it was.
@@ -162,6 +158,7 @@ namespace Gartatec.Fep.App
                 , (d) =>
                 {
                     d.Dismiss();
+                    IsAddOnProructChanged(_product, _workingProduct);
                     _model.ModifyProduct(_product, _workingProduct);
                     if (_model.AutoEstimate)
                         ModelHelper.Reestimate(_model);
@@ -173,6 +170,10 @@ namespace Gartatec.Fep.App
                 dialog.Show(this.SupportFragmentManager, string.Empty);
                 return;
             }
+
+            // The return value is not used; this runs only to remove add-ons that were taken off
+            // and are no longer directly assigned.
+            IsAddOnProructChanged(_product, _workingProduct);
 
             if (_model.ModifyProduct(_product, _workingProduct))
             {
