@@ -75,7 +75,7 @@ namespace Gartatec.Fep.App
             {
                 // The menu title offers the opposite action, so when everything is expanded it
                 // offers to collapse.
-                var title = (bool)value ? Resource.String.diagram_info_photos_expand_all : Resource.String.diagram_info_photos_collapse_all;
+                var title = (bool)value ? Resource.String.diagram_info_photos_collapse_all : Resource.String.diagram_info_photos_expand_all;
                 _expandMenu?.SetTitle(title);
             }));
 
