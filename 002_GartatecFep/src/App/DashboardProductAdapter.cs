@@ -169,7 +169,11 @@ namespace Gartatec.Fep.App
         private void FoldProduct(ProductHolder holder)
         {
             int position = holder.BindingAdapterPosition;
+            if (position == RecyclerView.NoPosition)
+                return;
             ProductItemData productData = GetItem(position) as ProductItemData;
+            if (productData is null)
+                return;
             productData.IsFold = !productData.IsFold;
             if (productData.IsFold)
             {
