@@ -43,8 +43,8 @@ namespace Gartatec.Fep.App
 	    }
 
         /// <summary>
-        /// Loaded once and kept, so the flat list does not pick up shapes from layers added or
-        /// removed after the first load.
+        /// Reloaded on each flat-list reload, so the list picks up shapes from layers added or
+        /// removed since the last load.
         /// </summary>
         private IEnumerable<ILabelShape> _allShapes;
         /// <summary>
@@ -159,14 +159,13 @@ namespace Gartatec.Fep.App
             using (Model.CommandMgr.Start("", false, "DeleteProduct", @"D:\Project\m2droid\ValvoLio\App\DiagramInfo\Product\DashboardProductViewModel.cs", 88))
             {
                 //移除产品相关联的图案材质
-                foreach (var pattern in Model.TilePatterns)
+                foreach (var pattern in Model.TilePatterns.ToList())
                 {
                     if (pattern.TileProducts.Contains(product))
                     {
+                        // Every pattern holding the product is removed; the loop runs over a
+                        // copy, which avoids changing TilePatterns while enumerating it.
                         Model.RemoveTilePattern(pattern);
-                        // Only the first pattern holding the product is removed; the loop stops
-                        // there, which also avoids changing TilePatterns while enumerating it.
-                        break;
                     }
                 }
                 ShapeHelper.DoRemoveProduct(Model, product);
@@ -243,12 +242,11 @@ namespace Gartatec.Fep.App
                     return;
                 }
                 //移除材质中已经被使用的旧产品
-                foreach (var pattern in Model.TilePatterns)
+                foreach (var pattern in Model.TilePatterns.ToList())
                 {
                     if (pattern.TileProducts.Contains(product))
                     {
                         Model.RemoveTilePattern(pattern);
-                        break;
                     }
                 }
                 //删除产品
@@ -315,10 +313,7 @@ namespace Gartatec.Fep.App
             }
             else
             {
-                if (_allShapes == null)
-                {
-                    LoadAllShapes();
-                }
+                LoadAllShapes();
                 var items = allProducts.Select(p =>
                 {
                     var result = _allShapes.Where(r =>
