@@ -304,8 +304,8 @@ namespace Gartatec.Fep.App
 			{
                 List<IAssignment> assignments = new List<IAssignment>();
 
-                // Collects the assignments that match the filter, which keeps those that do not
-                // directly contain the add-on. An empty result counts as not in use.
+                // Collects the assignments that the filter does not leave out, those that directly
+                // contain the add-on. An empty result counts as not in use.
                 FepShape.GetShapeAssignment(shape, assignments, true, product, a =>
                 {
                     return product.IsAddon && !a.ContainsDirectly(product);
