@@ -77,10 +77,12 @@ namespace Gartatec.Fep.App.DetailItems
                     Property = nameof(DataContext.Layers),
                     OnSelectedLayerChanged = layers =>
                     {
-                        // Re-queries vendors for the new layer selection, but only the vendor
-                        // item's visibility is updated; its Data keeps the list from form
-                        // creation.
+                        // Re-queries vendors for the new layer selection and updates the vendor
+                        // item's list, selection and visibility.
                         var _vendors = GetVendorList();
+                        _vendorItem.Data = _vendors;
+                        if (!_vendors.Contains(DataContext.VendonSKU))
+                            DataContext.VendonSKU = _vendors.FirstOrDefault();
                         _vendorItem.Visible = ShowVendorItem(_vendors);
                         _vendorItem.RefreshItem();
                     },
