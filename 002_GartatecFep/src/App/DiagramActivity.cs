@@ -121,6 +121,11 @@ namespace Gartatec.Fep.App
                 {
                     shape = Shape.GetParentShape<IRoom>(shape);
                 }
+                if (shape != null && !ModelContext.SelectedLayer.Selection.Contains(shape))
+                {
+                    ModelContext.SelectedLayer.Clear();
+                    ModelContext.SelectedLayer.Select(shape);
+                }
                 // Cut copies before deleting; in the reverse order there would be nothing left to
                 // copy.
                 popupWindow.AddMenuItem(GetString(Resource.String.cut), () =>
