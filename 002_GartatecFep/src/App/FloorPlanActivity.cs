@@ -222,6 +222,12 @@ namespace Gartatec.Fep.App
             }
         }
 
+        protected override void OnDestroy()
+        {
+            (GetSystemService(DisplayService) as DisplayManager)?.UnregisterDisplayListener(this);
+            base.OnDestroy();
+        }
+
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
@@ -381,7 +387,16 @@ namespace Gartatec.Fep.App
             _progressGroup.Visibility = ViewStates.Visible;
             // Saving the area description and building the plan run off the UI thread; the await
             // resumes on the UI thread, which is needed for the view changes below.
-            _floorPlan = await DoFinishPlan();
+            try
+            {
+                _floorPlan = await DoFinishPlan();
+            }
+            catch (System.Exception)
+            {
+                _tangoRoomMeasurementList.Remove(_tangoRoomMeasurement);
+                _progressGroup.Visibility = ViewStates.Gone;
+                return;
+            }
             _progressGroup.Visibility = ViewStates.Gone;
 
             // Replaces the measuring layout with the preview layout in the same activity; the

@@ -12,6 +12,8 @@ namespace Android.Hardware.Display
 
         public void RegisterDisplayListener(IDisplayListener listener, Android.OS.Handler handler) => listeners.Add(listener);
 
+        public void UnregisterDisplayListener(IDisplayListener listener) => listeners.Remove(listener);
+
         public interface IDisplayListener
         {
             void OnDisplayAdded(int displayId);
