@@ -439,7 +439,7 @@ namespace Gartatec.Fep.App
                 return false;
             }
 
-            if (IsListStyle())
+            if (_dragRecyclerView.GetAdapter() == _listAdapter)
             {
                 return true;
             }
@@ -455,7 +455,7 @@ namespace Gartatec.Fep.App
                 return null;
             }
 
-            if (IsListStyle())
+            if (_dragRecyclerView.GetAdapter() == _listAdapter)
             {
                 // Returns null on an empty adapter rather than indexing into it.
                 return (_listAdapter.ItemCount == 0) ? null : _listAdapter.GetItem(position);
@@ -958,13 +958,14 @@ namespace Gartatec.Fep.App
             }
             else
             {
-                // The product is removed from the tree, the adapter and the database. No save is
-                // made here, unlike the list view delete.
+                // The product is removed from the tree, the adapter and the database, and the
+                // database is saved, as in the list view delete.
                 node.RemoveFromParent();
 
                 _folderAdapter.RemoveData(node);
 
                 ProductDatabase.RemoveProduct(node.Product, false);
+                ProductDatabaseManager.Save(ProductDatabase);
 
                 DeleteFavoriteProduct(node.Product);
             }
@@ -1064,9 +1065,9 @@ namespace Gartatec.Fep.App
             var path = node.GetFolderPath();
 
             // 文件夹可能为空文件夹，所以也要更新路径
-            var folderPrediactes = ProductDatabase.PredefinedPaths.Where(p => p.StartsWith(path, StringComparison.OrdinalIgnoreCase)).ToArray();
+            var folderPrediactes = ProductDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
             // path下的文件
-            var pdocuctPrediactes = ProductDatabase.Products.Where(p => p.ProductPath.StartsWith(path, StringComparison.OrdinalIgnoreCase));
+            var pdocuctPrediactes = ProductDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase));
 
             // The new path is read only after the title is set, because GetFolderPath builds the
             // path from the node titles.
