@@ -165,8 +165,9 @@ namespace Gartatec.Fep.App
 
         public override void LongPressShape(Model.IShape shape, Point2d point)
         {
-            // The pressed shape is kept as the tap shape, so the Cut, Copy and Delete actions
-            // below work on the pressed shape.
+            // The pressed shape is kept as the tap shape. A pressed shape is replaced below by its
+            // owner, which is selected unless the selection already holds it, so the Cut, Copy and
+            // Delete actions work on that owner.
             ToolView.TapShape = shape;
             var menu = new MenuPopupWindow(this);
             if (shape != null)
@@ -189,6 +190,13 @@ namespace Gartatec.Fep.App
                 if (shape is IPlanLine)
                 {
                     shape = Shape.GetParentShape<IRoom>(shape);
+                }
+
+                if (shape != null && !ModelContext.SelectedLayer.Selection.Contains(shape))
+                {
+                    ToolView.TapShape = shape;
+                    ModelContext.SelectedLayer.Clear();
+                    ModelContext.SelectedLayer.Select(shape);
                 }
 
                 menu.AddMenuItem(Resources.GetString(Resource.String.menu_cut), () =>
