@@ -101,17 +101,21 @@ namespace Gartatec.Fep.App
 
         private void FaviritePMAdded(object sender, FavoriteProductEventArgs e)
         {
-            // May be null when the product is absent from the current database; the null goes
-            // straight into the adapter.
+            // May be null when the product is absent from the current database; such a favourite
+            // is not listed, as in LoadData.
             IProduct product = this.GetProductFromId(e.FavoriteProductInfo.ProductId);
+            if (product == null)
+            {
+                return;
+            }
             this._adapter.InsertData(product);
         }
 
         private void FaviritePMDeleted(object sender, FavoriteIndexEventArgs e)
         {
-            // Assumes the manager's index matches the adapter position, which only holds while
-            // every favourite resolves to a product, since LoadData skips unresolved ones.
-            this._adapter.RemoveDataAt(e.Index);
+            // The manager's index need not match the adapter position, since LoadData skips
+            // unresolved favourites, so the list is rebuilt instead.
+            this.RefreshData();
         }
 
         protected void ProductInfoClicked(int position, View view)
