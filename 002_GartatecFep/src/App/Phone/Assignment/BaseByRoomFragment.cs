@@ -32,6 +32,8 @@ namespace Gartatec.Fep.App.Phone.Assignment
         private const int REPLACE_PRODUCT_REQUEST = 101;
 
         private ByRoomItem _currentProductItem;
+        private const string CURRENT_PRODUCT_POSITION_KEY = "current_product_position";
+        private int _currentProductPosition = -1;
 
         protected abstract int GetLayoutId();
         protected abstract void InitRecyclerView(View view);
@@ -50,7 +52,19 @@ namespace Gartatec.Fep.App.Phone.Assignment
         {
             base.OnCreate(savedInstanceState);
 
+            if (savedInstanceState != null)
+            {
+                _currentProductPosition = savedInstanceState.GetInt(CURRENT_PRODUCT_POSITION_KEY, -1);
+            }
+
             _fepModel.EstimateResultChanged += OnEstimateResultChanged;
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+
+            outState.PutInt(CURRENT_PRODUCT_POSITION_KEY, _currentProductPosition);
         }
 
         public override void OnDestroy()
@@ -78,7 +92,14 @@ namespace Gartatec.Fep.App.Phone.Assignment
                     RefreshData();
                     break;
                 case REPLACE_PRODUCT_REQUEST:
-                    DoReplaceProduct(_currentProductItem, BaseReplaceProductFragment.GetProduct(data));
+                    if (_currentProductItem == null && _productItems != null && _currentProductPosition >= 0 && _currentProductPosition < _productItems.Count)
+                    {
+                        _currentProductItem = _productItems[_currentProductPosition];
+                    }
+                    if (_currentProductItem != null)
+                    {
+                        DoReplaceProduct(_currentProductItem, BaseReplaceProductFragment.GetProduct(data));
+                    }
                     break;
             }
         }
@@ -249,6 +270,7 @@ namespace Gartatec.Fep.App.Phone.Assignment
         private void ReplaceProduct(int position)
         {
             _currentProductItem = _productItems[position];
+            _currentProductPosition = position;
             var product = _currentProductItem.Product;
 
             var intent = ReplaceProductActivity.CreateIntent(Activity, product, ProjectId);
