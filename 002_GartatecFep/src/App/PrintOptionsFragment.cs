@@ -50,9 +50,9 @@ namespace Gartatec.Fep.App
 
                 public override int Convert(double value)
                 {
-                    // The cast truncates rather than rounds, so a stored 0.555 shows as 55 and is
-                    // written back as 0.55 if the bar is moved.
-                    return (int)(value * 100);
+                    // Rounds to the nearest whole percent, so a value such as 1.15 whose product
+                    // falls just below 115 still shows as 115.
+                    return (int)System.Math.Round(value * 100);
                 }
 
                 public override System.Tuple<bool, double> ConvertBack(int value)
