@@ -288,10 +288,10 @@ namespace Gartatec.Fep.App
                         break;
                     case Resource.Id.product_tree_menu_folder_add_child:
                         FirebaseAnalyticsExtension.LogClickEvent(this, "product_tree_menu_add_folder");
-                        InputFolderName(s_name =>
+                        ModifyData(() => InputFolderName(s_name =>
                         {
                             AddTreeFolder(node, s_name);
-                        });
+                        }));
                         break;
                     case Resource.Id.product_tree_menu_folder_rename:
                         FirebaseAnalyticsExtension.LogClickEvent(this, "product_tree_menu_rename");
@@ -577,9 +577,9 @@ namespace Gartatec.Fep.App
             parentNode.Children.Insert(index, node);
 
             // A root-level child's flat position counts every earlier sibling plus, for each
-            // earlier folder, all of its children, since folders at the root show their children
-            // directly beneath them. Example: siblings [FolderA with 3 children, Product1] and an
-            // insert at index 2 give dataIndex 1 + 3 + 1 = 5.
+            // earlier expanded folder, all of its children, since expanded folders at the root
+            // show their children directly beneath them. Example: siblings [expanded FolderA with
+            // 3 children, Product1] and an insert at index 2 give dataIndex 1 + 3 + 1 = 5.
             int dataIndex = 0;
             if (parentNode == RootNode)
             {
@@ -589,7 +589,7 @@ namespace Gartatec.Fep.App
                 for (int i = 0; i < index; i++)
                 {
                     dataIndex++;
-                    if (parentNode.Children[i].IsFolder)
+                    if (parentNode.Children[i].IsFolder && parentNode.Children[i].Expanded)
                     {
                         dataIndex += parentNode.Children[i].Children.Count;
                     }
