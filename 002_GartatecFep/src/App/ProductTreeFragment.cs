@@ -320,10 +320,10 @@ namespace Gartatec.Fep.App
             // The old path is captured before the title changes, because GetFolderPath is worked
             // out from the title. The paths are copied with ToArray since RenamePath changes the
             // collection being read.
-            var paths = productDatabase.PredefinedPaths.Where(p => p.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase)).ToArray();
+            var paths = productDatabase.PredefinedPaths.Where(p => string.Equals(p, folderPath, StringComparison.OrdinalIgnoreCase) || p.StartsWith(folderPath + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
             // This query is lazy and runs in the loop below, after the rename. It reads
             // ProductPath, which that loop itself rewrites.
-            var products = productDatabase.Products.Where(p => p.ProductPath.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase));
+            var products = productDatabase.Products.Where(p => string.Equals(p.ProductPath, folderPath, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(folderPath + "\\", StringComparison.OrdinalIgnoreCase));
 
             node.Title = name;
             string newFolderPath = node.GetFolderPath();
@@ -560,8 +560,8 @@ namespace Gartatec.Fep.App
             parentNode.Children.Insert(index, node);
 
             // The flat row position must be worked out by hand. At root level each earlier sibling
-            // takes one row, plus its children's rows if it is a folder. With a product, then a
-            // folder of 3, then the new node, the position is 1 + 1 + 3 = 5.
+            // takes one row, plus its children's rows if it is an expanded folder. With a product,
+            // then an expanded folder of 3, then the new node, the position is 1 + 1 + 3 = 5.
             int position = 0;
             if (parentNode == RootNode)
             {
@@ -569,7 +569,7 @@ namespace Gartatec.Fep.App
                 for (int i = 0; i < index; i++)
                 {
                     position++;
-                    if (parentNode.Children[i].IsFolder)
+                    if (parentNode.Children[i].IsFolder && parentNode.Children[i].Expanded)
                     {
                         position += parentNode.Children[i].Children.Count;
                     }
