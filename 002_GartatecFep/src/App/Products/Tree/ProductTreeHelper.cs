@@ -46,8 +46,8 @@ namespace Gartatec.Fep.App.Products.Tree
             if (!isRootPath)
             {
                 // Keeps paths under folderPath except folderPath itself and strips the prefix; the
-                // prefix test is plain text, so "AB" also matches folderPath "A".
-                pathList = pdb.PredefinedPaths.Where(p => p.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase) && !p.Equals(folderPath, StringComparison.OrdinalIgnoreCase)).Select(p => p.Substring(folderPath.Length, p.Length - folderPath.Length)).ToList();
+                // prefix must match whole path segments, so "AB" does not match folderPath "A".
+                pathList = pdb.PredefinedPaths.Where(p => p.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase) && IsUnderFolder(p, folderPath) && !p.Equals(folderPath, StringComparison.OrdinalIgnoreCase)).Select(p => p.Substring(folderPath.Length, p.Length - folderPath.Length)).ToList();
             }
 
             foreach (string path in pathList)
@@ -63,7 +63,7 @@ namespace Gartatec.Fep.App.Products.Tree
                 // tree; the root tree keeps every product.
                 products = products
                     .Where(p => !p.IsAddon || p.ProdTypeExt.ProdType == ProductType.Count)
-                    .Where(p => p.ProductPath.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase)).ToList();
+                    .Where(p => p.ProductPath.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase) && IsUnderFolder(p.ProductPath, folderPath)).ToList();
             }
 
 
@@ -166,6 +166,20 @@ namespace Gartatec.Fep.App.Products.Tree
                 SortTree(subnode, comparer);
         }
 
+
+        private static bool IsUnderFolder(string path, string folderPath)
+        {
+            var folder = folderPath.Split(Production.ProductBase.PathSplitter).Select(s => s.Trim()).Where(s => !string.IsNullOrEmpty(s)).ToArray();
+            var segments = path.Split(Production.ProductBase.PathSplitter).Select(s => s.Trim()).Where(s => !string.IsNullOrEmpty(s)).ToArray();
+            if (segments.Length < folder.Length)
+                return false;
+            for (int i = 0; i < folder.Length; i++)
+            {
+                if (!string.Equals(segments[i], folder[i], StringComparison.OrdinalIgnoreCase))
+                    return false;
+            }
+            return true;
+        }
 
         static ProductTreeNode FindChildNode(ProductTreeNode node, string folder)
         {
