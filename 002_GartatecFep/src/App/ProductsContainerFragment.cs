@@ -66,6 +66,9 @@ namespace Gartatec.Fep.App
             _lableListButton.Click += (s, e) => { OpenLabelWindow(s as View); };
             _addNewProductButton.Click += (s, e) => { PreAddNewProduct(); };
             _productsFragmentArray = new SparseArray<BaseProductsFragment>();
+            RestoreChildFragment(ALL_TAB_ID);
+            RestoreChildFragment(FAVORITE_TAB_ID);
+            RestoreChildFragment(ADD_ON_TAB_ID);
             _allProductButton = view.FindViewById<RadioButton>(ALL_TAB_ID);
             _addOnButton = view.FindViewById<RadioButton>(ADD_ON_TAB_ID);
             // The handler must be attached before the Check call below, or the first tab would
@@ -74,6 +77,25 @@ namespace Gartatec.Fep.App
             // Checking here runs SwitchProductsFragment once, so the all-products child exists as
             // soon as the view is built.
             _productGroup.Check(ALL_TAB_ID);
+        }
+
+        private void RestoreChildFragment(int tabId)
+        {
+            var fragment = ChildFragmentManager.FindFragmentByTag(tabId.ToString()) as BaseProductsFragment;
+
+            if (fragment == null)
+            {
+                return;
+            }
+
+            var allProductFragment = fragment as PadAllProductsFragment;
+
+            if (allProductFragment != null)
+            {
+                allProductFragment.UpdateProductAction = () => _productsFragmentArray.Get(FAVORITE_TAB_ID)?.RefreshData();
+            }
+
+            _productsFragmentArray.Put(tabId, fragment);
         }
 
         private void OpenLabelWindow(View view)
@@ -118,7 +140,7 @@ namespace Gartatec.Fep.App
                 currentFragment = CreateWidgetFragment(checkedId);
 
                 _productsFragmentArray.Append(checkedId, currentFragment);
-                fragmentTransaction.Add(Resource.Id.product_fragment_container, currentFragment);
+                fragmentTransaction.Add(Resource.Id.product_fragment_container, currentFragment, checkedId.ToString());
             }
             else
             {

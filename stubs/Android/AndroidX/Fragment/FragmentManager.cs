@@ -316,6 +316,7 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Do(Op.Add, fragment, 0, null, tag);
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Do(Op.Add, fragment, containerViewId);
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Do(Op.Add, fragment, containerViewId, null, tag);
         public FragmentTransaction Add(ViewGroup container, Fragment fragment, string tag) => Do(Op.Add, fragment, container.Id == View.NoId ? 0 : container.Id, container, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Do(Op.Replace, fragment, containerViewId);
         public FragmentTransaction Remove(Fragment fragment) => Do(Op.Remove, fragment);
