@@ -193,7 +193,7 @@ namespace Gartatec.Fep.App
                     SetLengthPrecision(ms, LengthPrecision.Centimeter);
                     break;
                 case LengthUnit.Centimeter:
-                    SetLengthPrecision(ms, LengthPrecision.Decimeter);
+                    SetLengthPrecision(ms, LengthPrecision.Centimeter);
                     break;
                 case LengthUnit.Feet:
                 case LengthUnit.Inch:
