@@ -1184,7 +1184,10 @@ namespace Gartatec.Fep.App
         {
             base.OnConfigurationChanged(newConfig);
 
-            RefreshAllData();
+            if (_recyclerView != null)
+            {
+                RefreshAllData();
+            }
         }
 
         /// <summary>
