@@ -340,7 +340,7 @@ namespace Gartatec.Fep.App
 					_lastNameTIL.EditText.Text,
 					_bussinessNameTIL.EditText.Text,
 					_phoneTIL.EditText.Text,
-					"",
+					_selectedChannel ? GetFindWay() : "",
 					true);
 
 				status = true;
