@@ -193,6 +193,7 @@ namespace Gartatec.Fep.App
                     // the profile is rebuilt from that value and the drawer is bound to the new
                     // profile before the report is rebuilt.
                     _viewModel.SetProfile(Setting.PrintTemplateID);
+                    _printOptionsFragment = null;
                     _reportSettingLayout.DataContext = _viewModel.Profile;
                     _reportSettingLayout.InitItems();
                     LoadReport();
@@ -258,8 +259,8 @@ namespace Gartatec.Fep.App
             {
                 if (_tabsAndFormsOptionsFragment == null)
                 {
-                    // The tabs and print fragments keep the engine or profile they were first
-                    // given; a template change does not hand them the new one.
+                    // The tabs fragment keeps the engine it was first given; a template change
+                    // does not hand it a new one.
                     _tabsAndFormsOptionsFragment = TabsAndFormsOptionsFragment.NewInstance(_viewModel.FepPrintEngine);
                     _tabsAndFormsOptionsFragment.ValueChanged += o => { _settingChanged = true; };
                 }
@@ -346,7 +347,7 @@ namespace Gartatec.Fep.App
                 // path.
                 ClearData();
                 _reportPath = await CreateReport();
-                // CreateReport returns null on failure, so LoadPDF can be handed a null path.
+                // CreateReport throws on failure, so the failure dialog below is shown.
                 LoadPDF(_reportPath);
                 Setting.IsFirstOpenReport = false;
             }
@@ -388,10 +389,10 @@ namespace Gartatec.Fep.App
                 catch (Exception e)
                 {
                     // The template ID is cleared so that the next build does not use the same
-                    // template again; the exception is not passed on and null is returned.
+                    // template again; the exception is then passed on to the caller.
                     Setting.PrintTemplateID = string.Empty;
                     Microsoft.AppCenter.Crashes.Crashes.TrackError(new Exception("Create report failed,M2Id:" + M2Client.Instance.M2Id+",PrjoectId:"+_viewModel.ProjectId));
-                    return null;
+                    throw;
                 }
             });
         }
