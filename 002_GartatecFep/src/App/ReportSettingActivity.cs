@@ -346,8 +346,8 @@ namespace Gartatec.Fep.App
                             {
                                 // Keeps SelectedLayers in SourceLayers order: the new layer goes
                                 // right after its predecessor in SourceLayers. If that predecessor
-                                // is not selected, IndexOf returns -1 and pos becomes 0, so the
-                                // layer goes to the front. Example: source A,B,C with selected
+                                // is not selected, the nearest earlier selected source layer is
+                                // used; with none, the layer goes to the front. Example: source A,B,C with selected
                                 // [A,C]; checking B finds A at 0 and inserts at 1, giving [A,B,C].
                                 var index = DataContext.SourceLayers.IndexOf(layer);
                                 // Index 0 is the first source layer, so it always goes to the
@@ -359,8 +359,11 @@ namespace Gartatec.Fep.App
                                     return;
                                 }
 
-                                var preLayer = DataContext.SourceLayers[index - 1];
-                                var preIndex = DataContext.SelectedLayers.IndexOf(preLayer);
+                                var preIndex = -1;
+                                for (var k = index - 1; k >= 0 && preIndex < 0; k--)
+                                {
+                                    preIndex = DataContext.SelectedLayers.IndexOf(DataContext.SourceLayers[k]);
+                                }
                                 var pos = preIndex + 1;
                                 DataContext.SelectedLayers.Insert(pos, layer);
                             }
