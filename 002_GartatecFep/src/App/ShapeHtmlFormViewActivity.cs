@@ -161,7 +161,7 @@ namespace Gartatec.Fep.App
         public void OnReceiveValue(Java.Lang.Object value)
         {
             var oldVal = GetHtmlFormValue();
-            if (value is Java.Lang.String)
+            if (value is Java.Lang.String && value.ToString() != "null")
             {
                 var val = value.ToString();
                 var newVal = Regex.Unescape(val);
