@@ -112,9 +112,14 @@ namespace Gartatec.Fep.App
             }
             if (settingsMetaData.Any(m => m.Id.Equals(FepPrintSettingId)))
             {
-                // This overwrites the model upload's result and message, so when both ids exist a
-                // failed model upload is reported as success if the print upload succeeds.
-                uploadResult = M2Client.Instance.CloudSettingUpload(FepPrintSettingId, out uploadMeta, out uploadErrorMessage);
+                // A failed model upload keeps its result and message even if the print upload
+                // succeeds.
+                var printResult = M2Client.Instance.CloudSettingUpload(FepPrintSettingId, out uploadMeta, out var printErrorMessage);
+                if (uploadResult)
+                {
+                    uploadResult = printResult;
+                    uploadErrorMessage = printErrorMessage;
+                }
             }
             return new Tuple<bool, string>(uploadResult, uploadErrorMessage);
         }
