@@ -69,14 +69,20 @@ namespace Gartatec.Fep.App
             {
                 Title = GetString(Resource.String.lbl_length_unit),
                 Getter = s => MeasureSetting.LengthUnitSetting,
-                Setter = (s, o) => { MeasureSetting.LengthUnitSetting = o; },
+                Setter = (s, o) =>
+                {
+                    MeasureSetting.LengthUnitSetting = o;
+                    _lengthPrecisionItem.Data = GetLengthPrecisionList(MeasureSetting);
+                    SetUnits(o);
+                    RefreshAllItems();
+                },
                 Data = GetLengthunitList(MeasureSetting),
                 Formatter = LengthUnitFormatter
             };
             topDetailSection.AddItem(_lengthUnitItem);
 
-            // The imperial options depend on the current length unit, but changing the length unit
-            // alone does not rebuild this list; only a system change does.
+            // The imperial options depend on the current length unit, so changing the length unit
+            // or the system rebuilds this list.
             _lengthPrecisionItem = new ListItem<string, LengthPrecision>(this)
             {
                 Title = GetString(Resource.String.lbl_length_precision),
