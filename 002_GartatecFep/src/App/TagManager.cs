@@ -188,9 +188,9 @@ namespace Gartatec.Fep.App
                 // Expects oldName to be in the list; an index of -1 would throw here after the
                 // store has already renamed the tag.
                 var tagIndex = FindIndexTag(oldName);
-                // The renamed tag is written in the old slot, so the list is not re-sorted and may
-                // fall out of order.
-                _tags[tagIndex] = newName;
+                // The renamed tag is removed from the old slot and inserted in sorted position.
+                _tags.RemoveAt(tagIndex);
+                _tags.Insert(newName);
                 var selTagIndex = FindIndexSelectedTag(oldName);
                 if (selTagIndex >= 0)
                 {
