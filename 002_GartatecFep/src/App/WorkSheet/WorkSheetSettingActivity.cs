@@ -24,7 +24,8 @@ namespace Gartatec.Fep.App.WorkSheet {
     [Activity(
         Label = "@string/work_sheet_setting_activity_title",
         ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation |
-                                Android.Content.PM.ConfigChanges.KeyboardHidden
+                                Android.Content.PM.ConfigChanges.KeyboardHidden |
+                                Android.Content.PM.ConfigChanges.ScreenSize
     )]
     public class WorkSheetSettingActivity : DetailItemsActivity<IFepWorkSheet> {
         #region SharedData
