@@ -62,8 +62,8 @@ namespace Gartatec.Fep.Dialogs
     /// <param name="e"></param>
     public void RefreshSyncingInfo(M2CloudSyncingEventArgs e)
     {
-      // Returns only when both counts are missing; one missing value still throws on Value.
-      if (!(e.TotalItemCount.HasValue || e.SyncedItemCount.HasValue)) { return; }
+      // Returns when either count is missing.
+      if (!(e.TotalItemCount.HasValue && e.SyncedItemCount.HasValue)) { return; }
 
       var syncedItemCount = e.SyncedItemCount.Value;
       var totalItemCount = e.TotalItemCount.Value;
