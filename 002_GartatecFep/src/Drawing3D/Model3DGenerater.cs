@@ -221,7 +221,7 @@ namespace Gartatec.Fep.Drawing3D
             }
             else
             {
-                vertices[index] = value;
+                GetBufferPointer()[index] = value;
             }
         }
 
