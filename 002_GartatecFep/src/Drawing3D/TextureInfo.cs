@@ -82,7 +82,9 @@ namespace Gartatec.Fep.Drawing3D
 
             preloadBmp.Dispose();
 
-            return FromImage(bmp);
+            var textureInfo = FromImage(bmp);
+            bmp.Dispose();
+            return textureInfo;
         }
 
         public static bool Is2Power(int n)
