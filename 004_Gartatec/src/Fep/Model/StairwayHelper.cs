@@ -131,7 +131,7 @@ namespace Gartatec.Fep.Model
         /// </summary>
         public static GeometryLib.Rect2d GetStairwayBounds(this IStairway stairway)
         {
-            // The union starts from a zero rectangle, so the result always contains the origin.
+            // The union starts from a zero rectangle, which Union passes over as empty.
             GeometryLib.Rect2d bounds = new GeometryLib.Rect2d(0, 0, 0, 0);
             foreach (IStairUnit unit in stairway.Units)
             {
