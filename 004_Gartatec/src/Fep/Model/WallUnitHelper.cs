@@ -70,7 +70,7 @@ namespace Gartatec.Fep.Model
             }
 
             // Only points strictly inside the rebuilt rectangle count; boundary points do not.
-            return new Polygon2d(new List<Point2d>() { p1, p2, p3, p4 }, true).Contains(point) > 0;
+            return new Polygon2d(new List<Point2d>() { p1, p2, p4, p3 }, true).Contains(point) > 0;
         }
 
         public static bool HitTest(this IWindow window, Point2d point)
