@@ -52,8 +52,8 @@ namespace Gartatec.Fep.Modeling
 
         public static Rect2d GetBounds(this IEnumerable<Gartatec.Fep.Model.IShape> shapes, Coordinate coordinate)
         {
-            // The union starts from a zero rect, so the result always includes the origin, and an
-            // empty sequence gives a zero rect.
+            // The union starts from a zero rect, which Union passes over as empty, so an empty
+            // sequence gives a zero rect.
             Rect2d rc = new Rect2d(0, 0, 0, 0);
             foreach (var shape in shapes)
             {
