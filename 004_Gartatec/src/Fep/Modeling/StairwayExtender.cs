@@ -45,8 +45,8 @@ namespace Gartatec.Fep.Modeling
         public override Rect2d GetBounds(IShape shape, Coordinate coordinate)
         {
             var stairway = shape as IStairway;
-            // The union starts at zero, so the bounds include the origin, and no units gives a
-            // zero rect.
+            // The union starts at a zero rect, which Union passes over as empty, so no units gives
+            // a zero rect.
             var rcResult = new Rect2d(0, 0, 0, 0);
             foreach (var su in stairway.Units)
             {
