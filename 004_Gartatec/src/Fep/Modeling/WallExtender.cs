@@ -45,7 +45,7 @@ namespace Gartatec.Fep.Modeling
             {
                 foreach (var unit in wall.Units)
                 {
-                    // The union starts at zero, so the bounds include the origin.
+                    // The union starts at a zero rect, which Union passes over as empty.
                     rcBounds = rcBounds.Union(unit.GeoRegion.BoundingRect);
                 }
             }
