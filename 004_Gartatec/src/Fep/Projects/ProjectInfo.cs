@@ -233,14 +233,14 @@ namespace Gartatec.Fep.Projects
 
         /// <summary>
         /// Writes to a temp file first and then copies it over the target, so a failed save does
-        /// not leave a half-written project. Errors are swallowed, and after a failure the temp
-        /// file can remain.
+        /// not leave a half-written project. After a failure the temp file is removed and the
+        /// error is passed on to the caller.
         /// </summary>
         public static void SaveProject(IModel model, string path)
         {
             if (model == null)
             {
-                // A null model is the only case that throws.
+                // A null model throws before anything is written.
                 throw new ArgumentException();
             }
 
@@ -254,6 +254,8 @@ namespace Gartatec.Fep.Projects
             }
             catch (Exception)
             {
+                try { File.Delete(tempFile); } catch (Exception) { }
+                throw;
             }
         }
     }
