@@ -88,6 +88,7 @@ namespace Gartatec.Fep.Tools
         public override void Clear()
         {
             Measurer.Triangulator.Enabled = false;
+            Enable = false;
         }
 
         protected override ValidateResult DoValidateLength(double length)
