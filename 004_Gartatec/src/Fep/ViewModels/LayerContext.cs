@@ -270,6 +270,8 @@ namespace Gartatec.Fep.ViewModels
                 {
                     // Rows grow downward: each row's y is lowered by the tallest wall of the row
                     // above it.
+                    if (i == unitSizeList.Count - 1)
+                        maxYBefore = Math.Max(maxYBefore, now.Height);
                     yOffset -= maxYBefore;
                     double xOfsetT = 0.0;
                     if (i == unitSizeList.Count - 1)
@@ -434,6 +436,8 @@ namespace Gartatec.Fep.ViewModels
                 Size2d now = unitSizeList[i];
                 if (xOffset + now.Width > widthLimit || i == unitSizeList.Count - 1)
                 {
+                    if (i == unitSizeList.Count - 1)
+                        maxYBefore = Math.Max(maxYBefore, now.Height);
                     yOffset -= maxYBefore;
                     double xOfsetT = 0.0;
                     if (i == unitSizeList.Count - 1)
