@@ -103,7 +103,16 @@ namespace Gartatec.Fep.ViewModels
             var layerContext = _layerContexts.FirstOrDefault(l => l.Layer == layer);
             if(layerContext == null) {
                 layerContext = CreateLayerContext(layer);
-                _layerContexts.Add(layerContext);
+                var index = Model.Layers.ToList().IndexOf(layer);
+                if(index >= 0 && index <= _layerContexts.Count) {
+                    _layerContexts.Insert(index, layerContext);
+                    if(index <= SelectedLayerIndex) {
+                        SelectedLayerIndex++;
+                    }
+                }
+                else {
+                    _layerContexts.Add(layerContext);
+                }
             }
         }
         /// <summary>
@@ -179,6 +188,9 @@ namespace Gartatec.Fep.ViewModels
         /// </summary>
         public IRollEstimateResult GetFirstRollEstimateResult() {
             var estimateArea = GetEstimateArea();
+            if(estimateArea == null) {
+                return null;
+            }
             var fepModel = FepModel;
             var rollProduct = fepModel.Products.FirstOrDefault(
                 p =>
@@ -214,10 +226,10 @@ namespace Gartatec.Fep.ViewModels
                 // top-level shapes.
                 if(shape is IStairUnit) {
                     var sw = shape.Parent as IStairway;
-                    if(sw!=null)
+                    if(sw!=null && !ctner.Objects.Contains(sw))
                         ctner.Objects.Add(sw);
                 }
-                else {
+                else if(!ctner.Objects.Contains(shape)) {
                     ctner.Objects.Add(shape);
                 }
                 
