@@ -84,7 +84,7 @@ namespace Gartatec.Graphics
       {
         return;
       }
-      if (_cancelTokenSource == null)
+      if (_cancelTokenSource == null || _cancelTokenSource.IsCancellationRequested)
       {
         _cancelTokenSource = new CancellationTokenSource();
       }
@@ -126,9 +126,8 @@ namespace Gartatec.Graphics
     private void PostLoadImage(Task<TImage> task, object state)
     {
       TKey id = (TKey)state;
-      // Reading Result rethrows a fault from LoadImage; a canceled task throws here too, and the
-      // id then stays in progress.
-      if (task.Result != null)
+      // A faulted or canceled load puts no image; reading Exception observes a fault from LoadImage.
+      if (task.Exception == null && !task.IsCanceled && task.Result != null)
       {
         PutImage(id, task.Result);
       }
