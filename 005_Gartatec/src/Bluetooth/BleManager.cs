@@ -47,6 +47,7 @@ namespace Gartatec.Bluetooth
         private bool _needAutoReconnect = false;
         private Java.Util.Timer _autoReconnectTimer;
         private DateTime _startReconnectTime;
+        private int _connectAttempt;
 
         public bool BluetoothSupported => BluetoothAdapter != null;
         public bool BluetoothEnable => BluetoothAdapter?.IsEnabled ?? false;
@@ -183,6 +184,12 @@ namespace Gartatec.Bluetooth
                 else
                     ReleaseCurrentDevice();
 
+            if (ConnectionState == ConnectionState.Reconnecting)
+            {
+                CancelAutoReconnectTimer();
+                ReleaseCurrentDevice();
+            }
+
             // Auto-reconnect is turned on here and turned off only by Disconnect, so after this
             // only an explicit disconnect stops retries.
             _needAutoReconnect = true;
@@ -239,6 +246,7 @@ namespace Gartatec.Bluetooth
 
 
             CurrentDevice.Connect(context);
+            var attempt = ++_connectAttempt;
 
             // If still Connecting after connectTime ms (8000 by default), the device is released
             // and Timeout is reported. A Reconnecting state is left alone.
@@ -246,7 +254,7 @@ namespace Gartatec.Bluetooth
             {
                 await Task.Delay(connectTime);
 
-                if (ConnectionState.Connecting == ConnectionState)
+                if (ConnectionState.Connecting == ConnectionState && attempt == _connectAttempt)
                 {
                     ReleaseCurrentDevice();
                     ConnectionState = ConnectionState.Timeout;
