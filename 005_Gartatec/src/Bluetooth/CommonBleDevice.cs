@@ -130,13 +130,13 @@ namespace Gartatec.Bluetooth
 
         protected virtual void OnServicesDiscovered(BluetoothGatt gatt, GattStatus status)
         {
-            // On a failed discovery notifications are never enabled, and the state stays
-            // Connected.
-            if (status != GattStatus.Success) return;
+            // On a failed discovery notifications are never enabled, and the state is set to
+            // Failed.
+            if (status != GattStatus.Success) { BleConnectionState = BleConnectionState.Failed; return; }
 
             var characteristic = GetCharacteristic();
             var descriptor = GetDescriptor(characteristic);
-            if (descriptor == null) return;
+            if (descriptor == null) { BleConnectionState = BleConnectionState.Failed; return; }
 
             // The descriptor write runs after a 500 ms delay on a worker thread rather than inside
             // the callback.
