@@ -135,6 +135,11 @@ namespace Gartatec.Bluetooth.Ixdalin
         [MethodImpl(MethodImplOptions.Synchronized)]
         private void ConnectedFailed()
         {
+            // Only the current connect attempt may report failure; a cancelled one is ignored.
+            if (!Equals(Thread.CurrentThread(), _connectThread))
+            {
+                return;
+            }
             State = STATE_DISCONNECTED;
         }
 
