@@ -41,7 +41,15 @@ namespace Gartatec.Bluetooth.Meazor
                     _receiveDataTimer.Cancel();
                     _receiveDataTimer = null;
 
-                    var data = GetMeasureData(_receivedData.ToArray());
+                    MeasureData data = null;
+                    try
+                    {
+                        data = GetMeasureData(_receivedData.ToArray());
+                    }
+                    catch (Exception)
+                    {
+                        data = null;
+                    }
                     if (data != null) BroadcastMeasurement(data);
                     _receivedData.Clear();
                 }), 100);
