@@ -68,7 +68,7 @@ namespace Gartatec.Bluetooth.Meazor
         public List<Point2d> GetRoomPoints()
         {
             var roomDatas = GetRoomData();
-            if (roomDatas == null) return null;
+            if (roomDatas == null || roomDatas.Count == 0) return null;
 
             List<Point2d> results = new List<Point2d>();
             foreach (var data in roomDatas)
