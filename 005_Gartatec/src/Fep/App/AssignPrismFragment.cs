@@ -154,7 +154,8 @@ namespace Gartatec.Fep.App
                     // Wall products are converted with GetProductToAssign here. The floor and
                     // wall-base paths do the conversion inside their own assign methods.
                     IProduct assignProduct = ProductUtils.GetProductToAssign(_fepModel, product);
-                    AssignWallProduct(_prism, assignProduct);
+                    if (assignProduct != null)
+                        AssignWallProduct(_prism, assignProduct);
 
                     RefreshData();
                     break;
@@ -380,7 +381,7 @@ namespace Gartatec.Fep.App
         private void AssignWallbaseProduct(IPrism prism, IProduct product)
         {
             var product2Assign = ProductUtils.GetProductToAssign(_fepModel, product);
-            if (prism == null)
+            if (prism == null || product2Assign == null)
                 return;
 
             FirebaseAnalyticsHelper.LogAssignProductEvent(product.GetFirebaseContent(),
