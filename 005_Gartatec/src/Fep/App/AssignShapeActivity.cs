@@ -22,15 +22,14 @@ namespace Gartatec.Fep.App
 
         /// <summary>
         /// The model is passed to the activity through the intent extra as a fresh GUID key. The
-        /// shape always uses the fixed SHAPE_KEY, so a later call replaces an earlier shape that
-        /// has not yet been read.
+        /// shape is stored under that key joined with SHAPE_KEY, so each call keeps its own shape.
         /// </summary>
         public static Android.Content.Intent CreateIntent(Android.Content.Context context, IFepModel model, IShape shape)
         {
             var paraKey = Guid.NewGuid().ToString();
             ParameterPool.Instance
                 .PutParameter(paraKey, model)
-                .PutParameter(SHAPE_KEY, shape);
+                .PutParameter(paraKey + SHAPE_KEY, shape);
             var intent = new Android.Content.Intent(context, typeof(AssignShapeActivity));
             intent.PutExtra(FEP_MODEL_KEY, paraKey);
             return intent;
@@ -43,7 +42,7 @@ namespace Gartatec.Fep.App
 
             var paraKey = Intent.GetStringExtra(FEP_MODEL_KEY);
             var fepModel = ParameterPool.Instance.GetParameter<IFepModel>(paraKey);
-            var shape = ParameterPool.Instance.GetParameter<IShape>(SHAPE_KEY);
+            var shape = ParameterPool.Instance.GetParameter<IShape>(paraKey + SHAPE_KEY);
             // A region is swapped for its parent prism, so the shape type can be switched on.
             // Rooms and elevations still get the original region as the child.
             var region = shape as IPlanRegion;
