@@ -54,6 +54,10 @@ namespace Gartatec.Fep.App {
 			// Fetches the same activity-scoped view model that Create filled, so Model and
 			// TilePattern are already set.
 			_viewModel = ChoosePatternProductViewModel.CreateViewModel(Activity);
+			if (_viewModel.TilePattern == null) {
+				DismissAllowingStateLoss();
+				return;
+			}
 			//通过克隆出来的产品做编辑和赋值
 			DataContext = _viewModel.TilePattern.Clone() as ITilePattern;
 		}

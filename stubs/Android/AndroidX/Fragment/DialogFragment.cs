@@ -45,6 +45,8 @@ namespace AndroidX.Fragment.App
 
         public virtual void Dismiss() => DismissInternal(false);
 
+        public virtual void DismissAllowingStateLoss() => DismissInternal(false);
+
         private void DismissInternal(bool now)
         {
             if (dismissed) return;
