@@ -26,6 +26,7 @@ namespace Gartatec.Fep.Dialogs
     {
         const string IMAGE_LIST_KEY = "image_list";
         const string ALLOW_MULTIPLE_KEY = "allow_mulitple";
+        const string CAPTURE_PATH_KEY = "capture_path";
 
         protected override string Title => GetString(Droid.Resource.String.add_photo);
 
@@ -65,6 +66,7 @@ namespace Gartatec.Fep.Dialogs
         ActivityResultLauncher _pickSingleImageFromAlbumLauncher;
         ActivityResultLauncher _pickImageFromCameraLaucher;
         ActivityResultLauncher _requestPermissionLauncher;
+        OpenCameraContract _openCameraContract;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -75,10 +77,18 @@ namespace Gartatec.Fep.Dialogs
                 new ActivityResultCallback(l => HandlePickMultipleImagesFromAlbum(l)));
             _pickSingleImageFromAlbumLauncher = RegisterForActivityResult(new ActivityResultContracts.GetContent(),
                 new ActivityResultCallback(l => HandlePickSingleImageFromAlbum(l)));
-            _pickImageFromCameraLaucher = RegisterForActivityResult(new OpenCameraContract(),
+            _openCameraContract = new OpenCameraContract();
+            _openCameraContract.CapturePath = savedInstanceState?.GetString(CAPTURE_PATH_KEY);
+            _pickImageFromCameraLaucher = RegisterForActivityResult(_openCameraContract,
                  new ActivityResultCallback(l => HandlePickImageFromCamera(l)));
             _requestPermissionLauncher = RegisterForActivityResult(new ActivityResultContracts.RequestPermission(),
                  new ActivityResultCallback(p => HandleRequestPermission(p)));
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutString(CAPTURE_PATH_KEY, _openCameraContract?.CapturePath);
         }
 
         protected override List<DialogItem> CreateListItems()
@@ -222,6 +232,12 @@ namespace Gartatec.Fep.Dialogs
         class OpenCameraContract : ActivityResultContract
         {
             private string _capturePath;
+
+            public string CapturePath
+            {
+                get => _capturePath;
+                set => _capturePath = value;
+            }
 
             public override Intent CreateIntent(Context context, Java.Lang.Object input)
             {
