@@ -17,6 +17,8 @@ namespace Android.Graphics
 
         public void ArcTo(RectF oval, float startAngle, float sweepAngle) => SK.ArcTo(oval.ToSK(), startAngle, sweepAngle, false);
 
+        public void ArcTo(RectF oval, float startAngle, float sweepAngle, bool forceMoveTo) => SK.ArcTo(oval.ToSK(), startAngle, sweepAngle, forceMoveTo);
+
         public void AddArc(RectF oval, float startAngle, float sweepAngle) => SK.AddArc(oval.ToSK(), startAngle, sweepAngle);
 
         public void Close() => SK.Close();

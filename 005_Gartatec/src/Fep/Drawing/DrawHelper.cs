@@ -597,17 +597,18 @@ namespace Gartatec.Fep.Drawing
                     Point2d center = coordinate.LogicalToDevice(arc.Center);
                     float r = (float)coordinate.LogicalToDevice(arc.Radius);
 
-                    // These values are radians, but Path.AddArc takes degrees. sweep is taken from
-                    // the end angle, not from the difference between the end and start angles.
-                    float start = (float)(Math.PI * 2 - (arc.From - arc.Center).Angle.Radian);
-                    float sweep = (float) (Math.PI * 2 - (arc.To - arc.Center).Angle.Radian);
-                    if (arc.IsArcOnLeft)
+                    // Angles are in degrees, clockwise on screen. sweep runs from the start angle to
+                    // the end angle, clockwise for an arc on the left, else counter-clockwise.
+                    float start = (float)(360 - (arc.From - arc.Center).Angle.Degree);
+                    float sweep = (float)(360 - (arc.To - arc.Center).Angle.Degree) - start;
+                    if (sweep <= 0) sweep += 360;
+                    if (!arc.IsArcOnLeft)
                     {
-                        sweep = -sweep;
+                        sweep -= 360;
                     }
                     RectF oval = new RectF((float)center.X - r, (float)center.Y - r,
                         (float)center.X + r, (float)center.Y + r);
-                    path.AddArc(oval, start, sweep);
+                    path.ArcTo(oval, start, sweep, false);
                 }
                 else
                 {
