@@ -102,7 +102,10 @@ namespace Gartatec.Fep.Drawing
                     layer.Dimensions.Draw(canvas, coordinate);
                 }
                 layer.Stairs.Draw(canvas, coordinate);
-                layer.Handwritings.Draw(canvas, coordinate);
+                if (DrawerManager.ViewOption.HandwritingVisible)
+                {
+                    layer.Handwritings.Draw(canvas, coordinate);
+                }
                 if (DrawerManager.ViewOption.HighlighterVisible)
                 {
                     layer.Highlighters.Draw(canvas, coordinate);
