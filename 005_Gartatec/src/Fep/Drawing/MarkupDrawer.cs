@@ -173,10 +173,10 @@ namespace Gartatec.Fep.Drawing
             //构造旋转矩阵
             context.Rotate(-(float)(radian * 180 / Math.PI));
 
-            // Letterboxing for non-square bitmaps. For example, with a 100x50 rect and a 40x40
+            // Letterboxing when the bitmap and rect aspect ratios differ. For example, with a 100x50 rect and a 40x40
             // bitmap, scaleWidth is 2.5 and scaleHeight is 1.25, so 50 is removed from the width
             // and the rect becomes 50 wide, inset by 25 on each side.
-            if (MathF.Abs(bitmap.Width - bitmap.Height) > 0)
+            if (MathF.Abs(rectF.Width() * bitmap.Height - rectF.Height() * bitmap.Width) > 0)
             {
                 var scaleWidth = rectF.Width() / bitmap.Width;
                 var scaleHeight = rectF.Height() / bitmap.Height;
