@@ -54,7 +54,7 @@ namespace Gartatec.Fep.Model
                 Size2d size2d = sizes[i];
                 if (rx + size2d.Width > rowWidth || i == sizes.Count - 1)
                 {
-                    ry -= h;
+                    ry -= i == sizes.Count - 1 ? Math.Max(h, size2d.Height) : h;
                     double rowX = 0f;
                     if (i == sizes.Count - 1)
                     {
