@@ -114,7 +114,7 @@ namespace Gartatec.Fep.Modeling
 
             var estimateAreaAndAssignment = GetEstimateAndAssignment(note);
 
-            List<IProduct> products = estimateAreaAndAssignment.products;
+            List<IProduct> products = estimateAreaAndAssignment.products ?? new List<IProduct>();
             List<FepModel.IAssignment> assignments = estimateAreaAndAssignment.fepAssignments;
             FepModel.IEstimateArea estimateArea = estimateAreaAndAssignment.estimateArea;
 
@@ -124,7 +124,7 @@ namespace Gartatec.Fep.Modeling
             foreach (var rowItem in lines)
             {
                 // Product rows rely on the products list; when the note's model is not an
-                // IFepModel that list is null.
+                // IFepModel that list is empty.
                 if (rowItem.Equals(All_PRODUCT_USAGE_KEY))
                 {
                     foreach (var product in products)
@@ -296,7 +296,7 @@ namespace Gartatec.Fep.Modeling
                 }
 
                 // Tile patterns and multi-products are left out of the note legend.
-                products = estimateArea.AssignedProducts.Where(p => !(p is ITilePattern || p is IMultiProduct)).ToList();
+                products = estimateArea?.AssignedProducts.Where(p => !(p is ITilePattern || p is IMultiProduct)).ToList() ?? new List<IProduct>();
             }
             else
             {
