@@ -127,9 +127,8 @@ namespace Gartatec.Fep.Printing
                 {
                     direction = value;
 
-                    // A change of direction rebuilds Bounds from its own edges, so the size stays
-                    // the same.
-                    Bounds = new Rect2d(Bounds.Left, Bounds.Top, Bounds.Right, Bounds.Bottom);
+                    // A change of direction rebuilds Bounds with width and height swapped.
+                    Bounds = new Rect2d(Bounds.Left, Bounds.Bottom + Bounds.Width, Bounds.Left + Bounds.Height, Bounds.Bottom);
                 }
             }
         }
