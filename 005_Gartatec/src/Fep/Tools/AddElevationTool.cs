@@ -52,6 +52,10 @@ namespace Gartatec.Fep.Tools
             {
                 _deckShape = shape as IAreaShape;
             }
+            else
+            {
+                _deckShape = null;
+            }
 
             // Snap lines and corners follow the picked floor and are cleared when no floor is
             // picked.
