@@ -60,6 +60,7 @@ namespace Gartatec.Fep.Tools
             var viewOption = DrawerManager.ViewOption;
             viewOption.ProductSummaryVisible = false;
             viewOption.AssignmentVisible = false;
+            DrawerManager.PushViewOption(viewOption);
             RefreshModelView();
         }
 
