@@ -109,11 +109,12 @@ namespace Gartatec.Fep.Tools
                 
             if (_wallLayer != null)
             {
-                // Invert is applied on every draw to the stored matrix, which UpdateLayerData left
-                // inverted; this flips it back to the wall matrix for drawing.
-                _transform.Invert(_transform);
+                // Invert is applied on every draw to a copy of the stored matrix, which UpdateLayerData left
+                // inverted; this gives back the wall matrix for drawing.
+                Matrix wallMatrix = new Matrix();
+                _transform.Invert(wallMatrix);
                 canvas.Save();
-                canvas.Concat(_transform);
+                canvas.Concat(wallMatrix);
 
                 DrawerManager.DrawScheme.SetDefaultStrokePaint(Paint, null);
                 foreach (var region in _leftRegions)
