@@ -96,8 +96,9 @@ namespace Gartatec.Fep.Tools
             _devicePoint = gestureRecognizer.GetLocation(0).ToPoint2d();
             var modelPoint = Coordinate.DeviceToLogical(_devicePoint.Value);
 
-            // _floorLine, _planShape and _wall are not cleared here. Each is overwritten by its
+            // _planShape and _wall are not cleared here. Each is overwritten by its
             // own hit test, or only read when the earlier test missed.
+            _floorLine = null;
             _floor = null;
             _stairway = null;
 
