@@ -162,6 +162,7 @@ namespace Gartatec.Fep.Tools
             for (int i = 1; i < _seams.Count; ++i)
             {
                 var newSeam = CreateTSeam(_seams[i]);
+                if (newSeam is null) break;
                 currSeam.LeftChild = newSeam;
                 currSeam = newSeam;
             }
