@@ -315,8 +315,8 @@ namespace Gartatec.Fep.Tools
 						{
 							// Invert runs in place, so this turns the inverse elevation matrix
 							// back into the forward one, mapping the detected lines from
-							// elevation-local space into the drawing space. When more than one
-							// region matches, the next pass would invert it again.
+							// elevation-local space into the drawing space. The loop stops after
+							// this, so the lines are mapped only once.
 							matrix.Invert(matrix);
 							var ls = GetTransformedLines(_autoCloseManager.AutoImplements.ToArray(), matrix);
 							_autoCloseManager.AutoImplements.Clear();
@@ -324,6 +324,7 @@ namespace Gartatec.Fep.Tools
 							{
 								_autoCloseManager.AutoImplements.Add(l);
 							}
+							break;
 						}
 					}
 				}
