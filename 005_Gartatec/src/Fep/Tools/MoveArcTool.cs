@@ -82,7 +82,8 @@ namespace Gartatec.Fep.Tools
             DrawerManager.DrawScheme.SetDefaultStrokePaint(Paint);
             // Draws from the live pointer rather than from _arc, so the preview follows the finger
             // even when the commit would be rejected.
-            DrawHelper.DrawArc(canvas,_arc.To,_arc.From,_currentPoint,Coordinate,Paint);
+            if (_arc != null)
+                DrawHelper.DrawArc(canvas,_arc.To,_arc.From,_currentPoint,Coordinate,Paint);
 
             var point = Coordinate.LogicalToDevice(_currentPoint);
             DrawerManager.DrawScheme.SetCircleFillPaint(Paint);
