@@ -95,7 +95,8 @@ namespace Gartatec.Fep.Tools
             // this line's To.
             if( ! lines[nextIndex].GeoLine.From.Equals(line.To))
             {
-                for(var i = index -1; i >=0  ; i--)
+                nextIndex = -1;
+                for(var i = 0; i < lines.Count; i++)
                 {
                     if (lines[i].GeoLine.From.Equals(line.To) ){
                         nextIndex = i;
@@ -106,7 +107,8 @@ namespace Gartatec.Fep.Tools
             // The same search on the other side, for the line whose To meets this line's From.
             if (!lines[priorIndex].GeoLine.To.Equals(line.From))
             {
-                for (var i = index + 1; i < lines.Count; i++)
+                priorIndex = -1;
+                for (var i = 0; i < lines.Count; i++)
                 {
                     if (lines[i].GeoLine.To.Equals(line.From))
                     {
@@ -141,7 +143,7 @@ namespace Gartatec.Fep.Tools
                 var next1 = new CrossPoint2d();
                 var next2 = new CrossPoint2d();
                 GeoApiLine.Arc_Line_Crosses(priorLine as Arc2dAbs, reuseLine, ref next1, ref next2);
-                if( ( next1  - priorLine.To ).Length <= (next2 - nextLine.From).Length )
+                if( ( next1  - priorLine.To ).Length <= (next2 - priorLine.To).Length )
                 {
                     nextLineCrossPoint = next1;
                 }
@@ -159,7 +161,7 @@ namespace Gartatec.Fep.Tools
                 var next1 = new CrossPoint2d();
                 var next2 = new CrossPoint2d();
                 GeoApiLine.Arc_Line_Crosses(nextLine as Arc2dAbs, reuseLine, ref next1, ref next2);
-                if (( next1  - priorLine.To ).Length <= (next2 - nextLine.From).Length)
+                if (( next1  - nextLine.From ).Length <= (next2 - nextLine.From).Length)
                 {
                     priorLineCrosspoint = next1;
                 }
