@@ -269,7 +269,10 @@ namespace Gartatec.Fep.Tools
 				_nextLine.From = _pt2;
 
 				// Check Intersection
-				if (IsIntersect(_handle, _nextLine, line2))
+				// The next wall keeps its geometry, so only the new connector is tested; the
+				// reversed copy makes touches at _pt2 count as connection points.
+				Line2dObj line2Back = Shape.Factory.CreateFloorLine(_pt2, _cross2) as Line2dObj;
+				if (IsIntersect(_handle, line2Back, line2))
 				{
 					room.Model.CommandMgr.Cancel();
 				}
