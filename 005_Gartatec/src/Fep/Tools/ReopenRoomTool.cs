@@ -80,7 +80,7 @@ public class ReopenRoomTool : DiscreteTool
         {
             if (shape.ShapeType == ShapeType.Room)
             {
-                if (shape is IRoom room)
+                if (shape is IRoom room && ReferenceEquals(room, _room))
                 {
                     Handle handle = HandleHelper.HitRoomFloorLineDeleteHandle(room, point, Coordinate);
                     if (handle != null) return handle;
@@ -169,6 +169,7 @@ public class ReopenRoomTool : DiscreteTool
             {
                 if (shape.Parent is IFepRoom room && room != _room)
                 {
+                    LayerContext.RemoveHiddenShape(_room);
                     _room = room;
                     LayerContext.Select(_room);
                     LayerContext.AddHiddenShape(_room);
