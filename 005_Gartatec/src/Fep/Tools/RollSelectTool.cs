@@ -21,6 +21,7 @@ namespace Gartatec.Fep.Tools;
 public class RollSelectTool : RollBaseTool
 {
     private Point2d _startPoint;
+    private Point2d _menuPoint;
 
     public RollSelectTool(ToolManager toolManager) : base(toolManager)
     {
@@ -38,6 +39,7 @@ public class RollSelectTool : RollBaseTool
     private void ShowSpinPopupWindows(Point2d point, ILayoutCut layoutCut)
     {
         var activity = ToolManager.Host.Activity;
+        _menuPoint = point;
         var window = new MenuPopupWindow(activity)
         {
             Focusable = false,
@@ -212,8 +214,8 @@ public class RollSelectTool : RollBaseTool
 
     public void SetAsFirstCut()
     {
-        // The cut is found from the last pan start point, not from the tap that opened the menu.
-        var lc = RollContext.HitTestLayoutCut(_startPoint);
+        // The cut is found from the tap point that opened the menu.
+        var lc = RollContext.HitTestLayoutCut(_menuPoint);
         if (lc != null && lc.Cut.IsFirstCut == false)
         {
             var cmdMgr = lc.Cut.PlanRegion.Model.CommandMgr;
