@@ -153,6 +153,10 @@ namespace Gartatec.Fep.Tools
                 {
                     Push(typeof(MoveTool), new IShape[] { shape});
                 }
+                else
+                {
+                    Push(typeof(PanTool));
+                }
             }
             else if (shape is IDoor)
             {
