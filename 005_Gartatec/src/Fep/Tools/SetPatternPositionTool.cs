@@ -357,12 +357,12 @@ namespace Gartatec.Fep.Tools
                     {
                         if (_topCross.Value.Distance(_currentPoint) > _currentPoint.Distance(crossPoint))
                         {
-                            _topCross = crossPoint;
+                            _topPoint = _topCross = crossPoint;
                         }
                     }
                     else
                     {
-                        _topCross = crossPoint;
+                        _topPoint = _topCross = crossPoint;
                     }
                 }
                 else if (_currentPoint.Y > crossPoint.Y && Math.Abs(crossPoint.X - _currentPoint.X) < _mini)
