@@ -108,13 +108,17 @@ namespace Gartatec.Fep.Views
 
 			var everyOffsetX = (int)coordinate.Offset.X % everyLength;
 			var everyOffsetY = (int)coordinate.Offset.Y % everyLength;
+			if (offsetX < 0) offsetX += length;
+			if (offsetY < 0) offsetY += length;
+			if (everyOffsetX < 0) everyOffsetX += everyLength;
+			if (everyOffsetY < 0) everyOffsetY += everyLength;
 
 			canvas.Save();
 			for (int i = offsetX; i < Width; i += length)
 			{
 				// A major line is drawn when the minor position meets the next major position; the
-				// major position then advances by five cells. With a negative offset the remainder
-				// is negative and lines left of the view are skipped.
+				// major position then advances by five cells. Negative remainders are shifted
+				// into the view first.
 				if (i == everyOffsetX)
 				{
 					_gridPaint.Color = Android.Graphics.Color.Black;
