@@ -91,6 +91,8 @@ namespace Gartatec.Fep.Views
             {
                 var patternRectangle = _tilePattern.PatternPolygon.BoundingRect;
 
+                _coordinate.Scale = 1f;
+
                 var patternRectangleDevice = _coordinate.LogicalToDevice(patternRectangle);
 
                 // Each pattern unit is taken as 3 dp, so the scale is chosen to fit a pattern
