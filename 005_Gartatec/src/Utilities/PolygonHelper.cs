@@ -45,11 +45,11 @@ namespace Gartatec.Utilities
         /// </summary>
         public static bool AreLinesIntersect(Line2dObj[] lines)
         {
-            // Both loops stop at Length - 1, so the last line is never tested as line or as
+            // Both loops cover every line, the last included, as line and as
             // checkLine.
-            for (int i = 0; i < lines.Length - 1; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                for (int j = 0; j < lines.Length - 1; j++)
+                for (int j = 0; j < lines.Length; j++)
                 {
                     Line2dObj line = lines[i];
                     Line2dObj beforeLine = i == 0 ? lines[lines.Length - 1] : lines[i - 1];
