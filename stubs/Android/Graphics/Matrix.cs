@@ -13,6 +13,8 @@ namespace Android.Graphics
 
         internal Matrix(SKMatrix m) { M = m; }
 
+        public bool IsIdentity => M.IsIdentity;
+
         public void Reset() => M = SKMatrix.Identity;
 
         public void GetValues(float[] values) => M.Values.CopyTo(values, 0);

@@ -67,10 +67,10 @@ namespace Gartatec.ValvoLio.Drawing
             path.SetFillType(Android.Graphics.Path.FillType.EvenOdd);
             canvas.ClipPath(path);
 
-            // A right-angle lattice needs no unskew; otherwise the inverse skew restores the
+            // An unskewed bitmap needs no unskew; otherwise the inverse skew restores the
             // lattice shape. Then the pattern is rotated by the layout direction and moved to the
             // device position of the pattern start.
-            var shader = new Android.Graphics.Matrix(Math.Abs(angle1.Degree - angle2.Degree) == 90 ? new Android.Graphics.Matrix() : inverseMatrix);
+            var shader = new Android.Graphics.Matrix(matrix.IsIdentity ? new Android.Graphics.Matrix() : inverseMatrix);
             var point = coordinate.LogicalToDevice(patternStart);
             var rotation = new Android.Graphics.Matrix();
             rotation.PostRotate(-degree);
