@@ -269,6 +269,11 @@ namespace Gartatec.Fep.FepModel
       //用量存在缓冲区内，需要清空
       NotifyUsageDirty(prod, true);
 
+      if (!ShouldKeepTileReplacement(oldFirstProd as ITilePattern, FirstProduct as ITilePattern))
+        ClearTileReplacement();
+      else
+        ValidateTileReplacement();
+
       _assignShape.OnAssignmentChanged(this, oldFirstProd, IsSurface(prod));
       return true;
     }
@@ -331,14 +336,15 @@ namespace Gartatec.Fep.FepModel
         }
       }
 
-      // Products missing here are appended in rhs order, while those already present keep their
-      // place, so the final order can differ from rhs.
+      // Products missing here are appended in rhs order, except a surface, which goes to index 0.
+      // Those already present keep their place, so the final order can differ from rhs.
       for (int i = 0; i < rhs.Products.Count; i++)  //添加新产品
       {
         IProduct p = rhs.Products[i];
         if (_products.IndexOf(p) == -1)
         {
-          _products.Add(p);
+          if (IsSurface(p)) _products.Insert(0, p);
+          else _products.Add(p);
           NotifyUsageDirty(p, true);
         }
       }
