@@ -433,12 +433,13 @@ namespace Gartatec.Fep.FepModel
 			// clean, and the totals stay zeroed.
 			if ( !EstimateAssignments ( obj, ags, args ) ) return;
 			args.TotalStep = ags.Count;
+			bool refused = false;
 			for ( int i = 0; i < ags.Count; i++ )
 			{
 				args.CurrentStep = i;
 				// A refusal stops the loop at this assignment. Totals keep what was summed so far,
 				// and the steps after the loop still run.
-				if ( !OnEstimating ( args ) ) break;
+				if ( !OnEstimating ( args ) ) { refused = true; break; }
 				IAssignment ag = ags [ i ];
 				int nDuplication = FepShape.GetDuplication ( ag );
 				int nRepetition = FepShape.GetRepetition ( ag, prod );
@@ -470,7 +471,7 @@ namespace Gartatec.Fep.FepModel
 			this.Update_UsagAddon_Results ();
 			// This product's share as another result's addon is added on top. The result stays
 			// dirty if any such parent result is dirty.
-			this.Dirty = AddupResultsAsAddon ();
+			this.Dirty = AddupResultsAsAddon () || refused;
 			this.NotifyEstimateResultChanged ();
 		}
 		protected virtual object InitEstimateObj () { return null; }
