@@ -766,7 +766,7 @@ namespace Gartatec.Fep.FepModel
             {
                 get
                 {
-                    return this.HasTopLeveShape<IFepTopLevelShape>();
+                    return !this.HasTopLeveShape<IFepTopLevelShape>();
                 }
             }
             #endregion
@@ -1348,9 +1348,14 @@ namespace Gartatec.Fep.FepModel
                 _lstTilePatterns.Clear();
                 _lstTilePatterns.AddRange(newPatterns);
             }
-            _lstMultiProds.Clear();
+            if (!AreListSame(_lstMultiProds, newMultiProds))
+            {
+                bDidSomthing = true;
+                _lstMultiProds.Clear();
+                _lstMultiProds.AddRange(newMultiProds);
+            }
 
-            // Layers update their products only after both lists are final.
+            // Layers update their products only after all lists are final.
             foreach (IFepLayer lyr in this.Layers)
                 lyr.UpdateProducts();
 
