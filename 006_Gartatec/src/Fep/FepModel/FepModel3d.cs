@@ -173,7 +173,7 @@ namespace Gartatec.Fep.FepModel
                 || su.UnitStyle == StairUnitStyle.StraightLandingArc || su.UnitStyle == StairUnitStyle.RightAngleLandingArc)
                 return GetStairMeshNormal(spr, sw, tt);
 
-            Rect2d? rc = GetStepProjectOnTreadLine(st);
+            Rect2d? rc = st.TreadLine == null ? null : GetStepProjectOnTreadLine(st);
             if (!rc.HasValue || st.TreadLine == null || st.RiseLine == null) return null;
 
             Angle anTread = (st.TreadLine.GeoLine.To - st.TreadLine.GeoLine.From).Angle;
