@@ -70,15 +70,12 @@ namespace Gartatec.Fep.FepModel
                 case StairCoveringStyle.TreadOnly:
                     return result;
                 case StairCoveringStyle.RiseOnly:
-                    // This is appended, so it turns the region after it has already been moved
-                    // onto the rise line.
-                    result.Rotate(Vector3d.NormalX, Angle.Up, Matrix3dOrder.Matrix3dOrderAppend);
+                    // This is prepended, so it turns the region in its own coordinates before it
+                    // is moved onto the rise line.
+                    result.Rotate(Vector3d.NormalX, Angle.Up, Matrix3dOrder.Matrix3dOrderPrepend);
                     break;
                 case StairCoveringStyle.Fullwrap:
                     result.Scale(0, par.TreadWidth/rect.Height, 0, Matrix3dOrder.Matrix3dOrderPrepend);
-                    result.Rotate(Vector3d.NormalZ, (step.RiseLine.GeoLine.To - step.RiseLine.GeoLine.From).Angle,
-                        Matrix3dOrder.Matrix3dOrderAppend);
-                    result.Translate(new Vector3d(step.RiseLine.GeoLine.From), Matrix3dOrder.Matrix3dOrderAppend);
                     break;
 
             }
