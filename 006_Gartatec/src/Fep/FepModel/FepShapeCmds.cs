@@ -281,7 +281,7 @@ namespace Gartatec.Fep.FepModel
         planRgns.Clear();
         singleEles.Clear();
         sharedEles.Clear();
-        if (!GetSplitData(room, model, oldFloor, PreprocessSplitRoomEles, planRgns, singleEles, sharedEles))
+        if (!GetSplitData(room, model, oldFloor, PreprocessSplitRoomSimple, planRgns, singleEles, sharedEles))
           return false;
       }
       
