@@ -144,7 +144,7 @@ namespace Gartatec.Fep.FepModel
                 if (value == _maxCutTimes)
                     return;
                 _maxCutTimes = value;
-                OnPropertyChanged("_maxCutTimes");
+                OnPropertyChanged("MaxCutTimes");
             }
         }
         public double CutMargin
@@ -310,15 +310,15 @@ namespace Gartatec.Fep.FepModel
             else if (this == rhs)
                 return true;
             else if (!GeoMath.AreGeoEqual(_groutWidth, rhs._groutWidth))
-                return true;
+                return false;
             else if (IsCutFixed != rhs.IsCutFixed || AllowRotation != rhs.AllowRotation || 
                 PreferFactoryEdge != rhs.PreferFactoryEdge)
-                return true;
+                return false;
             else if (MaxCutTimes != rhs.MaxCutTimes || !_cutMargin.IsValueEqual(rhs._cutMargin) || 
                 !_tinyTileWidth.IsValueEqual(rhs._tinyTileWidth) || WasteShareOption != rhs.WasteShareOption || 
                 !_wasteShareRadius.IsValueEqual(rhs._wasteShareRadius))
-                return true;
-            return false;
+                return false;
+            return true;
         }
     }
 
