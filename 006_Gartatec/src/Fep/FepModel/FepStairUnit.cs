@@ -83,7 +83,8 @@ namespace Gartatec.Fep.FepModel
 					if (st.PlanRegion == null || traversededPlanRgns.Contains(st.PlanRegion))
 						continue;
 
-					st.PlanRegion.Traverse(se);
+					if (st.PlanRegion.Traverse(se))
+						return true;
 					traversededPlanRgns.Add(st.PlanRegion);
 				}
 
