@@ -110,6 +110,8 @@ namespace Gartatec.Fep.FepModel
             for (int iteRollI = 0; iteRollI < rolls.Count; ++iteRollI)
             {
                 var iteRoll = rolls[iteRollI];
+                if (!MeetsDistanceRule(iteRoll, lc, maxDistance))
+                    continue;
                 Point2d ptPlaceIte;
                 Poly2dInfo polyInfoResIte;
                 if (!GetPlaceCut(iteRoll, lc, out ptPlaceIte, out polyInfoResIte))
@@ -134,6 +136,7 @@ namespace Gartatec.Fep.FepModel
             }
             if (rollMin == null)
                 return null;
+            lc.Failed = lc.Cut.Failed;
             FinalPlaceCut(rollMin, lc, ptPlace, polyInfoRes);
             return rollMin;
         }
@@ -143,6 +146,25 @@ namespace Gartatec.Fep.FepModel
                 placeInfo, containerInfo
                 , LayoutSetting.CutOverlapSize
                 , LayoutSetting.CutXYTorlerance);
+        }
+        private static bool MeetsDistanceRule(IRoll roll, ILayoutCut lc, double? maxDistance)
+        {
+            if (maxDistance == null || !roll.LayoutCuts.GetEnumerator().MoveNext())
+                return true;
+            double maxDistanceSqr = maxDistance.Value * maxDistance.Value;
+            var layer = lc.Cut.GetParentShape<ILayer>();
+            var ptCMGrp = Shape3d.GetPoint3d(lc.Cut, ((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
+            foreach (var iteLC in roll.LayoutCuts)
+            {
+                var layerofIte = iteLC.Cut.GetParentShape<ILayer>();
+                if (!(layer == layerofIte && lc.DuplicationIndex == iteLC.DuplicationIndex)
+                    || lc.Cut == iteLC.Cut)
+                    return false;
+                var ptCMGrpIte = Shape3d.GetPoint3d(iteLC.Cut, ((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
+                if (ptCMGrp.DistanceSqr(ptCMGrpIte) > maxDistanceSqr)
+                    return false;
+            }
+            return true;
         }
         private static void UpdateResultAreas(IRoll roll, ILayoutCut lc, Poly2dInfo placedArea)
         {
