@@ -793,7 +793,7 @@ namespace Gartatec.Fep.FepModel {
             double rollMarginLen = data._rollRet.RollProduct.LengthMargin;
             for (int k = 0; lstAlloc != null && k < lstAlloc.Count; ++k) {
                 RollAllocationData alloc = lstAlloc[k];
-                if ((mixOpt == DyeLotMixOption.None || (mixOpt == DyeLotMixOption.Sequential && !data.IsStaggerCut)) && dyelot != alloc.DyeLotNum.Trim())
+                if ((mixOpt == DyeLotMixOption.None || (mixOpt == DyeLotMixOption.Sequential && !src.IsStaggerCut)) && dyelot != alloc.DyeLotNum.Trim())
                     continue;
                 for (int i = 0; i < alloc.RollCount; ++i) {
                     // Allocated rolls shorter than two margins are skipped, and the usable length
