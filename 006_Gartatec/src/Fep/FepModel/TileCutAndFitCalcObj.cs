@@ -725,7 +725,7 @@ namespace Gartatec.Fep.FepModel
             IList<Line2dObj> tileLines = innerTilePoly.PolyLines;
             // The piece's depth across the slide direction. The next tile edge must be at least
             // this long for the piece to fit.
-            double orgSlideLen = innerTilePoly.Project(tileAngle.LeftAngle).Length;
+            double orgSlideLen = tcld.CutData.InnerOriginalRegion.Project(tileAngle.LeftAngle).Length;
 
             if (tileAngle.IsValid && tileLines.Count == 4)
                 for (int step = 0; step < tileLines.Count; step++)
