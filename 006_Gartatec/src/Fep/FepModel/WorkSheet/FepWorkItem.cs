@@ -822,6 +822,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				if(!GeoMath.IsFinite(v))
 					return;
 				_logicalQty.SetValue(this, v);
+				LogicalQtyToBox();
 				// A null name raises the change for every property, since quantity, boxes, amounts
 				// and tax all follow from logical quantity.
 				NotifyPropertyChanged(null);
@@ -847,6 +848,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				if(GeoMath.AreGeoEqual(_assignQty.Value, 0))
 					return;
 				_logicalQty.SetValue(this, _assignQty.Value * (1 + value.Value));
+				LogicalQtyToBox();
 				NotifyPropertyChanged(null);
 			}
 		}
