@@ -129,13 +129,26 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				&& !(FepWorkSheet.IsLaborSeparated && gourpItem.GroupBy == "IsLabor");
 			IFepWorkViewItem fwi = null;		// sum item
 			// A subtotal group gets two extra group rows: the first holds the sums and the second
-			// stays empty. They are added before the loop below, so the loop visits them too.
+			// stays empty. They are added on the first pass and reused on later passes; the loop
+			// below skips the sum row.
 			if (isSubtotalGroup)
 			{
-				IFepWorkViewItem newSumItem = CreateGroupItem() as IFepWorkViewItem;
-				fwi1.Children.Add(newSumItem);
-				fwi1.Children.Add(CreateGroupItem());
-				fwi = newSumItem;
+				int n = fwi1.Children.Count;
+				IFepWorkViewItem prevSum = n >= 2 ? fwi1.Children[n - 2] as IFepWorkViewItem : null;
+				IFepWorkViewItem prevBlank = n >= 2 ? fwi1.Children[n - 1] as IFepWorkViewItem : null;
+				if (prevSum != null && prevBlank != null
+					&& prevSum.ItemType == WorkViewItemType.GroupItem && prevSum.Children.Count == 0
+					&& prevBlank.ItemType == WorkViewItemType.GroupItem && prevBlank.Children.Count == 0)
+				{
+					fwi = prevSum;
+				}
+				else
+				{
+					IFepWorkViewItem newSumItem = CreateGroupItem() as IFepWorkViewItem;
+					fwi1.Children.Add(newSumItem);
+					fwi1.Children.Add(CreateGroupItem());
+					fwi = newSumItem;
+				}
 			}
 			else
 			{
@@ -149,7 +162,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 			foreach (IWorkViewItem wi in fwi1.Children)
 			{
 				IFepWorkViewItem item = wi as IFepWorkViewItem;
-				if (item == null)
+				if (item == null || item == fwi)
 					continue;
 				// Amounts are display strings. Values that do not parse are skipped rather than
 				// counted as zero.
