@@ -75,16 +75,17 @@ namespace Gartatec.Fep.FepModel.WorkSheet
             }
         }
         /// <summary>
-        /// The cache is static and keyed by name; a missing property is cached as null, so the
+        /// The cache is static and keyed by view item type and name; a missing property is cached as null, so the
         /// reflection lookup is not repeated.
         /// </summary>
         public PropertyInfo GetPropertyInfo(string name)
         {
             if (String.IsNullOrEmpty(name)) return null;
             PropertyInfo info;
-            if (_dictProperties.TryGetValue(name, out info)) return info;
+            string key = ViewItemType.AssemblyQualifiedName + ":" + name;
+            if (_dictProperties.TryGetValue(key, out info)) return info;
             info = ViewItemType.GetProperty(name);
-            _dictProperties[name] = info;
+            _dictProperties[key] = info;
             return info;
         }
         public IWorkViewItemContainer Parent
@@ -145,7 +146,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
             {
                 return ((bool)lhs) == ((bool)rhs);
             }
-            return lhs == rhs;
+            return Object.Equals(lhs, rhs);
         }
         protected bool IsStringSame(String lhsV, String rhsV)
         {
@@ -308,7 +309,9 @@ namespace Gartatec.Fep.FepModel.WorkSheet
             {
                 index++;
                 wv.Children.Insert(index, child);
+                int countBefore = wv.Children.Count;
                 if (child.IsExpanded) AddChildrenToView(wv, child);
+                index += wv.Children.Count - countBefore;
             }
         }
         public static void RemoveChidrenFromView(IWorkSheetView wv, IWorkViewItem item)
