@@ -301,7 +301,7 @@ namespace Gartatec.Fep.FepModel3D.Geometry2D
                 {
                     bool blocked = false;
                     TriangulationHole2D.LineTrace* other = linePtrHeader;
-                    while (other != null && other->next != linePtrHeader)
+                    while (other != null)
                     {
                         // Compares PointTrace pointers, so bridge duplicates sharing the corner's
                         // points do not block it.
@@ -310,10 +310,10 @@ namespace Gartatec.Fep.FepModel3D.Geometry2D
                             blocked = true;
                             break;
                         }
-                        other = other->next;
+                        other = (other->next == linePtrHeader) ? null : other->next;
                     }
                     TriangulationHole2D.LineTrace* edge = linePtrHeader;
-                    while (edge != null && edge->next != linePtrHeader)
+                    while (edge != null)
                     {
                         // The diagonal may touch an edge when the two are parallel within
                         // tolerance.
@@ -322,7 +322,7 @@ namespace Gartatec.Fep.FepModel3D.Geometry2D
                             blocked = true;
                             break;
                         }
-                        edge = edge->next;
+                        edge = (edge->next == linePtrHeader) ? null : edge->next;
                     }
                     if (!blocked)
                     {
