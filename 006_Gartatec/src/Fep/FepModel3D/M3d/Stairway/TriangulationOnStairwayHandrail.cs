@@ -43,6 +43,7 @@ namespace Gartatec.Fep.FepModel3D.M3d.Stairway
             // Sideways direction of the box, perpendicular to the frame's Z axis and the segment.
             // Consecutive points must differ or the segment has no direction.
             var vecN = Vector3D.Cross(vecZ, vecTo);
+            vecN.Normalize();
 
             // thickness is a half-size, so the section spans twice thickness across and up,
             // centred on the point. Example: 0.02 gives a 0.04 square. Corners run -N-Z, +N-Z,
