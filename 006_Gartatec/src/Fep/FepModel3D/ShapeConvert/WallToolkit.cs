@@ -173,7 +173,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
             #endregion
 
             Dictionary<int, Line2dObj[]> find = new Dictionary<int, Line2dObj[]>();
-            find.Add(0, room.WallSectionFrame.Lines.ToArray()); // external 
+            find.Add(0, room.WallSectionFrame != null ? room.WallSectionFrame.Lines.ToArray() : new Line2dObj[0]); // external 
 
             for (int i = 0; i < sizes.Count; i++)
             {
