@@ -187,6 +187,7 @@ namespace Gartatec.Fep.FepPrint
             // This falls back to the current field value, which is 1 on a fresh object.
             _fitPageCount = xmlEle.GetInt32Attribute("fitPageCount", _fitPageCount);
             _diagramFitIgnoreImage = xmlEle.GetBoolAttribute("diagramFitIgnoreImage", true);
+            _diagramPrintCurrentView = xmlEle.GetBoolAttribute("diagramPrintCurrentView", false);
             _diagramIgnoreMargin = xmlEle.GetBoolAttribute("diagramIgnoreMargin", false);           
             _unfoldLegendOption = xmlEle.GetEnumAttribute<UnfoldLegendOption>("unfoldLegendOption", UnfoldLegendOption.None);
 
@@ -210,6 +211,7 @@ namespace Gartatec.Fep.FepPrint
             // The third argument matches the FromXml default for this attribute, so keep the two
             // in step.
             xmlEle.SetAttribute("diagramFitIgnoreImage", _diagramFitIgnoreImage, true);
+            xmlEle.SetAttribute("diagramPrintCurrentView", _diagramPrintCurrentView, false);
             xmlEle.SetAttribute("diagramIgnoreMargin", _diagramIgnoreMargin, false);
             xmlEle.SetEnumAttribute("unfoldLegendOption", _unfoldLegendOption, UnfoldLegendOption.None);           
 
