@@ -71,7 +71,7 @@ namespace Gartatec.Fep.FepPrint
                 h = Document.ActualRect.Height;
             ActualRect.SetHeight(h);
             // Without page merging the bounding height is at least a page's content height.
-            if (!Document.IsMergingPages)
+            if (Document != null && !Document.IsMergingPages)
                 h = Math.Max(h, Document.ActualRect.Height);
             BoundingRect.SetHeight(h);
         }
