@@ -28,6 +28,12 @@ namespace Gartatec.Fep.FepPrint
             ShowPhotoBinding = rhs.ShowPhotoBinding;
             AutoWidth = rhs.AutoWidth;
             AutoWidthBinding = rhs.AutoWidthBinding;
+            WallLayout = rhs.WallLayout;
+            WallLayoutBinding = rhs.WallLayoutBinding;
+            ShowHtmlForm = rhs.ShowHtmlForm;
+            ShowHtmlFormBinding = rhs.ShowHtmlFormBinding;
+            HtmlHeaderFont = rhs.HtmlHeaderFont;
+            HtmlValueFont = rhs.HtmlValueFont;
         }
 
         public override PrintObj Clone(bool withChildren)
@@ -88,6 +94,8 @@ namespace Gartatec.Fep.FepPrint
             WallLayoutBinding = XmlToolkit.GetAttribute(xmlEle, "WallLayoutBinding");
             AutoWidth = XmlToolkit.GetAttribute(xmlEle, "AutoWidth");
             AutoWidthBinding = XmlToolkit.GetAttribute(xmlEle, "AutoWidthBinding");
+            ShowHtmlForm = XmlToolkit.GetAttribute(xmlEle, "ShowHtmlForm");
+            ShowHtmlFormBinding = XmlToolkit.GetAttribute(xmlEle, "ShowHtmlFormBinding");
         }
         public override void ToXml(XmlElement xmlEle, IXmlContext cnt)
         {
@@ -96,6 +104,7 @@ namespace Gartatec.Fep.FepPrint
             XmlToolkit.SetAttribute(xmlEle, "ShowPhoto", ShowPhoto);
             XmlToolkit.SetAttribute(xmlEle, "WallLayout", WallLayout);
             XmlToolkit.SetAttribute(xmlEle, "AutoWidth", AutoWidth);
+            XmlToolkit.SetAttribute(xmlEle, "ShowHtmlForm", ShowHtmlForm);
         }
 
         /// <summary>
