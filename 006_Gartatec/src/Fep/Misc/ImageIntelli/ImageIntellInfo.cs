@@ -119,6 +119,7 @@ namespace Gartatec.Fep.Misc.ImageIntelli
             ImageIntellinfo intelli = XmlableFactory.CreateXmlFormatter().Clone(this) as ImageIntellinfo;
             // The in-place Transform below acts on lines taken from the clone, not on the
             // ImageLine objects held in _lines.
+            _transformedLines.Clear();
             _transformedLines.AddRange(intelli._lines);
             _transformedMatrix = _drawImage.MatrixData;
             Matrix2d matrix = new Matrix2d(_drawImage.MatrixData);
