@@ -173,9 +173,9 @@ namespace Gartatec.Fep.Model
 				for (int i = 0; i < rgn.HoleCount; i++)
 				{
 					Geo.Polygon2dObj holePoly = rgn.GetHole(i);
-					// Holes add their runs to splitLines, but the count returned here covers the
-					// outer ring only.
-					GetDividerSplitLinesClip(deckInfo, holePoly, splitLines, true);
+					// Holes add their runs to splitLines, and their segments to the count returned
+					// here.
+					ret += GetDividerSplitLinesClip(deckInfo, holePoly, splitLines, true);
 				}
 			}
 			return ret;
