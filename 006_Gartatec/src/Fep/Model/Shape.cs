@@ -615,7 +615,7 @@ namespace Gartatec.Fep.Model
                 parentEle.UpdateWall(delay, true);
                 deck = parentEle.Deck;
             }
-            var prism = deck.Parent as IPrism;
+            var prism = deck == null ? null : deck.Parent as IPrism;
             if (prism != null)
                 prism.UpdateWall(delay, true);
             return true;
@@ -969,7 +969,7 @@ namespace Gartatec.Fep.Model
             if (area == null)
                 return true;
             return area.PolyLines.Count == 0 && area.Dimensions.Count == 0 && area.Notes.Count == 0
-                && area.Handwritings.Count == 0 && area.Highlighters.Count == 0;
+                && area.Handwritings.Count == 0 && area.Highlighters.Count == 0 && area.Markups.Count == 0;
         }
 
         /// <summary>
