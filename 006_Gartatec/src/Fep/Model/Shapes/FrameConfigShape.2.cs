@@ -197,12 +197,14 @@ namespace Gartatec.Fep.Model.Shapes {
 		/// 调整墙的方向
 		/// </summary>
 		public override void ReverseDirection() {
-			// Base geometry is reversed first. Unlike FloorLine, wall contents are not mirrored
-			// here; each own wall unit has its side flipped, and dock units stay as they are.
+			// Base geometry is reversed first. As in FloorLine, wall contents are mirrored when a
+			// wall exists, which flips each own wall unit's side too; without one, own wall units
+			// only have their side flipped, and dock units stay as they are.
 			base.ReverseDirection();
-			
-			foreach (IWallUnit wu in _ownWallUnits)
-				wu.FromLeft = !wu.FromLeft;
+			if (!this.MissingWall && _wall != null) _wall.MirrorContentsByCenterX();
+			else
+				foreach (IWallUnit wu in _ownWallUnits)
+					wu.FromLeft = !wu.FromLeft;
 		}
 		
 		/// <summary>
