@@ -668,7 +668,7 @@ using static Gartatec.Fep.Model.Shape;
 			base.ReverseDirection();
 			// Mirroring runs after the base reversal and only when a wall exists. A missing wall
 			// keeps its contents untouched.
-			if (!this.MissingWall) _wall.MirrorContentsByCenterX();
+			if (!this.MissingWall && _wall != null) _wall.MirrorContentsByCenterX();
 		}
 		
 		/// <summary>
