@@ -330,7 +330,7 @@ namespace Gartatec.Fep.Model.Shapes
 
             switch (ts.ShapeType)
             {
-                case ShapeType.Room: UpdateDoorWindow(); Rooms.Add(ts as IRoom); break;
+                case ShapeType.Room: Rooms.Add(ts as IRoom); UpdateDoorWindow(); break;
                 case ShapeType.TopElevation: TopElevations.Add(ts as ITopElevation); break;
                 case ShapeType.Stairway: Stairs.Add(ts as IStairway); break;
                 case ShapeType.TopNote: Notes.Add(ts as ITopNote); break;
