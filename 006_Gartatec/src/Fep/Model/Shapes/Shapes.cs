@@ -474,25 +474,35 @@ namespace Gartatec.Fep.Model.Shapes
         public override void Offset(Vector2d vt)
         {
             IModel model = ModelShape.Model;
-            Command modifyCmd = model == null ? null : model.ModifyCommand;
-            if (modifyCmd == null)
-                base.Offset(vt);
-            else
+            if (model != null)
+                model.OnShapeChanging(ModelShape);
+            try
             {
-                using (CommandWrapperDisposer ewCmd = model.CommandMgr.WrapCommand())
-                {
-                    modifyCmd.AddChange(
-                      delegate
-                      {
-                          base.Offset(vt);
-                      },
-                      delegate
-                      {
-                          // Undo moves the region back by the negated vector.
-                          base.Offset(-vt);
-                      });
+                Command modifyCmd = model == null ? null : model.ModifyCommand;
+                if (modifyCmd == null)
                     base.Offset(vt);
+                else
+                {
+                    using (CommandWrapperDisposer ewCmd = model.CommandMgr.WrapCommand())
+                    {
+                        modifyCmd.AddChange(
+                          delegate
+                          {
+                              base.Offset(vt);
+                          },
+                          delegate
+                          {
+                              // Undo moves the region back by the negated vector.
+                              base.Offset(-vt);
+                          });
+                        base.Offset(vt);
+                    }
                 }
+            }
+            finally
+            {
+                if (model != null)
+                    model.OnShapeChanged(ModelShape);
             }
         }
 
