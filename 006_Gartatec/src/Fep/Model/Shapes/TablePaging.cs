@@ -480,7 +480,7 @@ namespace Gartatec.Fep.Model.Shapes
 						&& rowY >= prevPageBottom)	//在单元格1/8页的偏移=合适，且要在顶部下方
 					{
 						//row row-1...在空格分裂出的单元格增加的页数越少越好
-						double rowOffset = (rowY - pos) + GetRowBreakCells(r, ref rowBreakCells) * stickEps;
+						double rowOffset = (pos - rowY) + GetRowBreakCells(r, ref rowBreakCells) * stickEps;
 						if (bestOffset == null || rowOffset < bestOffset.Value)
 						{
 							bestRow = r;
