@@ -60,13 +60,13 @@ namespace Gartatec.Fep.Model.Shapes
 						return leftRightRes;
 					}
 
-					// At the top level, null means no node in this subtree took the regions, and
-					// the caller must handle it.
-					if (!tracingDown) {
+					// While tracing down, null means no node in this subtree took the regions, and
+					// the caller tries its other branch.
+					if (tracingDown) {
 						return null;
 					}
 
-					// While tracing down, a line that cannot split and whose children all decline
+					// At the top level, a line that cannot split and whose children all decline
 					// is replaced by a single non-wallbase layer.
 					return  Shape.Factory.CreateWallLayer(rgns, rc, false);
 				}
