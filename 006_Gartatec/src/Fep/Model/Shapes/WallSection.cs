@@ -295,14 +295,21 @@ namespace Gartatec.Fep.Model.Shapes
 		// offset vector
 		public override void Offset(Vector2d vt) {
 			IModel model = FepShape.Model;
-			Command command = model == null ? null : ((IRevertibleArea) model).ModifyCommand;
-			if (command == null) {
-				base.Offset(vt);
-			} else {
-				using (CommandWrapperDisposer tempForWrapper = ((IRevertibleArea) model).CommandMgr.WrapCommand()) {
-                    command.AddChange(() => base.Offset(vt), () => base.Offset(-vt));
+			if (model != null)
+				model.OnShapeChanging(FepShape);
+			try {
+				Command command = model == null ? null : ((IRevertibleArea) model).ModifyCommand;
+				if (command == null) {
 					base.Offset(vt);
+				} else {
+					using (CommandWrapperDisposer tempForWrapper = ((IRevertibleArea) model).CommandMgr.WrapCommand()) {
+                        command.AddChange(() => base.Offset(vt), () => base.Offset(-vt));
+						base.Offset(vt);
+					}
 				}
+			} finally {
+				if (model != null)
+					model.OnShapeChanged(FepShape);
 			}
 		}
 
