@@ -350,7 +350,7 @@ namespace Gartatec.Fep.Model {
         public static void ToChildElement( XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items )
         {
             XmlElement eleList = string.IsNullOrEmpty( name ) ? xmlEle : cnt.CreateElement( name );
-            foreach( Polygon2dObj item in items )
+            foreach( Region2d item in items )
             {
                 XmlElement subEle = ToXmlElement( cnt, "item", item );
                 if( subEle != null )
