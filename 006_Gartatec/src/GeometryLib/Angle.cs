@@ -217,7 +217,8 @@ namespace Gartatec.GeometryLib
         {
             // Compares Radian with GEO_RADIAN_TOLERANCE, a separate test from Compare's sin check,
             // so the two need not agree.
-            return GeoMath.AreGeoEqual(a1.Radian, a2.Radian, GeoMath.GEO_RADIAN_TOLERANCE);
+            double diff = Math.Abs(a1.Radian - a2.Radian);
+            return GeoMath.AreGeoEqual(Math.Min(diff, Math.PI * 2 - diff), 0, GeoMath.GEO_RADIAN_TOLERANCE);
         }
 
         public static bool operator !=(Angle a1, Angle a2)
