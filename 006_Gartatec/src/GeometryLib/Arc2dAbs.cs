@@ -403,9 +403,9 @@ namespace Gartatec.GeometryLib
 
             // check if pt or its revsering extension point are within the segment
             Vector2d direct = To - From;
-            // A point strictly on the opposite side of the chord from the arc snaps to the nearer
-            // endpoint. A point on the chord line itself goes on to the radial projection.
-            if (direct.Cross(pt - From)*direct.Cross(OnArc - From) < 0)
+            // A point whose circle projection lies strictly on the opposite side of the chord from
+            // the arc snaps to the nearer endpoint. A projection on the chord line itself is kept.
+            if (direct.Cross(Center + vt - From)*direct.Cross(OnArc - From) < 0)
             {
                 double ds = pt.DistanceSqr(From);
                 double de = pt.DistanceSqr(To);
