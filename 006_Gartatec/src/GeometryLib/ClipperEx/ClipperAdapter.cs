@@ -254,11 +254,15 @@ namespace Gartatec.GeometryLib.ClipperEx
                 return null;
 
             var polyList = new List<Polygon2dObj>();
-            foreach (var child in pTree.Childs)
+            var nodes = new List<PolyNode>(pTree.Childs);
+            for (int k = 0; k < nodes.Count; k++)
             {
+                var child = nodes[k];
                 var region = to_geolib(child,
                         scale, subj, subjPts, clip, clipPts, hasArc);
                 polyList.Add(region);
+                foreach (var holeNode in child.Childs)
+                    nodes.AddRange(holeNode.Childs);
             }
 
             return polyList;
@@ -404,7 +408,9 @@ namespace Gartatec.GeometryLib.ClipperEx
                 {
                     var iF = inds[i - 1];
                     var iT = inds[i];
-                    var arc2 = to_arc2d(lines[iF].From, lines[iT].To, arc);
+                    var arc2 = iT > iF
+                        ? to_arc2d(lines[iF].From, lines[iT].To, lines[(iF + iT) / 2].To, arc)
+                        : to_arc2d(lines[iF].From, lines[iT].To, arc);
                     // No arc could be built, so the straight lines stay and get the source arc's
                     // data.
                     if (arc2 == null)
@@ -433,7 +439,7 @@ namespace Gartatec.GeometryLib.ClipperEx
                     && lines[0] is Arc2dAbs
                     && lines[lines.Count - 1] is Arc2dAbs)
                 {
-                    var arc2 = to_arc2d(lines[lines.Count - 1].From, lines[0].To, arc);
+                    var arc2 = to_arc2d(lines[lines.Count - 1].From, lines[0].To, lines[0].From, arc);
                     if (arc2 != null)
                     {
                         arcMerges--; arc2.Data = arcData.Data;
@@ -853,6 +859,16 @@ namespace Gartatec.GeometryLib.ClipperEx
                 return arc;
 
             return null;
+        }
+
+        private static Arc2d to_arc2d(Point2d f, Point2d t, Point2d m, Arc2dAbs sa)
+        {
+            var dir = m - sa.Center;
+            if (!dir.Normalize())
+                return null;
+
+            var arc = new Arc2d(f, t, sa.Center + dir * sa.Radius);
+            return arc.IsValidArc ? arc : null;
         }
     }
 }
