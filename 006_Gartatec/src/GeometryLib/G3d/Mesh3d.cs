@@ -55,8 +55,8 @@ namespace Gartatec.GeometryLib.G3d
         public void ReverseFace()
         {
             // Winding is flipped on indices when they exist, otherwise on positions. A mesh with
-            // neither is left untouched. Texture coordinates and normals get the same per-triple
-            // swap.
+            // neither is left untouched. Without indices, texture coordinates and normals get the
+            // same per-triple swap.
             if (_indices != null)
                 ReverseFace(_indices);
             else if (_pts != null)
@@ -64,8 +64,11 @@ namespace Gartatec.GeometryLib.G3d
             else
                 return;
 
-            ReverseFace(_textureCoordinates);
-            ReverseFace(_normals);
+            if (_indices == null)
+            {
+                ReverseFace(_textureCoordinates);
+                ReverseFace(_normals);
+            }
 
             // Reverse vectors
             if (_normals != null)
