@@ -99,6 +99,8 @@ namespace Gartatec.GeometryLib.G3d
                 // By measure, maximal value of a lib3dsword (ugly code!) is 65535, so resize can take no larger value.
                 if (mMd.Mesh.Positions.Count > 65535)
                     return false;
+                if (mMd.Mesh.Indices != null && mMd.Mesh.Indices.Count / 3 > 65535)
+                    return false;
 
                 // Default names come from the mesh count before adding: mesh0, mesh1, and so on.
                 String name;
@@ -108,7 +110,6 @@ namespace Gartatec.GeometryLib.G3d
                     name = "mesh" + _file.meshes.Count;
 
                 lib3ds.Net.Lib3dsMesh mesh = lib3ds.Net.LIB3DS.lib3ds_mesh_new(name);
-                lib3ds.Net.LIB3DS.lib3ds_file_add_mesh(_file, mesh);
 
                 int materialInd = -1;
                 if (_getMat != null)
@@ -128,6 +129,8 @@ namespace Gartatec.GeometryLib.G3d
                             mat.name = "mat" + materialInd;
                     }
                 }
+
+                lib3ds.Net.LIB3DS.lib3ds_file_add_mesh(_file, mesh);
 
                 // Texture coordinates go out only when there is exactly one per position.
                 bool bTextExported = mMd.Mesh.TextureCoordinateType != TextureCoordinateType.None &&
