@@ -357,7 +357,7 @@ namespace Gartatec.GeometryLib.G3d
             // no turning direction. A zero-length vector makes cos non-finite, and the third
             // argument passes that finiteness along.
             double cos = Dot(vt) / (Length * vt.Length);
-            double sin = System.Math.Sqrt(1 - cos * cos);
+            double sin = System.Math.Sqrt(System.Math.Max(0.0, 1 - cos * cos));
             return new Angle(cos, sin, GeoMath.IsFinite(cos) && GeoMath.IsFinite(sin));
         }
 
