@@ -1301,7 +1301,12 @@ namespace Gartatec.GeometryLib
 						return 0;
 				}
 
-                return Arc_Line_Crosses(rhs, lhs.From, lhs.To, ref ptCross1, ref ptCross2, rhsLP, lhsLP);
+                int cnt = Arc_Line_Crosses(rhs, lhs.From, lhs.To, ref ptCross1, ref ptCross2, rhsLP, lhsLP);
+                if (cnt > 0)
+                    ptCross1.SwapLinePart();
+                if (cnt > 1)
+                    ptCross2.SwapLinePart();
+                return cnt;
             }
 
             if (rhs.IsValid == false)
