@@ -62,22 +62,26 @@ namespace Gartatec.GeometryLib
             // Loop
             for (int i = source.Count - 1; i >= 0; i--)
             {
-                int ptCntCH = dest.Count;
-                Point2d ptCH_Prev = dest[ptCntCH - 2];
-                Point2d ptCH_Last = dest[ptCntCH - 1];
                 Point2d ptNew = source[i];
-
-                Vector2d vA = ptCH_Last - ptCH_Prev;
-                Vector2d vB = ptNew - ptCH_Last;
-
-                var a = vA.AngleTo(vB);
-                // The IsZero test rejects near-collinear points, so they are never added to the
-                // hull.
-                if (!GeoMath.IsZero(a.Sin) && a.Sin > 0) // Right side
+                while (dest.Count >= 2)
                 {
-                    dest.Add(ptNew);
-                    source.RemoveAt(i);
+                    int ptCntCH = dest.Count;
+                    Point2d ptCH_Prev = dest[ptCntCH - 2];
+                    Point2d ptCH_Last = dest[ptCntCH - 1];
+
+                    Vector2d vA = ptCH_Last - ptCH_Prev;
+                    Vector2d vB = ptNew - ptCH_Last;
+
+                    var a = vA.AngleTo(vB);
+                    // The IsZero test treats near-collinear points as not on the right side, so
+                    // the middle point is dropped from the hull.
+                    if (!GeoMath.IsZero(a.Sin) && a.Sin > 0) // Right side
+                        break;
+                    source.Add(ptCH_Last);
+                    dest.RemoveAt(ptCntCH - 1);
                 }
+                dest.Add(ptNew);
+                source.RemoveAt(i);
             }
         }
 
