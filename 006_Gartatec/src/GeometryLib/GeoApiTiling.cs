@@ -779,7 +779,7 @@ namespace Gartatec.GeometryLib
             // Opposite of the outgoing direction, wrapped once back into range; e.g. an outgoing
             // 270 degrees looks for an incoming 90 degrees.
             double radYPi = Geo2dConst.RAD_180 + radX;
-            if (GeoMath.AreGeoGreater(radYPi, Geo2dConst.RAD_360))
+            if (GeoMath.AreGeoGreaterOrEqual(radYPi, Geo2dConst.RAD_360))
             {
                 radYPi -= Geo2dConst.RAD_360;
             }
