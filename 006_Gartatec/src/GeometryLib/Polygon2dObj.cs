@@ -371,7 +371,7 @@ namespace Gartatec.GeometryLib
 
                 double dot = vt1.Dot(Vector2d.NormalRight);
 
-                return GeoMath.AreGeoEqual(dot, 0) || GeoMath.AreGeoEqual(dot, 1);
+                return GeoMath.AreGeoEqual(dot, 0) || GeoMath.AreGeoEqual(Math.Abs(dot), 1);
             }
         }
 
