@@ -101,6 +101,7 @@ namespace Gartatec.GeometryLib
                 return;
             base.Transfrom(mt);
             _boundingRect = null;//清除
+            _signedArea = null;
             _poly.Transform(mt);
         }
 
@@ -108,7 +109,7 @@ namespace Gartatec.GeometryLib
         public override int PolyLineCount { get { return _poly.Lines.Count; } }
         public override bool MapLineIndex(int allLinesIndex, ref Polygon2dObj poly, ref int polyInd)
         {
-            if (allLinesIndex < 0 || allLinesIndex > _poly.Lines.Count)
+            if (allLinesIndex < 0 || allLinesIndex >= _poly.Lines.Count)
                 return false;
 
             poly = _poly;
@@ -118,7 +119,7 @@ namespace Gartatec.GeometryLib
 
         public override bool MapLineIndex(Polygon2dObj poly, int polyInd, ref int allLinesIndex)
         {
-            if (polyInd < 0 || polyInd > _poly.Lines.Count)
+            if (polyInd < 0 || polyInd >= _poly.Lines.Count)
                 return false;
 
             allLinesIndex = polyInd;
