@@ -93,6 +93,7 @@ namespace Gartatec.GeometryLib{
         return;
       base.Transfrom(mt);
       _boundingRect = null;
+      _signedArea = null;
       _region.Transform(mt);
     }
 
