@@ -158,7 +158,7 @@ namespace Gartatec.GeometryLib.Skeleton
             // AddLast already counted ver2.
             lavx._cnt += cnt;
 
-            Debug.Assert(ver1.IsActive == false && ver2.IsActive == false && splitter.IsActive == true);
+            Debug.Assert(ver1.IsActive == false && ver2.IsActive == true && splitter.IsActive == true);
 
             ver1.IsActive = true;
             ver2.IsActive = true;
