@@ -93,8 +93,9 @@ namespace Gartatec.GeometryLib.Skeleton
         }
         private void IniPolygonEdgeVertexLav( Polygon2dObj poly, bool reverse, bool hole)
         {
-            // Two lines or fewer enclose nothing, so no LAV is made.
-            if (poly.Lines.Count <= 2)
+            // Two lines or fewer enclose nothing unless one of them is an arc, so no LAV is made.
+            if (poly.Lines.Count <= 2 && !(poly.Lines.Count > 0 &&
+                (poly.Lines[0].IsValidArc || poly.Lines[poly.Lines.Count - 1].IsValidArc)))
                 return;
            
             // Reserves the first slot for this polygon's vertexes. At the end, the last vertex
