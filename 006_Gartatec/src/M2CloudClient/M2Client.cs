@@ -50,8 +50,8 @@ namespace Gartatec.M2CloudClient
 
 		public static bool LoadXmlDoc(System.Xml.XmlDocument doc, string path)
 		{
-			// When the main file is missing, this returns false and the backup is not checked.
-			if (System.IO.File.Exists(path) == false)
+			// When neither the main file nor its backup exists, this returns false.
+			if (System.IO.File.Exists(path) == false && System.IO.File.Exists(path + ".bak") == false)
 				return false;
 
 			try
