@@ -569,7 +569,7 @@ namespace Gartatec.M2CloudClient
 					token = apiRet.Message;
 				else
 					msg = apiRet.Message;
-				var redirectUrl = string.Format("{0}?token={1}&targetUrl={2}", Urls.UrlRedirect, token, tmpUrl);
+				var redirectUrl = string.Format("{0}?token={1}&targetUrl={2}", Urls.UrlRedirect, token, tmpUrl.Replace("&", "%26"));
 				return redirectUrl;
 			}
 			else{
