@@ -158,8 +158,11 @@ namespace Gartatec.M2CloudClient
             Stream stream = null;
             int len = 0;
             M2ApiResult ret = HttpGet(url, out stream, out len);
-            if (ret.Result)
-                ret.Result = GetStreamData(stream, len, out data);
+            using (stream)
+            {
+                if (ret.Result)
+                    ret.Result = GetStreamData(stream, len, out data);
+            }
             return ret;
         }
 
