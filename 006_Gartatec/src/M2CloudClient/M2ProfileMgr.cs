@@ -205,9 +205,9 @@ namespace Gartatec.M2CloudClient
 				int ld = Math.Abs((int)Target - (int)lhs);
 				int rd = Math.Abs((int)Target - (int)rhs);
 
-				if ((int)lhs < 0)
+				if (ld < rd)
 					return -1;
-				else if ((int)lhs > 0)
+				else if (ld > rd)
 					return 1;
 				else
 					return (int)lhs - (int)rhs;
