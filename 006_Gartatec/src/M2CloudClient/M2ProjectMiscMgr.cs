@@ -367,6 +367,7 @@ namespace Gartatec.M2CloudClient
                 if (updatedMaps.Count == 0) return null;
                 package.Items.AddRange (updatedMaps);
             }
+            else package.Items.AddRange (_mapFile.Items);
             var formatter = XmlableFactory.CreateXmlFormatter ();
             var doc = new XmlDocument ();
             formatter.Serialize (doc, package);
@@ -447,7 +448,7 @@ namespace Gartatec.M2CloudClient
         public bool AddFolder(String name, String parent = null)
         {
             //check if exist
-            var exist = ExistTag (name);
+            var exist = ExistFolder (name);
             if (exist) return false;
 
             //perform adding new tag map
@@ -498,7 +499,8 @@ namespace Gartatec.M2CloudClient
                 //create new folder and remove old
                 folder.IsDeleted = true;
                 CreateNewFolder (newName, folder.Parent);
-                UpdateTagNamesInMapping (oldName, newName);
+                UpdateFolderNameInMapping (oldName, newName);
+                SaveMappingFile ();
             }
 
             folder.ModifiedTime = DateTime.UtcNow;
@@ -637,6 +639,7 @@ namespace Gartatec.M2CloudClient
                 if (string.Compare (map.Folder, oldName, true) != 0) continue;
 
                 map.Folder = newName;
+                map.ModifiedTime = DateTime.UtcNow;
             }
         }
         #endregion
