@@ -766,7 +766,7 @@ namespace Gartatec.Measurement
 
         public static string AreaToString(this double area)
         {
-            return AreaToString(area, _defAreaPrecision);
+            return AreaToString(area, DefaultAreaPrecision);
         }
 
         public static string AreaToString(double area, AreaPrecision precision)
@@ -781,7 +781,7 @@ namespace Gartatec.Measurement
 
         public static string AreaToString(double area, AreaUnit unit)
         {
-            return AreaToString(new PrecisionDouble(area, _defAreaPrecision), unit);
+            return AreaToString(new PrecisionDouble(area, DefaultAreaPrecision), unit);
         }
 
         public static string AreaToString(PrecisionDouble area, AreaUnit unit)
@@ -835,7 +835,7 @@ namespace Gartatec.Measurement
 
         public static string VolumeToString(double volume)
         {
-            return VolumeToString(volume, _defCubicPrecision);
+            return VolumeToString(volume, DefaultVolumePrecision);
         }
 
         public static string VolumeToString(double volume, VolumePrecision precision)
@@ -850,7 +850,7 @@ namespace Gartatec.Measurement
 
         public static string VolumeToString(double volume, VolumeUnit unit)
         {
-            return VolumeToString(new PrecisionDouble(volume, _defCubicPrecision), unit);
+            return VolumeToString(new PrecisionDouble(volume, DefaultVolumePrecision), unit);
         }
 
         public static string VolumeToString(PrecisionDouble volume, VolumeUnit unit)
