@@ -418,7 +418,7 @@ namespace Gartatec.Print
 			else
 				borders.TopSide = Math.Max(borders.TopSide, hMargin + GetTitleHeight(pv));
 			if (BottomBorder != null)
-				borders.BottomSide = BottomBorder.BoundingRect.Top - BoundingRect.Bottom;
+				borders.BottomSide = BoundingRect.Bottom - BottomBorder.BoundingRect.Top;
 			else
 				borders.BottomSide = Math.Max(borders.BottomSide, hMargin + GetFooterHeight(pv));
 			Margin = borders;
@@ -550,8 +550,8 @@ namespace Gartatec.Print
 				page.BoundingRect.SetTopHeight(top, 0);
 				page.LayoutHeight(ps, pv);
 			}
-			ArrangePages(ps, pv);
 			PrintDocument newDoc = MergePages(ps, pv);
+			ArrangePages(ps, pv);
 			// The merged result is adopted only when it saves pages. The pages are taken out of
 			// newDoc's list before being appended here, so each page is held by one document only.
 			if ((newDoc != null) && (newDoc.Children.Count < Children.Count))
@@ -722,6 +722,8 @@ namespace Gartatec.Print
 			for (int i = 0; i < Children.Count; i++)
 			{
 				PrintPage page = Children[i] as PrintPage;
+				if (page == null)
+					continue;
 				if (thePage == null)
 				{
 					if (page.Mergeable)
@@ -1010,8 +1012,9 @@ namespace Gartatec.Print
 			XmlElement localEle = xmlEle["Localization"];
 			if (localEle == null)
 				return;
-			foreach (XmlElement childEle in localEle.ChildNodes)
+			foreach (XmlNode childNode in localEle.ChildNodes)
 			{
+				XmlElement childEle = childNode as XmlElement;
 				if ((childEle == null) || (childEle.Name == null))
                     continue;
 				var dict = new Dictionary<string, string>();
@@ -1060,8 +1063,9 @@ namespace Gartatec.Print
 				if (!docEle.HasAttribute(attr.Name))
 					docEle.SetAttribute(attr.Name, attr.Value);
 			}
-			foreach (XmlElement ele in baseDoc.DocumentElement.ChildNodes)
+			foreach (XmlNode childNode in baseDoc.DocumentElement.ChildNodes)
 			{
+				XmlElement ele = childNode as XmlElement;
 				if ((ele == null) || (ele.Name == _xmc_TagExpand))
                     continue;
 			    docEle.AppendChild(doc.ImportNode(ele, true));
@@ -1244,8 +1248,9 @@ namespace Gartatec.Print
 			// by a later one. A deleted target has no parent afterwards, so later Append, Insert,
 			// Delete or Replace operations on it do nothing.
 			Dictionary<string, XmlElement> micros = GetMicros(macro.GetElementsByTagName(@"*"), idAttr, false);
-			foreach (XmlElement op in ops.ChildNodes)
+			foreach (XmlNode opNode in ops.ChildNodes)
 			{
+				XmlElement op = opNode as XmlElement;
 				string idValue = (op == null) ? null : op.GetAttribute(_xmc_id);
 				if (string.IsNullOrEmpty(idValue))
 				{
@@ -1309,7 +1314,7 @@ namespace Gartatec.Print
 				return;
 			XmlNode node = target;
 			foreach (XmlNode opNode in op.ChildNodes)
-				node = par.InsertBefore(opNode.Clone(), node);
+				par.InsertBefore(opNode.Clone(), node);
 		}
 
 		private static void OpDelete(XmlElement target)
@@ -1544,6 +1549,7 @@ namespace Gartatec.Print
                     XmlToolkit.SetAttribute(eleItem, "value", opt.Value);
 				XmlToolkit.SetAttribute(eleItem, "values", opt.NameValuesString);
 				XmlToolkit.SetAttribute(eleItem, "purposes", opt.PurposesString);
+				XmlToolkit.SetAttribute(eleItem, "Order", opt.Order.ToString(CultureInfo.InvariantCulture));
 			}
 		}
 
