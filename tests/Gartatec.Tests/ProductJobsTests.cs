@@ -69,6 +69,22 @@ namespace Gartatec.Tests
             Assert.Contains("titleTextView \"1'0.0\"×1'0.0\" Border\"", screens[3]);
         }
 
+        [Fact]
+        public void AFolderRenamedInTheCatalogueTreeKeepsItsProductAndLeavesTheFolderWhoseNameItBegins()
+        {
+            // As a tree: Bathroom and Bath, a product in each; Bath renamed Tiles, then the catalogue opened again.
+            static string Folder(string name, string product) => $"tap addButton\nitem RecyclerView 1\ntype EditText {name}\ntap button1\n"
+                + $"tap menuImageView#0\nmenu item_add_product\ntap Product relative\ntype EditText {product}\ntap button1\ntap positive_button\n";
+            var screens = Screens(Run("tap productButton\nmenu action_product_catalogs\nmenu menu_fav\nitem android:list 1\ntap button1\n"
+                + Folder("Bathroom", "Grey") + Folder("Bath", "Border") + "tap menuImageView#0\nmenu item_rename_folder\ntype EditText Tiles\n"
+                + "tap button1\nback\ntap productButton\nmenu action_product_catalogs\nscreen").Output);
+
+            Assert.Contains("titleTextView \"Bathroom\"\n          ImageView menuImageView\n        [1]\n          ImageView imageView\n"
+                + "          TextView titleTextView \"1'0.0\"×1'0.0\" Grey\"", screens[0]);
+            Assert.Contains("titleTextView \"Tiles\"\n          ImageView menuImageView\n        [3]\n          ImageView imageView\n"
+                + "          TextView titleTextView \"1'0.0\"×1'0.0\" Border\"", screens[0]);
+        }
+
         // The room's actions, its products: a floor product found by searching the picker, a wall product.
         const string FloorAndWall = "tap button_Products\ntap add_action_button\nitem RecyclerView 0\ntype action_search Tile\nitem RecyclerView 0\n"
             + "tap add_action_button\nitem RecyclerView 1\nitem RecyclerView 0\n";
