@@ -63,9 +63,9 @@ namespace Gartatec.Fep.App
             _viewModel.DataLoaded.Observe(this, new CustomObserver((value) => LoadData()));
             _viewModel.IsAllExpand.Observe(this, new CustomObserver<Java.Lang.Boolean>((value) =>
             {
-                // A true value leads to the "expand all" title being shown, otherwise the
-                // "collapse all" title.
-                var title = (bool)value ? Resource.String.main_menu_expand_all : Resource.String.collapse_all;
+                // The menu title offers the opposite action, so when everything is expanded it
+                // offers to collapse.
+                var title = (bool)value ? Resource.String.collapse_all : Resource.String.main_menu_expand_all;
                 _expandMenu?.SetTitle(title);
             }));
             _viewModel.ReloadData();
