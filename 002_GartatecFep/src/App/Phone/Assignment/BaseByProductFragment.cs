@@ -36,6 +36,8 @@ namespace Gartatec.Fep.App.Phone.Assignment
         /// returned choice applies to.
         /// </summary>
         private IProduct _currentProduct;
+        private const string CURRENT_PRODUCT_POSITION_KEY = "current_product_position";
+        private int _currentProductPosition = -1;
 
         protected ToolManager _toolManager;
         protected ProductsRecyclerViewAdapter _adapter;
@@ -68,9 +70,21 @@ namespace Gartatec.Fep.App.Phone.Assignment
         {
             base.OnCreate(savedInstanceState);
 
+            if (savedInstanceState != null)
+            {
+                _currentProductPosition = savedInstanceState.GetInt(CURRENT_PRODUCT_POSITION_KEY, -1);
+            }
+
             // Subscribed in OnCreate and removed in OnDestroy so the fragment stops refreshing
             // once it is gone.
             _fepModel.EstimateResultChanged += OnEstimateResultChanged;
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+
+            outState.PutInt(CURRENT_PRODUCT_POSITION_KEY, _currentProductPosition);
         }
 
         public override void OnDestroy()
@@ -103,7 +117,14 @@ namespace Gartatec.Fep.App.Phone.Assignment
                 case REPLACE_PRODUCT_REQUEST:
                     // A replace result goes to the product stored when the replace screen was
                     // opened, not to the current list position.
-                    DoReplaceProduct(_currentProduct, BaseReplaceProductFragment.GetProduct(data));
+                    if (_currentProduct == null && _adapter != null && _currentProductPosition >= 0 && _currentProductPosition < _adapter.ItemCount)
+                    {
+                        _currentProduct = _adapter.GetItem(_currentProductPosition);
+                    }
+                    if (_currentProduct != null)
+                    {
+                        DoReplaceProduct(_currentProduct, BaseReplaceProductFragment.GetProduct(data));
+                    }
                     break;
             }
         }
@@ -224,6 +245,7 @@ namespace Gartatec.Fep.App.Phone.Assignment
         private void ReplaceProduct(int position)
         {
             _currentProduct = _adapter.GetItem(position);
+            _currentProductPosition = position;
             var intent = ReplaceProductActivity.CreateIntent(Activity, _currentProduct, ProjectId);
             StartActivityForResult(intent, REPLACE_PRODUCT_REQUEST);
         }
