@@ -85,6 +85,20 @@ namespace Gartatec.Tests
                 + "          TextView titleTextView \"1'0.0\"×1'0.0\" Border\"", screens[0]);
         }
 
+        [Fact]
+        public void AProductDeletedFromTheTabletsCatalogueTreeIsGoneFromTheSavedCatalogue()
+        {
+            var (data, output) = Run("check products on\ncheck all_product_button on\ntap product_view_switch\nmenu action_show_folder\n"
+                + "tap menuImageView#2\nmenu action_delete\ntap button1\nscreen", tablet: true);
+
+            Assert.DoesNotContain("Sample Tile", Screens(output).Last());
+            var file = Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Profiles", "Product Database")).Single();
+            using var zip = System.IO.Compression.ZipFile.OpenRead(file);
+            var saved = new StreamReader(zip.GetEntry("_serialized_content.xml").Open()).ReadToEnd();
+            Assert.Contains("Sample Carpet", saved);
+            Assert.DoesNotContain("Sample Tile", saved);
+        }
+
         // The room's actions, its products: a floor product found by searching the picker, a wall product.
         const string FloorAndWall = "tap button_Products\ntap add_action_button\nitem RecyclerView 0\ntype action_search Tile\nitem RecyclerView 0\n"
             + "tap add_action_button\nitem RecyclerView 1\nitem RecyclerView 0\n";
