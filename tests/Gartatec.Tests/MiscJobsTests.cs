@@ -254,6 +254,27 @@ namespace Gartatec.Tests
             Assert.Contains("intent: android.intent.action.SEND application/octet-stream", output);
             Assert.EndsWith("review: the in-app review flow ran\n", output);
         }
+
+        [Fact]
+        public void TheThreeDViewOfARoundRoomDrawsItsFloorAndWalls()
+        {
+            // A round room of 96 sides, handed over as a file: its floor's mesh outgrows the 3D view's first vertex
+            // buffer, which then grows while the floor is written into it.
+            var data = NewData();
+            FepShape.Initialize(null);
+            IModel shared = Shape.Factory.CreateModel();
+            shared.XmlZipBaseFolder = Path.Combine(data, "made");
+            using (shared.CommandMgr.Start())
+            {
+                shared.Layers[0].Rooms.Add(Shape.Factory.CreateRoom(new Polygon2d(new Point2d(3000, 3000), 3000, 96)));
+                shared.CommandMgr.Commit();
+            }
+            var file = Path.Combine(data, "Round.fez");
+            Assert.True(ModelStore.Save(shared, file));
+            var output = Run($"open {file}\nmenu action_more\nmenu action_3d\nscreen\nback\nback", editor: false, data: data);
+
+            Assert.Contains("ModelGLView model_gl_view last frame: ", output);
+        }
     }
 
     // The 3D view and the signature pad, launched in the test's own Android host.
