@@ -44,11 +44,11 @@ namespace Gartatec.Bluetooth.Disto
 
         protected override void OnServicesDiscovered(BluetoothGatt gatt, GattStatus status)
         {
-            if (status != GattStatus.Success) return;
+            if (status != GattStatus.Success) { BleConnectionState = BleConnectionState.Failed; return; }
 
             var characteristic = GetCharacteristic();
             var descriptor = GetDescriptor(characteristic);
-            if (descriptor == null) return;
+            if (descriptor == null) { BleConnectionState = BleConnectionState.Failed; return; }
 
             Task.Run(async () =>
             {
