@@ -45,10 +45,10 @@ namespace Gartatec.Bluetooth.Dewalt
             }
 
             var characteristic = dw165sService.Characteristics.FirstOrDefault(c => DW165SChastrcteristicUuid.Equals(c.Uuid));
-            if (characteristic == null) return;
+            if (characteristic == null) { BleConnectionState = BleConnectionState.Failed; return; }
 
             var descriptor = GetDescriptor(characteristic);
-            if (descriptor == null) return;
+            if (descriptor == null) { BleConnectionState = BleConnectionState.Failed; return; }
 
             Task.Run(async () =>
             {
