@@ -229,6 +229,23 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AnUndoneFloorDeletionPutsTheFloorBackInItsPlace()
+        {
+            // Three floors, the middle one deleted and the deletion undone: each floor keeps its own context again.
+            var model = Shape.Factory.CreateModel();
+            using (model.CommandMgr.Init())
+                foreach (var name in new[] { "Basement", "Ground" })
+                    model.Layers.Add(Shape.Factory.CreateLayer(name, new Gartatec.GeometryLib.Size2d(20000, 20000)));
+            var context = new Gartatec.Fep.ViewModels.ModelContext(model, new Gartatec.GeometryLib.Size2d(1080, 1920),
+                typeof(Gartatec.Fep.ViewModels.LayerContext));
+
+            context.RemoveLayer(1);
+            model.CommandMgr.Undo();
+
+            Assert.Equal(model.Layers.Select(l => l.Name), Enumerable.Range(0, context.LayerCount).Select(i => context[i].Layer.Name));
+        }
+
+        [Fact]
         public void ThePlanUnderlayToolsAreRefusedWithoutThePlanImageLicence()
         {
             var screen = Run(NewData(), Phone + "tap addImageView\nscreen\n");
