@@ -144,6 +144,26 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void TheHalfOfASplitWallIsDraggedOutAsANewCorner()
+        {
+            var data = NewData();
+            // The free-drawn room of the test above, its top wall split at 5 feet; Resize by drag, the right half's
+            // handle dragged down: the wall beside it, in line, stays and a step is made (refused before).
+            Run(data, Phone + "tap addImageView\nitem recyclerView 1\n"
+                + string.Concat(new[] { (300, 500), (800, 500), (800, 1000), (300, 1000) }.Select(p =>
+                    $"touch tool_view down {p.Item1} {p.Item2}\ntouch tool_view move {p.Item1 + 20} {p.Item2 + 20}\n"
+                    + $"touch tool_view move {p.Item1 + 96} {p.Item2 + 96}\ntouch tool_view up {p.Item1 + 96} {p.Item2 + 96}\n"))
+                + "item OptionBar 13\ntap positive_button\nback\ntouch tool_view down 500 700\ntouch tool_view up 500 700\n"
+                + "tap button_Edit\nitem RecyclerView 4\ntouch tool_view down 500 450\ntouch tool_view move 520 470\n"
+                + "touch tool_view move 648 548\ntouch tool_view up 648 548\nitem OptionBar 1\ntap 5\ntap Done\nback\nback\n"
+                + "touch tool_view down 500 700\ntouch tool_view up 500 700\ntap button_Edit\nitem RecyclerView 1\n"
+                + "touch tool_view down 717 501\ntouch tool_view move 717 526\ntouch tool_view move 717 600\ntouch tool_view up 717 600\n"
+                + "back\nback\nback\n");
+
+            Assert.Equal(6, Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.Lines.Count);
+        }
+
+        [Fact]
         public void DoorsStairsAndCurbsComeFromTemplatesAndARoomIsSavedAsOne()
         {
             var data = NewData();
