@@ -164,6 +164,26 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AnElevationDrawnOffTheRoomsAfterOneThatDidNotCloseIsNotAddedToTheRoom()
+        {
+            var data = NewData();
+            // One corner in the room and Back (too few to close); then the tool again, three corners below the
+            // room and Back: no floor under them, so no elevation (it went to the room before).
+            var screen = Run(data, Phone + RoomBySize + "tap addImageView\nitem recyclerView 8\ntouch tool_view down 500 800\n"
+                + "touch tool_view move 520 820\ntouch tool_view move 596 896\ntouch tool_view up 596 896\n"
+                + "back\ntap addImageView\nitem recyclerView 8\n"
+                + string.Concat(new[] { (300, 1600), (700, 1600), (500, 1800) }.Select(p =>
+                    $"touch tool_view down {p.Item1} {p.Item2}\ntouch tool_view move {p.Item1 + 20} {p.Item2 + 20}\n"
+                    + $"touch tool_view move {p.Item1 + 96} {p.Item2 + 96}\ntouch tool_view up {p.Item1 + 96} {p.Item2 + 96}\n"))
+                + "back\nscreen\nback\n");
+
+            Assert.DoesNotContain("ElevationDetailsLayout", screen);
+            var layer = Saved(data).Layers[0];
+            Assert.Empty(Assert.Single(layer.Rooms).FloorElevations);
+            Assert.Empty(layer.TopElevations);
+        }
+
+        [Fact]
         public void DoorsStairsAndCurbsComeFromTemplatesAndARoomIsSavedAsOne()
         {
             var data = NewData();
