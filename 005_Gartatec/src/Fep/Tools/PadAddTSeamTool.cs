@@ -54,6 +54,7 @@ namespace Gartatec.Fep.Tools
                 {
                     point -= _layoutDirection.Value;
                     _cut = LayerContext.HitTestCut(point);
+                    _currentPoint = point;
                 }
             }
                 
