@@ -100,9 +100,11 @@ namespace Gartatec.Tests
         [Fact]
         public void MeterReadingsBecomeRoomsInTheEditor()
         {
-            // A Meazor room (a crossing outline refused, then a 3 x 2 m one above the view's centre: y runs up), then a
-            // Disto's readings with "continuous ortho line" on: 4, 0 (refused), 3, 4 m; the outline closed into a room.
+            // A Meazor room (two crossing outlines refused, the first crossed by its closing side, then a 3 x 2 m one
+            // above the view's centre: y runs up), then a Disto's readings with "continuous ortho line" on: 4, 0
+            // (refused), 3, 4 m; the outline closed into a room.
             var screens = Screens(Run("tap device_connection_view\n" + SignIn + "tap device_connection_view\nitem recyclerView 5\n"
+                + "meter room 0,0 4,0 0,3 4,3\nscreen\ntap button1\n"
                 + "meter room 0,0 4,3 4,0 0,3\nscreen\ntap button1\nmeter room 0,1 3,1 3,3 0,3\n"
                 + "touch tool_view down 702 760\ntouch tool_view up 702 760\nscreen\ntap button_Close\n"
                 + "tap device_connection_view\nitem recyclerView 1\ntap addImageView\nitem recyclerView 1\n"
@@ -110,6 +112,7 @@ namespace Gartatec.Tests
                 + "meter 4\nmeter 0\nmeter 3\nmeter 4\nitem OptionBar 13\ntap positive_button\nback\n"
                 + "touch tool_view down 520 366\ntouch tool_view up 520 366\nscreen"));
 
+            Assert.Contains("TextView message \"Measure result polygon has intersection\"", screens[^4]);
             Assert.Contains("TextView message \"Measure result polygon has intersection\"", screens[^3]);
             Assert.Contains("textView_Description \"64.62SF, 32'10\"\"", screens[^2]);
             Assert.Contains("toast: Invaid length", screens[^2]);
