@@ -201,13 +201,14 @@ using static Gartatec.Fep.Model.Shape;
 		/// 调整墙的方向
 		/// </summary>
 		public override void ReverseDirection() {
-			// Base geometry is reversed first. Unlike FloorLine, the wall contents are not
-			// mirrored here. Instead each own wall unit has its side flipped, and dock units are
-			// left as they are.
+			// Base geometry is reversed first. As in FloorLine, the wall contents are mirrored
+			// when a wall exists, which flips each own wall unit's side too. Without one, own wall
+			// units only have their side flipped, and dock units are left as they are.
 			base.ReverseDirection();
-			
-			foreach (IWallUnit wu in _ownWallUnits)
-				wu.FromLeft = !wu.FromLeft;
+			if (!this.MissingWall && _wall != null) _wall.MirrorContentsByCenterX();
+			else
+				foreach (IWallUnit wu in _ownWallUnits)
+					wu.FromLeft = !wu.FromLeft;
 		}
 		
 		/// <summary>
