@@ -657,7 +657,7 @@ namespace Gartatec.Fep.Model.Shapes {
 		public override void ReverseDirection() {
 			base.ReverseDirection();
 			// Mirrors after the base reversal, and only when a wall exists.
-			if (!this.MissingWall) _wall.MirrorContentsByCenterX();
+			if (!this.MissingWall && _wall != null) _wall.MirrorContentsByCenterX();
 		}
 		
 		/// <summary>
