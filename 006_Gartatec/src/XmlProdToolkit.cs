@@ -293,7 +293,7 @@ namespace Gartatec
             public static void ToChildElement(XmlElement xmlEle, IXmlContext cnt, string name, IEnumerable<Region2d> items)
             {
                 XmlElement eleGrp = string.IsNullOrEmpty(name) ? xmlEle : cnt.CreateElement(name);
-                foreach (Polygon2dObj poly in items)
+                foreach (Region2d poly in items)
                 {
                     XmlElement eleItem = ToXmlElement(cnt, "item", poly);
                     if (eleItem != null) eleGrp.AppendChild(eleItem);
