@@ -5,10 +5,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Gartatec.Fep.FepModel;
+using Gartatec.Fep.FepPrint;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
 using Gartatec.Production;
+using Gartatec.Xmlable;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -285,6 +287,21 @@ namespace Gartatec.Tests
             using (model.CommandMgr.Init())
                 ModelStore.Load(model, shared);
             Assert.Equal(2, model.Layers[0].Rooms.Count);
+        }
+
+        [Fact]
+        public void PrintSettingsAndARoomsDetailKeepTheirOptionsWhenSavedLoadedOrCopied()
+        {
+            // Saved and loaded as a print profile's setting.
+            var setting = new FepPrintSetting { DiagramPrintCurrentView = true };
+            Assert.True(((FepPrintSetting)XmlableFactory.CreateXmlFormatter().Clone(setting)).DiagramPrintCurrentView);
+
+            var detail = new PrintRoomsDetail { WallLayout = "True", ShowHtmlForm = "True" };
+            foreach (var copy in new[] { (PrintRoomsDetail)detail.Clone(true), (PrintRoomsDetail)XmlableFactory.CreateXmlFormatter().Clone(detail) })
+            {
+                Assert.Equal("True", copy.WallLayout);
+                Assert.Equal("True", copy.ShowHtmlForm);
+            }
         }
     }
 }
