@@ -86,6 +86,13 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AnElevationNotYetOnADeckUpdatesItsDeckChainWithoutFailing()
+        {
+            var elevation = Shape.Factory.CreateElevation(Poly(1000, 1000, 2000, 1000, 2000, 2000, 1000, 2000), 100, false);
+            Assert.True(Shape.UpdateElevationDeck(elevation));
+        }
+
+        [Fact]
         public void RegionWithHoleTriangulatesToItsArea()
         {
             var region = Region2d.CreateDirect(Poly(0, 0, 10, 0, 10, 10, 0, 10));
