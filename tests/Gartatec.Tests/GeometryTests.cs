@@ -61,6 +61,34 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void ARoomClippedByARingColumnKeepsTheIslandInsideTheRing()
+        {
+            // The ring (6 x 6 m, a 2 x 2 m hole) cut out of a 10 x 10 m room leaves the room with a hole and the island.
+            var room = Poly(0, 0, 10000, 0, 10000, 10000, 0, 10000);
+            var ring = Region2d.CreateDirect(Poly(2000, 2000, 8000, 2000, 8000, 8000, 2000, 8000));
+            ring.AddHole(Poly(4000, 4000, 6000, 4000, 6000, 6000, 4000, 6000), true);
+
+            var left = ClipperAdapter.polygon_clip(room.PolyInfo, ring.PolyInfo, false, true);
+            Assert.Equal(2, left.Count);
+            Assert.Equal(100e6 - 36e6 + 4e6, left.Sum(p => System.Math.Abs(p.SignedArea)), 0);
+        }
+
+        [Fact]
+        public void AClippedRoomKeepsItsCurvedWallBulgingTheSameWay()
+        {
+            // A 4 m wall closed by an arc over more than half a circle (centre 1 m above the wall); a column cuts into
+            // the middle of the straight wall only, so the arc comes back whole and on its own side.
+            var arc = new Arc2d(new Point2d(4000, 0), new Point2d(0, 0), new Point2d(2000, 1000 + System.Math.Sqrt(5e6)));
+            var room = new Polygon2d(new Line2dObj[] { new Line2d(new Point2d(0, 0), new Point2d(4000, 0)), arc });
+            var column = Poly(1900, -100, 2100, -100, 2100, 100, 1900, 100);
+
+            var left = ClipperAdapter.polygon_clip(room.PolyInfo, column.PolyInfo, false, true);
+            var kept = Assert.Single(left);
+            Assert.InRange(System.Math.Abs(kept.SignedArea) - (System.Math.Abs(room.SignedArea) - 200 * 100), -1000, 1000);
+            Assert.Contains(kept.Lines, l => l is Arc2dAbs a && a.IsMajorArc);
+        }
+
+        [Fact]
         public void AnElevationInARoomStaysWhenItsCommandCommits()
         {
             // The floor's update rebuilds the elevation from the pieces GetDivideRegion cuts, which must lead back
