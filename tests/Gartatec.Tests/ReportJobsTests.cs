@@ -242,6 +242,24 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void APrintTemplateKeepsItsOptionsAndTheirOrderThroughASaveAndALoad()
+        {
+            // A template as a designer writes it: a comment among its translations, an option that orders the pages.
+            var template = new System.Xml.XmlDocument();
+            template.LoadXml("<PrintDocument _xid=\"id0\"><Localization><!-- the option titles --></Localization>"
+                + "<Options><item key=\"CorpName\" type=\"EditText\" Order=\"2\" /></Options></PrintDocument>");
+            var path = Path.Combine(Data(), "template.xml");
+            Gartatec.Print.PrintDocument.Load(template).Save(path);
+            var saved = new System.Xml.XmlDocument();
+            saved.Load(path);
+            Gartatec.Print.PrintDocument.Load(saved).Save(path);
+
+            var item = System.Xml.Linq.XDocument.Load(path).Descendants("item").Single();
+            Assert.Equal("CorpName", (string)item.Attribute("key"));
+            Assert.Equal("2", (string)item.Attribute("Order"));
+        }
+
+        [Fact]
         public void AReportIsWrittenAsAPdfAndRebuiltInLandscape()
         {
             var data = Data();
