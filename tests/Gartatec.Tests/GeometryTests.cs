@@ -121,6 +121,24 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void ARoundRoomGetsItsWalls()
+        {
+            // A round room of radius 2 m: its floor is two half-circle arcs, each with a wall round it.
+            var model = new FepModel();
+            IRoom room;
+            using (model.CommandMgr.Start("", false))
+            {
+                model.Layers.Add(Shape.Factory.CreateLayer("Level 1", new Size2d(20000, 20000)));
+                room = Shape.Factory.CreateRoom(new Polygon2d(Circle.GetCircleLines(new Point2d(3000, 3000), 2000, 2)), false);
+                model.Layers[0].Rooms.Add(room);
+                model.CommandMgr.Commit(false);
+            }
+            Assert.Equal(2, room.WallSections.Count());
+            Assert.All(room.WallSections, ws => Assert.True(System.Math.Abs(((IAreaShape)ws).GeoRegion.SignedArea) > 0));
+            Assert.True(System.Math.Abs(room.WallSectionFrame.SignedArea) > System.Math.PI * 2000 * 2000);
+        }
+
+        [Fact]
         public void RegionWithHoleTriangulatesToItsArea()
         {
             var region = Region2d.CreateDirect(Poly(0, 0, 10, 0, 10, 10, 0, 10));
