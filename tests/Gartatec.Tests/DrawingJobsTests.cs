@@ -144,6 +144,46 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void TheHalfOfASplitWallIsDraggedOutAsANewCorner()
+        {
+            var data = NewData();
+            // The free-drawn room of the test above, its top wall split at 5 feet; Resize by drag, the right half's
+            // handle dragged down: the wall beside it, in line, stays and a step is made (refused before).
+            Run(data, Phone + "tap addImageView\nitem recyclerView 1\n"
+                + string.Concat(new[] { (300, 500), (800, 500), (800, 1000), (300, 1000) }.Select(p =>
+                    $"touch tool_view down {p.Item1} {p.Item2}\ntouch tool_view move {p.Item1 + 20} {p.Item2 + 20}\n"
+                    + $"touch tool_view move {p.Item1 + 96} {p.Item2 + 96}\ntouch tool_view up {p.Item1 + 96} {p.Item2 + 96}\n"))
+                + "item OptionBar 13\ntap positive_button\nback\ntouch tool_view down 500 700\ntouch tool_view up 500 700\n"
+                + "tap button_Edit\nitem RecyclerView 4\ntouch tool_view down 500 450\ntouch tool_view move 520 470\n"
+                + "touch tool_view move 648 548\ntouch tool_view up 648 548\nitem OptionBar 1\ntap 5\ntap Done\nback\nback\n"
+                + "touch tool_view down 500 700\ntouch tool_view up 500 700\ntap button_Edit\nitem RecyclerView 1\n"
+                + "touch tool_view down 717 501\ntouch tool_view move 717 526\ntouch tool_view move 717 600\ntouch tool_view up 717 600\n"
+                + "back\nback\nback\n");
+
+            Assert.Equal(6, Assert.Single(Saved(data).Layers[0].Rooms).Floor.GeoRegion.Lines.Count);
+        }
+
+        [Fact]
+        public void AnElevationDrawnOffTheRoomsAfterOneThatDidNotCloseIsNotAddedToTheRoom()
+        {
+            var data = NewData();
+            // One corner in the room and Back (too few to close); then the tool again, three corners below the
+            // room and Back: no floor under them, so no elevation (it went to the room before).
+            var screen = Run(data, Phone + RoomBySize + "tap addImageView\nitem recyclerView 8\ntouch tool_view down 500 800\n"
+                + "touch tool_view move 520 820\ntouch tool_view move 596 896\ntouch tool_view up 596 896\n"
+                + "back\ntap addImageView\nitem recyclerView 8\n"
+                + string.Concat(new[] { (300, 1600), (700, 1600), (500, 1800) }.Select(p =>
+                    $"touch tool_view down {p.Item1} {p.Item2}\ntouch tool_view move {p.Item1 + 20} {p.Item2 + 20}\n"
+                    + $"touch tool_view move {p.Item1 + 96} {p.Item2 + 96}\ntouch tool_view up {p.Item1 + 96} {p.Item2 + 96}\n"))
+                + "back\nscreen\nback\n");
+
+            Assert.DoesNotContain("ElevationDetailsLayout", screen);
+            var layer = Saved(data).Layers[0];
+            Assert.Empty(Assert.Single(layer.Rooms).FloorElevations);
+            Assert.Empty(layer.TopElevations);
+        }
+
+        [Fact]
         public void DoorsStairsAndCurbsComeFromTemplatesAndARoomIsSavedAsOne()
         {
             var data = NewData();
@@ -226,6 +266,23 @@ namespace Gartatec.Tests
             // Duplicating a floor is a licence function, which the guest has not.
             Assert.Contains("LinearLayout disabled\n          TextView title \"Duplication\"", screen.Replace("\r", ""));
             Assert.Equal(new[] { "Floor plan default name", "Ground" }, Saved(data).Layers.Select(l => l.Name));
+        }
+
+        [Fact]
+        public void AnUndoneFloorDeletionPutsTheFloorBackInItsPlace()
+        {
+            // Three floors, the middle one deleted and the deletion undone: each floor keeps its own context again.
+            var model = Shape.Factory.CreateModel();
+            using (model.CommandMgr.Init())
+                foreach (var name in new[] { "Basement", "Ground" })
+                    model.Layers.Add(Shape.Factory.CreateLayer(name, new Gartatec.GeometryLib.Size2d(20000, 20000)));
+            var context = new Gartatec.Fep.ViewModels.ModelContext(model, new Gartatec.GeometryLib.Size2d(1080, 1920),
+                typeof(Gartatec.Fep.ViewModels.LayerContext));
+
+            context.RemoveLayer(1);
+            model.CommandMgr.Undo();
+
+            Assert.Equal(model.Layers.Select(l => l.Name), Enumerable.Range(0, context.LayerCount).Select(i => context[i].Layer.Name));
         }
 
         [Fact]

@@ -5,10 +5,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Gartatec.Fep.FepModel;
+using Gartatec.Fep.FepPrint;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
 using Gartatec.Production;
+using Gartatec.Xmlable;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -240,6 +242,24 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void APrintTemplateKeepsItsOptionsAndTheirOrderThroughASaveAndALoad()
+        {
+            // A template as a designer writes it: a comment among its translations, an option that orders the pages.
+            var template = new System.Xml.XmlDocument();
+            template.LoadXml("<PrintDocument _xid=\"id0\"><Localization><!-- the option titles --></Localization>"
+                + "<Options><item key=\"CorpName\" type=\"EditText\" Order=\"2\" /></Options></PrintDocument>");
+            var path = Path.Combine(Data(), "template.xml");
+            Gartatec.Print.PrintDocument.Load(template).Save(path);
+            var saved = new System.Xml.XmlDocument();
+            saved.Load(path);
+            Gartatec.Print.PrintDocument.Load(saved).Save(path);
+
+            var item = System.Xml.Linq.XDocument.Load(path).Descendants("item").Single();
+            Assert.Equal("CorpName", (string)item.Attribute("key"));
+            Assert.Equal("2", (string)item.Attribute("Order"));
+        }
+
+        [Fact]
         public void AReportIsWrittenAsAPdfAndRebuiltInLandscape()
         {
             var data = Data();
@@ -285,6 +305,21 @@ namespace Gartatec.Tests
             using (model.CommandMgr.Init())
                 ModelStore.Load(model, shared);
             Assert.Equal(2, model.Layers[0].Rooms.Count);
+        }
+
+        [Fact]
+        public void PrintSettingsAndARoomsDetailKeepTheirOptionsWhenSavedLoadedOrCopied()
+        {
+            // Saved and loaded as a print profile's setting.
+            var setting = new FepPrintSetting { DiagramPrintCurrentView = true };
+            Assert.True(((FepPrintSetting)XmlableFactory.CreateXmlFormatter().Clone(setting)).DiagramPrintCurrentView);
+
+            var detail = new PrintRoomsDetail { WallLayout = "True", ShowHtmlForm = "True" };
+            foreach (var copy in new[] { (PrintRoomsDetail)detail.Clone(true), (PrintRoomsDetail)XmlableFactory.CreateXmlFormatter().Clone(detail) })
+            {
+                Assert.Equal("True", copy.WallLayout);
+                Assert.Equal("True", copy.ShowHtmlForm);
+            }
         }
     }
 }
