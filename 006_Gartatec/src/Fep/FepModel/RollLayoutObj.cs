@@ -10,27 +10,8 @@ namespace Gartatec.Fep.FepModel
     {
         public static bool PlaceCut(IRoll roll, ILayoutCut lc, bool forceOnNewRoll, double? maxDistance)
         {
-            // The distance rule applies only when the roll already holds cuts. Every existing cut
-            // must share this cut's layer and duplication index, must not be the same cut, and
-            // must have its centroid within maxDistance.
-            if (maxDistance != null && roll.LayoutCuts.GetEnumerator().MoveNext())
-            {
-                // Squared distances are compared, so no square root is needed.
-                double maxDistanceSqr = maxDistance.Value * maxDistance.Value;
-                var layer = lc.Cut.GetParentShape<ILayer>();
-                var ptCMGrp = Shape3d.GetPoint3d(lc.Cut, ((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
-                foreach (var iteLC in roll.LayoutCuts)
-                {
-                    var layerofIte = iteLC.Cut.GetParentShape<ILayer>();
-                    if (!(layer == layerofIte && lc.DuplicationIndex == iteLC.DuplicationIndex)
-                        || lc.Cut == iteLC.Cut)
-                        return false;
-                    var ptCMGrpIte= Shape3d.GetPoint3d(iteLC.Cut, ((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
-                    if (ptCMGrp.DistanceSqr(ptCMGrpIte) > maxDistanceSqr)
-                        return false;
-
-                }
-            }
+            if (!MeetsDistanceRule(roll, lc, maxDistance))
+                return false;
             Point2d ptPlace;
             Poly2dInfo area;
             if (!GetPlaceCut(roll, lc, out ptPlace, out area))
@@ -149,20 +130,26 @@ namespace Gartatec.Fep.FepModel
         }
         private static bool MeetsDistanceRule(IRoll roll, ILayoutCut lc, double? maxDistance)
         {
-            if (maxDistance == null || !roll.LayoutCuts.GetEnumerator().MoveNext())
-                return true;
-            double maxDistanceSqr = maxDistance.Value * maxDistance.Value;
-            var layer = lc.Cut.GetParentShape<ILayer>();
-            var ptCMGrp = Shape3d.GetPoint3d(lc.Cut, ((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
-            foreach (var iteLC in roll.LayoutCuts)
+            // The distance rule applies only when the roll already holds cuts. Every existing cut
+            // must share this cut's layer and duplication index, must not be the same cut, and
+            // must have its centroid within maxDistance.
+            if (maxDistance != null && roll.LayoutCuts.GetEnumerator().MoveNext())
             {
-                var layerofIte = iteLC.Cut.GetParentShape<ILayer>();
-                if (!(layer == layerofIte && lc.DuplicationIndex == iteLC.DuplicationIndex)
-                    || lc.Cut == iteLC.Cut)
-                    return false;
-                var ptCMGrpIte = Shape3d.GetPoint3d(iteLC.Cut, ((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
-                if (ptCMGrp.DistanceSqr(ptCMGrpIte) > maxDistanceSqr)
-                    return false;
+                // Squared distances are compared, so no square root is needed.
+                double maxDistanceSqr = maxDistance.Value * maxDistance.Value;
+                var layer = lc.Cut.GetParentShape<ILayer>();
+                var ptCMGrp = Shape3d.GetPoint3d(lc.Cut, ((IAreaShape)lc.Cut).GeoRegion.PolyInfo.Centroid);
+                foreach (var iteLC in roll.LayoutCuts)
+                {
+                    var layerofIte = iteLC.Cut.GetParentShape<ILayer>();
+                    if (!(layer == layerofIte && lc.DuplicationIndex == iteLC.DuplicationIndex)
+                        || lc.Cut == iteLC.Cut)
+                        return false;
+                    var ptCMGrpIte= Shape3d.GetPoint3d(iteLC.Cut, ((IAreaShape)iteLC.Cut).GeoRegion.PolyInfo.Centroid);
+                    if (ptCMGrp.DistanceSqr(ptCMGrpIte) > maxDistanceSqr)
+                        return false;
+
+                }
             }
             return true;
         }
