@@ -131,7 +131,7 @@ namespace Gartatec.Print
             {
                 // 计算高度
                 SizePrt imageSize = GetImageSize(pv);
-                if (!imageSize.IsHeightEmpty && !imageSize.IsHeightEmpty)
+                if (!imageSize.IsWidthEmpty && !imageSize.IsHeightEmpty)
                 {
                     // Example: Width 120 and an image of 300x200 give 120 / 300 * 200 = 80, then
                     // capped by the maximum height.
