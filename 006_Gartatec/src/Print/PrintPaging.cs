@@ -126,7 +126,7 @@ namespace Gartatec.Print
                 if (index == 0)
                     rtPaper.SetHeight(pageHeight);
                 else
-                    rtPaper.SetTopHeight(doc.BoundingRect.Top, doc.BoundingRect.Bottom);
+                    rtPaper.SetTopHeight(doc.BoundingRect.Top, pageHeight);
                 ret.Add(new PrintPaging(page, rtPage, rtPaper));
             }
             return ret;
