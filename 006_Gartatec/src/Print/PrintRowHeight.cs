@@ -84,9 +84,9 @@ namespace Gartatec.Print
             switch (_type)
             {
                 case RowHeightType.PagePercent:
-                    return _value.ToString("F1") + "%";
+                    return _value.ToString("F1", CultureInfo.InvariantCulture) + "%";
                 case RowHeightType.Pixel:
-                    return _value.ToString("F1");
+                    return _value.ToString("F1", CultureInfo.InvariantCulture);
             }
 
             return "";
