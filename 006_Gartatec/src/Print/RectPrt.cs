@@ -158,7 +158,7 @@ namespace Gartatec.Print
         public void Set(double left, double top, double right, double bottom)
         {
             _x.Set(left, right);
-            _y.Set(bottom, top);
+            _y.Set(top, bottom);
         }
 
         public void SetX(double left, double right)
