@@ -289,9 +289,9 @@ namespace Gartatec.Print
             if (strIdxPara.Length >= 3 && strIdxPara[0] == '\'' && strIdxPara[strIdxPara.Length - 1] == '\'')
                     objIdxPara = strIdxPara.Substring(1, strIdxPara.Length - 2);
             else
-                    objIdxPara = EvaluateBindingValue(strIdxPara, printObj);
+                    objIdxPara = printObj == null ? null : EvaluateBindingValue(strIdxPara, printObj);
             MethodInfo miContailKey = obj.GetType().GetMethod("ContainsKey", new Type[] { typeof(string) });
-            if (null != miContailKey)
+            if (null != miContailKey && null != objIdxPara)
             {
                 object rt = miContailKey.Invoke(obj, new object[] { objIdxPara });
                 if (rt != null && rt is bool && (bool)rt == false) return false;
