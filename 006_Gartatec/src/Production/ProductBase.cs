@@ -1594,7 +1594,7 @@ namespace Gartatec.Production
             IRollProduct rp = prod as IRollProduct;
             if (rp != null && rp.UnitType == ProductUnitType.Length)
             {
-                return logical = logical / rp.Width;
+                return logical / rp.Width / GetLogicalValuePerUnit(prod.Unit);
             }
 
             return logical / GetLogicalValuePerUnit(prod.Unit);
