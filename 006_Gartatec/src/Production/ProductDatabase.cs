@@ -673,6 +673,7 @@ namespace Gartatec.Production
                 _lstProducts.Remove(product);
                 newValue.OrderInFolder = product.OrderInFolder;
                 _lstProducts.Add(newValue);
+                product = newValue;
             }
 
             // The FepID may have changed, so the list is re-sorted before any further binary
