@@ -436,6 +436,7 @@ namespace Gartatec.Production
                     // setters, for example margins when the new type is not a roll.
                     ProductTexter prodTest = new ProductTexter(_product.Clone());
                     _product = ProductFactory.Instance.CreateProduct(pt);
+                    InitProperties();
 
                     foreach (PropertyInfo prop in TextProperies)
                     {
