@@ -394,6 +394,9 @@ namespace Gartatec.Production
 			_isValid = false;
 			// Writes the field directly instead of going through InnerPatternPoly.
 			_patternPoly = null;
+			_primaryCoverPoses = null;
+			_primaryTilePoses = null;
+			_matrixUnitToPatternSpace = null;
 
 			return false;
 		}
@@ -795,6 +798,7 @@ namespace Gartatec.Production
 			Dictionary<ITileProduct, PrecisionDouble> dict = new Dictionary<ITileProduct, PrecisionDouble>();
 			foreach( ITileProduct org in TileProducts )
 			{
+				if( IsRandomizer( org ) != false ) continue;
 				PrecisionDouble sp = GetPercentAsOrignalOrRandomizer( org, rnd );
 				if( GeoMath.AreGeoLessOrEqual( sp.Value, 0.0 ) ) continue;
 				dict[ org ] = sp;
