@@ -90,6 +90,7 @@ namespace Gartatec.Production
 			internal set
 			{
 				SetTile(value);
+				_tileUnitRect = null;
 				OnPropertyChanged("Tile");
 				if (_parent != null)
 					((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.All);
