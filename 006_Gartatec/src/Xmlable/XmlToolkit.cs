@@ -117,7 +117,13 @@ namespace Gartatec.Xmlable
             for (int i = 0; i < text.Length; i++)
             {
                 char c = text[i];
-                if (XmlConvert.IsXmlChar(c))
+                if (i + 1 < text.Length && XmlConvert.IsXmlSurrogatePair(text[i + 1], c))
+                {
+                    if (result != null)
+                        result.Append(c).Append(text[i + 1]);
+                    i++;
+                }
+                else if (XmlConvert.IsXmlChar(c))
                 {
                     if (result != null)
                         result.Append(c);
