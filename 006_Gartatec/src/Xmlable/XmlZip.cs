@@ -195,7 +195,8 @@ namespace Gartatec.Xmlable
         public static bool Save(IXmlZipable doc, string zipFile, IList<XmlZipSubFileInfo> subFiles, CompressionRank cr = CompressionRank.Default)
         {
             // Zip storage failure due to lack of folder
-            Directory.CreateDirectory(Path.GetDirectoryName(zipFile));
+            string zipFolder = Path.GetDirectoryName(zipFile);
+            if (!string.IsNullOrEmpty(zipFolder)) Directory.CreateDirectory(zipFolder);
             using (FileStream fs = new FileStream(zipFile, FileMode.Create))
             {
                 Save(doc, fs, subFiles, cr);
@@ -643,7 +644,7 @@ namespace Gartatec.Xmlable
             string str = GetSubContent<string>(subContents, entry);
             if (string.IsNullOrEmpty(str)) return null;
             Stream stream = XmlableFactory.CreateMemoryStream();
-            using (StreamWriter sw = new StreamWriter(stream)) { sw.Write(str); }
+            StreamWriter sw = new StreamWriter(stream); sw.Write(str); sw.Flush();
             stream.Position = 0;
             XmlZipSubFileInfo info = new XmlZipSubFileInfo();
             info.Entry = entry;  // entry
@@ -951,6 +952,7 @@ namespace Gartatec.Xmlable
                 using (StreamWriter sw = new StreamWriter(stream))
                 {
                     sw.Write(str);
+                    sw.Flush();
                     stream.Position = 0;
                     return UpdateSubContent(zipFile, entry, stream, isContent, cr);
                 }
