@@ -32,7 +32,7 @@ namespace Gartatec.Droid.App
 			AppCompatActivity.SupportActionBar.SetCustomView(tabLayout, layoutParams);
 			AppCompatActivity.SupportActionBar.SetDisplayShowCustomEnabled(true);
 			var vp = view.FindViewById<ViewPager>(Resource.Id.view_pager);
-			vp.Adapter = new BaseFragmentPagerAdapter(FragmentManager, GetFragments(), GetTabTitle());
+			vp.Adapter = new BaseFragmentPagerAdapter(ChildFragmentManager, GetFragments(), GetTabTitle());
 			tabLayout.SetupWithViewPager(vp);
 			return view;
 		}
