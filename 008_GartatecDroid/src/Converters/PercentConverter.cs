@@ -18,8 +18,8 @@ namespace Gartatec.Droid.Converters
 
         public override string Convert(double value)
         {
-            // This shows the raw value without multiplying by 100, so 0.5 displays as "0.5".
-            return value.ToString();
+            // This shows the value multiplied by 100, so 0.5 displays as "50".
+            return (value * 100).ToString();
         }
 
         public override Tuple<bool, double> ConvertBack(string value)
@@ -28,9 +28,9 @@ namespace Gartatec.Droid.Converters
 			if (value.Length > 0 && value.ToCharArray()[value.Length - 1].ToString() == "%")
 				value = value.Remove(value.Length - 1);
 
-            // Text that cannot be parsed becomes 0, so the conversion always reports success.
+            // Text that cannot be parsed makes the conversion report failure.
             if (!double.TryParse(value, out double result))
-                result = 0.0;
+                return new Tuple<bool, double>(false, 0.0);
 
 			return new Tuple<bool, double>(true, result / 100);
         }
