@@ -110,6 +110,7 @@ namespace Gartatec.Droid.DetailItems
             // The positive button was set with a null listener; DoneButtonClicked attached here
             // does the dismissing.
             DoneButton = GetButton((int)DialogButtonType.Positive);
+            DoneButton.Click -= DoneButtonClicked;
             DoneButton.Click += DoneButtonClicked;
         }
 
