@@ -45,7 +45,9 @@ namespace Gartatec.Droid.DetailItems
             ProgressBar seekBar = (ProgressBar) GetWidgetView<SeekBar>(0);
             TextView textView = GetWidgetView<TextView>(1);
             
-            // Min is set before Max, and Progress is clamped by ProgressBar into Min..Max.
+            // Max is set on both sides of Min so neither bound is clamped to the old range, and
+            // Progress is clamped by ProgressBar into Min..Max.
+            seekBar.Max = MaxValue;
             seekBar.Min = MinValue;
             seekBar.Max = MaxValue;
             seekBar.Progress = GetUIValue();
