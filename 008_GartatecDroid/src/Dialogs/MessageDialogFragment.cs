@@ -114,9 +114,9 @@ namespace Gartatec.Droid.Dialogs
             base.OnStart();
             var dialog = Dialog as AlertDialog;
             dialog.GetButton((int)DialogButtonType.Positive).SetOnClickListener(new DialogButtonClickListener(this, true));
-            // When the cancel button was not added GetButton returns null and this call would
-            // throw.
-            dialog.GetButton((int)DialogButtonType.Negative).SetOnClickListener(new DialogButtonClickListener(this, false));
+            // When the cancel button was not added GetButton returns null and no listener is
+            // set.
+            dialog.GetButton((int)DialogButtonType.Negative)?.SetOnClickListener(new DialogButtonClickListener(this, false));
         }
 
         public override Android.App.Dialog OnCreateDialog(Bundle savedInstanceState)
