@@ -257,7 +257,7 @@ namespace Gartatec.Droid.Gestures {
         }
 
         protected override void TouchPointerDown(MotionEvent e) {
-            if (NumberOfTouches == 2 && e.PointerCount == 2) {
+            if ((NumberOfTouches == 2 && e.PointerCount == 2) || State == GestureRecognizerState.Changed) {
                 //不置为0 会跳动
                 if (State == GestureRecognizerState.Changed) {
                     // Saves the distance panned so far before re-anchoring on the new two-finger
@@ -505,7 +505,7 @@ namespace Gartatec.Droid.Gestures {
             else {
                 // A two-finger tap needs the first lift and the last lift to be within 200 ms of
                 // each other.
-                if (_previousUpTime != null) {
+                if (_previousUpTime != null && State == GestureRecognizerState.Possible) {
                     if (IsTwoTouchSimultaneous(_previousUpTime.Value, upTime)) {
                         State = GestureRecognizerState.Ended;
                         _callback(this);
