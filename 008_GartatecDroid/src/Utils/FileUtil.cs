@@ -265,18 +265,26 @@ namespace Gartatec.Droid.Utils
         /// </summary>
         private static string GetFilePathFromUriLaterApi29(Context context, Uri uri)
         {
+            ParcelFileDescriptor fileDescriptor = null;
+            FileOutputStream outputStream = null;
             try
             {
                 var srcFileName = GetFileName(uri);
                 var desFilePath = PathUtil.CreateFileCachePath(context, srcFileName);
-                var fileDescriptor = context.ContentResolver.OpenFileDescriptor(uri, FILE_READ);
-                FileOutputStream outputStream = new FileOutputStream(desFilePath);
+                fileDescriptor = context.ContentResolver.OpenFileDescriptor(uri, FILE_READ);
+                outputStream = new FileOutputStream(desFilePath);
                 Android.OS.FileUtils.Copy(fileDescriptor.FileDescriptor, outputStream.FD);
+                outputStream.Close();
                 return desFilePath;
             }
             catch
             {
                 return string.Empty;
+            }
+            finally
+            {
+                try { fileDescriptor?.Close(); } catch { }
+                try { outputStream?.Close(); } catch { }
             }
         }
         
