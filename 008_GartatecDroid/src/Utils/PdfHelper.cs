@@ -15,8 +15,8 @@ namespace Gartatec.Droid.Utils
             var page = pdfRenderer.OpenPage(position);
             var pageWidth = width >= page.Width ? page.Width : width;
             var pageHeight = pageWidth * page.Height / page.Width;
-            // Argb4444 takes half the memory of Argb8888 at the cost of colour depth.
-            var bitmap = Bitmap.CreateBitmap(pageWidth, pageHeight, Bitmap.Config.Argb4444);
+            // Argb8888 is the bitmap format the PDF renderer accepts.
+            var bitmap = Bitmap.CreateBitmap(pageWidth, pageHeight, Bitmap.Config.Argb8888);
             var canvas = new Canvas(bitmap);
             // PDF pages can be transparent, so white is painted first.
             canvas.DrawColor(Color.White);
