@@ -94,8 +94,8 @@ namespace Gartatec.Droid.Utils
         }
 
         /// <summary>
-        /// Throws when activity is null or the array is empty. For each permission that needs a
-        /// rationale, a dialog with messageId is shown, and its OK button requests the whole set
+        /// Throws when activity is null or the array is empty. When any permission needs a
+        /// rationale, one dialog with messageId is shown, and its OK button requests the whole set
         /// under requestCode.
         /// </summary>
         public static void RequestPermissions(Activity activity, int requestCode, int messageId, params string[] permissions)
@@ -105,7 +105,7 @@ namespace Gartatec.Droid.Utils
                 throw new ArgumentNullException();
             }
 
-            // The loop runs once per entry, and each pass requests the full array.
+            // The loop checks each entry, and the full array is requested only once.
             for (int i = 0; i < permissions.Length; i++)
             {
                 if (ActivityCompat.ShouldShowRequestPermissionRationale(activity, permissions[i]))
@@ -117,8 +117,9 @@ namespace Gartatec.Droid.Utils
                         ActivityCompat.RequestPermissions(activity, permissions, requestCode);
                     });
                     builder.Show();
+                    return;
                 }
-                else
+                else if (i == permissions.Length - 1)
                 {
                     ActivityCompat.RequestPermissions(activity, permissions, requestCode);
                 }
@@ -147,8 +148,9 @@ namespace Gartatec.Droid.Utils
                         fragment.RequestPermissions(permissions, requestCode);
                     });
                     builder.Show();
+                    return;
                 }
-                else
+                else if (i == permissions.Length - 1)
                 {
                     fragment.RequestPermissions(permissions, requestCode);
                 }
