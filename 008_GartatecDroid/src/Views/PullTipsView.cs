@@ -89,11 +89,12 @@ namespace Gartatec.Droid.Views
                     break;
                 case MotionEventActions.Move:
                     _endY = e.GetY();
-                    // Move events keep firing past the 300 px threshold, so PullDownAction can run
-                    // more than once in one drag.
+                    // Move events keep firing past the 300 px threshold, so the start point is cleared
+                    // once PullDownAction has run, until the next Down event.
                     if (_endY - _startY > 300)
                     {
                         _animator.Cancel();
+                        _startY = float.MaxValue;
                         PullDownAction?.Invoke();
                     }
                     break;
