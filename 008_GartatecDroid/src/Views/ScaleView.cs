@@ -40,6 +40,7 @@ namespace Gartatec.Droid.Views
             set
             {
                 _bitmap = value;
+                RequestLayout();
                 Invalidate();
             }
         }
@@ -191,6 +192,8 @@ namespace Gartatec.Droid.Views
         /// </summary>
         private void SetBound()
         {
+            if (_bitmap == null)
+                return;
             _bound.Left = 0;
             _bound.Top = 0;
             _bound.Right = _bitmap.Width;
@@ -208,6 +211,8 @@ namespace Gartatec.Droid.Views
 
         protected override void OnDraw(Canvas canvas)
         {
+            if (_bitmap == null)
+                return;
             canvas.Save();
             canvas.DrawBitmap(_bitmap, _matrix, _paint);
             canvas.Restore();
