@@ -114,7 +114,7 @@ namespace Gartatec.Sketchs.Gestures
 
         protected override void TouchPointerDown(MotionEvent e)
         {
-            if (this.NumberOfTouches == 2 && e.PointerCount == 2)
+            if ((this.NumberOfTouches == 2 && e.PointerCount == 2) || this.State == GestureRecognizerState.Changed)
             {
                 // The delta so far is saved before the anchor moves to the new midpoint, so DeltaX
                 // and DeltaY do not jump.
