@@ -118,7 +118,7 @@ namespace Gartatec.Sketchs.Gestures
             {
                 // The previous up time is not cleared on Reset, so a PointerUp from an earlier
                 // sequence can still match here.
-                if(_previousUpTime != null && this.IsTwoTouchSimultaneous(_previousUpTime.Value, upTime))
+                if(State == GestureRecognizerState.Possible && _previousUpTime != null && this.IsTwoTouchSimultaneous(_previousUpTime.Value, upTime))
                 {
                     State = GestureRecognizerState.Ended;
                     _callback.Invoke(this);
