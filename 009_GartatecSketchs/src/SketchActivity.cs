@@ -269,7 +269,7 @@ namespace Gartatec.Sketchs
             {
                 var width = SketchView.Width;
                 var height = SketchView.Height;
-                // Sizes are whole numbers, so this division truncates before the float cast.
+                // The origin size holds floats, so this division does not truncate.
                 var sx = width / _originSize.Width;
                 var sy = height / _originSize.Height;
                 Matrix3x2 matrix3x2 = Matrix3x2.Identity * Matrix3x2.CreateScale((float)sx, (float)sy);
