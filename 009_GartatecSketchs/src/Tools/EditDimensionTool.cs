@@ -75,12 +75,13 @@ namespace Gartatec.Sketchs.Tools
         }
 
         /// <summary>
-        /// The text is not applied before this point, so the width check below uses the label
-        /// bounds of the old text.
+        /// The entered text is applied before the width check below, so the check uses the label
+        /// bounds of the new text.
         /// </summary>
         protected override Command CreateCommand()
         {
             // 需要在Command中处理TextLocation的变化，否则会无法撤销
+            _dimension.Text = _inputText;
             if (_dimension.TextShape.Bounds.Width > _dimension.Arrow.Bounds.Width - _dimension.Arrow.ArrowHeadLength * 2)
             {
                 // 说明文本超出边界，强制将TextLocation变为Up
