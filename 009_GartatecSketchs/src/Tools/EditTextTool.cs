@@ -59,7 +59,8 @@ namespace Gartatec.Sketchs.Tools
             _inputText = value;
             // The shape is updated right away so it redraws with the new text; the command still
             // keeps the original value for undo.
-            _text.Value = _inputText;
+            if (!string.IsNullOrEmpty(_inputText))
+                _text.Value = _inputText;
         }
 
         protected override void Clear()
