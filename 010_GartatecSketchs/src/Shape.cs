@@ -63,7 +63,7 @@ namespace Gartatec.Sketchs
 
 		protected virtual bool DoContains(Vector2 point)
 		{
-			return Frame.Contains(point);
+			return Bounds.Contains(point);
 		}
 
 		public IShape HitTest(Vector2 point, Func<IShape, bool> predicate = null)
