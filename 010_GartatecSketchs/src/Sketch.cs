@@ -165,7 +165,7 @@ namespace Gartatec.Sketchs
 			// transform.
 			var inverted = this.InvertPoint(point);
 
-			return _handles.FirstOrDefault(h => h.Contains(inverted));
+			return Handles.FirstOrDefault(h => h.Contains(inverted));
 		}
 
 		protected override Rect DoGetBounds()
