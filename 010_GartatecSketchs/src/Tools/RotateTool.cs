@@ -69,7 +69,8 @@ namespace Gartatec.Sketchs.Tools
         protected override Command CreateCommand()
         {
             // Undo restores the transform from the start of the gesture.
-            var command = Command.Create(TargetTransform, _transform, t => _rect.Transform = t);
+            var rect = _rect;
+            var command = Command.Create(TargetTransform, _transform, t => rect.Transform = t);
             return CreateUpdateShapeCommand(command, _rect);
         }
     }
