@@ -65,7 +65,7 @@ namespace Gartatec.Sketchs.Tools
             return Activator.CreateInstance(toolType, this) as ITool;
         }
 
-        public ITool? CurrentTool => GetTool(CurrentToolType);
+        public ITool? CurrentTool => CurrentToolType == null ? null : GetTool(CurrentToolType);
         
         /// <summary>
         /// Instances are created lazily and reused, so a tool keeps its state across switches.
@@ -97,7 +97,7 @@ namespace Gartatec.Sketchs.Tools
                 return;
             }
 
-            CurrentTool.Finish();
+            CurrentTool?.Finish();
             CurrentToolType = toolType;
             CurrentTool.Start(args);
 
@@ -151,7 +151,7 @@ namespace Gartatec.Sketchs.Tools
                 }
             }
 
-            CurrentTool.Draw(canvas);
+            CurrentTool?.Draw(canvas);
         }
     }
 }
