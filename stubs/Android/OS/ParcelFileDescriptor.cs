@@ -26,6 +26,9 @@ namespace Android.OS
         }
 
         public Java.IO.FileDescriptor FileDescriptor { get; }
+
+        /// <summary>The stand-in holds the path only, so there is no handle to let go of.</summary>
+        public void Close() { }
     }
 
     public static class FileUtils
