@@ -397,7 +397,9 @@ namespace Gartatec
                 xmlDoc.LoadXml(content);
                 IXmlFormatter fmt = XmlableFactory.CreateXmlFormatter();
                 IXmlContext cnt = XmlableFactory.CreateXmlContext(fmt, xmlDoc);
-                FromChildElement(xmlDoc.DocumentElement, cnt, null, polys);
+                List<Polygon2dObj> lstNew = new List<Polygon2dObj>();
+                FromChildElement(xmlDoc.DocumentElement, cnt, null, lstNew);
+                polys.AddRange(lstNew);
                 return polys.Count - orgCnt;
             }
             public static bool SaveM2Poly(string path, Polygon2dObj poly)
@@ -408,7 +410,7 @@ namespace Gartatec
                 IXmlContext cnt = XmlableFactory.CreateXmlContext(fmt, xmlDoc);
                 XmlElement eleRoot = xmlDoc.CreateElement("m2Poly");
                 xmlDoc.AppendChild(eleRoot);
-                ToChildElement(eleRoot, cnt, null, poly);
+                ToChildElementPolyOrRgn(eleRoot, cnt, null, poly);
                 File.WriteAllText(path, xmlDoc.OuterXml);
                 return true;
             }
