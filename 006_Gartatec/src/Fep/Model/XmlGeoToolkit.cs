@@ -460,9 +460,11 @@ namespace Gartatec.Fep.Model {
             doc.LoadXml( onProdInfo );
             IXmlFormatter fmt = XmlableFactory.CreateXmlFormatter();
             IXmlContext cnt = XmlableFactory.CreateXmlContext( fmt, doc );
-            // FromChildElement clears polys before filling it with the <item> children of the root
-            // element.
-            FromChildElement( doc.DocumentElement, cnt, null, polys );
+            // The <item> children of the root element are added after the polygons already in
+            // polys.
+            List<Polygon2dObj> lstNew = new List<Polygon2dObj>();
+            FromChildElement( doc.DocumentElement, cnt, null, lstNew );
+            polys.AddRange( lstNew );
             return polys.Count - oldLen;
         }
         public static bool SaveM2Poly( string path, Polygon2dObj poly )
