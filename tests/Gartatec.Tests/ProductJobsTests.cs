@@ -99,6 +99,19 @@ namespace Gartatec.Tests
             Assert.DoesNotContain("Sample Tile", saved);
         }
 
+        [Fact]
+        public void AProductNamedWithAnEmojiKeepsItInTheSavedCatalogue()
+        {
+            // A character beyond U+FFFF is two UTF-16 halves, each no XML character alone; together they are one.
+            var (data, _) = Run("tap productButton\nmenu action_product_catalogs\n"
+                + "tap addButton\ntap Product relative\ntype EditText Oak 🌳 Tile\ntap button1\ntap positive_button\nback");
+
+            var file = Directory.GetFiles(Path.Combine(data, "files", "valvolio.corp", "Profiles", "Product Database")).Single();
+            using var zip = System.IO.Compression.ZipFile.OpenRead(file);
+            var saved = new StreamReader(zip.GetEntry("_serialized_content.xml").Open()).ReadToEnd();
+            Assert.Contains("\"Oak 🌳 Tile\"", saved);
+        }
+
         // The room's actions, its products: a floor product found by searching the picker, a wall product.
         const string FloorAndWall = "tap button_Products\ntap add_action_button\nitem RecyclerView 0\ntype action_search Tile\nitem RecyclerView 0\n"
             + "tap add_action_button\nitem RecyclerView 1\nitem RecyclerView 0\n";
