@@ -219,6 +219,20 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AQuotationProfitMarginThatIsNoNumberIsLeftOut()
+        {
+            var data = Data();
+            var output = Run(data, (SignIn(SharedProject(data)) + "tap reportsButton\nmenu action_bill\n"
+                + "tap Profit margin\ntype EditText abc\ntap button1\nscreen\n", null));
+
+            var quotation = Last(output, "activity Gartatec.Fep.App.QuotationActivity");
+            // The rooms' products keep their prices (164 and 132, 10 % tax).
+            Assert.Contains("TextView tvPrice \"10.00\"\n          TextView tvAmount \"164.00\"", quotation);
+            Assert.Contains("TextView tvPrice \"20.00\"\n          TextView tvAmount \"132.00\"", quotation);
+            Assert.Contains("txtGrantTotal \"¤325.60\"", quotation);
+        }
+
+        [Fact]
         public void ProjectFormsAreAddedFromTheDashboardAndListedAsOrders()
         {
             var data = Data();
