@@ -240,6 +240,23 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AnArrowDrawnFromWhereADeletedArrowEndedIsDrawn()
+        {
+            // An arrow, tapped (selected) and deleted; the next arrow starts where the deleted one's end handle was.
+            var shot = Path.Combine(NewData(), "markup.png");
+            Run(Project + "tap rl_dashboard\ntap photos_item\nmenu option_add\ntap Door condition image title 0\n"
+                + $"item RecyclerView 0\npick {Photo(SKColors.White)}\ntap positive_button\nitem list_view 0\nmenu menu_markup\n"
+                + "touch sketch_sketchView down 100 300\ntouch sketch_sketchView move 200 400\ntouch sketch_sketchView move 400 600\ntouch sketch_sketchView up 400 600\n"
+                + "touch sketch_sketchView down 250 450\ntouch sketch_sketchView up 250 450\nitem sketch_rv 3\n"
+                + "touch sketch_sketchView down 400 600\ntouch sketch_sketchView move 500 700\ntouch sketch_sketchView move 700 900\ntouch sketch_sketchView up 700 900\n"
+                + $"shot sketch_sketchView {shot}", editor: false);
+
+            using var image = SKBitmap.Decode(shot);
+            Assert.True(image.GetPixel(250, 450).Red < 200, "the deleted arrow is gone");
+            Assert.True(image.GetPixel(550, 750).Red > 200 && image.GetPixel(550, 750).Green < 120, "the new arrow is drawn in red");
+        }
+
+        [Fact]
         public void HelpSupportTheLicenceAgreementAndTheReviewAfterSharing()
         {
             var shot = Path.Combine(NewData(), "eula.png");
