@@ -70,7 +70,7 @@ namespace Gartatec.Tests
                 + "menu action_more\nmenu action_view_options\ncheck Label off\ntap negative_button\n"
                 + "menu action_more\nmenu action_setting\ntap Measure system\nitem ListView 0\ntap button1\nmenu action_done\nback\n");
 
-            var screens = Run(data, "item rv_diagrams 0\nmenu action_more\nmenu action_view_options\nscreen\ntap negative_button\n"
+            var screens = Run(data, "item rv_diagrams 0\nwait addImageView\nmenu action_more\nmenu action_view_options\nscreen\ntap negative_button\n"
                 + "menu action_more\nmenu action_setting\nscreen\n", first: false);
             Assert.Contains("\"Grid\"\n        FrameLayout widget_layout\n          Switch unchecked", screens[0]);
             Assert.Contains("\"Dimension\"\n        FrameLayout widget_layout\n          Switch unchecked", screens[0]);

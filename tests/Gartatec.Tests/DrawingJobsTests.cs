@@ -206,7 +206,7 @@ namespace Gartatec.Tests
             Assert.Equal("Straight", Assert.Single(layer.Stairs).Label);
             Assert.Single(room.Floor.FloorLines, l => l.MissingWall);
             // The template is kept: a restart on the same data offers it again.
-            var again = Run(data, "item rv_diagrams 0\ntap addImageView\nitem recyclerView 7\nscreen\nback\nback\n");
+            var again = Run(data, "item rv_diagrams 0\nwait addImageView\ntap addImageView\nitem recyclerView 7\nscreen\nback\nback\n");
             Assert.Contains("templateNameTextView \"Room\\n18'0\" x 12'0\"\"", again);
         }
 
