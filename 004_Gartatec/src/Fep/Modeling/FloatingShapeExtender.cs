@@ -1,44 +1,91 @@
 using System;
-using Gartatec.Fep.Views;
+using System.Linq;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
-using Gartatec.Fep.FepModel;
+using Gartatec.Fep.Views;
 
 namespace Gartatec.Fep.Modeling
 {
-    /// <summary>
-    /// Hit tests the wrapped shape after mapping the point through the transform.
-    /// </summary>
-    public class FloatingShapeExtender : ShapeExtender
-    {
-        public override bool Contains(Model.IShape shape, Coordinate coordinate, Point2d point, double tolerence = 0)
-        {
-            // The point is mapped into the wrapped shape's space before testing.
-            var trans = point.Transform((shape as FloatingShape).Transform);
-            return (shape as FloatingShape).Shape.HitTest(coordinate, trans, null, tolerence) != null;
-        }
+	public class FloatingShapeExtender : ShapeExtender
+	{
+		/// <summary>
+		/// The point is mapped back through the inverse of Transform, so the inner Shape is tested
+		/// in its own untransformed space.
+		/// </summary>
+		public override bool Contains(IShape shape, Coordinate coordinate, Point2d point, double tolerence)
+		{
+			FloatingShape floatingShape = shape as FloatingShape;
 
-        public override Rect2d GetBounds(Model.IShape shape, Coordinate coordinate)
-        {
-            // The bounds are always a zero rect, so the default center is the origin.
-            return new Rect2d(0, 0, 0, 0);
-        }
+			Matrix2d matrix2d = new Matrix2d(floatingShape.Transform);
 
-        public override IShape HitTest(IShape shape, Coordinate coordinate, Point2d point, Func<IShape, bool> predicate, double tolerence = 0)
-        {
-            var trans = point.Transform((shape as FloatingShape).Transform);
-            var o = (shape as FloatingShape).Shape;
-            // Only counts, floor elevations or the wrapped shape itself may match, and each must
-            // share a parent with the wrapped shape; the caller's predicate is ignored.
-            var pred = new Func<IShape, bool>((s) =>
-            {
-                if (s is IPlanCount || s is IFloorElevation || s == o)
-                {
-                    if (s.EqualParent(o)) return true;
-                }
-                return false;
-            });
-            return (shape as FloatingShape).Shape.HitTest(coordinate, trans, pred, tolerence);
-        }
-    }
+			// обратная матрица
+
+			matrix2d.Invert();
+
+			Point2d p = point;
+
+			// получить координату над shape
+
+			matrix2d.Transform(ref p);
+
+			return this.ShapeContains(floatingShape, coordinate, p);
+		}
+
+		protected virtual bool ShapeContains(FloatingShape floatingShape, Coordinate coordinate, Point2d point)
+		{
+			return floatingShape.Shape.Contains(coordinate, point, 0d);
+		}
+
+		public override IShape HitTest(IShape shape, Coordinate coordinate, Point2d point, Func<IShape, bool> predicate, double tolerence = 0.0d)
+		{
+			FloatingShape shape00 = shape as FloatingShape;
+
+			Matrix2d matrix2d = new Matrix2d(shape00.Transform);
+
+			// обратная матрица
+
+			matrix2d.Invert();
+
+			Point2d p = point;
+
+			// получить координату над shape
+
+			matrix2d.Transform(ref p);
+
+			IShape hitted = this.ShapeHitTest(shape00, coordinate, p, predicate, tolerence);
+
+			if (hitted != null)
+			{
+				// If the inner shape itself is hit, the existing wrapper is returned. A nested hit
+				// gets a new wrapper with the same Transform, so callers can still map it.
+				if (hitted == shape00.Shape)
+					return shape00;
+				return new FloatingShape(hitted, shape00.Transform);
+			}
+
+			// Null means neither the inner shape nor anything under it matched.
+			return null;
+		}
+
+		protected virtual IShape ShapeHitTest(FloatingShape floatingShape, Coordinate coordinate, Point2d point, Func<IShape, bool> predicate, double tolerence = 0.0d)
+		{
+			return floatingShape.Shape.HitTest(coordinate, point, predicate, tolerence);
+		}
+
+		public override Rect2d GetBounds(IShape shape, Coordinate coordinate)
+		{
+			FloatingShape floatingShape = shape as FloatingShape;
+
+			Rect2d bound = floatingShape.Shape.GetBounds(coordinate);
+
+			Matrix2d matrix = new Matrix2d(floatingShape.Transform);
+
+			Point2d topLeft = bound.TopLeft;
+			Point2d bottomRight = bound.BottomRight;
+			matrix.Transform(ref topLeft);
+			matrix.Transform(ref bottomRight);
+
+			return new Rect2d(topLeft, bottomRight);
+		}
+	}
 }
