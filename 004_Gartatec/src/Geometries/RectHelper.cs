@@ -25,7 +25,7 @@ public static class RectHelper
     {
         CrossPoint2d crossPoint2d = default;
         // Collinear overlaps are skipped because they give no single crossing point.
-        if (GeoApiLine.Line_Crosses(p1, p2, p3, p4, ref crossPoint2d, (LinePart)2, (LinePart)31) && !crossPoint2d.IsCollided && !hs.Contains(crossPoint2d))
+        if (GeoApiLine.Line_Crosses(p1, p2, p3, p4, ref crossPoint2d, LinePart.InLine, LinePart.All) && !crossPoint2d.IsCollided && !hs.Contains(crossPoint2d))
         {
             hs.Add(crossPoint2d);
         }
@@ -49,12 +49,12 @@ public static class RectHelper
         {
             return rect1;
         }
-        var num = Math.Min(rect1.Left, rect2.Left);
+        var left = Math.Min(rect1.Left, rect2.Left);
         // Top takes the maximum and Bottom the minimum, which assumes Y grows upward.
-        var num2 = Math.Max(rect1.Top, rect2.Top);
-        var num3 = Math.Max(rect1.Right, rect2.Right);
-        var num4 = Math.Min(rect1.Bottom, rect2.Bottom);
-        return new Rect2d(num, num2, num3, num4);
+        var top = Math.Max(rect1.Top, rect2.Top);
+        var right = Math.Max(rect1.Right, rect2.Right);
+        var bottom = Math.Min(rect1.Bottom, rect2.Bottom);
+        return new Rect2d(left, top, right, bottom);
     }
 
     /// <summary>
