@@ -70,9 +70,9 @@ namespace Gartatec.Sketchs
             return new CircleHandle<ILine>(line, locationProvider, executer);
         }
         private static IHandle CreateRectHandle
-        (Rectangle rect, System.Func<Rectangle, Vector2> locationProvider, System.Func<Rectangle, Vector2> locationProvider2)
+        (Rectangle rect, System.Func<Rectangle, Vector2> locationProvider, System.Func<Rectangle, Vector2> anchorProvider)
         {
-            var executer = new RectVertexHandleExecuter(locationProvider2);
+            var executer = new RectVertexHandleExecuter(anchorProvider);
             return new CircleHandle<Rectangle>(rect, locationProvider, executer);
         }
         /// <summary>
@@ -108,16 +108,16 @@ namespace Gartatec.Sketchs
         internal class RectVertexHandleExecuter : IHandleExecuter
         {
             Vector2 _p1, _p2;
-            System.Func<Rectangle, Vector2> _func;
-            public RectVertexHandleExecuter(System.Func<Rectangle, Vector2> func)
+            System.Func<Rectangle, Vector2> _anchorProvider;
+            public RectVertexHandleExecuter(System.Func<Rectangle, Vector2> anchorProvider)
             {
-                _func = func;
+                _anchorProvider = anchorProvider;
             }
             public void Start(IHandle handle)
             {
                 _p1 = handle.Location;
                 // The anchor corner must be read before any Execute call changes Rect.
-                _p2 = _func(handle.Target as Rectangle);
+                _p2 = _anchorProvider(handle.Target as Rectangle);
             }
 
             public void Execute(IHandle handle, Vector2 offset)
