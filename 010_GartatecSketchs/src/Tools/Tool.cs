@@ -310,9 +310,9 @@ namespace Gartatec.Sketchs.Tools
             return Matrix32Extensions.TransformPoint(Sketch.Transform, point);
         }
         
-        protected Rect RectInView(Rect point)
+        protected Rect RectInView(Rect rect)
         {
-            return Matrix32Extensions.TransformRect(Sketch.Transform, point);
+            return Matrix32Extensions.TransformRect(Sketch.Transform, rect);
         }
 
         /// <summary>
