@@ -87,12 +87,12 @@ namespace Gartatec.Sketchs
         protected override bool DoContains(Vector2 point)
         {
             // The hit tolerance is the stroke width plus 6, so width 4 gives 10 units either side.
-            var t = this.StrokeWidth + 6;
-            var frame = Bounds.Inflate(t, t);
+            var tolerance = this.StrokeWidth + 6;
+            var frame = Bounds.Inflate(tolerance, tolerance);
             // The cheap bounds check runs first and the distance to the segment P1-P2 is tested
             // only inside it.
             return frame.Contains(point)
-                && point.DistanceSquared(P1, P2) <= t * t;
+                && point.DistanceSquared(P1, P2) <= tolerance * tolerance;
         }
 
         protected override Rect DoGetBounds()
