@@ -147,19 +147,19 @@ namespace Gartatec.Sketchs.Adapters
             var drawable = ContextCompat.GetDrawable(view.Context, Resource.Drawable.color_button_select);
 
             var color = Android.Graphics.Color.Transparent;
-            bool flag = false;
+            bool hasColor = false;
             if (shape is IStroke stroke)
             {
                 color = Convert.ToColor(stroke.StrokeColor);
-                flag = true;
+                hasColor = true;
             }
             else if (shape is Text t)
             {
                 color = Convert.ToColor(t.ForegroundColor);
-                flag = true;
+                hasColor = true;
             }
 
-            if (flag)
+            if (hasColor)
             {
                 drawable.SetBackgroundColorFilter(color, Android.Graphics.PorterDuff.Mode.Overlay);
                 view.Background = drawable;
