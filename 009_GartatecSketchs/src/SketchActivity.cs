@@ -453,9 +453,9 @@ namespace Gartatec.Sketchs
             {
                 originColor = shape.StrokeColor.ToColor();
             }
-            else if (ea.Shape is Text shape2)
+            else if (ea.Shape is Text text)
             {
-                originColor = shape2.ForegroundColor.ToColor();
+                originColor = text.ForegroundColor.ToColor();
             }
             // The current colour is looked up first so the popup marks it as selected.
             SelectColor(ea.View, GetSelectedColorIndex(originColor), color =>
@@ -467,9 +467,9 @@ namespace Gartatec.Sketchs
                     var command = Command.Create(shape, color.ToUInt(), shape.StrokeColor, (o, v) => { o.StrokeColor = v; });
                     CommandManager.Execute(command);
                 }
-                else if (ea.Shape is Text shape2)
+                else if (ea.Shape is Text text)
                 {
-                    var command = Command.Create(shape2, color.ToUInt(), shape2.ForegroundColor, (o, v) => { o.ForegroundColor = v; });
+                    var command = Command.Create(text, color.ToUInt(), text.ForegroundColor, (o, v) => { o.ForegroundColor = v; });
                     CommandManager.Execute(command);
                 }
 
