@@ -94,7 +94,7 @@ namespace Gartatec.Sketchs.Tools
                 _dimension.TextLocation = _startLocation;
             }
 
-            var command1 = Command.Create<Dimension, string>(
+            var textCommand = Command.Create<Dimension, string>(
                 _dimension,
                 _inputText,
                 _originalText,
@@ -104,17 +104,17 @@ namespace Gartatec.Sketchs.Tools
             // returns the label to where it was.
             if (_startLocation != _dimension.TextLocation)
             {
-                var command2 = Command.Create<Dimension, TextLocations>(
+                var textLocationCommand = Command.Create<Dimension, TextLocations>(
                     _dimension,
                     _dimension.TextLocation,
                     _startLocation,
                     (t, v) => t.TextLocation = v);
 
-                return new MacroCommand(new[] { command1, command2 });
+                return new MacroCommand(new[] { textCommand, textLocationCommand });
             }
             else
             {
-                return new MacroCommand(new[] { command1 });
+                return new MacroCommand(new[] { textCommand });
             }
         }
     }
