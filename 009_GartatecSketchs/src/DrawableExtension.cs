@@ -6,17 +6,17 @@ namespace Gartatec.Sketchs
 {
     public static class DrawableExtension
     {
-        public static void SetBackgroundColorFilter(this Drawable db, Color color, PorterDuff.Mode mode)
+        public static void SetBackgroundColorFilter(this Drawable drawable, Color color, PorterDuff.Mode mode)
         {
             // From API 29 the mode-based overload is deprecated, so a PorterDuffColorFilter is
             // built instead.
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
             {
-                db.SetColorFilter(new PorterDuffColorFilter(color, mode));
+                drawable.SetColorFilter(new PorterDuffColorFilter(color, mode));
             }
             else
             {
-                db.SetColorFilter(color, mode);
+                drawable.SetColorFilter(color, mode);
             }
         }
     }
