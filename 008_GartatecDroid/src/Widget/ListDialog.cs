@@ -145,7 +145,7 @@ namespace Gartatec.Droid.Widget
 
 			var imageView = convertView.FindViewById<ImageView>(Resource.Id.image);
 			var textView = convertView.FindViewById<TextView>(Resource.Id.title);
-			var imageView2 = convertView.FindViewById<ImageView>(Resource.Id.arrow);
+			var arrowView = convertView.FindViewById<ImageView>(Resource.Id.arrow);
 
 			var item = GetItem(position) as DialogItem;
         
@@ -161,7 +161,7 @@ namespace Gartatec.Droid.Widget
 				imageView.Visibility = ViewStates.Gone;
 			}
 
-			imageView2.Visibility = item.IsShowArrow ? ViewStates.Visible : ViewStates.Invisible;
+			arrowView.Visibility = item.IsShowArrow ? ViewStates.Visible : ViewStates.Invisible;
 			convertView.SetOnClickListener(this);
 			// The position is kept in the tag because the same view is reused for other rows.
 			// OnClick reads it back.
