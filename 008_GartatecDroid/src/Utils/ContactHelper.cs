@@ -52,26 +52,26 @@ namespace Gartatec.Droid.Utils
                             break;
                         case "vnd.android.cursor.item/phone_v2":
                             {
-                                var phoneTypeIndex = personalInfo.GetColumnIndex("data1");
-                                var phoneType = personalInfo.GetColumnIndex("data2");
-                                var phoneTypeIndexValue = personalInfo.GetInt(phoneType);
+                                var numberColumn = personalInfo.GetColumnIndex("data1");
+                                var typeColumn = personalInfo.GetColumnIndex("data2");
+                                var phoneType = personalInfo.GetInt(typeColumn);
                                 // Only the mobile, home and home-fax phone types are kept; all
                                 // others are dropped.
-                                switch ((PhoneDataKind)phoneTypeIndexValue)
+                                switch ((PhoneDataKind)phoneType)
                                 {
                                     case PhoneDataKind.Mobile:
                                         {
-                                            contactInfo.Mobile = personalInfo.GetString(phoneTypeIndex);
+                                            contactInfo.Mobile = personalInfo.GetString(numberColumn);
                                             break;
                                         }
                                     case PhoneDataKind.Home:
                                         {
-                                            contactInfo.Phone = personalInfo.GetString(phoneTypeIndex);
+                                            contactInfo.Phone = personalInfo.GetString(numberColumn);
                                             break;
                                         }
                                     case PhoneDataKind.FaxHome:
                                         {
-                                            contactInfo.Fax = personalInfo.GetString(phoneTypeIndex);
+                                            contactInfo.Fax = personalInfo.GetString(numberColumn);
                                             break;
                                         }
                                 }
@@ -87,11 +87,11 @@ namespace Gartatec.Droid.Utils
                             }
                         case "vnd.android.cursor.item/postal-address_v2":
                             {
-                                var tagIndex = personalInfo.GetColumnIndex("data2");
-                                var typeIndexValue = personalInfo.GetInt(tagIndex);
+                                var typeColumn = personalInfo.GetColumnIndex("data2");
+                                var addressType = personalInfo.GetInt(typeColumn);
                                 // Only the home address is kept; data4, 7, 8, 9 and 10 are street,
                                 // city, region, postcode and country.
-                                if ((AddressDataKind)typeIndexValue == AddressDataKind.Home)
+                                if ((AddressDataKind)addressType == AddressDataKind.Home)
                                 {
                                     contactInfo.Street = personalInfo.GetString(personalInfo.GetColumnIndex("data4"));
                                     contactInfo.City = personalInfo.GetString(personalInfo.GetColumnIndex("data7"));
