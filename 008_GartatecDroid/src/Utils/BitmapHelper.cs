@@ -236,15 +236,15 @@ namespace Gartatec.Droid.Utils
                 return 1;
             }
 
-            int tmpSize = maxSize / size;
+            int quotient = maxSize / size;
 
-            int e = 1;
-            while ((tmpSize = tmpSize / 2) >= 2)
+            int exponent = 1;
+            while ((quotient = quotient / 2) >= 2)
             {
-                e++;
+                exponent++;
             }
 
-            return (int)Math.Pow(2, e);
+            return (int)Math.Pow(2, exponent);
         }
 
         /// <summary>
