@@ -69,8 +69,8 @@ namespace Gartatec.Droid.Utils
             for (int i = 0; i < str.Length; i++)
             {
                 string c = str[i].ToString();
-                string aug = i == 0 ? string.Empty : "_";
-                string temp = System.Text.RegularExpressions.Regex.IsMatch(c, "[A-Z]") ? aug + c.ToLower() : c;
+                string prefix = i == 0 ? string.Empty : "_";
+                string temp = System.Text.RegularExpressions.Regex.IsMatch(c, "[A-Z]") ? prefix + c.ToLower() : c;
                 sb.Append(temp);
             }
 
