@@ -156,8 +156,7 @@ namespace Gartatec.Droid.Utils
         {
             if (data == null) return null;
 
-            var bitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
-            return bitmap;
+            return BitmapFactory.DecodeByteArray(data, 0, data.Length);
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace Gartatec.Droid.Utils
             {
                 string c = str[i].ToString();
                 string prefix = i == 0 ? string.Empty : "_";
-                string temp = System.Text.RegularExpressions.Regex.IsMatch(c, "[A-Z]") ? prefix + c.ToLower() : c;
-                sb.Append(temp);
+                sb.Append(System.Text.RegularExpressions.Regex.IsMatch(c, "[A-Z]") ? prefix + c.ToLower() : c);
             }
 
             return sb.ToString();
