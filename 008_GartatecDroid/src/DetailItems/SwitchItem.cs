@@ -54,7 +54,7 @@ namespace Gartatec.Droid.DetailItems
         {
             base.RefreshItem();
 
-            (GetWidgetView<Switch>() as Switch).Checked = GetUIValue();
+            GetWidgetView<Switch>().Checked = GetUIValue();
         }
     }
 }
