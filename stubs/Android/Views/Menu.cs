@@ -111,7 +111,7 @@ namespace Android.Views
             // An item shown as its own action view is that view: a tap clicks it.
             if (mi?.ActionView != null && mi.ActionView.HasOnClickListeners) return mi.ActionView.PerformClick();
             if (mi?.Intent != null) { Context.StartActivity(mi.Intent); return true; }
-            return (OnSelected ?? (mi?.Owner as Menu)?.OnSelected)?.Invoke(item) ?? false;
+            return (OnSelected ?? mi?.Owner?.OnSelected)?.Invoke(item) ?? false;
         }
     }
 

@@ -165,7 +165,7 @@ namespace Android.Widget
 
         public void SetTextColor(Color color) { Paint.Color = color; Invalidate(); }
 
-        public int CurrentHintTextColor { get; private set; } = unchecked((int)0x61000000);
+        public int CurrentHintTextColor { get; private set; } = 0x61000000;
 
         public void SetHintTextColor(Color color) => CurrentHintTextColor = color.ToArgb();
 

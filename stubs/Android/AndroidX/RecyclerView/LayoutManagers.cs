@@ -106,7 +106,7 @@ namespace AndroidX.RecyclerView.Widget
         public DividerItemDecoration(Context context, int orientation)
         {
             Orientation = orientation;
-            divider = new ColorDrawable(new Color(unchecked((int)0x1F000000)));
+            divider = new ColorDrawable(new Color(0x1F000000));
         }
 
         public int Orientation { get; set; }
