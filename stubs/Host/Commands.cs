@@ -453,9 +453,9 @@ namespace Host
                 };
                 foreach (var (step, fingers) in steps)
                 {
-                    var two = MotionEvent.Obtain(downTime, now, step, xs.Take(fingers).ToArray(), ys.Take(fingers).ToArray(), MetaKeyStates.None);
-                    two.OffsetLocation(-at[0], -at[1]);
-                    v.DispatchTouchEvent(two);
+                    var motionEvent = MotionEvent.Obtain(downTime, now, step, xs.Take(fingers).ToArray(), ys.Take(fingers).ToArray(), MetaKeyStates.None);
+                    motionEvent.OffsetLocation(-at[0], -at[1]);
+                    v.DispatchTouchEvent(motionEvent);
                 }
                 return;
             }
