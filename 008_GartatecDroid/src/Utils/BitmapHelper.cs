@@ -156,8 +156,7 @@ namespace Gartatec.Droid.Utils
         {
             if (data == null) return null;
 
-            var bitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
-            return bitmap;
+            return BitmapFactory.DecodeByteArray(data, 0, data.Length);
         }
 
         /// <summary>
@@ -236,15 +235,15 @@ namespace Gartatec.Droid.Utils
                 return 1;
             }
 
-            int tmpSize = maxSize / size;
+            int quotient = maxSize / size;
 
-            int e = 1;
-            while ((tmpSize = tmpSize / 2) >= 2)
+            int exponent = 1;
+            while ((quotient = quotient / 2) >= 2)
             {
-                e++;
+                exponent++;
             }
 
-            return (int)Math.Pow(2, e);
+            return (int)Math.Pow(2, exponent);
         }
 
         /// <summary>
