@@ -117,8 +117,8 @@ namespace Gartatec.Fep.App
             {
                 Title = GetUnitTitle(),
                 Getter = gc => gc.AreaPreBox,
-                Setter = (g, s) => g.AreaPreBox = new PrecisionDouble(s.Value * LogicAreaPerUnit, (int) s.Precision),
-                Formatter = g => Gartatec.Measurement.Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,(int)g.Precision)),
+                Setter = (g, s) => g.AreaPreBox = new PrecisionDouble(s.Value * LogicAreaPerUnit, s.Precision),
+                Formatter = g => Gartatec.Measurement.Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,g.Precision)),
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
                 
             };

@@ -109,7 +109,7 @@ namespace Gartatec.Fep.App
                 // Stored area is divided into SF or m² while the stored precision is kept.
                 Gartatec.Measurement.PrecisionDouble area = new Gartatec.Measurement.PrecisionDouble(
                     item!.AreaPreBox!.Value / LogicAreaPerUnit,
-                    (int)item.AreaPreBox.Precision);
+                    item.AreaPreBox.Precision);
                 TvSFBox.Text = Gartatec.Measurement.Measure.PrecisionDoubleToString(area);
                 TvGalBox.Text = (item.VolumePerBox!.Value / logicVolumePerUnit).ToString("F3");
             }
