@@ -247,7 +247,7 @@ namespace Gartatec.Fep.App
                 // contact leaves empty, so nothing typed earlier survives.
                 var info = ContactHelper.GetContactInfo(Context, data);
 
-                var contact = ((IContactInfo)EditLayout.DataContext);
+                var contact = EditLayout.DataContext;
                 contact.Name = info.Name;
                 contact.Email = info.Email;
                 contact.Phone = info.Phone;
