@@ -615,7 +615,7 @@ namespace Gartatec.Fep.Utils
         {
             // The last, innermost group decides the style: Trade gives ByProductTrade, RoomName gives ByRoom,
             // and anything else, including FloorName, an empty list or null, gives ByProduct.
-            var style = (groups?.LastOrDefault() as IWorkPropertyInfo)?.Name switch
+            var style = groups?.LastOrDefault()?.Name switch
             {
                 nameof(IFepWorkItem.Trade) => FepWorkSheetStyle.ByProductTrade,
                 nameof(IFepWorkItem.RoomName) => FepWorkSheetStyle.ByRoom,
