@@ -77,32 +77,32 @@ namespace Gartatec.Fep.App
             };
 
 
-            var areaItem = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileWidthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileWidth),
                 Getter = gc => gc.TileWidth,
                 Setter = (g, s) => g.TileWidth = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem);
+            section.AddItem(tileWidthItem);
 
-            var areaItem2 = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileLengthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileLength),
                 Getter = gc => gc.TileLength,
                 Setter = (g, s) => g.TileLength = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem2);
+            section.AddItem(tileLengthItem);
 
-            var areaItem3 = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileThicknessItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileThickness),
                 Getter = gc => gc.TileThickness,
                 Setter = (g, s) => g.TileThickness = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem3);
+            section.AddItem(tileThicknessItem);
 
             var groutWidthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
