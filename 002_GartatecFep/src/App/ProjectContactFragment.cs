@@ -37,78 +37,78 @@ namespace Gartatec.Fep.App
             protected override List<DetailSection> InitDetailSections()
             {
                 List<DetailSection> sections = new List<DetailSection>();
-                DetailSection workspace1 = new DetailSection(this);
-                sections.Add(workspace1);
+                DetailSection contactSection = new DetailSection(this);
+                sections.Add(contactSection);
 
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.name),
                     Getter = c => c.Name,
                     Setter = (c, s) => c.Name = s
                 });
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.email),
                     InputType = InputTypes.TextVariationEmailAddress,
                     Getter = c => c.Email,
                     Setter = (c, s) => c.Email = s
                 });
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.phone),
                     InputType = InputTypes.ClassPhone,
                     Getter = c => c.Phone,
                     Setter = (c, s) => c.Phone = s
                 });
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.mobile),
                     InputType = InputTypes.ClassPhone,
                     Getter = c => c.Mobile,
                     Setter = (c, s) => c.Mobile = s
                 });
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.fax),
                     InputType = InputTypes.ClassPhone,
                     Getter = c => c.Fax,
                     Setter = (c, s) => c.Fax = s
                 });
-                workspace1.AddItem(new EditTextItem<IContactInfo>(this)
+                contactSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.memo),
                     Getter = c => c.Memo,
                     Setter = (c, s) => c.Memo = s
                 });
 
-                DetailSection workspace2 = new DetailSection(this);
-                sections.Add(workspace2);
+                DetailSection addressSection = new DetailSection(this);
+                sections.Add(addressSection);
 
-                workspace2.AddItem(new EditTextItem<IContactInfo>(this)
+                addressSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.address),
                     Getter = c => c.Address.Street,
                     Setter = (c, s) => c.Address.Street = s
                 });
-                workspace2.AddItem(new EditTextItem<IContactInfo>(this)
+                addressSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.city),
                     Getter = c => c.Address.City,
                     Setter = (c, s) => c.Address.City = s
                 });
-                workspace2.AddItem(new EditTextItem<IContactInfo>(this)
+                addressSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.state),
                     Getter = c => c.Address.State,
                     Setter = (c, s) => c.Address.State = s
                 });
-                workspace2.AddItem(new EditTextItem<IContactInfo>(this)
+                addressSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.country),
                     Getter = c => c.Address.Country,
                     Setter = (c, s) => c.Address.Country = s
                 });
-                workspace2.AddItem(new EditTextItem<IContactInfo>(this)
+                addressSection.AddItem(new EditTextItem<IContactInfo>(this)
                 {
                     Title = GetString(Resource.String.zip_code),
                     Getter = c => c.Address.ZipCode,
