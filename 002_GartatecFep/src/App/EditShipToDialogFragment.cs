@@ -13,10 +13,10 @@ namespace Gartatec.Fep.App
 		/// </summary>
 		public static EditShipToDialogFragment Create(FragmentActivity fa, Action<DetailItemsDialogFragment<EditPredefineTextEntity>> okAction, string title, string predefineText, bool saveToList)
 		{
-			var a = new EditShipToDialogFragment();
-			a.SetData(title, predefineText, saveToList);
-			a.SetActions(fa, okAction);
-			return a;
+			var fragment = new EditShipToDialogFragment();
+			fragment.SetData(title, predefineText, saveToList);
+			fragment.SetActions(fa, okAction);
+			return fragment;
 		}
 		protected override void SavePredefineText(string text)
 		{
