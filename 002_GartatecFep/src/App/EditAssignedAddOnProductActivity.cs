@@ -29,11 +29,11 @@ namespace Gartatec.Fep.App
         /// </summary>
         public static Intent CreateIntent(Context context, string projectId, IProduct product)
         {
-            var p = Guid.NewGuid().ToString();
-            ParameterPool.Instance.PutParameter(p, product);
+            var productKey = Guid.NewGuid().ToString();
+            ParameterPool.Instance.PutParameter(productKey, product);
 
             var intent = new Intent(context, typeof(EditAssignedAddOnProductActivity));
-            intent.PutExtra(PRODUCT_KEY, p);
+            intent.PutExtra(PRODUCT_KEY, productKey);
             intent.PutExtra(PROJECT_ID_KEY, projectId);
             return intent;
         }

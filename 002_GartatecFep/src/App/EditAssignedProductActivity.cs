@@ -35,11 +35,11 @@ namespace Gartatec.Fep.App
         /// </summary>
         public static Intent CreateIntent(Context context, string projectId, IProduct product)
         {
-            var p = Guid.NewGuid().ToString("");
-            ParameterPool.Instance.PutParameter(p, product);
+            var productKey = Guid.NewGuid().ToString("");
+            ParameterPool.Instance.PutParameter(productKey, product);
 
             var intent = new Intent(context, typeof(EditAssignedProductActivity));
-            intent.PutExtra(PRODUCT_KEY, p);
+            intent.PutExtra(PRODUCT_KEY, productKey);
             intent.PutExtra(PROJECT_ID_KEY, projectId);
             return intent;
         }
@@ -47,8 +47,8 @@ namespace Gartatec.Fep.App
         protected override void InitParameters()
         {
             base.InitParameters();
-            var p = this.Intent.GetStringExtra(PRODUCT_KEY);
-            _product = ParameterPool.Instance.GetParameter<IProduct>(p);
+            var productKey = this.Intent.GetStringExtra(PRODUCT_KEY);
+            _product = ParameterPool.Instance.GetParameter<IProduct>(productKey);
             if (_product == null)
             {
                 Finish();
@@ -112,8 +112,8 @@ namespace Gartatec.Fep.App
 
             // Changes that do not affect shape are applied at once; shape changes are confirmed
             // first.
-            var r = _fepModel.GetProductChangeAffect(_product, workingProduct);
-            if ((r & ProductChangeAffect.Model) == 0)
+            var affect = _fepModel.GetProductChangeAffect(_product, workingProduct);
+            if ((affect & ProductChangeAffect.Model) == 0)
             {
                 ModifyProduct(_product, workingProduct, groutWidth);
                 return;
