@@ -258,13 +258,13 @@ namespace Gartatec.Fep.Drawing3D
 
                 GL.BindBuffer(All.ArrayBuffer, surface.VertexBuffer);
                 GL.VertexPointer(3, All.Float, surface.Stride, IntPtr.Zero);
-                GL.NormalPointer(All.Float, surface.Stride, (IntPtr)12);
+                GL.NormalPointer(All.Float, surface.Stride, (IntPtr)SurfaceVbo.NormalOffset);
                 if(surface.HasTexture)
                 {
                     GL.EnableClientState(All.TextureCoordArray);
                     GL.Enable(All.Texture2D);
                     GL.BindTexture(All.Texture2D, surface.TextureBuffer);
-                    GL.TexCoordPointer(2, All.Float, surface.Stride, (IntPtr)24);
+                    GL.TexCoordPointer(2, All.Float, surface.Stride, (IntPtr)SurfaceVbo.TextureOffset);
                 }
 
                 if (surface.Blending)
