@@ -148,9 +148,9 @@ public class ContactInfoActivity : DetailItemsActivity<IContactInfo>
     {
         base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 
-        // 300 is taken to be the request code used by PermissionManager; only the first grant
-        // result is checked.
-        if (requestCode == 300 && grantResults.Length > 0
+        // The request code is the one PermissionManager asks read-contact permission with; only
+        // the first grant result is checked.
+        if (requestCode == PermissionManager.READ_CONTACT_PERMISSIONS_REQUEST_CODE && grantResults.Length > 0
             && grantResults[0] == Permission.Granted)
         {
             ReadContacts();
