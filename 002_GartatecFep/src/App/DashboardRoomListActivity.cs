@@ -209,14 +209,10 @@ namespace Gartatec.Fep.App
                         Layer = layer
                     };
                     var rooms = new List<DashboardRoomData>();
-                    var r0 = layer.Rooms.Select(s => new DashboardRoomData(s)).ToList();
-                    rooms.AddRange(r0);
-                    var r1 = layer.TopElevations.Select(s => new DashboardRoomData(s)).ToList();
-                    rooms.AddRange(r1);
-                    var r2 = layer.Stairs.Select(s => new DashboardRoomData(s)).ToList();
-                    rooms.AddRange(r2);
-                    var r3 = layer.PolyLines.Select(s => new DashboardRoomData(s)).ToList();
-                    rooms.AddRange(r3);
+                    rooms.AddRange(layer.Rooms.Select(s => new DashboardRoomData(s)));
+                    rooms.AddRange(layer.TopElevations.Select(s => new DashboardRoomData(s)));
+                    rooms.AddRange(layer.Stairs.Select(s => new DashboardRoomData(s)));
+                    rooms.AddRange(layer.PolyLines.Select(s => new DashboardRoomData(s)));
                     ld.Rooms = rooms;
                     return ld;
                 }).ToList();
