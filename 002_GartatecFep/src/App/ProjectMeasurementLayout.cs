@@ -264,10 +264,10 @@ namespace Gartatec.Fep.App
             Measurement.Measure.DefaultAreaUnit = areaUnit;
         }
 
-        private void SetAreaPrecision(IFepModel ms, AreaPrecision obj)
+        private void SetAreaPrecision(IFepModel ms, AreaPrecision areaPrecision)
         {
-            DataContext.PrjMeasureSetting.AreaPrecisionSetting = obj;
-            Measurement.Measure.DefaultAreaPrecision = obj;
+            DataContext.PrjMeasureSetting.AreaPrecisionSetting = areaPrecision;
+            Measurement.Measure.DefaultAreaPrecision = areaPrecision;
         }
 
         private List<AreaPrecision> GetAreaPrecisionList(MeasureSetting measureSetting)
@@ -286,16 +286,16 @@ namespace Gartatec.Fep.App
                 return new List<VolumeUnit>() { VolumeUnit.CubicFeet };
         }
 
-        private void SetVolumeUnit(IFepModel ms, VolumeUnit obj)
+        private void SetVolumeUnit(IFepModel ms, VolumeUnit volumeUnit)
         {
-            DataContext.PrjMeasureSetting.VolumeUnitSetting = obj;
-            Measurement.Measure.DefaultVolumeUnit = obj;
+            DataContext.PrjMeasureSetting.VolumeUnitSetting = volumeUnit;
+            Measurement.Measure.DefaultVolumeUnit = volumeUnit;
         }
 
-        private void SetVolumePrecision(IFepModel ms, VolumePrecision obj)
+        private void SetVolumePrecision(IFepModel ms, VolumePrecision volumePrecision)
         {
-            DataContext.PrjMeasureSetting.VolumePrecisionSetting = obj;
-            Measurement.Measure.DefaultVolumePrecision = obj;
+            DataContext.PrjMeasureSetting.VolumePrecisionSetting = volumePrecision;
+            Measurement.Measure.DefaultVolumePrecision = volumePrecision;
         }
 
         private List<VolumePrecision> GetVolumePrecisionList(MeasureSetting measureSetting)
