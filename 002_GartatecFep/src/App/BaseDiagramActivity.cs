@@ -682,9 +682,9 @@ namespace Gartatec.Fep.App
                 var polygon = new Polygon2d();
                 polygon.CreateDirect(lines);
                 polygon.MakeAntiClockwise();
-                var roomRoomObj = Shape.Factory.CreateRoom(polygon);
-                roomRoomObj.Label = ModelContext.AllocateRoomName(GetString(Resource.String.room));
-                ModelContext.SelectedLayer.Layer.Rooms.Add(roomRoomObj);
+                var roomObj = Shape.Factory.CreateRoom(polygon);
+                roomObj.Label = ModelContext.AllocateRoomName(GetString(Resource.String.room));
+                ModelContext.SelectedLayer.Layer.Rooms.Add(roomObj);
                 ModelContext.Model.CommandMgr.Commit(false);
             }
         }
