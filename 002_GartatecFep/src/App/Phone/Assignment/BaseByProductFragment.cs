@@ -262,9 +262,9 @@ namespace Gartatec.Fep.App.Phone.Assignment
                 // are dropped with no feedback.
                 if (replaceProduct is ITileProduct tile)
                 {
-                    var dialoasd = MessageDialogFragment.Create(this, GetString(Resource.String.M2_MSG_TILE_PRODUCT_REPLACE_TITLE), GetString(Resource.String.M2_MSG_TILE_PRODUCT_REPLACE, tile.FepID), (dlg) => dlg.Dismiss(),
+                    var dialog = MessageDialogFragment.Create(this, GetString(Resource.String.M2_MSG_TILE_PRODUCT_REPLACE_TITLE), GetString(Resource.String.M2_MSG_TILE_PRODUCT_REPLACE, tile.FepID), (dlg) => dlg.Dismiss(),
                     false);
-                    dialoasd.Show(ChildFragmentManager, string.Empty);
+                    dialog.Show(ChildFragmentManager, string.Empty);
                 }
                 return;
             }
