@@ -136,11 +136,11 @@ namespace Gartatec.Fep.App.Phone.Assignment
                 var assignments = new List<IAssignment>();
                 shape.GetShapeAssignment(assignments);
 
-                var directool = new List<IProduct>();
+                var assignedProducts = new List<IProduct>();
                 // Keeps only the products that the shape's assignments directly reference.
-                FepShape.GetAssignedProducts(assignments, directool, AssignedProductsType.AssignmentList);
+                FepShape.GetAssignedProducts(assignments, assignedProducts, AssignedProductsType.AssignmentList);
 
-                var directProducts = directool.Select(p => new ByRoomItem(p, shape, assignments)).ToList();
+                var directProducts = assignedProducts.Select(p => new ByRoomItem(p, shape, assignments)).ToList();
                 _productItems.AddRange(directProducts);
             }
 
