@@ -95,12 +95,12 @@ namespace Gartatec.Fep.App
                     // cost of computing it is paid twice for the matching area.
                     if (ea.GetEstimateResult(product, false, false) is IRollEstimateResult)
                     {
-                        var rer = ea.GetEstimateResult(product, false, false) as IRollEstimateResult;
-                        RollEstimateOption rroa = new RollEstimateOption();
-                        rroa.LayoutOptions.CopyFrom(rer.LayoutOptions);
-                        rroa.EstDirection = RollEstDirection.Auto;
-                        rroa.LayoutOptions.SpeedOption = RollEstSpeedOption.Fastest;
-                        return rroa;
+                        var rollResult = ea.GetEstimateResult(product, false, false) as IRollEstimateResult;
+                        RollEstimateOption option = new RollEstimateOption();
+                        option.LayoutOptions.CopyFrom(rollResult.LayoutOptions);
+                        option.EstDirection = RollEstDirection.Auto;
+                        option.LayoutOptions.SpeedOption = RollEstSpeedOption.Fastest;
+                        return option;
                     }
                 }
             }
