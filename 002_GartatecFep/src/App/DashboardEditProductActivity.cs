@@ -213,11 +213,11 @@ namespace Gartatec.Fep.App
                 {
                     foreach (var removeProduct in removeAdd)
                     {
-                        var ass = new System.Collections.Generic.List<IAssignment>();
-                        _model.GetShapeAssignment(ass, true, removeProduct);
+                        var assignments = new System.Collections.Generic.List<IAssignment>();
+                        _model.GetShapeAssignment(assignments, true, removeProduct);
                         // An add-on is removed only when no shape assignment still holds it
                         // directly.
-                        if (!ass.Any(a => a.ContainsDirectly(removeProduct)))
+                        if (!assignments.Any(a => a.ContainsDirectly(removeProduct)))
                         {
                             _model.DoRemoveProduct(removeProduct);
                             _model.RemoveRedundantProduct(removeProduct.FepID);
