@@ -141,8 +141,8 @@ namespace Gartatec.Fep.App
                 },
                 OnActivityResultAction = (detailItem, requestCode, resultCode, data) =>
                 {
-                    // -1 is Result.Ok; a cancelled signature keeps the old value.
-                    if (resultCode == -1)
+                    // A cancelled signature keeps the old value.
+                    if (resultCode == (int)Android.App.Result.Ok)
                     {
                         var path = HandWritingActivity.GetHandWritingPath(data);
                         option.Value = path;
