@@ -636,8 +636,7 @@ namespace Gartatec.Fep.App
         private void ShowOptionBar(OptionBarItem[] items)
         {
             var layoutParams = new RelativeLayout.LayoutParams(RelativeLayout.LayoutParams.MatchParent, RelativeLayout.LayoutParams.WrapContent);
-            // The value -1 is RelativeLayout's TRUE for rules that take no anchor view.
-            layoutParams.AddRule(LayoutRules.AlignParentBottom, -1);
+            layoutParams.AddRule(LayoutRules.AlignParentBottom, RelativeLayout.True);
 
             _optionBar.SetItems(items);
 
