@@ -49,9 +49,8 @@ namespace Gartatec.Fep.Dialogs.Tool
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            // Feature 1 is Window.FEATURE_NO_TITLE and must be requested before the content is
-            // attached.
-            Dialog.RequestWindowFeature(1);
+            // The no-title feature must be requested before the content is attached.
+            Dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
             View v = inflater.Inflate(Resource.Layout.dialog_tools, container);
             InitViews(v);
             return v;
