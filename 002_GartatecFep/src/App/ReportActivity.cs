@@ -174,8 +174,8 @@ namespace Gartatec.Fep.App
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            // -1 is Result.Ok; cancelled screens leave the current report as it is.
-            if ((int)resultCode != -1)
+            // Cancelled screens leave the current report as it is.
+            if (resultCode != Result.Ok)
             {
                 return;
             }
