@@ -42,8 +42,8 @@ namespace Gartatec.Fep.App.Phone.ShapeActions {
             // One button toggles the state: it reads Deactivate on an active room and Activate
             // otherwise. The same callback fires either way, so the handler decides from the
             // room's current state.
-            var isActive = room.IsActive ? Resource.String.Deactivate : Resource.String.Activate;
-            btnDeactivate.SetText(isActive);
+            var toggleLabelId = room.IsActive ? Resource.String.Deactivate : Resource.String.Activate;
+            btnDeactivate.SetText(toggleLabelId);
             txtTitle.Text = room.Label;
             txtDescription.Text =
                 $"{MeasureHelper.AreaToString(RoomHelper.GetArea(room))}, {MeasureHelper.LengthToString(RoomHelper.GetPemimeter(room))}";

@@ -39,9 +39,9 @@ namespace Gartatec.Fep.App.Phone.ShapeActions {
 
             // The label reads Deactivate on an active stairway and Activate otherwise, and the
             // same callback fires either way.
-            var isActive = stair.IsActive ? Resource.String.Deactivate : Resource.String.Activate;
+            var toggleLabelId = stair.IsActive ? Resource.String.Deactivate : Resource.String.Activate;
 
-            btnDeactivate.SetText(isActive);
+            btnDeactivate.SetText(toggleLabelId);
             txtTitle.Text = stair.Label;
 
             view.FindViewById(Resource.Id.button_Details).Click += (s, e) => DetailsClicked?.Invoke(stair, stairUnit);
