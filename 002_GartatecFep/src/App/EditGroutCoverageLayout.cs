@@ -77,32 +77,32 @@ namespace Gartatec.Fep.App
             };
 
 
-            var areaItem = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileWidthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileWidth),
                 Getter = gc => gc.TileWidth,
                 Setter = (g, s) => g.TileWidth = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem);
+            section.AddItem(tileWidthItem);
 
-            var areaItem2 = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileLengthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileLength),
                 Getter = gc => gc.TileLength,
                 Setter = (g, s) => g.TileLength = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem2);
+            section.AddItem(tileLengthItem);
 
-            var areaItem3 = new PrecisionLengthItem<GroutCoverageItem>(this)
+            var tileThicknessItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
                 Title = GetString(Resource.String.FIELD_NAME_TilePatternEdit_TileThickness),
                 Getter = gc => gc.TileThickness,
                 Setter = (g, s) => g.TileThickness = s,
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
             };
-            section.AddItem(areaItem3);
+            section.AddItem(tileThicknessItem);
 
             var groutWidthItem = new PrecisionLengthItem<GroutCoverageItem>(this)
             {
@@ -117,8 +117,8 @@ namespace Gartatec.Fep.App
             {
                 Title = GetUnitTitle(),
                 Getter = gc => gc.AreaPreBox,
-                Setter = (g, s) => g.AreaPreBox = new PrecisionDouble(s.Value * LogicAreaPerUnit, (int) s.Precision),
-                Formatter = g => Gartatec.Measurement.Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,(int)g.Precision)),
+                Setter = (g, s) => g.AreaPreBox = new PrecisionDouble(s.Value * LogicAreaPerUnit, s.Precision),
+                Formatter = g => Gartatec.Measurement.Measure.PrecisionDoubleToString(new PrecisionDouble(g.Value / LogicAreaPerUnit,g.Precision)),
                 AffectedItems = new List<BaseDetailItem>() {labelItem}
                 
             };
