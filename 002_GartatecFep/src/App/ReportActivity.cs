@@ -205,9 +205,8 @@ namespace Gartatec.Fep.App
         {
             InitPdfView();
             _drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayoutSettings);
-            // 1 locks the drawer closed so it cannot be swiped open; it opens only from the
-            // settings menu.
-            _drawerLayout.SetDrawerLockMode(1);
+            // Locked closed, the drawer cannot be swiped open; it opens only from the settings menu.
+            _drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
             _drawerLayout.DrawerClosed += (sender, e) =>
             {
                 // BackStackEntryCount is read again on each pass while entries are popped, so this

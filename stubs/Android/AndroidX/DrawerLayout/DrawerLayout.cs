@@ -29,6 +29,8 @@ namespace AndroidX.DrawerLayout.Widget
 
         public event EventHandler<DrawerSlideEventArgs> DrawerSlide;
 
+        public const int LockModeLockedClosed = 1;
+
         public int LockMode { get; private set; }
 
         public void SetDrawerLockMode(int lockMode) => LockMode = lockMode;
