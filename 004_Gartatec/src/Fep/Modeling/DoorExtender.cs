@@ -17,7 +17,7 @@ namespace Gartatec.Fep.Modeling
 
         public override Polygon2dObj GetRegion(IShape shape)
         {
-            return ((shape as IDoor).GeoRegion as Polygon2dObj);
+            return (shape as IDoor).GeoRegion;
         }
 
         /// <summary>
