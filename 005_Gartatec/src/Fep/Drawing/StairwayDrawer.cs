@@ -120,7 +120,7 @@ namespace Gartatec.Fep.Drawing
 
             // The first step's plan region decides the area colour for the whole unit.
             var step = stairUnit.Steps[0] as IFepStairStep;
-            var area = step?.PlanRegion as IStairPlanRegion;
+            var area = step?.PlanRegion;
 
             if (step is null || area is null)
                 return;

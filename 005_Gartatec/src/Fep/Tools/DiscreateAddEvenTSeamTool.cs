@@ -92,7 +92,7 @@ namespace Gartatec.Fep.Tools
 
             // The region is rotated into layout-aligned axes so vertical scan lines run along the
             // layout direction; each line is rotated back afterwards.
-            var clone = (Polygon2dObj)GeoApiPoly.ClonePolygonOrRegion(cut.GeoRegion);
+            var clone = GeoApiPoly.ClonePolygonOrRegion(cut.GeoRegion);
             ((Geo2dObj)clone).Rotate(-cut.PlanRegion.LayoutDirection);
 
             var info = clone.PolyInfo;

@@ -493,7 +493,7 @@ namespace Gartatec.Fep.Tools
 			{
 				// If distance between current point and the start point is small enough,
 				// end the command.
-				if (_points.Count > 2 && (_p2pRule as PointToPointRule).IsAligned)
+				if (_points.Count > 2 && _p2pRule.IsAligned)
 				{
 					DoneTool();
 					return;

@@ -176,7 +176,7 @@ namespace Gartatec.Fep.Tools
 
 			SetScaleDialogFragment.Create(activity, length, okAction: dlg =>
 			{
-				var setScaleInfo = dlg.DataContext as SetScaleInfo;
+				var setScaleInfo = dlg.DataContext;
 				SetBlueprintScale(setScaleInfo.Length, setScaleInfo.ScaleDirection);
 				dlg.Dismiss();
 				EndTool();

@@ -18,7 +18,7 @@ namespace Gartatec.Fep.Widget
             // stored.
             var templateMgr = Gartatec.Fep.Templates.TemplateManagers.Cutout;
             templateMgr.ForceLoad();
-            Gartatec.Fep.Model.IElevation shape = Shape as Gartatec.Fep.Model.IElevation;
+            Gartatec.Fep.Model.IElevation shape = Shape;
             templateMgr.Shapes.Add(shape);
             templateMgr.Save();
         }
