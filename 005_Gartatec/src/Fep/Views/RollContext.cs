@@ -212,25 +212,25 @@ namespace Gartatec.Fep.Views
             builder.Append(new AttributedString(text, BoldFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.total_linear_length), BoldFontPaint));
-            var text1 = " = " + RollResult.RollProduct.PreWidth.LengthToString() + _context.GetString(Resource.String.multiply_sign) +
+            var linearLengthText = " = " + RollResult.RollProduct.PreWidth.LengthToString() + _context.GetString(Resource.String.multiply_sign) +
                         RollResult.UsedLinearLength.LengthToString() + _seperator;
-            builder.Append(new AttributedString(text1, DefaultFontPaint));
+            builder.Append(new AttributedString(linearLengthText, DefaultFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.roll_numbers), BoldFontPaint));
-            var text2 = $" = {RollResult.Rolls.Count}{_seperator}";
-            builder.Append(new AttributedString(text2, DefaultFontPaint));
+            var rollCountText = $" = {RollResult.Rolls.Count}{_seperator}";
+            builder.Append(new AttributedString(rollCountText, DefaultFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.quantity), BoldFontPaint));
-            var text3 = " = " + RollResult.UsageString + _seperator;
-            builder.Append(new AttributedString(text3, DefaultFontPaint));
+            var quantityText = " = " + RollResult.UsageString + _seperator;
+            builder.Append(new AttributedString(quantityText, DefaultFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.waste), BoldFontPaint));
-            var text4 = " = " + RollResult.WasteRatioString + _seperator;
-            builder.Append(new AttributedString(text4, DefaultFontPaint));
+            var wasteText = " = " + RollResult.WasteRatioString + _seperator;
+            builder.Append(new AttributedString(wasteText, DefaultFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.covered_area), BoldFontPaint));
-            var text5 = " = " + RollResult.OriginalQtyString;
-            builder.Append(new AttributedString(text5, DefaultFontPaint));
+            var coveredAreaText = " = " + RollResult.OriginalQtyString;
+            builder.Append(new AttributedString(coveredAreaText, DefaultFontPaint));
 
             return builder;
         }
@@ -245,39 +245,39 @@ namespace Gartatec.Fep.Views
 
             var usedLength = roll.GetUsedLinearLength(RollResult);
             builder.Append(new AttributedString(_context.GetString(Resource.String.used_length), BoldFontPaint));
-            var text1 = " = " + usedLength.LengthToString() + _seperator;
-            builder.Append(new AttributedString(text1, DefaultFontPaint));
+            var usedLengthText = " = " + usedLength.LengthToString() + _seperator;
+            builder.Append(new AttributedString(usedLengthText, DefaultFontPaint));
 
             builder.Append(new AttributedString(_context.GetString(Resource.String.roll_length), BoldFontPaint));
-            var text2 = " = " + roll.MarginedWidth.LengthToString() + _seperator;
-            builder.Append(new AttributedString(text2, DefaultFontPaint));
+            var rollLengthText = " = " + roll.MarginedWidth.LengthToString() + _seperator;
+            builder.Append(new AttributedString(rollLengthText, DefaultFontPaint));
 
             // With Both, both pattern values show the round-up note; with LengthOnly only the
             // length does.
             if (RollResult.RollProduct.HasPattern)
             {
-                var text4 = " = " + _context.GetString(Resource.String.cut_sheet_round_up) + _seperator;
+                var roundUpText = " = " + _context.GetString(Resource.String.cut_sheet_round_up) + _seperator;
                 builder.Append(new AttributedString(_context.GetString(Resource.String.pattern_match_width), BoldFontPaint));
-                var text5 = " = " + RollResult.LayoutOptions.PatternMatchWidth.LengthToString() + _seperator;
+                var patternMatchWidthText = " = " + RollResult.LayoutOptions.PatternMatchWidth.LengthToString() + _seperator;
                 if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Both)
                 {
-                    builder.Append(new AttributedString(text4, DefaultFontPaint));
+                    builder.Append(new AttributedString(roundUpText, DefaultFontPaint));
                 }
                 else
                 {
-                    builder.Append(new AttributedString(text5, DefaultFontPaint));
+                    builder.Append(new AttributedString(patternMatchWidthText, DefaultFontPaint));
                 }
 
                 builder.Append(new AttributedString(_context.GetString(Resource.String.pattern_match_length), BoldFontPaint));
-                var text6 = " = " + RollResult.LayoutOptions.PatternMatchLength.LengthToString() + _seperator;
+                var patternMatchLengthText = " = " + RollResult.LayoutOptions.PatternMatchLength.LengthToString() + _seperator;
                 if (RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.Both ||
                     RollResult.LayoutOptions.PatternMatchRoundup == RollPatternRoundUp.LengthOnly)
                 {
-                    builder.Append(new AttributedString(text4, DefaultFontPaint));
+                    builder.Append(new AttributedString(roundUpText, DefaultFontPaint));
                 }
                 else
                 {
-                    builder.Append(new AttributedString(text6, DefaultFontPaint));
+                    builder.Append(new AttributedString(patternMatchLengthText, DefaultFontPaint));
                 }
             }
 
@@ -288,9 +288,9 @@ namespace Gartatec.Fep.Views
             }
             else
             {
-                var text7 = " = " + RollResult.LayoutOptions.CutMargin.LengthToString() + _seperator;
+                var cutMarginText = " = " + RollResult.LayoutOptions.CutMargin.LengthToString() + _seperator;
 
-                builder.Append(new AttributedString(text7, DefaultFontPaint));
+                builder.Append(new AttributedString(cutMarginText, DefaultFontPaint));
                 switch (RollResult.LayoutOptions.MarginOption)
                 {
                     case RollEstMargin.WidthMargin:
