@@ -222,8 +222,8 @@ namespace Gartatec.Fep.Drawing
                 DrawerManager.DrawScheme.SetDefaultPaint(paint);
                 paint.Alpha = StairWayActivateAlpha(stairway);
 
-                var str = stairway.LeftStringer as Line2dObj;
-                var str2 = stairway.RightStringer as Line2dObj;
+                var leftStringerLine = stairway.LeftStringer as Line2dObj;
+                var rightStringerLine = stairway.RightStringer as Line2dObj;
                 // 5 device pixels turned into logical units keeps the gap constant on screen at
                 // any zoom.
                 var lineOffset = coordinate.DeviceToLogicalNormal(5);
@@ -231,10 +231,10 @@ namespace Gartatec.Fep.Drawing
                 float[] intvals = new float[] { 10, 10 };
 
                 // A zero-length stringer is not drawn.
-                if (str.Length > 0)
+                if (leftStringerLine.Length > 0)
                 {
-                    var startLine = new Point2d(rect.Right + lineOffset, rect.Center.Y + str.Length / 2);
-                    var endLine = new Point2d(startLine.X, startLine.Y - str.Length);
+                    var startLine = new Point2d(rect.Right + lineOffset, rect.Center.Y + leftStringerLine.Length / 2);
+                    var endLine = new Point2d(startLine.X, startLine.Y - leftStringerLine.Length);
 
                     DrawHelper.DrawLine(canvas, startLine, endLine, coordinate, paint);
                     var prd1 = ShapeHelper.GetShapeAssignProduct(stairway.LeftStringer);
@@ -245,15 +245,15 @@ namespace Gartatec.Fep.Drawing
                             coordinate.LogicalToDevice(endLine), pColor, 3, intvals);
                     }
                 }
-                if (str2.Length > 0)
+                if (rightStringerLine.Length > 0)
                 {
                     // The right bar is pushed past the widest stair region plus three offsets so
                     // it clears the left bar.
                     var maxWidth = stairway.StairRegions.Max(plan =>
                         plan.GeoRegion.BoundingRect.Size.Width);
                     var posx = rect.Right + lineOffset * 3 + maxWidth;
-                    var startLine = new Point2d(posx, rect.Center.Y + str2.Length / 2);
-                    var endLine = new Point2d(posx, startLine.Y - str2.Length);
+                    var startLine = new Point2d(posx, rect.Center.Y + rightStringerLine.Length / 2);
+                    var endLine = new Point2d(posx, startLine.Y - rightStringerLine.Length);
 
                     DrawHelper.DrawLine(canvas, startLine, endLine, coordinate, paint);
 
