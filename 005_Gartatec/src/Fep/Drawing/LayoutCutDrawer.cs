@@ -64,11 +64,11 @@ namespace Gartatec.Fep.Drawing
             paint.AntiAlias = true;
 
             Rect2d polyBound = cut.GeoInfo.BoundingRect;
-            var patriciaPoints = new List<Point2d>();
-            var patriciaLines = new List<Line2dObj>();
+            var anchorPoints = new List<Point2d>();
+            var anchorLines = new List<Line2dObj>();
             // Candidate anchor points inside the cut, each paired with a line at the same index;
             // both lists are read by index below and must stay the same length.
-            GeoApiPoly.GetPointsInPoly(cut.GeoInfo, 3, patriciaPoints, patriciaLines);
+            GeoApiPoly.GetPointsInPoly(cut.GeoInfo, 3, anchorPoints, anchorLines);
 
             // Tries the longest label first and steps down to the short one, drawing the first
             // that fits; this relies on Long being the higher enum value.
@@ -89,12 +89,12 @@ namespace Gartatec.Fep.Drawing
                 Polygon2d p = new Polygon2d();
                 p.CreateRect(boundDevice);
                 Poly2dInfo polyBoundDevice = p.PolyInfo;
-                for (int i = 0; i < patriciaPoints.Count; i++)
+                for (int i = 0; i < anchorPoints.Count; i++)
                 {
-                    Point2d point = patriciaPoints[i];
+                    Point2d point = anchorPoints[i];
                     //以凸出特征点为中心做偏移
                     polyBoundDevice.Offset(point - polyBoundDevice.BoundingRect.Center);
-                    Line2dObj line = patriciaLines[i];
+                    Line2dObj line = anchorLines[i];
                     // A candidate is rejected when its paired line's endpoints fall inside the
                     // text box.
                     if (polyBoundDevice.BoundingRect.Contains(line.From) > 0
@@ -124,17 +124,17 @@ namespace Gartatec.Fep.Drawing
 
             // Fallback when no style fit anywhere: the short label is centred on the first anchor
             // point even if it overlaps edges; with no anchor points nothing is drawn.
-            if (patriciaPoints.Count <= 0) return;
+            if (anchorPoints.Count <= 0) return;
             // The paint is reset before measuring, so the fallback label is measured and drawn
             // with default text size instead of the scaled label paint.
             paint.Reset();
 
             String sigShortLabel = CutLabeling.GetLayoutCutLabel(cut, CutLabelStyle.Short);
             Android.Graphics.Rect measure = sigShortLabel.Measure(paint);
-            Rect2d o = coordinate.DeviceToLogical(new Rect2d(measure.Width(), measure.Height()));
-            Point2d firstPatricia = patriciaPoints[0];
-            o.Offset(firstPatricia - o.Center);
-            Point2d pInDevice = coordinate.LogicalToDevice(o.Center);
+            Rect2d labelBounds = coordinate.DeviceToLogical(new Rect2d(measure.Width(), measure.Height()));
+            Point2d firstAnchor = anchorPoints[0];
+            labelBounds.Offset(firstAnchor - labelBounds.Center);
+            Point2d pInDevice = coordinate.LogicalToDevice(labelBounds.Center);
             DrawHelper.DrawString(canvas, sigShortLabel, pInDevice, paint);
         }
 

@@ -410,9 +410,9 @@ namespace Gartatec.Fep.Drawing
                 currentPoint.Y -= stepY / 2;
 
                 PointF pCenter = new PointF((float)(p2.X + currentPoint.X) / 2, (float)(p2.Y + currentPoint.Y) / 2);
-                var Rao = Math.Sqrt(Math.Pow((p2.X - currentPoint.X), 2) + Math.Pow((p2.Y - currentPoint.Y), 2)) / 2;
+                var closingRadius = Math.Sqrt(Math.Pow((p2.X - currentPoint.X), 2) + Math.Pow((p2.Y - currentPoint.Y), 2)) / 2;
 
-                RectF ov2 = new RectF((float)(pCenter.X - Rao), (float)(pCenter.Y - Rao), (float)(pCenter.X + Rao), (float)(pCenter.Y + Rao));
+                RectF ov2 = new RectF((float)(pCenter.X - closingRadius), (float)(pCenter.Y - closingRadius), (float)(pCenter.X + closingRadius), (float)(pCenter.Y + closingRadius));
                 path.ArcTo(ov2, angle2, sweep);
                 context.DrawPath(path, Paint);
             }
