@@ -94,8 +94,8 @@ public static class LineHelper
     /// </summary>
     public static IFloorLine GetNextFloorLine(this IPrism prism, IFloorLine curFloorLine)
     {
-        var num = prism.Floor.FloorLines.Count();
-        if (num == 0)
+        var lineCount = prism.Floor.FloorLines.Count();
+        if (lineCount == 0)
         {
             return null;
         }
@@ -103,26 +103,26 @@ public static class LineHelper
         var list = prism.Floor.FloorLines.ToList();
         var index = list.IndexOf(curFloorLine);
         // A line not in the list gives index -1, and the result is then the first line.
-        return list[(index + 1) % num];
+        return list[(index + 1) % lineCount];
     }
 
     /// <summary>
-    /// Adding num before the modulo keeps the index non-negative, so the first line's previous is
+    /// Adding lineCount before the modulo keeps the index non-negative, so the first line's previous is
     /// the last.
     /// </summary>
     public static IFloorLine GetPreviousFloorLine(this IRoom room, IFloorLine curFloorLine)
     {
-        var num = room.Floor.FloorLines.Count();
-        if (num == 0)
+        var lineCount = room.Floor.FloorLines.Count();
+        if (lineCount == 0)
         {
             return null;
         }
 
         var list = room.Floor.FloorLines.ToList();
         var index = list.IndexOf(curFloorLine);
-        // A line not in the list gives index -1, so (-1 + num - 1) % num returns the
+        // A line not in the list gives index -1, so (-1 + lineCount - 1) % lineCount returns the
         // second-to-last line.
-        return list[(index + num - 1) % num];
+        return list[(index + lineCount - 1) % lineCount];
     }
 
     /// <summary>
