@@ -48,23 +48,23 @@ namespace Gartatec.Fep.Converters
                     var pp = p.Value;
                     var length = new Length(pp.Value);
 
-                    var flag = true;
+                    var isValid = true;
 
                     // The limits in the message are formatted in the same unit the user typed in.
                     if (length > _maxLength)
                     {
                         Message = _context.GetString(DroidResource.String.param_can_not_larger_than_value, TargetItem.Title,
                             Measure.LengthToString(_maxLength.Value, unit));
-                        flag = false;
+                        isValid = false;
                     }
                     else if (length < _minLength)
                     {
                         Message = _context.GetString(DroidResource.String.param_can_not_smaller_than_value, TargetItem.Title,
                             Measure.LengthToString(_minLength.Value, unit));
-                        flag = false;
+                        isValid = false;
                     }
 
-                    return flag;
+                    return isValid;
                 }
                 catch
                 {

@@ -358,9 +358,9 @@ namespace Gartatec.Fep.Tools
 				else
 				{
                     var pos = new Line2d(_points[_points.Count - 2].Point, _points[_points.Count - 1].Point).GetPointOnPosition(length);
-					int c = _points.Count - 1;
+					int lastIndex = _points.Count - 1;
 					var cmd = new Command<List<PointObj>, Point2d, Point2d>(
-						_points, _points[c].Point, pos,
+						_points, _points[lastIndex].Point, pos,
 						(l, a1, a2) =>
 						{
 							// This mirrors the Reversed branch for the end of the drawing. Undo
