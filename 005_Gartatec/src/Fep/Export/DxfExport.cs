@@ -658,8 +658,7 @@ namespace Gartatec.Fep.Export
         {
             var pointFrom = new VectorDxf3((offset.X + ln.Item1.X) / scale, (offset.Y + ln.Item1.Y) / scale, ln.Item1.Z / scale);
             var pointTo = new VectorDxf3((offset.X + ln.Item2.X) / scale, (offset.Y + ln.Item2.Y) / scale, ln.Item2.Z / scale);
-            EntityObject en = new Dxf.Entities.Line(pointFrom, pointTo);
-            return en;
+            return new Dxf.Entities.Line(pointFrom, pointTo);
         }
         /// <summary>
         /// A Line2dAbs becomes a Line. Any other Line2dObj is cast to Arc2dAbs, so it must be one.

@@ -479,8 +479,7 @@ namespace Gartatec.Fep.Model
             float[] pts = {(int)point.X, (int)point.Y};
             matrix1.Invert(matrix1);
             matrix1.MapPoints(pts);
-            var pt1 = coordinate.DeviceToLogical(new Point2d(pts[0], pts[1]));            
-            return pt1;
+            return coordinate.DeviceToLogical(new Point2d(pts[0], pts[1]));
         }
 
         /// <summary>

@@ -603,8 +603,7 @@ namespace  Gartatec.Fep.Tools
                 {
                     // With Count = 4 and index = 1 this reads _points[2]. An index outside
                     // 0..Count-1 throws from the list.
-                    var pts = _points[_points.Count - index - 1].Point;
-                    return pts;
+                    return _points[_points.Count - index - 1].Point;
                 }
                 else
                     return _points[index].Point;
