@@ -34,8 +34,7 @@ namespace Gartatec.Bluetooth.Dobiy
                 var result = str.Remove(index);
 
                 float distance;
-                var res = float.TryParse(result.Substring(5, result.Length - 5), out distance);
-                if (res)
+                if (float.TryParse(result.Substring(5, result.Length - 5), out distance))
                 {
                     // Metres are converted to millimetres: 1.234 m gives 1234.
                     BroadcastMeasurement(new MeasureData(distance * 1000));
