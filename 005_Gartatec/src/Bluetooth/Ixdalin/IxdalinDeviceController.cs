@@ -150,7 +150,7 @@ namespace Gartatec.Bluetooth.Ixdalin
 
                     // Only single-measure results are passed on, and only once the laser is off,
                     // which means the reading is final.
-                    if (theMessage.Mode == 1) // Single Measure Mode
+                    if (theMessage.Mode == SyncInputMessage.MeasModeSingle) // Single Measure Mode
                     {
                         // 若 LaserOn 為1，代表正在量測中。
                         if (theMessage.LaserOn == 0)
@@ -169,7 +169,7 @@ namespace Gartatec.Bluetooth.Ixdalin
                     Log.Debug(TAG, "EDCInputMessageReceived: " + edcInputMessage.ToString());
 
                     // DevMode values 1 and 2 are passed on. Other modes are ignored.
-                    if (edcInputMessage.DevMode == 1 || edcInputMessage.DevMode == 2) // Spot, Continouous Mode
+                    if (edcInputMessage.DevMode == EDCInputMessage.ModeSingleDistance || edcInputMessage.DevMode == EDCInputMessage.ModeContinuousDistance) // Spot, Continouous Mode
                     {
                         BroadcastMeasurement(edcInputMessage.Result);
                     }
