@@ -112,23 +112,23 @@ namespace Gartatec.Bluetooth.Meazor
             int pointCount = int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
 
             index = 2;
-            int junk = int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
+            int repeatedPointCount = int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
 
-            if (pointCount != junk) return null;
+            if (pointCount != repeatedPointCount) return null;
 
             index = 4;
             int realCount = int.Parse(data.Substring(index, 2), System.Globalization.NumberStyles.HexNumber);
 
             index = 6;
             List<RoomUnitData> results = new List<RoomUnitData>();
-            for (int num = 0; num < realCount; num++)
+            for (int i = 0; i < realCount; i++)
             {
                 RoomUnitData unitData = new RoomUnitData();
 
                 index += 2;
-                int ga = int.Parse(data.Substring(index, 4), System.Globalization.NumberStyles.HexNumber);
+                int angleTenths = int.Parse(data.Substring(index, 4), System.Globalization.NumberStyles.HexNumber);
                 // Angle hex "0384" = 900 gives 90.0 degrees.
-                unitData.Angle = (float)ga / 10;
+                unitData.Angle = (float)angleTenths / 10;
 
                 index += 4;
                 int distance = int.Parse(data.Substring(index, 8), System.Globalization.NumberStyles.HexNumber);
