@@ -52,14 +52,14 @@ namespace Gartatec.Fep.DetailItems
         {
             base.OnInitWidgetView(widgetLayout);
 
-            var lllp = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent,
+            var buttonLayoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.WrapContent,
                 LinearLayout.LayoutParams.WrapContent);
-            lllp.SetMargins(WidgetMargin, 0, 0, 0);
+            buttonLayoutParams.SetMargins(WidgetMargin, 0, 0, 0);
 
             var restoreButton = new ImageView(Context);
             restoreButton.SetImageResource(AppResource.Drawable.ic_clear_black_24dp);
             restoreButton.Click += (s, e) => { RestoreButtonClicked(); };
-            restoreButton.LayoutParameters = lllp;
+            restoreButton.LayoutParameters = buttonLayoutParams;
             widgetLayout.AddView(restoreButton);
         }
 

@@ -98,9 +98,9 @@ namespace Gartatec.Fep.Views
                 // Each pattern unit is taken as 3 dp, so the scale is chosen to fit a pattern
                 // stretched three times; for example a 10 by 5 box at 3 px per dp is 90 by 45, and
                 // in a 180 by 180 view the scale is 2.
-                int tenimeter = DeviceUtil.Dip2Px(Context, 1) * 3;
-                double width = patternRectangleDevice.Width * tenimeter;
-                double height = patternRectangleDevice.Height * tenimeter;
+                int pixelsPerUnit = DeviceUtil.Dip2Px(Context, 1) * 3;
+                double width = patternRectangleDevice.Width * pixelsPerUnit;
+                double height = patternRectangleDevice.Height * pixelsPerUnit;
                 float scaleVal = (float)Math.Min(Width / width, Height / height);
                 _coordinate.Scale = scaleVal;
             }
