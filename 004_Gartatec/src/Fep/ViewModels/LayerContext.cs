@@ -313,9 +313,9 @@ namespace Gartatec.Fep.ViewModels
             for (int i = 0; i < layoutOffset.Count; i++)
             {
                 Vector2d currentOffset = layoutOffset[i] + offset;
-                double par1 = currentOffset.I;
-                double par2 = currentOffset.J;
-                var mat = new Matrix2d(1, 0, 0, 1, par1, par2);
+                double translateX = currentOffset.I;
+                double translateY = currentOffset.J;
+                var mat = new Matrix2d(1, 0, 0, 1, translateX, translateY);
                 // Offsets were added in wall order, so index i matches the i-th wall.
                 FloatingShape fs = new FloatingShape(prism.Walls.ElementAt(i), mat);
                 _floatingShapes.Add(fs);
@@ -475,9 +475,9 @@ namespace Gartatec.Fep.ViewModels
                 Vector2d currentOffset = layoutOffset[i] + offset;
                 // The translation is converted to device units. J is negated because device y runs
                 // opposite to logical y.
-                float par1 = (float)_coordinate.LogicalToDevice(currentOffset.I);
-                float par2 = (float)(-_coordinate.LogicalToDevice(currentOffset.J));
-                var mat = new Matrix2d(1, 0, 0, 1, par1, par2);
+                float translateX = (float)_coordinate.LogicalToDevice(currentOffset.I);
+                float translateY = (float)(-_coordinate.LogicalToDevice(currentOffset.J));
+                var mat = new Matrix2d(1, 0, 0, 1, translateX, translateY);
                 matList.Add(mat);
             }
            
@@ -550,9 +550,9 @@ namespace Gartatec.Fep.ViewModels
             for (int i = 0; i < layoutOffset.Count; i++)
             {
                 Vector2d currentOffset = layoutOffset[i] + offset;
-                float par1 = (float)_coordinate.LogicalToDevice(currentOffset.I);
-                float par2 = (float)(-_coordinate.LogicalToDevice(currentOffset.J));
-                var mat = new Matrix2d(1, 0, 0, 1, par1, par2);
+                float translateX = (float)_coordinate.LogicalToDevice(currentOffset.I);
+                float translateY = (float)(-_coordinate.LogicalToDevice(currentOffset.J));
+                var mat = new Matrix2d(1, 0, 0, 1, translateX, translateY);
                 matList.Add(mat);
             }
 
