@@ -48,7 +48,7 @@ namespace Gartatec.Fep.Model
             double ry = 0d;
             double h = 0d;
             int sIndex = 0;
-            double w2 = 0d;
+            double maxRowWidth = 0d;
             for (int i = 0; i < sizes.Count; i++)
             {
                 Size2d size2d = sizes[i];
@@ -73,7 +73,7 @@ namespace Gartatec.Fep.Model
                             rowX += margin;
                         }
                     }
-                    w2 = Math.Max(w2, rowX);
+                    maxRowWidth = Math.Max(maxRowWidth, rowX);
                     if (i != sizes.Count - 1)
                     {
                         ry -= margin;
@@ -92,7 +92,7 @@ namespace Gartatec.Fep.Model
 
             List<Matrix> matrices = new List<Matrix>();
             Rect2d bounds = prism.Floor.GeoRegion.BoundingRect;
-            Vector2d position = bounds.Center + new Vector2d(bounds.Width / 2f + margin + w2 / 2f, 0f) - new Point2d(w2 / 2f, ry / 2f);
+            Vector2d position = bounds.Center + new Vector2d(bounds.Width / 2f + margin + maxRowWidth / 2f, 0f) - new Point2d(maxRowWidth / 2f, ry / 2f);
             for (int i = 0; i < offsets.Count; i++)
             {
                 Vector2d item = offsets[i] + position;
@@ -126,7 +126,7 @@ namespace Gartatec.Fep.Model
             int margin = 250;
             double width = 0f;
             double height = 0f;
-            double width2 = 0f;
+            double currentRowWidth = 0f;
             List<Size2d> sizes = new List<Size2d>();
             foreach (IWall wall in room.Walls)
             {
@@ -141,17 +141,17 @@ namespace Gartatec.Fep.Model
             for (int i = 0; i < sizes.Count; i++)
             {
                 Size2d size2d = sizes[i];
-                if (width2 + size2d.Width > rowWidth || i == sizes.Count - 1)
+                if (currentRowWidth + size2d.Width > rowWidth || i == sizes.Count - 1)
                 {
                     if (i == sizes.Count - 1)
                     {
-                        if (width2 + size2d.Width > rowWidth)
+                        if (currentRowWidth + size2d.Width > rowWidth)
                         {
-                            rowWidth = width2 + size2d.Width;
+                            rowWidth = currentRowWidth + size2d.Width;
                         }
                         i++;
                     }
-                    width2 = 0f;
+                    currentRowWidth = 0f;
                     i--;
                     if (totalHeight != 0f)
                     {
@@ -161,7 +161,7 @@ namespace Gartatec.Fep.Model
                 }
                 else
                 {
-                    width2 += size2d.Width + margin;
+                    currentRowWidth += size2d.Width + margin;
                 }
             }
 
