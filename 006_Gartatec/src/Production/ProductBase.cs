@@ -2175,7 +2175,7 @@ namespace Gartatec.Production
                 return price;
             }
 
-            return new PrecisionDouble(tmp * pd.Value, (int)pd.Precision);
+            return new PrecisionDouble(tmp * pd.Value, pd.Precision);
         }
 
         public static PrecisionDouble? GetMarkupPrice(PrecisionDouble costPrice, PrecisionDouble markup, PrecisionDouble? roundup)
@@ -3007,7 +3007,7 @@ namespace Gartatec.Production
                 // below uses the clamped value, so assigning -0.05 when the addon is already 0
                 // raises nothing.
                 double val = Math.Max(value.Value, 0);
-                PrecisionDouble pd = new PrecisionDouble(val, (int)value.Precision);
+                PrecisionDouble pd = new PrecisionDouble(val, value.Precision);
                 if (_wasteAddon == pd)
                 {
                     return;

@@ -716,7 +716,7 @@ namespace Gartatec.Production
 				for( int i = 0; i < lst.Count; ++i )
 				{
 					TileRandomizer rd = lst[ i ];
-					lst[ i ] = new TileRandomizer( rd.Tile, new PrecisionDouble( rd.Percent.Value / total.Value * 0.95, (int)rd.Percent.Precision ) );
+					lst[ i ] = new TileRandomizer( rd.Tile, new PrecisionDouble( rd.Percent.Value / total.Value * 0.95, rd.Percent.Precision ) );
 				}
 			}
 			// Sorted by FepID, because AreRandomizerSame compares entries by position.
@@ -774,7 +774,7 @@ namespace Gartatec.Production
 			PrecisionDouble total = TileRandomizer.GetTotalPercent( lst );
 			// The original's share is what the substitutes leave. For example, substitutes
 			// totalling 30% leave 70%.
-			total = new PrecisionDouble( 1.0 - total.Value, (int)total.Precision );
+			total = new PrecisionDouble( 1.0 - total.Value, total.Precision );
 			return total;
 		}
 		public PrecisionDouble GetPercentAsOrignalOrRandomizer( ITileProduct org, ITileProduct rnd )

@@ -404,7 +404,7 @@ namespace Gartatec.Production
 						v = _length.Value*RegularDodecagonLengthToEdge;
 						break;
 				}
-				return new PrecisionDouble(v, (int)_length.Precision);
+				return new PrecisionDouble(v, _length.Precision);
 			}
 			set
 			{
@@ -416,10 +416,10 @@ namespace Gartatec.Production
 						PreLength = value;
 						break;
 					case TilePolyType.RegularHexagon:
-						PreLength = new PrecisionDouble(value.Value*2, (int) value.Precision);
+						PreLength = new PrecisionDouble(value.Value*2, value.Precision);
 						break;
 					case TilePolyType.RegularDodecagon:
-						PreLength = new PrecisionDouble(value.Value/RegularDodecagonLengthToEdge, (int) value.Precision);
+						PreLength = new PrecisionDouble(value.Value/RegularDodecagonLengthToEdge, value.Precision);
 						break;
 				}
 			}
@@ -445,11 +445,11 @@ namespace Gartatec.Production
 					case TilePolyType.RegularDodecagon:
 						return _length;
 					case TilePolyType.RegularHexagon:
-						return new PrecisionDouble(_length.Value*RegularHexagonLengthtoWidth, (int)_length.Precision);
+						return new PrecisionDouble(_length.Value*RegularHexagonLengthtoWidth, _length.Precision);
 					case TilePolyType.RegularTriangle:
-						return new PrecisionDouble(_length.Value*RegularTriangleLengthtoWidth, (int)_length.Precision);
+						return new PrecisionDouble(_length.Value*RegularTriangleLengthtoWidth, _length.Precision);
 					case TilePolyType.Irregular:
-						return new PrecisionDouble(_shape.BoundingRect.Height, (int)_length.Precision);
+						return new PrecisionDouble(_shape.BoundingRect.Height, _length.Precision);
 					default:
 						return _width;
 				}
@@ -487,7 +487,7 @@ namespace Gartatec.Production
 			get
 			{
 				if (_polyType == TilePolyType.Irregular)
-					return new PrecisionDouble(_shape.BoundingRect.Width, (int) _length.Precision);
+					return new PrecisionDouble(_shape.BoundingRect.Width, _length.Precision);
 				return _length;
 			}
 			set

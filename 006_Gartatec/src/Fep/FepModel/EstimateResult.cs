@@ -317,7 +317,7 @@ namespace Gartatec.Fep.FepModel
 				{
 					// Box sales are priced per whole box, so cost follows BoxCount and not usage.
 					db = this.BoxCount * _product.BoxCostPrice;
-					return new PrecisionDouble ( db, (int) this.Product.PreBoxCostPrice.Precision );
+					return new PrecisionDouble ( db, this.Product.PreBoxCostPrice.Precision );
 				}
 				else
 				{
@@ -327,7 +327,7 @@ namespace Gartatec.Fep.FepModel
 					double.TryParse (
 						ProductBase.UsageToUnitString ( this._usage, this._product, true, false ), out usage );
 					db += usage * this.Product.CostPrice;
-					return new PrecisionDouble ( db, (int) this.Product.PreCostPrice.Precision );
+					return new PrecisionDouble ( db, this.Product.PreCostPrice.Precision );
 				}
 			}
 		}
@@ -341,7 +341,7 @@ namespace Gartatec.Fep.FepModel
 				if ( _product.SellByBox )
 				{
 					db = this.BoxCount * _product.BoxSalesPrice;
-					return new PrecisionDouble ( db, (int) this.Product.PreBoxSalesPrice.Precision );
+					return new PrecisionDouble ( db, this.Product.PreBoxSalesPrice.Precision );
 				}
 				else
 				{
@@ -351,7 +351,7 @@ namespace Gartatec.Fep.FepModel
 					double.TryParse (
 						ProductBase.UsageToUnitString ( this._usage, this._product, true, false ), out usage );
 					db += usage * this.Product.SalesPrice;
-					return new PrecisionDouble ( db, (int) this.Product.PreSalesPrice.Precision );
+					return new PrecisionDouble ( db, this.Product.PreSalesPrice.Precision );
 				}
 			}
 		}

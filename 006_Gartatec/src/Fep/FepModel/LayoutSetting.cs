@@ -88,7 +88,7 @@ namespace Gartatec.Fep.FepModel
             {
                 // Negative lengths are clamped to 0, which turns AvoidOverlappedCuts on, so all
                 // three names are raised.
-                value = new PrecisionDouble(Math.Max(0, value.Value), (int)value.Precision);
+                value = new PrecisionDouble(Math.Max(0, value.Value), value.Precision);
                 if (_maxRollCutLength == value) { return; }
                 _maxRollCutLength = value;
                 OnPropertyChanged("PreMaxRollCutLength");
@@ -127,7 +127,7 @@ namespace Gartatec.Fep.FepModel
             get { return _minReuseLength; }
             set
             {
-                value = new PrecisionDouble(Math.Max(0, value.Value), (int)value.Precision);
+                value = new PrecisionDouble(Math.Max(0, value.Value), value.Precision);
                 if (_minReuseLength == value) { return; }
                 _minReuseLength = value;
                 OnPropertyChanged("PreMinReuseLength");
@@ -164,7 +164,7 @@ namespace Gartatec.Fep.FepModel
             get { return _cutMargin; }
             set
             {
-                value = new PrecisionDouble(Math.Max(0, value.Value), (int)value.Precision);
+                value = new PrecisionDouble(Math.Max(0, value.Value), value.Precision);
                 if (_cutMargin == value) { return; }
                 _cutMargin = value;
                 OnPropertyChanged("PreCutMargin");
@@ -233,7 +233,7 @@ namespace Gartatec.Fep.FepModel
             {
                 double val = Math.Max(0, _atticStock.Value);
                 val = Math.Min(val, 1);
-                return new PrecisionDouble(val, (int)_atticStock.Precision);
+                return new PrecisionDouble(val, _atticStock.Precision);
             }
             set
             {

@@ -39,7 +39,7 @@ namespace Gartatec.Fep.FepModel
 				// as 0, and the caller's precision is kept.
 				double val = Math.Max(0, value.Value);
 				val = Math.Min(0.05, val);
-				value = new PrecisionDouble(val, (int)value.Precision);
+				value = new PrecisionDouble(val, value.Precision);
 				// The comparison runs after clamping, so setting a value that clamps to the
 				// current one raises no events.
 				if (_stretchRate == value)
@@ -59,7 +59,7 @@ namespace Gartatec.Fep.FepModel
 			get { return _minCutWidth; }
 			set {
 				// Negative widths become 0. There is no upper bound.
-				value = new PrecisionDouble(Math.Max(0, value.Value), (int)value.Precision);
+				value = new PrecisionDouble(Math.Max(0, value.Value), value.Precision);
 				if (_minCutWidth == value)
 					return;
 				
@@ -75,7 +75,7 @@ namespace Gartatec.Fep.FepModel
 			get { return _minCutLength; }
 			set {
 				// Negative lengths become 0. There is no upper bound.
-				value = new PrecisionDouble(Math.Max(0, value.Value), (int)value.Precision);
+				value = new PrecisionDouble(Math.Max(0, value.Value), value.Precision);
 				if (_minCutLength == value)
 					return;
 				

@@ -161,8 +161,8 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				{
 					PrecisionDouble amount = IsUseTaxValue ? this.CostAmount : this.SalesAmount;
 					double v = amount.PreciseValue * fepSheet.TaxRate.Value.Value;
-					PrecisionDouble computedTax = new PrecisionDouble(v, (int)amount.Precision);
-					PrecisionDouble gotTax = new PrecisionDouble(this.TaxAmount.Value, (int)computedTax.Precision);
+					PrecisionDouble computedTax = new PrecisionDouble(v, amount.Precision);
+					PrecisionDouble gotTax = new PrecisionDouble(this.TaxAmount.Value, computedTax.Precision);
 					if(GeoMath.AreGeoEqual(computedTax.PreciseValue, gotTax.PreciseValue))
 						this.TaxRate=null;
 				}
@@ -437,7 +437,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				double a = value / LogicalValuePerUnit;
 				if(!GeoMath.IsFinite(a))
 					a = 0;
-				BoxUnitAmount = new PrecisionDouble(a, (int)BoxUnitAmount.Precision);       // Roll count by ft
+				BoxUnitAmount = new PrecisionDouble(a, BoxUnitAmount.Precision);       // Roll count by ft
 			}
 		}
 		/// <summary>
@@ -640,7 +640,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				double v = value.Value;
 				double newCP = v / Qty.PreciseValue;
 				if(GeoMath.IsFinite(newCP))
-					CostPrice = new PrecisionDouble(newCP, (int)Math.Max(CostPrice.Precision, value.Precision));
+					CostPrice = new PrecisionDouble(newCP, Math.Max(CostPrice.Precision, value.Precision));
 			}
 		}
 		public PrecisionDouble SalesAmount
@@ -655,7 +655,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				double v = value.Value;
 				double newSP = v / Qty.PreciseValue;
 				if(GeoMath.IsFinite(newSP))
-					SalesPrice = new PrecisionDouble(newSP, (int)Math.Max(SalesPrice.Precision, value.Precision));
+					SalesPrice = new PrecisionDouble(newSP, Math.Max(SalesPrice.Precision, value.Precision));
 			}
 		}
 		public bool IsLabor
@@ -718,24 +718,24 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 			get
 			{
 				if(!_taxable.Value)
-					return new PrecisionDouble(0, (int)SalesAmount.Precision);
+					return new PrecisionDouble(0, SalesAmount.Precision);
 				else
 				{
 					// Use tax is charged on cost, otherwise on sales, e.g. sales amount 200 × 0.08
 					// = 16.
 					PrecisionDouble amount = IsUseTaxValue ? this.CostAmount : this.SalesAmount;
 					double v = amount.PreciseValue * TaxRateValue;
-					return new PrecisionDouble(v, (int)amount.Precision);
+					return new PrecisionDouble(v, amount.Precision);
 				}
 			}
 			set
 			{
 				IFepWorkSheet fws = this.FepWorkSheet;
 				PrecisionDouble amount = IsUseTaxValue ? this.CostAmount : this.SalesAmount;
-				value = new PrecisionDouble(value.Value, (int)amount.Precision);
+				value = new PrecisionDouble(value.Value, amount.Precision);
 				// The rate is derived as tax / amount, e.g. 16 / 200 = 0.08. A zero amount makes
 				// it non-finite and the set is ignored.
-				PrecisionDouble taxRate = new PrecisionDouble(value.PreciseValue / amount.PreciseValue, (int)amount.Precision);
+				PrecisionDouble taxRate = new PrecisionDouble(value.PreciseValue / amount.PreciseValue, amount.Precision);
 				if(!GeoMath.IsFinite(taxRate.Value))
 					return;
 
@@ -744,8 +744,8 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				if(fws!=null && fws.TaxRate!=null)
 				{
 					double v = amount.PreciseValue*fws.TaxRate.Value.Value;
-					PrecisionDouble computedTax = new PrecisionDouble(v, (int)amount.Precision);
-					PrecisionDouble gotTax = new PrecisionDouble(value.Value, (int)computedTax.Precision);
+					PrecisionDouble computedTax = new PrecisionDouble(v, amount.Precision);
+					PrecisionDouble gotTax = new PrecisionDouble(value.Value, computedTax.Precision);
 					if(GeoMath.AreGeoEqual(computedTax.PreciseValue, gotTax.PreciseValue))
 					{
 						TaxRate = null;
@@ -763,7 +763,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 			get
 			{
 				double v = SalesAmount.PreciseValue + TaxAmount.PreciseValue;
-				return new PrecisionDouble(v, (int)SalesAmount.Precision);
+				return new PrecisionDouble(v, SalesAmount.Precision);
 			}
 			set
 			{
@@ -771,7 +771,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet
 				// The price is backed out of the taxed total, e.g. 108 / (10 × 1.08) = 10.
 				double newSP = v / ((Qty.PreciseValue) * (1 + TaxRateValue));
 				if(GeoMath.IsFinite(newSP))
-					SalesPrice = new PrecisionDouble(newSP, (int)SalesPrice.Precision);
+					SalesPrice = new PrecisionDouble(newSP, SalesPrice.Precision);
 			}
 		}
 
