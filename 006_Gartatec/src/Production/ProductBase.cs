@@ -2440,7 +2440,7 @@ namespace Gartatec.Production
             {
                 // Reads the stored flag, not ColoringSymbol. With coloring off, a fixed value
                 // replaces the display color.
-                return (uint)(_coloringSymbol ? _displayColor : 0xFF_FF_FF);
+                return _coloringSymbol ? _displayColor : 0xFF_FF_FF;
             }
         }
 

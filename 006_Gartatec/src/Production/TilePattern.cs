@@ -868,10 +868,10 @@ namespace Gartatec.Production
 
 			foreach( TileUnit tu in _tileUnits )
 			{
-				if( tu.Tile == oldTile ) tu.Tile = (ITileProduct)newTile;
+				if( tu.Tile == oldTile ) tu.Tile = newTile;
 				for( int j = 0; j < _tileProducts.Count; ++j )
 				{
-					if( _tileProducts[ j ] == oldTile ) _tileProducts[ j ] = (ITileProduct)newTile;
+					if( _tileProducts[ j ] == oldTile ) _tileProducts[ j ] = newTile;
 				}
 
 				// Iterates a copy because matching keys are removed and re-added inside the loop.
@@ -879,12 +879,12 @@ namespace Gartatec.Production
 				{
 					foreach( TileRandomizer rz in kvp.Value )
 					{
-						if( rz.Tile == oldTile ) rz.Tile = (ITileProduct)newTile;
+						if( rz.Tile == oldTile ) rz.Tile = newTile;
 					}
 					if( kvp.Key == oldTile )
 					{
 						_dictRandomizer.Remove( kvp.Key );
-						_dictRandomizer[ (ITileProduct)newTile ] = kvp.Value;
+						_dictRandomizer[ newTile ] = kvp.Value;
 					}
 				}
 			}

@@ -75,7 +75,7 @@ namespace Gartatec.Production
 				if (old != null)
 					((TilePattern)old).InvalidatePattern(TPInvalidateFlag.All);
 				if (_parent != null)
-					((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.All);
+					_parent.InvalidatePattern(TPInvalidateFlag.All);
 
 				OnPropertyChanged("Parent");
 			}
@@ -93,7 +93,7 @@ namespace Gartatec.Production
 				_tileUnitRect = null;
 				OnPropertyChanged("Tile");
 				if (_parent != null)
-					((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.All);
+					_parent.InvalidatePattern(TPInvalidateFlag.All);
 			}
 		}
 		private void SetTile(ITileProduct value)
@@ -156,7 +156,7 @@ namespace Gartatec.Production
 				_isInsert = value;
 
 				if (_parent != null)
-					((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.Pattern);
+					_parent.InvalidatePattern(TPInvalidateFlag.Pattern);
 
 				OnPropertyChanged("IsInsert");
 			}
@@ -338,7 +338,7 @@ namespace Gartatec.Production
 			_groutedPoly.Rotate(angle);
 
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.Pattern);
+				_parent.InvalidatePattern(TPInvalidateFlag.Pattern);
 		}
 
 		public void RotateAt(Point2d center, Angle angle)
@@ -351,7 +351,7 @@ namespace Gartatec.Production
 			_groutedPoly.RotateAt(center, angle);
 
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.Pattern);
+				_parent.InvalidatePattern(TPInvalidateFlag.Pattern);
 		}
 		public void Offset(Vector2d v)
 		{
@@ -364,7 +364,7 @@ namespace Gartatec.Production
 			_groutedPoly.Offset(v);
 
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.Pattern);
+				_parent.InvalidatePattern(TPInvalidateFlag.Pattern);
 		}
 		/// <summary>
 		/// Unlike Offset, this has no early return for an identity matrix, so the pattern is always
@@ -378,7 +378,7 @@ namespace Gartatec.Production
 			_groutedPoly.Transform(mt);
 
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.Pattern);
+				_parent.InvalidatePattern(TPInvalidateFlag.Pattern);
 		}
 
 		/// <summary>
@@ -417,7 +417,7 @@ namespace Gartatec.Production
 			_groutedPoly.Transform(mtScale);
 
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.All);
+				_parent.InvalidatePattern(TPInvalidateFlag.All);
 		}
 
 		public bool ReplaceTileProduct(ITileProduct tile)
@@ -471,7 +471,7 @@ namespace Gartatec.Production
 
 			OnPropertyChanged("Tile");
 			if (_parent != null)
-				((TilePattern)_parent).InvalidatePattern(TPInvalidateFlag.TileProducts);
+				_parent.InvalidatePattern(TPInvalidateFlag.TileProducts);
 
 			return true;
 		}

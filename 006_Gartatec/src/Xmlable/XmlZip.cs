@@ -1104,7 +1104,7 @@ namespace Gartatec.Xmlable
                 System.IO.Compression.ZipArchive fz = new System.IO.Compression.ZipArchive(fs);
                 var zz = FindEntry(fz, entry);
                 if (zz == null) { fz.Dispose(); fs.Dispose(); return null; }
-                System.IO.Compression.ZipArchiveEntry ze = zz as System.IO.Compression.ZipArchiveEntry;
+                System.IO.Compression.ZipArchiveEntry ze = zz;
                 // Closing the returned stream also closes the archive and then the package file.
                 // Any failure returns null.
                 StreamDeco sd = new StreamDeco(ze.Open());
