@@ -87,7 +87,7 @@ namespace Gartatec.Fep.FepModel
 
 			XmlToolkit.SetAttribute(ele, "Name", wv.Sheet.Name);
 			
-			IFepWorkSheetView fv = wv as IFepWorkSheetView;
+			IFepWorkSheetView fv = wv;
 			if (null != fv)
 			{
 				XmlToolkit.SetAttribute(ele, "TaxName", fv.TaxName);

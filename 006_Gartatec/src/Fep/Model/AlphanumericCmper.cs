@@ -64,7 +64,7 @@ namespace Gartatec.Fep.Model
             // Search back to search the number
             for (; len > 0; --len)
             {
-                var c = (char)str[len - 1];
+                var c = str[len - 1];
                 if (!IsNumeric(c))
                 {
                     break;

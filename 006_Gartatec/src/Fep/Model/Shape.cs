@@ -495,7 +495,7 @@ namespace Gartatec.Fep.Model
             IWall retWall = null;
             IFloorLine pfl = null;
             var prism = wall == null ? null : wall.Parent as IPrism;
-            var floor = prism == null ? null : prism.Floor as IFloor;
+            var floor = prism == null ? null : prism.Floor;
             if (floor != null)
             {
                 var poly = floor.GeoRegion.PolyInfo;

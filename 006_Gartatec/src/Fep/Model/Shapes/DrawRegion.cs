@@ -218,8 +218,8 @@ internal class DrawRegion : ShapeRegion2dObj, IDrawRegion {
     // Holes load into the existing readonly list, which the converter also wraps.
     xmlEle.FromChildElement(cnt, "holes", _holes);
     // Both colors fall back to their current values when the attribute is absent.
-    SetFillColor((UInt32)xmlEle.GetUInt32Attribute("fillColor", _fillColor.Value));
-    SetHoleColor((UInt32)xmlEle.GetUInt32Attribute("holeColor", _holeColor.Value));
+    SetFillColor(xmlEle.GetUInt32Attribute("fillColor", _fillColor.Value));
+    SetHoleColor(xmlEle.GetUInt32Attribute("holeColor", _holeColor.Value));
     
     
     
