@@ -136,30 +136,30 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
     {
       // Rooms with a wall section frame use its bounds, and the others use their floor region
       // bounds.
-      Rect2d[] array1 = 
+      Rect2d[] roomRects = 
         ((IEnumerable<IRoom>) m2Rooms).Select<IRoom, Rect2d>(
         (Func<IRoom, Rect2d>) (rm => rm.WallSectionFrame == null ? 
         ((IAreaShape) ((IPrism) rm).Floor).GeoRegion.BoundingRect : rm.WallSectionFrame.BoundingRect)).ToArray<Rect2d>();
-      Rect2d[] array2 = 
+      Rect2d[] elevationRects = 
         ((IEnumerable<ITopElevation>) m2Elevations).Select<ITopElevation, Rect2d>(
         (Func<ITopElevation, Rect2d>) 
         (ele => ((IAreaShape) ((IPrism) ele).Floor).GeoRegion.BoundingRect)).ToArray<Rect2d>();
-      Rect2d[] array3 = 
+      Rect2d[] stairwayRects = 
         ((IEnumerable<IStairway>) m2Stairways).Select<IStairway, Rect2d>(
         (Func<IStairway, Rect2d>) 
         (s => ((IFoldBase) s).FoldBaseRect)).ToArray<Rect2d>();
-      Rect2d[] array4 = 
-        ((IEnumerable<Rect2d>) array1).Concat<Rect2d>((IEnumerable<Rect2d>) array2).Concat<Rect2d>((IEnumerable<Rect2d>) array3).ToArray<Rect2d>();
+      Rect2d[] allRects = 
+        ((IEnumerable<Rect2d>) roomRects).Concat<Rect2d>((IEnumerable<Rect2d>) elevationRects).Concat<Rect2d>((IEnumerable<Rect2d>) stairwayRects).ToArray<Rect2d>();
       Rect2d rect2d;
       // With no rooms, elevations or stairways, the result is a default Rect2d.
-      if (array4.Length == 0)
+      if (allRects.Length == 0)
       {
         rect2d = new Rect2d();
       }
       else
       {
-        Rect2d rect = array4[0];
-        foreach (Rect2d rect2 in array4)
+        Rect2d rect = allRects[0];
+        foreach (Rect2d rect2 in allRects)
           rect.ExpandToInclude(rect2);
         rect2d = rect;
       }
@@ -178,35 +178,35 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       {
         foreach (IStairStep step in (IEnumerable<IStairStep>) unit.Steps)
         {
-          Line2D line2D1 = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).TreadLine as Line2dObj);
-          Line2D line2D2 = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).RiseLine as Line2dObj);
+          Line2D treadLine = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).TreadLine as Line2dObj);
+          Line2D riseLine = Shape3DFactory.ConvertToLine2D(((IStairPoly) step).RiseLine as Line2dObj);
           // An extra top rise has no up-going side connections. Side lines are split into pieces
           // of at most 400, while frame lines use the finer 60.
-          Line2D[] array1 = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).LeftLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
-          Line2D[] array2 = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).RightLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
-          Line2D[] array3 = ((IEnumerable<Line2dObj>) ((IAreaShape) step).GeoRegion.Lines).SelectMany<Line2dObj, Line2D>((Func<Line2dObj, IEnumerable<Line2D>>) (line => Shape3DFactory.GetStairwayStepLine(line, 60))).ToArray<Line2D>();
-          object obj1;
+          Line2D[] upGoingLhs = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).LeftLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
+          Line2D[] upGoingRhs = step.IsExtraTopRise ? new Line2D[0] : ((IEnumerable<IStairLine>) ((IStairPoly) step).RightLines).SelectMany<IStairLine, Line2D>((Func<IStairLine, IEnumerable<Line2D>>) (ln => Shape3DFactory.GetStairwayStepLine(ln as Line2dObj, 400))).ToArray<Line2D>();
+          Line2D[] frames = ((IEnumerable<Line2dObj>) ((IAreaShape) step).GeoRegion.Lines).SelectMany<Line2dObj, Line2D>((Func<Line2dObj, IEnumerable<Line2D>>) (line => Shape3DFactory.GetStairwayStepLine(line, 60))).ToArray<Line2D>();
+          object riseImage;
           // Steps without an entry in the hook's dictionaries get a null image. An override may
           // also return null dictionaries.
           if (bmpRises != null && bmpRises.ContainsKey(step))
-            obj1 = bmpRises[step];
+            riseImage = bmpRises[step];
           else
-            obj1 = (object) null;
-          object obj2;
+            riseImage = (object) null;
+          object treadImage;
           if (bmpTreads != null && bmpTreads.ContainsKey(step))
-            obj2 = bmpTreads[step];
+            treadImage = bmpTreads[step];
           else
-            obj2 = (object) null;
-          M3dStairwayStep m3dStairwayStep = new M3dStairwayStep(line2D1, line2D2)
+            treadImage = (object) null;
+          M3dStairwayStep m3dStairwayStep = new M3dStairwayStep(treadLine, riseLine)
           {
             RiseHeight = unit.RiseHeight,
-            RiseTextureImage = new M3dBackgroundImage(obj1, (object) step),
+            RiseTextureImage = new M3dBackgroundImage(riseImage, (object) step),
             TreadThickness = unit.StepThickness,
-            TreadTextureImage = new M3dBackgroundImage(obj2, (object) step)
+            TreadTextureImage = new M3dBackgroundImage(treadImage, (object) step)
           };
-          m3dStairwayStep.UpGoingConnectionLhs.AddRange((IEnumerable<Line2D>) array1);
-          m3dStairwayStep.UpGoingConnectionRhs.AddRange((IEnumerable<Line2D>) array2);
-          m3dStairwayStep.Frames.AddRange((IEnumerable<Line2D>) array3);
+          m3dStairwayStep.UpGoingConnectionLhs.AddRange((IEnumerable<Line2D>) upGoingLhs);
+          m3dStairwayStep.UpGoingConnectionRhs.AddRange((IEnumerable<Line2D>) upGoingRhs);
+          m3dStairwayStep.Frames.AddRange((IEnumerable<Line2D>) frames);
           m3dStairwayStepList.Add(m3dStairwayStep);
         }
       }
@@ -263,12 +263,13 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       // The floor thickness is a fixed 10 for every room.
       m3dRoom.Floor.FloorThickness = 10.0;
       m3dRoom.Floor.FloorInnerTextureImage = new M3dBackgroundImage(this.GetImageInFloor(((IPrism) m2Room).Floor), (object) ((IPrism) m2Room).Floor);
-      int count1;
-      Dictionary<IWall, int> dictionary;
-      // dictionary maps each wall to a region index in the list built next. Index 0 is the contour
-      // and indexes from 1 are the holes, so count1 empty hole skeletons are created up front.
-      WallToolkit.GetWallRegionIndexes(((IPrism) m2Room).Floor, out count1, out dictionary);
-      for (int index = 0; index < count1; ++index)
+      int holeCount;
+      Dictionary<IWall, int> wallRegionIndex;
+      // wallRegionIndex maps each wall to a region index in the list built next. Index 0 is the
+      // contour and indexes from 1 are the holes, so holeCount empty hole skeletons are created up
+      // front.
+      WallToolkit.GetWallRegionIndexes(((IPrism) m2Room).Floor, out holeCount, out wallRegionIndex);
+      for (int index = 0; index < holeCount; ++index)
         m3dRoom.Floor.Holes.Add(new M3dFloorSkeleton());
       List<M3dFloorSkeleton> m3dFloorSkeletonList1 = new List<M3dFloorSkeleton>();
       m3dFloorSkeletonList1.Add(m3dRoom.Floor.Contour);
@@ -287,20 +288,20 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
         if (inner is Arc2dAbs)
         {
           Point2d center = ((Arc2dAbs) inner).Center;
-          WallToolkit.LineTransPair[] array;
-          WallToolkit.ConvertWallInnerOuterArc(inner as Arc2dAbs, outer as Arc2dAbs, outerIndex, innerOuterWall, out array);
+          WallToolkit.LineTransPair[] pairs;
+          WallToolkit.ConvertWallInnerOuterArc(inner as Arc2dAbs, outer as Arc2dAbs, outerIndex, innerOuterWall, out pairs);
           // The inner and outer pieces are paired by index, so both flattened arrays are read with
           // the same index.
-          Line2D[] array1 = ((IEnumerable<WallToolkit.LineTransPair>) array).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.innerTarget)).ToArray<Line2D>();
-          Line2D[] array2 = ((IEnumerable<WallToolkit.LineTransPair>) array).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.outerTarget)).ToArray<Line2D>();
+          Line2D[] innerPieces = ((IEnumerable<WallToolkit.LineTransPair>) pairs).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.innerTarget)).ToArray<Line2D>();
+          Line2D[] outerPieces = ((IEnumerable<WallToolkit.LineTransPair>) pairs).SelectMany<WallToolkit.LineTransPair, Line2D>((Func<WallToolkit.LineTransPair, IEnumerable<Line2D>>) (p => p.outerTarget)).ToArray<Line2D>();
           List<M3dWallSectionPart> m3dWallSectionPartList = new List<M3dWallSectionPart>();
-          for (int index = 0; index < array1.Length; ++index)
+          for (int index = 0; index < innerPieces.Length; ++index)
           {
-            Line2D inner1 = array1[index];
-            Line2D outer1 = array2[index];
+            Line2D inner1 = innerPieces[index];
+            Line2D outer1 = outerPieces[index];
             M3dWallSectionPart m3dWallSectionPart = new M3dWallSectionPart(inner1, outer1);
             m3dWallSectionPartList.Add(m3dWallSectionPart);
-            m3dFloorSkeletonList1[dictionary[wall]].Inners.Add(inner1);
+            m3dFloorSkeletonList1[wallRegionIndex[wall]].Inners.Add(inner1);
           }
           Point2D point2d = new Point2D(center.X, center.Y);
           M3dWallSectionArc wallSectionLine = new M3dWallSectionArc(point2d, m3dWallSectionPartList.ToArray());
@@ -313,7 +314,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
             InnerTextureImage = new M3dBackgroundImage(this.GetImageInWallInner(wall), (object) wall),
             OuterTextureImage = new M3dBackgroundImage(this.GetImageInWallOuter(wall), (object) wall)
           });
-          foreach (WallToolkit.LineTransPair lineTransPair in array)
+          foreach (WallToolkit.LineTransPair lineTransPair in pairs)
             collect.Add(lineTransPair);
         }
         else
@@ -321,7 +322,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           Line2D line2D1 = Shape3DFactory.ConvertToLine2D(inner);
           Line2D line2D2 = Shape3DFactory.ConvertToLine2D(outer);
           M3dWallSectionLine wallSectionLine = new M3dWallSectionLine(new M3dWallSectionPart(line2D1, line2D2));
-          m3dFloorSkeletonList1[dictionary[wall]].Inners.Add(line2D1);
+          m3dFloorSkeletonList1[wallRegionIndex[wall]].Inners.Add(line2D1);
           m3dRoom.Walls.Add(new M3dWall(wallSectionLine)
           {
             IsVisible = !wall.FloorLine.MissingWall,
@@ -342,17 +343,17 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
         }
       }
       Dictionary<int, Line2dObj[]> wallOuterContours = WallToolkit.GetWallOuterContours(m2Room);
-      for (int index1 = 0; index1 < wallOuterContours.Count; ++index1)
+      for (int contourIndex = 0; contourIndex < wallOuterContours.Count; ++contourIndex)
       {
-        Dictionary<int, bool> dictionary1 = new Dictionary<int, bool>();
-        Dictionary<int, int> dictionary2 = new Dictionary<int, int>();
-        Dictionary<int, int> dictionary3 = new Dictionary<int, int>();
-        int index2 = 0;
-        foreach (Line2dObj line in ((IEnumerable<Line2dObj[]>) wallOuterContours.Values).ElementAt<Line2dObj[]>(index1))
+        Dictionary<int, bool> missingWallAt = new Dictionary<int, bool>();
+        Dictionary<int, int> missingPartStart = new Dictionary<int, int>();
+        Dictionary<int, int> missingPartLength = new Dictionary<int, int>();
+        int lineIndex = 0;
+        foreach (Line2dObj line in ((IEnumerable<Line2dObj[]>) wallOuterContours.Values).ElementAt<Line2dObj[]>(contourIndex))
         {
           Line2D[] matchOuter;
           bool missingWall;
-          Line2D[] array1;
+          Line2D[] pieces;
           // A contour line that matches a cached wall outer reuses that wall's outer pieces, so
           // the floor outline follows the same arc chords as the wall. Otherwise the line is
           // converted as one straight segment.
@@ -361,56 +362,56 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           {
             Point2D point2d1 = new Point2D(line.From.X, line.From.Y);
             Point2D point2d2 = new Point2D(line.To.X, line.To.Y);
-            Line2D[] array2 = matchOuter;
-            int length = array2.Length;
+            Line2D[] snapped = matchOuter;
+            int length = snapped.Length;
             // Snap the matched pieces to the contour line's own endpoints: the first piece takes
             // line.From and the last takes line.To, and middle pieces are kept. With a single
             // piece, both assignments hit the same element and the second keeps the From set by
             // the first, so the result is line.From to line.To.
-            array2[0] = new Line2D()
+            snapped[0] = new Line2D()
             {
               From = point2d1,
-              To = array2[0].To
+              To = snapped[0].To
             };
-            array2[length - 1] = new Line2D()
+            snapped[length - 1] = new Line2D()
             {
-              From = array2[length - 1].From,
+              From = snapped[length - 1].From,
               To = point2d2
             };
-            array1 = ((IEnumerable<Line2D>) array2).ToArray<Line2D>();
+            pieces = ((IEnumerable<Line2D>) snapped).ToArray<Line2D>();
           }
           else
-            array1 = new Line2D[1]
+            pieces = new Line2D[1]
             {
               Shape3DFactory.ConvertToLine2D(line)
             };
-          m3dFloorSkeletonList1[index1].Outers.AddRange((IEnumerable<Line2D>) array1);
-          dictionary1[index2] = missingWall;
+          m3dFloorSkeletonList1[contourIndex].Outers.AddRange((IEnumerable<Line2D>) pieces);
+          missingWallAt[lineIndex] = missingWall;
           // Only unmatched contour lines count as missing parts. Their position and length are
           // recorded so the later pass can remove them again.
           if (!matched)
           {
-            dictionary2[index2] = m3dFloorSkeletonList1[index1].OuterMissingParts.Count;
-            dictionary3[index2] = array1.Length;
-            m3dFloorSkeletonList1[index1].OuterMissingParts.AddRange((IEnumerable<Line2D>) array1);
+            missingPartStart[lineIndex] = m3dFloorSkeletonList1[contourIndex].OuterMissingParts.Count;
+            missingPartLength[lineIndex] = pieces.Length;
+            m3dFloorSkeletonList1[contourIndex].OuterMissingParts.AddRange((IEnumerable<Line2D>) pieces);
           }
-          ++index2;
+          ++lineIndex;
         }
         // Walk the unmatched contour lines from last to first, so removing a range from
         // OuterMissingParts never shifts the start indexes stored for lines not yet visited.
-        // dictionary2 holds each unmatched line's start in OuterMissingParts and dictionary3 its
-        // piece count. A range is dropped when a neighbouring contour line matched a wall flagged
-        // as missing.
-        for (int index3 = dictionary2.Count - 1; index3 >= 0; --index3)
+        // missingPartStart holds each unmatched line's start in OuterMissingParts and
+        // missingPartLength its piece count. A range is dropped when a neighbouring contour line
+        // matched a wall flagged as missing.
+        for (int entry = missingPartStart.Count - 1; entry >= 0; --entry)
         {
-          int index4 = ((IEnumerable<int>) dictionary2.Keys).ElementAt<int>(index3);
-          int index5 = ((IEnumerable<int>) dictionary2.Values).ElementAt<int>(index3);
-          int length = ((IEnumerable<int>) dictionary3.Values).ElementAt<int>(index3);
+          int missingLineIndex = ((IEnumerable<int>) missingPartStart.Keys).ElementAt<int>(entry);
+          int partStart = ((IEnumerable<int>) missingPartStart.Values).ElementAt<int>(entry);
+          int length = ((IEnumerable<int>) missingPartLength.Values).ElementAt<int>(entry);
           // The next neighbour wraps to index 0 after the last contour line.
-          int num1 = index4 + 1 < m3dFloorSkeletonList1[index1].Outers.Count ? index4 + 1 : 0;
-          int num2 = index4 - 1 >= 0 ? index4 - 1 : m3dFloorSkeletonList1[index1].Outers.Count;
-          if ((dictionary1.ContainsKey(num1) && dictionary1[num1]) || dictionary1.ContainsKey(num2) && dictionary1[num2])
-            m3dFloorSkeletonList1[index1].OuterMissingParts.RemoveRange(index5, length);
+          int nextIndex = missingLineIndex + 1 < m3dFloorSkeletonList1[contourIndex].Outers.Count ? missingLineIndex + 1 : 0;
+          int prevIndex = missingLineIndex - 1 >= 0 ? missingLineIndex - 1 : m3dFloorSkeletonList1[contourIndex].Outers.Count;
+          if ((missingWallAt.ContainsKey(nextIndex) && missingWallAt[nextIndex]) || missingWallAt.ContainsKey(prevIndex) && missingWallAt[prevIndex])
+            m3dFloorSkeletonList1[contourIndex].OuterMissingParts.RemoveRange(partStart, length);
         }
       }
       // Distinct keeps a unit that is both owned and docked from being processed twice.
@@ -425,58 +426,58 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
         {
           if (wallUnit is IDoor)
           {
-            IDoor door1 = wallUnit as IDoor;
+            IDoor door = wallUnit as IDoor;
             // When the door's dock line is the floor line of wallInForeign, the leaf is hidden for
             // this placement.
-            bool flag1 = door1.DockLine == wallInForeign.FloorLine;
+            bool dockedOnThisWall = door.DockLine == wallInForeign.FloorLine;
             M3dDoor m3dDoor = new M3dDoor()
             {
               IsMergeHalfBottomAreaToFloor = true,
               Position = position,
-              Width = door1.Width,
-              Height = door1.Height
+              Width = door.Width,
+              Height = door.Height
             };
-            bool flag2;
+            bool hasLeaf;
             M3dDoorLeafOpenStyle openStyle;
             // Only these four styles get a leaf. Folding is drawn like Common and DoubleFolding
             // like French, and any other style hides the leaf.
-            switch (door1.Style)
+            switch (door.Style)
             {
               case DoorStyle.Common:
               case DoorStyle.Folding:
-                flag2 = true;
+                hasLeaf = true;
                 openStyle = M3dDoorLeafOpenStyle.Common;
                 break;
               case DoorStyle.French:
               case DoorStyle.DoubleFolding:
-                flag2 = true;
+                hasLeaf = true;
                 openStyle = M3dDoorLeafOpenStyle.French;
                 break;
               default:
-                flag2 = false;
+                hasLeaf = false;
                 openStyle = M3dDoorLeafOpenStyle.Common;
                 break;
             }
-            m3dDoor.DoorLeaf.IsVisible = (this.GetSystemDoorLeafVisible(door1) && !flag1 && flag2);
+            m3dDoor.DoorLeaf.IsVisible = (this.GetSystemDoorLeafVisible(door) && !dockedOnThisWall && hasLeaf);
             m3dDoor.DoorLeaf.OpenStyle = openStyle;
-            m3dDoor.DoorLeaf.OpenIO = door1.OpenIn ? M3dDoorLeafOpenIO.In : M3dDoorLeafOpenIO.Out;
-            m3dDoor.DoorLeaf.OpenHand = door1.OpenLeft ? M3dDoorLeafOpenHand.Left : M3dDoorLeafOpenHand.Right;
-            m3dDoor.DoorLeaf.DoorLeafTextureImage = new M3dBackgroundImage(this.GetImageInDoor(door1), (object) door1);
+            m3dDoor.DoorLeaf.OpenIO = door.OpenIn ? M3dDoorLeafOpenIO.In : M3dDoorLeafOpenIO.Out;
+            m3dDoor.DoorLeaf.OpenHand = door.OpenLeft ? M3dDoorLeafOpenHand.Left : M3dDoorLeafOpenHand.Right;
+            m3dDoor.DoorLeaf.DoorLeafTextureImage = new M3dBackgroundImage(this.GetImageInDoor(door), (object) door);
             m3dRoom.Walls[segmentIndex].Doors.Add(m3dDoor);
           }
           else if (wallUnit is IWindow)
           {
-            IWindow window1 = wallUnit as IWindow;
-            bool flag1 = window1.DockLine == wallInForeign.FloorLine;
+            IWindow window = wallUnit as IWindow;
+            bool dockedOnThisWall = window.DockLine == wallInForeign.FloorLine;
             M3dWindow m3dWindow = new M3dWindow()
             {
-              AltitudeHeight = window1.Altitude,
+              AltitudeHeight = window.Altitude,
               Position = position,
-              Width = window1.Width,
-              Height = window1.Height
+              Width = window.Width,
+              Height = window.Height
             };
-            m3dWindow.WindowLeaf.IsVisible = (this.GetSystemWindowLeafVisible(window1) && !flag1);
-            m3dWindow.WindowLeaf.WindowLeafTextureImage = new M3dBackgroundImage(this.GetImageInWindow(window1), (object) window1);
+            m3dWindow.WindowLeaf.IsVisible = (this.GetSystemWindowLeafVisible(window) && !dockedOnThisWall);
+            m3dWindow.WindowLeaf.WindowLeafTextureImage = new M3dBackgroundImage(this.GetImageInWindow(window), (object) window);
             m3dRoom.Walls[segmentIndex].Windows.Add(m3dWindow);
           }
           ++segmentIndex;
@@ -575,11 +576,11 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       IList<IElevation> eleFloorElevations)
     {
       // The tallest wall gives the height, and 0 when there are no walls.
-      double val0_1 = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
+      double height = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
       M3dElevation m3dElevation1 = 
         new M3dElevation()
         {
-          Height = val0_1,
+          Height = height,
           CeilingOuterTextureImage = 
           new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
         };
@@ -610,14 +611,14 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       IList<IElevation> eleFloorElevations,
       bool isSunken)
     {
-      double val0_1 = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
+      double height = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
       // Sunken elevations get a negative height.
       if (isSunken)
-        val0_1 *= -1.0;
+        height *= -1.0;
       M3dElevation m3dElevation1 = 
         new M3dElevation()
         {
-          Height = val0_1,
+          Height = height,
           CeilingOuterTextureImage = 
           new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
         };
