@@ -392,11 +392,11 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                     if (combo != null) products.AddRange(combo.ChildProducts);
                     else products.Add(res.Product);
                     foreach (var p in products) {
-                        List<IFepWorkItem> list2;
-                        mergedAddonWis.TryGetValue(p, out list2);
-                        if (list2 == null) {
-                            list2 = new List<IFepWorkItem>();
-                            mergedAddonWis[p] = list2;
+                        List<IFepWorkItem> addonItems;
+                        mergedAddonWis.TryGetValue(p, out addonItems);
+                        if (addonItems == null) {
+                            addonItems = new List<IFepWorkItem>();
+                            mergedAddonWis[p] = addonItems;
                         }
                     }
 
@@ -459,13 +459,13 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                     this.Items.Add(nwi);
 
                     // 統計合併的 Addons
-                    List<IFepWorkItem> list2;
-                    mergedAddonWis.TryGetValue(res.Product, out list2);
+                    List<IFepWorkItem> addonItems;
+                    mergedAddonWis.TryGetValue(res.Product, out addonItems);
 
-                    if (list2 != null && list2.Count > 0) {
-                        list2.Insert(0, nwi);
+                    if (addonItems != null && addonItems.Count > 0) {
+                        addonItems.Insert(0, nwi);
 
-                        this.MergeItems(list2);
+                        this.MergeItems(addonItems);
                     }
 
                     // Runs after merging. SetAmounts turns a zero quantity into 1, so a main line
@@ -492,10 +492,10 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
             var tempWorkItems = new Dictionary<IProduct, IFepWorkItem>();
             var addonsOfShape = new Dictionary<IFepWorkItem, List<IFepWorkItem>>();
 
-            var tempList1 = new List<IProduct>();
-            var tempList5 = new Dictionary<IProduct, int>(); // 合併記數
-            var tempList6 = new Dictionary<IProduct, List<IProduct>>();
-            var tempList7 = new List<IProduct>();
+            var assignedProducts = new List<IProduct>();
+            var addonReferences = new Dictionary<IProduct, int>(); // 合併記數
+            var addonsByProduct = new Dictionary<IProduct, List<IProduct>>();
+            var baseProducts = new List<IProduct>();
             #region Step 1: 依 ShapeLabel 分離
             // 先依 shapeName 分離 IShape / ITopLevelShape
             var shapes = new Dictionary<ShapeItemKey, object>();
@@ -548,44 +548,44 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                 }
 
                 foreach (var assn in assns) {
-                    tempList1.Clear();
-                    tempList5.Clear();
-                    tempList6.Clear();
-                    FepShape.GetAssignedProducts(assn, tempList1, AssignedProductsType.CombinedList);
-                    if (tempList1.Count == 0) continue;
+                    assignedProducts.Clear();
+                    addonReferences.Clear();
+                    addonsByProduct.Clear();
+                    FepShape.GetAssignedProducts(assn, assignedProducts, AssignedProductsType.CombinedList);
+                    if (assignedProducts.Count == 0) continue;
 
                     // 先取得不同的產品的 addons，如果有設定合併才做這件事情
                     if (this.MergeAddons) {
-                        foreach (var product in tempList1) {
+                        foreach (var product in assignedProducts) {
                             // 準備資料
-                            tempList7.Clear();
+                            baseProducts.Clear();
                             var combo = product as IProductCombo;
-                            if (combo != null) tempList7.AddRange(combo.ChildProducts);
-                            else tempList7.Add(product);
+                            if (combo != null) baseProducts.AddRange(combo.ChildProducts);
+                            else baseProducts.Add(product);
 
-                            foreach (var p in tempList7) {
-                                List<IProduct> list2;
-                                tempList6.TryGetValue(p, out list2);
-                                if (list2 == null) {
-                                    list2 = new List<IProduct>();
-                                    tempList6[p] = list2;
+                            foreach (var p in baseProducts) {
+                                List<IProduct> productAddons;
+                                addonsByProduct.TryGetValue(p, out productAddons);
+                                if (productAddons == null) {
+                                    productAddons = new List<IProduct>();
+                                    addonsByProduct[p] = productAddons;
                                 }
 
                                 // An addon is counted at most once per base product, so a repeated
                                 // addon on the same product does not inflate the divisor.
                                 foreach (var add in product.Addons) {
-                                    if (!list2.Contains(add.Product)) {
-                                        list2.Add(add.Product);
-                                        int temp2;
-                                        tempList5.TryGetValue(add.Product, out temp2);
-                                        tempList5[add.Product] = temp2 + 1;
+                                    if (!productAddons.Contains(add.Product)) {
+                                        productAddons.Add(add.Product);
+                                        int references;
+                                        addonReferences.TryGetValue(add.Product, out references);
+                                        addonReferences[add.Product] = references + 1;
                                     }
                                 }
                             }
                         }
                     }
 
-                    foreach (var product in tempList1) {
+                    foreach (var product in assignedProducts) {
                         // 合併的項目不需會被加入
                         if (product is IProductCombo) continue;
 
@@ -621,7 +621,7 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                         // 如果要考慮合併 addons，這邊會需要去掃描每個 product 的 addons
                         if (this.MergeAddons) {
                             List<IProduct> addons;
-                            tempList6.TryGetValue(product, out addons);
+                            addonsByProduct.TryGetValue(product, out addons);
                             if (addons != null) {
                                 List<IFepWorkItem> membersOfShape;
                                 addonsOfShape.TryGetValue(wi, out membersOfShape);
@@ -637,12 +637,12 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                                     if (!usage2.HasValue) continue;
 
                                     int totalReferences;
-                                    // tempList5 counts how many distinct base products in this
+                                    // addonReferences counts how many distinct base products in this
                                     // assignment carry this addon, and the addon usage is divided
                                     // by that count. Example: two products sharing an addon with
                                     // usage 8 get 4 each. A count of zero means no product listed
                                     // it, so it is skipped.
-                                    tempList5.TryGetValue(add, out totalReferences);
+                                    addonReferences.TryGetValue(add, out totalReferences);
                                     if (totalReferences == 0) continue;
 
                                     // Built directly rather than through CreateItem, so the
@@ -666,12 +666,12 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
                     }
                 }
 
-                var tempList4 = new List<KeyValuePair<IProduct, IFepWorkItem>>(tempWorkItems);
+                var sortedItems = new List<KeyValuePair<IProduct, IFepWorkItem>>(tempWorkItems);
                 // Items within a room follow the model's product order.
-                tempList4.Sort((l, r) => { return model.Compare(l.Key, r.Key); });
+                sortedItems.Sort((l, r) => { return model.Compare(l.Key, r.Key); });
 
                 // 將原本的 product 替換成 IFepWorkItem
-                foreach (var pair in tempList4) {
+                foreach (var pair in sortedItems) {
                     var wipTemp = pair.Value;
 
                     // 將 addon 的材料合併到主 WorkItem 裡面
