@@ -1568,15 +1568,15 @@ namespace Gartatec.Production
             // square metres depending on the measure system of the roll's unit.
             if (rp != null && rp.UnitType == ProductUnitType.Length)
             {
-                string str1 = LogicalToUnitString(logical / rp.Width, prod.Unit, onlyNumber);
+                string lengthText = LogicalToUnitString(logical / rp.Width, prod.Unit, onlyNumber);
                 if (onlyNumber)
                 {
-                    return str1;
+                    return lengthText;
                 }
 
                 MeasureSystem sys = Measure.GetMeasureSystem((LengthUnit)GetMeasureUnit(prod.Unit));
-                string str2 = LogicalToUnitString(logical, sys == MeasureSystem.Imperial ? ProductUnit.SquareFeet : ProductUnit.SquareMeter, false);
-                return str1 + "(" + str2 + ")";
+                string areaText = LogicalToUnitString(logical, sys == MeasureSystem.Imperial ? ProductUnit.SquareFeet : ProductUnit.SquareMeter, false);
+                return lengthText + "(" + areaText + ")";
             }
             else
             {

@@ -389,28 +389,28 @@ namespace Gartatec.Fep.FepModel
         /// <returns>The repetition, equals to zero when the product is not assigned.</returns>
         public static int GetRepetition(IAssignment ag, IProduct prod)
         {
-            bool b = false;
+            bool found = false;
             // ag must be non-null, and when a repeatable product matches it must have an
             // AssignShape.
-            for (int i = 0; !b && i < ag.Products.Count; ++i)
+            for (int i = 0; !found && i < ag.Products.Count; ++i)
             {
                 IProduct p = ag.Products[i];
                 if (p == prod)
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
                 IProductCombo c = p as IProductCombo;
                 if (c != null && c.ChildProducts.Contains(prod))
                 {
-                    b = true;
+                    found = true;
                     break;
                 }
             }
             // The result is 0 when the product is not found and 1 when it is found but not
             // repeatable; otherwise it is the shape's Repetition. Products inside combos are
             // matched one level deep only.
-            if (!b) return 0;
+            if (!found) return 0;
             if (!ProductBase.IsRepeatable(prod)) return 1;
             return ag.AssignShape.Repetition;
         }

@@ -1071,16 +1071,16 @@ namespace Gartatec.Fep.FepModel
                 // Outside the dye-lot path, the flag reflects whether any length-rule seam carries
                 // its own dye lot.
                 SetStaggerDyeLot((string)null);
-                bool b = false;
+                bool anySeamDyeLot = false;
                 foreach (ISeam s in _seams)
                 {
                     if (s.LengthRuleDyeLot != null)
                     {
-                        b = true;
+                        anySeamDyeLot = true;
                         break;
                     }
                 }
-                SetStaggerUsingDyeLot(b);
+                SetStaggerUsingDyeLot(anySeamDyeLot);
             }
         }
 

@@ -1099,13 +1099,13 @@ namespace Gartatec.Fep.FepModel.WorkSheet {
             public int CompareTo(ShapeItemKey other) {
                 var p1 = this._layer.Name;
                 var p2 = other._layer.Name;
-                int temp1 = String.Compare(p1, p2);
+                int layerOrder = String.Compare(p1, p2);
 
-                if (temp1 != 0) return temp1;
+                if (layerOrder != 0) return layerOrder;
 
-                int temp2 = String.Compare(_shape, other._shape);
+                int labelOrder = String.Compare(_shape, other._shape);
 
-                if (temp2 != 0) return temp2;
+                if (labelOrder != 0) return labelOrder;
 
                 return _duplication - other._duplication;
             }

@@ -207,10 +207,10 @@ namespace Gartatec.Fep.Model.Shapes
                 // IAnnotationArea.
                 if (Parent != null)
                 {
-                    bool b = Parent is IAnnotationArea && !(this is ITopDimensioning);
-                    bool c = Parent is ILayer && this is ITopDimensioning;
+                    bool fitsAnnotationArea = Parent is IAnnotationArea && !(this is ITopDimensioning);
+                    bool fitsLayer = Parent is ILayer && this is ITopDimensioning;
 
-                    if (!b && !c)
+                    if (!fitsAnnotationArea && !fitsLayer)
                         throw new ShapeException(
                             "Dimension type doesn't match with parent");
                 }
