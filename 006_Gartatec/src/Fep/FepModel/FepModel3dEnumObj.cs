@@ -32,8 +32,8 @@ namespace Gartatec.Fep.FepModel
             }
             if (shape is IWallLayerBorder)
             {
-                var obj = shape as IWallLayerBorder;
-                AddModel(obj, obj.GeoBorderRegion, 0d);
+                var border = shape as IWallLayerBorder;
+                AddModel(border, border.GeoBorderRegion, 0d);
                 return false;
             }
             if (shape is IFloor)

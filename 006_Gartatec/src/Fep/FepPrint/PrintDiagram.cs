@@ -401,18 +401,18 @@ namespace Gartatec.Fep.FepPrint
                     }
                     else
                     {
-                        var obj = new PrintDiagram(this);
-                        obj._needLayout = false;
-                        obj.Width = wd;
-                        obj.Height = ht;
+                        var tile = new PrintDiagram(this);
+                        tile._needLayout = false;
+                        tile.Width = wd;
+                        tile.Height = ht;
                         // Each tile starts one logical sheet width right, or one logical sheet
                         // height down (negative Y), from the first.
                         Vector2d v = new Vector2d(j * logicalPaperWidth, -i * logicalPaperHeight);
-                        obj.Zoom = Zoom;
-                        obj.LogicalTopLeft = LogicalTopLeft + v;
-                        page.Children.Insert(index + 1, obj);
+                        tile.Zoom = Zoom;
+                        tile.LogicalTopLeft = LogicalTopLeft + v;
+                        page.Children.Insert(index + 1, tile);
                         ++index;
-                        pd = obj;
+                        pd = tile;
                     }
 
                     // With margins ignored, a tile larger than the content area is flagged to fill

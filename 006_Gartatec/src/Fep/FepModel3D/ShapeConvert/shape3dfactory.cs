@@ -535,18 +535,18 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           if (line2D.From == line2D.To)
             line2DList.Remove(line2D);
         }
-        Line2D[] array = line2DList.ToArray();
+        Line2D[] segments = line2DList.ToArray();
         line2DList.Clear();
-        for (int index = 0; index < array.Length; ++index)
+        for (int index = 0; index < segments.Length; ++index)
         {
-          int num = (index + 1) % array.Length;
-          line2DList.Add(array[index]);
-          if (array[index].To != array[num].From)
+          int next = (index + 1) % segments.Length;
+          line2DList.Add(segments[index]);
+          if (segments[index].To != segments[next].From)
           {
             Line2D line2D = new Line2D()
             {
-              From = array[index].To,
-              To = array[num].From
+              From = segments[index].To,
+              To = segments[next].From
             };
             line2DList.Add(line2D);
           }

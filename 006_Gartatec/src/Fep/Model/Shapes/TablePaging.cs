@@ -527,9 +527,9 @@ namespace Gartatec.Fep.Model.Shapes
 						// any later row it spans, so only those rows are counted.
 						for (int cr = r + 1; cr < r + cell.RowSpan; cr++)
 						{
-							int num;
-							rowBreakCells.TryGetValue(cr, out num);
-							rowBreakCells[cr] = num + 1;
+							int count;
+							rowBreakCells.TryGetValue(cr, out count);
+							rowBreakCells[cr] = count + 1;
 						}
 					}
 				}
