@@ -104,7 +104,7 @@ namespace Gartatec.Fep.FepModel
             foreach (var ag in ags)
             {
                 double count;
-                bool b = _dictPieceCnt.TryGetValue(ag, out count);
+                _dictPieceCnt.TryGetValue(ag, out count);
                 _dictPieceCnt[ag] = count * factor;
             }
         }
