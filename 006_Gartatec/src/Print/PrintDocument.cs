@@ -781,8 +781,8 @@ namespace Gartatec.Print
 				PrintBlock block = new PrintBlock();
 				block.Height = 20;
 				block.Width = thePage.Document.BoundingRect.Width;
-                block.FillColor = (PrintColor)0x00FFFFFFu;
-                block.BorderColor = 0x00FFFFFFu;
+                block.FillColor = (PrintColor)PrintColor.Transparent;
+                block.BorderColor = PrintColor.Transparent;
 				if (thePage.BorderPen != null)
 					block.Margin = new BorderPrt(thePage.BorderPen.Thickness / 2);
 				thePage.Children.Add(block);
