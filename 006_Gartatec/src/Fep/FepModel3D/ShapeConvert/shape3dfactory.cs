@@ -98,7 +98,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           WallInnerOffsetZ = 0.6000000238418579,
           WallOuterOffsetZ = -6.0
         };
-      M3d.Stairway.ZFightingOption zFightingOption1 = 
+      M3d.Stairway.ZFightingOption stairwayZFightingOption = 
         new M3d.Stairway.ZFightingOption()
         {
           StairwayStepRiseOffsetZ = 1.0
@@ -107,23 +107,23 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       foreach (IRoom m2Room in m2Rooms)
       {
         M3dRoom m3dRoom = this.CreateRoom(m2Room);
-        Surface[] surfaces1;
-        TriangulationAPIs.GetRoomSurfaces(m3dRoom, zFightingOption, out surfaces1);
-        surfaceList.AddRange((IEnumerable<Surface>) surfaces1);
+        Surface[] roomSurfaces;
+        TriangulationAPIs.GetRoomSurfaces(m3dRoom, zFightingOption, out roomSurfaces);
+        surfaceList.AddRange((IEnumerable<Surface>) roomSurfaces);
       }
       foreach (ITopElevation m2Elevation in m2Elevations)
       {
         M3dElevation m3dElevation = this.CreateTopElevation(m2Elevation);
-        Surface[] surfaces2;
-        TriangulationAPIs.GetElevationSurfaces(m3dElevation, zFightingOption, out surfaces2);
-        surfaceList.AddRange((IEnumerable<Surface>) surfaces2);
+        Surface[] elevationSurfaces;
+        TriangulationAPIs.GetElevationSurfaces(m3dElevation, zFightingOption, out elevationSurfaces);
+        surfaceList.AddRange((IEnumerable<Surface>) elevationSurfaces);
       }
       foreach (IStairway m2Stairway in m2Stairways)
       {
         M3dStairway m3dStairway = this.CreateStairway(m2Stairway as IFepStairway);
-        Surface[] surfaces3;
-        TriangulationAPIs.GetStairwaySurfaces(m3dStairway, zFightingOption1, out surfaces3);
-        surfaceList.AddRange((IEnumerable<Surface>) surfaces3);
+        Surface[] stairwaySurfaces;
+        TriangulationAPIs.GetStairwaySurfaces(m3dStairway, stairwayZFightingOption, out stairwaySurfaces);
+        surfaceList.AddRange((IEnumerable<Surface>) stairwaySurfaces);
       }
       rc = Shape3DFactory.GetBoundingRect(m2Rooms, m2Elevations, m2Stairways);
       surfaces = surfaceList.ToArray();
@@ -271,9 +271,9 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       WallToolkit.GetWallRegionIndexes(((IPrism) m2Room).Floor, out holeCount, out wallRegionIndex);
       for (int index = 0; index < holeCount; ++index)
         m3dRoom.Floor.Holes.Add(new M3dFloorSkeleton());
-      List<M3dFloorSkeleton> m3dFloorSkeletonList1 = new List<M3dFloorSkeleton>();
-      m3dFloorSkeletonList1.Add(m3dRoom.Floor.Contour);
-      m3dFloorSkeletonList1.AddRange((IEnumerable<M3dFloorSkeleton>) m3dRoom.Floor.Holes);
+      List<M3dFloorSkeleton> skeletons = new List<M3dFloorSkeleton>();
+      skeletons.Add(m3dRoom.Floor.Contour);
+      skeletons.AddRange((IEnumerable<M3dFloorSkeleton>) m3dRoom.Floor.Holes);
       // Every map entry, including missing walls, adds exactly one M3dWall. m3dRoom.Walls
       // therefore stays index-aligned with wallMaps, which the door, window and wall-elevation
       // placement below depends on.
@@ -297,11 +297,11 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           List<M3dWallSectionPart> m3dWallSectionPartList = new List<M3dWallSectionPart>();
           for (int index = 0; index < innerPieces.Length; ++index)
           {
-            Line2D inner1 = innerPieces[index];
-            Line2D outer1 = outerPieces[index];
-            M3dWallSectionPart m3dWallSectionPart = new M3dWallSectionPart(inner1, outer1);
+            Line2D innerPiece = innerPieces[index];
+            Line2D outerPiece = outerPieces[index];
+            M3dWallSectionPart m3dWallSectionPart = new M3dWallSectionPart(innerPiece, outerPiece);
             m3dWallSectionPartList.Add(m3dWallSectionPart);
-            m3dFloorSkeletonList1[wallRegionIndex[wall]].Inners.Add(inner1);
+            skeletons[wallRegionIndex[wall]].Inners.Add(innerPiece);
           }
           Point2D point2d = new Point2D(center.X, center.Y);
           M3dWallSectionArc wallSectionLine = new M3dWallSectionArc(point2d, m3dWallSectionPartList.ToArray());
@@ -319,10 +319,10 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
         }
         else
         {
-          Line2D line2D1 = Shape3DFactory.ConvertToLine2D(inner);
-          Line2D line2D2 = Shape3DFactory.ConvertToLine2D(outer);
-          M3dWallSectionLine wallSectionLine = new M3dWallSectionLine(new M3dWallSectionPart(line2D1, line2D2));
-          m3dFloorSkeletonList1[wallRegionIndex[wall]].Inners.Add(line2D1);
+          Line2D innerLine = Shape3DFactory.ConvertToLine2D(inner);
+          Line2D outerLine = Shape3DFactory.ConvertToLine2D(outer);
+          M3dWallSectionLine wallSectionLine = new M3dWallSectionLine(new M3dWallSectionPart(innerLine, outerLine));
+          skeletons[wallRegionIndex[wall]].Inners.Add(innerLine);
           m3dRoom.Walls.Add(new M3dWall(wallSectionLine)
           {
             IsVisible = !wall.FloorLine.MissingWall,
@@ -335,10 +335,10 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           bool lineMissingWall = inner is IFloorLine && ((IFloorLine) inner).MissingWall;
           collect.Add(new WallToolkit.LineTransPair(lineMissingWall, inner, outer, new Line2D[1]
           {
-            line2D1
+            innerLine
           }, new Line2D[1]
           {
-            line2D2
+            outerLine
           }));
         }
       }
@@ -360,8 +360,8 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           bool matched = WallToolkit.MatchOuterLineInCaches(collect, line, out matchOuter, out missingWall);
           if (matched)
           {
-            Point2D point2d1 = new Point2D(line.From.X, line.From.Y);
-            Point2D point2d2 = new Point2D(line.To.X, line.To.Y);
+            Point2D fromPoint = new Point2D(line.From.X, line.From.Y);
+            Point2D toPoint = new Point2D(line.To.X, line.To.Y);
             Line2D[] snapped = matchOuter;
             int length = snapped.Length;
             // Snap the matched pieces to the contour line's own endpoints: the first piece takes
@@ -370,13 +370,13 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
             // the first, so the result is line.From to line.To.
             snapped[0] = new Line2D()
             {
-              From = point2d1,
+              From = fromPoint,
               To = snapped[0].To
             };
             snapped[length - 1] = new Line2D()
             {
               From = snapped[length - 1].From,
-              To = point2d2
+              To = toPoint
             };
             pieces = ((IEnumerable<Line2D>) snapped).ToArray<Line2D>();
           }
@@ -385,15 +385,15 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
             {
               Shape3DFactory.ConvertToLine2D(line)
             };
-          m3dFloorSkeletonList1[contourIndex].Outers.AddRange((IEnumerable<Line2D>) pieces);
+          skeletons[contourIndex].Outers.AddRange((IEnumerable<Line2D>) pieces);
           missingWallAt[lineIndex] = missingWall;
           // Only unmatched contour lines count as missing parts. Their position and length are
           // recorded so the later pass can remove them again.
           if (!matched)
           {
-            missingPartStart[lineIndex] = m3dFloorSkeletonList1[contourIndex].OuterMissingParts.Count;
+            missingPartStart[lineIndex] = skeletons[contourIndex].OuterMissingParts.Count;
             missingPartLength[lineIndex] = pieces.Length;
-            m3dFloorSkeletonList1[contourIndex].OuterMissingParts.AddRange((IEnumerable<Line2D>) pieces);
+            skeletons[contourIndex].OuterMissingParts.AddRange((IEnumerable<Line2D>) pieces);
           }
           ++lineIndex;
         }
@@ -408,10 +408,10 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           int partStart = ((IEnumerable<int>) missingPartStart.Values).ElementAt<int>(entry);
           int length = ((IEnumerable<int>) missingPartLength.Values).ElementAt<int>(entry);
           // The next neighbour wraps to index 0 after the last contour line.
-          int nextIndex = missingLineIndex + 1 < m3dFloorSkeletonList1[contourIndex].Outers.Count ? missingLineIndex + 1 : 0;
-          int prevIndex = missingLineIndex - 1 >= 0 ? missingLineIndex - 1 : m3dFloorSkeletonList1[contourIndex].Outers.Count;
+          int nextIndex = missingLineIndex + 1 < skeletons[contourIndex].Outers.Count ? missingLineIndex + 1 : 0;
+          int prevIndex = missingLineIndex - 1 >= 0 ? missingLineIndex - 1 : skeletons[contourIndex].Outers.Count;
           if ((missingWallAt.ContainsKey(nextIndex) && missingWallAt[nextIndex]) || missingWallAt.ContainsKey(prevIndex) && missingWallAt[prevIndex])
-            m3dFloorSkeletonList1[contourIndex].OuterMissingParts.RemoveRange(partStart, length);
+            skeletons[contourIndex].OuterMissingParts.RemoveRange(partStart, length);
         }
       }
       // Distinct keeps a unit that is both owned and docked from being processed twice.
@@ -577,7 +577,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
     {
       // The tallest wall gives the height, and 0 when there are no walls.
       double height = ((IEnumerable<double>) eleWalls.Select<IWall, double>((Func<IWall, double>) (wall => wall.Height))).DefaultIfEmpty<double>().Max<double>();
-      M3dElevation m3dElevation1 = 
+      M3dElevation elevation = 
         new M3dElevation()
         {
           Height = height,
@@ -585,20 +585,20 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
         };
       Region2dObj geoRegion = ((IAreaShape) eleFloor).GeoRegion as Region2dObj;
-      M3dElevationEdge[] elevationEdges1 = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
-      m3dElevation1.Polygon.AddRange((IEnumerable<M3dElevationEdge>) elevationEdges1);
+      M3dElevationEdge[] edges = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
+      elevation.Polygon.AddRange((IEnumerable<M3dElevationEdge>) edges);
       for (int index = 0; index < geoRegion.HoleCount; ++index)
       {
         Polygon2dObj hole = geoRegion.GetHole(index);
-        M3dElevationEdge[] elevationEdges2 = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
-        m3dElevation1.Holes.Add(elevationEdges2);
+        M3dElevationEdge[] holeEdges = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
+        elevation.Holes.Add(holeEdges);
       }
       foreach (IElevation floorElevation in (IEnumerable<IElevation>) eleFloorElevations)
       {
-        M3dElevation m3dElevation2 = this.CreateElevation(floorElevation);
-        m3dElevation1.CeilingOuterElevations.Add(m3dElevation2);
+        M3dElevation nestedElevation = this.CreateElevation(floorElevation);
+        elevation.CeilingOuterElevations.Add(nestedElevation);
       }
-      return m3dElevation1;
+      return elevation;
     }
 
     /// <summary>
@@ -615,7 +615,7 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
       // Sunken elevations get a negative height.
       if (isSunken)
         height *= -1.0;
-      M3dElevation m3dElevation1 = 
+      M3dElevation elevation = 
         new M3dElevation()
         {
           Height = height,
@@ -623,20 +623,20 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
           new M3dBackgroundImage(this.GetImageInFloor(eleFloor), (object) eleFloor)
         };
       Region2dObj geoRegion = ((IAreaShape) eleFloor).GeoRegion as Region2dObj;
-      M3dElevationEdge[] elevationEdges1 = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
-      m3dElevation1.Polygon.AddRange((IEnumerable<M3dElevationEdge>) elevationEdges1);
+      M3dElevationEdge[] edges = this.GetElevationEdges(((IEnumerable<Line2dObj>) geoRegion.Lines).ToArray<Line2dObj>());
+      elevation.Polygon.AddRange((IEnumerable<M3dElevationEdge>) edges);
       for (int index = 0; index < geoRegion.HoleCount; ++index)
       {
         Polygon2dObj hole = geoRegion.GetHole(index);
-        M3dElevationEdge[] elevationEdges2 = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
-        m3dElevation1.Holes.Add(elevationEdges2);
+        M3dElevationEdge[] holeEdges = this.GetElevationEdges(((IEnumerable<Line2dObj>) hole.Lines).ToArray<Line2dObj>());
+        elevation.Holes.Add(holeEdges);
       }
       foreach (IElevation floorElevation in (IEnumerable<IElevation>) eleFloorElevations)
       {
-        M3dElevation m3dElevation2 = this.CreateElevationWithSunken(floorElevation);
-        m3dElevation1.CeilingOuterElevations.Add(m3dElevation2);
+        M3dElevation nestedElevation = this.CreateElevationWithSunken(floorElevation);
+        elevation.CeilingOuterElevations.Add(nestedElevation);
       }
-      return m3dElevation1;
+      return elevation;
     }
 
     private M3dElevationEdge[] GetElevationEdges(Line2dObj[] geoLines)
@@ -704,12 +704,12 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
     /// </summary>
     private static Line2D ConvertToLine2D(Line2dObj line)
     {
-      Point2D point2d1 = new Point2D(line.From.X, line.From.Y);
-      Point2D point2d2 = new Point2D(line.To.X, line.To.Y);
+      Point2D fromPoint = new Point2D(line.From.X, line.From.Y);
+      Point2D toPoint = new Point2D(line.To.X, line.To.Y);
       return new Line2D()
       {
-        From = point2d1,
-        To = point2d2
+        From = fromPoint,
+        To = toPoint
       };
     }
 
