@@ -559,19 +559,19 @@ namespace Gartatec.GeometryLib.ClipperEx
             Line2dObj line = null;
             for (int i = 0; i < s_lineInfos.Count; i++)
             {
-                var obj = s_lineInfos[i];
+                var lineInfo = s_lineInfos[i];
 
                 long deltaLine;
                 // An entry registered from pt1 is tested against pt2, and the reverse, so the
                 // point tested is always the other end from the one that named the line.
-                if (is_onpath(obj.Poly, obj.Paths, obj.Index, obj.IsLhs ? pt2 : pt1, out deltaLine))
+                if (is_onpath(lineInfo.Poly, lineInfo.Paths, lineInfo.Index, lineInfo.IsLhs ? pt2 : pt1, out deltaLine))
                 {
-                    return obj.Line;
+                    return lineInfo.Line;
                 }
                 else if (deltaLine < miniDisAbs)
                 {
                     miniDisAbs = deltaLine;
-                    line = obj.Line;
+                    line = lineInfo.Line;
                 }
             }
 
