@@ -1568,15 +1568,15 @@ namespace Gartatec.Production
             // square metres depending on the measure system of the roll's unit.
             if (rp != null && rp.UnitType == ProductUnitType.Length)
             {
-                string str1 = LogicalToUnitString(logical / rp.Width, prod.Unit, onlyNumber);
+                string lengthText = LogicalToUnitString(logical / rp.Width, prod.Unit, onlyNumber);
                 if (onlyNumber)
                 {
-                    return str1;
+                    return lengthText;
                 }
 
                 MeasureSystem sys = Measure.GetMeasureSystem((LengthUnit)GetMeasureUnit(prod.Unit));
-                string str2 = LogicalToUnitString(logical, sys == MeasureSystem.Imperial ? ProductUnit.SquareFeet : ProductUnit.SquareMeter, false);
-                return str1 + "(" + str2 + ")";
+                string areaText = LogicalToUnitString(logical, sys == MeasureSystem.Imperial ? ProductUnit.SquareFeet : ProductUnit.SquareMeter, false);
+                return lengthText + "(" + areaText + ")";
             }
             else
             {
@@ -2175,7 +2175,7 @@ namespace Gartatec.Production
                 return price;
             }
 
-            return new PrecisionDouble(tmp * pd.Value, (int)pd.Precision);
+            return new PrecisionDouble(tmp * pd.Value, pd.Precision);
         }
 
         public static PrecisionDouble? GetMarkupPrice(PrecisionDouble costPrice, PrecisionDouble markup, PrecisionDouble? roundup)
@@ -2440,7 +2440,7 @@ namespace Gartatec.Production
             {
                 // Reads the stored flag, not ColoringSymbol. With coloring off, a fixed value
                 // replaces the display color.
-                return (uint)(_coloringSymbol ? _displayColor : 0xFF_FF_FF);
+                return _coloringSymbol ? _displayColor : 0xFF_FF_FF;
             }
         }
 
@@ -3007,7 +3007,7 @@ namespace Gartatec.Production
                 // below uses the clamped value, so assigning -0.05 when the addon is already 0
                 // raises nothing.
                 double val = Math.Max(value.Value, 0);
-                PrecisionDouble pd = new PrecisionDouble(val, (int)value.Precision);
+                PrecisionDouble pd = new PrecisionDouble(val, value.Precision);
                 if (_wasteAddon == pd)
                 {
                     return;
