@@ -81,8 +81,8 @@ namespace Gartatec.Fep.App
 
         /// <summary>
         /// Seeds the option from the layout options of the first estimate area whose result for
-        /// this product is a roll result. The direction is always forced to PREFERRED and the speed
-        /// to DEFAULT. With a null model or product, or with no roll result, a new option with
+        /// this product is a roll result. The direction is always forced to Auto and the speed to
+        /// Fastest. With a null model or product, or with no roll result, a new option with
         /// those two values is returned.
         /// </summary>
         public static RollEstimateOption CreateRollEstimateOption(IFepModel model, Production.IProduct product)
