@@ -190,7 +190,7 @@ namespace Gartatec.Print
 
             double cw = BoundingRect.Width - Margin.HorizontalSum;
             double totalW = 0.0;
-            List<KeyValuePair<PrintObj, double>> wqs = new List<KeyValuePair<PrintObj, double>>();
+            List<KeyValuePair<PrintObj, double>> weightedChildren = new List<KeyValuePair<PrintObj, double>>();
 
             foreach (PrintObj po in Children)
             {
@@ -205,7 +205,7 @@ namespace Gartatec.Print
                         }
                         else
                         {
-                            wqs.Add(new KeyValuePair<PrintObj, double>(po, 1.0));
+                            weightedChildren.Add(new KeyValuePair<PrintObj, double>(po, 1.0));
                         }
                         break;
                     case ColWidthType.Pixel:
@@ -222,20 +222,20 @@ namespace Gartatec.Print
                         totalW += po.BoundingRect.Width;
                         break;
                     case ColWidthType.Star:
-                        wqs.Add(new KeyValuePair<PrintObj, double>(po, Math.Abs(po.ColumnWidthValue.WidthValue)));
+                        weightedChildren.Add(new KeyValuePair<PrintObj, double>(po, Math.Abs(po.ColumnWidthValue.WidthValue)));
                         break;
                     default:
-                        wqs.Add(new KeyValuePair<PrintObj, double>(po, 1.0));
+                        weightedChildren.Add(new KeyValuePair<PrintObj, double>(po, 1.0));
                         break;
                 }
             }
 
-            if (wqs.Count != 0)
+            if (weightedChildren.Count != 0)
             {
                 double rw = cw - totalW;
 
                 double total = 0.0;
-                foreach (KeyValuePair<PrintObj, double> kv in wqs)
+                foreach (KeyValuePair<PrintObj, double> kv in weightedChildren)
                     total += kv.Value;
 
                 double part;
@@ -250,7 +250,7 @@ namespace Gartatec.Print
                 if (!PrtMath.IsFinite(part))
                     part = 0.0;
 
-                foreach (KeyValuePair<PrintObj, double> kv in wqs)
+                foreach (KeyValuePair<PrintObj, double> kv in weightedChildren)
                 {
                     kv.Key.BoundingRect.SetWidth(part * kv.Value);
                 }
