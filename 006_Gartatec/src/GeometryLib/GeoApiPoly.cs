@@ -361,10 +361,10 @@ namespace Gartatec.GeometryLib
                     int indexLine = (useLhsIndex ? inter.indexLhs : inter.indexRhs);
                     if (indexLine != i) break;
 
-                    bool bOnOtherTo = (useLhsIndex ? inter.cross.IsOnLhsFrom : inter.cross.IsOnRhsFrom);
+                    bool bOnOwnFrom = (useLhsIndex ? inter.cross.IsOnLhsFrom : inter.cross.IsOnRhsFrom);
                     // A hit on this line's own From vertex does not cut the line; it only forces
                     // the first piece to be re-tested.
-                    if (bOnOtherTo)
+                    if (bOnOwnFrom)
                     {
                         bOnFrom = true;
                         lineStart++;
