@@ -1122,10 +1122,10 @@ namespace Gartatec.GeometryLib
             Vector2d? otherConstraint = null;
             List<Line2dObj> linesRight = new List<Line2dObj>(rhsInfo.PolyLines);
             linesRight.Sort(CompareLinePosX);
-            for (int iLhs = 0; iLhs < linesRight.Count; iLhs++)
+            for (int iRhs = 0; iRhs < linesRight.Count; iRhs++)
             {
                 
-                Line2dObj lineRight = linesRight[iLhs];
+                Line2dObj lineRight = linesRight[iRhs];
                 Rect2d rcLine = lineRight.BoundingRect;
                 // Lines starting right of the shape's right edge at the best spot found so far are
                 // skipped.
@@ -1163,7 +1163,7 @@ namespace Gartatec.GeometryLib
                 if (alignedPolysRhs.Count == 1) rhs = alignedPolysRhs[0].PolyInfo;
                 else rhs = Poly2dInfo.GetPolyInfo(alignedPolysRhs);
 
-                Point2d basisBottomRight = lhs.BoundingRect.BottomLeft;
+                Point2d basisBottomLeft = lhs.BoundingRect.BottomLeft;
 
                 for (int i = 0; i < lhs.PolyLineCount; i++)
                 {
@@ -1187,7 +1187,7 @@ namespace Gartatec.GeometryLib
                     #endregion
 
                     // Each anchor starts from the shape's rotated start position.
-                    lhs.Offset(basisBottomRight - lhs.BoundingRect.BottomLeft);
+                    lhs.Offset(basisBottomLeft - lhs.BoundingRect.BottomLeft);
                     // The slide is limited to the line's own length in its direction, e.g. [0, 30]
                     // for an upward line of length 30 and [-30, 0] for a downward one.
                     Interval step = bAlign2Down ? new Interval(-alignedLine.Length, 0) : new Interval(0, alignedLine.Length);
@@ -1217,7 +1217,7 @@ namespace Gartatec.GeometryLib
 
                     if (!success) continue;
 
-                    Vector2d offsetVec = lhs.BoundingRect.BottomLeft - basisBottomRight;
+                    Vector2d offsetVec = lhs.BoundingRect.BottomLeft - basisBottomLeft;
                     // A move found in the rotated frame, turned back, is the move for the
                     // unrotated shape.
                     offsetVec.Rotate(- angToAlign);
@@ -1576,14 +1576,14 @@ namespace Gartatec.GeometryLib
         /// limitation. Example: [2, 5] into [10, 20] gives [8, 15]. Returns null when M &lt; L, or
         /// when the container's tag is nonzero and differs from the piece's.
         /// </summary>
-        private static Interval? GetPlaceInterval1In1(KeyValuePair<Interval, int> placeInterval, KeyValuePair<Interval, int> containerIntervals, Interval limitation)
+        private static Interval? GetPlaceInterval1In1(KeyValuePair<Interval, int> placeInterval, KeyValuePair<Interval, int> containerInterval, Interval limitation)
         {
             double length = placeInterval.Key.Length;
-            double lengthContainer = containerIntervals.Key.Length;
+            double lengthContainer = containerInterval.Key.Length;
             if (GeoMath.AreGeoLess(lengthContainer, length)) return null;
-            if (containerIntervals.Value != 0 && containerIntervals.Value != placeInterval.Value) return null;
+            if (containerInterval.Value != 0 && containerInterval.Value != placeInterval.Value) return null;
 
-            double min = containerIntervals.Key.Min - placeInterval.Key.Min;
+            double min = containerInterval.Key.Min - placeInterval.Key.Min;
             double max = min + lengthContainer - length;
             Interval interv = new Interval(min, max);
             if (limitation.Intersect(interv, ref interv)) return interv;
@@ -1605,14 +1605,14 @@ namespace Gartatec.GeometryLib
             if (polyLines.Count == 0 || rhsLines.Count == 0) return;
 
             // Start side for walking the scan polygon's outline against poly.
-            int isLhsFirstInRhs = poly.Contains(rhsLines[0].From);
+            int rhsFirstInLhs = poly.Contains(rhsLines[0].From);
 
             List<Intersection2d> intersections = new List<Intersection2d>();
             GeoApiLineSet.GetIntersectionsWithLineSet(polyLines, rhsLines, intersections
                 , poly.BoundingRect, scanPoly.BoundingRect
                 , LinePart.OnFrom | LinePart.InLine, LinePart.OnFrom | LinePart.InLine
                 , true, true, true, sortByX);
-            if (intersections.Count == 0 && isLhsFirstInRhs < 0) return;
+            if (intersections.Count == 0 && rhsFirstInLhs < 0) return;
 
             if (! onlyIntersection)
             {
@@ -1620,17 +1620,17 @@ namespace Gartatec.GeometryLib
                 using (ObjDataStore.StoreAndClearListData(rhsLines, true))
                 using (ObjDataStore.StoreAndClearListData(polyLines))
                 {
-                    GetRoutes(sp, poly, intersections, routes, isLhsFirstInRhs, routesInside, false, 0, true, false);
+                    GetRoutes(sp, poly, intersections, routes, rhsFirstInLhs, routesInside, false, 0, true, false);
                 } 
 
                 for (int i = 0; i < routes.Count; i++)
                 {
-                    List<Line2dObj> def = routes[i];
-                    for (int j = 0; j < def.Count; j++)
+                    List<Line2dObj> route = routes[i];
+                    for (int j = 0; j < route.Count; j++)
                     {
-                        Line2dObj defLine = def[j];
+                        Line2dObj routeLine = route[j];
                         // Each piece's Data is read back as the scan line it lies on.
-                        Line2dAbs rhsLine = defLine.Data as Line2dAbs;
+                        Line2dAbs rhsLine = routeLine.Data as Line2dAbs;
                         // Connecting and closing lines of the scan polygon carry the scan polygon
                         // as Data and are skipped.
                         if (rhsLine.Data == scanPoly) continue; // end line of scanPoly
@@ -1641,14 +1641,14 @@ namespace Gartatec.GeometryLib
                             rhsIntervals = new List<KeyValuePair<Interval, int>>();
                             scanIntervals[rhsLine] = rhsIntervals;
                         }
-                        if (routesInside && poly.BoundingRect.Contains(defLine.BoundingRect) < 0)
+                        if (routesInside && poly.BoundingRect.Contains(routeLine.BoundingRect) < 0)
                         {
                             LogGeo.LogWarn("GeoApiPoly.GetAllPointInRhsInterval abnormal.");
                             continue; 
                         }
                         Interval interv;
-                        if (rhsLine.Data == null) interv = defLine.Project(rhsLine.From, rhsLine.Vector.Angle);
-                        else interv = defLine.Project(rhsLine.To, rhsLine.Vector.Angle.Reverse);
+                        if (rhsLine.Data == null) interv = routeLine.Project(rhsLine.From, rhsLine.Vector.Angle);
+                        else interv = routeLine.Project(rhsLine.To, rhsLine.Vector.Angle.Reverse);
                         AddInteval(rhsIntervals, new KeyValuePair<Interval, int>(interv, 0));
                     }
                 }
@@ -1806,9 +1806,9 @@ namespace Gartatec.GeometryLib
                 lines.Add(ln);
             }
             // bottom line
-            Line2d ln3 = new Line2d(lines[lines.Count - 1].To, lines[0].From);
-            ln3.Data = poly;
-            lines.Add(ln3);
+            Line2d closingLine = new Line2d(lines[lines.Count - 1].To, lines[0].From);
+            closingLine.Data = poly;
+            lines.Add(closingLine);
             poly.CreateDirect(lines);
             return poly;
         }
