@@ -1864,10 +1864,9 @@ namespace Gartatec.GeometryLib
         /// </summary>
         public static bool BrutalPlaceBottomLeft(Poly2dInfo placeInfo, Poly2dInfo containerInfo, double paceSpace)
         {
-            double ps = paceSpace;
             double maxOverlap = 0;
             // paceSpace must be positive: it divides the free height and is the smallest step.
-            if (GeoMath.AreGeoLessOrEqual(ps, maxOverlap)) return false;
+            if (GeoMath.AreGeoLessOrEqual(paceSpace, maxOverlap)) return false;
             if (GeoMath.AreGeoGreater(placeInfo.BoundingRect.Width, containerInfo.BoundingRect.Width)
                 || GeoMath.AreGeoGreater(placeInfo.BoundingRect.Height, containerInfo.BoundingRect.Height)
                 || GeoMath.AreGeoGreater(Math.Abs(placeInfo.SignedArea), Math.Abs(containerInfo.SignedArea))
