@@ -1923,7 +1923,7 @@ namespace Gartatec.GeometryLib
             placeInfo.Offset(new Vector2d(containerInfo.BoundingRect.Left - placeInfo.BoundingRect.Left, 0));
             List<Polygon2dObj> remained = null;
             List<Polygon2dObj> newPolys = null;
-            int? stepCount = null;
+            int? sourcePolyCount = null;
             while(containerInfo.BoundingRect.XInterval.Contains(placeInfo.BoundingRect.XInterval) >= 0)
             {
                 if (remained == null) remained = new List<Polygon2dObj>();
@@ -1934,13 +1934,13 @@ namespace Gartatec.GeometryLib
                 GetBoolean(out intersected, placeInfo, containerInfo, remained, newPolys, true, true, true, false, true);
                 if (!intersected)
                 {
-                    if (!stepCount.HasValue)
+                    if (!sourcePolyCount.HasValue)
                     {
                         List<Polygon2dObj> origPolys = new List<Polygon2dObj>();
                         placeInfo.GetSourcePolygon2dObjs(origPolys);
-                        stepCount = origPolys.Count;
+                        sourcePolyCount = origPolys.Count;
                     }
-                    if (newPolys.Count == stepCount.Value) return true;
+                    if (newPolys.Count == sourcePolyCount.Value) return true;
                 }
 
                 Poly2dInfo remainedPoly = Poly2dInfo.GetPolyInfo(newPolys);
@@ -2188,11 +2188,11 @@ namespace Gartatec.GeometryLib
             for (int i = 0; i < poly.PolyLines.Count; i++)
             {
                 Line2dObj line = poly.PolyLines[i];
-                int ivPrev = poly.GetPrevLineIndex(i);
+                int prevLineIndex = poly.GetPrevLineIndex(i);
                 IntersectionVertex iv = new IntersectionVertex();
                 iv.sharedPoint = line.From;
                 // A corner lies on the previous line and on its own line.
-                iv.sharedLines.Add(ivPrev);
+                iv.sharedLines.Add(prevLineIndex);
                 iv.sharedLines.Add(i);
                 ivAll.Add(iv);
             }
@@ -2591,11 +2591,11 @@ namespace Gartatec.GeometryLib
         public static bool GetSplittedRegion(this Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, pt, ang, out poly1, out poly1Info, divideRoutes)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, pt, ang, out poly1, out poly2Info, divideRoutes)) return false;
             
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
@@ -2637,9 +2637,9 @@ namespace Gartatec.GeometryLib
             basisRoutes.Add(basisLines);
 
             List<IList<Line2dObj>> retRoutes = new List<IList<Line2dObj>>();
-            Polygon2dObj polyInfo = rgn;
-            if (rgn is Region2dObj) polyInfo = (rgn as Region2dObj).Frame;
-            GetSplitRoutesInRgn(polyInfo, basisRoutes, retRoutes, false);
+            Polygon2dObj outline = rgn;
+            if (rgn is Region2dObj) outline = (rgn as Region2dObj).Frame;
+            GetSplitRoutesInRgn(outline, basisRoutes, retRoutes, false);
             if (retRoutes.Count == 0) return false;
 
             Line2dObj key = null;
@@ -2660,21 +2660,21 @@ namespace Gartatec.GeometryLib
             if (key == null) return false;
 
 
-            List<Line2dObj> p = new List<Line2dObj>();
-            p.Add(key);
+            List<Line2dObj> splitRoute = new List<Line2dObj>();
+            splitRoute.Add(key);
             List<IList<Line2dObj>> splitRoutes = new List<IList<Line2dObj>>();
-            splitRoutes.Add(p);
+            splitRoutes.Add(splitRoute);
             return GetDivideRegion(rgn, splitRoutes, false, out poly1, out poly2, divideRoutes);
         }
 
         public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly1Info)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly2Info)) return false;
 
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
@@ -2690,11 +2690,11 @@ namespace Gartatec.GeometryLib
         public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly1Info, divideRoutes)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly2Info, divideRoutes)) return false;
 
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
