@@ -2716,7 +2716,7 @@ namespace Gartatec.GeometryLib
             if (splitRoutesInRgn.Count == 0) return false;
 
             List<Polygon2dObj> splitPolysLeft = new List<Polygon2dObj>();
-            Polygon2dObj tmp = rgn;
+            Polygon2dObj pieceToCut = rgn;
             // Each route cuts the piece left by the previous one. A separate second piece is
             // collected; a cut that gives the same object on both sides just replaces the first
             // piece.
@@ -2724,9 +2724,9 @@ namespace Gartatec.GeometryLib
             {
                 Polygon2dObj ret1, ret2;
                 List<Line2dObj> divide;
-                if (!GetSplittedRegion(tmp, splitRoutesInRgn[i], copyLineData, out divide, out ret1, out ret2)) continue;
+                if (!GetSplittedRegion(pieceToCut, splitRoutesInRgn[i], copyLineData, out divide, out ret1, out ret2)) continue;
                 divideRoutes.Add(divide);
-                tmp = ret1;
+                pieceToCut = ret1;
                 poly1 = ret1;
                 if (ret1 != ret2 && ret2 != null) splitPolysLeft.Add(ret2);
             }
@@ -2923,20 +2923,20 @@ namespace Gartatec.GeometryLib
                 // use connected line to calc if the region is split.
                 ConnectedLinesPoly2dInfo basisPoly = new ConnectedLinesPoly2dInfo(basisRoute);
                 List<List<Line2dObj>> lhs = new List<List<Line2dObj>>();
-                List<List<Line2dObj>> tmp = new List<List<Line2dObj>>();
+                List<List<Line2dObj>> piecesInRgn = new List<List<Line2dObj>>();
                 using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // each piece's Data is the route line it comes from
                 {
-                    GetRoutes(rgnInfo, basisPoly, true, true, lhs, tmp, true, false);
-                    basisPoly.RemoveCloseLineFromRoute(tmp);
+                    GetRoutes(rgnInfo, basisPoly, true, true, lhs, piecesInRgn, true, false);
+                    basisPoly.RemoveCloseLineFromRoute(piecesInRgn);
                 }
                 
-                foreach (List<Line2dObj> sr in tmp)
+                foreach (List<Line2dObj> piece in piecesInRgn)
                 {
                     if (!copyLineData)
                     {
-                        foreach (Line2dObj ln in sr) ln.Data = null;
+                        foreach (Line2dObj ln in piece) ln.Data = null;
                     }
-                    splitRoutes.Add(sr);
+                    splitRoutes.Add(piece);
                 }
             }
         }
