@@ -3473,24 +3473,24 @@ namespace Gartatec.GeometryLib
             if (GeoMath.AreGeoLess(absPos.Y, validScanLines[0].From.Y)
             || GeoMath.AreGeoGreater(absPos.Y, validScanLines[validScanLines.Count - 1].To.Y)) return null;
 
-            double tmpTop = 0;
-            double tmpTotal = 0;
+            double lengthBelow = 0;
+            double totalLength = 0;
             for (int i = 0; i < validScanLines.Count; i++)
             {
                 Line2dObj ln = validScanLines[i];
-                tmpTotal += ln.Length;
+                totalLength += ln.Length;
                 if (GeoMath.AreGeoLess(ln.To.Y, absPos.Y))
                 {
-                    tmpTop += ln.Length;
+                    lengthBelow += ln.Length;
                 }
                 else if (GeoMath.AreGeoLess(ln.From.Y, absPos.Y))
                 {
-                    tmpTop += absPos.Y - ln.From.Y;
+                    lengthBelow += absPos.Y - ln.From.Y;
                 }
             }
 
             double relPosX = (absPos.X - rcContain.Left) / rcContain.Width;
-            double relPosY = tmpTop / tmpTotal;
+            double relPosY = lengthBelow / totalLength;
             // Results outside [0, 1] or not finite give null; a zero-width box gives a non-finite
             // X.
             if (GeoMath.AreGeoLess(relPosX, 0) || GeoMath.AreGeoGreater(relPosX, 1) || !GeoMath.IsFinite(relPosX) || GeoMath.AreGeoLess(relPosY, 0) || GeoMath.AreGeoGreater(relPosY, 1) || !GeoMath.IsFinite(relPosY)) 
@@ -3645,25 +3645,25 @@ namespace Gartatec.GeometryLib
             if (!GeoMath.AreGeoEqual(scaleX, scaleY)) return null;
             if (require.HasValue && !GeoMath.AreGeoEqual(scaleX, require.Value)) return null;
 
-            Point2d tmpPos1 = rc1.BottomLeft;
-            Point2d tmpPos2 = rc2.BottomLeft;
+            Point2d corner1 = rc1.BottomLeft;
+            Point2d corner2 = rc2.BottomLeft;
 
             for (int i = 0; i < poly1.PolyLineCount; i++)
             {
                 Line2dObj ln1 = poly1.PolyLines[i];
                 Line2dObj ln2 = poly2.PolyLines[i];
-                if (!IsSameRatio(ln1.From.X - tmpPos1.X, ln2.From.X - tmpPos2.X, scaleX))
+                if (!IsSameRatio(ln1.From.X - corner1.X, ln2.From.X - corner2.X, scaleX))
                     return null;
-                if (!IsSameRatio(ln1.From.Y - tmpPos1.Y, ln2.From.Y - tmpPos2.Y, scaleX))
+                if (!IsSameRatio(ln1.From.Y - corner1.Y, ln2.From.Y - corner2.Y, scaleX))
                     return null;
                 if (ln1.IsValidArc != ln2.IsValidArc) return null;
                 if (ln1.IsValidArc)
                 {
                     Arc2dAbs arc1 = ln1 as Arc2dAbs;
                     Arc2dAbs arc2 = ln2 as Arc2dAbs;
-                    if (!IsSameRatio(arc1.MidPoint.X - tmpPos1.X, arc2.MidPoint.X - tmpPos2.X, scaleX))
+                    if (!IsSameRatio(arc1.MidPoint.X - corner1.X, arc2.MidPoint.X - corner2.X, scaleX))
                         return null;
-                    if (!IsSameRatio(arc1.MidPoint.Y - tmpPos1.Y, arc2.MidPoint.Y - tmpPos2.Y, scaleX))
+                    if (!IsSameRatio(arc1.MidPoint.Y - corner1.Y, arc2.MidPoint.Y - corner2.Y, scaleX))
                         return null;
                 }
             }
@@ -3711,11 +3711,11 @@ namespace Gartatec.GeometryLib
             int indLeftBottom = NormalizeGetLeftBottomLineIndex(cloned.Lines);
             if (indLeftBottom > 0)
             {
-                List<Line2dObj> tmp = new List<Line2dObj>();
-                for (int i = indLeftBottom; i < cloned.Lines.Count; i++) tmp.Add(cloned.Lines[i]);
-                for (int i = 0; i < indLeftBottom; i++) tmp.Add(cloned.Lines[i]);
+                List<Line2dObj> rotated = new List<Line2dObj>();
+                for (int i = indLeftBottom; i < cloned.Lines.Count; i++) rotated.Add(cloned.Lines[i]);
+                for (int i = 0; i < indLeftBottom; i++) rotated.Add(cloned.Lines[i]);
                 cloned.Lines.Clear();
-                for (int i = 0; i < tmp.Count; i++) cloned.Lines.Add(tmp[i]);
+                for (int i = 0; i < rotated.Count; i++) cloned.Lines.Add(rotated[i]);
             }
             return cloned;
         }
