@@ -802,9 +802,9 @@ namespace Gartatec.Production
 
             for (int i = 0; i < ret.Count; i++)
             {
-                var k = ret[i];
-                var key = k.Key;
-                var value = k.Value;
+                var entry = ret[i];
+                var key = entry.Key;
+                var value = entry.Value;
 
                 // A zero offset is dropped. So is any offset where shifting the remaining units
                 // would overlap themselves, because such an offset cannot be a repeat vector.
@@ -1950,14 +1950,14 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
-                if (o == null)
+                var op = base.GetOperationData(tp, indUnit, tile);
+                if (op == null)
                     return null;
 
                 // Points the second unit at index 1, so it gets its own product, sized by
                 // CopySize.
-                o.Items[1 - indUnit].ProductIndex = 1;
-                return o;
+                op.Items[1 - indUnit].ProductIndex = 1;
+                return op;
             }
         }
 
@@ -2036,16 +2036,16 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
-                if (o == null)
+                var op = base.GetOperationData(tp, indUnit, tile);
+                if (op == null)
                     return null;
 
                 // Unit 1 gets its own product; unit 2 shares index 0 and unit 3 index 1.
-                o.Items[1].ProductIndex = null;
-                o.Items[2].ProductIndex = 0;
-                o.Items[3].ProductIndex = 1;
+                op.Items[1].ProductIndex = null;
+                op.Items[2].ProductIndex = 0;
+                op.Items[3].ProductIndex = 1;
 
-                return o;
+                return op;
             }
         }
 
@@ -2053,12 +2053,12 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
+                var op = base.GetOperationData(tp, indUnit, tile);
                 // Same pieces, but the second tiling GetAllTiling returns.
-                if (o != null)
-                    o.VariantInd = 1;
+                if (op != null)
+                    op.VariantInd = 1;
 
-                return o;
+                return op;
             }
         }
 
@@ -2100,12 +2100,12 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
+                var op = base.GetOperationData(tp, indUnit, tile);
                 // The second plank looks up index 1, so it gets its own product.
-                if (o != null)
-                    o.Items[1 - indUnit].ProductIndex = 1;
+                if (op != null)
+                    op.Items[1 - indUnit].ProductIndex = 1;
 
-                return o;
+                return op;
             }
         }
 
@@ -2164,12 +2164,12 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
+                var op = base.GetOperationData(tp, indUnit, tile);
                 // Same pieces, but the second tiling GetAllTiling returns.
-                if (o != null)
-                    o.VariantInd = 1;
+                if (op != null)
+                    op.VariantInd = 1;
 
-                return o;
+                return op;
             }
         }
 
@@ -2227,12 +2227,12 @@ namespace Gartatec.Production
         {
             protected override OperationData GetOperationData(ITilePattern tp, int indUnit, ITileProduct tile)
             {
-                var o = base.GetOperationData(tp, indUnit, tile);
+                var op = base.GetOperationData(tp, indUnit, tile);
                 // Same placement with tiling index 1.
-                if (o != null)
-                    o.VariantInd = 1;
+                if (op != null)
+                    op.VariantInd = 1;
 
-                return o;
+                return op;
             }
         }
 
