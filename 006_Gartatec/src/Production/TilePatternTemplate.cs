@@ -1277,8 +1277,8 @@ namespace Gartatec.Production
 
                 foreach (var tile in this.Tiles)
                 {
-                    var rr = GetSimilarityRatio(src, tile, ratio, true);
-                    if (rr != null && GeoMath.AreGeoEqual(rr.Value, ratio))
+                    var similarity = GetSimilarityRatio(src, tile, ratio, true);
+                    if (similarity != null && GeoMath.AreGeoEqual(similarity.Value, ratio))
                         return true;
                 }
 
@@ -1454,8 +1454,8 @@ namespace Gartatec.Production
                 {
                     // The ratio is current product over tile. A 600 unit with a 300 tile gives 2,
                     // so another 400 product needs a 200 tile.
-                    var rr = GetSimilarityRatio(tp.TileUnits[0].Tile, tile, null, true);
-                    return rr != null && MatchAllOther(tp, rr.Value, allTiles);
+                    var similarity = GetSimilarityRatio(tp.TileUnits[0].Tile, tile, null, true);
+                    return similarity != null && MatchAllOther(tp, similarity.Value, allTiles);
                 }
                 else
                 {
