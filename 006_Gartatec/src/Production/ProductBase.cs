@@ -992,41 +992,41 @@ namespace Gartatec.Production
                 return false;
             }
 
-            List <KeyValuePair<ITileProduct, List<TileRandomizer>>> lhsdict = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(lhs.InnerRandomizer);
-            List<KeyValuePair<ITileProduct, List<TileRandomizer>>> rhsdict = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(rhs.InnerRandomizer);
+            List <KeyValuePair<ITileProduct, List<TileRandomizer>>> lhsEntries = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(lhs.InnerRandomizer);
+            List<KeyValuePair<ITileProduct, List<TileRandomizer>>> rhsEntries = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(rhs.InnerRandomizer);
 
             //Sort key and value
-            lhsdict.Sort(CompareRndKeyValue);
-            rhsdict.Sort(CompareRndKeyValue);
+            lhsEntries.Sort(CompareRndKeyValue);
+            rhsEntries.Sort(CompareRndKeyValue);
 
             //Compare key and value one by one
-            for (int i = 0; i < lhsdict.Count; i++)
+            for (int i = 0; i < lhsEntries.Count; i++)
             {
-                var lhsol = lhsdict[i];
-                var rhsol = rhsdict[i];
+                var lhsEntry = lhsEntries[i];
+                var rhsEntry = rhsEntries[i];
 
-                if (!lhsol.Key.IsSameWith(rhsol.Key, cmpt))
+                if (!lhsEntry.Key.IsSameWith(rhsEntry.Key, cmpt))
                 {
                     return false;
                 }
 
 
-                if (lhsol.Value.Count != rhsol.Value.Count)
+                if (lhsEntry.Value.Count != rhsEntry.Value.Count)
                 {
                     return false;
                 }
 
-                for (int j = 0; j < lhsol.Value.Count; j++)
+                for (int j = 0; j < lhsEntry.Value.Count; j++)
                 {
-                    TileRandomizer lhstr = lhsol.Value[j];
-                    TileRandomizer rhstr = rhsol.Value[j];
+                    TileRandomizer lhsRandomizer = lhsEntry.Value[j];
+                    TileRandomizer rhsRandomizer = rhsEntry.Value[j];
 
-                    if (!lhstr.Tile.IsSameWith(rhstr.Tile, cmpt))
+                    if (!lhsRandomizer.Tile.IsSameWith(rhsRandomizer.Tile, cmpt))
                     {
                         return false;
                     }
 
-                    if (lhstr.Percent != rhstr.Percent)
+                    if (lhsRandomizer.Percent != rhsRandomizer.Percent)
                     {
                         return false;
                     }
