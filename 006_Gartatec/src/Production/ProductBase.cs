@@ -2026,24 +2026,24 @@ namespace Gartatec.Production
             // Tile patterns sort before every other product. Ties are broken by the collection's
             // folder order, then the normalized path ignoring case with empty paths last, then
             // OrderInFolder, and finally FepID.
-            int lordtp = lhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
-            int rordtp = rhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
-            if (lordtp < rordtp)
+            int lhsTypeOrder = lhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
+            int rhsTypeOrder = rhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
+            if (lhsTypeOrder < rhsTypeOrder)
             {
                 return -1;
             }
-            if (lordtp > rordtp)
+            if (lhsTypeOrder > rhsTypeOrder)
             {
                 return 1;
             }
 
-            int lordpr = pc.GetOrder(lhs.ProductPath);
-            int rordpr = pc.GetOrder(rhs.ProductPath);
-            if (lordpr < rordpr)
+            int lhsPathOrder = pc.GetOrder(lhs.ProductPath);
+            int rhsPathOrder = pc.GetOrder(rhs.ProductPath);
+            if (lhsPathOrder < rhsPathOrder)
             {
                 return -1;
             }
-            if (lordpr > rordpr)
+            if (lhsPathOrder > rhsPathOrder)
             {
                 return 1;
             }
@@ -2169,13 +2169,13 @@ namespace Gartatec.Production
             // Math.Round rounds halves to even by default, so the price snaps to the nearest
             // multiple of the step, not always upward. With a step of 0.25, 12.37 / 0.25 = 49.48
             // rounds to 49, giving 12.25. 12.375 / 0.25 = 49.5 rounds to the even 50, giving 12.5.
-            double tmp = Math.Round(price.Value / pd.Value);
-            if (!GeoMath.IsFinite(tmp))
+            double steps = Math.Round(price.Value / pd.Value);
+            if (!GeoMath.IsFinite(steps))
             {
                 return price;
             }
 
-            return new PrecisionDouble(tmp * pd.Value, pd.Precision);
+            return new PrecisionDouble(steps * pd.Value, pd.Precision);
         }
 
         public static PrecisionDouble? GetMarkupPrice(PrecisionDouble costPrice, PrecisionDouble markup, PrecisionDouble? roundup)
