@@ -436,8 +436,8 @@ namespace Gartatec.Production
 
 				for( int i=0; i < _addons.Count; ++i )
 				{
-					ProductAddon anon = _addons[ i ];
-					if( anon.Method == AddonMethod.Grout ) return anon.Product;
+					ProductAddon addon = _addons[ i ];
+					if( addon.Method == AddonMethod.Grout ) return addon.Product;
 				}
 				return null;
 			}
@@ -505,22 +505,22 @@ namespace Gartatec.Production
 			// Holed offset results are not handled, and the grout is left as it is.
 			if( groutedRgn != null && groutedRgn.HoleCount > 0 ) return false;	// don't handle holed poly
 
-			List<KeyValuePair<Vector2d, Vector2d>> tings = new List<KeyValuePair<Vector2d, Vector2d>>();
-			GeoApiTiling.GetTesselation( groutedUnitPoly, tings, true );
-			if( tings.Count == 0 ) return false;
+			List<KeyValuePair<Vector2d, Vector2d>> tilings = new List<KeyValuePair<Vector2d, Vector2d>>();
+			GeoApiTiling.GetTesselation( groutedUnitPoly, tilings, true );
+			if( tilings.Count == 0 ) return false;
 		
-			int nxt = GeoApiTiling.GetNearestTiling( _vector1, _vector2, tings );
-			if( nxt < 0 ) return false;
+			int nearest = GeoApiTiling.GetNearestTiling( _vector1, _vector2, tilings );
+			if( nearest < 0 ) return false;
 
-			KeyValuePair<Vector2d, Vector2d> nextTing = tings[ nxt ];
+			KeyValuePair<Vector2d, Vector2d> nextTiling = tilings[ nearest ];
 
 			tu.GroutedPolygon = groutedUnitPoly;
 			InnerPatternPoly	= groutedUnitPoly;
 			_primaryCoverPoses = null;
 			_primaryTilePoses = null;
 
-			_vector1 = nextTing.Key;
-			_vector2 = nextTing.Value;
+			_vector1 = nextTiling.Key;
+			_vector2 = nextTiling.Value;
 
 			_isValid = true;
 
@@ -992,8 +992,8 @@ namespace Gartatec.Production
 			{
 				for( int i = 0; i < _addons.Count; ++i )
 				{
-					ProductAddon anon = _addons[ i ];
-					if( anon.Method == AddonMethod.Grout )
+					ProductAddon addon = _addons[ i ];
+					if( addon.Method == AddonMethod.Grout )
 					{
 						_addons.RemoveAt( i );
 						--i;
