@@ -195,8 +195,8 @@ namespace Gartatec.Print
         public void RemoveAt(int index)
         {
             // An invalid index throws here before any Parent is changed.
-            PrintObj rmsdr = _list[index];
-            rmsdr.Parent = null;
+            PrintObj removed = _list[index];
+            removed.Parent = null;
             _list.RemoveAt(index);
         }
 

@@ -1493,8 +1493,8 @@ namespace Gartatec.Print
             Func<PrintObj, int> pageOrder = delegate(PrintObj p)
             {
                 string op = (p as PrintPage)?.Condition;
-                var pr = PrintOption.FindOption(ps.Options?.Items, op);
-                if (pr == null || pr.Order < 0) return int.MaxValue; else return pr.Order;
+                var option = PrintOption.FindOption(ps.Options?.Items, op);
+                if (option == null || option.Order < 0) return int.MaxValue; else return option.Order;
             };
             pages.Sort(new StableComparer<PrintObj>(pages, (l, r) => pageOrder(l) - pageOrder(r)));
 			Children.Clear();

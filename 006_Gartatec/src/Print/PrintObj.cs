@@ -843,21 +843,21 @@ namespace Gartatec.Print
             ProcessBinding();
             if (this.Children.Count != 0)
             {
-                List<PrintObj> tmpLst = new List<PrintObj>();
+                List<PrintObj> expandedChildren = new List<PrintObj>();
                 for (int i = 0; i < Children.Count; ++i)
                 {
-                    var co = this.Children[i];
+                    var child = this.Children[i];
                     // The condition is evaluated once per template child, before any repetition.
                     // Each child that passes may expand into several rows.
-                    if (co.IsConditioned)
-                        tmpLst.AddRange(co.ProcessItemsSource());
+                    if (child.IsConditioned)
+                        expandedChildren.AddRange(child.ProcessItemsSource());
                 }
                 // The first expanded item flagged RemoveSiblings replaces all its siblings,
                 // including rows produced by its own ItemsSource.
                 int siblingsIndex = -1;
-                for (int i = 0; i < tmpLst.Count; ++i)
+                for (int i = 0; i < expandedChildren.Count; ++i)
                 {
-                    if (tmpLst[i].RemoveSiblings)
+                    if (expandedChildren[i].RemoveSiblings)
                     {
                         siblingsIndex = i;
                         break;
@@ -865,22 +865,22 @@ namespace Gartatec.Print
                 }
                 if (siblingsIndex >= 0)
                 {
-                    for (int i = tmpLst.Count - 1; i >= 0; --i)
+                    for (int i = expandedChildren.Count - 1; i >= 0; --i)
                     {
                         if (i == siblingsIndex)
                             continue;
-                        tmpLst.RemoveAt(i);
+                        expandedChildren.RemoveAt(i);
                     }
                 }
                 this.Children.Clear();
-                foreach (var co in tmpLst)
+                foreach (var child in expandedChildren)
                 {
                     // Each child is processed only after it has been added. A child that ends up
                     // Collapsed is then removed.
-                    this.Children.Add(co);
-                    co.ProcessTemplate(clearBinding);
-                    if (co.Visibility == Visibility.Collapsed)
-                        this.Children.Remove(co);
+                    this.Children.Add(child);
+                    child.ProcessTemplate(clearBinding);
+                    if (child.Visibility == Visibility.Collapsed)
+                        this.Children.Remove(child);
                 }
                 //不是Clone时，把同行中的内容绑定配置和空串绑定清理掉               
                 if (clearBinding)
@@ -946,9 +946,9 @@ namespace Gartatec.Print
                 return false;
             if (obj.IsContent && obj.IsDataBinded)
                 return true;
-            foreach (var co in obj.Children)
+            foreach (var child in obj.Children)
             {
-                if (IsContentBinded(co))
+                if (IsContentBinded(child))
                     return true;
             }
             return false;

@@ -146,8 +146,8 @@ namespace Gartatec.Print
                 mh += child.BoundingRect.Height;
             }
 
-            double tt = GetRowHeight(mh);
-            BoundingRect.SetHeight(tt + Margin.VerticalSum);
+            double height = GetRowHeight(mh);
+            BoundingRect.SetHeight(height + Margin.VerticalSum);
             LayoutActual(ps, pv);
         }
 
