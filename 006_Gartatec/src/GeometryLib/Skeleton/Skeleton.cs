@@ -113,13 +113,13 @@ namespace Gartatec.GeometryLib.Skeleton
                     continue;
                 // Weight order: the weight object, then the delegate, then a double in line.Data,
                 // otherwise 1.
-                double wei = 1;
+                double weight = 1;
                 if (_getWeightObj != null)
-                   wei = _getWeightObj.GetOffsetWeight(line);
+                   weight = _getWeightObj.GetOffsetWeight(line);
                 else if (_getWeightFunc != null)
-                    wei = _getWeightFunc(line);
+                    weight = _getWeightFunc(line);
                 else if (line.Data != null && line.Data is double)
-                    wei = (double)line.Data;
+                    weight = (double)line.Data;
 
                 iniLines.Clear();
                 if (line.IsValidArc)
@@ -144,7 +144,7 @@ namespace Gartatec.GeometryLib.Skeleton
                 for (int j = 0; j < iniLines.Count; ++j)
                 {
                     Line2dAbs cLine = iniLines[j];
-                    Edge edge = new Edge(line, cLine, reverse, wei);
+                    Edge edge = new Edge(line, cLine, reverse, weight);
                     if (first == null)
                         first = edge;
                     if (prv != null)
@@ -579,8 +579,8 @@ namespace Gartatec.GeometryLib.Skeleton
             LAV lav = ver.Lav;
             if (lav.Count > 3)
                 return false;
-            Vertex op = new Vertex(ppt.Distance, ppt.Point.Value);
-            lav.SetRoof(op);
+            Vertex roof = new Vertex(ppt.Distance, ppt.Point.Value);
+            lav.SetRoof(roof);
             // After SetRoof the LAV should hold only the roof vertex.
             if (lav.Count != 1)
                 LogGeo.LogWarn("Skeleton.ProcessRoofEvent abnormal lav.Count : {0}.", lav.Count);
@@ -590,20 +590,20 @@ namespace Gartatec.GeometryLib.Skeleton
         {
             Vertex ver = ppt.PriorityVertex;
             LAV lav = ver.Lav;
-            Vertex mer = new Vertex(ppt);
+            Vertex merged = new Vertex(ppt);
 
-            this._vertexes.Add(mer);
-            lav.Replace(ver, ppt.ClosingVertex, mer);
+            this._vertexes.Add(merged);
+            lav.Replace(ver, ppt.ClosingVertex, merged);
             if (lav.Count < 3)
                 LogGeo.LogWarn("Skeleton.ProcessEdgeEvent abnormal lav.Count : {0}.", lav.Count);
             _ppts.Clear();
-            if (mer.IsConvex == false)
-                AddNewSplitInfoToLavs(mer, _ppts);
+            if (merged.IsConvex == false)
+                AddNewSplitInfoToLavs(merged, _ppts);
             // The new vertex and both neighbours have changed edges or bisectors, so their events
             // are recomputed.
-            GetVertexEventPpts(mer.Prev, _ppts);
-            GetVertexEventPpts(mer, _ppts);
-            GetVertexEventPpts(mer.Next, _ppts);
+            GetVertexEventPpts(merged.Prev, _ppts);
+            GetVertexEventPpts(merged, _ppts);
+            GetVertexEventPpts(merged.Next, _ppts);
             AddPriorityPoint(_ppts);
             return true;
         }
@@ -862,9 +862,9 @@ namespace Gartatec.GeometryLib.Skeleton
             for (int i = 0; i < _lavs.Count; i++)
             {
                 LAV lav = _lavs[i];
-                Polygon2d poly__ = GetLavPolygon2d(lav);
-                if (poly__ != null)
-                    polys.Add(poly__);
+                Polygon2d lavPoly = GetLavPolygon2d(lav);
+                if (lavPoly != null)
+                    polys.Add(lavPoly);
             }
             List<Polygon2d> rets1 = new List<Polygon2d>();
             List<Polygon2d> rets2 = new List<Polygon2d>();
@@ -981,9 +981,9 @@ namespace Gartatec.GeometryLib.Skeleton
             for (int i = 0; i < routes.Count; ++i)
             {
                 List<Line2dObj> route = routes[i];
-                Polygon2d poly_ = GeoApiPoly.ConverRouteToPoly(route);
-                if (poly_ != null)
-                    polys.Add(poly_);
+                Polygon2d routePoly = GeoApiPoly.ConverRouteToPoly(route);
+                if (routePoly != null)
+                    polys.Add(routePoly);
             }
             if (polys.Count == 0)
                 return null;
@@ -1146,8 +1146,8 @@ namespace Gartatec.GeometryLib.Skeleton
             // With no distance every event runs. The processed distance is then the deepest inward
             // offset, or 0 when no event ran.
             skeleton.Process(null);
-            double? ioD = skeleton.DistanceProcessed;
-            return ioD.HasValue ? ioD.Value : 0.0;
+            double? distance = skeleton.DistanceProcessed;
+            return distance.HasValue ? distance.Value : 0.0;
         }
 
         private List<Vertex> _vertexes = new List<Vertex>();
