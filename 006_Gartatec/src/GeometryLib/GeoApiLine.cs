@@ -725,7 +725,7 @@ namespace Gartatec.GeometryLib
                 bContainedInYX = true;
             // Marks where the lhs endpoints start in the list, so the collinear test counts them
             // separately.
-            int iAscounted = ptCrossColl.Count;
+            int lhsStartIndex = ptCrossColl.Count;
 
             if( GeoMath.AreGeoEqual(rhsVt.Cross( lhsFrom - rhsFrom ), 0, null) )
             {
@@ -741,7 +741,7 @@ namespace Gartatec.GeometryLib
                 ptCrossColl.Add(tempPt);
             }
 
-            if( ( ptCrossColl.Count - iAscounted ) >= 2 )
+            if( ( ptCrossColl.Count - lhsStartIndex ) >= 2 )
                 bContainedInYX = true;
 
             // fourth, cross or overlap
