@@ -1102,9 +1102,8 @@ namespace Gartatec.Xmlable
 
                 Stream fs = File.OpenRead(zipFile);
                 System.IO.Compression.ZipArchive fz = new System.IO.Compression.ZipArchive(fs);
-                var zz = FindEntry(fz, entry);
-                if (zz == null) { fz.Dispose(); fs.Dispose(); return null; }
-                System.IO.Compression.ZipArchiveEntry ze = zz;
+                var ze = FindEntry(fz, entry);
+                if (ze == null) { fz.Dispose(); fs.Dispose(); return null; }
                 // Closing the returned stream also closes the archive and then the package file.
                 // Any failure returns null.
                 StreamDeco sd = new StreamDeco(ze.Open());
