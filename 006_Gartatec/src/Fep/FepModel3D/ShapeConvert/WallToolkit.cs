@@ -427,9 +427,9 @@ namespace Gartatec.Fep.FepModel3D.ShapeConvert
             double avg = (r1 + r2) / 2;
 
             Point2d mid = ptFrom + (ptTo - ptFrom) / 2;
-            Vector2d dust = mid - centerPt;
-            dust.SetLength(avg);
-            mid = centerPt + dust;
+            Vector2d radial = mid - centerPt;
+            radial.SetLength(avg);
+            mid = centerPt + radial;
 
             Arc2d arc = new Arc2d(ptFrom, ptTo, mid);
 

@@ -346,18 +346,18 @@ namespace Gartatec.Fep.FepModel3D.M3d.Room
                     wallInnerLinePart.TextureXMin = textureU_from;
                     wallInnerLinePart.TextureXMax = textureU_to;
                     for (int i = 0; i < wallInnerLinePart.Triangles.Length; i++) {
-                        Triangle3D trtn = wallInnerLinePart.Triangles[i];
+                        Triangle3D triangle = wallInnerLinePart.Triangles[i];
                         {
                             // Each vertex normal is replaced by the horizontal direction toward
                             // the arc centre. Neighbouring parts then share normals at their
                             // joints and shade smoothly instead of as flat facets.
-                            trtn.NormalA = FixWallArcNormal(trtn.A, center, coord.AxisZ);
-                            trtn.NormalB = FixWallArcNormal(trtn.B, center, coord.AxisZ);
-                            trtn.NormalC = FixWallArcNormal(trtn.C, center, coord.AxisZ);
+                            triangle.NormalA = FixWallArcNormal(triangle.A, center, coord.AxisZ);
+                            triangle.NormalB = FixWallArcNormal(triangle.B, center, coord.AxisZ);
+                            triangle.NormalC = FixWallArcNormal(triangle.C, center, coord.AxisZ);
                         }
                         // The triangle is written back into the array, which keeps the change
                         // whether Triangle3D is a struct or a class.
-                        wallInnerLinePart.Triangles[i] = trtn;
+                        wallInnerLinePart.Triangles[i] = triangle;
                     }
 
                     wallInnerPart.Add(wallInnerLinePart);
@@ -370,15 +370,15 @@ namespace Gartatec.Fep.FepModel3D.M3d.Room
                         wallOuterLinePart.TextureXMin = 1.0 - textureU_to;
                         wallOuterLinePart.TextureXMax = 1.0 - textureU_from;
                         for (int i = 0; i < wallOuterLinePart.Triangles.Length; i++) {
-                            Triangle3D trtn = wallOuterLinePart.Triangles[i];
+                            Triangle3D triangle = wallOuterLinePart.Triangles[i];
                             {
                                 // Outer normals are the inner ones negated, so they point away
                                 // from the centre.
-                                trtn.NormalA = FixWallArcNormal(trtn.A, center, coord.AxisZ) * -1.0;
-                                trtn.NormalB = FixWallArcNormal(trtn.B, center, coord.AxisZ) * -1.0;
-                                trtn.NormalC = FixWallArcNormal(trtn.C, center, coord.AxisZ) * -1.0;
+                                triangle.NormalA = FixWallArcNormal(triangle.A, center, coord.AxisZ) * -1.0;
+                                triangle.NormalB = FixWallArcNormal(triangle.B, center, coord.AxisZ) * -1.0;
+                                triangle.NormalC = FixWallArcNormal(triangle.C, center, coord.AxisZ) * -1.0;
                             }
-                            wallOuterLinePart.Triangles[i] = trtn;
+                            wallOuterLinePart.Triangles[i] = triangle;
                         }
 
                         wallOuterPart.Add(wallOuterLinePart);
@@ -417,10 +417,10 @@ namespace Gartatec.Fep.FepModel3D.M3d.Room
             double distance = Vector3D.Dot((center - pt), floorAxisZ);
             Point3D projection = pt + (floorAxisZ * distance);
 
-            Vector3D temp = (center - projection);
-            temp.Normalize();
+            Vector3D normal = (center - projection);
+            normal.Normalize();
 
-            return temp;
+            return normal;
         }
 
         private static void GetWallInnerSurface(Coordinate3D coord, M3dRoom room,
