@@ -177,13 +177,13 @@ namespace Gartatec.Print
             property = null; convertMethods = null;
             if (str == null) return;
 
-            string[] pp = str.Split('|');
-            if (pp.Length == 0) return;
-            property = pp[0];
-            if (pp.Length == 1) return;
+            string[] parts = str.Split('|');
+            if (parts.Length == 0) return;
+            property = parts[0];
+            if (parts.Length == 1) return;
 
-            str = pp[1];
-            convertMethods = pp[1].Split(';');
+            str = parts[1];
+            convertMethods = parts[1].Split(';');
         }
 
         /// <summary>
@@ -194,14 +194,14 @@ namespace Gartatec.Print
         {
             if (obj == null) return null;
             if (string.IsNullOrEmpty(properties)) return obj.DataContext;
-            string[] ss = properties.Split('.');
-            if (ss.Length == 0) return obj.DataContext;
+            string[] segments = properties.Split('.');
+            if (segments.Length == 0) return obj.DataContext;
 
             object rt;
             int nBegin = 0;
             // Keywords are matched trimmed and case-insensitive. Any other first segment is
             // resolved against the object's DataContext.
-            if (GetPredefinedValue(ss[0], obj, out rt))
+            if (GetPredefinedValue(segments[0], obj, out rt))
             {
                 nBegin = 1;
             }
@@ -210,9 +210,9 @@ namespace Gartatec.Print
                 rt = obj.DataContext;
             }
 
-            for (int i = nBegin; i < ss.Length; ++i)
+            for (int i = nBegin; i < segments.Length; ++i)
             {
-                if (!GetPropertyValue(rt, ss[i], obj, out rt))
+                if (!GetPropertyValue(rt, segments[i], obj, out rt))
                 {
                     LogPrint.LogInfo("Property Binding " + properties + " can not be evaluated on " + obj.ToString());
                     break;
