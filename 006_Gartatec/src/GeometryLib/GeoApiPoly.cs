@@ -361,10 +361,10 @@ namespace Gartatec.GeometryLib
                     int indexLine = (useLhsIndex ? inter.indexLhs : inter.indexRhs);
                     if (indexLine != i) break;
 
-                    bool bOnOtherTo = (useLhsIndex ? inter.cross.IsOnLhsFrom : inter.cross.IsOnRhsFrom);
+                    bool bOnOwnFrom = (useLhsIndex ? inter.cross.IsOnLhsFrom : inter.cross.IsOnRhsFrom);
                     // A hit on this line's own From vertex does not cut the line; it only forces
                     // the first piece to be re-tested.
-                    if (bOnOtherTo)
+                    if (bOnOwnFrom)
                     {
                         bOnFrom = true;
                         lineStart++;
@@ -1122,10 +1122,10 @@ namespace Gartatec.GeometryLib
             Vector2d? otherConstraint = null;
             List<Line2dObj> linesRight = new List<Line2dObj>(rhsInfo.PolyLines);
             linesRight.Sort(CompareLinePosX);
-            for (int iLhs = 0; iLhs < linesRight.Count; iLhs++)
+            for (int iRhs = 0; iRhs < linesRight.Count; iRhs++)
             {
                 
-                Line2dObj lineRight = linesRight[iLhs];
+                Line2dObj lineRight = linesRight[iRhs];
                 Rect2d rcLine = lineRight.BoundingRect;
                 // Lines starting right of the shape's right edge at the best spot found so far are
                 // skipped.
@@ -1163,7 +1163,7 @@ namespace Gartatec.GeometryLib
                 if (alignedPolysRhs.Count == 1) rhs = alignedPolysRhs[0].PolyInfo;
                 else rhs = Poly2dInfo.GetPolyInfo(alignedPolysRhs);
 
-                Point2d basisBottomRight = lhs.BoundingRect.BottomLeft;
+                Point2d basisBottomLeft = lhs.BoundingRect.BottomLeft;
 
                 for (int i = 0; i < lhs.PolyLineCount; i++)
                 {
@@ -1187,7 +1187,7 @@ namespace Gartatec.GeometryLib
                     #endregion
 
                     // Each anchor starts from the shape's rotated start position.
-                    lhs.Offset(basisBottomRight - lhs.BoundingRect.BottomLeft);
+                    lhs.Offset(basisBottomLeft - lhs.BoundingRect.BottomLeft);
                     // The slide is limited to the line's own length in its direction, e.g. [0, 30]
                     // for an upward line of length 30 and [-30, 0] for a downward one.
                     Interval step = bAlign2Down ? new Interval(-alignedLine.Length, 0) : new Interval(0, alignedLine.Length);
@@ -1217,7 +1217,7 @@ namespace Gartatec.GeometryLib
 
                     if (!success) continue;
 
-                    Vector2d offsetVec = lhs.BoundingRect.BottomLeft - basisBottomRight;
+                    Vector2d offsetVec = lhs.BoundingRect.BottomLeft - basisBottomLeft;
                     // A move found in the rotated frame, turned back, is the move for the
                     // unrotated shape.
                     offsetVec.Rotate(- angToAlign);
@@ -1576,14 +1576,14 @@ namespace Gartatec.GeometryLib
         /// limitation. Example: [2, 5] into [10, 20] gives [8, 15]. Returns null when M &lt; L, or
         /// when the container's tag is nonzero and differs from the piece's.
         /// </summary>
-        private static Interval? GetPlaceInterval1In1(KeyValuePair<Interval, int> placeInterval, KeyValuePair<Interval, int> containerIntervals, Interval limitation)
+        private static Interval? GetPlaceInterval1In1(KeyValuePair<Interval, int> placeInterval, KeyValuePair<Interval, int> containerInterval, Interval limitation)
         {
             double length = placeInterval.Key.Length;
-            double lengthContainer = containerIntervals.Key.Length;
+            double lengthContainer = containerInterval.Key.Length;
             if (GeoMath.AreGeoLess(lengthContainer, length)) return null;
-            if (containerIntervals.Value != 0 && containerIntervals.Value != placeInterval.Value) return null;
+            if (containerInterval.Value != 0 && containerInterval.Value != placeInterval.Value) return null;
 
-            double min = containerIntervals.Key.Min - placeInterval.Key.Min;
+            double min = containerInterval.Key.Min - placeInterval.Key.Min;
             double max = min + lengthContainer - length;
             Interval interv = new Interval(min, max);
             if (limitation.Intersect(interv, ref interv)) return interv;
@@ -1605,14 +1605,14 @@ namespace Gartatec.GeometryLib
             if (polyLines.Count == 0 || rhsLines.Count == 0) return;
 
             // Start side for walking the scan polygon's outline against poly.
-            int isLhsFirstInRhs = poly.Contains(rhsLines[0].From);
+            int rhsFirstInLhs = poly.Contains(rhsLines[0].From);
 
             List<Intersection2d> intersections = new List<Intersection2d>();
             GeoApiLineSet.GetIntersectionsWithLineSet(polyLines, rhsLines, intersections
                 , poly.BoundingRect, scanPoly.BoundingRect
                 , LinePart.OnFrom | LinePart.InLine, LinePart.OnFrom | LinePart.InLine
                 , true, true, true, sortByX);
-            if (intersections.Count == 0 && isLhsFirstInRhs < 0) return;
+            if (intersections.Count == 0 && rhsFirstInLhs < 0) return;
 
             if (! onlyIntersection)
             {
@@ -1620,17 +1620,17 @@ namespace Gartatec.GeometryLib
                 using (ObjDataStore.StoreAndClearListData(rhsLines, true))
                 using (ObjDataStore.StoreAndClearListData(polyLines))
                 {
-                    GetRoutes(sp, poly, intersections, routes, isLhsFirstInRhs, routesInside, false, 0, true, false);
+                    GetRoutes(sp, poly, intersections, routes, rhsFirstInLhs, routesInside, false, 0, true, false);
                 } 
 
                 for (int i = 0; i < routes.Count; i++)
                 {
-                    List<Line2dObj> def = routes[i];
-                    for (int j = 0; j < def.Count; j++)
+                    List<Line2dObj> route = routes[i];
+                    for (int j = 0; j < route.Count; j++)
                     {
-                        Line2dObj defLine = def[j];
+                        Line2dObj routeLine = route[j];
                         // Each piece's Data is read back as the scan line it lies on.
-                        Line2dAbs rhsLine = defLine.Data as Line2dAbs;
+                        Line2dAbs rhsLine = routeLine.Data as Line2dAbs;
                         // Connecting and closing lines of the scan polygon carry the scan polygon
                         // as Data and are skipped.
                         if (rhsLine.Data == scanPoly) continue; // end line of scanPoly
@@ -1641,14 +1641,14 @@ namespace Gartatec.GeometryLib
                             rhsIntervals = new List<KeyValuePair<Interval, int>>();
                             scanIntervals[rhsLine] = rhsIntervals;
                         }
-                        if (routesInside && poly.BoundingRect.Contains(defLine.BoundingRect) < 0)
+                        if (routesInside && poly.BoundingRect.Contains(routeLine.BoundingRect) < 0)
                         {
                             LogGeo.LogWarn("GeoApiPoly.GetAllPointInRhsInterval abnormal.");
                             continue; 
                         }
                         Interval interv;
-                        if (rhsLine.Data == null) interv = defLine.Project(rhsLine.From, rhsLine.Vector.Angle);
-                        else interv = defLine.Project(rhsLine.To, rhsLine.Vector.Angle.Reverse);
+                        if (rhsLine.Data == null) interv = routeLine.Project(rhsLine.From, rhsLine.Vector.Angle);
+                        else interv = routeLine.Project(rhsLine.To, rhsLine.Vector.Angle.Reverse);
                         AddInteval(rhsIntervals, new KeyValuePair<Interval, int>(interv, 0));
                     }
                 }
@@ -1806,9 +1806,9 @@ namespace Gartatec.GeometryLib
                 lines.Add(ln);
             }
             // bottom line
-            Line2d ln3 = new Line2d(lines[lines.Count - 1].To, lines[0].From);
-            ln3.Data = poly;
-            lines.Add(ln3);
+            Line2d closingLine = new Line2d(lines[lines.Count - 1].To, lines[0].From);
+            closingLine.Data = poly;
+            lines.Add(closingLine);
             poly.CreateDirect(lines);
             return poly;
         }
@@ -1864,10 +1864,9 @@ namespace Gartatec.GeometryLib
         /// </summary>
         public static bool BrutalPlaceBottomLeft(Poly2dInfo placeInfo, Poly2dInfo containerInfo, double paceSpace)
         {
-            double ps = paceSpace;
             double maxOverlap = 0;
             // paceSpace must be positive: it divides the free height and is the smallest step.
-            if (GeoMath.AreGeoLessOrEqual(ps, maxOverlap)) return false;
+            if (GeoMath.AreGeoLessOrEqual(paceSpace, maxOverlap)) return false;
             if (GeoMath.AreGeoGreater(placeInfo.BoundingRect.Width, containerInfo.BoundingRect.Width)
                 || GeoMath.AreGeoGreater(placeInfo.BoundingRect.Height, containerInfo.BoundingRect.Height)
                 || GeoMath.AreGeoGreater(Math.Abs(placeInfo.SignedArea), Math.Abs(containerInfo.SignedArea))
@@ -1924,7 +1923,7 @@ namespace Gartatec.GeometryLib
             placeInfo.Offset(new Vector2d(containerInfo.BoundingRect.Left - placeInfo.BoundingRect.Left, 0));
             List<Polygon2dObj> remained = null;
             List<Polygon2dObj> newPolys = null;
-            int? stepCount = null;
+            int? sourcePolyCount = null;
             while(containerInfo.BoundingRect.XInterval.Contains(placeInfo.BoundingRect.XInterval) >= 0)
             {
                 if (remained == null) remained = new List<Polygon2dObj>();
@@ -1935,13 +1934,13 @@ namespace Gartatec.GeometryLib
                 GetBoolean(out intersected, placeInfo, containerInfo, remained, newPolys, true, true, true, false, true);
                 if (!intersected)
                 {
-                    if (!stepCount.HasValue)
+                    if (!sourcePolyCount.HasValue)
                     {
                         List<Polygon2dObj> origPolys = new List<Polygon2dObj>();
                         placeInfo.GetSourcePolygon2dObjs(origPolys);
-                        stepCount = origPolys.Count;
+                        sourcePolyCount = origPolys.Count;
                     }
-                    if (newPolys.Count == stepCount.Value) return true;
+                    if (newPolys.Count == sourcePolyCount.Value) return true;
                 }
 
                 Poly2dInfo remainedPoly = Poly2dInfo.GetPolyInfo(newPolys);
@@ -2189,11 +2188,11 @@ namespace Gartatec.GeometryLib
             for (int i = 0; i < poly.PolyLines.Count; i++)
             {
                 Line2dObj line = poly.PolyLines[i];
-                int ivPrev = poly.GetPrevLineIndex(i);
+                int prevLineIndex = poly.GetPrevLineIndex(i);
                 IntersectionVertex iv = new IntersectionVertex();
                 iv.sharedPoint = line.From;
                 // A corner lies on the previous line and on its own line.
-                iv.sharedLines.Add(ivPrev);
+                iv.sharedLines.Add(prevLineIndex);
                 iv.sharedLines.Add(i);
                 ivAll.Add(iv);
             }
@@ -2592,11 +2591,11 @@ namespace Gartatec.GeometryLib
         public static bool GetSplittedRegion(this Polygon2dObj rgn, Point2d pt, Angle ang, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, pt, ang, out poly1, out poly1Info, divideRoutes)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, pt, ang, out poly1, out poly2Info, divideRoutes)) return false;
             
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
@@ -2638,9 +2637,9 @@ namespace Gartatec.GeometryLib
             basisRoutes.Add(basisLines);
 
             List<IList<Line2dObj>> retRoutes = new List<IList<Line2dObj>>();
-            Polygon2dObj polyInfo = rgn;
-            if (rgn is Region2dObj) polyInfo = (rgn as Region2dObj).Frame;
-            GetSplitRoutesInRgn(polyInfo, basisRoutes, retRoutes, false);
+            Polygon2dObj outline = rgn;
+            if (rgn is Region2dObj) outline = (rgn as Region2dObj).Frame;
+            GetSplitRoutesInRgn(outline, basisRoutes, retRoutes, false);
             if (retRoutes.Count == 0) return false;
 
             Line2dObj key = null;
@@ -2661,21 +2660,21 @@ namespace Gartatec.GeometryLib
             if (key == null) return false;
 
 
-            List<Line2dObj> p = new List<Line2dObj>();
-            p.Add(key);
+            List<Line2dObj> splitRoute = new List<Line2dObj>();
+            splitRoute.Add(key);
             List<IList<Line2dObj>> splitRoutes = new List<IList<Line2dObj>>();
-            splitRoutes.Add(p);
+            splitRoutes.Add(splitRoute);
             return GetDivideRegion(rgn, splitRoutes, false, out poly1, out poly2, divideRoutes);
         }
 
         public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly1Info)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly2Info)) return false;
 
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
@@ -2691,11 +2690,11 @@ namespace Gartatec.GeometryLib
         public static bool GetSplittedRegion(this Polygon2dObj rgn, IList<IList<Line2dObj>> splitRoutes, bool copyLineData, out Polygon2dObj poly1, out Polygon2dObj poly2, IList<IList<Line2dObj>> divideRoutes)
         {
             poly2 = null;
-            Poly2dInfo poly1Info = null;
-            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly1Info, divideRoutes)) return false;
+            Poly2dInfo poly2Info = null;
+            if (!GetDivideRegion(rgn, splitRoutes, copyLineData, out poly1, out poly2Info, divideRoutes)) return false;
 
             List<Polygon2dObj> polys = new List<Polygon2dObj>();
-            poly1Info.GetSourcePolygon2dObjs(polys);
+            poly2Info.GetSourcePolygon2dObjs(polys);
             if (polys.Count != 1) return false;
             poly2 = polys[0];
 
@@ -2717,7 +2716,7 @@ namespace Gartatec.GeometryLib
             if (splitRoutesInRgn.Count == 0) return false;
 
             List<Polygon2dObj> splitPolysLeft = new List<Polygon2dObj>();
-            Polygon2dObj tmp = rgn;
+            Polygon2dObj pieceToCut = rgn;
             // Each route cuts the piece left by the previous one. A separate second piece is
             // collected; a cut that gives the same object on both sides just replaces the first
             // piece.
@@ -2725,9 +2724,9 @@ namespace Gartatec.GeometryLib
             {
                 Polygon2dObj ret1, ret2;
                 List<Line2dObj> divide;
-                if (!GetSplittedRegion(tmp, splitRoutesInRgn[i], copyLineData, out divide, out ret1, out ret2)) continue;
+                if (!GetSplittedRegion(pieceToCut, splitRoutesInRgn[i], copyLineData, out divide, out ret1, out ret2)) continue;
                 divideRoutes.Add(divide);
-                tmp = ret1;
+                pieceToCut = ret1;
                 poly1 = ret1;
                 if (ret1 != ret2 && ret2 != null) splitPolysLeft.Add(ret2);
             }
@@ -2924,20 +2923,20 @@ namespace Gartatec.GeometryLib
                 // use connected line to calc if the region is split.
                 ConnectedLinesPoly2dInfo basisPoly = new ConnectedLinesPoly2dInfo(basisRoute);
                 List<List<Line2dObj>> lhs = new List<List<Line2dObj>>();
-                List<List<Line2dObj>> tmp = new List<List<Line2dObj>>();
+                List<List<Line2dObj>> piecesInRgn = new List<List<Line2dObj>>();
                 using (ObjDataStore.StoreAndClearListData(basisPoly.PolyLines, true)) // each piece's Data is the route line it comes from
                 {
-                    GetRoutes(rgnInfo, basisPoly, true, true, lhs, tmp, true, false);
-                    basisPoly.RemoveCloseLineFromRoute(tmp);
+                    GetRoutes(rgnInfo, basisPoly, true, true, lhs, piecesInRgn, true, false);
+                    basisPoly.RemoveCloseLineFromRoute(piecesInRgn);
                 }
                 
-                foreach (List<Line2dObj> sr in tmp)
+                foreach (List<Line2dObj> piece in piecesInRgn)
                 {
                     if (!copyLineData)
                     {
-                        foreach (Line2dObj ln in sr) ln.Data = null;
+                        foreach (Line2dObj ln in piece) ln.Data = null;
                     }
-                    splitRoutes.Add(sr);
+                    splitRoutes.Add(piece);
                 }
             }
         }
@@ -3474,24 +3473,24 @@ namespace Gartatec.GeometryLib
             if (GeoMath.AreGeoLess(absPos.Y, validScanLines[0].From.Y)
             || GeoMath.AreGeoGreater(absPos.Y, validScanLines[validScanLines.Count - 1].To.Y)) return null;
 
-            double tmpTop = 0;
-            double tmpTotal = 0;
+            double lengthBelow = 0;
+            double totalLength = 0;
             for (int i = 0; i < validScanLines.Count; i++)
             {
                 Line2dObj ln = validScanLines[i];
-                tmpTotal += ln.Length;
+                totalLength += ln.Length;
                 if (GeoMath.AreGeoLess(ln.To.Y, absPos.Y))
                 {
-                    tmpTop += ln.Length;
+                    lengthBelow += ln.Length;
                 }
                 else if (GeoMath.AreGeoLess(ln.From.Y, absPos.Y))
                 {
-                    tmpTop += absPos.Y - ln.From.Y;
+                    lengthBelow += absPos.Y - ln.From.Y;
                 }
             }
 
             double relPosX = (absPos.X - rcContain.Left) / rcContain.Width;
-            double relPosY = tmpTop / tmpTotal;
+            double relPosY = lengthBelow / totalLength;
             // Results outside [0, 1] or not finite give null; a zero-width box gives a non-finite
             // X.
             if (GeoMath.AreGeoLess(relPosX, 0) || GeoMath.AreGeoGreater(relPosX, 1) || !GeoMath.IsFinite(relPosX) || GeoMath.AreGeoLess(relPosY, 0) || GeoMath.AreGeoGreater(relPosY, 1) || !GeoMath.IsFinite(relPosY)) 
@@ -3646,25 +3645,25 @@ namespace Gartatec.GeometryLib
             if (!GeoMath.AreGeoEqual(scaleX, scaleY)) return null;
             if (require.HasValue && !GeoMath.AreGeoEqual(scaleX, require.Value)) return null;
 
-            Point2d tmpPos1 = rc1.BottomLeft;
-            Point2d tmpPos2 = rc2.BottomLeft;
+            Point2d corner1 = rc1.BottomLeft;
+            Point2d corner2 = rc2.BottomLeft;
 
             for (int i = 0; i < poly1.PolyLineCount; i++)
             {
                 Line2dObj ln1 = poly1.PolyLines[i];
                 Line2dObj ln2 = poly2.PolyLines[i];
-                if (!IsSameRatio(ln1.From.X - tmpPos1.X, ln2.From.X - tmpPos2.X, scaleX))
+                if (!IsSameRatio(ln1.From.X - corner1.X, ln2.From.X - corner2.X, scaleX))
                     return null;
-                if (!IsSameRatio(ln1.From.Y - tmpPos1.Y, ln2.From.Y - tmpPos2.Y, scaleX))
+                if (!IsSameRatio(ln1.From.Y - corner1.Y, ln2.From.Y - corner2.Y, scaleX))
                     return null;
                 if (ln1.IsValidArc != ln2.IsValidArc) return null;
                 if (ln1.IsValidArc)
                 {
                     Arc2dAbs arc1 = ln1 as Arc2dAbs;
                     Arc2dAbs arc2 = ln2 as Arc2dAbs;
-                    if (!IsSameRatio(arc1.MidPoint.X - tmpPos1.X, arc2.MidPoint.X - tmpPos2.X, scaleX))
+                    if (!IsSameRatio(arc1.MidPoint.X - corner1.X, arc2.MidPoint.X - corner2.X, scaleX))
                         return null;
-                    if (!IsSameRatio(arc1.MidPoint.Y - tmpPos1.Y, arc2.MidPoint.Y - tmpPos2.Y, scaleX))
+                    if (!IsSameRatio(arc1.MidPoint.Y - corner1.Y, arc2.MidPoint.Y - corner2.Y, scaleX))
                         return null;
                 }
             }
@@ -3712,11 +3711,11 @@ namespace Gartatec.GeometryLib
             int indLeftBottom = NormalizeGetLeftBottomLineIndex(cloned.Lines);
             if (indLeftBottom > 0)
             {
-                List<Line2dObj> tmp = new List<Line2dObj>();
-                for (int i = indLeftBottom; i < cloned.Lines.Count; i++) tmp.Add(cloned.Lines[i]);
-                for (int i = 0; i < indLeftBottom; i++) tmp.Add(cloned.Lines[i]);
+                List<Line2dObj> rotated = new List<Line2dObj>();
+                for (int i = indLeftBottom; i < cloned.Lines.Count; i++) rotated.Add(cloned.Lines[i]);
+                for (int i = 0; i < indLeftBottom; i++) rotated.Add(cloned.Lines[i]);
                 cloned.Lines.Clear();
-                for (int i = 0; i < tmp.Count; i++) cloned.Lines.Add(tmp[i]);
+                for (int i = 0; i < rotated.Count; i++) cloned.Lines.Add(rotated[i]);
             }
             return cloned;
         }

@@ -992,41 +992,41 @@ namespace Gartatec.Production
                 return false;
             }
 
-            List <KeyValuePair<ITileProduct, List<TileRandomizer>>> lhsdict = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(lhs.InnerRandomizer);
-            List<KeyValuePair<ITileProduct, List<TileRandomizer>>> rhsdict = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(rhs.InnerRandomizer);
+            List <KeyValuePair<ITileProduct, List<TileRandomizer>>> lhsEntries = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(lhs.InnerRandomizer);
+            List<KeyValuePair<ITileProduct, List<TileRandomizer>>> rhsEntries = new List<KeyValuePair<ITileProduct, List<TileRandomizer>>>(rhs.InnerRandomizer);
 
             //Sort key and value
-            lhsdict.Sort(CompareRndKeyValue);
-            rhsdict.Sort(CompareRndKeyValue);
+            lhsEntries.Sort(CompareRndKeyValue);
+            rhsEntries.Sort(CompareRndKeyValue);
 
             //Compare key and value one by one
-            for (int i = 0; i < lhsdict.Count; i++)
+            for (int i = 0; i < lhsEntries.Count; i++)
             {
-                var lhsol = lhsdict[i];
-                var rhsol = rhsdict[i];
+                var lhsEntry = lhsEntries[i];
+                var rhsEntry = rhsEntries[i];
 
-                if (!lhsol.Key.IsSameWith(rhsol.Key, cmpt))
+                if (!lhsEntry.Key.IsSameWith(rhsEntry.Key, cmpt))
                 {
                     return false;
                 }
 
 
-                if (lhsol.Value.Count != rhsol.Value.Count)
+                if (lhsEntry.Value.Count != rhsEntry.Value.Count)
                 {
                     return false;
                 }
 
-                for (int j = 0; j < lhsol.Value.Count; j++)
+                for (int j = 0; j < lhsEntry.Value.Count; j++)
                 {
-                    TileRandomizer lhstr = lhsol.Value[j];
-                    TileRandomizer rhstr = rhsol.Value[j];
+                    TileRandomizer lhsRandomizer = lhsEntry.Value[j];
+                    TileRandomizer rhsRandomizer = rhsEntry.Value[j];
 
-                    if (!lhstr.Tile.IsSameWith(rhstr.Tile, cmpt))
+                    if (!lhsRandomizer.Tile.IsSameWith(rhsRandomizer.Tile, cmpt))
                     {
                         return false;
                     }
 
-                    if (lhstr.Percent != rhstr.Percent)
+                    if (lhsRandomizer.Percent != rhsRandomizer.Percent)
                     {
                         return false;
                     }
@@ -2026,24 +2026,24 @@ namespace Gartatec.Production
             // Tile patterns sort before every other product. Ties are broken by the collection's
             // folder order, then the normalized path ignoring case with empty paths last, then
             // OrderInFolder, and finally FepID.
-            int lordtp = lhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
-            int rordtp = rhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
-            if (lordtp < rordtp)
+            int lhsTypeOrder = lhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
+            int rhsTypeOrder = rhs.ProdTypeExt.ProdType == ProductType.TilePattern ? 0 : 1;
+            if (lhsTypeOrder < rhsTypeOrder)
             {
                 return -1;
             }
-            if (lordtp > rordtp)
+            if (lhsTypeOrder > rhsTypeOrder)
             {
                 return 1;
             }
 
-            int lordpr = pc.GetOrder(lhs.ProductPath);
-            int rordpr = pc.GetOrder(rhs.ProductPath);
-            if (lordpr < rordpr)
+            int lhsPathOrder = pc.GetOrder(lhs.ProductPath);
+            int rhsPathOrder = pc.GetOrder(rhs.ProductPath);
+            if (lhsPathOrder < rhsPathOrder)
             {
                 return -1;
             }
-            if (lordpr > rordpr)
+            if (lhsPathOrder > rhsPathOrder)
             {
                 return 1;
             }
@@ -2169,13 +2169,13 @@ namespace Gartatec.Production
             // Math.Round rounds halves to even by default, so the price snaps to the nearest
             // multiple of the step, not always upward. With a step of 0.25, 12.37 / 0.25 = 49.48
             // rounds to 49, giving 12.25. 12.375 / 0.25 = 49.5 rounds to the even 50, giving 12.5.
-            double tmp = Math.Round(price.Value / pd.Value);
-            if (!GeoMath.IsFinite(tmp))
+            double steps = Math.Round(price.Value / pd.Value);
+            if (!GeoMath.IsFinite(steps))
             {
                 return price;
             }
 
-            return new PrecisionDouble(tmp * pd.Value, pd.Precision);
+            return new PrecisionDouble(steps * pd.Value, pd.Precision);
         }
 
         public static PrecisionDouble? GetMarkupPrice(PrecisionDouble costPrice, PrecisionDouble markup, PrecisionDouble? roundup)
