@@ -612,8 +612,8 @@ namespace Gartatec.Fep.Tools
 			if (_points.Count > 0 && _currentPoint.HasValue)
 			{
 				var lastPoint = Reversed ? _points[0].Point : _points[_points.Count - 1].Point;
-				var firstPointOnDevice = LogicalToDevice(_currentPoint.Value);
-				DrawHelper.DrawLine(canvas, LogicalToDevice(lastPoint), firstPointOnDevice, Paint);
+				var currentPointOnDevice = LogicalToDevice(_currentPoint.Value);
+				DrawHelper.DrawLine(canvas, LogicalToDevice(lastPoint), currentPointOnDevice, Paint);
 				DrawerManager.DrawScheme.SetDimensionPaint(Paint, Coordinate);
 
 				if (Reversed)
@@ -622,13 +622,13 @@ namespace Gartatec.Fep.Tools
 					// A long dashed guide past the cursor shows the direction of the segment being
 					// drawn.
 					var pos = LogicalToDevice(new Line2d(lastPoint, _currentPoint.Value).GetPointOnPosition(60000));
-                    DrawHelper.DrawDashLine(canvas, Paint, firstPointOnDevice, pos, Android.Graphics.Color.Gray, 1f, new float[] { 5, 5 });
+                    DrawHelper.DrawDashLine(canvas, Paint, currentPointOnDevice, pos, Android.Graphics.Color.Gray, 1f, new float[] { 5, 5 });
 				}
 				else
 				{
 					DrawHelper.DrawDimension(canvas, Coordinate, lastPoint, _currentPoint.Value, Paint);
 					var pos = LogicalToDevice(new Line2d(lastPoint, _currentPoint.Value).GetPointOnPosition(60000));
-                    DrawHelper.DrawDashLine(canvas, Paint, firstPointOnDevice, pos, Android.Graphics.Color.Gray, 1f, new float[] { 5, 5 });
+                    DrawHelper.DrawDashLine(canvas, Paint, currentPointOnDevice, pos, Android.Graphics.Color.Gray, 1f, new float[] { 5, 5 });
                 }
 			}
 
@@ -695,9 +695,9 @@ namespace Gartatec.Fep.Tools
 				var floorDoor = new List<TempDoor>();
 				var floorMissWall = new List<Line2d>();
                 List<Point2d> polyPoints = new List<Point2d>();
-                foreach (var i in Points)
+                foreach (var pointObj in Points)
                 {
-					polyPoints.Add(i.Point);
+					polyPoints.Add(pointObj.Point);
                 }
                 // The winding decides which end of the door line its position is measured from.
                 var isClockWise = (new Polygon2d(polyPoints, false)).IsClockwise;
@@ -822,13 +822,13 @@ namespace Gartatec.Fep.Tools
 						}
 						if (startHandle != -1)
 						{
-                            foreach (var i in endPointsRoom)
+                            foreach (var floorLine in endPointsRoom)
 							{
-								floor.GeoRegion.Lines.Insert(startHandle, i.GeoLine);
+								floor.GeoRegion.Lines.Insert(startHandle, floorLine.GeoLine);
 								startHandle += 1;
                             }
 						}
-                        var hasNewWall = false;
+                        var hasNewDoor = false;
                         foreach (var l in floor.GeoRegion.Lines)
                         {
                             var fl = l as IFloorLine;
@@ -869,7 +869,7 @@ namespace Gartatec.Fep.Tools
 										door.UpdateLabelPos();
 										_room.AddWallUnit(door);
                                         floorDoor.Remove(floorDoor[i]);
-                                        hasNewWall = true;
+                                        hasNewDoor = true;
                                         found = true;
                                     }
                                 }
@@ -881,7 +881,7 @@ namespace Gartatec.Fep.Tools
 							}
                         }
 
-                        if (hasNewWall)
+                        if (hasNewDoor)
 						{
                             LayerContext.Layer.UpdateDoorWindow();
 						}
