@@ -234,10 +234,10 @@ namespace Gartatec.Fep.Drawing
                 Polygon2dObj rgn = underRgn;
                 for (int i = 0; i < subs.Count; i++)
                 {
-                    var pr2 = subs[i];
+                    var subProduct = subs[i];
                     if (i == subs.Count - 1)
                     {
-                        DrawAreaAssignment(canvas, coordinate, rgn, pr2);
+                        DrawAreaAssignment(canvas, coordinate, rgn, subProduct);
                     }
                     else
                     {
@@ -249,7 +249,7 @@ namespace Gartatec.Fep.Drawing
                         if (GeoApiPoly.GetSplittedRegion(rgn, line2.MidPoint, line2.Vector.Angle,
                                 out Polygon2dObj rgn1, out Polygon2dObj rgn2, sepLines))
                         {
-                            DrawAreaAssignment(canvas, coordinate, rgn2, pr2);
+                            DrawAreaAssignment(canvas, coordinate, rgn2, subProduct);
 
                             if (sepLines.Count == 1 && sepLines[0].Count == 1)
                             {
