@@ -44,9 +44,9 @@ namespace Gartatec.Fep.Tools
 
             // Only a ushort first argument sets the side count. Any other argument leaves the
             // previous count.
-            if (args[0] is ushort arg1)
+            if (args[0] is ushort sides)
             {
-                _sides = arg1;
+                _sides = sides;
             }
         }
 
@@ -159,7 +159,7 @@ namespace Gartatec.Fep.Tools
             (Host as IModelToolHost)?.ToolView.Invalidate();
         }
 
-        private void DoAddCurbs(Fep.Dialogs.CurbsInfo _curbsInfo)
+        private void DoAddCurbs(Fep.Dialogs.CurbsInfo curbsInfo)
         {
             if (_planRegion == null && _room == null)
                 return;
@@ -191,7 +191,7 @@ namespace Gartatec.Fep.Tools
 
             // Inflate shrinks the floor by the curb thickness before the curb is built. Otherwise
             // the curb is cut from the existing floor or plan region.
-            if (_curbsInfo.Inflate)
+            if (curbsInfo.Inflate)
             {
                 IRoom room = _room ?? _planRegion.GetParentShape<IRoom>();
                 var model = room.Model;
@@ -243,9 +243,9 @@ namespace Gartatec.Fep.Tools
                         // exactly the curb thickness. The clockwise tests flip the vector so that
                         // it points along that neighbour in the direction the corner must move.
                         Vector2d vfl = pls[lastIndex].To - pls[lastIndex].From;
-                        vfl.SetLength(_curbsInfo.Thickness);
+                        vfl.SetLength(curbsInfo.Thickness);
                         Vector2d vfn = pls[nextIndex].From - pls[nextIndex].To;
-                        vfn.SetLength(_curbsInfo.Thickness);
+                        vfn.SetLength(curbsInfo.Thickness);
                         if (isOfLastClockwise)
                         {
                             vfl = -vfl;
@@ -277,7 +277,7 @@ namespace Gartatec.Fep.Tools
                         return;
                     }
 
-                    if (_curbsInfo.MissingWall)
+                    if (curbsInfo.MissingWall)
                     {
                         var floorLines = room.Floor.FloorLines.ToArray();
                         for (int i = 0; i < floorLines.Length; i++)
@@ -292,7 +292,7 @@ namespace Gartatec.Fep.Tools
                     }
 
                     Polygon2d polyRegion = new Polygon2d(poly.PolyLines);
-                    IElevation elevation = Shape.Factory.CreateElevation(polyRegion, _curbsInfo.Height, false);
+                    IElevation elevation = Shape.Factory.CreateElevation(polyRegion, curbsInfo.Height, false);
                     // Picks a "Curbs" label not already used by the room's floor elevations.
                     elevation.Label = StringExtension.AllocateName("Curbs", room.FloorElevations.Select(e => e.Label));
                     // The curb elevation is placed on the room floor as its deck.
@@ -319,13 +319,13 @@ namespace Gartatec.Fep.Tools
 
                 Polygon2d polyRegion = new Polygon2d(poly.PolyLines);
                 IRoom room = _room ?? _planRegion.GetParentShape<IRoom>();
-                IElevation elevation = Shape.Factory.CreateElevation(polyRegion, _curbsInfo.Height, false);
+                IElevation elevation = Shape.Factory.CreateElevation(polyRegion, curbsInfo.Height, false);
                 elevation.Label = StringExtension.AllocateName("Curbs", room.FloorElevations.Select(e => e.Label));
                 elevation.Deck = room.Floor;
 
                 using (var cdm = room.Model.CommandMgr.Start(""))
                 {
-                    if (_curbsInfo.MissingWall)
+                    if (curbsInfo.MissingWall)
                     {
                         void invokeMissingWall(IRoom room)
                         {
@@ -400,7 +400,7 @@ namespace Gartatec.Fep.Tools
                 CurbsOffsetWeight curbsOffsetWeight = new CurbsOffsetWeight();
                 skeleton.GetOffsetWeightObj = curbsOffsetWeight;
                 curbsOffsetWeight.Lines = lines;
-                skeleton.Process(_curbsInfo.Thickness);
+                skeleton.Process(curbsInfo.Thickness);
                 List<Polygon2dObj> polygons = new List<Polygon2dObj>();
                 skeleton.GetOffset(polygons);
                 // An empty offset result means no curb can be built, and the callers then add
