@@ -484,22 +484,22 @@ namespace Gartatec.Fep.Tools
                 // Suggestions are applied only when the last point was not snapped point-to-point.
                 if (!_p2pRule.IsAligned && _autoCloseManager.AutoImplements.Count() > 0)
                 {
-                    var autoPoints = _autoCloseManager.AutoImplements.ToArray();
-                    for (int j = 0; j < autoPoints.Length; j++)
+                    var autoLines = _autoCloseManager.AutoImplements.ToArray();
+                    for (int j = 0; j < autoLines.Length; j++)
                     {
                         // Implied lines shorter than the minimum side length are skipped. The
                         // first accepted line's start is not added because it already matches the
                         // last drawn point.
-                        if (autoPoints[j].Length >= PolygonMeasurer.MinSideLength)
+                        if (autoLines[j].Length >= PolygonMeasurer.MinSideLength)
                         {
                             if (j != 0)
-                                _measure.Points.Add(autoPoints[j].From);
-                            if (autoPoints[j].IsValidArc)
+                                _measure.Points.Add(autoLines[j].From);
+                            if (autoLines[j].IsValidArc)
                             {
-                                var a = autoPoints[j] as Arc2dAbs;
+                                var arc = autoLines[j] as Arc2dAbs;
                                 // Arc data is keyed by the point just added, which is the arc's
                                 // start. For j == 0 it is the existing last point.
-                                _measure.ArcDictionary.Add(_measure.Points.Last(), a.OnArc);
+                                _measure.ArcDictionary.Add(_measure.Points.Last(), arc.OnArc);
                             }
                         }
                     }
