@@ -417,15 +417,15 @@ namespace Gartatec.Fep.Tools
             _triangleItem = OptionBarHelper.CreateTriangle(Host.Activity);
             // Triangle and minus distance modes exclude each other, so turning one on turns the
             // other off.
-            _triangleItem.IsSelectedChanged += (s, b) => {
-                if(b)
+            _triangleItem.IsSelectedChanged += (s, isSelected) => {
+                if(isSelected)
                 {
-                    _minusDistanceItem.IsSelected = !b;
+                    _minusDistanceItem.IsSelected = !isSelected;
                 }
-                _measure.NewTriangleState.Enable = b;
+                _measure.NewTriangleState.Enable = isSelected;
                 RefreshToolView();
 
-                if (b)
+                if (isSelected)
                 {
                     ShowHintPopupWindow(GetString(R.String.new_triangle_state));
                 }
@@ -454,14 +454,14 @@ namespace Gartatec.Fep.Tools
             _closeShapeItem.Clicked += (a, b) => DoneTool();
 
             _minusDistanceItem = OptionBarHelper.CreateMinusDistance(null);
-            _minusDistanceItem.IsSelectedChanged += (s, b) =>
+            _minusDistanceItem.IsSelectedChanged += (s, isSelected) =>
             {
-                if (b)
-                    _triangleItem.IsSelected = !b;
-                _measure.MinusState.Enabled  = b;
+                if (isSelected)
+                    _triangleItem.IsSelected = !isSelected;
+                _measure.MinusState.Enabled  = isSelected;
                 RefreshToolView();
                  
-                if (b)
+                if (isSelected)
                 {
                     ShowHintPopupWindow(GetString(R.String.minus_state));
                 }
@@ -703,10 +703,10 @@ namespace Gartatec.Fep.Tools
 
             // A finger is offset by -96 on both axes so the point shows up and left of the
             // fingertip instead of under it. A stylus uses the exact location.
-            var offsetX = toolType == MotionEventToolType.Finger ?
+            var fingerOffset = toolType == MotionEventToolType.Finger ?
                 -96 : 0;
 
-            var location = gestureRecognizer.MotionEvent.GetOffsetLocation(offsetX, offsetX);
+            var location = gestureRecognizer.MotionEvent.GetOffsetLocation(fingerOffset, fingerOffset);
             return location;
         }
     }
