@@ -203,9 +203,9 @@ namespace Gartatec.Fep.Tools
             CommandContainer.Clear();
             if (_success)
             {
-                Command cmdExcNewElevation = Command.Create(CommandManager.Redo,
+                Command modelChangeCommand = Command.Create(CommandManager.Redo,
                     CommandManager.Undo);
-                CommandContainer.Push(cmdExcNewElevation);
+                CommandContainer.Push(modelChangeCommand);
             }
             else
             {
@@ -260,9 +260,9 @@ namespace Gartatec.Fep.Tools
         {
             if (_measure.Points.Count >= 2)
             {
-                var localPosition = _measure.Points.First();
-                var geoPoint = _measure.Points.Last();
-                _autoCloseManager.DetectLineImplement(localPosition, geoPoint, _room);
+                var firstPoint = _measure.Points.First();
+                var lastPoint = _measure.Points.Last();
+                _autoCloseManager.DetectLineImplement(firstPoint, lastPoint, _room);
                 ValidateAutoImplements();
             }
             else
@@ -504,13 +504,13 @@ namespace Gartatec.Fep.Tools
             poly.CreateDirect(lines);
             poly.MakeAntiClockwise();
 
-            var isClowise = poly.IsAntiClockwise;
+            var isAntiClockwise = poly.IsAntiClockwise;
             var thickness = Shape.Settings.DefaultWallThickness;
-            // The polygon was just made anticlockwise, so isClowise should be true here and the
+            // The polygon was just made anticlockwise, so isAntiClockwise should be true here and the
             // inner offset a full thickness. Otherwise a tiny 0.001 offset and a full-thickness
             // outer offset are used.
-            double innerOffset = isClowise ? thickness.Value : 0.001;
-            double outerOffset = isClowise ? 0.0 : thickness.Value;
+            double innerOffset = isAntiClockwise ? thickness.Value : 0.001;
+            double outerOffset = isAntiClockwise ? 0.0 : thickness.Value;
 
             Polygon2dObj inner = null;
             if (GeoMath.AreGeoEqual(innerOffset, 0.0))
@@ -562,7 +562,7 @@ namespace Gartatec.Fep.Tools
                 // measured sides are offset outward.
                 foreach (var line in poly.PolyInfo.PolyLines)
                 {
-                    if (!_measure.ToOpenLines().Contains(isClowise ? line : line.Data))
+                    if (!_measure.ToOpenLines().Contains(isAntiClockwise ? line : line.Data))
                         line.Data = 0.0;
                 }
 
