@@ -185,7 +185,7 @@ namespace Gartatec.Fep.Tools
         bool ContainOtherNoSufaceProduct()
         {
             // && binds tighter than ||, so the Linear assign type is required only for
-            // LinearModeling. MoldingLine and MoldingPoint match regardless of assign type.
+            // LinearRegular. Trim and Transition match regardless of assign type.
             if (_product.AssignType == AssignType.Linear && _product.ProdTypeExt.ProdType == ProductType.LinearRegular
                 || _product.ProdTypeExt.ProdType == ProductType.Trim
                 || _product.ProdTypeExt.ProdType == ProductType.Transition)
@@ -253,8 +253,8 @@ namespace Gartatec.Fep.Tools
 
             foreach (IProduct product in products)
             {
-                // Same precedence as above, the other way round. LinearModeling counts for any
-                // assign type, while moldings count only when assigned linearly. Products of other
+                // Same precedence as above, the other way round. LinearRegular counts for any
+                // assign type, while Trim and Transition count only when assigned linearly. Products of other
                 // kinds never trigger the prompt.
                 bool isLine =
                     product.ProdTypeExt.ProdType == ProductType.LinearRegular ||
