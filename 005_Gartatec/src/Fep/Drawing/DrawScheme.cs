@@ -262,7 +262,7 @@ namespace Gartatec.Fep.Drawing
             paint.AntiAlias = true;
         }
 
-        [Obsolete("Use GetSeamPaint instead!")]
+        [Obsolete("Use SetSeamPaint instead!")]
         public Paint GetSeamPaint()
         {
             s_paint.Reset();
