@@ -67,7 +67,7 @@ namespace Gartatec.Fep.Drawing
                 return;
             }
 
-            if (assignment.GetColor() is Android.Graphics.Color assignmenConnectColor)
+            if (assignment.GetColor() is Android.Graphics.Color assignmentColor)
             {
                 if (DrawerManager.ViewOption.LinearAssignmentVisible)
                 {
@@ -81,7 +81,7 @@ namespace Gartatec.Fep.Drawing
                             paint.Alpha = DrawerManager.DrawScheme.DeactivateAlpha;
                         }
 
-                        paint.Color = assignmenConnectColor;
+                        paint.Color = assignmentColor;
                         // The width is 4 logical units multiplied by the scale, so the strip
                         // widens as the plan is zoomed in.
                         paint.StrokeWidth = (float)4 * coordinate.Scale;
@@ -262,8 +262,8 @@ namespace Gartatec.Fep.Drawing
             {
                 paint.Alpha = DrawerManager.DrawScheme.DeactivateAlpha;
             }
-            var model = GeoApiLine.GetOffsetOnRight(seg, halfSpace);
-            DrawHelper.DrawLine(canvas, model, coordinate, paint);
+            var centreLine = GeoApiLine.GetOffsetOnRight(seg, halfSpace);
+            DrawHelper.DrawLine(canvas, centreLine, coordinate, paint);
         }
 
         /// <summary>
