@@ -195,24 +195,24 @@ namespace Gartatec.Fep.Drawing
             {
                 if (openLeft)
                 {
-                    DrawFrench(p2, p4, dp2, midLen, space, halfSpace, coordinate, convas, isActive, paint);
+                    DrawFoldingPanel(p2, p4, dp2, midLen, space, halfSpace, coordinate, convas, isActive, paint);
                 }
                 else
                 {
                     // The sign of space chooses the side of the edge the panel is drawn on, so the
                     // two hinge ends use opposite signs.
-                    DrawFrench(p1, p3, dp1, midLen, -space, -halfSpace, coordinate, convas, isActive, paint);
+                    DrawFoldingPanel(p1, p3, dp1, midLen, -space, -halfSpace, coordinate, convas, isActive, paint);
                 }
             }
             else 
             {
                 if (openLeft)
                 {
-                    DrawFrench(p1, p3, dp1, midLen, space, halfSpace, coordinate, convas, isActive, paint);
+                    DrawFoldingPanel(p1, p3, dp1, midLen, space, halfSpace, coordinate, convas, isActive, paint);
                 }
                 else
                 {
-                    DrawFrench(p2, p4, dp2, midLen, -space, -halfSpace, coordinate, convas, isActive, paint);
+                    DrawFoldingPanel(p2, p4, dp2, midLen, -space, -halfSpace, coordinate, convas, isActive, paint);
                 }
             }
         }
@@ -227,13 +227,13 @@ namespace Gartatec.Fep.Drawing
             double halfSpace = space / 2;
             if (openIn)
             {
-                DrawFrench(p2, p4, dp2, midLen, space, halfSpace, coordinate, canvas, isActive, paint);
-                DrawFrench(p1, p3, dp1, midLen, -space, -halfSpace, coordinate, canvas, isActive, paint);
+                DrawFoldingPanel(p2, p4, dp2, midLen, space, halfSpace, coordinate, canvas, isActive, paint);
+                DrawFoldingPanel(p1, p3, dp1, midLen, -space, -halfSpace, coordinate, canvas, isActive, paint);
             }
             else
             {
-                DrawFrench(p1, p3, dp1, midLen, space, halfSpace, coordinate, canvas, isActive, paint);
-                DrawFrench(p2, p4, dp2, midLen, -space, -halfSpace, coordinate, canvas, isActive, paint);
+                DrawFoldingPanel(p1, p3, dp1, midLen, space, halfSpace, coordinate, canvas, isActive, paint);
+                DrawFoldingPanel(p2, p4, dp2, midLen, -space, -halfSpace, coordinate, canvas, isActive, paint);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Gartatec.Fep.Drawing
         /// length units of that line, offset sideways by space, and drawn as a closed four-point
         /// outline with a centre line at halfSpace.
         /// </summary>
-        private static void DrawFrench(Point2d p1, Point2d p2, Point2d dp1, double length, double space, double halfSpace, Coordinate coordinate, 
+        private static void DrawFoldingPanel(Point2d p1, Point2d p2, Point2d dp1, double length, double space, double halfSpace, Coordinate coordinate, 
             Canvas canvas, bool isActive, Paint paint)
         {
             var seg = new Line2d(p1, p2);
