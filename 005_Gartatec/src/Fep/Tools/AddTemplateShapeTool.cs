@@ -257,10 +257,10 @@ namespace Gartatec.Fep.Tools
         private Matrix2d GetWallMatrix(IPrism prism, IWall wall)
         {
             var matrixs = LayerContext.GetPrismWallsLayout(prism);
-            var list = prism.Walls.ToList();
-            for (int i = 0; i < list.Count(); i++)
+            var walls = prism.Walls.ToList();
+            for (int i = 0; i < walls.Count(); i++)
             {
-                if (list[i] == wall)
+                if (walls[i] == wall)
                 {
                     return matrixs[i];
                 }
