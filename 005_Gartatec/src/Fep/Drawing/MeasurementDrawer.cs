@@ -42,11 +42,9 @@ namespace Gartatec.Fep.Drawing
             DrawHelper.DrawLine(canvas, line1.From, line.From, coordinate, paint);
             DrawHelper.DrawLine(canvas, line.To, line1.To, coordinate, paint);
 
-            // From and To are swapped here, so the arrows and dimension text run from the offset
-            // line's end back to its start.
-            Point2d modifiedTo = line3.From;
-            Point2d modifiedFrom = line3.To;
-            DrawHelper.DrawLineByPath(canvas, modifiedTo, modifiedFrom, coordinate, paint);
+            Point2d dimensionFrom = line3.From;
+            Point2d dimensionTo = line3.To;
+            DrawHelper.DrawLineByPath(canvas, dimensionFrom, dimensionTo, coordinate, paint);
 
             // Only the colour survives the reset, so the dash effect and stroke width set by the
             // caller do not apply to the filled arrowheads and text.
@@ -55,9 +53,9 @@ namespace Gartatec.Fep.Drawing
             paint.Color = tmpColor;
             paint.SetStyle(Paint.Style.Fill);
             paint.TextSize = DrawerManager.GetDimensionTextSize() * coordinate.Scale;
-            DrawHelper.DrawArrow(canvas, modifiedTo, modifiedFrom, arrowSize, coordinate, paint);
-            DrawHelper.DrawArrow(canvas, modifiedFrom, modifiedTo, arrowSize, coordinate, paint);
-            DrawHelper.DrawDimension(canvas, coordinate, modifiedTo, modifiedFrom, paint);
+            DrawHelper.DrawArrow(canvas, dimensionFrom, dimensionTo, arrowSize, coordinate, paint);
+            DrawHelper.DrawArrow(canvas, dimensionTo, dimensionFrom, arrowSize, coordinate, paint);
+            DrawHelper.DrawDimension(canvas, coordinate, dimensionFrom, dimensionTo, paint);
         }
     }
 
@@ -331,15 +329,15 @@ namespace Gartatec.Fep.Drawing
     {
         protected override void DoDraw(MeasureState state, Canvas canvas, Coordinate coordinate, float width, float height)
         {
-            Point2d? firstPoint = state.Measurer.GetLastButOnePoint();
+            Point2d? lastButOnePointNullable = state.Measurer.GetLastButOnePoint();
             Point2d? currentPointNullable = state.Measurer.GetLastPoint();
 
-            if (firstPoint == null || currentPointNullable == null)
+            if (lastButOnePointNullable == null || currentPointNullable == null)
             {
                 return;
             }
 
-            Point2d lastButOnePoint = firstPoint.Value;
+            Point2d lastButOnePoint = lastButOnePointNullable.Value;
             Point2d currentPoint = currentPointNullable.Value;
 
             var measurer = state.Measurer as FreeDrawMeasurer;
