@@ -233,16 +233,16 @@ namespace Gartatec.Fep.Drawing
                 // A zero-length stringer is not drawn.
                 if (leftStringerLine.Length > 0)
                 {
-                    var startLine = new Point2d(rect.Right + lineOffset, rect.Center.Y + leftStringerLine.Length / 2);
-                    var endLine = new Point2d(startLine.X, startLine.Y - leftStringerLine.Length);
+                    var startPoint = new Point2d(rect.Right + lineOffset, rect.Center.Y + leftStringerLine.Length / 2);
+                    var endPoint = new Point2d(startPoint.X, startPoint.Y - leftStringerLine.Length);
 
-                    DrawHelper.DrawLine(canvas, startLine, endLine, coordinate, paint);
-                    var prd1 = ShapeHelper.GetShapeAssignProduct(stairway.LeftStringer);
-                    if (prd1.Count > 0)
+                    DrawHelper.DrawLine(canvas, startPoint, endPoint, coordinate, paint);
+                    var leftProducts = ShapeHelper.GetShapeAssignProduct(stairway.LeftStringer);
+                    if (leftProducts.Count > 0)
                     {
-                        var pColor = prd1[0].DisplayColor.ToColor();
-                        DrawHelper.DrawDashLine(canvas, paint, coordinate.LogicalToDevice(startLine),
-                            coordinate.LogicalToDevice(endLine), pColor, 3, intvals);
+                        var pColor = leftProducts[0].DisplayColor.ToColor();
+                        DrawHelper.DrawDashLine(canvas, paint, coordinate.LogicalToDevice(startPoint),
+                            coordinate.LogicalToDevice(endPoint), pColor, 3, intvals);
                     }
                 }
                 if (rightStringerLine.Length > 0)
@@ -252,17 +252,17 @@ namespace Gartatec.Fep.Drawing
                     var maxWidth = stairway.StairRegions.Max(plan =>
                         plan.GeoRegion.BoundingRect.Size.Width);
                     var posx = rect.Right + lineOffset * 3 + maxWidth;
-                    var startLine = new Point2d(posx, rect.Center.Y + rightStringerLine.Length / 2);
-                    var endLine = new Point2d(posx, startLine.Y - rightStringerLine.Length);
+                    var startPoint = new Point2d(posx, rect.Center.Y + rightStringerLine.Length / 2);
+                    var endPoint = new Point2d(posx, startPoint.Y - rightStringerLine.Length);
 
-                    DrawHelper.DrawLine(canvas, startLine, endLine, coordinate, paint);
+                    DrawHelper.DrawLine(canvas, startPoint, endPoint, coordinate, paint);
 
-                    var prd = ShapeHelper.GetShapeAssignProduct(stairway.RightStringer);
-                    if (prd.Count > 0)
+                    var rightProducts = ShapeHelper.GetShapeAssignProduct(stairway.RightStringer);
+                    if (rightProducts.Count > 0)
                     {
-                        var pColor = prd[0].DisplayColor.ToColor();
-                        DrawHelper.DrawDashLine(canvas, paint, coordinate.LogicalToDevice(startLine),
-                            coordinate.LogicalToDevice(endLine), pColor, 2, intvals);
+                        var pColor = rightProducts[0].DisplayColor.ToColor();
+                        DrawHelper.DrawDashLine(canvas, paint, coordinate.LogicalToDevice(startPoint),
+                            coordinate.LogicalToDevice(endPoint), pColor, 2, intvals);
                     }
                 }
             }
