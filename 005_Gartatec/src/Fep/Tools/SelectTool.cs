@@ -303,10 +303,10 @@ namespace Gartatec.Fep.Tools
             for (int i = 0; i < gestureRecognizer.PointerCount; i++)
             {
                 var p = gestureRecognizer.GetLocation(i).ToPoint2d();
-                var s = SelectHitTestMany(p);
-                if (s != null)
+                var hitShape = SelectHitTestMany(p);
+                if (hitShape != null)
                 {
-                    yield return s;
+                    yield return hitShape;
                 }
             }
         }
