@@ -197,11 +197,11 @@ namespace Gartatec.Bluetooth
             CurrentDevice = device;
 
             //- Binding device state changed event.
-            CurrentDevice.OnConnectionChanged = (BleDevice a, BleConnectionState lastState, BleConnectionState newState) =>
+            CurrentDevice.OnConnectionChanged = (BleDevice sourceDevice, BleConnectionState lastState, BleConnectionState newState) =>
             {
                 // Callbacks from a device that is no longer current are ignored. This matters
                 // because the release of an old device may still report.
-                if (a != CurrentDevice)
+                if (sourceDevice != CurrentDevice)
                     return;
 
                 // Only a drop from Connected starts reconnecting. A failure during the first
@@ -211,7 +211,7 @@ namespace Gartatec.Bluetooth
                     {
                         //連線中，開始能自動連線計時
                         if (ConnectionState.Reconnecting != ConnectionState)
-                            StartAutoReconnect(context, a);
+                            StartAutoReconnect(context, sourceDevice);
                         // Returning here keeps the public state at Reconnecting instead of showing
                         // Disconnected during the retry window.
                         return;
@@ -230,17 +230,17 @@ namespace Gartatec.Bluetooth
                     CancelAutoReconnectTimer();
 
                     //記錄資料至Firebase
-                    FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.LaserMeterConnect, a.DisplayName);
+                    FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.LaserMeterConnect, sourceDevice.DisplayName);
                 }
             };
 
             // The event is logged for every reading, but only readings from the current device are
             // passed on.
-            CurrentDevice.OnMeasured = (BleDevice b, MeasureData distance) =>
+            CurrentDevice.OnMeasured = (BleDevice sourceDevice, MeasureData distance) =>
             {
                 FirebaseAnalyticsHelper.LogNameEvent(FirebaseEvent.LaserMeterMeasure, CurrentDevice?.DisplayName);
 
-                if (b == CurrentDevice)
+                if (sourceDevice == CurrentDevice)
                     OnMeasured?.Invoke(this, distance);
             };
 
