@@ -187,9 +187,9 @@ namespace Gartatec.Droid.DetailItems
             if (sections == null)
                 return;
 
-            foreach (var e in sections)
+            foreach (var section in sections)
             {
-                AddSectionView(contentLayout, e);
+                AddSectionView(contentLayout, section);
             }
 
             BindItems(sections);
