@@ -111,14 +111,14 @@ namespace Gartatec.Droid.Utils
             var width = orginBitmap.Width;
             var height = orginBitmap.Height;
 
-            Bitmap circleBitmap = Bitmap.CreateBitmap(width, height, orginBitmap.GetConfig());
-            Canvas canvas = new Canvas(circleBitmap);
+            Bitmap filledBitmap = Bitmap.CreateBitmap(width, height, orginBitmap.GetConfig());
+            Canvas canvas = new Canvas(filledBitmap);
             canvas.DrawRect(0, 0, width, height, paint);
 
             canvas.DrawBitmap(orginBitmap, 0, 0, paint);
 
             orginBitmap.Recycle();
-            return circleBitmap;
+            return filledBitmap;
         }
 
         /// <summary>
