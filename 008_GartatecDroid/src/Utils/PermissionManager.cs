@@ -27,7 +27,7 @@ namespace Gartatec.Droid.Utils
         /// API 23 is the first level with runtime permissions. Below it, manifest permissions are
         /// granted at install.
         /// </summary>
-        public static bool IsAndroidMLater => (int)Build.VERSION.SdkInt >= 23;
+        public static bool IsAndroidMLater => (int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.M;
 
         /// <summary>
         /// Asks for both fine and coarse location, but CheckScanPermission looks only at fine
