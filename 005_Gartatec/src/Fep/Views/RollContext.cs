@@ -172,21 +172,21 @@ namespace Gartatec.Fep.Views
 
             var space = Coord.DeviceToLogical(_szSpace);
             var textHeight = Coord.DeviceToLogical(_textHeight);
-            var vector = new List<Vector2d>();
+            var rollOffsets = new List<Vector2d>();
             // Vertical gap between items leaves room for two text lines plus three spacings, used
             // by the roll labels.
             var itemSpace = new Size2d(space.Width, textHeight * 2 + space.Height * 3);
             // The view width is the row limit; a sixth of the width is passed as the second layout
             // argument.
             Rect2d.LayoutRects(rects, _logicalViewArea.Width, _logicalViewArea.Width / 6, 
-                itemSpace, vector, out var rect);
+                itemSpace, rollOffsets, out var rect);
 
             // Moves each roll right by one space and down past its label area, within the gap left
             // by itemSpace.
             var topOffset = new Vector2d(space.Width, -(space.Height * 3 + textHeight * 2));
-            for (int i = 0; i < vector.Count; i++)
+            for (int i = 0; i < rollOffsets.Count; i++)
             {
-                var point = Coord.LogicalToDevice(vector[i] + topOffset);
+                var point = Coord.LogicalToDevice(rollOffsets[i] + topOffset);
 
                 var matrix = new Matrix();
                 // Pure translation in device pixels; no scaling here, as Coord applies the scale
