@@ -50,9 +50,9 @@ namespace Gartatec.Droid.DetailItems
             }
         }
 
-        [Obsolete("Use RegisterForActivityResultFunc instead")]
+        [Obsolete("Use RegisterForActivityResult instead")]
         public Action<Intent, int> StartActivityForResultAction { get; set; }
-        [Obsolete("Use RegisterForActivityResultFunc instead")]
+        [Obsolete("Use RegisterForActivityResult instead")]
         public Action<string[], int> RequestPermissionsAction { get; set; }
         public Action<TDataContextType> ValueChanged { get; set; }
 
