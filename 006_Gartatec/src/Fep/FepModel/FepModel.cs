@@ -1695,10 +1695,10 @@ namespace Gartatec.Fep.FepModel
             if (ProductBase.ArePatternContextSame(ret, tp, ProdCompareType.Model))
                 return ret;
 
-            foreach (ITilePattern sameId in this.TilePatterns)
+            foreach (ITilePattern pattern in this.TilePatterns)
             {
-                if (ProductBase.ArePatternContextSame(sameId, tp, ProdCompareType.Model))
-                    return sameId;
+                if (ProductBase.ArePatternContextSame(pattern, tp, ProdCompareType.Model))
+                    return pattern;
             }
             return null;
         }
@@ -1804,39 +1804,39 @@ namespace Gartatec.Fep.FepModel
         }
 
         /// <summary>
-        /// Finds or builds a single-tile pattern for tp. The first choice is a one-tile pattern
+        /// Finds or builds a single-tile pattern for tile. The first choice is a one-tile pattern
         /// with the same grout width and the same tile by model. With anyGroutWidth, the next
         /// choice is a one-unit, one-tile pattern with that tile at any width. Only after that, and
         /// only if createIfNoExist, is a new pattern built.
         /// </summary>
-        public ITilePattern GetTilePatternForAssignment(ITileProduct tp, IProduct grout, double groutWidth, bool anyGroutWidth, bool createIfNoExist)
+        public ITilePattern GetTilePatternForAssignment(ITileProduct tile, IProduct grout, double groutWidth, bool anyGroutWidth, bool createIfNoExist)
         {
-            if (tp == null || IsConflictWithProject(tp))
+            if (tile == null || IsConflictWithProject(tile))
                 return null;
 
             grout = FepShape.Settings.GetDefGrout(grout, groutWidth);
 
             for (int i = 0; i < _lstTilePatterns.Count; i++)
             {
-                ITilePattern tile = _lstTilePatterns[i];
-                if (tile.TileProducts.Count != 1)
+                ITilePattern pattern = _lstTilePatterns[i];
+                if (pattern.TileProducts.Count != 1)
                     continue;
-                if (!GeoMath.AreGeoEqual(tile.GroutWidth, groutWidth))
+                if (!GeoMath.AreGeoEqual(pattern.GroutWidth, groutWidth))
                     continue;
-                if (!tile.TileProducts[0].IsSameWith(tp, ProdCompareType.Model))
+                if (!pattern.TileProducts[0].IsSameWith(tile, ProdCompareType.Model))
                     continue;
-                return tile;
+                return pattern;
             }
             if (anyGroutWidth)
             {
                 for (int i = 0; i < _lstTilePatterns.Count; i++)
                 {
-                    ITilePattern tile = _lstTilePatterns[i];
-                    if (tile.TileUnits.Count != 1 || tile.TileProducts.Count != 1)
+                    ITilePattern pattern = _lstTilePatterns[i];
+                    if (pattern.TileUnits.Count != 1 || pattern.TileProducts.Count != 1)
                         continue;
-                    if (!tile.TileUnits[0].Tile.IsSameWith(tp, ProdCompareType.Model))
+                    if (!pattern.TileUnits[0].Tile.IsSameWith(tile, ProdCompareType.Model))
                         continue;
-                    return tile;
+                    return pattern;
                 }
             }
             if (createIfNoExist)
@@ -1844,7 +1844,7 @@ namespace Gartatec.Fep.FepModel
                 List<IProduct> lstPrjProds = new List<IProduct>();
                 // The tile and the grout share one temporary list, so a product used as both maps
                 // to a single project copy.
-                ITileProduct prjTile = GetProductForAssignmentInner(tp, lstPrjProds) as ITileProduct;
+                ITileProduct prjTile = GetProductForAssignmentInner(tile, lstPrjProds) as ITileProduct;
                 if (prjTile == null)
                     return null;
                 IProduct prjGroutProd = GetProductForAssignmentInner(grout, lstPrjProds);
@@ -1886,8 +1886,8 @@ namespace Gartatec.Fep.FepModel
                 ITilePattern tp = prod as ITilePattern;
                 if (tp != null)
                 {
-                    ITilePattern prjMp = GetTilePattern(tp.FepID);
-                    if (prjMp != null && !tp.IsSameWith(prjMp, ProdCompareType.Model))
+                    ITilePattern prjTp = GetTilePattern(tp.FepID);
+                    if (prjTp != null && !tp.IsSameWith(prjTp, ProdCompareType.Model))
                         return true;
                 }
                 #endregion

@@ -41,7 +41,7 @@ namespace Gartatec.Fep.FepModel
         /// This overload takes tile, grout product and grout width instead of an existing pattern;
         /// anyGroutWidth and createIfNoExist are caller-chosen flags for the lookup.
         /// </summary>
-        ITilePattern GetTilePatternForAssignment(ITileProduct tp, IProduct groutProd, Double groutWidth, Boolean anyGroutWidth, Boolean createIfNoExist);
+        ITilePattern GetTilePatternForAssignment(ITileProduct tile, IProduct groutProd, Double groutWidth, Boolean anyGroutWidth, Boolean createIfNoExist);
         bool IsConflictWithProject(IProduct prod);
         bool IsProjectProduct(IProduct prod);
 
