@@ -1306,7 +1306,7 @@ namespace Gartatec.Fep.FepModel
             // remove it.
             foreach (IProduct oldProd in _lstProducts)
             {
-                if (TryKeepProduct(oldProd, newProds, newPatterns, newMultiProds))
+                if (IsSuperseded(oldProd, newProds, newPatterns, newMultiProds))
                     continue;
                 // Of the remaining old products, one that matches the current database's product
                 // of the same FepID by model and has no keep mark is dropped. With no database
@@ -1324,7 +1324,7 @@ namespace Gartatec.Fep.FepModel
             // defaults.
             foreach (ITilePattern oldTp in _lstTilePatterns)
             {
-                if (TryKeepProduct(oldTp, newProds, newPatterns, newMultiProds))
+                if (IsSuperseded(oldTp, newProds, newPatterns, newMultiProds))
                     continue;
                 if (!IsTilePatternWorthKeep(oldTp))
                 {
@@ -1381,29 +1381,29 @@ namespace Gartatec.Fep.FepModel
         /// product or one of its tiles has been superseded that way. False leaves the decision to
         /// the caller.
         /// </summary>
-        bool TryKeepProduct(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        bool IsSuperseded(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             IMultiProduct mp = p as IMultiProduct;
             if (mp != null)
             {
-                if (ExistInListWithAnotherInstance<IMultiProduct>(newMultiProds, mp) || TryAddChildToProject(mp, newProds, newPatterns, newMultiProds))
+                if (ExistInListWithAnotherInstance<IMultiProduct>(newMultiProds, mp) || HasSupersededAddon(mp, newProds, newPatterns, newMultiProds))
                     return true;
-                return TryAddProductInner(mp.BaseProduct, newProds, newPatterns, newMultiProds);
+                return IsProductOrAddonSuperseded(mp.BaseProduct, newProds, newPatterns, newMultiProds);
             }
             ITilePattern tp = p as ITilePattern;
             if (tp != null)
             {
-                if (ExistInListWithAnotherInstance<ITilePattern>(newPatterns, tp) || TryAddChildToProject(tp, newProds, newPatterns, newMultiProds))
+                if (ExistInListWithAnotherInstance<ITilePattern>(newPatterns, tp) || HasSupersededAddon(tp, newProds, newPatterns, newMultiProds))
                     return true;
                 foreach (IProduct tile in tp.TileProducts)
                 {
-                    if (TryAddProductInner(tile, newProds, newPatterns, newMultiProds))
+                    if (IsProductOrAddonSuperseded(tile, newProds, newPatterns, newMultiProds))
                         return true;
                 }
                 return false;
             }
             else
-                return TryAddProductInner(p, newProds, newPatterns, newMultiProds);
+                return IsProductOrAddonSuperseded(p, newProds, newPatterns, newMultiProds);
         }
 
         /// <summary>
@@ -1419,21 +1419,21 @@ namespace Gartatec.Fep.FepModel
         /// <summary>
         /// Recurses through addons of addons, and the first superseded one decides.
         /// </summary>
-        static bool TryAddChildToProject(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        static bool HasSupersededAddon(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             foreach (IProductAddon pa in p.Addons)
             {
-                if (TryAddProductInner(pa.Product, newProds, newPatterns, newMultiProds))
+                if (IsProductOrAddonSuperseded(pa.Product, newProds, newPatterns, newMultiProds))
                     return true;
             }
             return false;
         }
 
-        static bool TryAddProductInner(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        static bool IsProductOrAddonSuperseded(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             if (ExistInListWithAnotherInstance<IProduct>(newProds, p))
                 return true;
-            return TryAddChildToProject(p, newProds, newPatterns, newMultiProds);
+            return HasSupersededAddon(p, newProds, newPatterns, newMultiProds);
         }
 
         /// <summary>
