@@ -2782,9 +2782,9 @@ namespace Gartatec.Fep.FepModel
                             continue;
                         if (dict == null)
                             dict = new Dictionary<IEstimateArea, KeyValuePair<LayoutSetting, LayoutSetting>>();
-                        LayoutSetting symValue = rollRet.LayoutOptions;
+                        LayoutSetting oldLayout = rollRet.LayoutOptions;
                         LayoutSetting newLayout = new LayoutSetting();
-                        newLayout.CopyFrom(symValue);
+                        newLayout.CopyFrom(oldLayout);
                         Gartatec.Production.IRollProduct oldRoll = product as Gartatec.Production.IRollProduct;
                         Gartatec.Production.IRollProduct newRoll = newValue as Gartatec.Production.IRollProduct;
                         // When any pre-set repeat or drop differs, the pattern match sizes are
@@ -2798,7 +2798,7 @@ namespace Gartatec.Fep.FepModel
                             newLayout.PatternMatchWidth = PrecisionDouble.Multiply(layoutNew.PatternMatchWidth, newRoll.PreHoriRepeat);
                             newLayout.PatternMatchLength = PrecisionDouble.Multiply(layoutNew.PatternMatchLength, newRoll.PreVertRepeat);
                         }
-                        dict[ea] = new KeyValuePair<LayoutSetting, LayoutSetting>(symValue, newLayout);
+                        dict[ea] = new KeyValuePair<LayoutSetting, LayoutSetting>(oldLayout, newLayout);
                     }
 
                     // [Post-Prepare] 先建立AddonParents关系
