@@ -130,8 +130,8 @@ namespace Gartatec.Fep.FepModel
       if (!allowTile && prod is ITileProduct && !(prod is IPlankProduct))
         return false;
 
-      ITilePattern tile = prod as ITilePattern;
-      if (tile != null && tile.IsTemplate)
+      ITilePattern pattern = prod as ITilePattern;
+      if (pattern != null && pattern.IsTemplate)
         return false;
 
       return true;
