@@ -263,9 +263,9 @@ namespace Gartatec.Fep.FepPrint
             // min(124, 236) = 124 pixels.
             if (!fepPS.DiagramIgnoreMargin || layer.DrawImages.Count == 0)
             {
-                double gap = GetDiagramZoom(wd, ht, rc, fepPS, fepPV);
-                double engCone = Math.Min(Math.Min(doc.BoundingRect.Width, doc.BoundingRect.Height) / 40, fepPV.PrinterDCPixelPerInch / 2.54);
-                double gapLogical = fepPV.DeviceToLogicalLength(gap, engCone);
+                double firstZoom = GetDiagramZoom(wd, ht, rc, fepPS, fepPV);
+                double gapDevice = Math.Min(Math.Min(doc.BoundingRect.Width, doc.BoundingRect.Height) / 40, fepPV.PrinterDCPixelPerInch / 2.54);
+                double gapLogical = fepPV.DeviceToLogicalLength(firstZoom, gapDevice);
                 rc.Inflate(gapLogical);
             }
 
