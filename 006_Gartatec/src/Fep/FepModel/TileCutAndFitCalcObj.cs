@@ -179,8 +179,7 @@ namespace Gartatec.Fep.FepModel
 
                     rgnTile = ApplyCutMargin(rgnTile, tilePoly);
 
-                    TileCutLayoutData tlds = new TileCutLayoutData(ag, tilePoly, pos, rgnTile);
-                    sizedCutDatas.Add(tlds);
+                    sizedCutDatas.Add(new TileCutLayoutData(ag, tilePoly, pos, rgnTile));
 
                     return false;
                 };
