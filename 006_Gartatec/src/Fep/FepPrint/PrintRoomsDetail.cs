@@ -470,13 +470,13 @@ namespace Gartatec.Fep.FepPrint
             {
                 var row = new PrintRow() { DataContext = p };
                 row.Children.Add(new PrintProductLegend() { DataContext = p, ColumnWidthBinding = "doc$.Options.['Misc_LegendIcon_Width']", RowHeightBinding = "doc$.Options.['Misc_LegendIcon_Height']", Condition = "Misc_LegendIcon", Margin = new BorderPrt(2) });
-                var stpl = new PrintRow();
-                stpl.Children.Add(new PrintText() { TextBinding = "FepID", IsContent = true, HoriAlignment = HoriAlignment.Left });
-                stpl.Children.Add(new PrintText() { TextBinding = "SizeDesc", MergeToPrevText = true, Condition = "Misc_LegendSize" });
-                stpl.Children.Add(new PrintText() { TextBinding = "Unit|ProductUnitToString", MergeToPrevText = true, Condition = "Misc_LegendUnit" });
-                stpl.Children.Add(new PrintText() { TextBinding = "FepDesc", MergeToPrevText = true, Condition = "Misc_LegendDesc" });
-                if (usages) stpl.Children.Add(new PrintText() { Text = GetUsage(ts, p), MergeToPrevText = true });
-                row.Children.Add(stpl);
+                var textRow = new PrintRow();
+                textRow.Children.Add(new PrintText() { TextBinding = "FepID", IsContent = true, HoriAlignment = HoriAlignment.Left });
+                textRow.Children.Add(new PrintText() { TextBinding = "SizeDesc", MergeToPrevText = true, Condition = "Misc_LegendSize" });
+                textRow.Children.Add(new PrintText() { TextBinding = "Unit|ProductUnitToString", MergeToPrevText = true, Condition = "Misc_LegendUnit" });
+                textRow.Children.Add(new PrintText() { TextBinding = "FepDesc", MergeToPrevText = true, Condition = "Misc_LegendDesc" });
+                if (usages) textRow.Children.Add(new PrintText() { Text = GetUsage(ts, p), MergeToPrevText = true });
+                row.Children.Add(textRow);
                 stInfo.Children.Add(row);
             }
             return true;
