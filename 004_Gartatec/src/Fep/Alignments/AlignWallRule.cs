@@ -64,22 +64,22 @@ namespace Gartatec.Fep.Alignments
 				return null;
 
 			// Rooms are searched in layer order, and the first line within range is returned.
-			foreach (IRoom room00 in this.Layer.Rooms)
+			foreach (IRoom otherRoom in this.Layer.Rooms)
 			{
-				if (room00 != this.Room)
+				if (otherRoom != this.Room)
 				{
-					foreach (IFloorLine floorLine00 in room00.Floor.FloorLines)
+					foreach (IFloorLine otherFloorLine in otherRoom.Floor.FloorLines)
 					{
-						if (LineHelper.IsHorizontal(line) && LineHelper.IsHorizontal(floorLine00.GeoLine))
+						if (LineHelper.IsHorizontal(line) && LineHelper.IsHorizontal(otherFloorLine.GeoLine))
 						{
-							if (Math.Abs((line.From.Y + offset.J) - floorLine00.GeoLine.From.Y) <= AlignRule.NearLength)
-								return floorLine00;
+							if (Math.Abs((line.From.Y + offset.J) - otherFloorLine.GeoLine.From.Y) <= AlignRule.NearLength)
+								return otherFloorLine;
 						}
 
-						if (LineHelper.IsVertical(line) && LineHelper.IsVertical(floorLine00.GeoLine))
+						if (LineHelper.IsVertical(line) && LineHelper.IsVertical(otherFloorLine.GeoLine))
 						{
-							if (Math.Abs((line.From.X + offset.I) - floorLine00.GeoLine.From.X) <= AlignRule.NearLength)
-								return floorLine00;
+							if (Math.Abs((line.From.X + offset.I) - otherFloorLine.GeoLine.From.X) <= AlignRule.NearLength)
+								return otherFloorLine;
 						}
 					}
 				}
