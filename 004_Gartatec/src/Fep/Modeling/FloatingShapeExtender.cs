@@ -38,9 +38,9 @@ namespace Gartatec.Fep.Modeling
 
 		public override IShape HitTest(IShape shape, Coordinate coordinate, Point2d point, Func<IShape, bool> predicate, double tolerence = 0.0d)
 		{
-			FloatingShape shape00 = shape as FloatingShape;
+			FloatingShape floatingShape = shape as FloatingShape;
 
-			Matrix2d matrix2d = new Matrix2d(shape00.Transform);
+			Matrix2d matrix2d = new Matrix2d(floatingShape.Transform);
 
 			// обратная матрица
 
@@ -52,15 +52,15 @@ namespace Gartatec.Fep.Modeling
 
 			matrix2d.Transform(ref p);
 
-			IShape hitted = this.ShapeHitTest(shape00, coordinate, p, predicate, tolerence);
+			IShape hitted = this.ShapeHitTest(floatingShape, coordinate, p, predicate, tolerence);
 
 			if (hitted != null)
 			{
 				// If the inner shape itself is hit, the existing wrapper is returned. A nested hit
 				// gets a new wrapper with the same Transform, so callers can still map it.
-				if (hitted == shape00.Shape)
-					return shape00;
-				return new FloatingShape(hitted, shape00.Transform);
+				if (hitted == floatingShape.Shape)
+					return floatingShape;
+				return new FloatingShape(hitted, floatingShape.Transform);
 			}
 
 			// Null means neither the inner shape nor anything under it matched.
