@@ -120,10 +120,10 @@ namespace Gartatec.Fep.Tools
 
             // Turns the last side's direction by -90° (clockwise) or +90°. Example: last side
             // (0,0)->(1,0), length 2, clockwise gives (1,-2).
-            var prevolangle = new Angle(lastButOnePoint.Value, lastPoint.Value);
+            var lastSideAngle = new Angle(lastButOnePoint.Value, lastPoint.Value);
             var offsetturn = IsTurnClockwise ? -System.Math.PI / 2.00 : System.Math.PI / 2.00;
-            var curolangle = new Angle(prevolangle.Radian + offsetturn);
-            var offsetvec = new Vector2d(logicLength, curolangle);
+            var turnedAngle = new Angle(lastSideAngle.Radian + offsetturn);
+            var offsetvec = new Vector2d(logicLength, turnedAngle);
 
             return lastPoint.Value + offsetvec;
         }
