@@ -135,11 +135,11 @@ namespace Gartatec.Fep.Misc.ImageIntelli
                 }
                 else
                 {
-                    Rect2d r3 = ln.Line.BoundingRect;
+                    Rect2d bounds = ln.Line.BoundingRect;
                     // Rect2d is a value type (it is used as Rect2d?), so the expanded copy has to
                     // be assigned back.
-                    r3.ExpandToInclude(_transformedBoundingRect.Value);
-                    _transformedBoundingRect = r3;
+                    bounds.ExpandToInclude(_transformedBoundingRect.Value);
+                    _transformedBoundingRect = bounds;
                 }
             }
             return true;
@@ -238,14 +238,14 @@ namespace Gartatec.Fep.Misc.ImageIntelli
 
                 //和此部分线相交
                 Rect2d boundingRect2 = line.Line.BoundingRect;
-                Rect2d r3 = new Rect2d();
-                // r3 receives the overlap of the two boxes. Lines whose box misses the strip are
+                Rect2d overlap = new Rect2d();
+                // overlap receives the overlap of the two boxes. Lines whose box misses the strip are
                 // skipped.
-                if (!boundingRect2.Intersect(boundingRect, ref r3)) continue;
+                if (!boundingRect2.Intersect(boundingRect, ref overlap)) continue;
 
                 // The overlap is measured along the wall. With 600 of a 1000-long line overlapped,
                 // part = 0.6.
-                double totalPart = isLeftOrRight ? r3.Width : r3.Height;
+                double totalPart = isLeftOrRight ? overlap.Width : overlap.Height;
                 double part = totalPart / distance;
 
                 //两线段中线距离过短
