@@ -1306,7 +1306,7 @@ namespace Gartatec.Fep.FepModel
             // remove it.
             foreach (IProduct oldProd in _lstProducts)
             {
-                if (TryKeepProduct(oldProd, newProds, newPatterns, newMultiProds))
+                if (IsSuperseded(oldProd, newProds, newPatterns, newMultiProds))
                     continue;
                 // Of the remaining old products, one that matches the current database's product
                 // of the same FepID by model and has no keep mark is dropped. With no database
@@ -1324,7 +1324,7 @@ namespace Gartatec.Fep.FepModel
             // defaults.
             foreach (ITilePattern oldTp in _lstTilePatterns)
             {
-                if (TryKeepProduct(oldTp, newProds, newPatterns, newMultiProds))
+                if (IsSuperseded(oldTp, newProds, newPatterns, newMultiProds))
                     continue;
                 if (!IsTilePatternWorthKeep(oldTp))
                 {
@@ -1381,29 +1381,29 @@ namespace Gartatec.Fep.FepModel
         /// product or one of its tiles has been superseded that way. False leaves the decision to
         /// the caller.
         /// </summary>
-        bool TryKeepProduct(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        bool IsSuperseded(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             IMultiProduct mp = p as IMultiProduct;
             if (mp != null)
             {
-                if (ExistInListWithAnotherInstance<IMultiProduct>(newMultiProds, mp) || TryAddChildToProject(mp, newProds, newPatterns, newMultiProds))
+                if (ExistInListWithAnotherInstance<IMultiProduct>(newMultiProds, mp) || HasSupersededAddon(mp, newProds, newPatterns, newMultiProds))
                     return true;
-                return TryAddProductInner(mp.BaseProduct, newProds, newPatterns, newMultiProds);
+                return IsProductOrAddonSuperseded(mp.BaseProduct, newProds, newPatterns, newMultiProds);
             }
             ITilePattern tp = p as ITilePattern;
             if (tp != null)
             {
-                if (ExistInListWithAnotherInstance<ITilePattern>(newPatterns, tp) || TryAddChildToProject(tp, newProds, newPatterns, newMultiProds))
+                if (ExistInListWithAnotherInstance<ITilePattern>(newPatterns, tp) || HasSupersededAddon(tp, newProds, newPatterns, newMultiProds))
                     return true;
                 foreach (IProduct tile in tp.TileProducts)
                 {
-                    if (TryAddProductInner(tile, newProds, newPatterns, newMultiProds))
+                    if (IsProductOrAddonSuperseded(tile, newProds, newPatterns, newMultiProds))
                         return true;
                 }
                 return false;
             }
             else
-                return TryAddProductInner(p, newProds, newPatterns, newMultiProds);
+                return IsProductOrAddonSuperseded(p, newProds, newPatterns, newMultiProds);
         }
 
         /// <summary>
@@ -1419,21 +1419,21 @@ namespace Gartatec.Fep.FepModel
         /// <summary>
         /// Recurses through addons of addons, and the first superseded one decides.
         /// </summary>
-        static bool TryAddChildToProject(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        static bool HasSupersededAddon(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             foreach (IProductAddon pa in p.Addons)
             {
-                if (TryAddProductInner(pa.Product, newProds, newPatterns, newMultiProds))
+                if (IsProductOrAddonSuperseded(pa.Product, newProds, newPatterns, newMultiProds))
                     return true;
             }
             return false;
         }
 
-        static bool TryAddProductInner(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
+        static bool IsProductOrAddonSuperseded(IProduct p, List<IProduct> newProds, List<ITilePattern> newPatterns, List<IMultiProduct> newMultiProds)
         {
             if (ExistInListWithAnotherInstance<IProduct>(newProds, p))
                 return true;
-            return TryAddChildToProject(p, newProds, newPatterns, newMultiProds);
+            return HasSupersededAddon(p, newProds, newPatterns, newMultiProds);
         }
 
         /// <summary>
@@ -1695,10 +1695,10 @@ namespace Gartatec.Fep.FepModel
             if (ProductBase.ArePatternContextSame(ret, tp, ProdCompareType.Model))
                 return ret;
 
-            foreach (ITilePattern sameId in this.TilePatterns)
+            foreach (ITilePattern pattern in this.TilePatterns)
             {
-                if (ProductBase.ArePatternContextSame(sameId, tp, ProdCompareType.Model))
-                    return sameId;
+                if (ProductBase.ArePatternContextSame(pattern, tp, ProdCompareType.Model))
+                    return pattern;
             }
             return null;
         }
@@ -1804,39 +1804,39 @@ namespace Gartatec.Fep.FepModel
         }
 
         /// <summary>
-        /// Finds or builds a single-tile pattern for tp. The first choice is a one-tile pattern
+        /// Finds or builds a single-tile pattern for tile. The first choice is a one-tile pattern
         /// with the same grout width and the same tile by model. With anyGroutWidth, the next
         /// choice is a one-unit, one-tile pattern with that tile at any width. Only after that, and
         /// only if createIfNoExist, is a new pattern built.
         /// </summary>
-        public ITilePattern GetTilePatternForAssignment(ITileProduct tp, IProduct grout, double groutWidth, bool anyGroutWidth, bool createIfNoExist)
+        public ITilePattern GetTilePatternForAssignment(ITileProduct tile, IProduct grout, double groutWidth, bool anyGroutWidth, bool createIfNoExist)
         {
-            if (tp == null || IsConflictWithProject(tp))
+            if (tile == null || IsConflictWithProject(tile))
                 return null;
 
             grout = FepShape.Settings.GetDefGrout(grout, groutWidth);
 
             for (int i = 0; i < _lstTilePatterns.Count; i++)
             {
-                ITilePattern tile = _lstTilePatterns[i];
-                if (tile.TileProducts.Count != 1)
+                ITilePattern pattern = _lstTilePatterns[i];
+                if (pattern.TileProducts.Count != 1)
                     continue;
-                if (!GeoMath.AreGeoEqual(tile.GroutWidth, groutWidth))
+                if (!GeoMath.AreGeoEqual(pattern.GroutWidth, groutWidth))
                     continue;
-                if (!tile.TileProducts[0].IsSameWith(tp, ProdCompareType.Model))
+                if (!pattern.TileProducts[0].IsSameWith(tile, ProdCompareType.Model))
                     continue;
-                return tile;
+                return pattern;
             }
             if (anyGroutWidth)
             {
                 for (int i = 0; i < _lstTilePatterns.Count; i++)
                 {
-                    ITilePattern tile = _lstTilePatterns[i];
-                    if (tile.TileUnits.Count != 1 || tile.TileProducts.Count != 1)
+                    ITilePattern pattern = _lstTilePatterns[i];
+                    if (pattern.TileUnits.Count != 1 || pattern.TileProducts.Count != 1)
                         continue;
-                    if (!tile.TileUnits[0].Tile.IsSameWith(tp, ProdCompareType.Model))
+                    if (!pattern.TileUnits[0].Tile.IsSameWith(tile, ProdCompareType.Model))
                         continue;
-                    return tile;
+                    return pattern;
                 }
             }
             if (createIfNoExist)
@@ -1844,7 +1844,7 @@ namespace Gartatec.Fep.FepModel
                 List<IProduct> lstPrjProds = new List<IProduct>();
                 // The tile and the grout share one temporary list, so a product used as both maps
                 // to a single project copy.
-                ITileProduct prjTile = GetProductForAssignmentInner(tp, lstPrjProds) as ITileProduct;
+                ITileProduct prjTile = GetProductForAssignmentInner(tile, lstPrjProds) as ITileProduct;
                 if (prjTile == null)
                     return null;
                 IProduct prjGroutProd = GetProductForAssignmentInner(grout, lstPrjProds);
@@ -1886,8 +1886,8 @@ namespace Gartatec.Fep.FepModel
                 ITilePattern tp = prod as ITilePattern;
                 if (tp != null)
                 {
-                    ITilePattern prjMp = GetTilePattern(tp.FepID);
-                    if (prjMp != null && !tp.IsSameWith(prjMp, ProdCompareType.Model))
+                    ITilePattern prjTp = GetTilePattern(tp.FepID);
+                    if (prjTp != null && !tp.IsSameWith(prjTp, ProdCompareType.Model))
                         return true;
                 }
                 #endregion
@@ -2782,9 +2782,9 @@ namespace Gartatec.Fep.FepModel
                             continue;
                         if (dict == null)
                             dict = new Dictionary<IEstimateArea, KeyValuePair<LayoutSetting, LayoutSetting>>();
-                        LayoutSetting symValue = rollRet.LayoutOptions;
+                        LayoutSetting oldLayout = rollRet.LayoutOptions;
                         LayoutSetting newLayout = new LayoutSetting();
-                        newLayout.CopyFrom(symValue);
+                        newLayout.CopyFrom(oldLayout);
                         Gartatec.Production.IRollProduct oldRoll = product as Gartatec.Production.IRollProduct;
                         Gartatec.Production.IRollProduct newRoll = newValue as Gartatec.Production.IRollProduct;
                         // When any pre-set repeat or drop differs, the pattern match sizes are
@@ -2798,7 +2798,7 @@ namespace Gartatec.Fep.FepModel
                             newLayout.PatternMatchWidth = PrecisionDouble.Multiply(layoutNew.PatternMatchWidth, newRoll.PreHoriRepeat);
                             newLayout.PatternMatchLength = PrecisionDouble.Multiply(layoutNew.PatternMatchLength, newRoll.PreVertRepeat);
                         }
-                        dict[ea] = new KeyValuePair<LayoutSetting, LayoutSetting>(symValue, newLayout);
+                        dict[ea] = new KeyValuePair<LayoutSetting, LayoutSetting>(oldLayout, newLayout);
                     }
 
                     // [Post-Prepare] 先建立AddonParents关系
