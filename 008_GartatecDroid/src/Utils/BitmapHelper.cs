@@ -288,7 +288,7 @@ namespace Gartatec.Droid.Utils
             }
 
             var exifInterface = new ExifInterface(path);
-            var orientation = (Orientation)exifInterface.GetAttributeInt(ExifInterface.TagOrientation, 0);
+            var orientation = (Orientation)exifInterface.GetAttributeInt(ExifInterface.TagOrientation, ExifInterface.OrientationUndefined);
             return orientation switch
             {
                 Orientation.Rotate90 => 90,

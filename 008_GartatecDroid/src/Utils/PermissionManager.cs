@@ -74,7 +74,7 @@ namespace Gartatec.Droid.Utils
         public static bool CheckExternalStoragePermission(this Context context)
         {
             // From API 33 on, storage counts as available without checking WriteExternalStorage.
-            if ((int)Build.VERSION.SdkInt >= 33)
+            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.Tiramisu)
             {
                 return true;
             }

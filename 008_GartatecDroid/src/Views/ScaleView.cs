@@ -267,13 +267,13 @@ namespace Gartatec.Droid.Views
         {
             _matrix.GetValues(_values);
             // Zooming out stops once the matrix scale is back at the fit scale.
-            if (scale < 1 && _values[0] <= _scale)
+            if (scale < 1 && _values[Matrix.MscaleX] <= _scale)
                 return;
             _matrix.PostScale((float)scale, (float)scale, _focusX, _focusY);
             _matrix.GetValues(_values);
 
             // If zooming out overshoots the fit scale, it snaps back to the centred fit.
-            if (_values[0] < _scale)
+            if (_values[Matrix.MscaleX] < _scale)
             {
                 ResetMatrix();
                 Parent.RequestDisallowInterceptTouchEvent(false);

@@ -5,6 +5,8 @@ namespace Android.Graphics
 {
     public class Matrix : Java.Lang.Object
     {
+        public const int MscaleX = 0;
+
         internal SKMatrix M = SKMatrix.Identity;
 
         public Matrix() { }

@@ -14,6 +14,8 @@ namespace Android.Media
     {
         public const string TagOrientation = "Orientation";
 
+        public const int OrientationUndefined = 0;
+
         private readonly int orientation;
 
         public ExifInterface(string filename)

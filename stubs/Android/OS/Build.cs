@@ -16,9 +16,13 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Lollipop = 21,
         M = 23,
         N = 24,
+        P = 28,
         Q = 29,
+        R = 30,
+        Tiramisu = 33,
         UpsideDownCake = 34,
     }
 }

@@ -142,7 +142,7 @@ namespace Gartatec.Bluetooth.Ixdalin
 
             // Automatic connection is used only on API levels below 21; newer levels connect
             // directly.
-            bool autoConnect = (int)Android.OS.Build.VERSION.SdkInt < 21;
+            bool autoConnect = (int)Android.OS.Build.VERSION.SdkInt < (int)Android.OS.BuildVersionCodes.Lollipop;
             _bluetoothGatt = Device.ConnectGatt(
                 _context,
                 autoConnect,

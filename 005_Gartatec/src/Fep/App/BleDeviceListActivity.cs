@@ -355,7 +355,7 @@ namespace Gartatec.Fep.App
 
             // SDK levels above 30 (Android 12 and later) take the runtime Bluetooth permission
             // path; 30 and below use only a location permission.
-            if ((int)Build.VERSION.SdkInt > 30)
+            if ((int)Build.VERSION.SdkInt > (int)BuildVersionCodes.R)
             {
                 return CheckScanPermissionAfterAndroid12();
             }
@@ -369,7 +369,7 @@ namespace Gartatec.Fep.App
         {
             // Above API 28 fine location is requested, otherwise coarse location; both the
             // rationale dialog and the launcher use the same chosen permission.
-            var permission = (int)Build.VERSION.SdkInt > 28 ?
+            var permission = (int)Build.VERSION.SdkInt > (int)BuildVersionCodes.P ?
                 Manifest.Permission.AccessFineLocation :
                 Manifest.Permission.AccessCoarseLocation;
 
