@@ -1341,8 +1341,8 @@ namespace Gartatec.Fep.App
             else
             {
                 var diffCallback = new QuotationItemDiffCallback(_oldList.ToList(), _adapter.Data);
-                var diffUtil = DiffUtil.CalculateDiff(diffCallback);
-                diffUtil.DispatchUpdatesTo(_adapter);
+                var diffResult = DiffUtil.CalculateDiff(diffCallback);
+                diffResult.DispatchUpdatesTo(_adapter);
                 _oldList = null;
             }
         }
