@@ -134,11 +134,11 @@ namespace Gartatec.Fep.App
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View frocesView = inflater.Inflate(Resource.Layout.fragment_pad_all_products, null);
+            View view = inflater.Inflate(Resource.Layout.fragment_pad_all_products, null);
 
-            InitView(frocesView);
+            InitView(view);
 
-            return frocesView;
+            return view;
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
