@@ -1023,8 +1023,8 @@ namespace Gartatec.Fep.App
 
             // The array is made first so the product collection is not changed while it is being
             // enumerated.
-            var productPrediactes = ProductDatabase.Products.Where(p => p.ProductPath == path).ToArray();
-            foreach (var product in productPrediactes)
+            var folderProducts = ProductDatabase.Products.Where(p => p.ProductPath == path).ToArray();
+            foreach (var product in folderProducts)
             {
                 ProductDatabase.RemoveProduct(product, false);
 
@@ -1065,16 +1065,16 @@ namespace Gartatec.Fep.App
             var path = node.GetFolderPath();
 
             // 文件夹可能为空文件夹，所以也要更新路径
-            var folderPrediactes = ProductDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
+            var folderPaths = ProductDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
             // path下的文件
-            var pdocuctPrediactes = ProductDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase));
+            var folderProducts = ProductDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase));
 
             // The new path is read only after the title is set, because GetFolderPath builds the
             // path from the node titles.
             node.Title = name;
             var newPath = node.GetFolderPath();
 
-            foreach (var p in folderPrediactes)
+            foreach (var p in folderPaths)
             {
                 // The old prefix is swapped for the new one and the rest is kept. Example: old
                 // "A", new "B", so "A\x" becomes "B\x".
@@ -1083,7 +1083,7 @@ namespace Gartatec.Fep.App
                 ProductDatabase.RenamePath(p, tmpPath);
             }
 
-            foreach (var p in pdocuctPrediactes)
+            foreach (var p in folderProducts)
             {
                 p.ProductPath = newPath + p.ProductPath.Substring(path.Length);
             }
