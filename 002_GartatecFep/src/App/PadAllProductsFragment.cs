@@ -1133,9 +1133,9 @@ namespace Gartatec.Fep.App
 
             // Only the types present among the visible products are offered, in sorted order, with
             // duplicates removed.
-            var products = tmpList.Select(i => i.ProdTypeExt.ProdType).Distinct().ToList();
+            var productTypes = tmpList.Select(i => i.ProdTypeExt.ProdType).Distinct().ToList();
 
-            _productLabelWindow.SetData(products, _selectTypes);
+            _productLabelWindow.SetData(productTypes, _selectTypes);
 
             _productLabelWindow.ShowAsDropDown(view, 0, 0);
         }
