@@ -182,13 +182,13 @@ namespace Gartatec.Fep.App
             _dragRecyclerView.SetOnTouchListener(this);
 
             _productLabelWindow = new SelectProductTypeWindow(Activity);
-            _productLabelWindow.ShowSelectedProducts += p =>
+            _productLabelWindow.ShowSelectedProducts += selectedTypes =>
             {
-                _selectTypes = p;
+                _selectTypes = selectedTypes;
 
                 // Only products whose type is in the chosen set stay. An empty set therefore shows
                 // no products.
-                _productPredicate.FilterPrediacate = value => p.Contains(value.ProdTypeExt.ProdType);
+                _productPredicate.FilterPrediacate = value => selectedTypes.Contains(value.ProdTypeExt.ProdType);
 
                 RefreshData();
             };
@@ -723,7 +723,7 @@ namespace Gartatec.Fep.App
                         break;
 
                     case Resource.Id.action_add_folder:
-                        ModifyData(() => InputFolderName(b => AddTreeFolder(node, b)));
+                        ModifyData(() => InputFolderName(name => AddTreeFolder(node, name)));
                         break;
 
                     case Resource.Id.action_rename:
