@@ -628,8 +628,8 @@ namespace Gartatec.Fep.App
                     // the length is 7, giving "Kitchen". A file name with no dot makes IndexOf
                     // return -1, Substring throws, and the catch reports the whole import as
                     // failed.
-                    var lastIndex = f.IndexOf('.') - startIndex;
-                    var name = f.Substring(startIndex, lastIndex);
+                    var nameLength = f.IndexOf('.') - startIndex;
+                    var name = f.Substring(startIndex, nameLength);
 
                     var result = ProjectManager.Import(path, name);
                     // A single failed import stops the loop and returns false, so
