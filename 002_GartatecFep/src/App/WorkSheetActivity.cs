@@ -397,7 +397,7 @@ namespace Gartatec.Fep.App
 			var workSheet = GetCurrentWorksheet();
 			// The style is cached because CanMoveFunc and GetGroupLabel read it on every drag
 			// step, not only on refresh.
-			var (properties, style, workSheetGroups, itemTitles) = WorksheetHelper.GetWorkSheetItemsByGroup(workSheet, _viewModel.FepModel);
+			var (properties, style, workSheetItems, itemTitles) = WorksheetHelper.GetWorkSheetItemsByGroup(workSheet, _viewModel.FepModel);
 
 			_currentWorkSheetStyle = style;
 			// Kept for GetGroupTitle, which the label decoration calls per position to find the
@@ -409,9 +409,9 @@ namespace Gartatec.Fep.App
 			var decoration = properties.Any() ? _labelDecoration : _dividerDecoration;
 			_recyclerView.AddItemDecoration(decoration);
             
-			_adapter.Data = workSheetGroups;
+			_adapter.Data = workSheetItems;
 			_footView.SetData(workSheet);
-			_adapter.Data = workSheetGroups; 
+			_adapter.Data = workSheetItems; 
 			_adapter.NotifyDataSetChanged();
 		}
 
