@@ -168,7 +168,7 @@ namespace Gartatec.Fep.App
 					// With the default style, any two rows may swap. Otherwise a drag may only
 					// cross rows that share the same group label, so an item never leaves its room
 					// or trade group.
-					if (_currentWorkSheetStyle == default(FepWorkSheetStyle))
+					if (_currentWorkSheetStyle == FepWorkSheetStyle.ByProduct)
 						return true;
 					return GetGroupLabel(s) == GetGroupLabel(t);
 				},
