@@ -644,16 +644,16 @@ namespace Gartatec.Fep.App
 
             // Shifting right by one halves the size to find the view centre, for example a width
             // of 1080 gives 540. Measured points are offset from that centre's logical position.
-            var planCenter = new Point2d(_modelView.Width >> 1, _modelView.Height >> 1);
-            var deviceCenter = Coordinate.DeviceToLogical(planCenter);
+            var viewCenter = new Point2d(_modelView.Width >> 1, _modelView.Height >> 1);
+            var logicalCenter = Coordinate.DeviceToLogical(viewCenter);
             var lines = new List<Line2dObj>();
             // Consecutive points form count - 1 segments, with no segment from the last point back
             // to the first. The closure check below passes only when the points themselves close
             // the outline.
             for (int i = 0; i < roomData.Count() - 1; i++)
             {
-                var p1 = new Point2d(deviceCenter.X + roomData[i].X, deviceCenter.Y + roomData[i].Y);
-                var p2 = new Point2d(deviceCenter.X + roomData[i + 1].X, deviceCenter.Y + roomData[i + 1].Y);
+                var p1 = new Point2d(logicalCenter.X + roomData[i].X, logicalCenter.Y + roomData[i].Y);
+                var p2 = new Point2d(logicalCenter.X + roomData[i + 1].X, logicalCenter.Y + roomData[i + 1].Y);
                 var line = new Line2d(p1, p2);
                 lines.Add(line);
             }
