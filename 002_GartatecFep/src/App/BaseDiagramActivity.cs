@@ -1213,10 +1213,10 @@ namespace Gartatec.Fep.App
                 case ShapeType.Stairway:
                     // A composite stairway opens the actions for its first unit. With no units,
                     // nothing is shown.
-                    var ss = (shape as IStairway).Units.FirstOrDefault();
-                    if (ss != null)
+                    var firstUnit = (shape as IStairway).Units.FirstOrDefault();
+                    if (firstUnit != null)
                     {
-                        ShowStairWayActions(ss);
+                        ShowStairWayActions(firstUnit);
                     }
                     break;
                 case ShapeType.Dimensioning:
