@@ -1239,15 +1239,15 @@ namespace Gartatec.Fep.App
             }
         }
 
-        protected void ToggleShapeActive(ITopLevelShape room)
+        protected void ToggleShapeActive(ITopLevelShape shape)
         {
             var host = ToolManager.Host as IModelToolHost;
             using (var c = host.ModelContext.Model.CommandMgr.Start())
             {
-                room.IsActive = !room.IsActive;
-                // The room's usage is marked dirty inside the command, so estimates see the active
+                shape.IsActive = !shape.IsActive;
+                // The shape's usage is marked dirty inside the command, so estimates see the active
                 // state change and undo reverts it.
-                FepShape.NotifyShapeUsageDirty(room, null);
+                FepShape.NotifyShapeUsageDirty(shape, null);
                 host.ModelContext.Model.CommandMgr.Commit(false);
             }
         }
