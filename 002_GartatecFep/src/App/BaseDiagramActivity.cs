@@ -1467,7 +1467,7 @@ namespace Gartatec.Fep.App
             NotificationHelper.ShowToast(Resource.String.confirm);
         }
 
-        protected void SaveTemplateAsTemplate(IElevation cutout)
+        protected void SaveCutoutAsTemplate(IElevation cutout)
         {
             TemplateManagers.Cutout.ForceLoad();
             TemplateManagers.Cutout.Shapes.Add(cutout);
