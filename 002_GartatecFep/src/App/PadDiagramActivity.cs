@@ -247,7 +247,7 @@ namespace Gartatec.Fep.App
             }
             // Popup coordinates are shifted right by the sidebar width while the sidebar is open.
             // For example, a press at x = 300 with a 240 px sidebar shows the menu at x = 540.
-            var offsetPoint = SideBarIsOpened(point);
+            var offsetPoint = OffsetBySideBar(point);
             menu.ShowAtLocation(ModelView, GravityFlags.Left | GravityFlags.Top, (int)offsetPoint.X, (int)offsetPoint.Y);
         }
 
@@ -603,7 +603,7 @@ namespace Gartatec.Fep.App
             return null;
         }
 
-        private Point2d SideBarIsOpened(Point2d point)
+        private Point2d OffsetBySideBar(Point2d point)
         {
             if (_sidebarIsOpen)
             {
