@@ -515,8 +515,8 @@ namespace Gartatec.Fep.App
                 {
                     var product = DiagramViewModel.RollEstimateResult?.Product;
 
-                    var rp = FepModel.GetRollEstimateProduct(product);
-                    if (rp == null)
+                    var rollProduct = FepModel.GetRollEstimateProduct(product);
+                    if (rollProduct == null)
                     {
                         UpdateRollResult(null);
                     }
