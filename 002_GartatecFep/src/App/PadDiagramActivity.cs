@@ -734,9 +734,9 @@ namespace Gartatec.Fep.App
             _cutSheetLayout = FindViewById<CutSheetLayout>(Resource.Id.cutSheetLayout);
             // The click only stores the index in the view model. The observer in InitParameters
             // switches the fragment.
-            _cutSheetLayout.TabItemClickAction = (s, id) =>
+            _cutSheetLayout.TabItemClickAction = (s, tabIndex) =>
             {
-                DiagramViewModel.CurrentCutSheetTabIndex = id;
+                DiagramViewModel.CurrentCutSheetTabIndex = tabIndex;
             };
 
             _cutSheetLayout.MenuImageView.Click += CutSheetMenuClick;
@@ -777,11 +777,11 @@ namespace Gartatec.Fep.App
         /// Index 0 is the cut sheet and index 1 the cut list. Each fragment is created and added
         /// only once, then hidden or shown, so its state survives tab switches.
         /// </summary>
-        private void SwitchCutSheetFragment(int viewId)
+        private void SwitchCutSheetFragment(int tabIndex)
         {
             var transaction = SupportFragmentManager.BeginTransaction();
 
-            switch (viewId)
+            switch (tabIndex)
             {
                 case 0:
                     if (_cutSheetFragment == null)
