@@ -953,7 +953,7 @@ namespace Gartatec.Fep.App
             var fragment = _sidebarFragmentArray.Get(checkedId);
             if (fragment == null)
             {
-                fragment = CreateWidgetFragment(checkedId);
+                fragment = CreateSideBarFragment(checkedId);
                 _sidebarFragmentArray.Append(checkedId, fragment);
                 transaction.Add(Resource.Id.sidebar_container, fragment);
             }
@@ -967,7 +967,7 @@ namespace Gartatec.Fep.App
             transaction.Commit();
         }
 
-        private AndroidX.Fragment.App.Fragment CreateWidgetFragment(int checkedId)
+        private AndroidX.Fragment.App.Fragment CreateSideBarFragment(int checkedId)
         {
             AndroidX.Fragment.App.Fragment fragment = null;
             switch (checkedId)
