@@ -137,7 +137,7 @@ namespace Gartatec.Fep.App
             // later visits refresh the existing instance.
             if (currentFragment == null)
             {
-                currentFragment = CreateWidgetFragment(checkedId);
+                currentFragment = CreateProductsFragment(checkedId);
 
                 _productsFragmentArray.Append(checkedId, currentFragment);
                 fragmentTransaction.Add(Resource.Id.product_fragment_container, currentFragment, checkedId.ToString());
@@ -167,7 +167,7 @@ namespace Gartatec.Fep.App
             }
         }
 
-        private BaseProductsFragment CreateWidgetFragment(int checkedId)
+        private BaseProductsFragment CreateProductsFragment(int checkedId)
         {
             BaseProductsFragment fragment = null;
 
