@@ -288,12 +288,12 @@ namespace Gartatec.Fep.App
         {
             // If no room is folded, everything folds. If at least one is folded, everything
             // unfolds.
-            var isAllCollapse = _data.All(item => item.Rooms.All(r => !r.IsFold));
+            var noneFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
 
             foreach (var layerData in _data)
             {
                 foreach (var roomData in layerData.Rooms)
-                    roomData.IsFold = isAllCollapse;
+                    roomData.IsFold = noneFolded;
             }
             _adapter.NotifyDataSetChanged();
             UpdateMenuStatus();
@@ -303,8 +303,8 @@ namespace Gartatec.Fep.App
         {
             // This uses the same test as ExpandOrCollapse, so the title matches what the next tap
             // will do.
-            var isAllFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
-            _expandItem.SetTitle(isAllFolded ? GetString(Resource.String.expand) : GetString(Resource.String.collapse));
+            var noneFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
+            _expandItem.SetTitle(noneFolded ? GetString(Resource.String.expand) : GetString(Resource.String.collapse));
         }
 
         void PopupRoomMenu(object o, EventArgs args)
