@@ -738,12 +738,12 @@ namespace Gartatec.Fep.App
         {
             var product = data.Product;
 
-            bool containsDirectly;
+            bool showAlert;
             // The return value is not used here. Only the alert flag decides whether the user must
             // confirm.
-            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out containsDirectly);
+            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out showAlert);
 
-            if (product.IsAddon && containsDirectly)
+            if (product.IsAddon && showAlert)
             {
                 var title = GetString(Resource.String.message_replace_product_warning);
                 var message = GetString(Resource.String.message_assign_product_continue_body);
@@ -873,15 +873,15 @@ namespace Gartatec.Fep.App
         void DeleteProduct(DashboardProductData data)
         {
             var product = data.Product;
-            bool containsDirectly;
-            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out containsDirectly);
+            bool showAlert;
+            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out showAlert);
 
             // The owning row is found before deleting, so it can be reloaded afterwards.
             var room = _data.SelectMany(l => l.Rooms).FirstOrDefault(r => r.Children.Contains(data));
 
             // If an addon is used directly while also related to other assignments, the user must
             // confirm before the delete.
-            if (product.IsAddon && containsDirectly)
+            if (product.IsAddon && showAlert)
             {
                 var title = GetString(Resource.String.message_replace_product_warning);
                 var message = GetString(Resource.String.message_assign_product_continue_body);
