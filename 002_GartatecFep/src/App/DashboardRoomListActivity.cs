@@ -917,10 +917,10 @@ namespace Gartatec.Fep.App
         bool IsAddonProductContainsUseDirectly(IProduct product, IShape shape, out bool showAlert)
         {
             bool shouldShowAlert = false;
-            IList<IAssignment> assignment = new List<IAssignment>();
-            FepShape.GetShapeAssignment(shape, assignment, true, product);
+            IList<IAssignment> assignments = new List<IAssignment>();
+            FepShape.GetShapeAssignment(shape, assignments, true, product);
 
-            var countDirect = assignment.Count(a =>
+            var countDirect = assignments.Count(a =>
             {
                 if (a.ContainsDirectly(product))
                 {
@@ -931,7 +931,7 @@ namespace Gartatec.Fep.App
                 return false;
             });
 
-            shouldShowAlert |= assignment.Count > countDirect;
+            shouldShowAlert |= assignments.Count > countDirect;
             showAlert = shouldShowAlert;
             return (countDirect > 0);
         }
