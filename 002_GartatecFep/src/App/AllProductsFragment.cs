@@ -691,9 +691,9 @@ namespace Gartatec.Fep.App
         private void ConfirmToDeleteNode(ProductTreeNode node)
         {
             string title = GetString(Resource.String.app_name);
-            int content = node.IsFolder ? Resource.String.fep_msg_delete_folder : Resource.String.fep_msg_delete_product;
+            int contentId = node.IsFolder ? Resource.String.fep_msg_delete_folder : Resource.String.fep_msg_delete_product;
 
-            MessageDialogFragment.Create(this, title, GetString(content), d =>
+            MessageDialogFragment.Create(this, title, GetString(contentId), d =>
             {
                 d.Dismiss();
                 DeleteTreeNode(node);
@@ -824,9 +824,9 @@ namespace Gartatec.Fep.App
 
         private void InputFolderName(Action<string> doneAction, string defaultText = "", bool isRename = false)
         {
-            int hint = isRename ? Resource.String.fep_enter_new_folder_name : Resource.String.fep_enter_folder_name;
+            int hintId = isRename ? Resource.String.fep_enter_new_folder_name : Resource.String.fep_enter_folder_name;
 
-            NotificationHelper.ShowEditTextDialog(Activity, GetString(hint), doneAction, defaultText,
+            NotificationHelper.ShowEditTextDialog(Activity, GetString(hintId), doneAction, defaultText,
                 inputType: InputTypes.ClassText);
         }
 
