@@ -231,9 +231,9 @@ namespace Gartatec.Fep.App
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
-            // 102 is matched as the camera permission request code; denial closes the screen
-            // because measuring needs the camera.
-            if (102 == requestCode
+            // The request code is the one RequestCameraPermission asks with; denial closes the
+            // screen because measuring needs the camera.
+            if (PermissionManager.OPEN_CAMERA_PERMISSION_PERMISSIONS_REQUEST_CODE == requestCode
                     && grantResults.Length > 0
                     && Permission.Denied == grantResults[0])
             {
