@@ -758,15 +758,15 @@ namespace Gartatec.Fep.Reports {
         }
 
         protected void DrawDetailTopElevation(Canvas context, PrintRoomDetailFloor detailFloor) {
-            var room = detailFloor?.DataContext as ITopElevation;
-            if (room == null)
+            var topElevation = detailFloor?.DataContext as ITopElevation;
+            if (topElevation == null)
                 return;
             DrawerManager.DrawScheme.SetDimensionPaint(_paint);
             
             var coordinate = new Coordinate { Scale = 1 };
             var padding = 0d; var paddingBlock = 0d;
 
-            var bound = room.Floor.GeoRegion.BoundingRect;
+            var bound = topElevation.Floor.GeoRegion.BoundingRect;
             var rectDevice = coordinate.LogicalToDevice(bound).ToRect();
             var contentWidthDevice = rectDevice.Width();
             var contentHeightDevice = rectDevice.Height();
@@ -797,9 +797,9 @@ namespace Gartatec.Fep.Reports {
             viewOption.LabelVisible = false;
             viewOption.StaticFontSizing = true;
             DrawerManager.PushViewOption(viewOption);
-            room.Draw(context, coordinate);
+            topElevation.Draw(context, coordinate);
             
-            foreach (var wall in room.Walls) {
+            foreach (var wall in topElevation.Walls) {
                 var index = Shape.GetWallIndex(wall.FloorLine) + 1;
                 DrawHelper.DrawWallFloorLineWallNumber(context, index, coordinate, wall.FloorLine.GeoLine, _paint);
             }
