@@ -553,32 +553,32 @@ namespace Gartatec.Fep.Reports {
 
             var coordinate = new Coordinate();
             coordinate.Scale = 1f;
-            var deviceGeoBound = wall.GeoRegion.BoundingRect;
+            var wallBound = wall.GeoRegion.BoundingRect;
             var reportContextAreaRect = detailWall.ActualRect;
 
             // In part mode a wide wall is cropped from the right so its width matches the aspect
             // ratio of the area. For example, with a 2:1 area, a 10 x 2 wall is cut down to 4 x 2.
-            if (detailWall.PartMode && deviceGeoBound.Height > 0 && deviceGeoBound.Height > 0) {
-                double deviceAspectRatio = reportContextAreaRect.Width / reportContextAreaRect.Height;
-                if (deviceGeoBound.Width / deviceGeoBound.Height > deviceAspectRatio)
-                    deviceGeoBound.SetWidth(deviceGeoBound.Height * deviceAspectRatio);
+            if (detailWall.PartMode && wallBound.Height > 0 && wallBound.Height > 0) {
+                double areaAspectRatio = reportContextAreaRect.Width / reportContextAreaRect.Height;
+                if (wallBound.Width / wallBound.Height > areaAspectRatio)
+                    wallBound.SetWidth(wallBound.Height * areaAspectRatio);
             }
 
-            var deviceRect = coordinate.LogicalToDevice(deviceGeoBound).ToRect();
+            var deviceRect = coordinate.LogicalToDevice(wallBound).ToRect();
             double zoom = Math.Min(reportContextAreaRect.Width / deviceRect.Width(), (reportContextAreaRect.Height * 1) / deviceRect.Height());
             coordinate.Scale = (float)zoom * coordinate.Scale;
             // A padding of 4 device units is added left and right. It is converted at the first
             // fit scale, and the content is then fitted again so the padded bound still fits
             // inside the area.
             double paddingWidth = coordinate.DeviceToLogical(4);
-            deviceGeoBound = new Rect2d(deviceGeoBound.Left - paddingWidth,
-                deviceGeoBound.Top, deviceGeoBound.Right + paddingWidth, deviceGeoBound.Bottom);
+            wallBound = new Rect2d(wallBound.Left - paddingWidth,
+                wallBound.Top, wallBound.Right + paddingWidth, wallBound.Bottom);
 
-            deviceRect = coordinate.LogicalToDevice(deviceGeoBound).ToRect();
+            deviceRect = coordinate.LogicalToDevice(wallBound).ToRect();
             zoom = Math.Min(reportContextAreaRect.Width / deviceRect.Width(), reportContextAreaRect.Height / deviceRect.Height());
             coordinate.Scale = (float)zoom * coordinate.Scale;
 
-            deviceRect = coordinate.LogicalToDevice(deviceGeoBound).ToRect();
+            deviceRect = coordinate.LogicalToDevice(wallBound).ToRect();
             var offsetX = (reportContextAreaRect.Left - deviceRect.Left) + (reportContextAreaRect.Width - deviceRect.Width()) / 2;
             var offsetY = (reportContextAreaRect.Top - deviceRect.Top) + (reportContextAreaRect.Height - deviceRect.Height()) / 2;
             coordinate.Offset = new Point2d(offsetX, offsetY);
