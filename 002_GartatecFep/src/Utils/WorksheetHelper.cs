@@ -638,7 +638,7 @@ namespace Gartatec.Fep.Utils
                     // by the last group, then each earlier one, leaves the first group as the
                     // primary key and later groups as tie-breakers. Sorting outermost first would
                     // leave only the last group in effect.
-                    workItems = workItems.OrderBy(i => OrderBy(model, i, group));
+                    workItems = workItems.OrderBy(i => GetSortKey(model, i, group));
                 }
             }
             // The OrderBy chain is lazy; ToList runs every sort once, so the key function is
@@ -646,7 +646,7 @@ namespace Gartatec.Fep.Utils
             return workItems.ToList();
         }
 
-        private static string OrderBy(IFepModel model, IFepWorkItem item, IWorkPropertyInfo group)
+        private static string GetSortKey(IFepModel model, IFepWorkItem item, IWorkPropertyInfo group)
         {
             // Trade is not keyed by its raw property value. Other sorts and groups by the
             // free-text ExtendedTrade, None by an empty string, and other values by their enum
@@ -682,7 +682,7 @@ namespace Gartatec.Fep.Utils
                 // The key grows with each level: level 0 groups by the first property only, level
                 // 1 by the first two, and so on. A room therefore gets a separate subtotal under
                 // each floor rather than one total across floors.
-                foreach (var g in list.GroupBy(i => GroupBy(model, i, currentGroups)))
+                foreach (var g in list.GroupBy(i => GetGroupKey(model, i, currentGroups)))
                 {
                     var wis = g.ToList();
                     // Each item's own price basis decides which amount goes into the subtotal:
@@ -713,7 +713,7 @@ namespace Gartatec.Fep.Utils
             return item_title;
         }
 
-        private static string GroupBy(IFepModel model, IFepWorkItem item, IList<IWorkPropertyInfo> groups)
+        private static string GetGroupKey(IFepModel model, IFepWorkItem item, IList<IWorkPropertyInfo> groups)
         {
             var enrty = new StringBuilder();
             foreach (var group in groups)
@@ -721,7 +721,7 @@ namespace Gartatec.Fep.Utils
                 // The "@###@" separator ends every segment, so a key for [Floor, Room] reads
                 // "<floor label> : <value>@###@<room label> : <value>@###@". Consumers splitting
                 // FullTitle on it get a trailing empty segment.
-                enrty.Append($"{FormatGroupName(group.Name)} : {OrderBy(model, item, group)}@###@");
+                enrty.Append($"{FormatGroupName(group.Name)} : {GetSortKey(model, item, group)}@###@");
             }
             return enrty.ToString();
         }
