@@ -694,16 +694,16 @@ namespace Gartatec.Fep.Utils
                     {
                         // An item is reached once per level, so its list is created at level 0 and
                         // appended to after that.
-                        if (!item_title.TryGetValue(wi, out var ts))
+                        if (!item_title.TryGetValue(wi, out var titles))
                         {
-                            ts = new List<QuotationWorkSheetTitle>();
-                            item_title.Add(wi, ts);
+                            titles = new List<QuotationWorkSheetTitle>();
+                            item_title.Add(wi, titles);
                         }
-                        // Each item collects one title per level, in level order, so ts[0] is its
+                        // Each item collects one title per level, in level order, so titles[0] is its
                         // outermost group. Every item in a group gets its own title object
                         // carrying the same totals.
                         var title = new QuotationWorkSheetTitle { Level = level, FullTitle = g.Key, Amount = amount, TaxAmount = tax_amount };
-                        ts.Add(title);
+                        titles.Add(title);
                     }
                 }
                 // The level counts group depth, so with groups [Floor, Room] floor titles are
