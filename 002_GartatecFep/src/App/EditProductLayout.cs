@@ -112,8 +112,8 @@ namespace Gartatec.Fep.App
             });
             section.AddItem (fepIdItem);
 
-            var productType = CreateTypeItem ();
-            section.AddItem (productType);
+            var typeItem = CreateTypeItem ();
+            section.AddItem (typeItem);
 
             var tradeTypeItem = new ListItem<IProduct, TradeType> (this) {
                 Title = GetString (Resource.String.product_trade),
