@@ -367,28 +367,27 @@ namespace Gartatec.Fep
         {
             // Maps the default measure setting onto the coarser Units enum; anything not listed
             // falls back to Metric.
-            Gartatec.Dimensions.Units oldLenthUnit;
+            Gartatec.Dimensions.Units unit;
             switch (FepShapeSettings.DefaultMeasureSetting.LengthUnitSetting)
             {
                 case LengthUnit.Centimeter:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    unit = Dimensions.Units.Metric; break;
                 case LengthUnit.FeetInch:
-                    oldLenthUnit = Dimensions.Units.Imperial; break;
+                    unit = Dimensions.Units.Imperial; break;
                 case LengthUnit.Inch:
-                    oldLenthUnit = Dimensions.Units.ImperialInches; break;
+                    unit = Dimensions.Units.ImperialInches; break;
                 case LengthUnit.Meter:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    unit = Dimensions.Units.Metric; break;
                 case LengthUnit.Millimeter:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    unit = Dimensions.Units.Metric; break;
                 case LengthUnit.Feet:
-                    oldLenthUnit = Dimensions.Units.ImperialFeet; break;
+                    unit = Dimensions.Units.ImperialFeet; break;
                 case LengthUnit.Yard:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    unit = Dimensions.Units.Metric; break;
                 default:
-                    oldLenthUnit = Dimensions.Units.Metric; break;
+                    unit = Dimensions.Units.Metric; break;
             }
 
-            Dimensions.Units unit = oldLenthUnit;
             Gartatec.Dimensions.Length.Unit = unit;
             Setting.LengthUnit = unit;
         }
