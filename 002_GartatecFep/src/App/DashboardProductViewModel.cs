@@ -138,10 +138,10 @@ namespace Gartatec.Fep.App
                 //添加项所绑定的货品不能直接使用
                 bool entryNoUsed = !assignments.Any(a => a.ContainsDirectly(product));
                 //添加项所绑定的货品存在于货品列表的添加项中
-                bool companyNoExsit = companyProducts.Contains(product);
+                bool isBoundToListedProduct = companyProducts.Contains(product);
                 // An add-on that no shape uses directly but that is still bound to a listed
                 // product belongs to that product and must not be deleted on its own.
-                if (entryNoUsed && companyNoExsit)
+                if (entryNoUsed && isBoundToListedProduct)
                 {
                     return false;
                 } 
