@@ -328,39 +328,39 @@ namespace Gartatec.Fep.App
 
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
-            var d = GetItem(position);
+            var item = GetItem(position);
             
-            if(d is DashboardLayerData)
+            if(item is DashboardLayerData)
             {
-                var data = d as DashboardLayerData;
+                var data = item as DashboardLayerData;
 
-                var h = holder as LayerHolder;
+                var layerHolder = holder as LayerHolder;
 
-                if(h != null)
+                if(layerHolder != null)
 				{
-                    h.SetData(data.Layer);
+                    layerHolder.SetData(data.Layer);
 				}
             }
-            else if(d is DashboardRoomData)
+            else if(item is DashboardRoomData)
             {
-                var data = d as DashboardRoomData;
+                var data = item as DashboardRoomData;
 
-                var r = holder as RoomHolder;
+                var roomHolder = holder as RoomHolder;
 
-                if(r != null)
+                if(roomHolder != null)
                 {
-                    r.SetData(data);
+                    roomHolder.SetData(data);
                 }
             }
-            else if(d is DashboardProductData)
+            else if(item is DashboardProductData)
 			{
-                var data = d as DashboardProductData;
+                var data = item as DashboardProductData;
 
-                var p = holder as ProductHolder;
+                var productHolder = holder as ProductHolder;
 
-                if(p != null)
+                if(productHolder != null)
 				{
-                    p.SetData(data);
+                    productHolder.SetData(data);
 				}
 			}
         }
