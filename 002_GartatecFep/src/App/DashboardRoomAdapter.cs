@@ -367,13 +367,13 @@ namespace Gartatec.Fep.App
 
 		public override AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
 		{
-			AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder h = null;
+			AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder viewHolder = null;
 
             switch(viewType)
 			{
                 case (int)Type.Floor:
                     {
-                        h = LayerHolder.Create(parent);
+                        viewHolder = LayerHolder.Create(parent);
                         break;
                     }
                 case (int)Type.Room:
@@ -390,13 +390,13 @@ namespace Gartatec.Fep.App
 
                         holder.Menu.Click += (s, e) =>
                         {
-                            var d = GetItem(holder.BindingAdapterPosition) as DashboardRoomData;
-                            if(d != null)
+                            var roomData = GetItem(holder.BindingAdapterPosition) as DashboardRoomData;
+                            if(roomData != null)
 							{
                                 var args = new DashboardEventArgs<DashboardRoomData>()
                                 {
                                     Position = holder.BindingAdapterPosition,
-                                    Data = d,
+                                    Data = roomData,
                                     View = holder.Menu
                                 };
 
@@ -404,7 +404,7 @@ namespace Gartatec.Fep.App
                             }
                         };
 
-                        h = holder;
+                        viewHolder = holder;
                         break;
                     }
                 case (int)Type.Product:
@@ -413,14 +413,14 @@ namespace Gartatec.Fep.App
 
                         holder.Menu.Click += (s, e) =>
                         {
-                            var d = GetItem(holder.BindingAdapterPosition) as DashboardProductData;
+                            var productData = GetItem(holder.BindingAdapterPosition) as DashboardProductData;
 
-                            if(d != null)
+                            if(productData != null)
 							{
                                 var args = new DashboardEventArgs<DashboardProductData>()
                                 {
                                     Position = holder.BindingAdapterPosition,
-                                    Data = d,
+                                    Data = productData,
                                     View = holder.Menu
                                 };
 
@@ -428,12 +428,12 @@ namespace Gartatec.Fep.App
                             }
                         };
 
-                        h = holder;
+                        viewHolder = holder;
                         break;
                     }
 			}
 
-			return h;
+			return viewHolder;
 		}
 
 		/// <summary>
