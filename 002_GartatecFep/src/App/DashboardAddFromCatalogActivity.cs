@@ -114,9 +114,9 @@ namespace Gartatec.Fep.App
 				{
 					if(p is ITileProduct)
 					{
-						var t = p as ITileProduct;
+						var tile = p as ITileProduct;
 
-						if(t.PolyType == TilePolyType.BaseMolding)
+						if(tile.PolyType == TilePolyType.BaseMolding)
 						{
 							return false;
 						}
