@@ -140,11 +140,11 @@ namespace Gartatec.Fep.App
             // 36 and 48 give "36 x 48", and equal legs show a single value.
             if (prism.Floor.GeoRegion.Lines.Count == 3)
             {
-                var rt = GetPlumbLines(prism);
-                if (rt != null)
+                var plumbLines = GetPlumbLines(prism);
+                if (plumbLines != null)
                 {
-                    Line2dObj line1 = rt.Item1;
-                    Line2dObj line2 = rt.Item2;
+                    Line2dObj line1 = plumbLines.Item1;
+                    Line2dObj line2 = plumbLines.Item2;
                     PrecisionDouble l1 = new PrecisionDouble(line1.Length);
                     PrecisionDouble l2 = new PrecisionDouble(line2.Length);
                     // Comparison goes through PrecisionDouble so that legs differing only by
