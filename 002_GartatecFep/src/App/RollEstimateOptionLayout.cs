@@ -271,10 +271,10 @@ namespace Gartatec.Fep.App
         {
             if (doubles == null)
                 return null;
-            var r = new List<PrecisionDouble>();
+            var list = new List<PrecisionDouble>();
             foreach (var d in doubles)
-                r.Add(new PrecisionDouble(d));
-            return r;
+                list.Add(new PrecisionDouble(d));
+            return list;
         }
 
         /// <summary>
