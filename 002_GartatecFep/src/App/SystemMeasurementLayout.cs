@@ -142,29 +142,29 @@ namespace Gartatec.Fep.App
         /// </summary>
         void SetMeasureSystem(string ms, MeasureSystem measureSystem)
         {
-            var s = FepModel.FepShapeSettings.DefaultMeasureSetting;
-            s.MeasureSystemSetting = measureSystem;
+            var measureSetting = FepModel.FepShapeSettings.DefaultMeasureSetting;
+            measureSetting.MeasureSystemSetting = measureSystem;
 
             // Defaults per system keep each selected value inside its new option list, e.g. metric
             // picks millimeter length with centimeter precision, imperial picks inch with inch
             // precision.
-            s.LengthUnitSetting = measureSystem == MeasureSystem.Metric ? LengthUnit.Millimeter : LengthUnit.Inch;
-            s.LengthPrecisionSetting = measureSystem == MeasureSystem.Metric ? LengthPrecision.Centimeter : LengthPrecision.Inch;
-            s.AreaUnitSetting = measureSystem == MeasureSystem.Metric ? AreaUnit.SquareMeter : AreaUnit.SquareFeet;
-            s.AreaPrecisionSetting = measureSystem == MeasureSystem.Metric ? AreaPrecision.SquareDecimeter : AreaPrecision.SquareFeetPercent;
-            s.VolumeUnitSetting = measureSystem == MeasureSystem.Metric ? VolumeUnit.CubicMeter : VolumeUnit.CubicFeet;
-            s.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.USGalPercent;
+            measureSetting.LengthUnitSetting = measureSystem == MeasureSystem.Metric ? LengthUnit.Millimeter : LengthUnit.Inch;
+            measureSetting.LengthPrecisionSetting = measureSystem == MeasureSystem.Metric ? LengthPrecision.Centimeter : LengthPrecision.Inch;
+            measureSetting.AreaUnitSetting = measureSystem == MeasureSystem.Metric ? AreaUnit.SquareMeter : AreaUnit.SquareFeet;
+            measureSetting.AreaPrecisionSetting = measureSystem == MeasureSystem.Metric ? AreaPrecision.SquareDecimeter : AreaPrecision.SquareFeetPercent;
+            measureSetting.VolumeUnitSetting = measureSystem == MeasureSystem.Metric ? VolumeUnit.CubicMeter : VolumeUnit.CubicFeet;
+            measureSetting.VolumePrecisionSetting = measureSystem == MeasureSystem.Metric ? VolumePrecision.CubicDecimeter : VolumePrecision.USGalPercent;
 
-            _lengthUnitItem.Data = GetLengthunitList(s);
-            _lengthPrecisionItem.Data = GetLengthPrecisionList(s);
-            _areaUnitItem.Data = GetAreaUnitsList(s);
-            _areaPrecisionItem.Data = GetAreaPrecisionList(s);
-            _volumeUnitItem.Data = GetVolumeUnitList(s);
-            _volumePrecisionItem.Data = GetVolumePrecisionList(s);
+            _lengthUnitItem.Data = GetLengthunitList(measureSetting);
+            _lengthPrecisionItem.Data = GetLengthPrecisionList(measureSetting);
+            _areaUnitItem.Data = GetAreaUnitsList(measureSetting);
+            _areaPrecisionItem.Data = GetAreaPrecisionList(measureSetting);
+            _volumeUnitItem.Data = GetVolumeUnitList(measureSetting);
+            _volumePrecisionItem.Data = GetVolumePrecisionList(measureSetting);
 
             // Only the length unit is pushed to the global dimension settings; area and volume
             // choices stay in the measure setting.
-            SetUnits(s.LengthUnitSetting);
+            SetUnits(measureSetting.LengthUnitSetting);
 
             // Redraws every item so the displayed values match the reset settings and new lists.
             RefreshAllItems();
