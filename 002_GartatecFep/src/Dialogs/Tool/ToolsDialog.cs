@@ -363,7 +363,7 @@ namespace Gartatec.Fep.Dialogs.Tool
             var recyclerView = view.FindViewById<RecyclerView>(Resource.Id.recyclerView);
             // Column count follows the width actually used, so it depends on Width being set
             // first.
-            int spanCount = GetSpanSize(context, Width);
+            int spanCount = GetSpanCount(context, Width);
             var gridLayoutManager = new GridLayoutManager(context, spanCount);
             gridLayoutManager.SetSpanSizeLookup(new ToolsSpanSizeLookup()
             {
@@ -387,7 +387,7 @@ namespace Gartatec.Fep.Dialogs.Tool
             return dip500 > screenWidth ? screenWidth : dip500;
         }
 
-        private int GetSpanSize(Context context, int width)
+        private int GetSpanCount(Context context, int width)
         {
             // Narrower than 500 dp gives 3 columns, the full 500 dp gives 4.
             if (width < DeviceUtil.Dip2Px(context, 500))
