@@ -288,12 +288,12 @@ namespace Gartatec.Fep.App
         {
             // If no room is folded, everything folds. If at least one is folded, everything
             // unfolds.
-            var isAllCollapse = _data.All(item => item.Rooms.All(r => !r.IsFold));
+            var noneFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
 
             foreach (var layerData in _data)
             {
                 foreach (var roomData in layerData.Rooms)
-                    roomData.IsFold = isAllCollapse;
+                    roomData.IsFold = noneFolded;
             }
             _adapter.NotifyDataSetChanged();
             UpdateMenuStatus();
@@ -303,8 +303,8 @@ namespace Gartatec.Fep.App
         {
             // This uses the same test as ExpandOrCollapse, so the title matches what the next tap
             // will do.
-            var isAllFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
-            _expandItem.SetTitle(isAllFolded ? GetString(Resource.String.expand) : GetString(Resource.String.collapse));
+            var noneFolded = _data.All(item => item.Rooms.All(r => !r.IsFold));
+            _expandItem.SetTitle(noneFolded ? GetString(Resource.String.expand) : GetString(Resource.String.collapse));
         }
 
         void PopupRoomMenu(object o, EventArgs args)
@@ -738,12 +738,12 @@ namespace Gartatec.Fep.App
         {
             var product = data.Product;
 
-            bool containsDirectly;
+            bool showAlert;
             // The return value is not used here. Only the alert flag decides whether the user must
             // confirm.
-            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out containsDirectly);
+            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out showAlert);
 
-            if (product.IsAddon && containsDirectly)
+            if (product.IsAddon && showAlert)
             {
                 var title = GetString(Resource.String.message_replace_product_warning);
                 var message = GetString(Resource.String.message_assign_product_continue_body);
@@ -873,15 +873,15 @@ namespace Gartatec.Fep.App
         void DeleteProduct(DashboardProductData data)
         {
             var product = data.Product;
-            bool containsDirectly;
-            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out containsDirectly);
+            bool showAlert;
+            IsAddonProductContainsUseDirectly(product, data.Parent.Shape, out showAlert);
 
             // The owning row is found before deleting, so it can be reloaded afterwards.
             var room = _data.SelectMany(l => l.Rooms).FirstOrDefault(r => r.Children.Contains(data));
 
             // If an addon is used directly while also related to other assignments, the user must
             // confirm before the delete.
-            if (product.IsAddon && containsDirectly)
+            if (product.IsAddon && showAlert)
             {
                 var title = GetString(Resource.String.message_replace_product_warning);
                 var message = GetString(Resource.String.message_assign_product_continue_body);
@@ -917,10 +917,10 @@ namespace Gartatec.Fep.App
         bool IsAddonProductContainsUseDirectly(IProduct product, IShape shape, out bool showAlert)
         {
             bool shouldShowAlert = false;
-            IList<IAssignment> assignment = new List<IAssignment>();
-            FepShape.GetShapeAssignment(shape, assignment, true, product);
+            IList<IAssignment> assignments = new List<IAssignment>();
+            FepShape.GetShapeAssignment(shape, assignments, true, product);
 
-            var countDirect = assignment.Count(a =>
+            var countDirect = assignments.Count(a =>
             {
                 if (a.ContainsDirectly(product))
                 {
@@ -931,7 +931,7 @@ namespace Gartatec.Fep.App
                 return false;
             });
 
-            shouldShowAlert |= assignment.Count > countDirect;
+            shouldShowAlert |= assignments.Count > countDirect;
             showAlert = shouldShowAlert;
             return (countDirect > 0);
         }

@@ -134,11 +134,11 @@ namespace Gartatec.Fep.App
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View frocesView = inflater.Inflate(Resource.Layout.fragment_pad_all_products, null);
+            View view = inflater.Inflate(Resource.Layout.fragment_pad_all_products, null);
 
-            InitView(frocesView);
+            InitView(view);
 
-            return frocesView;
+            return view;
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
@@ -182,13 +182,13 @@ namespace Gartatec.Fep.App
             _dragRecyclerView.SetOnTouchListener(this);
 
             _productLabelWindow = new SelectProductTypeWindow(Activity);
-            _productLabelWindow.ShowSelectedProducts += p =>
+            _productLabelWindow.ShowSelectedProducts += selectedTypes =>
             {
-                _selectTypes = p;
+                _selectTypes = selectedTypes;
 
                 // Only products whose type is in the chosen set stay. An empty set therefore shows
                 // no products.
-                _productPredicate.FilterPrediacate = value => p.Contains(value.ProdTypeExt.ProdType);
+                _productPredicate.FilterPrediacate = value => selectedTypes.Contains(value.ProdTypeExt.ProdType);
 
                 RefreshData();
             };
@@ -723,7 +723,7 @@ namespace Gartatec.Fep.App
                         break;
 
                     case Resource.Id.action_add_folder:
-                        ModifyData(() => InputFolderName(b => AddTreeFolder(node, b)));
+                        ModifyData(() => InputFolderName(name => AddTreeFolder(node, name)));
                         break;
 
                     case Resource.Id.action_rename:
@@ -1023,8 +1023,8 @@ namespace Gartatec.Fep.App
 
             // The array is made first so the product collection is not changed while it is being
             // enumerated.
-            var productPrediactes = ProductDatabase.Products.Where(p => p.ProductPath == path).ToArray();
-            foreach (var product in productPrediactes)
+            var folderProducts = ProductDatabase.Products.Where(p => p.ProductPath == path).ToArray();
+            foreach (var product in folderProducts)
             {
                 ProductDatabase.RemoveProduct(product, false);
 
@@ -1065,16 +1065,16 @@ namespace Gartatec.Fep.App
             var path = node.GetFolderPath();
 
             // 文件夹可能为空文件夹，所以也要更新路径
-            var folderPrediactes = ProductDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
+            var folderPaths = ProductDatabase.PredefinedPaths.Where(p => string.Equals(p, path, StringComparison.OrdinalIgnoreCase) || p.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
             // path下的文件
-            var pdocuctPrediactes = ProductDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase));
+            var folderProducts = ProductDatabase.Products.Where(p => string.Equals(p.ProductPath, path, StringComparison.OrdinalIgnoreCase) || p.ProductPath.StartsWith(path + "\\", StringComparison.OrdinalIgnoreCase));
 
             // The new path is read only after the title is set, because GetFolderPath builds the
             // path from the node titles.
             node.Title = name;
             var newPath = node.GetFolderPath();
 
-            foreach (var p in folderPrediactes)
+            foreach (var p in folderPaths)
             {
                 // The old prefix is swapped for the new one and the rest is kept. Example: old
                 // "A", new "B", so "A\x" becomes "B\x".
@@ -1083,7 +1083,7 @@ namespace Gartatec.Fep.App
                 ProductDatabase.RenamePath(p, tmpPath);
             }
 
-            foreach (var p in pdocuctPrediactes)
+            foreach (var p in folderProducts)
             {
                 p.ProductPath = newPath + p.ProductPath.Substring(path.Length);
             }
@@ -1133,9 +1133,9 @@ namespace Gartatec.Fep.App
 
             // Only the types present among the visible products are offered, in sorted order, with
             // duplicates removed.
-            var products = tmpList.Select(i => i.ProdTypeExt.ProdType).Distinct().ToList();
+            var productTypes = tmpList.Select(i => i.ProdTypeExt.ProdType).Distinct().ToList();
 
-            _productLabelWindow.SetData(products, _selectTypes);
+            _productLabelWindow.SetData(productTypes, _selectTypes);
 
             _productLabelWindow.ShowAsDropDown(view, 0, 0);
         }

@@ -247,7 +247,7 @@ namespace Gartatec.Fep.App
             }
             // Popup coordinates are shifted right by the sidebar width while the sidebar is open.
             // For example, a press at x = 300 with a 240 px sidebar shows the menu at x = 540.
-            var offsetPoint = SideBarIsOpened(point);
+            var offsetPoint = OffsetBySideBar(point);
             menu.ShowAtLocation(ModelView, GravityFlags.Left | GravityFlags.Top, (int)offsetPoint.X, (int)offsetPoint.Y);
         }
 
@@ -515,8 +515,8 @@ namespace Gartatec.Fep.App
                 {
                     var product = DiagramViewModel.RollEstimateResult?.Product;
 
-                    var rp = FepModel.GetRollEstimateProduct(product);
-                    if (rp == null)
+                    var rollProduct = FepModel.GetRollEstimateProduct(product);
+                    if (rollProduct == null)
                     {
                         UpdateRollResult(null);
                     }
@@ -603,7 +603,7 @@ namespace Gartatec.Fep.App
             return null;
         }
 
-        private Point2d SideBarIsOpened(Point2d point)
+        private Point2d OffsetBySideBar(Point2d point)
         {
             if (_sidebarIsOpen)
             {
@@ -734,9 +734,9 @@ namespace Gartatec.Fep.App
             _cutSheetLayout = FindViewById<CutSheetLayout>(Resource.Id.cutSheetLayout);
             // The click only stores the index in the view model. The observer in InitParameters
             // switches the fragment.
-            _cutSheetLayout.TabItemClickAction = (s, id) =>
+            _cutSheetLayout.TabItemClickAction = (s, tabIndex) =>
             {
-                DiagramViewModel.CurrentCutSheetTabIndex = id;
+                DiagramViewModel.CurrentCutSheetTabIndex = tabIndex;
             };
 
             _cutSheetLayout.MenuImageView.Click += CutSheetMenuClick;
@@ -777,11 +777,11 @@ namespace Gartatec.Fep.App
         /// Index 0 is the cut sheet and index 1 the cut list. Each fragment is created and added
         /// only once, then hidden or shown, so its state survives tab switches.
         /// </summary>
-        private void SwitchCutSheetFragment(int viewId)
+        private void SwitchCutSheetFragment(int tabIndex)
         {
             var transaction = SupportFragmentManager.BeginTransaction();
 
-            switch (viewId)
+            switch (tabIndex)
             {
                 case 0:
                     if (_cutSheetFragment == null)
@@ -953,7 +953,7 @@ namespace Gartatec.Fep.App
             var fragment = _sidebarFragmentArray.Get(checkedId);
             if (fragment == null)
             {
-                fragment = CreateWidgetFragment(checkedId);
+                fragment = CreateSideBarFragment(checkedId);
                 _sidebarFragmentArray.Append(checkedId, fragment);
                 transaction.Add(Resource.Id.sidebar_container, fragment);
             }
@@ -967,7 +967,7 @@ namespace Gartatec.Fep.App
             transaction.Commit();
         }
 
-        private AndroidX.Fragment.App.Fragment CreateWidgetFragment(int checkedId)
+        private AndroidX.Fragment.App.Fragment CreateSideBarFragment(int checkedId)
         {
             AndroidX.Fragment.App.Fragment fragment = null;
             switch (checkedId)
