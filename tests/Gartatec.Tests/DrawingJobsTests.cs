@@ -286,6 +286,35 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void ADoorOfAnInactiveRoomDrawsItsMaterialStripFaded()
+        {
+            // A door in a deactivated room; its strip drawn in the colour of a product assigned to the room's floor.
+            var model = new FepModel();
+            var door = Shape.Factory.CreateDoor();
+            var tile = EstimateTests.Tile();
+            tile.DisplayColor = 0xFFFF0000;
+            IPlanRegion region;
+            using (model.CommandMgr.Start("", false))
+            {
+                model.Layers.Add(Shape.Factory.CreateLayer("Level 1", new Gartatec.GeometryLib.Size2d(20000, 20000)));
+                var room = Shape.Factory.CreateRoom(new Gartatec.GeometryLib.Polygon2d(new Gartatec.GeometryLib.Rect2d(0, 3000, 4000, 0)), false);
+                model.Layers[0].Rooms.Add(room);
+                door.FloorLine = room.Floor.FloorLines.First();
+                room.AddWallUnit(door);
+                room.IsActive = false;
+                region = EstimateTests.Assign(model, room, tile);
+                model.CommandMgr.Commit(false);
+            }
+            var paint = new Android.Graphics.Paint();
+
+            new Gartatec.Fep.Drawing.DoorDrawer().DrawLinearAssignment(new Android.Graphics.Canvas(Android.Graphics.Bitmap.CreateBitmap(10, 10,
+                Android.Graphics.Bitmap.Config.Argb8888)), new Gartatec.Fep.Views.Coordinate(), door,
+                new Gartatec.GeometryLib.Line2d(new Gartatec.GeometryLib.Point2d(0, 0), new Gartatec.GeometryLib.Point2d(900, 0)), region.AreaAssignment, paint);
+
+            Assert.Equal(Gartatec.Fep.Drawing.DrawerManager.DrawScheme.DeactivateAlpha, paint.Alpha);
+        }
+
+        [Fact]
         public void ThePlanUnderlayToolsAreRefusedWithoutThePlanImageLicence()
         {
             var screen = Run(NewData(), Phone + "tap addImageView\nscreen\n");

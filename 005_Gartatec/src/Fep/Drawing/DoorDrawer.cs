@@ -76,12 +76,12 @@ namespace Gartatec.Fep.Drawing
                         // Reset clears anything the frame or leaf drawing left on the shared
                         // paint, such as style or alpha, before the assignment colour is applied.
                         paint.Reset();
+                        paint.Color = assignmentColor;
                         if (!IsActiveDoor(door))
                         {
                             paint.Alpha = DrawerManager.DrawScheme.DeactivateAlpha;
                         }
 
-                        paint.Color = assignmentColor;
                         // The width is 4 logical units multiplied by the scale, so the strip
                         // widens as the plan is zoomed in.
                         paint.StrokeWidth = (float)4 * coordinate.Scale;

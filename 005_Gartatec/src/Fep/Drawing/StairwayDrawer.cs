@@ -168,10 +168,10 @@ namespace Gartatec.Fep.Drawing
                     // Reset clears the fill and style left by the area pass before the stroke
                     // settings go on.
                     Paint.Reset();
+                    Paint.Color = color.Value;
                     Paint.Alpha = StairWayActivateAlpha(stairUnit);
                     // Width scales with zoom, for example 4 x 1.5 = 6 px at scale 1.5.
                     Paint.StrokeWidth = 4 * coordinate.Scale;
-                    Paint.Color = color.Value;
                     Paint.SetStyle(Paint.Style.Stroke);
                     DrawHelper.DrawLine(canvas, step.TreadLine.GeoLine, coordinate, Paint);
                 }
