@@ -314,6 +314,59 @@ namespace Gartatec.Tests
             Assert.Equal(Gartatec.Fep.Drawing.DrawerManager.DrawScheme.DeactivateAlpha, paint.Alpha);
         }
 
+        // The editor as the scale tool sees it: the model's context and its first floor's coordinate.
+        class ScaleToolHost : Gartatec.Fep.Tools.IModelToolHost
+        {
+            public Gartatec.Fep.ViewModels.ModelContext ModelContext { get; set; }
+            public Gartatec.Fep.Views.Coordinate Coordinate => ModelContext.SelectedLayer.Coordinate;
+            public Android.Views.View ModelView => null;
+            public Android.Views.View DrawingView => null;
+            public Gartatec.Fep.Views.ToolView ToolView => null;
+            public Android.App.Activity Activity => null;
+            public Gartatec.Production.IProductDatabase ProductDatabase => null;
+            public void TapShape(IShape shape, Gartatec.GeometryLib.Point2d point) { }
+            public void LongPressShape(IShape shape, Gartatec.GeometryLib.Point2d point) { }
+            public void HighLightRollCut(ICut cut) { }
+            public void LoginForAction(Action action) { }
+        }
+
+        [Fact]
+        public void ANewBlueprintScaleKeepsThePlanImageCentred()
+        {
+            // A 200 x 100 pixel plan image on a floor; a 1000 mm line drawn on it is set to 2000 mm (both directions).
+            var file = Path.Combine(NewData(), "plan.png");
+            using (var bitmap = new SKBitmap(200, 100))
+            using (var stream = File.Create(file))
+                bitmap.Encode(stream, SKEncodedImageFormat.Png, 100);
+            // What the app's start sets up: the image's extender, the analytics.
+            Gartatec.Fep.Modeling.ShapeExtenderManager.RegisterExtender(typeof(IDrawImage), new Gartatec.Fep.Modeling.ImageExtender());
+            Gartatec.Droid.Firebase.FirebaseAnalyticsHelper.Init(null);
+            var model = new FepModel();
+            var image = Shape.Factory.CreateDrawImage(file, 96, 96);
+            using (model.CommandMgr.Start("", false))
+            {
+                model.Layers.Add(Shape.Factory.CreateLayer("Level 1", new Gartatec.GeometryLib.Size2d(20000, 20000)));
+                model.Layers[0].DrawImages.Add(image);
+                model.CommandMgr.Commit(false);
+            }
+            var host = new ScaleToolHost { ModelContext = new Gartatec.Fep.ViewModels.ModelContext(model,
+                new Gartatec.GeometryLib.Size2d(1080, 1920), typeof(Gartatec.Fep.ViewModels.LayerContext)) };
+            var tool = new Gartatec.Fep.Tools.ToolManager { Host = host }.GetTool(typeof(Gartatec.Fep.Tools.SetBlueprintScaleTool));
+            foreach (var (field, value) in new (string, object)[] { ("_drawImage", image),
+                ("_startPoint", new Gartatec.GeometryLib.Point2d(0, 0)), ("_endPoint", new Gartatec.GeometryLib.Point2d(1000, 0)) })
+                tool.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tool, value);
+            var centre = host.Coordinate.DeviceToLogical(Gartatec.Fep.Modeling.ShapeExtenderExtensions.GetCenter(image, host.Coordinate));
+            var scale = new Gartatec.GeometryLib.Matrix2d(image.MatrixData).GetUniformScale().Value;
+
+            tool.GetType().GetMethod("SetBlueprintScale", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(tool, new object[] { 2000.0, Gartatec.Fep.App.ScaleDirection.Both });
+
+            var scaled = host.Coordinate.DeviceToLogical(Gartatec.Fep.Modeling.ShapeExtenderExtensions.GetCenter(image, host.Coordinate));
+            Assert.Equal(2 * scale, new Gartatec.GeometryLib.Matrix2d(image.MatrixData).GetUniformScale().Value, 6);
+            Assert.Equal(centre.X, scaled.X, 0);
+            Assert.Equal(centre.Y, scaled.Y, 0);
+        }
+
         [Fact]
         public void ThePlanUnderlayToolsAreRefusedWithoutThePlanImageLicence()
         {

@@ -207,25 +207,25 @@ namespace Gartatec.Fep.Tools
 
 				// 移動模型中心到原點，進行放大、縮小 (指向或背離原點)，再移動到原來的位置
 				Point2d pt = Coordinate.DeviceToLogical(_drawImage.GetCenter(Coordinate));
-				// Each step is prepended, so the translate to the origin runs first, then the
-				// scale, then the translate back. This keeps the image center fixed while it
-				// scales.
-				tx.Translate(-pt.X, -pt.Y, Matrix2dOrder.Matrix2dOrderPrepend);
+				// Each step is appended after the image's own transform, so the translate to the
+				// origin runs first, then the scale, then the translate back. This keeps the image
+				// center fixed while it scales.
+				tx.Translate(-pt.X, -pt.Y, Matrix2dOrder.Matrix2dOrderAppend);
 
 				switch (direction)
 				{
 					case ScaleDirection.Both:
-						tx.Scale(scale, scale, Matrix2dOrder.Matrix2dOrderPrepend);
+						tx.Scale(scale, scale, Matrix2dOrder.Matrix2dOrderAppend);
 						break;
 					case ScaleDirection.Horizontal:
-						tx.Scale(scale, 1, Matrix2dOrder.Matrix2dOrderPrepend);
+						tx.Scale(scale, 1, Matrix2dOrder.Matrix2dOrderAppend);
 						break;
 					case ScaleDirection.Vertical:
-						tx.Scale(1, scale, Matrix2dOrder.Matrix2dOrderPrepend);
+						tx.Scale(1, scale, Matrix2dOrder.Matrix2dOrderAppend);
 						break;
 				}
 
-				tx.Translate(pt.X, pt.Y, Matrix2dOrder.Matrix2dOrderPrepend);
+				tx.Translate(pt.X, pt.Y, Matrix2dOrder.Matrix2dOrderAppend);
 
 				_drawImage.MatrixData = tx.MatrixData;
 				CommandManager.Commit();
