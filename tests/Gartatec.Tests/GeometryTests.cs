@@ -10,6 +10,7 @@ using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.ClipperEx;
 using Gartatec.Fep.Model;
 using Gartatec.Measurement;
+using Stairs = Gartatec.Fep.FepModel3D.M3d.Stairway;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -186,6 +187,29 @@ namespace Gartatec.Tests
             Assert.Equal(4100, positions.Max(p => p.X), 6);
             Assert.Equal(0, positions.Min(p => p.Z), 6);
             Assert.Equal(2550, positions.Max(p => p.Z), 6);
+        }
+
+        [Fact]
+        public void AStepWithoutARailStillRaisesTheRailOfTheStepsAbove()
+        {
+            // Three steps 200 high going up along Y; the middle one (a landing) has no rail on that side, so the
+            // rail's top is 1000 above the third tread (600) plus its 30 half-thickness.
+            double RailTop(bool left)
+            {
+                var stairway = new Stairs.M3dStairway { IsTreadVisible = false, IsRiseVisible = false, HandrailMargin = 100, HandrailHeight = 1000, HandrailThickness = 30 };
+                for (int i = 0; i < 3; i++)
+                {
+                    var step = new Stairs.M3dStairwayStep(new Line2D { From = new Point2D(0, i * 300), To = new Point2D(1000, i * 300) },
+                                                          new Line2D { From = new Point2D(0, i * 300 + 300), To = new Point2D(1000, i * 300 + 300) }) { RiseHeight = 200 };
+                    if (i != 1)
+                        (left ? step.UpGoingConnectionLhs : step.UpGoingConnectionRhs).Add(new Line2D { From = new Point2D(0, i * 300), To = new Point2D(0, i * 300 + 300) });
+                    stairway.Steps.Add(step);
+                }
+                Surface[] surfaces;
+                TriangulationAPIs.GetStairwaySurfaces(stairway, new Stairs.ZFightingOption(), out surfaces);
+                return surfaces.SelectMany(s => { Point3D[] pts; Vector3D[] normals; Point2D[] textures; s.GenerateMesh(out pts, out normals, out textures); return pts; }).Max(p => p.Z);
+            }
+            Assert.Equal(1630, RailTop(true), 6);
         }
     }
 }

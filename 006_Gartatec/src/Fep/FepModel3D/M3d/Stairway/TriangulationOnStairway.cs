@@ -257,17 +257,17 @@ namespace Gartatec.Fep.FepModel3D.M3d.Stairway
             // 各段ループ
             foreach (var step in stairway.Steps.ToArray())
             {
+                // Applied before the skip test, so a step without left connections still raises
+                // later rail points. This equals the tread centre height of this step in
+                // GetSurfaces.
+                currentZ += step.RiseHeight;
+
                 //上り接続情報がない場合
                 if (step.UpGoingConnectionLhs == null || step.UpGoingConnectionLhs.Count == 0)
                 {
                     //何もしない
                     continue;
                 }
-
-                // Applied only after the skip test, so a step without left connections adds no
-                // height to later rail points. With nothing skipped, this equals the tread centre
-                // height of this step in GetSurfaces.
-                currentZ += step.RiseHeight;
 
                 Point2D firstPT;
                 Point2D[] innerCrosses;
