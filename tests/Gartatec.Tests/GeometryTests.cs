@@ -210,6 +210,7 @@ namespace Gartatec.Tests
                 return surfaces.SelectMany(s => { Point3D[] pts; Vector3D[] normals; Point2D[] textures; s.GenerateMesh(out pts, out normals, out textures); return pts; }).Max(p => p.Z);
             }
             Assert.Equal(1630, RailTop(true), 6);
+            Assert.Equal(1630, RailTop(false), 6);
         }
     }
 }

@@ -319,15 +319,15 @@ namespace Gartatec.Fep.FepModel3D.M3d.Stairway
             // 各段ループ
             foreach (var step in stairway.Steps.ToArray())
             {
+                // As on the left, a skipped step still adds its height.
+                currentZ += step.RiseHeight;
+
                 //上り接続情報がない場合
                 if (step.UpGoingConnectionRhs == null || step.UpGoingConnectionRhs.Count == 0)
                 {
                     //何もしない
                     continue;
                 }
-
-                // As on the left, a skipped step adds no height.
-                currentZ += step.RiseHeight;
 
                 Point2D firstPT;
                 Point2D[] innerCrosses;
