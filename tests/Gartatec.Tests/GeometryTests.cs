@@ -6,6 +6,7 @@ using Gartatec.Fep.FepModel3D.Geometry2D;
 using Gartatec.Fep.FepModel3D.Geometry3D;
 using Gartatec.Fep.FepModel3D.M3d;
 using Gartatec.Fep.FepModel3D.M3d.Room;
+using Gartatec.Fep.FepModel3D.Toolkits;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.ClipperEx;
 using Gartatec.Fep.Model;
@@ -211,6 +212,28 @@ namespace Gartatec.Tests
             }
             Assert.Equal(1630, RailTop(true), 6);
             Assert.Equal(1630, RailTop(false), 6);
+        }
+
+        [Fact]
+        public void AnArcWallsTextureRunsOnAcrossItsPieces()
+        {
+            // A quarter circle of radius 1000 in two pieces: either style gives the joint one texture X from both.
+            var joint = new Point2D(1000 * System.Math.Sqrt(0.5), 1000 * System.Math.Sqrt(0.5));
+            var arc = new M3dEdgeArc(new Point2D(0, 0), new[] { new Line2D { From = new Point2D(1000, 0), To = joint }, new Line2D { From = joint, To = new Point2D(0, 1000) } });
+            var coord = new Coordinate3D(new Point3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0), new Vector3D(0, 0, 1));
+            foreach (var style in new[] { TriangulationCube.Style.Inner, TriangulationCube.Style.Outer })
+            {
+                SurfacePart[] parts;
+                TriangulationCube.GenerateWall(coord, arc, 0, 2500, style, 0, out parts);
+                var atJoint = parts.Select(part =>
+                {
+                    Point3D[] pts; Vector3D[] normals; Point2D[] textures;
+                    part.GenerateMesh(out pts, out normals, out textures);
+                    return textures[System.Array.FindIndex(pts, p => System.Math.Abs(p.X - joint.X) < 1e-6 && System.Math.Abs(p.Y - joint.Y) < 1e-6)].X;
+                }).ToArray();
+                Assert.Equal(0.5, atJoint[0], 6);
+                Assert.Equal(0.5, atJoint[1], 6);
+            }
         }
     }
 }

@@ -63,8 +63,10 @@ namespace Gartatec.Fep.FepModel3D.Toolkits
                 //调整贴图坐标
                 if (style == Style.Inner)
                 {
-                    wall2.TextureXMin = newStart;
-                    wall2.TextureXMax = newEnd;
+                    // Inner pieces run the other way (their endpoints are swapped), so the span is
+                    // mirrored: 0.2–0.5 becomes 0.5–0.8.
+                    wall2.TextureXMin = 1 - newEnd;
+                    wall2.TextureXMax = 1 - newStart;
                     //调整内外墙面的方向
                     for (int i = 0; i < wall2.Triangles.Length; i++)
                     {
@@ -79,10 +81,10 @@ namespace Gartatec.Fep.FepModel3D.Toolkits
                 }
                 else
                 {
-                    // The outer side runs the other way, so the span is mirrored: 0.2–0.5 becomes
-                    // 0.5–0.8. Normals are negated to point away from the center.
-                    wall2.TextureXMin = 1 - newEnd;
-                    wall2.TextureXMax = 1 - newStart;
+                    // Outer pieces run along the arc, so the span is used as is. Normals are
+                    // negated to point away from the center.
+                    wall2.TextureXMin = newStart;
+                    wall2.TextureXMax = newEnd;
                     //调整内外墙面的方向
                     for (int i = 0; i < wall2.Triangles.Length; i++)
                     {
