@@ -6,10 +6,12 @@ using Gartatec.Fep.FepModel3D.Geometry2D;
 using Gartatec.Fep.FepModel3D.Geometry3D;
 using Gartatec.Fep.FepModel3D.M3d;
 using Gartatec.Fep.FepModel3D.M3d.Room;
+using Gartatec.Fep.FepModel3D.Toolkits;
 using Gartatec.GeometryLib;
 using Gartatec.GeometryLib.ClipperEx;
 using Gartatec.Fep.Model;
 using Gartatec.Measurement;
+using Stairs = Gartatec.Fep.FepModel3D.M3d.Stairway;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -186,6 +188,52 @@ namespace Gartatec.Tests
             Assert.Equal(4100, positions.Max(p => p.X), 6);
             Assert.Equal(0, positions.Min(p => p.Z), 6);
             Assert.Equal(2550, positions.Max(p => p.Z), 6);
+        }
+
+        [Fact]
+        public void AStepWithoutARailStillRaisesTheRailOfTheStepsAbove()
+        {
+            // Three steps 200 high going up along Y; the middle one (a landing) has no rail on that side, so the
+            // rail's top is 1000 above the third tread (600) plus its 30 half-thickness.
+            double RailTop(bool left)
+            {
+                var stairway = new Stairs.M3dStairway { IsTreadVisible = false, IsRiseVisible = false, HandrailMargin = 100, HandrailHeight = 1000, HandrailThickness = 30 };
+                for (int i = 0; i < 3; i++)
+                {
+                    var step = new Stairs.M3dStairwayStep(new Line2D { From = new Point2D(0, i * 300), To = new Point2D(1000, i * 300) },
+                                                          new Line2D { From = new Point2D(0, i * 300 + 300), To = new Point2D(1000, i * 300 + 300) }) { RiseHeight = 200 };
+                    if (i != 1)
+                        (left ? step.UpGoingConnectionLhs : step.UpGoingConnectionRhs).Add(new Line2D { From = new Point2D(0, i * 300), To = new Point2D(0, i * 300 + 300) });
+                    stairway.Steps.Add(step);
+                }
+                Surface[] surfaces;
+                TriangulationAPIs.GetStairwaySurfaces(stairway, new Stairs.ZFightingOption(), out surfaces);
+                return surfaces.SelectMany(s => { Point3D[] pts; Vector3D[] normals; Point2D[] textures; s.GenerateMesh(out pts, out normals, out textures); return pts; }).Max(p => p.Z);
+            }
+            Assert.Equal(1630, RailTop(true), 6);
+            Assert.Equal(1630, RailTop(false), 6);
+        }
+
+        [Fact]
+        public void AnArcWallsTextureRunsOnAcrossItsPieces()
+        {
+            // A quarter circle of radius 1000 in two pieces: either style gives the joint one texture X from both.
+            var joint = new Point2D(1000 * System.Math.Sqrt(0.5), 1000 * System.Math.Sqrt(0.5));
+            var arc = new M3dEdgeArc(new Point2D(0, 0), new[] { new Line2D { From = new Point2D(1000, 0), To = joint }, new Line2D { From = joint, To = new Point2D(0, 1000) } });
+            var coord = new Coordinate3D(new Point3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0), new Vector3D(0, 0, 1));
+            foreach (var style in new[] { TriangulationCube.Style.Inner, TriangulationCube.Style.Outer })
+            {
+                SurfacePart[] parts;
+                TriangulationCube.GenerateWall(coord, arc, 0, 2500, style, 0, out parts);
+                var atJoint = parts.Select(part =>
+                {
+                    Point3D[] pts; Vector3D[] normals; Point2D[] textures;
+                    part.GenerateMesh(out pts, out normals, out textures);
+                    return textures[System.Array.FindIndex(pts, p => System.Math.Abs(p.X - joint.X) < 1e-6 && System.Math.Abs(p.Y - joint.Y) < 1e-6)].X;
+                }).ToArray();
+                Assert.Equal(0.5, atJoint[0], 6);
+                Assert.Equal(0.5, atJoint[1], 6);
+            }
         }
     }
 }
