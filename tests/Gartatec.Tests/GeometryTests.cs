@@ -46,6 +46,15 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void CombiningAnEarlierCombinationWithMoreLeavesItUnchanged()
+        {
+            var first = Poly2dInfo.GetPolyInfo(new[] { Poly(0, 0, 1, 0, 1, 1, 0, 1).PolyInfo, Poly(2, 0, 3, 0, 3, 1, 2, 1).PolyInfo });
+            var both = Poly2dInfo.GetPolyInfo(new[] { first, Poly(4, 0, 5, 0, 5, 1, 4, 1).PolyInfo });
+            Assert.Equal(8, first.PolyLineCount);
+            Assert.Equal(12, both.PolyLineCount);
+        }
+
+        [Fact]
         public void RoomClippedByColumnKeepsAreaAndWallData()
         {
             var room = Poly(0, 0, 4000, 0, 4000, 3000, 0, 3000);

@@ -530,6 +530,7 @@ namespace Gartatec.GeometryLib
         {
             if (infos == null || infos.Count == 0) return Empty;
             Poly2dInfo ret = null;
+            MultiPoly2dInfo mi = null;
             for (Int32 i = 0; i < infos.Count; i++)
             {
                 Poly2dInfo info = infos[i];
@@ -539,9 +540,8 @@ namespace Gartatec.GeometryLib
                     ret = info;
                     continue;
                 }
-                // If the first kept info is itself a MultiPoly2dInfo, later infos are appended
-                // into that same object, so the caller's info changes.
-                MultiPoly2dInfo mi = ret as MultiPoly2dInfo;
+                // A new MultiPoly2dInfo always wraps the first kept info, even when that is
+                // itself a MultiPoly2dInfo, so the caller's info is never appended to.
                 if (mi == null)
                 {
                     mi = new MultiPoly2dInfo();
