@@ -152,6 +152,7 @@ namespace Gartatec.Tests
         {
             var region = Region2d.CreateDirect(Poly(0, 0, 10, 0, 10, 10, 0, 10));
             region.AddHole(Poly(3, 3, 6, 3, 6, 6, 3, 6), true);
+            Assert.Equal(100 - 9, region.SignedArea, 6);
             var pts = GeometryLib.Triangulation.Triangulation.GetTriPoints(region);
             double area = 0;
             for (int i = 0; i < pts.Count; i += 3)

@@ -112,8 +112,11 @@ namespace Gartatec.GeometryLib{
             if (hole == null)
                 return;
             // Allocates the list before adding, because until the first hole Holes is the shared
-            // read-only list.
+            // read-only list. With checkClockwise set, the hole is turned clockwise in place, as
+            // in Region2dObj.
             InitHolesList();
+            if (checkClockwise)
+                hole.MakeClockwise();
             _polyObjHoles.Add(hole);
         }
 

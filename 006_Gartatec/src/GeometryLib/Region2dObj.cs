@@ -222,7 +222,7 @@ namespace Gartatec.GeometryLib {
       Polygon2dObj poly = Frame.GetInscribedPolygon(copyLineData, divAng);
       Region2d region = new Region2d(poly, copyLineData);
       for (int i = 0; i < HoleCount; ++i) {
-        region.AddHole(Holes[i].GetInscribedPolygon(copyLineData, divAng), copyLineData);
+        region.AddHole(Holes[i].GetInscribedPolygon(copyLineData, divAng), false);
       }
       return region;
     }
