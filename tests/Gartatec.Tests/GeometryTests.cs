@@ -98,6 +98,20 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void ATileWithAnArcBumpAndAMatchingDentTilesInRows()
+        {
+            // A 1 m square whose bottom bulges down and whose top is dented down by the same arc.
+            var tile = new Polygon2d(new Line2dObj[] {
+                new Arc2d(new Point2d(0, 0), new Point2d(1000, 0), new Point2d(500, -200)),
+                new Line2d(new Point2d(1000, 0), new Point2d(1000, 1000)),
+                new Arc2d(new Point2d(1000, 1000), new Point2d(0, 1000), new Point2d(500, 800)),
+                new Line2d(new Point2d(0, 1000), new Point2d(0, 0)) });
+            var tilings = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Vector2d, Vector2d>>();
+            Assert.True(GeoApiTiling.GetTesselation(tile, tilings, false));
+            Assert.Contains(tilings, t => GeoApiTiling.AreSameTiling(t.Key, t.Value, new Vector2d(1000, 0), new Vector2d(0, 1000)));
+        }
+
+        [Fact]
         public void AnElevationInARoomStaysWhenItsCommandCommits()
         {
             // The floor's update rebuilds the elevation from the pieces GetDivideRegion cuts, which must lead back

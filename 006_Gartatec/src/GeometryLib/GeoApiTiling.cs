@@ -681,10 +681,12 @@ namespace Gartatec.GeometryLib
                 Line2dObj line1 = lines[i];
                 Line2dObj line2 = lines[(i + 1) % lines.Count];
                 Angle angIn;
-                // At an arc end the direction is the tangent, taken perpendicular to the radius.
+                // At an arc end the direction is the tangent, taken perpendicular to the radius
+                // and turned the way the arc runs.
                 if (line1.IsValidArc)
                 {
-                    angIn = (line1.To - (line1 as Arc2dAbs).Center).Angle.RightAngle;
+                    Angle radial = (line1.To - (line1 as Arc2dAbs).Center).Angle;
+                    angIn = (line1 as Arc2dAbs).IsClockwise ? radial.RightAngle : radial.LeftAngle;
                 }
                 else
                 {
@@ -693,7 +695,8 @@ namespace Gartatec.GeometryLib
                 Angle angOut;
                 if (line2.IsValidArc)
                 {
-                    angOut = (line2.From - (line2 as Arc2dAbs).Center).Angle.LeftAngle;
+                    Angle radial = (line2.From - (line2 as Arc2dAbs).Center).Angle;
+                    angOut = (line2 as Arc2dAbs).IsClockwise ? radial.RightAngle : radial.LeftAngle;
                 }
                 else
                 {
