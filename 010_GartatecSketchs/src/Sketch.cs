@@ -176,8 +176,8 @@ namespace Gartatec.Sketchs
 
 		protected override IShape DoHitTest(Vector2 point, Func<IShape, bool> predicate)
 		{
-			// Hidden shapes are tested too; the first shape added wins.
-			foreach(var shape in _shapes)
+			// Hidden shapes are skipped; the first shape added wins.
+			foreach(var shape in Shapes)
 			{
 				var hit = shape.HitTest(point, predicate);
 				if(hit != null) { return hit; }

@@ -42,6 +42,17 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AHiddenShapeIsNotHit()
+        {
+            var sketch = new Sketch();
+            var rect = new Rectangle(new Rect(0, 0, 100, 100)) { PaintStyle = PaintStyle.Fill };
+            sketch.AddShape(rect);
+            Assert.Same(rect, sketch.HitTest(new Vector2(50, 50)));
+            rect.IsHidden = true;
+            Assert.Null(sketch.HitTest(new Vector2(50, 50)));
+        }
+
+        [Fact]
         public void ArrowAndTextRenderAndUndoRemovesTheText()
         {
             Text.Measurer = new SkiaTextMeasurer();
