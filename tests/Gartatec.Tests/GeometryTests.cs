@@ -48,6 +48,15 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void CombiningAnEarlierCombinationWithMoreLeavesItUnchanged()
+        {
+            var first = Poly2dInfo.GetPolyInfo(new[] { Poly(0, 0, 1, 0, 1, 1, 0, 1).PolyInfo, Poly(2, 0, 3, 0, 3, 1, 2, 1).PolyInfo });
+            var both = Poly2dInfo.GetPolyInfo(new[] { first, Poly(4, 0, 5, 0, 5, 1, 4, 1).PolyInfo });
+            Assert.Equal(8, first.PolyLineCount);
+            Assert.Equal(12, both.PolyLineCount);
+        }
+
+        [Fact]
         public void RoomClippedByColumnKeepsAreaAndWallData()
         {
             var room = Poly(0, 0, 4000, 0, 4000, 3000, 0, 3000);
@@ -88,6 +97,20 @@ namespace Gartatec.Tests
             var kept = Assert.Single(left);
             Assert.InRange(System.Math.Abs(kept.SignedArea) - (System.Math.Abs(room.SignedArea) - 200 * 100), -1000, 1000);
             Assert.Contains(kept.Lines, l => l is Arc2dAbs a && a.IsMajorArc);
+        }
+
+        [Fact]
+        public void ATileWithAnArcBumpAndAMatchingDentTilesInRows()
+        {
+            // A 1 m square whose bottom bulges down and whose top is dented down by the same arc.
+            var tile = new Polygon2d(new Line2dObj[] {
+                new Arc2d(new Point2d(0, 0), new Point2d(1000, 0), new Point2d(500, -200)),
+                new Line2d(new Point2d(1000, 0), new Point2d(1000, 1000)),
+                new Arc2d(new Point2d(1000, 1000), new Point2d(0, 1000), new Point2d(500, 800)),
+                new Line2d(new Point2d(0, 1000), new Point2d(0, 0)) });
+            var tilings = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<Vector2d, Vector2d>>();
+            Assert.True(GeoApiTiling.GetTesselation(tile, tilings, false));
+            Assert.Contains(tilings, t => GeoApiTiling.AreSameTiling(t.Key, t.Value, new Vector2d(1000, 0), new Vector2d(0, 1000)));
         }
 
         [Fact]
@@ -145,6 +168,7 @@ namespace Gartatec.Tests
         {
             var region = Region2d.CreateDirect(Poly(0, 0, 10, 0, 10, 10, 0, 10));
             region.AddHole(Poly(3, 3, 6, 3, 6, 6, 3, 6), true);
+            Assert.Equal(100 - 9, region.SignedArea, 6);
             var pts = GeometryLib.Triangulation.Triangulation.GetTriPoints(region);
             double area = 0;
             for (int i = 0; i < pts.Count; i += 3)
