@@ -211,6 +211,21 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void TheAccountsDoorTemplateFileIsOfferedWithTheOpenings()
+        {
+            var data = NewData();
+            Run(data, Phone);
+            // A door template file in the account's templates folder, read at the next start.
+            var folder = Directory.GetDirectories(data, "Templates", SearchOption.AllDirectories).Single();
+            var door = Shape.Factory.CreateDoor();
+            door.Label = "Barn";
+            new Gartatec.Fep.Templates.TemplateProvider().Save(new IShape[] { door }, Path.Combine(folder, "Door.xml"));
+            var screen = Run(data, "item rv_diagrams 0\nwait addImageView\ntap addImageView\nitem recyclerView 5\nscreen\nback\nback\n");
+            Assert.Contains("templateNameTextView \"Barn\"", screen);
+            Assert.Contains("templateNameTextView \"Pocket\"", screen);
+        }
+
+        [Fact]
         public void ANoteFromASnippetInRedADimensionAndHandwritingAnnotateThePlan()
         {
             var data = NewData();

@@ -29,8 +29,9 @@ namespace Gartatec.Fep.App
 
         private static void SetPath(TemplateManager manager, string folder, string name)
         {
-            manager.Path = Path.Combine(folder, name + ".xml");
+            // DefaultPath goes first: setting Path loads Door and Window, which fall back to it.
             manager.DefaultPath = TEMPLATES_FOLDER + "/" + name + ".xml";
+            manager.Path = Path.Combine(folder, name + ".xml");
         }
     }
 }

@@ -6,8 +6,8 @@ using static Gartatec.Fep.Model.Shape;
 namespace Gartatec.Fep.Templates
 {
     /// <summary>
-    /// All managers share one provider. Door and Window are loaded and seeded when the class is
-    /// first touched; the other managers stay unloaded until ForceLoad.
+    /// All managers share one provider. Door and Window are loaded and seeded when their Path is
+    /// first set; the other managers stay unloaded until ForceLoad.
     /// </summary>
     public static class TemplateManagers
     {
@@ -32,9 +32,10 @@ namespace Gartatec.Fep.Templates
             Shower = new TemplateManager(TemplateProvider);
 
             // The samples are appended after any shapes loaded from the user or default file, so a
-            // later Save writes them back and each start adds another copy.
-            InitializeDoorSamples();
-            InitializeWindowSamples();
+            // later Save writes them back and each start adds another copy. The paths are set
+            // after this class is first touched, so the loads wait for the first of them.
+            Door.PathChanged += (s, e) => { if (Door.Shapes == null) InitializeDoorSamples(); };
+            Window.PathChanged += (s, e) => { if (Window.Shapes == null) InitializeWindowSamples(); };
         }
 
         private static void InitializeWindowSamples()
