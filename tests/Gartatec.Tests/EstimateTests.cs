@@ -1,10 +1,12 @@
 using System.Linq;
+using System.Xml;
 using Gartatec.Fep.FepModel;
 using Gartatec.Fep.FepModel.WorkSheet;
 using Gartatec.Fep.Model;
 using Gartatec.GeometryLib;
 using Gartatec.Measurement;
 using Gartatec.Production;
+using Gartatec.Xmlable;
 using Xunit;
 
 namespace Gartatec.Tests
@@ -120,6 +122,35 @@ namespace Gartatec.Tests
             Assert.Equal(8000, result.SeamLength, 3);
             Assert.Equal(8200, result.UsedLinearLength, 3);
             Assert.Equal(8200 * 4000, result.Usage, 3);
+        }
+
+        [Fact]
+        public void ALaterSavedResultOfTheSameRollTakesTheFirstOnesRollAllocation()
+        {
+            var result = (IRollEstimateResult)Estimate(6000, 5000, Roll(), out _, out var model);
+            result.LayoutOptions.RollLengthOption = RollLengthOption.RollAllocation;
+            result.LayoutOptions.AllocationInfo.Datas.Add(new RollAllocationData("A", new PrecisionDouble(30000, 0), 2));
+            var doc = new XmlDocument();
+            XmlableFactory.CreateXmlFormatter().Serialize(doc, model);
+
+            // Saved data with a second result for the roll, one without rolls or allocation.
+            var first = (XmlElement)doc.SelectSingleNode("//productUsage/RollResult");
+            var second = (XmlElement)first.CloneNode(true);
+            second.RemoveChild(second["rolls"]);
+            var layout = (XmlElement)second.SelectSingleNode("layoutSetting/LayoutSetting");
+            layout.RemoveAttribute("lengthOption");
+            layout.RemoveChild(layout["allocationInfo"]);
+            first.ParentNode.AppendChild(second);
+
+            var loaded = new FepModel();
+            using (loaded.CommandMgr.Start("", false))
+            {
+                XmlableFactory.CreateXmlFormatter().Deserialize(doc, loaded);
+                loaded.CommandMgr.Commit(false);
+            }
+            var options = ((IRollEstimateResult)loaded.EstimateAreas.Single().EstimateResults.Single()).LayoutOptions;
+            Assert.Equal(RollLengthOption.RollAllocation, options.RollLengthOption);
+            Assert.Equal("A", options.AllocationInfo.Datas.Single().DyeLotNum);
         }
 
         // A 4 m wide roll, 50 m long.

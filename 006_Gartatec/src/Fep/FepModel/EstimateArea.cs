@@ -318,7 +318,6 @@ namespace Gartatec.Fep.FepModel
             _products.Clear();
             foreach (IEstimateResult estRes in polist)
             {
-                _products[estRes.Product] = estRes;
                 IRollEstimateResult rollEstRes = estRes as IRollEstimateResult;
                 // fix roll-length bug: back up Allocation information
                 if (rollEstRes != null)
@@ -331,11 +330,13 @@ namespace Gartatec.Fep.FepModel
                     if (rollEstResOrg != null && rollEstResOrg != rollEstRes
                         && rollEstResOrg.LayoutOptions.AllocationInfo.Datas.Count > 0)
                     {
-                        rollEstRes.LayoutOptions.AllocationInfo.CopyFrom(rollEstResOrg.LayoutOptions.AllocationInfo);
-                        // roll-length option: RollAllocation
+                        // roll-length option: RollAllocation, set first as AllocationInfo
+                        // gives its stored info only under that option
                         rollEstRes.LayoutOptions.RollLengthOption = RollLengthOption.RollAllocation;
+                        rollEstRes.LayoutOptions.AllocationInfo.CopyFrom(rollEstResOrg.LayoutOptions.AllocationInfo);
                     }
                 }
+                _products[estRes.Product] = estRes;
             }
         }
 
