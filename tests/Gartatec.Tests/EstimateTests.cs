@@ -153,6 +153,18 @@ namespace Gartatec.Tests
             Assert.Equal("A", options.AllocationInfo.Datas.Single().DyeLotNum);
         }
 
+        [Fact]
+        public void AnAreaAddOnProductClonesAsAnAddOnProduct()
+        {
+            var doc = new XmlDocument();
+            XmlableFactory.CreateXmlFormatter().Serialize(doc, ProductFactory.Instance.CreateProduct(ProductType.AreaSurface));
+            doc.LoadXml(doc.OuterXml.Replace("AreaProduct ", "AreaAddOnProduct ").Replace("/AreaProduct>", "/AreaAddOnProduct>"));
+            var addOn = (IProduct)XmlableFactory.CreateXmlFormatter().Deserialize(doc);
+
+            Assert.Equal("AreaAddOnProduct", addOn.GetType().Name);
+            Assert.Equal(addOn.GetType(), addOn.Clone().GetType());
+        }
+
         // A 4 m wide roll, 50 m long.
         internal static IRollProduct Roll()
         {

@@ -10,5 +10,12 @@ namespace Gartatec.Production
     {
         protected AreaAddOnProduct()
         { }
+
+        public override IProduct Clone()
+        {
+            AreaAddOnProduct ap = new AreaAddOnProduct();
+            ap.CopyDataFrom(this, ProdCompareType.All, false);
+            return ap;
+        }
     }
 }
