@@ -165,6 +165,18 @@ namespace Gartatec.Tests
             Assert.Equal(addOn.GetType(), addOn.Clone().GetType());
         }
 
+        [Fact]
+        public void ANewLinearProductIsFourInchesWideInImperialAndTenCentimetresInMetric()
+        {
+            Measure.CurrentSystem = MeasureSystem.Imperial;
+            var imperial = (ILinearProduct)ProductFactory.Instance.CreateProduct(ProductType.LinearRegular);
+            Measure.CurrentSystem = MeasureSystem.Metric;
+            var metric = (ILinearProduct)ProductFactory.Instance.CreateProduct(ProductType.LinearRegular);
+
+            Assert.Equal(4 * 25.4, imperial.Width, 6);
+            Assert.Equal(100, metric.Width, 6);
+        }
+
         // A 4 m wide roll, 50 m long.
         internal static IRollProduct Roll()
         {

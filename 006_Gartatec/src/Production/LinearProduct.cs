@@ -50,9 +50,9 @@ namespace Gartatec.Production
             // The default depends on the measure system in effect at reset time; both values use
             // centimetre precision.
             if(Measure.CurrentSystem == MeasureSystem.Imperial)
-                _width = new PrecisionDouble(100.0, LengthPrecision.Centimeter);
-            else
                 _width = new PrecisionDouble(101.6, LengthPrecision.Centimeter);
+            else
+                _width = new PrecisionDouble(100.0, LengthPrecision.Centimeter);
 
             // Width and PreWidth both read _width, so both are notified.
             OnPropertyChanged("Width");
