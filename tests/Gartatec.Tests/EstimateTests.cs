@@ -177,6 +177,13 @@ namespace Gartatec.Tests
             Assert.Equal(100, metric.Width, 6);
         }
 
+        [Fact]
+        public void TheTypesOfACategoryLeaveOutTheOlderTypes()
+        {
+            Assert.Equal(new[] { ProductType.Transition, ProductType.Bullnose, ProductType.Trim, ProductType.WallBase, ProductType.LinearRegular },
+                ProductTypeExt.GetTypes(ProductCategory.Linear));
+        }
+
         // A 4 m wide roll, 50 m long.
         internal static IRollProduct Roll()
         {

@@ -344,14 +344,15 @@ namespace Gartatec.Production
 		}
 
 		/// <summary>
-		/// Lazy: checks every enum value in ascending numeric order and yields those whose category
-		/// matches.
+		/// Lazy: checks every enum value up to Freight in ascending numeric order and yields those
+		/// whose category matches. The older and layout-only values after Freight have no category.
 		/// </summary>
 		public static IEnumerable<ProductType> GetTypes( ProductCategory cat )
 		{
 			foreach( var value in Enum.GetValues( typeof(ProductType) ) )
 			{
 				var prodType = (ProductType)value;
+				if( prodType > ProductType.Freight ) break;
 				if( GetCategory( prodType ) == cat ) yield return prodType;
 			}
 		}
