@@ -322,6 +322,19 @@ namespace Gartatec.Tests
         }
 
         [Fact]
+        public void AFilledBoxsSideLineIsDrawnOverItsFill()
+        {
+            var bitmap = Android.Graphics.Bitmap.CreateBitmap(40, 40, Android.Graphics.Bitmap.Config.Argb8888);
+            var box = new Gartatec.Print.PrintRow { FillColor = Gartatec.Print.PrintColor.White, LeftPen = new Gartatec.Print.PrintPen() };
+            box.BoundingRect.Set(new Gartatec.Print.RectPrt(10, 10, 30, 30));
+            box.Draw(new Gartatec.Fep.Reports.PrintViewDroid(), new Android.Graphics.Canvas(bitmap));
+            // The pen's black line on the left side, not the white fill.
+            var pixel = new int[1];
+            bitmap.GetPixels(pixel, 0, 1, 10, 20, 1, 1);
+            Assert.Equal(unchecked((int)Gartatec.Print.PrintColor.Black), pixel[0]);
+        }
+
+        [Fact]
         public void PrintSettingsAndARoomsDetailKeepTheirOptionsWhenSavedLoadedOrCopied()
         {
             // Saved and loaded as a print profile's setting.

@@ -155,13 +155,13 @@ namespace Gartatec.Print
 			}
 			else
 			{
+				//No need specially give a pen, since Left, Top, Right and Bottom pens have been specify
+				pv.DrawRect(dc, null, FillColor, BoundingRect);
+
 				pv.DrawLine(dc, LeftPen, BoundingRect.BottomLeft, BoundingRect.TopLeft);
 				pv.DrawLine(dc, TopPen, BoundingRect.TopLeft, BoundingRect.TopRight);
 				pv.DrawLine(dc, RightPen, BoundingRect.TopRight, BoundingRect.BottomRight);
 				pv.DrawLine(dc, BottomPen, BoundingRect.BottomRight, BoundingRect.BottomLeft);
-				
-				//No need specially give a pen, since Left, Top, Right and Bottom pens have been specify
-				pv.DrawRect(dc, null, FillColor, BoundingRect);
 			}
 		}
 		#endregion Draw
