@@ -122,6 +122,22 @@ namespace Gartatec.Tests
             Assert.Equal(8200 * 4000, result.Usage, 3);
         }
 
+        [Fact]
+        public void NoCutOnTheCutSheetRunsPastTheEndOfItsRow()
+        {
+            // A 45 m long room on a 200 m roll: twelve cuts, drawn so small that their labels set the columns' widths.
+            var roll = Roll();
+            roll.PreLength = new PrecisionDouble(200000, 0);
+            FepShape.Settings.CarpetLayoutSetting.PreCutMargin = new PrecisionDouble(100, 0);
+            var xml = new System.Xml.XmlDocument();
+            xml.LoadXml("<PrintDocument _xid=\"id0\"><PrintPage><PrintCutSheet /></PrintPage></PrintDocument>");
+            var doc = Gartatec.Print.PrintDocument.Load(xml);
+            doc.Children[0].Children[0].DataContext = Estimate(6000, 45000, roll, out _, out _);
+            doc.Layout(new Gartatec.Fep.FepPrint.FepPrintSetting { CutSheetZoom = 0.1 }, new Gartatec.Fep.Reports.PrintViewDroid());
+            foreach (var row in doc.Children.SelectMany(page => page.Children))
+                Assert.All(row.Children, cut => Assert.True(cut.BoundingRect.Right <= row.BoundingRect.Right));
+        }
+
         // A 4 m wide roll, 50 m long.
         internal static IRollProduct Roll()
         {

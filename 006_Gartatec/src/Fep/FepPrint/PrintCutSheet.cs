@@ -287,16 +287,16 @@ namespace Gartatec.Fep.FepPrint
                 ps.VertAlignment = Gartatec.Print.VertAlignment.Top;
                 ps.Children.Add(text);
 
-                row = row.AppendChild(ps);
-
                 double textWidth = PrintColumnWidth.GetTextWidth(pv, text, null, null);
-                // A label wider than the drawing widens the column after it is placed, because the
+                // A label wider than the drawing widens the column before it is placed, because the
                 // fit check above used only the drawing width.
                 if (textWidth > prc.BoundingRect.Width)
                 {
                     ps.BoundingRect.SetWidth(textWidth);
                     ps.ColumnWidthValue.SetPixel(textWidth);
                 }
+
+                row = row.AppendChild(ps);
             }
             else
             {
