@@ -157,7 +157,7 @@ namespace Gartatec.Tests
             }
             var file = Path.Combine(data, "Two.fez");
             Assert.True(ModelStore.Save(shared, file));
-            var output = Run("menu home\ntap bt_sign_in\n" + LogIn + $"back\nopen {file}\n"
+            var output = Run("menu home\ntap bt_sign_in\n" + LogIn + $"back\nopen {file}\nwait addImageView\n"
                 + "touch tool_view down 323 958\ntouch tool_view up 323 958\ntap textView_FloorCondition\nscreen\nback\n"
                 + "tap textView_FloorCondition\nmenu setting\nitem check_list 0\nscreen\ntap button1\nback\nback", editor: false, data: data);
 
@@ -291,7 +291,7 @@ namespace Gartatec.Tests
             }
             var file = Path.Combine(data, "Round.fez");
             Assert.True(ModelStore.Save(shared, file));
-            var output = Run($"open {file}\nmenu action_more\nmenu action_3d\nscreen\nback\nback", editor: false, data: data);
+            var output = Run($"open {file}\nwait addImageView\nmenu action_more\nmenu action_3d\nscreen\nback\nback", editor: false, data: data);
 
             Assert.Contains("ModelGLView model_gl_view last frame: ", output);
         }

@@ -27,7 +27,7 @@ namespace Gartatec.Tests
 
         /// <summary>The device type, a sign-in from the projects list, then the shared project opened in the editor.</summary>
         static string SignIn(string project) => "tap button1\nmenu home\ntap bt_sign_in\ntype login_email reports@example.com\n"
-            + $"type login_password secret\ntap login_button\nback\nopen {project}\n";
+            + $"type login_password secret\ntap login_button\nback\nopen {project}\nwait addImageView\n";
 
         /// <summary>A project of two rooms, as another app would hand it over: the R1 carpet (10 a square metre, cut with a
         /// 100 mm margin) on the 4 x 3 m room, the T1 tile (20 a square metre) on the 2 x 3 m one.</summary>
@@ -138,7 +138,7 @@ namespace Gartatec.Tests
         {
             var data = Data();
             var tip = "tap Cancel\n";
-            var output = Run(data, ("tap button1\nopen " + SharedProject(data) + "\n"
+            var output = Run(data, ("tap button1\nopen " + SharedProject(data) + "\nwait addImageView\n"
                 + "tap reportsButton\nmenu action_print\nscreen\n" + tip + "tap reportsButton\nmenu action_bill\nscreen\n" + tip
                 + "tap reportsButton\nmenu action_work_sheet\nscreen\n" + tip + "tap shareButton\nmenu action_share_project_file\nscreen\n" + tip
                 + "back\ntap rl_dashboard\ntap Add\nscreen\n" + tip + "tap orders_item\nscreen\n", null));
