@@ -39,6 +39,11 @@ namespace Gartatec.Tests
             Assert.Equal((10 * 12 + 6.5) * 25.4, fi.Value, 9);
             Assert.Equal("10'6-1/2\"", Measure.LengthToString(fi, LengthUnit.FeetInchFraction));
             Assert.Null(Measure.StringToPrecisionLength("cm"));
+
+            // The metre setting is a metric one: its areas are written in square metres.
+            MeasureHelper.SetMeasurementByUnit(Gartatec.Dimensions.Units.m);
+            Assert.Equal(MeasureSystem.Metric, Measure.CurrentSystem);
+            Assert.Equal(AreaUnit.SquareMeter, Measure.DefaultAreaUnit);
         }
 
         static Polygon2d Poly(params double[] xy)

@@ -56,11 +56,10 @@ namespace Gartatec.Measurement
           Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
           break;
         case Units.m:
-          // Metre keeps the Imperial system and square-foot area; only mm and cm switch to Metric.
-          Measure.CurrentSystem = MeasureSystem.Imperial;
+          Measure.CurrentSystem = MeasureSystem.Metric;
           Measure.DefaultLengthUnit = LengthUnit.Meter;
           Measure.DefaultLengthPrecision = LengthPrecision.Millimeter;
-          Measure.DefaultAreaUnit = AreaUnit.SquareFeet;
+          Measure.DefaultAreaUnit = AreaUnit.SquareMeter;
           break;
         case Units.ft:
           Measure.CurrentSystem = MeasureSystem.Imperial;
