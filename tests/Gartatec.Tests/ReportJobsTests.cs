@@ -271,6 +271,10 @@ namespace Gartatec.Tests
             var item = System.Xml.Linq.XDocument.Load(path).Descendants("item").Single();
             Assert.Equal("CorpName", (string)item.Attribute("key"));
             Assert.Equal("2", (string)item.Attribute("Order"));
+
+            // A template that can't be read (a pen among its fonts) is refused, not handed on half filled.
+            template.LoadXml("<PrintDocument _xid=\"id0\"><Fonts><PrintPen _xid=\"id1\" /></Fonts></PrintDocument>");
+            Assert.ThrowsAny<System.Exception>(() => Gartatec.Print.PrintDocument.Load(template));
         }
 
         [Fact]

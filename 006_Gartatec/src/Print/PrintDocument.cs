@@ -271,8 +271,8 @@ namespace Gartatec.Print
 		}
 
 		/// <summary>
-		/// Returns null only for a null document. Macros are expanded on xmlDoc itself before
-		/// deserializing.
+		/// Returns null only for a null document, and throws when its content can't be read. Macros
+		/// are expanded on xmlDoc itself before deserializing.
 		/// </summary>
 		public static PrintDocument Load(XmlDocument xmlDoc)
 		{
@@ -289,6 +289,7 @@ namespace Gartatec.Print
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			return thePrintDoc;
 		}
