@@ -20,8 +20,9 @@ namespace Gartatec.Droid.Widget
         public override void GetItemOffsets(Rect outRect, View view, RecyclerView parent, RecyclerView.State state)
         {
 			// This forces each child's height so that the item plus its top and bottom gaps equals
-			// ItemHeight. Example: 200 with space 8 gives a child 184 high.
-			view.LayoutParameters.Height = ItemHeight - _space * 2;
+			// ItemHeight. Example: 200 with space 8 gives a child 184 high. The default wraps the
+			// content.
+			view.LayoutParameters.Height = ItemHeight == LinearLayout.LayoutParams.WrapContent ? ItemHeight : ItemHeight - _space * 2;
 
             outRect.Set(_space, _space,
                 _space,
